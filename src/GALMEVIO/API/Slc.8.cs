@@ -1,0 +1,6 @@
+namespace BusinessLayer.GALMEVIO.API
+{
+    public partial class Slc
+    {
+    }
+}

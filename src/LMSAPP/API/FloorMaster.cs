@@ -1,0 +1,77 @@
+using BusinessLayer.LMSAPP.BO;
+using dal;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Web;
+
+namespace BusinessLayer.LMSAPP.API
+{
+    public class FloorMaster
+    {
+        /// <summary>
+        /// Single shared instance, created lazily without locking, like the fine type store.
+        /// </summary>
+        private static FloorMaster floormaster;
+        public static FloorMaster _getInstance
+        {
+            get
+            {
+                if (floormaster == null)
+                {
+                    floormaster = new FloorMaster();
+                }
+                return floormaster;
+            }
+        }
+        /// <summary>
+        /// Replaced on every call and returned directly, so the shared instance keeps only the last
+        /// result.
+        /// </summary>
+        private List<BusinessLayer.LMSAPP.BO.FloorMaster> objfloorList { get; set; }
+
+		public ResponseFloorMaster GetFloorList(BusinessLayer.LMSAPP.BO.FloorMaster objFloorMaster)
+		{
+			try
+			{
+				Hashtable htConnection = new Hashtable();
+				CommandExecutor objExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
+				DataSet dsemployee = new DataSet();
+				string[] arrTableNames = new string[] { "FloorMaster" };
+				SpParameters objParameters = new SpParameters(RdbmsType.SqlServer);
+				// The floor id goes to the procedure as a string even though FloorID is read back
+				// as an integer.
+				objParameters.Add("@floorId", DbType.String, objFloorMaster.FloorID, ParameterDirection.Input);               
+				objParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+				objParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
+				objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindFloor", dsemployee, arrTableNames, objParameters);
+				string responseCode = Convert.ToString(objParameters.GetOutputParamValue("@Rcode"));
+				string responseMessage = Convert.ToString(objParameters.GetOutputParamValue("@Rmessage"));
+				objfloorList = new List<BusinessLayer.LMSAPP.BO.FloorMaster>();
+				// Only a single returned table is mapped; otherwise the result codes come back
+				// with an empty list.
+				if (dsemployee != null && dsemployee.Tables.Count == 1)
+				{
+					foreach (DataRow dr in dsemployee.Tables[0].Rows)
+					{
+						objfloorList.Add(new BusinessLayer.LMSAPP.BO.FloorMaster
+						{							
+							FloorID = Convert.ToInt32(dr["FloorID"]),
+							FloorName = Convert.ToString(dr["FloorName"]),
+							FloorDesc= Convert.ToString(dr["FloorDesc"]),
+							IsActive = Convert.ToBoolean(dr["IsActive"])
+						});
+					}
+				}
+				return new ResponseFloorMaster { responseCode = responseCode, responseMessage = responseMessage, responseObject = objfloorList };
+			}
+			catch (Exception ex)
+			{
+				var st = new StackTrace();
+				return new ResponseFloorMaster { responseCode = "0", responseMessage = ex.Message, responseObject = null };
+			}
+		}
+	}
+}

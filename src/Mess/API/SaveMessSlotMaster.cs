@@ -1,0 +1,119 @@
+using BusinessLayer.CommonClass;
+using BusinessLayer.Mess.BO;
+using dal;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Web;
+
+namespace BusinessLayer.Mess.API
+{
+    /// <summary>
+    /// Saves a batch of meal slots through Mess.AddSlots and maps its return code into a response
+    /// object.
+    /// </summary>
+    public class SaveMessSlotMaster
+    {
+        private static SaveMessSlotMaster saveMessSlotMaster;
+        /// <summary>
+        /// Lazily created shared instance; the null check is not locked, so two first requests at
+        /// once can each build one.
+        /// </summary>
+        public static SaveMessSlotMaster _getInstance
+        {
+            get
+            {
+                if (saveMessSlotMaster == null)
+                {
+                    saveMessSlotMaster = new SaveMessSlotMaster();
+                }
+                return saveMessSlotMaster;
+            }
+        }
+        public List<SaveMessSlotMasterBO> objSaveMessSlotMasterBOList { get; set; }
+        /// <summary>
+        /// Any failure, including a null Action or IsActive, is caught and returned as responseCode
+        /// "0" with the exception message, so callers must check responseCode.
+        /// </summary>
+        public ResponseSaveMessSlotMasterBO AddMessSlotMaster(SaveMessSlotMasterBO objSaveMessSlotMasterBO)
+        {
+           
+
+            DataSet dsSlotList = new DataSet();
+            #region Data Table
+            // Column order must match the table type behind @List, because rows are added by
+            // position.
+            DataTable NodeList = new DataTable();
+            NodeList.Columns.Add("MessId");
+            NodeList.Columns.Add("SlotName");
+            
+            #endregion
+            ResponseSaveMessSlotMasterBO response = new ResponseSaveMessSlotMasterBO();
+            try
+            {
+                Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
+                var conStr = (String)htSetting["ConnectionString"];
+                CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
+                string[] tableNames = { "Slot List" };
+                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                spParams.Add("@Action", DbType.String, objSaveMessSlotMasterBO.Action, ParameterDirection.Input);
+                // Only "save" (any casing) sends the slot list and audit fields; other actions
+                // send just @Action and the output parameters.
+                if (objSaveMessSlotMasterBO.Action.ToLower() == "save")
+                {
+                    foreach (var item in objSaveMessSlotMasterBO.Slot_List)
+                    {
+                        NodeList.Rows.Add(item.MessId, item.SlotName);
+                    }
+
+                    spParams.AddSQL("@List", SqlDbType.Structured, NodeList, ParameterDirection.Input);
+                   spParams.Add("@BranchId", DbType.Int32, objSaveMessSlotMasterBO.BranchId, ParameterDirection.Input);
+                    // Any IsActive value other than "active" in any casing is stored as 0.
+                    if (objSaveMessSlotMasterBO.IsActive.ToLower() == "active")
+                        spParams.Add("@IsActive", DbType.Int32, 1, ParameterDirection.Input);
+                    else
+                        spParams.Add("@IsActive", DbType.Int32, 0, ParameterDirection.Input);
+
+                    spParams.Add("@CreatedBy", DbType.Int32, objSaveMessSlotMasterBO.CreatedBy, ParameterDirection.Input);
+                    spParams.Add("@IPAddress", DbType.String,CommonMethods.GetIPAddress(), ParameterDirection.Input); 
+                }
+
+                spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+                spParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
+
+                objCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddSlots", dsSlotList, tableNames, spParams);
+                var errorCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));//Error Code
+                var errorMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));//Error Message
+
+                
+                // Only a return code of 1 counts as success; 2627 is treated as a duplicate
+                // record, and any other code becomes a generic failure.
+                if (errorCode == "1")
+                {
+                    response.responseCode = errorCode;
+                    response.responseMessage = errorMessage;
+                }
+                else if (errorCode == "2627")
+                {
+                    response.responseMessage = "Record already exist in the database";
+                    response.responseCode = "0";
+                }
+                else
+                {
+                    response.responseMessage = "Record not save in database";
+                    response.RecordCount = 0;
+                    response.responseCode = "0";
+                }
+                
+            }
+            catch (Exception ex)
+            {
+                response.responseCode = "0";
+                response.responseMessage = ex.Message;
+                response.RecordCount = 0;
+            }
+            return response;
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using BusinessLayer.CommonClass;
+using BusinessLayer.Mess.BO;
+using dal;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Web;
+
+namespace BusinessLayer.Mess.API
+{
+    /// <summary>
+    /// Saves a batch of measuring units through Mess.AddUnit and maps its return code into a
+    /// response object.
+    /// </summary>
+    public class SaveUnitMaster
+    {
+        private static SaveUnitMaster saveUnitMaster;
+        /// <summary>
+        /// Lazily created shared instance; the null check is not locked, so two first requests at
+        /// once can each build one.
+        /// </summary>
+        public static SaveUnitMaster _getInstance
+        {
+            get
+            {
+                if (saveUnitMaster == null)
+                {
+                    saveUnitMaster = new SaveUnitMaster();
+                }
+                return saveUnitMaster;
+            }
+        }
+        public List<SaveUnitMasterBO> objSaveUnitMasterBOList { get; set; }
+        /// <summary>
+        /// Any failure, including a null Action or IsActive, is caught and returned as responseCode
+        /// "0" with the exception message, so callers must check responseCode.
+        /// </summary>
+        public ResponseSaveUnitMasterBO AddMessUnitMaster(SaveUnitMasterBO objSaveUnitMasterBO)
+        {
+
+
+            DataSet dsUnitList = new DataSet();
+            #region Data Table
+            // Column order must match the table type behind @List, because rows are added by
+            // position.
+            DataTable NodeList = new DataTable();
+            NodeList.Columns.Add("UnitName");
+            NodeList.Columns.Add("UnitDescription");
+            
+            #endregion
+            ResponseSaveUnitMasterBO response = new ResponseSaveUnitMasterBO();
+            try
+            {
+                Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
+                var conStr = (String)htSetting["ConnectionString"];
+                CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
+                string[] tableNames = { "Unit List" };
+                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                spParams.Add("@Action", DbType.String, objSaveUnitMasterBO.Action, ParameterDirection.Input);
+                // Only "save" (any casing) sends the unit list and audit fields; other actions
+                // send just @Action and the output parameters.
+                if (objSaveUnitMasterBO.Action.ToLower() == "save")
+                {
+                    foreach (var item in objSaveUnitMasterBO.UnitList)
+                    {
+                        NodeList.Rows.Add(item.UnitName,item.UnitDescription);
+                    }
+
+                    spParams.AddSQL("@List", SqlDbType.Structured, NodeList, ParameterDirection.Input);
+                    spParams.Add("@BranchId", DbType.Int32, objSaveUnitMasterBO.BranchId, ParameterDirection.Input);
+                    // Any IsActive value other than "active" in any casing is stored as 0.
+                    if (objSaveUnitMasterBO.IsActive.ToLower() == "active")
+                        spParams.Add("@IsActive", DbType.Int32, 1, ParameterDirection.Input);
+                    else
+                        spParams.Add("@IsActive", DbType.Int32, 0, ParameterDirection.Input);
+
+                    spParams.Add("@CreatedBy", DbType.Int32, objSaveUnitMasterBO.CreatedBy, ParameterDirection.Input);
+                    spParams.Add("@IPAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);
+                }
+
+                spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+                spParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
+
+                objCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUnit", dsUnitList, tableNames, spParams);
+                var errorCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));//Error Code
+                var errorMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));//Error Message
+
+
+                // Only a return code of 1 counts as success; 2627 is treated as a duplicate
+                // record, and any other code becomes a generic failure.
+                if (errorCode == "1")
+                {
+                    response.responseCode = errorCode;
+                    response.responseMessage = errorMessage;
+                }
+                else if (errorCode == "2627")
+                {
+                    response.responseMessage = "Record already exist in the database";
+                    response.responseCode = "0";
+                }
+                else
+                {
+                    response.responseMessage = "Record not save in database";
+                    response.RecordCount = 0;
+                    response.responseCode = "0";
+                }
+
+            }
+            catch (Exception ex)
+            {
+                response.responseCode = "0";
+                response.responseMessage = ex.Message;
+                response.RecordCount = 0;
+            }
+            return response;
+        }
+    }
+}
