@@ -119,7 +119,7 @@ namespace dal
                 }
 
                 SpParameters.Parameter extra = given.FirstOrDefault(p => !declared.Any(d => parameters.Find(d.Key) == p));
-                if (extra != null)
+                if (extra != null && declared.Count > 0)
                     throw new ArgumentException("Procedure or function " + schema + "." + name + " has no parameter named " + extra.Name + ".");
 
                 var command = new MySqlCommand { Connection = connection, Transaction = transaction };

@@ -1,0 +1,41 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+using MySqlConnector;
+
+namespace BusinessLayer.Tests
+{
+    /// <summary>
+    /// Puts the connection string where the web API puts it, on the test's own thread, and
+    /// gives the tests a way to add the rows they start from.
+    /// </summary>
+    public abstract class HostContext
+    {
+        protected static readonly string ConnectionString =
+            Environment.GetEnvironmentVariable("BUSINESSLAYER_DB") ?? "Server=localhost;Database=dbo;User ID=app;Password=app";
+
+        protected HostContext() : this(new SimpleWorkerRequest("/", Directory.GetCurrentDirectory(), "", "", new StringWriter())) { }
+
+        protected HostContext(HttpWorkerRequest request)
+        {
+            HttpContext.Current = new HttpContext(request);
+            HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", ConnectionString } };
+        }
+
+        /// <summary>Runs an INSERT and returns the new row's id.</summary>
+        protected static int Insert(string sql, params object[] values)
+        {
+            using (var connection = new MySqlConnection(ConnectionString))
+            {
+                connection.Open();
+                var command = new MySqlCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@" + i, values[i]);
+                command.ExecuteNonQuery();
+                return (int)command.LastInsertedId;
+            }
+        }
+    }
+}
