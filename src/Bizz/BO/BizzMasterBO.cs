@@ -4,7 +4,6 @@ using BusinessLayer.CommonClass;
 using System.Web;
 using System.Transactions;
 using dal;
-using BusinessLayer.StudentPanel.BO;
 
 
 namespace BusinessLayer.Bizz.BO
