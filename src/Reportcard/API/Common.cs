@@ -9,7 +9,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using System.Configuration;
 using System.IO;
-using Razorpay.Api;
 
 namespace BusinessLayer.Reportcard.API
 {

@@ -7,7 +7,6 @@ using System.Web;
 
 using BusinessLayer;
 using BusinessLayer.Reportcard.BO;
-using BusinessLayer.Academics;
 using dal;
 using BusinessLayer.CommonClass;
 

@@ -13,18 +13,8 @@ namespace BusinessLayer.Reportcard.API
     /// becomes responseCode "0" with the exception message. The list properties are refilled on
     /// every call, so one instance should not be shared between concurrent requests.
     /// </summary>
-    public class scholasticMaster
+    public partial class scholasticMaster
     {
-        /// <summary>
-        /// Filled by the marks-entry loaders and the report-card loader. Each of those calls
-        /// replaces it with a new list, so a caller holding the old reference keeps the previous
-        /// result.
-        /// </summary>
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList { get; set; }
-        public List<ScholasticAssignedToolsList> objScholasticAssignedToolsList { get; set; }
-        public List<StudentsMarksList> objStudentsMarksList { get; set; }
-        public List<RemarksList> objRemarksList { get; set; }
-        public List<SchoolMasterList> objSchoolMasterList { get; set; }
 
         /// <summary>
         /// Loads the students and assigned assessment tools for entering remark marks. Result set 0

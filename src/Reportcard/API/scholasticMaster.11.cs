@@ -11,12 +11,8 @@ using System.Globalization;
 
 namespace BusinessLayer.Reportcard.API
 {
-    public class scholasticMaster
+    public partial class scholasticMaster
     {
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList { get; set; }
-        public List<ScholasticAssignedToolsList> objScholasticAssignedToolsList { get; set; }
-        public List<AllCompileList> objAllCompilelist { get; set; }
-        public List<AllCompileToollist> objAllCompileToollist { get; set; }
         /// <summary>
         /// Loads a class section's test records for one date and test type and returns them as a
         /// single JSON string inside a one-item detail list.

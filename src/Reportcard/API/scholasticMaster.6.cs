@@ -12,21 +12,8 @@ namespace BusinessLayer.Reportcard.API
     /// Builds the annual report card response from one stored procedure call. The result lists are
     /// kept as public properties and hold the data from the most recent call.
     /// </summary>
-    public class scholasticMaster
+    public partial class scholasticMaster
     {
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList { get; set; }
-        public List<StudentsMarksList> objStudentsMarksList { get; set; }
-
-        public List<DisciplineMarksList> objDisciplineMarksList { get; set; }
-        public List<GradeSubjectMarksList> objGradeSubjectMarksList { get; set; }
-        public List<RemarksList> objRemarksList { get; set; }
-        public List<SchoolMasterList> objSchoolMasterList { get; set; }
-        public List<ScholasticHeaderList> objScholasticHeaderList { get; set; }
-        public List<CoscholasticList1> objCoScholasticList { get; set; }
-        public List<ResultList> objResultList { get; set; }
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList1 { get; set; }
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList2 { get; set; }
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList3 { get; set; }
         /// <summary>
         /// Runs the report card procedure for the given action, branch, school, session, class,
         /// section and student. It maps each of its twelve result sets into a typed list and

@@ -17,12 +17,8 @@ namespace BusinessLayer.Reportcard.API
    /// ResponsescholasticMasterBO. That response holds a single scholasticMasterBO along with the
    /// status code, message and record count.
    /// </summary>
-   public class scholasticMaster
+   public partial class scholasticMaster
     {
-        public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList { get; set; }
-        public List<StudentsMarksList> objStudentsMarksList { get; set; }
-        public List<RemarksList> objRemarksList { get; set; }
-        public List<SchoolMasterList> objSchoolMasterList { get; set; }
         /// <summary>
         /// Report card data that includes co-scholastic areas. Table 0 holds one row per student,
         /// subject, exam, tool and semi-tool mark together with the student's profile fields. Table
