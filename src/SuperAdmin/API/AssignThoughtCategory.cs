@@ -1,4 +1,3 @@
-using BusinessLayer.ExceptionLog;
 using BusinessLayer.SuperAdmin.BO;
 using BusinessLayer.CommonClass;
 using dal;

@@ -2,7 +2,6 @@ using BusinessLayer.CommonClass;
 using BusinessLayer.SuperAdmin.BO;
 using dal;
 using Newtonsoft.Json;
-using Razorpay.Api;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,11 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Web;
-using BusinessLayer.ApplicationConfiguration;
-using BusinessLayer.BackOffice.BO;
 using BusinessLayer.CommonClass;
 using BusinessLayer.SuperAdmin.BO;
-using BusinessLayer.UserManagement.BO;
 using dal;
 
 

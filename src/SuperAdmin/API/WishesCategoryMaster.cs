@@ -1,8 +1,5 @@
 #region NameSpaces
-using BusinessLayer.ApplicationConfiguration;
-using BusinessLayer.BackOffice.BO;
 using BusinessLayer.SuperAdmin.BO;
-using BusinessLayer.UserManagement.BO;
 using dal;
 using BusinessLayer.CommonClass;
 using System;

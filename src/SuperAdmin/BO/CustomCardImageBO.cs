@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+
+namespace BusinessLayer.SuperAdmin.BO
+{
+    public class CustomCardImageBO
+    {
+        public string Action { get; set; }
+        public int DesignId { get; set; }
+        public int SchoolId { get; set; }
+        public int BranchId { get; set; }
+        public int CustomCardId { get; set; }
+        public string DesignImages { get; set; }
+        public string BackgroundDesignImage { get; set; }
+        public string CardDesignLanguge { get; set; }
+        public string FormIndex { get; set; }
+        public string CreatedBy { get; set; }
+        public string UpdatedBy { get; set; }
+        public string DesignImage { get; set; }
+        public string CustomCardImage { get; set; }
+        public string CustomCardName { get; set; }
+        public int IsActive { get; set; }
+        public string CreatedOn { get; set; }
+        public string IpAddress { get; set; }
+        public string UpdatedOn { get; set; }
+    }
+    public class ResponseCustomCardImageBO
+    {
+        public List<CustomCardImageBO> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+        public int RecordCount { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+namespace BusinessLayer.SuperAdmin.BO
+{
+    public class InstructionsBO
+    {
+        public string Action { get; set; }
+        public List<VideoList> VideoList { get; set; }
+        public int InstructionsMasterId { get; set; }
+        public string Instructions { get; set; }
+        public string FilePath { get; set; }
+        public string InstructionType { get; set; }
+        public int CategoryId { get; set; }
+        public int MenuId { get; set; }
+        public string IsActive { get; set; }
+        public string CreatedBy { get; set; }
+        public int VideoId { get; set; }
+        public string MenuName { get; set; }
+        public string UploadDate { get; set; }
+    }
+    public class VideoList
+    {
+        public int Id { get; set; }
+        public string VideoFilePath { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public int IsActive { get; set; }
+    }
+    public class ResponseInstructionsBO
+    {
+        public List<InstructionsBO> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+        public int RecordCount { get; set; }
+    }
+}

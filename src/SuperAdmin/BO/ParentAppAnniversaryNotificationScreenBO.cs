@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace BusinessLayer.SuperAdmin.BO
+{
+    public class ParentAppAnniversaryNotificationScreenBO
+    {
+        public string Action { get; set; }
+        public string NotificationDate { get; set; }
+        public string BranchId { get; set; }
+        public string ParentId { get; set; }
+        public string StudentId { get; set; }
+        public string StudentName { get; set; }
+        public string FatherName { get; set; }
+        public string MotherName { get; set; }
+        public string FatherImage { get; set; }
+        public string MotherImage { get; set; }
+        public string AnniversaryFrame { get; set; }
+        public string MergedImage { get; set; }
+    }
+    public class ResponseParentAppAnniversaryNotificationScreenBO
+    {
+        public List<ParentAppAnniversaryNotificationScreenBO> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+        public int RecordCount { get; set; }
+    }
+}

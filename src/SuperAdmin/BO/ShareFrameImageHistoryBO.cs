@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace BusinessLayer.SuperAdmin.BO
+{
+    public class ShareFrameImageHistoryBO
+    {
+        public string Action { get; set; }
+        public int AssignFrameShareId { get; set; }
+        public string Id { get; set; }
+        public string AppAccessId { get; set; }
+        public string ProfileId { get; set; }
+        public int CreatedBy { get; set; }
+        public string AssignFrameId { get; set; }
+        public string ShareTime { get; set; }
+        public string ImagePath { get; set; }
+        public string Name { get; set; }
+        public string Designation { get; set; }
+        public string Institution { get; set; }
+        public string PhotoPath { get; set; }
+        public string IpAddress { get; set; }
+        public int IsActive { get; set; }
+    }
+    public class ResponseShareFrameImageHistoryBO
+    {
+        public List<ShareFrameImageHistoryBO> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+        public int RecordCount { get; set; }
+    }
+}
