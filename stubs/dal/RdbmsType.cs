@@ -6,7 +6,7 @@ namespace dal
     {
         MSSQL, MSSql, MSSqlServer, MicroSoftSql, MsSQL, MsSql, MsSqlServer, Mssql, msSql, mssql,
         SQL, SQLClient, SQLOleDB, SQLSERVER, SQLServer, SQlServer, Sql, SqlClient, SqlServer,
-        SqlSever, Sqlserver, Sqlsvr, sqlServer,
+        SqlSever, Sqlserver, Sqlsvr, sqlServer, SqlServer2008,
         MySQL, MySql, MySqlDB, PgSql, PostgreSQL, Postgres
     }
 }

@@ -1,6 +1,5 @@
 using BusinessLayer.Mess.BO;
 using dal;
-using nsDorlerio.CommonFunction;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -1,8 +1,6 @@
 using BusinessLayer.Mess.BO;
-using BusinessLayer.BOClass;
 using System;
 using System.Collections.Generic;
-using static BusinessLayer.CommonClass.CommonLogParameters;
 using static BusinessLayer.CommonClass.CommonMethods;
 using dal;
 using System.Data;

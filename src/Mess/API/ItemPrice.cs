@@ -5,7 +5,6 @@ using dal;
 using System.Collections;
 using System.Web;
 using System.Data;
-using nsDorlerio.CommonFunction;
 using BusinessLayer.CommonClass;
 
 namespace BusinessLayer.Mess.API

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Web;
 using dal;
 using System.Data;
-using nsDorlerio.CommonFunction;
 using Newtonsoft.Json;
 using BusinessLayer.CommonClass;
 

@@ -27,7 +27,7 @@ namespace BusinessLayer.Mess.API
                 return menuUpdate;
             }
         }
-        public List<MenuLists> objMenuLists { get; set; }
+        public List<MenuItemLists> objMenuLists { get; set; }
         public List<RecipeList> objRecipeList { get; set; }
         /// <summary>
         /// Only "get" reads ids from the request; any other action sends zeros for branch, mess and
@@ -57,7 +57,7 @@ namespace BusinessLayer.Mess.API
                         iBranchId = objRL.BranchId;
                         iMessId = objRL.MessId;
                     }
-                    foreach (MenuLists objML in objMenuUpdateBO.MenuLists)
+                    foreach (MenuItemLists objML in objMenuUpdateBO.MenuLists)
                     {
                         iMenuId = objML.MenuId;
                     }
@@ -75,7 +75,7 @@ namespace BusinessLayer.Mess.API
                
 
                 objRecipeList = new List<RecipeList>();
-                objMenuLists = new List<MenuLists>();
+                objMenuLists = new List<MenuItemLists>();
                 if (ds != null)
                 {
                     // Menu rows are read only when the recipe table has rows, so a mess with no
@@ -99,7 +99,7 @@ namespace BusinessLayer.Mess.API
                         {
                             foreach (DataRow dr in ds.Tables[1].Rows)
                             {
-                                objMenuLists.Add(new MenuLists()
+                                objMenuLists.Add(new MenuItemLists()
                                 {
                                     MenuId = Convert.ToInt32(dr["MenuId"]),                                    
                                     RecipeId = Convert.ToInt32(dr["RecipeId"]),

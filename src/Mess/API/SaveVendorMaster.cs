@@ -36,8 +36,8 @@ namespace BusinessLayer.Mess.API
         /// objVendorsList is instance state on the shared object, so concurrent calls overwrite
         /// each other's list.
         /// </summary>
-        public List<VendorsList> objVendorsList { get; set; }
-        public List<DocumentList> objDocumentList { get; set; }
+        public List<VendorList> objVendorsList { get; set; }
+        public List<MessDocumentList> objDocumentList { get; set; }
 
         ////To save data into database
         public ResponseSaveVendorMasterBO AddSaveGetSaveVendorMaster(SaveVendorMasterBO objSaveVendorMasterBO)
@@ -148,7 +148,7 @@ namespace BusinessLayer.Mess.API
 
                 // The list is rebuilt on every call, so a call that returns no rows leaves it
                 // empty rather than holding the previous result.
-                objVendorsList = new List<VendorsList>();
+                objVendorsList = new List<VendorList>();
                 errorCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));//Error Code
                 errorMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));//Error Message
 
@@ -161,7 +161,7 @@ namespace BusinessLayer.Mess.API
                     {
                         foreach (DataRow dr in dsVendorMaster.Tables[0].Rows)
                         {
-                            objVendorsList.Add(new VendorsList
+                            objVendorsList.Add(new VendorList
                             {
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
                                 BranchName = Convert.ToString(dr["BranchName"]),

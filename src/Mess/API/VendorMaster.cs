@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Net.Http.Headers;
 using System.Web;
-using BusinessLayer.Communication.API;
-using BusinessLayer.Communication.BO;
 using BusinessLayer.CommonClass;
 using BusinessLayer.Mess.BO;
 using dal;
