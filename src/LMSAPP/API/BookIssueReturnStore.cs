@@ -1,6 +1,3 @@
-using BusinessLayer.RequestCall;
-using BusinessLayer.StoreFactory;
-using BusinessLayer.LMSAPP.DTO;
 using BusinessLayer.LMSAPP.BO;
 using System.Data;
 
@@ -10,7 +7,6 @@ using System.Collections.Generic;
 using System.Web;
 
 using System.Configuration;
-using Razorpay;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 namespace BusinessLayer.LMSAPP.API
 {
     using BusinessLayer.LMSAPP.BO;
-    using BusinessLayer.LMSAPP.DAO;
     using Newtonsoft.Json;
     using System;
     using System.Data;
@@ -14,7 +13,6 @@ namespace BusinessLayer.LMSAPP.API
     using System.Security.Cryptography;
     using dal;
     using System.Data.SqlClient;
-    using Razorpay.Api;
     using System.Reflection;
     using System.Configuration;
 

@@ -249,6 +249,13 @@ namespace BusinessLayer.LMSAPP.BO
         /// </summary>
         public List<BarcodeList> Barcode { get; set; }
         public List<PrintedBookBarcodeList> PrintedBookBarcodeList { get; set; }
+        public String ProjectName { get; set; }
+        public int StatusID { get; set; }
+        public string StatusName { get; set; }
+        public string FromDate { get; set; }
+        public string ToDate { get; set; }
+        public long BookIssueBranchId { get; set; }
+        public long BookIssueSchoolId { get; set; }
         #endregion Public Properties
     }
 
@@ -382,6 +389,38 @@ namespace BusinessLayer.LMSAPP.BO
         public string ProjectMonth { get; set; }
         public string ProjectYear { get; set; }
         public string ProjectAccessionNo { get; set; }
+        #endregion Public Properties
+    }
+    /// <summary>
+    /// A CD item record; its fields mirror the CD-prefixed fields on BookMaster.
+    /// </summary>
+    public class CDList
+    {
+        #region Public Properties
+        public long CDId { get; set; }
+        public String CDName { get; set; }
+        public String CDPrice { get; set; }
+        public String CDEditor { get; set; }
+        public String CDPublisher { get; set; }
+        public String CDEdition { get; set; }
+        public long CDQuantity { get; set; }
+        public String CreatedOnDate { get; set; }
+        public long VendorId { get; set; }
+        public string VendorName { get; set; }
+        public String pages { get; set; }
+        public string CDTimePeriod { get; set; }
+        public string CDVolume { get; set; }
+        public string CDBillNo { get; set; }
+        public string CDBillDate { get; set; }
+        public string CDSubscriptionNo { get; set; }
+        public string CDSubject { get; set; }
+        public string CDEmail { get; set; }
+        public string CDPhoneNo { get; set; }
+        public string CDFromDate { get; set; }
+        public string CDToDate { get; set; }
+        public string CDMonth { get; set; }
+        public string CDYear { get; set; }
+        public string CDAccessionNo { get; set; }
         #endregion Public Properties
     }
     /// <summary>

@@ -7,7 +7,6 @@ using System.Data;
 using dal;
 using System.Collections;
 using System.Configuration;
-using BusinessLayer.Common;
 using System.Security.Cryptography;
 using BusinessLayer.CommonClass;
 using BusinessLayer.StockInventory.BO;
