@@ -1,4 +1,3 @@
-using BusinessLayer.Common;
 using BusinessLayer.GATEPASS.BO;
 using dal;
 using System;

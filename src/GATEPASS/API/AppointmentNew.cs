@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using BusinessLayer.Common;
 using System.Data;
 using dal;
 using BusinessLayer.GATEPASS.BO;
 using System.Collections;
 using System.Web;
-using BusinessLayer.GATEPASS.HTO;
 
 
 namespace BusinessLayer.GATEPASS.API

@@ -1,8 +1,6 @@
-using BusinessLayer.BO.API;
 using BusinessLayer.CommonClass;
 using BusinessLayer.GATEPASS.BO;
 using Newtonsoft.Json.Linq;
-using Razorpay.Api;
 using System;
 using System.Collections;
 using System.Collections.Generic;

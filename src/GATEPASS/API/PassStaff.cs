@@ -1,7 +1,5 @@
-using BusinessLayer.BO.API;
 using BusinessLayer.CommonClass;
 using BusinessLayer.GATEPASS.BO;
-using Cabin.BL;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -603,6 +603,13 @@ namespace BusinessLayer.GATEPASS.BO
         public string AdmissionNumber { get; set; }
     }
 
+    public class ResponseHostelStudentGuardian
+    {
+        public List<HostelStudentGuardian> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+    }
+
 
 
 }
