@@ -24,12 +24,12 @@ namespace dal
             this.connectionString = new MySqlConnectionStringBuilder(connectionString) { AllowUserVariables = true }.ConnectionString;
         }
 
-        public void ExecuteDataSet(CommandType commandType, string procedureName, DataSet dataSet, string[] tableNames, SpParameters parameters)
+        public int ExecuteDataSet(CommandType commandType, string procedureName, DataSet dataSet, string[] tableNames, SpParameters parameters)
         {
-            Run(procedureName, parameters, command =>
+            return Run(procedureName, parameters, command =>
             {
                 DataSet filled = new DataSet();
-                new MySqlDataAdapter(command).Fill(filled);
+                int rows = new MySqlDataAdapter(command).Fill(filled);
                 for (int i = 0; filled.Tables.Count > 0; i++)
                 {
                     DataTable table = filled.Tables[0];
@@ -38,7 +38,7 @@ namespace dal
                     table.TableName = dataSet.Tables.Contains(name) ? "Table" + dataSet.Tables.Count : name;
                     dataSet.Tables.Add(table);
                 }
-                return 0;
+                return rows;
             });
         }
 

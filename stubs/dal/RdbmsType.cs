@@ -7,6 +7,7 @@ namespace dal
         MSSQL, MSSql, MSSqlServer, MicroSoftSql, MsSQL, MsSql, MsSqlServer, Mssql, msSql, mssql,
         SQL, SQLClient, SQLOleDB, SQLSERVER, SQLServer, SQlServer, Sql, SqlClient, SqlServer,
         SqlSever, Sqlserver, Sqlsvr, sqlServer,
-        MySQL, MySql, MySqlDB, PgSql, PostgreSQL, Postgres
+        MySQL, MySql, MySqlDB, PgSql, PostgreSQL, Postgres,
+        SQL_SERVER, SqlServer2005
     }
 }

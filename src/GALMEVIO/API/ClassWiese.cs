@@ -6,7 +6,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Web;
 using Newtonsoft.Json;
-using BusinessLayer.GALMEVIO.BO.NotifyMessage;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using dal;

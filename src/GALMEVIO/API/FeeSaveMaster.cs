@@ -1,5 +1,4 @@
 using BusinessLayer.CommonClass;
-using BusinessLayer.Error;
 using BusinessLayer.GALMEVIO.BO;
 using dal;
 using System;

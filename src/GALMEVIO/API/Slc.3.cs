@@ -12,7 +12,6 @@ namespace BusinessLayer.GALMEVIO.API
 {
     public partial class Slc
     {
-        public List<SlcList> objSlcList { get; set; }
         /// <summary>
         /// Lists leaving certificates for a branch and class between two dates through
         /// dbo.GetSlcReport. Any failure is returned as response code "0" with the exception

@@ -15,7 +15,7 @@ namespace BusinessLayer.GALMEVIO.API
     /// Data access for security-deposit cheques. Each method calls one stored procedure and wraps
     /// its first result table as JSON in a ResponseSlcBO.
     /// </summary>
-    public class Slc
+    public partial class Slc
     {
         /// <summary>
         /// Saves or clears a student's security cheque details depending on objSlcBO.Action, and

@@ -1,7 +1,4 @@
 using BusinessLayer.GALMEVIO.BO;
-using BusinessLayer.GALMEVIO.BOFactory;
-using BusinessLayer.GALMEVIO.ListBO;
-using BusinessLayer.GALMEVIO.ListBOFactory;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +9,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Web;
 using BusinessLayer.CommonClass;
-using BusinessLayer.ADMIN.Security.CP;
 using System.Globalization;
 using System.Data.SqlTypes;
-using BusinessLayer.GALMEVIO.Utilities;
 using Newtonsoft.Json;
-using BusinessLayer.GALMEVIO.ListBO.GroupWiseAMT;
-using BusinessLayer.AppicationFile.Security.CP.ConfigSetup;
 
 namespace BusinessLayer.GALMEVIO.API
 {

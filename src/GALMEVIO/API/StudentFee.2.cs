@@ -15,13 +15,8 @@ namespace BusinessLayer.GALMEVIO.API
     /// through stored procedures. Failures come back as responseCode "0" with the exception message
     /// rather than being thrown.
     /// </summary>
-    public class StudentFee
+    public partial class StudentFee
     {
-        public List<StudentFeeList> objStudentFeeList { get; set; }
-        public List<PayableList> objPayableList { get; set; }
-        public List<ParticularStudentRecordList> objParticularStudentRecordList { get; set; }
-        public List<ParticularStudentLedgerList> objParticularStudentLedgerList { get; set; }
-        public List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList { get; set; }
         public ResponseStudentFeeBO GetParticularStudentRecordWithoutHead(StudentFeeBO objStudentFeeBO)
         {
             ResponseStudentFeeBO objResponse = new ResponseStudentFeeBO();

@@ -14,17 +14,8 @@ namespace BusinessLayer.GALMEVIO.API
     /// Loads one student's fee picture from a single stored procedure call and exposes the five
     /// result sets as lists that are rebuilt on every call.
     /// </summary>
-    public class StudentFee
+    public partial class StudentFee
     {
-        /// <summary>
-        /// These list properties are replaced on each lookup, so a shared instance only holds the
-        /// results of the latest call.
-        /// </summary>
-        public List<StudentFeeList> objStudentFeeList { get; set; }
-        public List<PayableList> objPayableList { get; set; }
-        public List<ParticularStudentRecordList> objParticularStudentRecordList { get; set; }
-        public List<ParticularStudentLedgerList> objParticularStudentLedgerList { get; set; }
-        public List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList { get; set; }
 
         #region GetParticularStudentRecord With Admission number and checking button
         /// <summary>

@@ -2,6 +2,14 @@ using System.Collections.Generic;
 
 namespace BusinessLayer.GALMEVIO.BO
 {
+    public class TenderCompanyRegistrationBO
+    {
+        public string Action { get; set; }
+        public List<TenderCompanyRegistrationList> tenderCompanyRegistrationList { get; set; }
+        public string Status { get; set; }
+        public int CompanyId { get; set; }
+    }
+
     /// <summary>
     /// Response envelope for tender company registration results; responseObject holds
     /// TenderCompanyRegistrationBO items, not the TenderCompanyRegistrationList rows declared
