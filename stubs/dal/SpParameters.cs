@@ -23,14 +23,14 @@ namespace dal
 
         public SpParameters(RdbmsType rdbmsType) { }
 
-        public void Add(string name, DbType dbType, object value = null, ParameterDirection Direction = ParameterDirection.Input)
+        public void Add(string ParamName, DbType DataType, object Value = null, ParameterDirection Direction = ParameterDirection.Input)
         {
-            Items.Add(new Parameter { Name = name, Value = value, Direction = Direction });
+            Items.Add(new Parameter { Name = ParamName, Value = Value, Direction = Direction });
         }
 
-        public void AddSQL(string name, SqlDbType sqlDbType, object value = null, ParameterDirection Direction = ParameterDirection.Input)
+        public void AddSQL(string ParamName, SqlDbType DataType, object Value = null, ParameterDirection Direction = ParameterDirection.Input)
         {
-            Items.Add(new Parameter { Name = name, Value = value, Direction = Direction, Structured = sqlDbType == SqlDbType.Structured });
+            Items.Add(new Parameter { Name = ParamName, Value = Value, Direction = Direction, Structured = DataType == SqlDbType.Structured });
         }
 
         public object GetOutputParamValue(string name)

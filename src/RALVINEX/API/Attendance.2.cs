@@ -2,7 +2,6 @@ using BusinessLayer.CommonClass;
 using BusinessLayer.RALVINEX.BO;
 using dal;
 using Newtonsoft.Json;
-using PTCSMS.Monilink;
 using System;
 using System.Collections;
 using System.Collections.Generic;

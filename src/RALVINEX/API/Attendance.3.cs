@@ -4,7 +4,6 @@ using System.Collections;
 using System.Web;
 using System.Collections.Generic;
 using System.Diagnostics;
-using BusinessLayer.CommonCls;
 using Newtonsoft.Json;
 using System.Linq;
 using BusinessLayer.RALVINEX.BO;
@@ -81,7 +80,7 @@ namespace BusinessLayer.RALVINEX.API
                     objStudentAttendanceRecord.MobileNo2,
                     objStudentAttendanceRecord.usedApp,
                     objStudentAttendanceRecord.UsedSMS,
-                    objStudentAttendanceRecord.RALVINEX,
+                    objStudentAttendanceRecord.PTCSMS,
                     objStudentAttendanceRecord.Persent,
                     objStudentAttendanceRecord.Absent,
                     objStudentAttendanceRecord.Holiday,
@@ -178,7 +177,7 @@ namespace BusinessLayer.RALVINEX.API
                                 MobileNo2 = Convert.ToString(dr["MobileNo2"]),
                                 usedApp = Convert.ToString(dr["UsedApp"]),
                                 UsedSMS = Convert.ToString(dr["UsedSMS"]),
-                                RALVINEX = Convert.ToString(dr["RALVINEX"]),
+                                PTCSMS = Convert.ToString(dr["RALVINEX"]),
                                 RollNo = Convert.ToInt32(dr["RollNo"]),
                                 AdmissionNumber = Convert.ToString(dr["AdmissionNumber"]),
                                 SentSMS = Convert.ToString(dr["SentSMS"]),
@@ -322,7 +321,7 @@ namespace BusinessLayer.RALVINEX.API
                            objStudentAttendanceRecord.MobileNo2,
                            objStudentAttendanceRecord.usedApp,
                            objStudentAttendanceRecord.UsedSMS,
-                           objStudentAttendanceRecord.RALVINEX,
+                           objStudentAttendanceRecord.PTCSMS,
                            objStudentAttendanceRecord.Persent,
                            objStudentAttendanceRecord.Absent,
                            objStudentAttendanceRecord.Holiday,
@@ -357,7 +356,7 @@ namespace BusinessLayer.RALVINEX.API
                        objStudentAttendanceRecord.MobileNo2,
                        objStudentAttendanceRecord.usedApp,
                        objStudentAttendanceRecord.UsedSMS,
-                       objStudentAttendanceRecord.RALVINEX,
+                       objStudentAttendanceRecord.PTCSMS,
                        objStudentAttendanceRecord.Persent,
                        objStudentAttendanceRecord.Absent,
                        objStudentAttendanceRecord.Holiday,
@@ -402,9 +401,9 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objExe.ExecuteDBQuery(CommandType.StoredProcedure, "RALVINEX.UpdateAttendanceSMSandNotificationSetting", spParam);
                 string code = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
-                string message = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
+                string rMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 objResponse.responseCode = code;
-                objResponse.responseMessage = message;
+                objResponse.responseMessage = rMessage;
                 objResponse.responseObject = null;
             }
             catch (Exception ex)
@@ -676,7 +675,7 @@ namespace BusinessLayer.RALVINEX.API
                        objStudentAttendanceRecord.MobileNo2,
                        objStudentAttendanceRecord.usedApp,
                        objStudentAttendanceRecord.UsedSMS,
-                       objStudentAttendanceRecord.RALVINEX,
+                       objStudentAttendanceRecord.PTCSMS,
                        objStudentAttendanceRecord.Persent,
                        objStudentAttendanceRecord.Absent,
                        objStudentAttendanceRecord.Holiday,

@@ -73,7 +73,7 @@ namespace BusinessLayer.RALVINEX.API
                     // empty on save. RollNo is stored in the column named "RoleNo".
                     dtStudentAttendance.Rows.Add(row.StudentId, row.StudentName, row.FatherName, row.RollNo,
                         row.EnrollmentNo, row.ClassName, row.ClassId, row.SectionName, row.SectionId, row.MobileNo1,
-                        row.MobileNo2, row.usedApp, row.UsedSMS, row.RALVINEX, row.Persent, row.Absent, row.Holiday, row.Leave, row.LeaveResion,
+                        row.MobileNo2, row.usedApp, row.UsedSMS, row.PTCSMS, row.Persent, row.Absent, row.Holiday, row.Leave, row.LeaveResion,
                         row.Message, row.SentMessageTemplate, row.Title, "", row.SentSMS, row.SentNotification, "",
                         row.GameLeave, row.SummerVacation, row.Pending);
                 }
@@ -225,7 +225,7 @@ namespace BusinessLayer.RALVINEX.API
                                 MobileNo2 = Convert.ToString(dr1["MobileNo2"]),
                                 usedApp = Convert.ToString(dr1["UsedApp"]),
                                 UsedSMS = Convert.ToString(dr1["UsedSMS"]),
-                                RALVINEX = Convert.ToString(dr1["RALVINEX"]),
+                                PTCSMS = Convert.ToString(dr1["RALVINEX"]),
                                 RollNo = Convert.ToInt32(dr1["RollNo"]),
                                 EnrollmentNo = Convert.ToString(dr1["EnrollmentNo"]),
                                 SentSMS = Convert.ToString(dr1["SentSMS"]),
@@ -371,7 +371,7 @@ namespace BusinessLayer.RALVINEX.API
                                 MobileNo2 = Convert.ToString(dr1["MobileNo2"]),
                                 usedApp = Convert.ToString(dr1["UsedApp"]),
                                 UsedSMS = Convert.ToString(dr1["UsedSMS"]),
-                                RALVINEX = Convert.ToString(dr1["RALVINEX"]),
+                                PTCSMS = Convert.ToString(dr1["RALVINEX"]),
                                 RollNo = dr1["RollNo"] == DBNull.Value || dr1["RollNo"] == null ? 0 : Convert.ToInt32(dr1["RollNo"].ToString()),
                                 AdmissionNumber = Convert.ToString(dr1["AdmissionNumber"]),
 

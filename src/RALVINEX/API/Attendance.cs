@@ -1,6 +1,5 @@
 using BusinessLayer.RALVINEX.BO;
 using dal;
-using Razorpay.Api;
 using System;
 using System.Collections;
 using System.Collections.Generic;

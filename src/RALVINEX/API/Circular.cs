@@ -6,7 +6,6 @@ using System.Collections;
 using System.Linq;
 using System.Web.UI.WebControls;
 using System.Data;
-using BusinessLayer.NUtility;
 using System.Web;
 using System.Diagnostics;
 using dal;

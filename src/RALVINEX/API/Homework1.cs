@@ -1,6 +1,5 @@
 using BusinessLayer.CommonClass;
 using BusinessLayer.RALVINEX.BO;
-using DLL.StoreProcedure;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -189,7 +189,7 @@ namespace BusinessLayer.RALVINEX.API
                                 MobileNo2 = Convert.ToString(row["MobileNo2"]),
                                 usedApp = Convert.ToString(row["usedApp"]),
                                 UsedSMS = Convert.ToString(row["UsedSMS"]),
-                                RALVINEX = Convert.ToString(row["RALVINEX"]),
+                                PTCSMS = Convert.ToString(row["RALVINEX"]),
                                 rollNo = Convert.ToInt32(row["rollNo"]),
                                 EnrollmentNo = Convert.ToString(row["EnrollmentNo"])
                             });
@@ -382,7 +382,7 @@ namespace BusinessLayer.RALVINEX.API
             data.Columns.Add("Title");
             foreach (StudentList studentDT in objIE.studentListView)
             {
-                data.Rows.Add(studentDT.studentId, studentDT.StudentName, studentDT.fatherName, studentDT.rollNo, studentDT.EnrollmentNo, studentDT.ClassName, studentDT.classId, studentDT.SectionName, studentDT.sectionId, studentDT.MobileNo1, studentDT.MobileNo2, studentDT.usedApp, studentDT.UsedSMS, studentDT.RALVINEX, studentDT.message, studentDT.sentMessageTemplate, "", "", "", "", "", "", studentDT.Title);
+                data.Rows.Add(studentDT.studentId, studentDT.StudentName, studentDT.fatherName, studentDT.rollNo, studentDT.EnrollmentNo, studentDT.ClassName, studentDT.classId, studentDT.SectionName, studentDT.sectionId, studentDT.MobileNo1, studentDT.MobileNo2, studentDT.usedApp, studentDT.UsedSMS, studentDT.PTCSMS, studentDT.message, studentDT.sentMessageTemplate, "", "", "", "", "", "", studentDT.Title);
             }
             return data;
         }

@@ -6,7 +6,6 @@ using BusinessLayer.RALVINEX.BO;
 
 using dal;
 using BusinessLayer.CommonClass;
-using BusinessLayer.RALVINEX.ClientObject;
 using System.Collections;
 using System.Web;
 

@@ -6,14 +6,12 @@ using dal;
 using System.Collections;
 using System.Configuration;
 using System.Web;
-using BusinessLayer.RALVINEX.Common;
 
 namespace BusinessLayer.RALVINEX.API
 {
-    public class MultipleTypeFile
+    public partial class MultipleTypeFile
     {
 
-        public List<FileGroupList> fileGrupList { get; set; }
         /// <summary>
         /// Returns files matching one filter mode chosen by ActionResult, with reply counts per
         /// file. The result is always a response object and never an exception: any failure comes

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BusinessLayer.RALVINEX.API
 {
-    public class MultipleTypeFile
+    public partial class MultipleTypeFile
     {
         /// <summary>
         /// Returns homework-sent rows for one branch, class and section between two dates; no

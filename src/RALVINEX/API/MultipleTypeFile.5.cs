@@ -10,9 +10,8 @@ using dal;
 
 namespace BusinessLayer.RALVINEX.API
 {
-    public class MultipleTypeFile
+    public partial class MultipleTypeFile
     {
-        public List<FileStudentList> fileStudentList { get; set; }
         public ResponseMultiTypeFileBO SaveMultipleTypeFile2(MultiTypeFileBO objMultiTypeFileBO)
         {
             ResponseMultiTypeFileBO res = new ResponseMultiTypeFileBO();
@@ -388,7 +387,6 @@ namespace BusinessLayer.RALVINEX.API
 
 
 
-        public List<FileGroupList> fileGrupList { get; set; }
         public ResponseMultiTypeFileBO GetFileinGroup(MultiTypeFileBO objMTF)
         {
             ResponseMultiTypeFileBO res = new ResponseMultiTypeFileBO();

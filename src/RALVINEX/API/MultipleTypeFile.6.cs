@@ -16,13 +16,8 @@ namespace BusinessLayer.RALVINEX.API
     /// two list properties below are replaced on each successful call. An instance shared across
     /// calls therefore keeps only the result of the latest call.
     /// </summary>
-    public class MultipleTypeFile
+    public partial class MultipleTypeFile
     {
-        /// <summary>
-        /// Filled only by GetFileStudentHistory. It stays at its previous value when a call returns
-        /// no rows or fails.
-        /// </summary>
-        public List<FileStudentList> fileStudentList { get; set; }
         /// <summary>
         /// Filled by every method except GetFileStudentHistory, and only when the procedure returns
         /// code "1" with at least one row.

@@ -13,7 +13,6 @@ namespace BusinessLayer.RALVINEX.API
 {
     public partial class MultipleTypeFile
     {
-        public List<FileStudentList> fileStudentList { get; set; }
         /// <summary>
         /// Sets the active flag of a file for the listed student file history entries and returns
         /// the rows the procedure sends back. On any exception the response carries code "0", the

@@ -14,13 +14,8 @@ namespace BusinessLayer.RALVINEX.API
     /// FileGroupList. Both methods also store the mapped rows in fileGrupList, so one instance
     /// keeps the list from its most recent successful call.
     /// </summary>
-    public class MultipleTypeFile
+    public partial class MultipleTypeFile
     {
-        /// <summary>
-        /// Only replaced when a call returns RCode "1" with at least one row. Otherwise it keeps
-        /// whatever an earlier call on this instance left in it, or stays null.
-        /// </summary>
-        public List<FileGroupList> fileGrupList { get; set; }
 
 
         public ResponseMultiTypeFileBO GetMultimediaFileInGroup(MultiTypeFileBO objMTF)

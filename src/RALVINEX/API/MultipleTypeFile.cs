@@ -15,9 +15,6 @@ using BusinessLayer.RALVINEX.API;
 using dal;
 using System.Data;
 using BusinessLayer.RALVINEX.BO;
-using static BusinessLayer.RALVINEX.Controller.SendSMS;
-using static BusinessLayer.RALVINEX.Controller.BranchComposeSMS;
-using BusinessLayer.RALVINEX.Controller;
 using System.Data.SqlClient;
 
 

@@ -9,7 +9,6 @@ using dal;
 using System.Data;
 using System.Collections;
 using BusinessLayer.CommonClass;
-using BusinessLayer.RALVINEX.ADO;
 
 namespace BusinessLayer.RALVINEX.API
 {
