@@ -2,14 +2,9 @@ using dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using BusinessLayer.BO.CoreBO;
 using System.Collections;
 using System.Data.Common;
-using BusinessLayer.Common;
-using BusinessLayer.SqlFunction;
 using BusinessLayer.Parent.BO;
-using BusinessLayer.BO.CommonBO;
-using Razorpay.Api;
 namespace BusinessLayer.Parent.API
 {
     /// <summary>

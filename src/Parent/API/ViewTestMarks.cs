@@ -5,9 +5,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Collections;
 using System.Data.Common;
-using BusinessLayer.SqlFunction;
 using BusinessLayer.Parent.BO;
-using BusinessLayer.BO.CommonBO;
 namespace BusinessLayer.Parent.API
 {
     /// <summary>

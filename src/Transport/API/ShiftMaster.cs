@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Web;
-using BusinessLayer.Admission.BO;
 using BusinessLayer.CommonClass;
 using BusinessLayer.HR.BO;
 using BusinessLayer.Transport.BO;

@@ -1,5 +1,4 @@
 using BusinessLayer.Transport.BO;
-using BusinessLayer.Transport.DAO;
 using dal;
 using Newtonsoft.Json;
 using System;
@@ -13,7 +12,6 @@ using System.Web.UI;
 using System.Collections;
 
 using BusinessLayer.CommonClass;
-using BusinessLayer.Subjects.BO;
 using BusinessLayer.Transport;
 
 namespace BusinessLayer.Transport.API

@@ -1,5 +1,4 @@
 using BusinessLayer.Transport.BO;
-using BusinessLayer.Transport.DAO;
 using dal;
 using Newtonsoft.Json;
 using System;
@@ -12,7 +11,6 @@ using System.Web.UI;
 using System.Collections;
 
 using BusinessLayer.CommonClass;
-using BusinessLayer.Subjects.BO;
 using BusinessLayer.Transport;
 
 namespace BusinessLayer.Transport.API

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Web;
-using Razorpay.Api;
-using Utility = Razorpay.Api.Utility;
 using static BusinessLayer.CommonClass.CommonMethods;
 
 namespace BusinessLayer.Transport.API
@@ -43,7 +41,7 @@ namespace BusinessLayer.Transport.API
         /// Holds the list mapped by the most recent call on this instance. Each method replaces it
         /// before reading results, so it only reflects the last call.
         /// </summary>
-        public List<TransportMasterList> objTransportMasterList { get; set; }
+        public List<TransportListForAdmin> objTransportMasterList { get; set; }
         /// <summary>
         /// The Action value picks the parameter set: "get" lists records for a company and branch,
         /// "changestatus" sets IsActive on one record, "update" edits the record given by
@@ -222,7 +220,7 @@ namespace BusinessLayer.Transport.API
 
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.AddUpdateGetTransportMaster",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportMasterList>();
+                objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)
@@ -238,7 +236,7 @@ namespace BusinessLayer.Transport.API
                             // therefore be non-null in every returned row. Dates are formatted
                             // back to dd-MM-yyyy, or an empty string when null, which matches the
                             // format the save path accepts.
-                            objTransportMasterList.Add(new TransportMasterList
+                            objTransportMasterList.Add(new TransportListForAdmin
                             {
                                 BranchId = Convert.ToInt32(dataRow["BranchId"]),
                                 BranchName = Convert.ToString(dataRow["BranchName"]),
@@ -340,7 +338,7 @@ namespace BusinessLayer.Transport.API
 
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTerminalNameTransportWise",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportMasterList>();
+                objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)
@@ -351,7 +349,7 @@ namespace BusinessLayer.Transport.API
                         {
                             // TerminalId and RouteMasterId must be non-null in every returned row,
                             // or Convert.ToInt32 throws.
-                            objTransportMasterList.Add(new TransportMasterList
+                            objTransportMasterList.Add(new TransportListForAdmin
                             {
                                 TerminalId = Convert.ToInt32(dataRow["TerminalId"]),
                                 TerminalName = Convert.ToString(dataRow["TerminalName"]),
@@ -441,7 +439,7 @@ namespace BusinessLayer.Transport.API
                 // apply to the listed students and months.
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.StudentTransportFeeSettingProc",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportMasterList>();
+                objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)
@@ -452,7 +450,7 @@ namespace BusinessLayer.Transport.API
                         {
                             // The returned rows hold only TerminalId and TerminalName, and
                             // TerminalId must be non-null in each row.
-                            objTransportMasterList.Add(new TransportMasterList
+                            objTransportMasterList.Add(new TransportListForAdmin
                             {
                                 TerminalId = Convert.ToInt32(dataRow["TerminalId"]),
                                 TerminalName = Convert.ToString(dataRow["TerminalName"])

@@ -27,4 +27,27 @@ namespace BusinessLayer.Transport.BO
         public string responseMessage { get; set; }
         public int RecordCount { get; set; }
     }
+
+    /// <summary>
+    /// A terminal not yet on the route, with its fee.
+    /// </summary>
+    public class RouteUnAssignTerminalList
+    {
+        public int TerminalMasterId { get; set; }
+        public string TerminalName { get; set; }
+        public string IsActive { get; set; }
+        public double FeeAmount { get; set; }
+    }
+
+    /// <summary>
+    /// A terminal assigned to the route: Id is the assignment row.
+    /// </summary>
+    public class RouteAssignTerminalList
+    {
+        public int Id { get; set; }
+        public int TerminalMasterId { get; set; }
+        public string TerminalName { get; set; }
+        public string IsActive { get; set; }
+        public double FeeAmount { get; set; }
+    }
 }
