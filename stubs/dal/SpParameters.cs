@@ -23,6 +23,8 @@ namespace dal
 
         public SpParameters(RdbmsType rdbmsType) { }
 
+        public SpParameters(RdbmsType rdbmsType, object[] values) { }
+
         public void Add(string name, DbType dbType, object value = null, ParameterDirection Direction = ParameterDirection.Input)
         {
             Items.Add(new Parameter { Name = name, Value = value, Direction = Direction });

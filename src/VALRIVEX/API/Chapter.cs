@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Diagnostics;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.DAL;
 using dal;
 using System.Web;
 using System.Collections.Generic;

@@ -3,13 +3,10 @@ using System.Data;
 using System.Collections;
 using System.Diagnostics;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.DAL;
 using dal;
 using System.Web;
 using System.Collections.Generic;
 using BusinessLayer.SuperAdmin.BO;
-using BusinessLayer.Administrator.BO;
-using BusinessLayer.Common;
 using BusinessLayer.CommonClass;
 
 namespace BusinessLayer.VALRIVEX.API

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Diagnostics;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.DAL;
 using dal;
 using System.Web;
 using System.Collections.Generic;
@@ -40,6 +39,10 @@ namespace BusinessLayer.VALRIVEX.API
         /// from each call is reliable.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.Common> objCommonList { get; set; }
+        /// <summary>
+        /// The database kind that a derived class builds its SpParameters for.
+        /// </summary>
+        protected RdbmsType RDBMSType { get { return RdbmsType.SqlServer; } }
         /// <summary>
         /// Passing a CountryID narrows the result to that country, depending on how the procedure
         /// handles it. Rows are mapped only when exactly one result set comes back.

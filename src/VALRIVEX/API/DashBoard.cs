@@ -78,8 +78,8 @@ namespace BusinessLayer.VALRIVEX.API
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
                 objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 // Tables.Count > 0 does not guarantee three tables. Indexing [1] or [2] on a
                 // shorter set throws and ends in the catch with code 0.
                 if (objDs != null && objDs.Tables.Count > 0)
@@ -196,8 +196,8 @@ namespace BusinessLayer.VALRIVEX.API
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
                 objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     // Expired exams are loaded before the count rows that reference them.
@@ -305,8 +305,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
                 // These exam fields are cleared but not filled by the menu query.
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -411,8 +411,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
                 List<AdvertisementList> TopAdsLst = new List<AdvertisementList>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -532,8 +532,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
                 List<AdvertisementList> TopAdsLst = new List<AdvertisementList>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -704,8 +704,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Menu> menu = new List<Menu>();
                 List<Menu> menuLst = new List<Menu>();
                 List<Category> categoryLst = new List<Category>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -883,8 +883,8 @@ namespace BusinessLayer.VALRIVEX.API
                 // The list is created twice in a row. Only the second instance is used.
                 objDashboardList = new List<BO.Dashboard>();
                 objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[2] != null)
@@ -1815,8 +1815,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Menu> menu = new List<Menu>();
                 List<Menu> menuLst = new List<Menu>();
                 List<Category> categoryLst = new List<Category>();
-                objExamList = new List<Exam>();
-                objExamExpiredList = new List<Exam>();
+                objExamList = new List<BO.Exam>();
+                objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Web;
-using USP;
 using BusinessLayer.CommonClass;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Web;
-using static BusinessLayer.Enums.ENUM;
 
 namespace BusinessLayer.VALRIVEX.API
 {

@@ -7,7 +7,6 @@ using dal;
 using System.Data;
 using System.Diagnostics;
 using BusinessLayer.CommonClass;
-using BusinessLayer.Common;
 
 namespace BusinessLayer.VALRIVEX.API
 {

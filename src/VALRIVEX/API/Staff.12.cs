@@ -8,7 +8,6 @@ using dal;
 using BusinessLayer.VALRIVEX.BO;
 using System.Diagnostics;
 using System.Globalization;
-using Razorpay.Api;
 using Newtonsoft.Json;
 namespace BusinessLayer.VALRIVEX.API
 {

@@ -221,7 +221,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataTable Tabletype = new DataTable();
                 Tabletype.Columns.Add("BranchId");
 
-                foreach (BranchMaster item in objStaff.BranchMasterList)
+                foreach (BusinessLayer.SuperAdmin.BO.BranchMaster item in objStaff.BranchMasterList)
                 {
                     Tabletype.Rows.Add(item.BranchId);
                 }

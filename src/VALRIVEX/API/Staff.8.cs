@@ -6,13 +6,8 @@ using System.Web;
 using BusinessLayer.SuperAdmin.BO;
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Staff : Common
+    public partial class Staff : Common
     {
-        /// <summary>
-        /// This field is replaced with a new list at the start of each read method. It holds only
-        /// the result of the most recent call on this instance.
-        /// </summary>
-        private List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList { get; set; }
         /// <summary>
         /// Lists staff with their branches and app access types attached. Branch names are joined
         /// with "&lt;BR&gt;" and user types with commas, for display.

@@ -15,7 +15,7 @@ using Newtonsoft.Json;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Staff : Common
+    public partial class Staff : Common
     {
         private static Staff staff;
         /// <summary>

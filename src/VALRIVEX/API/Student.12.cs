@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Student:Common
+    public partial class Student:Common
     {
 
         public Student()
@@ -14,7 +14,6 @@ namespace BusinessLayer.VALRIVEX.API
         }
         #region Properties
 
-        private List<BO.Student> objStudentList { get; set; }
 
         #endregion
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Web;
-using static BusinessLayer.VALRIVEX.BO.ResponseRazorpay;
 
 
 namespace BusinessLayer.VALRIVEX.API

@@ -14,17 +14,10 @@ namespace BusinessLayer.VALRIVEX.API
     /// Student operations backed by stored procedures. Every method reports the procedure's Rcode
     /// and Rmessage, or code "0" with the exception message on failure.
     /// </summary>
-    public class Student : Common
+    public partial class Student : Common
     {
-        /// <summary>
-        /// These lists are rebuilt on every call, so the instance keeps only the last call's
-        /// result. Sharing one instance across concurrent calls would mix results.
-        /// </summary>
-        private List<BO.Student> objStudentList { get; set; }
-        private List<StudentSubjectList> objStudentSubjectList { get; set; }
 
         public List<MealList> objMealList { get; set; }
-        public List<studentprofiledetails> objStudentList2 { get; set; }
 
         /// <summary>
         /// Lists students filtered by class, section, branch, school, student and an optional

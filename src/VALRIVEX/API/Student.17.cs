@@ -1,7 +1,6 @@
 using BusinessLayer.CommonClass;
 using BusinessLayer.VALRIVEX.BO;
 using dal;
-using Razorpay.Api;
 using System;
 using System.Collections;
 using System.Collections.Generic;

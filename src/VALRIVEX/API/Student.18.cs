@@ -8,12 +8,10 @@ using dal;
 using System.Diagnostics;
 using BusinessLayer.VALRIVEX.BO;
 using System.Data.SqlClient;
-using BusinessLayer.MISC;
 using Newtonsoft.Json;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 
-using Razorpay.Api;
 using System.Web.UI;
 using BusinessLayer.CommonClass;
 

@@ -1,5 +1,4 @@
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.DAO;
 using dal;
 using System;
 using System.Collections;

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Web;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.Util;
 using dal;
 using Newtonsoft.Json;
 using System.Configuration;

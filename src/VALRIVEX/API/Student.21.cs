@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using BusinessLayer.VALRIVEX.BO;
 using dal;
-using BusinessLayer.Common;
 using System.Diagnostics;
 using System.Web;
 using System.Collections;

@@ -25,14 +25,12 @@ using System.Data.SqlClient;
 
 using System.Web.UI.WebControls;
 
-using BusinessLayer.AttendanceZENRATIA.BO;
 using static dal.CommandExecutor;
 using Newtonsoft.Json;
-using BusinessLayer.VALRIVEX.BO.HR;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public partial class Student : BusinessLayer.IApplication.API.Common
+    public partial class Student : Common
     {
         #region Student Master ZENRATIA
 

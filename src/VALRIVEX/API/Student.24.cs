@@ -6,19 +6,15 @@ using System.Web;
 using System.Globalization;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Web.Http;
 using BusinessLayer.CommonClass;
 using System.Resources;
 using System.Diagnostics;
 using Newtonsoft.Json;
-using Razorpay.Api;
 using System.Security.Cryptography;
 using System.Transactions;
 
 using BusinessLayer.VALRIVEX.BO;
 
-using CRMDashboard.BO.API;
-using CRMDashboard.BO;
 using dal;
 using System.Data.Common;
 
@@ -30,13 +26,8 @@ namespace BusinessLayer.VALRIVEX.API
     /// the output code, message and serialized tables in a ResponseStudent, and it turns any
     /// exception into code "0".
     /// </summary>
-    public class Student : Common
+    public partial class Student : Common
     {
-        /// <summary>
-        /// Each method replaces this list with a new one before filling it. Its contents therefore
-        /// reflect only the most recent call on this instance.
-        /// </summary>
-        private List<VALRIVEX.BO.Student> objStudentList { get; set; }        
 
         public ResponseStudent GetStudentClassWiseStrength(VALRIVEX.BO.Student objStudent)
         {

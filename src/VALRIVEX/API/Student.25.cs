@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
-using Razorpay.Api;
 using System.Net.Http.Headers;
 
 namespace BusinessLayer.VALRIVEX.API

@@ -13,21 +13,14 @@ using dal;
 using static System.Collections.Specialized.BitVector32;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Razorpay.Api;
-using Json = Razorpay.Api.Json;
 using BusinessLayer.VALRIVEX;
 using BusinessLayer.CommonClass;
 
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Student:Common
+    public partial class Student:Common
     {
-        /// <summary>
-        /// This list is an instance field and is rebuilt on every call. Sharing one Student object
-        /// across concurrent calls would let them overwrite each other's list.
-        /// </summary>
-        List<VALRIVEX.BO.Student> objStudentList { get; set; }
         /// <summary>
         /// Counts branches for the school, returning the procedure's first table as JSON.
         /// </summary>

@@ -1,7 +1,5 @@
 using BusinessLayer.CommonClass;
-using BusinessLayer.DataBase;
 using BusinessLayer.VALRIVEX.BO;
-using DataObjects;
 using dal;
 using System;
 using System.Collections;
@@ -18,14 +16,8 @@ namespace BusinessLayer.VALRIVEX.API
     /// ResponseStudent. Exceptions are never thrown to the caller: any exception becomes
     /// responseCode "0" with the exception message and a null responseObject.
     /// </summary>
-    public class Student : BusinessLayer.VALRIVEX.BO.Common
+    public partial class Student : Common
     {
-        /// <summary>
-        /// Rebuilt by each call before it is put into the response, so a caller gets the list from
-        /// its own call only. Sharing one instance across threads would let concurrent calls
-        /// overwrite it.
-        /// </summary>
-        private List<BusinessLayer.VALRIVEX.BO.Student> objStudentList { get; set; }
 
         public ResponseStudent SaveUpdateStudent(BusinessLayer.VALRIVEX.BO.Student objStudent)
         {

@@ -10,13 +10,8 @@ using System.Web;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Student : Common
+    public partial class Student : Common
     {
-        /// <summary>
-        /// This is reassigned on every call, so it only ever holds the result of the latest call on
-        /// this instance.
-        /// </summary>
-        List<BO.Student> objStudentList { get; set; }
         /// <summary>
         /// StudentIdList is passed through as a single string. The procedure is responsible for
         /// splitting it.

@@ -556,6 +556,6 @@ namespace BusinessLayer.VALRIVEX.API
         /// Holds medical detail records for this instance. None of the methods shown here set or
         /// read it.
         /// </summary>
-        public List<StudentMedicalDetails> objStudentMedicalDetails { get; set; }
+        public List<BO.StudentMedicalDetails> objStudentMedicalDetails { get; set; }
     }
 }

@@ -9,7 +9,6 @@ using System.Net.Http;
 using System.Web;
 
 using dal;
-using dal.dto;
 using BusinessLayer.VALRIVEX.BO;
 
 using System.Data.Sql;

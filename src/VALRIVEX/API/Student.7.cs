@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Web;
 using BusinessLayer.CommonClass;
 using BusinessLayer.VALRIVEX.BO;
-using JWTToken;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using dal;

@@ -8,9 +8,8 @@ using System.Data;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Student : Common
+    public partial class Student : Common
     {
-        private List<BusinessLayer.VALRIVEX.BO.Student> objStudentList { get; set; }
         public ResponseStudent GetAdmissionDetailOfStudent(BusinessLayer.VALRIVEX.BO.Student objStudent)
         {
             try

@@ -7,13 +7,12 @@ using System.Web;
 using System.Diagnostics;
 using System.Configuration;
 using BusinessLayer.VALRIVEX.BO;
-using Razorpay.Api;
 using System.Net.Http;
 using Newtonsoft.Json;
 
 namespace BusinessLayer.VALRIVEX.API
 {
-    public class Student : Common
+    public partial class Student : Common
     {
         /// <summary>
         /// This single instance is created on first access through _getInstance and then reused for

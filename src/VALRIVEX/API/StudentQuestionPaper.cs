@@ -71,14 +71,14 @@ namespace BusinessLayer.VALRIVEX.API
                 // This local list, not the property of the same name, is what the response
                 // carries.
                 List<BO.StudentQuestionPaper> objStudentQuestionPaperList = new List<BO.StudentQuestionPaper>();
-                List<Chapter> ChapterList = new List<Chapter>();
+                List<BO.Chapter> ChapterList = new List<BO.Chapter>();
                 // If this check fails, the response still goes out with empty chapter and paper
                 // lists.
                 if (objDataSet != null && objDataSet.Tables.Count > 0 && objDataSet.Tables[0] != null && objDataSet.Tables[1] != null && objDataSet.Tables[2] != null)
                 {
                     foreach (DataRow drChapter in objDataSet.Tables[0].Rows)
                     {
-                        ChapterList.Add(new Chapter()
+                        ChapterList.Add(new BO.Chapter()
                         {
                             ChapterId = Convert.ToInt32(drChapter["ChapterMasterId"]),
                             ChapterName = Convert.ToString(drChapter["ChapterName"]),
@@ -170,14 +170,14 @@ namespace BusinessLayer.VALRIVEX.API
                 string strRmessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
                 List<BO.QuestionPaper> objQuestionPaperList = new List<BO.QuestionPaper>();
                 List<BO.StudentQuestionPaper> objStudentQuestionPaperList = new List<BO.StudentQuestionPaper>();
-                List<Topic> TopicList = new List<Topic>();
+                List<BO.Topic> TopicList = new List<BO.Topic>();
                 if (objDataSet != null && objDataSet.Tables.Count > 0 && objDataSet.Tables[0] != null && objDataSet.Tables[1] != null && objDataSet.Tables[2] != null)
                 {
                     foreach (DataRow drTopic in objDataSet.Tables[0].Rows)
                     {
                         // Each topic row must also carry ChapterName, or the column lookup throws
                         // and the catch returns code "0".
-                        TopicList.Add(new Topic()
+                        TopicList.Add(new BO.Topic()
                         {
                             TopicId = Convert.ToInt32(drTopic["TopicMasterId"]),
                             TopicName = Convert.ToString(drTopic["TopicName"]),

@@ -1,4 +1,3 @@
-using Razorpay.Api;
 using System;
 using System.Collections;
 using System.Collections.Generic;

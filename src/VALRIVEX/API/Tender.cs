@@ -1,7 +1,5 @@
 using System;
-using BusinessLayer.VALRIVEX.API.Bll;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.VALRIVEX.Global.Utility;
 using dal;
 using System.Collections;
 using System.Data;

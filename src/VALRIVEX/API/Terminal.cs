@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
         /// The action comes from objCommon and the ids from objTerminal. Both must be non-null, or
         /// the call returns code "0".
         /// </summary>
-        public ResponseTerminal GetTerminalList(BusinessLayer.VALRIVEX.BO.Terminal objTerminal, Common objCommon)
+        public ResponseTerminal GetTerminalList(BusinessLayer.VALRIVEX.BO.Terminal objTerminal, BO.Common objCommon)
         {
             ResponseTerminal objCommonResponse = new ResponseTerminal();
 

@@ -1,6 +1,5 @@
 using BusinessLayer.CommonClass;
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.ShareData;
 using dal;
 using System;
 using System.Collections;

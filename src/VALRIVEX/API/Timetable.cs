@@ -1,5 +1,4 @@
 using BusinessLayer.VALRIVEX.BO;
-using BusinessLayer.ShareData;
 using dal;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace BusinessLayer.VALRIVEX.BO
 {
@@ -56,5 +57,13 @@ namespace BusinessLayer.VALRIVEX.BO
         public string Attachment { get; set; }
         public int EventId { get; set; }
         
+    }
+
+    public class ResponseAlumniRegistrationBO
+    {
+        public List<AlumniRegistrationBO> responseObject { get; set; }
+        public string responseCode { get; set; }
+        public string responseMessage { get; set; }
+        public int RecordCount { get; set; }
     }
 }
