@@ -1,4 +1,4 @@
--- Tables that several modules share: branch, class, section, student, staff.
+-- Tables that several modules share: branch, session, class, section, subject, student, staff, user.
 CREATE TABLE IF NOT EXISTS dbo.BranchMaster (
   BranchId INT AUTO_INCREMENT PRIMARY KEY,
   BranchName VARCHAR(200) NOT NULL
@@ -29,5 +29,26 @@ CREATE TABLE IF NOT EXISTS dbo.StaffMaster (
   StaffMasterId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   StaffName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.SessionMaster (
+  SessionId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SessionName VARCHAR(50) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.SubjectMaster (
+  SubjectId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SubjectName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.UserMaster (
+  UserId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  UserName VARCHAR(200) NOT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
