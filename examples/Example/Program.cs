@@ -22,7 +22,9 @@ class Program
         }
         string cs = Environment.GetEnvironmentVariable("BUSINESSLAYER_DB") ?? "Server=localhost;Database=dbo;User ID=app;Password=app";
         HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Directory.GetCurrentDirectory(), "", "", new StringWriter()));
-        HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", cs } };
+        string services = new WebServices.LocalWebServices().BaseAddress;
+        HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", cs },
+            { "WhatsAppApiHost", services }, { "NotificationApiHost", services }, { "RazorpayApiHost", services } };
 
         Type type = typeof(BusinessLayer.CommonClass.Token).Assembly.GetType(args[0], true);
         MethodInfo method = type.GetMethods().First(m => m.Name == args[1] && m.GetParameters().Length == args.Length - 2);

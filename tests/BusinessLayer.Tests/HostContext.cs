@@ -4,6 +4,7 @@ using System.IO;
 using System.Web;
 using System.Web.Hosting;
 using MySqlConnector;
+using WebServices;
 
 namespace BusinessLayer.Tests
 {
@@ -16,12 +17,16 @@ namespace BusinessLayer.Tests
         protected static readonly string ConnectionString =
             Environment.GetEnvironmentVariable("BUSINESSLAYER_DB") ?? "Server=localhost;Database=dbo;User ID=app;Password=app";
 
+        /// <summary>The stand-in for the outside web services, which the settings point at.</summary>
+        protected static readonly LocalWebServices Services = new LocalWebServices();
+
         protected HostContext() : this(new SimpleWorkerRequest("/", Directory.GetCurrentDirectory(), "", "", new StringWriter())) { }
 
         protected HostContext(HttpWorkerRequest request)
         {
             HttpContext.Current = new HttpContext(request);
-            HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", ConnectionString } };
+            HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", ConnectionString },
+                { "WhatsAppApiHost", Services.BaseAddress }, { "NotificationApiHost", Services.BaseAddress }, { "RazorpayApiHost", Services.BaseAddress } };
         }
 
         /// <summary>Runs an INSERT and returns the new row's id.</summary>

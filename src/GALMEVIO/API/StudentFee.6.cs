@@ -173,6 +173,7 @@ namespace BusinessLayer.GALMEVIO.API
 
             try
             {
+                string host = ((Hashtable)HttpContext.Current.Application["Setting"])["RazorpayApiHost"] as string ?? "https://api.razorpay.com";
                 // Forces TLS 1.2 for the whole AppDomain, not just this client, because the
                 // gateway endpoint requires it and .NET Framework 4.8 may otherwise negotiate an
                 // older protocol.
@@ -187,7 +188,7 @@ namespace BusinessLayer.GALMEVIO.API
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", credentials);
 
                     // Make the GET request to the API
-                    HttpResponseMessage response = await client.GetAsync($"https://api.razorpay.com/v1/orders/{challanNumber}");
+                    HttpResponseMessage response = await client.GetAsync(host + $"/v1/orders/{challanNumber}");
 
 
                     // Check if the response is null

@@ -270,7 +270,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         using (HttpClient client = new HttpClient())
                         {
-                            string url = "https://wabaapi.com/WAApi/send";
+                            string url = (((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppApiHost"] as string ?? "https://wabaapi.com") + "/WAApi/send";
 
                             foreach (StudentAttendanceRecord item in objectAttendanceBo.StudentAttendanceList)
                             {
@@ -593,7 +593,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     using (HttpClient client = new HttpClient())
                     {
-                        string url = "https://wabaapi.com/WAApi/send";
+                        string url = (((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppApiHost"] as string ?? "https://wabaapi.com") + "/WAApi/send";
 
                         foreach (StudentAttendanceRecord item in objAttendanceBo.StudentAttendanceList)
                         {

@@ -62,7 +62,7 @@ namespace BusinessLayer.RALVINEX.API
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseObject = null;
 
-                string domainName = "https://api.notify-host.example";
+                string domainName = ((Hashtable)HttpContext.Current.Application["Setting"])["NotificationApiHost"] as string ?? "https://api.notify-host.example";
 
                 if (Rcode == "1")
                 {
@@ -866,7 +866,7 @@ namespace BusinessLayer.RALVINEX.API
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseObject = null;
 
-                string domainName = "http://api.notify-host.example";
+                string domainName = ((Hashtable)HttpContext.Current.Application["Setting"])["NotificationApiHost"] as string ?? "http://api.notify-host.example";
                 if (Rcode == "1")
                 {
                     if (objDoutesMasterBO.StudentId > 0)
