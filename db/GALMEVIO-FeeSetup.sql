@@ -562,7 +562,7 @@ END //
 CREATE OR REPLACE PROCEDURE fee.AddUpdateGetAssignFeeStructure(
   IN Action VARCHAR(20), IN AssignFeeId INT, IN BranchId INT, IN AdmissionStatus VARCHAR(50), IN FeeId INT,
   IN MonthValue INT, IN ClassId INT, IN FeeAmount INT, IN FeeGroupId INT, IN CreatedBy INT, IN IsActive INT,
-  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'SAVE' THEN
@@ -964,7 +964,7 @@ END //
 -- lists the branch's fines; each lists them.
 CREATE OR REPLACE PROCEDURE fee.AddUpdateGetFineMaster(
   IN Action VARCHAR(20), IN FineMasterId INT, IN BranchId INT, IN MonthValue INT, IN FineStartDay INT, IN FineEndDay INT,
-  IN FineAmt INT, IN CreatedBy INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN FineAmt INT, IN CreatedBy INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action IN ('SAVE', 'UPDATE') THEN
@@ -996,7 +996,7 @@ END //
 -- Action: SAVE adds a fine setting, UPDATE changes FineSettingId, GET lists the branch's settings.
 CREATE OR REPLACE PROCEDURE fee.AddUpdateGetFineSetting(
   IN Action VARCHAR(20), IN FineSettingId INT, IN BranchId INT, IN FineMode VARCHAR(50), IN ApplyFor VARCHAR(50),
-  IN CreatedBy INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN CreatedBy INT, IN IsActive INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'SAVE' THEN
@@ -1030,7 +1030,7 @@ END //
 
 -- Sets StudentTransportFeeSettingList ([{StudentId, MonthId, TransportFeeType, RouteId}]), terminal TerminalId.
 CREATE OR REPLACE PROCEDURE fee.SaveStudentTransportFeeSettingList(
-  IN StudentTransportFeeSettingList JSON, IN BranchId INT, IN TerminalId INT, IN CreatedBy INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+  IN StudentTransportFeeSettingList JSON, IN BranchId INT, IN TerminalId INT, IN CreatedBy INT, IN ipAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   IF JSON_LENGTH(IFNULL(StudentTransportFeeSettingList, '[]')) = 0 THEN
     SET Rcode = 0, Rmessage = 'No transport fee setting given';
@@ -1102,7 +1102,7 @@ END //
 -- of the session (April first) that have a transport fee setting, and records the change.
 CREATE OR REPLACE PROCEDURE fee.StudentChangeRoute(
   IN BranchId INT, IN StudentId INT, IN RouteId INT, IN TerminalId INT, IN FromMonthId INT, IN ToMonthId INT,
-  IN Description VARCHAR(500), IN CreatedBy INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+  IN Description VARCHAR(500), IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId) THEN
     SET Rcode = 0, Rmessage = 'Student not found';
@@ -1177,7 +1177,7 @@ END //
 -- uses it), GET lists the branch's categories.
 CREATE OR REPLACE PROCEDURE fee.AddUpdateGetIncomeExpenseCategory(
   IN Action VARCHAR(20), IN CategoryId INT, IN BranchId INT, IN CategoryName VARCHAR(200), IN CreatedBy INT, IN IsActive INT,
-  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'SAVE' THEN
@@ -1207,7 +1207,7 @@ END //
 -- removes it, GET lists the branch's heads (of CategoryId when it is not 0).
 CREATE OR REPLACE PROCEDURE fee.AddUpdateGetIncomeExpenseHead(
   IN Action VARCHAR(20), IN ModeId INT, IN CategoryId INT, IN HeadId INT, IN BranchId INT, IN HeadName VARCHAR(200),
-  IN CreatedBy INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN CreatedBy INT, IN IsActive INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'SAVE' THEN
