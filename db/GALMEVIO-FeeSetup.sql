@@ -511,7 +511,7 @@ CREATE OR REPLACE PROCEDURE fee.StudentDistributionFeeGroupGenderWise(IN BranchI
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT IFNULL(g.FeeGroupId, 0) AS FeeGroupId, IFNULL(g.FeeGroup, 'Not assigned') AS FeeGroup,
-         SUM(s.Gender = 'Male') AS Male, SUM(s.Gender = 'Female') AS Female, COUNT(*) AS TotalStudent
+         COUNT(IF(s.Gender = 'Male', 1, NULL)) AS Male, COUNT(IF(s.Gender = 'Female', 1, NULL)) AS Female, COUNT(*) AS TotalStudent
     FROM dbo.StudentMaster s LEFT JOIN fee.FeeGroup g ON g.FeeGroupId = s.FeeGroupId
    WHERE s.BranchId = BranchId AND s.IsActive = 1
    GROUP BY g.FeeGroupId, g.FeeGroup ORDER BY FeeGroupId;
@@ -521,7 +521,7 @@ END //
 CREATE OR REPLACE PROCEDURE fee.TypeWiseStdDistribution(IN BranchId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT IFNULL(s.Category, 'Not given') AS Category, SUM(s.Gender = 'Male') AS Male, SUM(s.Gender = 'Female') AS Female,
+  SELECT IFNULL(s.Category, 'Not given') AS Category, COUNT(IF(s.Gender = 'Male', 1, NULL)) AS Male, COUNT(IF(s.Gender = 'Female', 1, NULL)) AS Female,
          COUNT(*) AS TotalStudent
     FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1
    GROUP BY s.Category ORDER BY Category;
