@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BusinessLayer.VALRIVEX.API;
+using BusinessLayer.VALRIVEX.BO;
+using Xunit;
+using StudentBO = BusinessLayer.VALRIVEX.BO.Student;
+using StudentApi = BusinessLayer.VALRIVEX.API.Student;
+
+namespace BusinessLayer.Tests
+{
+    public class VALRIVEXStudent1Tests : HostContext
+    {
+        private readonly int branchId, classId, sectionA, sectionB, subjectId;
+        private readonly StudentApi api = StudentApi._getInstance;
+
+        public VALRIVEXStudent1Tests()
+        {
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Student branch')");
+            classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
+            sectionA = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
+            sectionB = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'B')", classId);
+            subjectId = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Maths')", branchId);
+            Insert("INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId) VALUES (@0, @1, @2)", branchId, classId, subjectId);
+        }
+
+        private StudentBO NewStudent(string name, string admissionNo, int genderId = 1, string dob = "05-03-2014")
+        {
+            return new StudentBO
+            {
+                StudentName = name, AdmissionNo = admissionNo, BranchId = branchId, ClassId = classId, SectionId = sectionA,
+                GenderId = genderId, DOB = dob, AdmissionDate = "01-04-2024", FatherName = name + " Sr", RollNo = "1",
+                AdmissionStatus = "New", InsertedUserID = 1
+            };
+        }
+
+        private int Save(string name, string admissionNo, int genderId = 1, string dob = "05-03-2014")
+        {
+            var saved = api.SaveUpdateStudent(NewStudent(name, admissionNo, genderId, dob));
+            Assert.Equal("1", saved.responseCode);
+            return saved.responseObject.Single().StudentId;
+        }
+
+        private List<StudentBO> Listed(int studentId = 0) =>
+            api.GetStudentListWithFilter(new StudentBO { Action = "GET", BranchId = branchId, StudentId = studentId }).responseObject;
+
+        [Fact]
+        public void DeactivatedStudentLeavesTheActiveListOnly()   // Student.cs
+        {
+            int id = Save("Asha Rao", "A1");
+            var q = new StudentBO { Action = "GET", BranchId = branchId, ClassId = classId };
+
+            var deleted = api.GetDeleteStudentList(new StudentBO { Action = "DELETE", StudentId = id, DeActiveStatus = "Left", DeActivateRemarks = "Moved", DeactiveDate = "10-01-2025" });
+
+            Assert.Equal("1", deleted.responseCode);
+            Assert.Equal(0, deleted.responseObject.Single().IsActive);
+            Assert.Empty(api.GetStudentListWithFilter2(q).responseObject);
+            Assert.Empty(api.GETStudentListForCommonQuery(q).responseObject);
+            Assert.Equal("Asha Rao", api.GETStudentListWithFilter2WithAllStudents(q).responseObject.Single().StudentName);
+            Assert.Equal("0", api.GetDeleteStudentList(new StudentBO { Action = "DELETE", StudentId = -1 }).responseCode);
+        }
+
+        [Fact]
+        public void ListsFilterByAdmissionNumberAndFeePaid()   // Student.2.cs
+        {
+            int paid = Save("Binu", "B1");
+            Save("Chitra", "B2");
+            Insert("INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate) VALUES (@0, @1, 500, CURDATE())", branchId, paid);
+
+            var byNo = api.GetStudentListWithFilterAdmissionNumber(new StudentBO { BranchId = branchId, AdmissionNo = "B2" });
+            var feePaid = api.GetStudentListWithFilterFeePaidFeeNotPaid(new StudentBO { Action = "FEEPAID", BranchId = branchId });
+            var notPaid = api.GetStudentListWithFilterFeePaidFeeNotPaid(new StudentBO { Action = "FEENOTPAID", BranchId = branchId });
+            var american = api.GetStudentListWithFilterAmerican(new StudentBO { BranchId = branchId, FromDate = "01-04-2024", ToDate = "01-04-2024" });
+            var newAdmissions = api.GetStudentListWithFilterNewAdmissionListTwo(new StudentBO { BranchId = branchId });
+
+            Assert.Equal("Chitra", byNo.responseObject.Single().StudentName);
+            Assert.Contains("Binu", feePaid.responseObject.Single().dtasstring);
+            Assert.DoesNotContain("Chitra", feePaid.responseObject.Single().dtasstring);
+            Assert.Contains("Chitra", notPaid.responseObject.Single().dtasstring);
+            Assert.Equal(2, american.responseObject.Count);
+            Assert.Equal(2, newAdmissions.RecordCount);
+            Assert.Equal(2, Listed().Count);
+        }
+
+        [Fact]
+        public void SavedStudentIsListedUpdatedAndGivenARollNumber()   // Student.3.cs
+        {
+            int id = Save("Deepa", "C1");
+            var update = NewStudent("Deepa K", "C1");
+            update.StudentId = id;
+            Assert.Equal("1", api.SaveUpdateStudent(update).responseCode);
+            api.AssignRollNo(new StudentBO { AssignRollNoList = new List<AssignRollNo> { new AssignRollNo { StudentId = id, RollNo = 7, ClassId = classId } } }, new BusinessLayer.VALRIVEX.BO.Common());
+
+            StudentBO listed = Listed(id).Single();
+            Assert.Equal("Deepa K", listed.StudentName);
+            Assert.Equal("05-03-2014", listed.DOB);
+            Assert.Equal("Male", listed.Gender);
+            Assert.Equal("7", listed.RollNo);
+            Assert.Single(api.GETClasswiseStudentList(new StudentBO { ClassId = classId }).responseObject);
+        }
+
+        [Fact]
+        public void SaveRejectsEmptyNameTakenAdmissionNumberAndUnknownStudent()
+        {
+            Save("Esha", "D1");
+            var noName = NewStudent("", "D9");
+            var unknown = NewStudent("Ghost", "D8");
+            unknown.StudentId = -5;
+
+            Assert.Equal("0", api.SaveUpdateStudent(noName).responseCode);
+            Assert.Equal("0", api.SaveUpdateStudentAmerican(NewStudent("Farah", "D1")).responseCode);
+            Assert.Equal("0", api.SaveUpdateStudent(unknown).responseCode);
+            Assert.Single(Listed());
+        }
+
+        [Fact]
+        public void ImportAddsRowsAndRejectsAnUnknownClass()
+        {
+            var ok = api.ImportStudent(new StudentBO { BranchId = branchId, lstExcel = new List<ImportStudentExcell> {
+                new ImportStudentExcell { StudentName = "Gita", Class = "V", Section = "B", Gender = "Female", DOB = "02-02-2015", AdmissionNumber = "E1" } } });
+            var bad = api.ImportStudentNew(new StudentBO { BranchId = branchId, lstExcel = new List<ImportStudentExcell> {
+                new ImportStudentExcell { StudentName = "Hari", Class = "XII" } } });
+
+            Assert.Equal("1", ok.responseCode);
+            Assert.Equal("0", bad.responseCode);
+            StudentBO gita = Listed().Single();
+            Assert.Equal(new object[] { "Gita", "B", "Female", "02-02-2015" }, new object[] { gita.StudentName, gita.Section, gita.Gender, gita.DOB });
+        }
+
+        [Fact]
+        public void SectionDocumentsSiblingsBulkUpdateAndDelete()   // Student.4.cs
+        {
+            int a = Save("Ishan", "F1"), b = Save("Jaya", "F2");
+            Insert("UPDATE dbo.StudentMaster SET ACID = 41 WHERE StudentMasterId = @0", a);
+
+            api.AssignSection(new StudentBO { StudentIdList = a + "," + b, SectionId = sectionB }, new BusinessLayer.VALRIVEX.BO.Common());
+            var doc = api.GetSaveDeleteStudentDocument(new StudentBO { Action = "SAVE", StudentId = a,
+                StudentDocumentList = new List<StudentDocumentList> { new StudentDocumentList { DocumentTypeId = 1, DocumentPath = "/docs/tc.pdf", CreatedBy = 1 } } });
+            int docId = doc.responseObject[0].StudentDocumentList.Single().Id;
+            var docDeleted = api.GetSaveDeleteStudentDocument(new StudentBO { Action = "DELETE", StudentId = a,
+                StudentDocumentList = new List<StudentDocumentList> { new StudentDocumentList { Id = docId } } });
+            var sibling = api.CreateRemoveSibling(new StudentBO { Action = "CREATE", StudentId = a, PartnerId = b, BranchId = branchId });
+            var self = api.CreateRemoveSibling(new StudentBO { Action = "CREATE", StudentId = a, PartnerId = a, BranchId = branchId });
+            api.UpdateStudentInBulk(new StudentBO { StudentBulkUpdation = new List<StudentBulkUpdation> { new StudentBulkUpdation { StudentId = b, StudentName = "Jaya M", SectionId = sectionB, HostelNo = "H1", DOB = "01-01-2014" } } });
+
+            Assert.Equal(new[] { "B", "B" }, Listed().Select(s => s.Section));
+            Assert.Equal("1", docDeleted.responseCode);
+            Assert.Empty(docDeleted.responseObject[0].StudentDocumentList);
+            Assert.Equal("0", api.GetSaveDeleteStudentDocument(new StudentBO { Action = "DELETE", StudentId = a,
+                StudentDocumentList = new List<StudentDocumentList> { new StudentDocumentList { Id = docId } } }).responseCode);
+            Assert.Equal("1", sibling.responseCode);
+            Assert.Equal("0", self.responseCode);
+            Assert.Equal("Jaya M", Listed(b).Single().StudentName);
+            Assert.Equal(2, api.GetStudentIdandName(new StudentBO { BranchId = branchId }).responseObject.Count);
+
+            Assert.Equal("1", api.DeleteStudentInBulk(new StudentBO { BranchId = branchId, StudentIdList = b.ToString() }).responseCode);
+            Assert.Equal(new[] { a }, Listed().Select(s => s.StudentId));
+        }
+
+        [Fact]
+        public void DeactivatedStudentsAreListedByDeactivationDate()
+        {
+            int id = Save("Kiran", "G1");
+            api.GetDeleteStudentList(new StudentBO { Action = "DELETE", StudentId = id, DeActiveStatus = "Left", DeactiveDate = "10-01-2025" });
+
+            var inRange = api.GetDeActiveStudentList(new StudentBO { BranchId = branchId, FromDate = "01-01-2025", ToDate = "31-01-2025" });
+            var outOfRange = api.GetDeActiveStudentList(new StudentBO { BranchId = branchId, FromDate = "01-02-2025", ToDate = "28-02-2025" });
+
+            Assert.Equal("Left", inRange.responseObject.Single().DeActiveStatus);
+            Assert.Empty(outOfRange.responseObject);
+        }
+
+        [Fact]
+        public void CertificatesCarryTheStudentAndItsSubjects()   // Student.5.cs
+        {
+            int id = Save("Lata", "H1");
+            api.UpdateStudentImage(new StudentBO { StudentId = id, ImagePath = "/img/lata.png" });
+            api.AssignSubjectToStudent(new StudentBO { StudentAssignedSubjectList = new List<StudentSubjectList> {
+                new StudentSubjectList { StudentId = id, SubjectId = subjectId, IsCompulsory = "1" } } });
+
+            var slc = api.GetStudentDetailForSLC(new StudentBO { BranchId = branchId, StudentId = id });
+            var tc = api.GetStudentDetailTransferCertificate(new StudentBO { BranchId = branchId, StudentId = id });
+            var subjectCertificate = api.GetStudentDetailSubjectCertificate(new StudentBO { BranchId = branchId, StudentId = id });
+
+            Assert.Equal("Lata", slc.responseObject.Single().StudentName);
+            Assert.Equal("Maths", tc.responseObject.Single().StudentAssignedSubjectList.Single().SubjectName);
+            Assert.Equal("Maths", subjectCertificate.responseObject.Single().SubjectName);
+            Assert.Equal("Maths", api.GetClassWiseSubject(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject.Single().SubjectName);
+            Assert.Equal("/img/lata.png", Listed(id).Single().ImagePath);
+            Assert.Single(api.GetAllStudentsIdandName(new StudentBO { BranchId = branchId }).responseObject);
+            Assert.Single(api.GetStudentIdandNameSessionWise(new StudentBO { BranchId = branchId }).responseObject);
+        }
+    }
+}
