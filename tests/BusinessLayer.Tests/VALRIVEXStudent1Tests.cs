@@ -190,5 +190,127 @@ namespace BusinessLayer.Tests
             Assert.Single(api.GetAllStudentsIdandName(new StudentBO { BranchId = branchId }).responseObject);
             Assert.Single(api.GetStudentIdandNameSessionWise(new StudentBO { BranchId = branchId }).responseObject);
         }
+
+        [Fact]
+        public void MedicalDetailsAreSavedAndListed()   // Student.6.cs
+        {
+            int id = Save("Mohan", "J1");
+            var saved = api.GetSaveStudentMedicalDetails(new StudentBO { Action = "SAVE", BranchId = branchId, ClassId = classId,
+                StudentMedicalDetails = new List<BusinessLayer.VALRIVEX.BO.StudentMedicalDetails> { new BusinessLayer.VALRIVEX.BO.StudentMedicalDetails { StudentId = id, Height = "140", Weight = "35", BloodGroup = "O+" } } });
+            var listed = api.GetSaveStudentMedicalDetails(new StudentBO { Action = "GET", BranchId = branchId, ClassId = classId, StudentMedicalDetails = new List<BusinessLayer.VALRIVEX.BO.StudentMedicalDetails>() });
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal("O+", listed.responseObject[0].StudentMedicalDetails.Single().BloodGroup);
+            Assert.Equal("O+", api.GetStudentListWithFilter3(new StudentBO { BranchId = branchId }).responseObject.Single().BloodGroup);
+            Assert.Single(api.GetStudentListWithTransportDetails(new StudentBO { BranchId = branchId }).responseObject);
+        }
+
+        [Fact]
+        public void NewFormSavesTheExtraFieldsAndListsByCategory()   // Student.7.cs
+        {
+            int category = Insert("INSERT INTO dbo.CategoryMaster (BranchId, CategoryName) VALUES (@0, 'General')", branchId);
+            var student = NewStudent("Nisha", "K1");
+            student.CategoryId = category;
+            student.ShiftRemarks = "Morning";
+            student.CheckTC = true;
+            var saved = api.SaveUpdateStudentNew(student);
+
+            var listed = api.GETStudentListWithFilterWithStudenttype(new StudentBO { BranchId = branchId, CategoryId = category, IsActive = 1 });
+            var other = api.GETStudentListWithFilterWithStudenttype(new StudentBO { BranchId = branchId, CategoryId = category + 1000, IsActive = 1 });
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal("General", listed.responseObject.Single().CategoryName);
+            Assert.Empty(other.responseObject);
+            StudentBO dated = api.GetStudentListWithFilter3DateFilter(new StudentBO { BranchId = branchId, StudentStatus = 1 }).responseObject.Single();
+            Assert.Equal(new object[] { "Morning", true }, new object[] { dated.ShiftRemarks, dated.CheckTC });
+        }
+
+        [Fact]
+        public void AppSaveAndBasicDetails()   // Student.8.cs
+        {
+            var saved = api.SaveUpdateStudentNewApp(NewStudent("Om", "L1"));
+            int id = saved.responseObject.Single().StudentId;
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal("L1", api.GetStudentIdandAdmissionNoByBranchid(new StudentBO { BranchId = branchId }).responseObject.Single().AdmissionNo);
+            Assert.Equal(id, api.GetStudentBasicDetails(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject.Single().StudentId);
+        }
+
+        [Fact]
+        public void WebsiteRegistrationIsListedAndUpdatedByTheOffice()   // Student.8.cs, Student.9.cs, Student.10.cs
+        {
+            var registered = api.SaveStudentRegistrationForWebsite(new StudentBO { BranchId = branchId, ClassId = classId, StudentName = "Pia", FatherName = "Raj", DOB = "01-06-2016", MobileNo1 = "999" });
+            var q = new StudentBO { BranchId = branchId };
+            int webId = api.GetAdmissionDetailOfStudent(q).responseObject.Single().OnlineWebId;
+
+            var updated = api.UPDATEAdmissiondetailofstudent(new StudentBO { OnlineWebId = webId, BranchId = branchId, ClassId = classId, SectionId = sectionA, FirstName = "Pia S", LastSchool = "Little Stars", DOB = "01-06-2016" });
+            var missing = api.UPDATEAdmissiondetailofstudent(new StudentBO { OnlineWebId = -1, FirstName = "X" });
+
+            Assert.Equal("1", registered.responseCode);
+            Assert.Equal("0", api.SaveStudentRegistrationForWebsite(new StudentBO { BranchId = branchId }).responseCode);
+            Assert.Equal("1", updated.responseCode);
+            Assert.Equal("0", missing.responseCode);
+            StudentBO form = api.GetAdmissionDetailOfStudent(q).responseObject.Single();
+            Assert.Equal(new[] { "Pia S", "Little Stars", "A" }, new[] { form.FirstName, form.LastSchool, form.Section });
+        }
+
+        [Fact]
+        public void SalarySheetIsStoredAndReadBack()   // Student.10.cs, Student.11.cs, Student.12.cs
+        {
+            var sheet = new StudentBO { BranchId = branchId, MonthId = 4, YearId = "2025", Action = "GET",
+                StaffSalaryDetail = new List<StaffSalaryDetails> { new StaffSalaryDetails { SrNo = 1, EmpId = "E7", NameOfEmpDesgination = "Ravi, PGT", BasicConsolePay = 30000, NetSalary = 28000 } } };
+
+            Assert.Equal("1", api.SalaryStaffDetails(sheet).responseCode);
+            Assert.Equal("1", api.SalaryStaffDetails(sheet).responseCode);
+            StaffSalaryDetails row = api.GetSalaryRcordofExecel(sheet).responseObject.Single();
+            Assert.Equal(new object[] { "E7", 30000, 28000 }, new object[] { row.EmpId, row.BasicConsolePay, row.NetSalary });
+            Assert.Equal("1", api.SalaryStaffDetailsForModel(new StudentBO { BranchId = branchId, MonthId = 4, Session = "2025-26",
+                StaffSalaryDetail = new List<StaffSalaryDetails> { new StaffSalaryDetails { StaffId = 3, NetSalary = 100 } } }).responseCode);
+            Assert.Equal("0", api.SalaryStaffDetails(new StudentBO { BranchId = branchId, StaffSalaryDetail = new List<StaffSalaryDetails>() }).responseCode);
+        }
+
+        [Fact]
+        public void StrengthReportsCountTheActiveStudents()   // Student.11.cs
+        {
+            int boy = Save("Quasim", "100", 1, "01-01-2014");
+            Save("Rani", "101", 2, "01-01-2014");
+            int moved = Save("Sunita", "102", 2, "01-01-2015");
+            api.AssignSectionToStudent(new StudentBO { StudentId = moved, SectionId = sectionB, BranchId = branchId });
+            api.AssignSubjectToStudent(new StudentBO { StudentAssignedSubjectList = new List<StudentSubjectList> {
+                new StudentSubjectList { StudentId = boy, SubjectId = subjectId, IsOptional = "True" } } });
+
+            var sections = api.GetSectionStrenth(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject;
+            var perSection = api.GetStudentClassStrength(new StudentBO { BranchId = branchId }).responseObject;
+            var perClass = api.GetStudentClassStrengthClasswise(new StudentBO { BranchId = branchId }).responseObject.Single();
+            var next = api.GetNew_ADM_ENR_SRN_BranchWise(new StudentBO { BranchId = branchId }).responseObject.Single();
+            var subjects = api.GetStudentSubjectList(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject;
+
+            Assert.Equal(new[] { "2", "1" }, sections.Select(s => s.Strength));
+            Assert.Equal(new[] { "1", "0" }, perSection.Select(s => s.Male));
+            Assert.Equal(new[] { "3", "1", "2" }, new[] { perClass.Strength, perClass.Male, perClass.Female });
+            Assert.Equal("103", next.AdmissionNo);
+            Assert.Equal("Maths", subjects.Single(s => s.StudentId == boy).OptionalSubject);
+            Assert.Equal("3", api.GetStudentClassStrengthCategorywise(new StudentBO { BranchId = branchId }).responseObject.Single().Strength);
+            Assert.Single(api.GetStudentGenderClassSectionwise(new StudentBO { BranchId = branchId }).responseObject);
+            Assert.Equal(2, api.GetStudentAgewiseReport(new StudentBO { BranchId = branchId }).responseObject.Count);
+        }
+
+        [Fact]
+        public void DashboardCardAndAdmissionReports()   // Student.12.cs, Student.13.cs
+        {
+            int id = Save("Tara", "M1");
+            Insert("INSERT INTO dbo.StudentGame (BranchId, StudentId, GameName) VALUES (@0, @1, 'Chess')", branchId, id);
+            Insert("UPDATE dbo.StudentMaster SET HostelNo = 'H2' WHERE StudentMasterId = @0", id);
+            Assert.Equal("1", api.SaveStudentNewforgsm(new StudentBO { StudentName = "Uma", BranchId = branchId, ClassId = classId, SectionId = sectionA }).responseCode);
+            Assert.Equal("0", api.SaveStudentNewforgsm(new StudentBO { StudentName = "", BranchId = branchId, ClassId = classId }).responseCode);
+
+            Assert.Equal("Chess", api.GetStudentGameList(new StudentBO { Action = "GET", BranchId = branchId }).responseObject.Single().GameName);
+            Assert.Equal(2, api.GetStudentAdmissionDetail(new StudentBO { BranchId = branchId }).responseObject.Count);
+            Assert.Equal("Tara", api.GetHostelStudentDetailForDashboard(new StudentBO { BranchId = branchId, HostelNo = "H2" }).responseObject.Single().StudentName);
+            Assert.Equal(2, api.GetDetailOfStudentForIdentityCard(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject.Count);
+            Assert.Equal("Tara", api.GetAdmissionReport(new StudentBO { BranchId = branchId, FromDate = "01-04-2024", ToDate = "30-04-2024" }).responseObject.Single().StudentName);
+            Assert.Equal("1", api.GetDatewiseStudentAdmissionCountList(new StudentBO { BranchId = branchId, FromDate = "01-04-2024", ToDate = "30-04-2024" }).responseObject.Single().Total);
+            Assert.Equal("Tara", api.GetDateWiseStudentAdmissionList(new StudentBO { BranchId = branchId, AdmissionDate = "01-04-2024" }).responseObject.Single().StudentName);
+        }
     }
 }
