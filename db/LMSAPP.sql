@@ -915,3 +915,839 @@ BEGIN
   END IF;
 END //
 DELIMITER ;
+
+-- Periodicals and other holdings: newspapers, magazines, printed journals, projects, CDs.
+CREATE TABLE IF NOT EXISTS library.Newspaper (
+  NewsPaperId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, SchoolId INT NULL, VendorID INT NULL,
+  NewsPaperName VARCHAR(200) NULL,
+  NewspaperPrice VARCHAR(50) NULL,
+  NewspaperDate VARCHAR(30) NULL,
+  NewsPaperLanguage VARCHAR(50) NULL,
+  BillNo VARCHAR(50) NULL,
+  NewspaperRemarks VARCHAR(500) NULL,
+  NewspaperBillDate VARCHAR(30) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, CreatedBy BIGINT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy BIGINT NULL, UpdatedOn DATETIME NULL);
+CREATE TABLE IF NOT EXISTS library.Magazine (
+  MagazineId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, SchoolId INT NULL, VendorID INT NULL,
+  MagazineName VARCHAR(200) NULL,
+  MagazinePrice VARCHAR(50) NULL,
+  MagazineEditor VARCHAR(200) NULL,
+  MagazinePublisher VARCHAR(200) NULL,
+  MagazineQuantity BIGINT NULL,
+  pages VARCHAR(50) NULL,
+  MagazineEdition VARCHAR(50) NULL,
+  TimePeriod VARCHAR(100) NULL,
+  MagazineVolume VARCHAR(100) NULL,
+  MagazineBillNo VARCHAR(100) NULL,
+  MagazineBillDate VARCHAR(100) NULL,
+  MagazineSubscriptionNo VARCHAR(100) NULL,
+  MagazineSubject VARCHAR(100) NULL,
+  MagazineEmail VARCHAR(100) NULL,
+  MagazinePhoneNo VARCHAR(100) NULL,
+  MagazineFromDate VARCHAR(100) NULL,
+  MagazineToDate VARCHAR(100) NULL,
+  MagazineMonth VARCHAR(100) NULL,
+  MagazineYear VARCHAR(100) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, CreatedBy BIGINT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy BIGINT NULL, UpdatedOn DATETIME NULL);
+CREATE TABLE IF NOT EXISTS examptc.PrintedGeneral (
+  PrintedGeneralId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, SchoolId INT NULL, VendorID INT NULL,
+  PrintedGeneralName VARCHAR(200) NULL,
+  PrintedGeneralPrice VARCHAR(50) NULL,
+  PrintedGeneralEditor VARCHAR(200) NULL,
+  PrintedGeneralPublisher VARCHAR(200) NULL,
+  PrintedGeneralQuantity BIGINT NULL,
+  pages VARCHAR(50) NULL,
+  PrintedGeneralEdition VARCHAR(50) NULL,
+  PrintedGeneralTimePeriod VARCHAR(100) NULL,
+  PrintedGeneralVolume VARCHAR(100) NULL,
+  PrintedGeneralBillNo VARCHAR(100) NULL,
+  PrintedGeneralBillDate VARCHAR(100) NULL,
+  PrintedGeneralSubscriptionNo VARCHAR(100) NULL,
+  PrintedGeneralSubject VARCHAR(100) NULL,
+  PrintedGeneralEmail VARCHAR(100) NULL,
+  PrintedGeneralPhoneNo VARCHAR(100) NULL,
+  PrintedGeneralFromDate VARCHAR(30) NULL,
+  PrintedGeneralToDate VARCHAR(30) NULL,
+  PrintedGeneralMonth VARCHAR(20) NULL,
+  PrintedGeneralYear VARCHAR(20) NULL,
+  PrintedGeneralAccessionNo VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, CreatedBy BIGINT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy BIGINT NULL, UpdatedOn DATETIME NULL);
+CREATE TABLE IF NOT EXISTS examptc.Project (
+  ProjectId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, SchoolId INT NULL, VendorID INT NULL,
+  ProjectName VARCHAR(200) NULL,
+  ProjectPrice VARCHAR(50) NULL,
+  ProjectEditor VARCHAR(200) NULL,
+  ProjectPublisher VARCHAR(200) NULL,
+  ProjectQuantity BIGINT NULL,
+  pages VARCHAR(50) NULL,
+  ProjectEdition VARCHAR(50) NULL,
+  ProjectTimePeriod VARCHAR(100) NULL,
+  ProjectVolume VARCHAR(100) NULL,
+  ProjectBillNo VARCHAR(100) NULL,
+  ProjectBillDate VARCHAR(100) NULL,
+  ProjectSubscriptionNo VARCHAR(100) NULL,
+  ProjectSubject VARCHAR(100) NULL,
+  ProjectEmail VARCHAR(100) NULL,
+  ProjectPhoneNo VARCHAR(100) NULL,
+  ProjectFromDate VARCHAR(30) NULL,
+  ProjectToDate VARCHAR(30) NULL,
+  ProjectMonth VARCHAR(20) NULL,
+  ProjectYear VARCHAR(20) NULL,
+  ProjectAccessionNo VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, CreatedBy BIGINT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy BIGINT NULL, UpdatedOn DATETIME NULL);
+CREATE TABLE IF NOT EXISTS examptc.CD (
+  CDId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, SchoolId INT NULL, VendorID INT NULL,
+  CDName VARCHAR(200) NULL,
+  CDPrice VARCHAR(50) NULL,
+  CDEditor VARCHAR(200) NULL,
+  CDPublisher VARCHAR(200) NULL,
+  CDQuantity BIGINT NULL,
+  pages VARCHAR(50) NULL,
+  CDEdition VARCHAR(50) NULL,
+  CDTimePeriod VARCHAR(100) NULL,
+  CDVolume VARCHAR(100) NULL,
+  CDBillNo VARCHAR(100) NULL,
+  CDBillDate VARCHAR(100) NULL,
+  CDSubscriptionNo VARCHAR(100) NULL,
+  CDSubject VARCHAR(100) NULL,
+  CDEmail VARCHAR(100) NULL,
+  CDPhoneNo VARCHAR(100) NULL,
+  CDFromDate VARCHAR(30) NULL,
+  CDToDate VARCHAR(30) NULL,
+  CDMonth VARCHAR(20) NULL,
+  CDYear VARCHAR(20) NULL,
+  CDAccessionNo VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, CreatedBy BIGINT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy BIGINT NULL, UpdatedOn DATETIME NULL);
+
+DELIMITER //
+-- Action: insert, update, delete, get. get lists the branch's active rows (or NewspaperId's) in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE dbo.AddLibraryNewspaperDetails(
+  IN Action VARCHAR(20),
+  IN NewspaperId BIGINT,
+  IN NewsPaperName VARCHAR(200),
+  IN NewspaperPrice VARCHAR(50),
+  IN NewspaperDate VARCHAR(30),
+  IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(NewsPaperName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'NewsPaperName is required';
+    ELSE
+      INSERT INTO library.Newspaper (NewsPaperName, NewspaperPrice, NewspaperDate, VendorID, BranchId, SchoolId, CreatedBy) VALUES (NewsPaperName, NewspaperPrice, NewspaperDate, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE library.Newspaper x SET x.NewsPaperName = IFNULL(NewsPaperName, x.NewsPaperName), x.NewspaperPrice = IFNULL(NewspaperPrice, x.NewspaperPrice), x.NewspaperDate = IFNULL(NewspaperDate, x.NewspaperDate), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.NewsPaperId = NewspaperId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE library.Newspaper x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.NewsPaperId = NewspaperId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action = 'get' THEN
+    SELECT x.NewsPaperId, x.NewsPaperName, x.NewspaperPrice, x.NewspaperDate, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM library.Newspaper x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(NewspaperId, 0) = 0 OR x.NewsPaperId = NewspaperId) AND (NULLIF(FromDate, '') IS NULL OR x.NewspaperDate >= FromDate) AND (NULLIF(ToDate, '') IS NULL OR x.NewspaperDate <= ToDate)) OR (Action = 'insert' AND x.NewsPaperId = vId)
+     ORDER BY x.NewsPaperId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get. get lists the branch's active rows (or NewspaperId's).
+CREATE OR REPLACE PROCEDURE dbo.AddLibraryNewspaperDetails2(
+  IN Action VARCHAR(20),
+  IN NewspaperId BIGINT,
+  IN NewsPaperName VARCHAR(200),
+  IN NewspaperPrice VARCHAR(50),
+  IN NewspaperDate VARCHAR(30),
+  IN NewsPaperLanguage VARCHAR(50),
+  IN BillNo VARCHAR(50),
+  IN NewspaperRemarks VARCHAR(500),
+  IN NewspaperBillDate VARCHAR(30),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(NewsPaperName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'NewsPaperName is required';
+    ELSE
+      INSERT INTO library.Newspaper (NewsPaperName, NewspaperPrice, NewspaperDate, NewsPaperLanguage, BillNo, NewspaperRemarks, NewspaperBillDate, VendorID, BranchId, SchoolId, CreatedBy) VALUES (NewsPaperName, NewspaperPrice, NewspaperDate, NewsPaperLanguage, BillNo, NewspaperRemarks, NewspaperBillDate, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE library.Newspaper x SET x.NewsPaperName = IFNULL(NewsPaperName, x.NewsPaperName), x.NewspaperPrice = IFNULL(NewspaperPrice, x.NewspaperPrice), x.NewspaperDate = IFNULL(NewspaperDate, x.NewspaperDate), x.NewsPaperLanguage = IFNULL(NewsPaperLanguage, x.NewsPaperLanguage), x.BillNo = IFNULL(BillNo, x.BillNo), x.NewspaperRemarks = IFNULL(NewspaperRemarks, x.NewspaperRemarks), x.NewspaperBillDate = IFNULL(NewspaperBillDate, x.NewspaperBillDate), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.NewsPaperId = NewspaperId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE library.Newspaper x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.NewsPaperId = NewspaperId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action = 'get' THEN
+    SELECT x.NewsPaperId, x.NewsPaperName, x.NewspaperPrice, x.NewspaperDate, x.NewsPaperLanguage, x.BillNo, x.NewspaperRemarks, x.NewspaperBillDate, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM library.Newspaper x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(NewspaperId, 0) = 0 OR x.NewsPaperId = NewspaperId) AND (1)) OR (Action = 'insert' AND x.NewsPaperId = vId)
+     ORDER BY x.NewsPaperId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get. get lists the branch's active rows (or MagazineId's) in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE dbo.AddLibraryMagazineDetails(
+  IN Action VARCHAR(20),
+  IN MagazineId BIGINT,
+  IN MagazineName VARCHAR(200),
+  IN MagazinePrice VARCHAR(50),
+  IN MagazineEditor VARCHAR(200),
+  IN MagazinePublisher VARCHAR(200),
+  IN MagazineQuantity BIGINT,
+  IN pages VARCHAR(50),
+  IN MagazineEdition VARCHAR(50),
+  IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(MagazineName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'MagazineName is required';
+    ELSE
+      INSERT INTO library.Magazine (MagazineName, MagazinePrice, MagazineEditor, MagazinePublisher, MagazineQuantity, pages, MagazineEdition, VendorID, BranchId, SchoolId, CreatedBy) VALUES (MagazineName, MagazinePrice, MagazineEditor, MagazinePublisher, MagazineQuantity, pages, MagazineEdition, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE library.Magazine x SET x.MagazineName = IFNULL(MagazineName, x.MagazineName), x.MagazinePrice = IFNULL(MagazinePrice, x.MagazinePrice), x.MagazineEditor = IFNULL(MagazineEditor, x.MagazineEditor), x.MagazinePublisher = IFNULL(MagazinePublisher, x.MagazinePublisher), x.MagazineQuantity = IFNULL(MagazineQuantity, x.MagazineQuantity), x.pages = IFNULL(pages, x.pages), x.MagazineEdition = IFNULL(MagazineEdition, x.MagazineEdition), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.MagazineId = MagazineId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE library.Magazine x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.MagazineId = MagazineId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action = 'get' THEN
+    SELECT x.MagazineId, x.MagazineName, x.MagazinePrice, x.MagazineEditor, x.MagazinePublisher, IFNULL(x.MagazineQuantity, 0) AS MagazineQuantity, x.pages, x.MagazineEdition, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM library.Magazine x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(MagazineId, 0) = 0 OR x.MagazineId = MagazineId) AND (NULLIF(FromDate, '') IS NULL OR DATE(x.CreatedOn) >= FromDate) AND (NULLIF(ToDate, '') IS NULL OR DATE(x.CreatedOn) <= ToDate)) OR (Action = 'insert' AND x.MagazineId = vId)
+     ORDER BY x.MagazineId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get. get lists the branch's active rows (or MagazineId's).
+CREATE OR REPLACE PROCEDURE dbo.AddLibraryMagazineDetails2(
+  IN Action VARCHAR(20),
+  IN MagazineId BIGINT,
+  IN MagazineName VARCHAR(200),
+  IN MagazinePrice VARCHAR(50),
+  IN MagazineEditor VARCHAR(200),
+  IN MagazinePublisher VARCHAR(200),
+  IN MagazineQuantity BIGINT,
+  IN pages VARCHAR(50),
+  IN MagazineEdition VARCHAR(50),
+  IN TimePeriod VARCHAR(100),
+  IN MagazineVolume VARCHAR(100),
+  IN MagazineBillNo VARCHAR(100),
+  IN MagazineBillDate VARCHAR(100),
+  IN MagazineSubscriptionNo VARCHAR(100),
+  IN MagazineSubject VARCHAR(100),
+  IN MagazineEmail VARCHAR(100),
+  IN MagazinePhoneNo VARCHAR(100),
+  IN MagazineFromDate VARCHAR(100),
+  IN MagazineToDate VARCHAR(100),
+  IN MagazineMonth VARCHAR(100),
+  IN MagazineYear VARCHAR(100),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(MagazineName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'MagazineName is required';
+    ELSE
+      INSERT INTO library.Magazine (MagazineName, MagazinePrice, MagazineEditor, MagazinePublisher, MagazineQuantity, pages, MagazineEdition, TimePeriod, MagazineVolume, MagazineBillNo, MagazineBillDate, MagazineSubscriptionNo, MagazineSubject, MagazineEmail, MagazinePhoneNo, MagazineFromDate, MagazineToDate, MagazineMonth, MagazineYear, VendorID, BranchId, SchoolId, CreatedBy) VALUES (MagazineName, MagazinePrice, MagazineEditor, MagazinePublisher, MagazineQuantity, pages, MagazineEdition, TimePeriod, MagazineVolume, MagazineBillNo, MagazineBillDate, MagazineSubscriptionNo, MagazineSubject, MagazineEmail, MagazinePhoneNo, MagazineFromDate, MagazineToDate, MagazineMonth, MagazineYear, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE library.Magazine x SET x.MagazineName = IFNULL(MagazineName, x.MagazineName), x.MagazinePrice = IFNULL(MagazinePrice, x.MagazinePrice), x.MagazineEditor = IFNULL(MagazineEditor, x.MagazineEditor), x.MagazinePublisher = IFNULL(MagazinePublisher, x.MagazinePublisher), x.MagazineQuantity = IFNULL(MagazineQuantity, x.MagazineQuantity), x.pages = IFNULL(pages, x.pages), x.MagazineEdition = IFNULL(MagazineEdition, x.MagazineEdition), x.TimePeriod = IFNULL(TimePeriod, x.TimePeriod), x.MagazineVolume = IFNULL(MagazineVolume, x.MagazineVolume), x.MagazineBillNo = IFNULL(MagazineBillNo, x.MagazineBillNo), x.MagazineBillDate = IFNULL(MagazineBillDate, x.MagazineBillDate), x.MagazineSubscriptionNo = IFNULL(MagazineSubscriptionNo, x.MagazineSubscriptionNo), x.MagazineSubject = IFNULL(MagazineSubject, x.MagazineSubject), x.MagazineEmail = IFNULL(MagazineEmail, x.MagazineEmail), x.MagazinePhoneNo = IFNULL(MagazinePhoneNo, x.MagazinePhoneNo), x.MagazineFromDate = IFNULL(MagazineFromDate, x.MagazineFromDate), x.MagazineToDate = IFNULL(MagazineToDate, x.MagazineToDate), x.MagazineMonth = IFNULL(MagazineMonth, x.MagazineMonth), x.MagazineYear = IFNULL(MagazineYear, x.MagazineYear), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.MagazineId = MagazineId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE library.Magazine x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.MagazineId = MagazineId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action = 'get' THEN
+    SELECT x.MagazineId, x.MagazineName, x.MagazinePrice, x.MagazineEditor, x.MagazinePublisher, IFNULL(x.MagazineQuantity, 0) AS MagazineQuantity, x.pages, x.MagazineEdition, x.TimePeriod, x.MagazineVolume, x.MagazineBillNo, x.MagazineBillDate, x.MagazineSubscriptionNo, x.MagazineSubject, x.MagazineEmail, x.MagazinePhoneNo, x.MagazineFromDate, x.MagazineToDate, x.MagazineMonth, x.MagazineYear, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM library.Magazine x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(MagazineId, 0) = 0 OR x.MagazineId = MagazineId) AND (1)) OR (Action = 'insert' AND x.MagazineId = vId)
+     ORDER BY x.MagazineId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get (each answers with the list). get lists the branch's active rows (or PrintedGeneralId's).
+CREATE OR REPLACE PROCEDURE examptc.AddPrintedGeneralDetails(
+  IN Action VARCHAR(20),
+  IN PrintedGeneralId BIGINT,
+  IN PrintedGeneralName VARCHAR(200),
+  IN PrintedGeneralPrice VARCHAR(50),
+  IN PrintedGeneralEditor VARCHAR(200),
+  IN PrintedGeneralPublisher VARCHAR(200),
+  IN PrintedGeneralQuantity BIGINT,
+  IN pages VARCHAR(50),
+  IN PrintedGeneralEdition VARCHAR(50),
+  IN PrintedGeneralTimePeriod VARCHAR(100),
+  IN PrintedGeneralVolume VARCHAR(100),
+  IN PrintedGeneralBillNo VARCHAR(100),
+  IN PrintedGeneralBillDate VARCHAR(100),
+  IN PrintedGeneralSubscriptionNo VARCHAR(100),
+  IN PrintedGeneralSubject VARCHAR(100),
+  IN PrintedGeneralEmail VARCHAR(100),
+  IN PrintedGeneralPhoneNo VARCHAR(100),
+  IN PrintedGeneralFromdate VARCHAR(30),
+  IN PrintedGeneralTodate VARCHAR(30),
+  IN PrintedGeneralMonth VARCHAR(20),
+  IN PrintedGeneralYear VARCHAR(20),
+  IN PrintedGeneralAccessionNo VARCHAR(50),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(PrintedGeneralName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'PrintedGeneralName is required';
+    ELSE
+      INSERT INTO examptc.PrintedGeneral (PrintedGeneralName, PrintedGeneralPrice, PrintedGeneralEditor, PrintedGeneralPublisher, PrintedGeneralQuantity, pages, PrintedGeneralEdition, PrintedGeneralTimePeriod, PrintedGeneralVolume, PrintedGeneralBillNo, PrintedGeneralBillDate, PrintedGeneralSubscriptionNo, PrintedGeneralSubject, PrintedGeneralEmail, PrintedGeneralPhoneNo, PrintedGeneralFromDate, PrintedGeneralToDate, PrintedGeneralMonth, PrintedGeneralYear, PrintedGeneralAccessionNo, VendorID, BranchId, SchoolId, CreatedBy) VALUES (PrintedGeneralName, PrintedGeneralPrice, PrintedGeneralEditor, PrintedGeneralPublisher, PrintedGeneralQuantity, pages, PrintedGeneralEdition, PrintedGeneralTimePeriod, PrintedGeneralVolume, PrintedGeneralBillNo, PrintedGeneralBillDate, PrintedGeneralSubscriptionNo, PrintedGeneralSubject, PrintedGeneralEmail, PrintedGeneralPhoneNo, PrintedGeneralFromdate, PrintedGeneralTodate, PrintedGeneralMonth, PrintedGeneralYear, PrintedGeneralAccessionNo, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE examptc.PrintedGeneral x SET x.PrintedGeneralName = IFNULL(PrintedGeneralName, x.PrintedGeneralName), x.PrintedGeneralPrice = IFNULL(PrintedGeneralPrice, x.PrintedGeneralPrice), x.PrintedGeneralEditor = IFNULL(PrintedGeneralEditor, x.PrintedGeneralEditor), x.PrintedGeneralPublisher = IFNULL(PrintedGeneralPublisher, x.PrintedGeneralPublisher), x.PrintedGeneralQuantity = IFNULL(PrintedGeneralQuantity, x.PrintedGeneralQuantity), x.pages = IFNULL(pages, x.pages), x.PrintedGeneralEdition = IFNULL(PrintedGeneralEdition, x.PrintedGeneralEdition), x.PrintedGeneralTimePeriod = IFNULL(PrintedGeneralTimePeriod, x.PrintedGeneralTimePeriod), x.PrintedGeneralVolume = IFNULL(PrintedGeneralVolume, x.PrintedGeneralVolume), x.PrintedGeneralBillNo = IFNULL(PrintedGeneralBillNo, x.PrintedGeneralBillNo), x.PrintedGeneralBillDate = IFNULL(PrintedGeneralBillDate, x.PrintedGeneralBillDate), x.PrintedGeneralSubscriptionNo = IFNULL(PrintedGeneralSubscriptionNo, x.PrintedGeneralSubscriptionNo), x.PrintedGeneralSubject = IFNULL(PrintedGeneralSubject, x.PrintedGeneralSubject), x.PrintedGeneralEmail = IFNULL(PrintedGeneralEmail, x.PrintedGeneralEmail), x.PrintedGeneralPhoneNo = IFNULL(PrintedGeneralPhoneNo, x.PrintedGeneralPhoneNo), x.PrintedGeneralFromDate = IFNULL(PrintedGeneralFromdate, x.PrintedGeneralFromDate), x.PrintedGeneralToDate = IFNULL(PrintedGeneralTodate, x.PrintedGeneralToDate), x.PrintedGeneralMonth = IFNULL(PrintedGeneralMonth, x.PrintedGeneralMonth), x.PrintedGeneralYear = IFNULL(PrintedGeneralYear, x.PrintedGeneralYear), x.PrintedGeneralAccessionNo = IFNULL(PrintedGeneralAccessionNo, x.PrintedGeneralAccessionNo), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.PrintedGeneralId = PrintedGeneralId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE examptc.PrintedGeneral x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.PrintedGeneralId = PrintedGeneralId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action IN ('insert', 'update', 'delete', 'get') THEN
+    SELECT x.PrintedGeneralId, x.PrintedGeneralName, x.PrintedGeneralPrice, x.PrintedGeneralEditor, x.PrintedGeneralPublisher, IFNULL(x.PrintedGeneralQuantity, 0) AS PrintedGeneralQuantity, x.pages, x.PrintedGeneralEdition, x.PrintedGeneralTimePeriod, x.PrintedGeneralVolume, x.PrintedGeneralBillNo, x.PrintedGeneralBillDate, x.PrintedGeneralSubscriptionNo, x.PrintedGeneralSubject, x.PrintedGeneralEmail, x.PrintedGeneralPhoneNo, x.PrintedGeneralFromDate, x.PrintedGeneralToDate, x.PrintedGeneralMonth, x.PrintedGeneralYear, x.PrintedGeneralAccessionNo, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM examptc.PrintedGeneral x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(PrintedGeneralId, 0) = 0 OR x.PrintedGeneralId = PrintedGeneralId) AND (1)) OR (Action = 'insert' AND x.PrintedGeneralId = vId)
+     ORDER BY x.PrintedGeneralId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get (each answers with the list). get lists the branch's active rows (or ProjectId's).
+CREATE OR REPLACE PROCEDURE examptc.AddProjectDetails(
+  IN Action VARCHAR(20),
+  IN ProjectId BIGINT,
+  IN ProjectName VARCHAR(200),
+  IN ProjectPrice VARCHAR(50),
+  IN ProjectEditor VARCHAR(200),
+  IN ProjectPublisher VARCHAR(200),
+  IN ProjectQuantity BIGINT,
+  IN pages VARCHAR(50),
+  IN ProjectEdition VARCHAR(50),
+  IN ProjectTimePeriod VARCHAR(100),
+  IN ProjectVolume VARCHAR(100),
+  IN ProjectBillNo VARCHAR(100),
+  IN ProjectBillDate VARCHAR(100),
+  IN ProjectSubscriptionNo VARCHAR(100),
+  IN ProjectSubject VARCHAR(100),
+  IN ProjectEmail VARCHAR(100),
+  IN ProjectPhoneNo VARCHAR(100),
+  IN ProjectFromdate VARCHAR(30),
+  IN ProjectTodate VARCHAR(30),
+  IN ProjectMonth VARCHAR(20),
+  IN ProjectYear VARCHAR(20),
+  IN ProjectAccessionNo VARCHAR(50),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(ProjectName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'ProjectName is required';
+    ELSE
+      INSERT INTO examptc.Project (ProjectName, ProjectPrice, ProjectEditor, ProjectPublisher, ProjectQuantity, pages, ProjectEdition, ProjectTimePeriod, ProjectVolume, ProjectBillNo, ProjectBillDate, ProjectSubscriptionNo, ProjectSubject, ProjectEmail, ProjectPhoneNo, ProjectFromDate, ProjectToDate, ProjectMonth, ProjectYear, ProjectAccessionNo, VendorID, BranchId, SchoolId, CreatedBy) VALUES (ProjectName, ProjectPrice, ProjectEditor, ProjectPublisher, ProjectQuantity, pages, ProjectEdition, ProjectTimePeriod, ProjectVolume, ProjectBillNo, ProjectBillDate, ProjectSubscriptionNo, ProjectSubject, ProjectEmail, ProjectPhoneNo, ProjectFromdate, ProjectTodate, ProjectMonth, ProjectYear, ProjectAccessionNo, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE examptc.Project x SET x.ProjectName = IFNULL(ProjectName, x.ProjectName), x.ProjectPrice = IFNULL(ProjectPrice, x.ProjectPrice), x.ProjectEditor = IFNULL(ProjectEditor, x.ProjectEditor), x.ProjectPublisher = IFNULL(ProjectPublisher, x.ProjectPublisher), x.ProjectQuantity = IFNULL(ProjectQuantity, x.ProjectQuantity), x.pages = IFNULL(pages, x.pages), x.ProjectEdition = IFNULL(ProjectEdition, x.ProjectEdition), x.ProjectTimePeriod = IFNULL(ProjectTimePeriod, x.ProjectTimePeriod), x.ProjectVolume = IFNULL(ProjectVolume, x.ProjectVolume), x.ProjectBillNo = IFNULL(ProjectBillNo, x.ProjectBillNo), x.ProjectBillDate = IFNULL(ProjectBillDate, x.ProjectBillDate), x.ProjectSubscriptionNo = IFNULL(ProjectSubscriptionNo, x.ProjectSubscriptionNo), x.ProjectSubject = IFNULL(ProjectSubject, x.ProjectSubject), x.ProjectEmail = IFNULL(ProjectEmail, x.ProjectEmail), x.ProjectPhoneNo = IFNULL(ProjectPhoneNo, x.ProjectPhoneNo), x.ProjectFromDate = IFNULL(ProjectFromdate, x.ProjectFromDate), x.ProjectToDate = IFNULL(ProjectTodate, x.ProjectToDate), x.ProjectMonth = IFNULL(ProjectMonth, x.ProjectMonth), x.ProjectYear = IFNULL(ProjectYear, x.ProjectYear), x.ProjectAccessionNo = IFNULL(ProjectAccessionNo, x.ProjectAccessionNo), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.ProjectId = ProjectId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE examptc.Project x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.ProjectId = ProjectId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action IN ('insert', 'update', 'delete', 'get') THEN
+    SELECT x.ProjectId, x.ProjectName, x.ProjectPrice, x.ProjectEditor, x.ProjectPublisher, IFNULL(x.ProjectQuantity, 0) AS ProjectQuantity, x.pages, x.ProjectEdition, x.ProjectTimePeriod, x.ProjectVolume, x.ProjectBillNo, x.ProjectBillDate, x.ProjectSubscriptionNo, x.ProjectSubject, x.ProjectEmail, x.ProjectPhoneNo, x.ProjectFromDate, x.ProjectToDate, x.ProjectMonth, x.ProjectYear, x.ProjectAccessionNo, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM examptc.Project x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(ProjectId, 0) = 0 OR x.ProjectId = ProjectId) AND (1)) OR (Action = 'insert' AND x.ProjectId = vId)
+     ORDER BY x.ProjectId;
+  END IF;
+END //
+
+-- Action: insert, update, delete, get (each answers with the list). get lists the branch's active rows (or CDId's).
+CREATE OR REPLACE PROCEDURE examptc.AddCDDetails(
+  IN Action VARCHAR(20),
+  IN CDId BIGINT,
+  IN CDName VARCHAR(200),
+  IN CDPrice VARCHAR(50),
+  IN CDEditor VARCHAR(200),
+  IN CDPublisher VARCHAR(200),
+  IN CDQuantity BIGINT,
+  IN pages VARCHAR(50),
+  IN CDEdition VARCHAR(50),
+  IN CDTimePeriod VARCHAR(100),
+  IN CDVolume VARCHAR(100),
+  IN CDBillNo VARCHAR(100),
+  IN CDBillDate VARCHAR(100),
+  IN CDSubscriptionNo VARCHAR(100),
+  IN CDSubject VARCHAR(100),
+  IN CDEmail VARCHAR(100),
+  IN CDPhoneNo VARCHAR(100),
+  IN CDFromdate VARCHAR(30),
+  IN CDTodate VARCHAR(30),
+  IN CDMonth VARCHAR(20),
+  IN CDYear VARCHAR(20),
+  IN CDAccessionNo VARCHAR(50),
+  IN loggedinuser INT,
+  IN SchoolId INT,
+  IN BranchId INT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId BIGINT DEFAULT 0;
+  IF Action = 'insert' THEN
+    IF NULLIF(TRIM(CDName), '') IS NULL THEN
+      SET rcode = 0, rmessage = 'CDName is required';
+    ELSE
+      INSERT INTO examptc.CD (CDName, CDPrice, CDEditor, CDPublisher, CDQuantity, pages, CDEdition, CDTimePeriod, CDVolume, CDBillNo, CDBillDate, CDSubscriptionNo, CDSubject, CDEmail, CDPhoneNo, CDFromDate, CDToDate, CDMonth, CDYear, CDAccessionNo, VendorID, BranchId, SchoolId, CreatedBy) VALUES (CDName, CDPrice, CDEditor, CDPublisher, CDQuantity, pages, CDEdition, CDTimePeriod, CDVolume, CDBillNo, CDBillDate, CDSubscriptionNo, CDSubject, CDEmail, CDPhoneNo, CDFromdate, CDTodate, CDMonth, CDYear, CDAccessionNo, VendorId, BranchId, SchoolId, loggedinuser);
+      SET rcode = 1, rmessage = 'Saved', vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'update' THEN
+    UPDATE examptc.CD x SET x.CDName = IFNULL(CDName, x.CDName), x.CDPrice = IFNULL(CDPrice, x.CDPrice), x.CDEditor = IFNULL(CDEditor, x.CDEditor), x.CDPublisher = IFNULL(CDPublisher, x.CDPublisher), x.CDQuantity = IFNULL(CDQuantity, x.CDQuantity), x.pages = IFNULL(pages, x.pages), x.CDEdition = IFNULL(CDEdition, x.CDEdition), x.CDTimePeriod = IFNULL(CDTimePeriod, x.CDTimePeriod), x.CDVolume = IFNULL(CDVolume, x.CDVolume), x.CDBillNo = IFNULL(CDBillNo, x.CDBillNo), x.CDBillDate = IFNULL(CDBillDate, x.CDBillDate), x.CDSubscriptionNo = IFNULL(CDSubscriptionNo, x.CDSubscriptionNo), x.CDSubject = IFNULL(CDSubject, x.CDSubject), x.CDEmail = IFNULL(CDEmail, x.CDEmail), x.CDPhoneNo = IFNULL(CDPhoneNo, x.CDPhoneNo), x.CDFromDate = IFNULL(CDFromdate, x.CDFromDate), x.CDToDate = IFNULL(CDTodate, x.CDToDate), x.CDMonth = IFNULL(CDMonth, x.CDMonth), x.CDYear = IFNULL(CDYear, x.CDYear), x.CDAccessionNo = IFNULL(CDAccessionNo, x.CDAccessionNo), x.VendorID = IFNULL(NULLIF(VendorId, 0), x.VendorID), x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.CDId = CDId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Updated', 'Record not found');
+  ELSEIF Action = 'delete' THEN
+    UPDATE examptc.CD x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.CDId = CDId AND x.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Deleted', 'Record not found');
+  ELSEIF Action = 'get' THEN
+    SET rcode = 1, rmessage = 'Success';
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+  IF Action IN ('insert', 'update', 'delete', 'get') THEN
+    SELECT x.CDId, x.CDName, x.CDPrice, x.CDEditor, x.CDPublisher, IFNULL(x.CDQuantity, 0) AS CDQuantity, x.pages, x.CDEdition, x.CDTimePeriod, x.CDVolume, x.CDBillNo, x.CDBillDate, x.CDSubscriptionNo, x.CDSubject, x.CDEmail, x.CDPhoneNo, x.CDFromDate, x.CDToDate, x.CDMonth, x.CDYear, x.CDAccessionNo, IFNULL(x.VendorID, 0) AS VendorID, vd.VendorName, x.UpdatedOn, x.CreatedOn
+      FROM examptc.CD x LEFT JOIN library.Vendor vd ON vd.VendorID = x.VendorID
+     WHERE (x.BranchId = BranchId AND x.IsActive = 1 AND (IFNULL(CDId, 0) = 0 OR x.CDId = CDId) AND (1)) OR (Action = 'insert' AND x.CDId = vId)
+     ORDER BY x.CDId;
+  END IF;
+END //
+DELIMITER ;
+
+DELIMITER //
+-- CallFor: book, rack, floor, class, finetype, vendor, newspaper, magazine: deactivates record MasterRecordID.
+CREATE OR REPLACE PROCEDURE dbo.usp_DisableMasters(IN CallFor VARCHAR(30), IN MasterRecordID BIGINT, IN loggedinuser BIGINT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE n INT DEFAULT -1;
+  CASE CallFor
+    WHEN 'book' THEN UPDATE library.Book x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.BookID = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'rack' THEN UPDATE library.Rack x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.RackID = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'floor' THEN UPDATE library.Floor x SET x.IsActive = 0 WHERE x.FloorID = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'class' THEN UPDATE library.ClassIssueLimit x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.ClassId = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'finetype' THEN UPDATE library.FineType x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.FineID = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'vendor' THEN UPDATE library.Vendor x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.VendorID = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'newspaper' THEN UPDATE library.Newspaper x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.NewsPaperId = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    WHEN 'magazine' THEN UPDATE library.Magazine x SET x.IsActive = 0, x.UpdatedBy = loggedinuser, x.UpdatedOn = NOW() WHERE x.MagazineId = MasterRecordID AND x.IsActive = 1; SET n = ROW_COUNT();
+    ELSE BEGIN END;
+  END CASE;
+  SET rcode = IF(n > 0, 1, 0), rmessage = CASE WHEN n > 0 THEN 'Record disabled' WHEN n = 0 THEN 'Record not found' ELSE 'Unknown master' END;
+END //
+
+-- The book issue types; only type bookIssueTypeID when it is a positive number.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindBookIssueType(IN bookIssueTypeID VARCHAR(30), OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  SELECT t.Value, t.Name FROM library.BookIssueType t
+   WHERE NOT (IFNULL(bookIssueTypeID, '') REGEXP '^[0-9]+$') OR bookIssueTypeID = '0' OR t.Value = bookIssueTypeID
+   ORDER BY t.Value;
+  SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The book states; only statusID's when it is given.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindBookStatus(IN statusID INT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  SELECT s.Value, s.Name FROM library.BookStatus s WHERE IFNULL(statusID, 0) = 0 OR s.Value = statusID ORDER BY s.Value;
+  SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The active floors, or floor floorId.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindFloor(IN floorId VARCHAR(20), OUT Rcode SMALLINT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT f.FloorID, f.FloorName, f.FloorDesc, f.IsActive FROM library.Floor f
+   WHERE f.IsActive = 1 AND (IFNULL(floorId, '0') IN ('', '0') OR f.FloorID = floorId) ORDER BY f.FloorID;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The active racks, or rack rackid, or those of floor floorID.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindRack(IN rackid BIGINT, IN floorID INT, OUT Rcode SMALLINT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT r.FloorID, r.RackID, r.RackNo, r.NumberOfRows, r.NumberOfBooks, f.FloorName, r.IsActive
+    FROM library.Rack r JOIN library.Floor f ON f.FloorID = r.FloorID
+   WHERE r.IsActive = 1 AND (IFNULL(rackid, 0) = 0 OR r.RackID = rackid) AND (IFNULL(floorID, 0) = 0 OR r.FloorID = floorID)
+   ORDER BY r.RackID;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- calltype: insert (a rack number unique on its floor, on an active floor), update, delete.
+-- rackid comes back with the rack's id.
+CREATE OR REPLACE PROCEDURE dbo.usp_InsertUpdateDeleteRack(
+  IN calltype VARCHAR(20), INOUT rackid INT, IN rackno VARCHAR(50), IN floorid INT, IN noofBooks INT, IN rowscount INT,
+  IN loggedinuser BIGINT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  IF calltype IN ('insert', 'update') AND (NULLIF(TRIM(rackno), '') IS NULL
+     OR NOT EXISTS (SELECT 1 FROM library.Floor f WHERE f.FloorID = floorid AND f.IsActive = 1)) THEN
+    SET rcode = 0, rmessage = 'Rack number and an active floor are required';
+  ELSEIF calltype IN ('insert', 'update') AND EXISTS (SELECT 1 FROM library.Rack r WHERE r.FloorID = floorid AND r.RackNo = rackno
+     AND r.IsActive = 1 AND (calltype = 'insert' OR r.RackID <> rackid)) THEN
+    SET rcode = 0, rmessage = 'Rack number already exists on this floor';
+  ELSEIF calltype = 'insert' THEN
+    INSERT INTO library.Rack (FloorID, RackNo, NumberOfRows, NumberOfBooks, CreatedBy)
+    VALUES (floorid, rackno, IFNULL(rowscount, 1), IFNULL(noofBooks, 0), loggedinuser);
+    SET rackid = LAST_INSERT_ID(), rcode = 1, rmessage = 'Rack saved';
+  ELSEIF calltype = 'update' THEN
+    UPDATE library.Rack r SET r.RackNo = rackno, r.FloorID = floorid, r.NumberOfRows = IFNULL(rowscount, r.NumberOfRows),
+           r.NumberOfBooks = IFNULL(noofBooks, r.NumberOfBooks), r.UpdatedBy = loggedinuser, r.UpdatedOn = NOW()
+     WHERE r.RackID = rackid AND r.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Rack updated', 'Rack not found');
+  ELSEIF calltype = 'delete' THEN
+    UPDATE library.Rack r SET r.IsActive = 0, r.UpdatedBy = loggedinuser, r.UpdatedOn = NOW() WHERE r.RackID = rackid AND r.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Rack deleted', 'Rack not found');
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The fine types of the branch, or fine fineID.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindFineTypeMaster(IN fineID BIGINT, IN BranchId BIGINT, IN Schoolid BIGINT, OUT Rcode SMALLINT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT f.FineID, f.FineTypeID, n.FineTypeName, n.ChargeType, CONCAT(f.Amount, ' ', n.ChargeType) AS Charge, f.Amount, f.Days, f.IsActive
+    FROM library.FineType f JOIN library.FineTypeName n ON n.FineTypeID = f.FineTypeID
+   WHERE f.BranchId = BranchId AND (IFNULL(fineID, 0) = 0 OR f.FineID = fineID) ORDER BY f.FineTypeID;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Sets the amount and days of fine fineID (or, when 0, of the branch's fine type fineType,
+-- which is added when missing) and lists the branch's fine types.
+CREATE OR REPLACE PROCEDURE dbo.usp_UpdateFineType(
+  IN fineID BIGINT, IN Schoolid BIGINT, IN BranchId BIGINT, IN fineType BIGINT, IN Amount DECIMAL(12,2), IN days INT,
+  IN loggedinuser BIGINT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(Amount, 0) < 0 OR IFNULL(days, 0) < 0 THEN
+    SET rcode = 0, rmessage = 'Amount and days cannot be negative';
+  ELSEIF IFNULL(fineID, 0) > 0 THEN
+    UPDATE library.FineType f SET f.Amount = IFNULL(Amount, f.Amount), f.Days = IFNULL(days, f.Days), f.IsActive = 1,
+           f.UpdatedBy = loggedinuser, f.UpdatedOn = NOW()
+     WHERE f.FineID = fineID AND f.BranchId = BranchId;
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Fine updated', 'Fine not found');
+  ELSEIF NOT EXISTS (SELECT 1 FROM library.FineTypeName n WHERE n.FineTypeID = fineType) THEN
+    SET rcode = 0, rmessage = 'Unknown fine type';
+  ELSE
+    UPDATE library.FineType f SET f.Amount = IFNULL(Amount, f.Amount), f.Days = IFNULL(days, f.Days), f.IsActive = 1,
+           f.UpdatedBy = loggedinuser, f.UpdatedOn = NOW()
+     WHERE f.BranchId = BranchId AND f.FineTypeID = fineType;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM library.FineType f WHERE f.BranchId = BranchId AND f.FineTypeID = fineType) THEN
+      INSERT INTO library.FineType (BranchId, SchoolId, FineTypeID, Amount, Days, CreatedBy)
+      VALUES (BranchId, Schoolid, fineType, IFNULL(Amount, 0), IFNULL(days, 0), loggedinuser);
+    END IF;
+    SET rcode = 1, rmessage = 'Fine updated';
+  END IF;
+  SELECT f.FineID, f.FineTypeID, n.FineTypeName, n.ChargeType, CONCAT(f.Amount, ' ', n.ChargeType) AS Charge, f.Amount, f.Days, f.IsActive
+    FROM library.FineType f JOIN library.FineTypeName n ON n.FineTypeID = f.FineTypeID
+   WHERE f.BranchId = BranchId ORDER BY f.FineTypeID;
+END //
+
+-- The classes (all, or class classid) with their issue limits and security amount.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindClass(IN classid BIGINT, OUT Rcode SMALLINT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName, IFNULL(l.NormalIssueLimit, 0) AS NormalIssueLimit,
+         IFNULL(l.BookBankIssueLimit, 0) AS BookBankIssueLimit, IFNULL(l.SecurityAmount, 0) AS SecurityAmount, IFNULL(l.IsActive, 1) AS IsActive
+    FROM dbo.ClassMaster c LEFT JOIN library.ClassIssueLimit l ON l.ClassId = c.ClassId
+   WHERE IFNULL(classid, 0) = 0 OR c.ClassId = classid ORDER BY c.ClassId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- calltype: insert (a class named classname with its limits; the class is added to
+-- dbo.ClassMaster when classid is 0), update (limits and name of classid), delete (its limits
+-- are turned off).
+CREATE OR REPLACE PROCEDURE dbo.usp_InsertUpdateDeleteClass(
+  IN calltype VARCHAR(20), IN classid INT, IN securityAmount DECIMAL(12,2), IN classname VARCHAR(100), IN normalIssueLimit INT,
+  IN bookBankIssueLimit INT, IN loggedinuser BIGINT, OUT rcode VARCHAR(10), OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(classid, 0);
+  IF calltype IN ('insert', 'update') AND (IFNULL(normalIssueLimit, 0) < 0 OR IFNULL(bookBankIssueLimit, 0) < 0) THEN
+    SET rcode = '0', rmessage = 'Issue limits cannot be negative';
+  ELSEIF calltype = 'insert' THEN
+    IF vId = 0 THEN
+      IF NULLIF(TRIM(classname), '') IS NULL THEN
+        SET rcode = '0', rmessage = 'Class name is required';
+      ELSE
+        INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (0, classname);
+        SET vId = LAST_INSERT_ID();
+      END IF;
+    END IF;
+    IF vId > 0 AND EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = vId) THEN
+      INSERT INTO library.ClassIssueLimit (ClassId, NormalIssueLimit, BookBankIssueLimit, SecurityAmount, UpdatedBy, UpdatedOn)
+      VALUES (vId, IFNULL(normalIssueLimit, 0), IFNULL(bookBankIssueLimit, 0), IFNULL(securityAmount, 0), loggedinuser, NOW())
+      ON DUPLICATE KEY UPDATE NormalIssueLimit = VALUES(NormalIssueLimit), BookBankIssueLimit = VALUES(BookBankIssueLimit),
+                              SecurityAmount = VALUES(SecurityAmount), IsActive = 1, UpdatedBy = VALUES(UpdatedBy), UpdatedOn = NOW();
+      SET rcode = '1', rmessage = 'Class saved';
+    ELSEIF vId > 0 THEN
+      SET rcode = '0', rmessage = 'Class not found';
+    END IF;
+  ELSEIF calltype = 'update' THEN
+    UPDATE dbo.ClassMaster c SET c.ClassName = IFNULL(NULLIF(classname, ''), c.ClassName) WHERE c.ClassId = vId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = vId) THEN
+      SET rcode = '0', rmessage = 'Class not found';
+    ELSE
+      INSERT INTO library.ClassIssueLimit (ClassId, NormalIssueLimit, BookBankIssueLimit, SecurityAmount, UpdatedBy, UpdatedOn)
+      VALUES (vId, IFNULL(normalIssueLimit, 0), IFNULL(bookBankIssueLimit, 0), IFNULL(securityAmount, 0), loggedinuser, NOW())
+      ON DUPLICATE KEY UPDATE NormalIssueLimit = VALUES(NormalIssueLimit), BookBankIssueLimit = VALUES(BookBankIssueLimit),
+                              SecurityAmount = VALUES(SecurityAmount), UpdatedBy = VALUES(UpdatedBy), UpdatedOn = NOW();
+      SET rcode = '1', rmessage = 'Class updated';
+    END IF;
+  ELSEIF calltype = 'delete' THEN
+    UPDATE library.ClassIssueLimit l SET l.IsActive = 0, l.UpdatedBy = loggedinuser, l.UpdatedOn = NOW() WHERE l.ClassId = vId AND l.IsActive = 1;
+    SET rcode = IF(ROW_COUNT() > 0, '1', '0'), rmessage = IF(ROW_COUNT() > 0, 'Class deleted', 'Class not found');
+  ELSE
+    SET rcode = '0', rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- bindtype: MP lists the rows of rack rackid (all racks when 0) with the books placed in each
+-- and the rack's capacity; P lists the books placed (in rackid / rowno when given); U lists the
+-- active books placed nowhere. bookid narrows to one book when given.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindPlaceUnplaceBooks(
+  IN rackid BIGINT, IN rowno INT, IN bookid VARCHAR(20), IN bindtype VARCHAR(10), OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  IF bindtype = 'MP' THEN
+    WITH RECURSIVE n AS (SELECT 1 AS RowNo UNION ALL SELECT n.RowNo + 1 FROM n WHERE n.RowNo < 100)
+    SELECT r.RackID, n.RowNo, r.RackNo AS rackNo, r.FloorID, f.FloorName,
+           (SELECT COUNT(*) FROM library.BookRackPlacement p WHERE p.RackID = r.RackID AND p.RowNo = n.RowNo AND p.IsActive = 1) AS PlacedBooks,
+           r.NumberOfBooks AS NoofBooks, r.IsActive
+      FROM library.Rack r JOIN library.Floor f ON f.FloorID = r.FloorID JOIN n ON n.RowNo <= r.NumberOfRows
+     WHERE r.IsActive = 1 AND (IFNULL(rackid, 0) = 0 OR r.RackID = rackid) AND (IFNULL(rowno, 0) = 0 OR n.RowNo = rowno)
+     ORDER BY r.RackID, n.RowNo;
+  ELSEIF bindtype IN ('P', 'U') THEN
+    SELECT b.BookID, IFNULL(p.RackID, 0) AS RackID, IFNULL(p.RowNo, 0) AS RowNo, b.Title AS BookName, b.ISBNNo AS ISBN, r.RackNo AS rackNo,
+           IFNULL(r.FloorID, 0) AS FloorID, f.FloorName, b.Subject, c.ClassName AS Class, IFNULL(p.Idnum, 0) AS Idnum, b.IsActive
+      FROM library.Book b
+      LEFT JOIN library.BookRackPlacement p ON p.BookID = b.BookID AND p.IsActive = 1
+      LEFT JOIN library.Rack r ON r.RackID = p.RackID
+      LEFT JOIN library.Floor f ON f.FloorID = r.FloorID
+      LEFT JOIN dbo.ClassMaster c ON c.ClassId = b.ClassID
+     WHERE b.IsActive = 1 AND (IFNULL(bookid, '') IN ('', '0') OR b.BookID = bookid)
+       AND IF(bindtype = 'U', p.Idnum IS NULL,
+              p.Idnum IS NOT NULL AND (IFNULL(rackid, 0) = 0 OR p.RackID = rackid) AND (IFNULL(rowno, 0) = 0 OR p.RowNo = rowno))
+     ORDER BY b.BookID;
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown bind type';
+  END IF;
+  IF bindtype IN ('MP', 'P', 'U') THEN
+    SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+  END IF;
+END //
+
+-- action: SAVE places the books of bookid ("3,7") in row rowno of rack rackid (moving them
+-- from where they were), within the rack's capacity NumberOfBooks per row; DELETE takes
+-- placement idnum (or the books of bookid) off the shelf.
+CREATE OR REPLACE PROCEDURE dbo.usp_PlaceBookinRack(
+  IN action VARCHAR(20), IN idnum BIGINT, IN bookid TEXT, IN rackid BIGINT, IN rowno BIGINT, IN loggedinuser BIGINT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vIds TEXT DEFAULT CONCAT('[', IFNULL(bookid, ''), ']');
+  DECLARE vCap INT;
+  DECLARE vRows INT;
+  DECLARE vPlaced INT DEFAULT 0;
+  DECLARE vNew INT DEFAULT 0;
+  IF UPPER(action) = 'SAVE' THEN
+    SELECT r.NumberOfBooks, r.NumberOfRows INTO vCap, vRows FROM library.Rack r WHERE r.RackID = rackid AND r.IsActive = 1;
+    SELECT COUNT(*) INTO vPlaced FROM library.BookRackPlacement p WHERE p.RackID = rackid AND p.RowNo = rowno AND p.IsActive = 1;
+    SELECT COUNT(*) INTO vNew FROM JSON_TABLE(vIds, '$[*]' COLUMNS (BookID INT PATH '$')) j
+      JOIN library.Book b ON b.BookID = j.BookID AND b.IsActive = 1
+     WHERE NOT EXISTS (SELECT 1 FROM library.BookRackPlacement p WHERE p.BookID = j.BookID AND p.RackID = rackid AND p.RowNo = rowno AND p.IsActive = 1);
+    IF vCap IS NULL OR IFNULL(rowno, 0) < 1 OR rowno > vRows THEN
+      SET rcode = 0, rmessage = 'Rack or row not found';
+    ELSEIF vNew = 0 THEN
+      SET rcode = 0, rmessage = 'No book to place';
+    ELSEIF vCap > 0 AND vPlaced + vNew > vCap THEN
+      SET rcode = 0, rmessage = CONCAT('Row holds only ', vCap, ' books');
+    ELSE
+      UPDATE library.BookRackPlacement p JOIN JSON_TABLE(vIds, '$[*]' COLUMNS (BookID INT PATH '$')) j ON j.BookID = p.BookID
+         SET p.IsActive = 0
+       WHERE p.IsActive = 1 AND NOT (p.RackID = rackid AND p.RowNo = rowno);
+      INSERT INTO library.BookRackPlacement (BookID, RackID, RowNo, CreatedBy)
+      SELECT b.BookID, rackid, rowno, loggedinuser
+        FROM JSON_TABLE(vIds, '$[*]' COLUMNS (BookID INT PATH '$')) j JOIN library.Book b ON b.BookID = j.BookID AND b.IsActive = 1
+       WHERE NOT EXISTS (SELECT 1 FROM library.BookRackPlacement p WHERE p.BookID = b.BookID AND p.IsActive = 1);
+      SET rcode = 1, rmessage = CONCAT(vNew, ' book(s) placed');
+    END IF;
+  ELSEIF UPPER(action) = 'DELETE' THEN
+    UPDATE library.BookRackPlacement p SET p.IsActive = 0
+     WHERE p.IsActive = 1 AND (p.Idnum = idnum OR FIND_IN_SET(p.BookID, REPLACE(IFNULL(bookid, ''), ' ', '')));
+    SET rcode = IF(ROW_COUNT() > 0, 1, 0), rmessage = IF(ROW_COUNT() > 0, 'Book(s) removed from rack', 'Placement not found');
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Books for the student's search; whereCondition is the WHERE clause the caller builds on
+-- bks.title, bks.author, sub.SubjectName or cls.ClassMasterName (quotes doubled by the caller).
+CREATE OR REPLACE PROCEDURE dbo.sp_getBooksForStudent(IN whereCondition TEXT, OUT rcode SMALLINT, OUT rmessage VARCHAR(500))
+BEGIN
+  SET @lmsBooksForStudent = CONCAT(
+    'SELECT bks.Title, i.ActionDate, cls.ClassMasterName, IFNULL(sub.SubjectName, bks.Subject) AS SubjectName, i.DueDate AS EstimationDate, ',
+    'r.RackNo AS rackNo, p.RowNo, s.Name AS Status ',
+    'FROM library.Book bks JOIN library.BookStatus s ON s.Value = bks.Status ',
+    'LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = bks.SubjectID ',
+    'LEFT JOIN (SELECT c.ClassId, c.ClassName AS ClassMasterName FROM dbo.ClassMaster c) cls ON cls.ClassId = bks.ClassID ',
+    'LEFT JOIN library.BookIssueReturn i ON i.BookID = bks.BookID AND i.ActionID = 1 AND i.IsClosed = 0 AND i.IsActive = 1 ',
+    'LEFT JOIN library.BookRackPlacement p ON p.BookID = bks.BookID AND p.IsActive = 1 ',
+    'LEFT JOIN library.Rack r ON r.RackID = p.RackID ',
+    IFNULL(whereCondition, ''), IF(IFNULL(whereCondition, '') = '', ' WHERE ', ' AND '), 'bks.IsActive = 1 ORDER BY bks.Title, bks.BookID');
+  PREPARE stmt FROM @lmsBooksForStudent;
+  EXECUTE stmt;
+  DEALLOCATE PREPARE stmt;
+  SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No book found');
+END //
+DELIMITER ;
+
+DELIMITER //
+-- Action: GET lists the active app access types (only AppAccessTypeId's when it is a positive number).
+CREATE OR REPLACE PROCEDURE dbo.usp_BindAppAccessType(IN Action VARCHAR(20), IN AppAccessTypeId VARCHAR(20), OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  IF UPPER(IFNULL(Action, 'GET')) = 'GET' THEN
+    SELECT t.AppAccessTypeID, t.AppAccess FROM library.AppAccessType t
+     WHERE t.IsActive = 1 AND (IFNULL(AppAccessTypeId, '0') IN ('', '0') OR t.AppAccessTypeID = AppAccessTypeId)
+     ORDER BY t.AppAccessTypeID;
+    SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+  ELSE
+    SET rcode = 0, rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The active menus of an access type, IsAssigned/IsTopMenu marking those assigned to the school and category.
+CREATE OR REPLACE PROCEDURE library.MenusOf(IN pType INT, IN pSchool INT, IN pCategory INT, OUT oCode INT, OUT oMessage VARCHAR(500))
+BEGIN
+  SELECT m.MenuID, m.AppAccessTypeID, m.URL, IFNULL(a.Priority, m.Priority) AS Priority, t.AppAccess, m.MenuName,
+         a.MenuAccessID IS NOT NULL AS IsAssigned, IFNULL(a.IsTopMenu, 0) AS IsTopMenu, m.IsActive
+    FROM library.AppMenu m JOIN library.AppAccessType t ON t.AppAccessTypeID = m.AppAccessTypeID
+    LEFT JOIN library.MenuAccess a ON a.MenuID = m.MenuID AND a.AppAccessTypeID = m.AppAccessTypeID
+         AND a.SchoolId = IFNULL(pSchool, 0) AND a.CategoryId = IFNULL(pCategory, 0)
+   WHERE m.AppAccessTypeID = pType AND m.IsActive = 1
+   ORDER BY IFNULL(a.Priority, m.Priority), m.MenuID;
+  SET oCode = IF(FOUND_ROWS() > 0, 1, 0), oMessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_GetAssignMenu(IN appAccessTypeID INT, IN SchoolId INT, IN CategoryId INT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  CALL library.MenusOf(appAccessTypeID, SchoolId, CategoryId, rcode, rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_GetAssignMenu2(IN appAccessTypeID INT, IN SchoolId INT, IN CategoryId INT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  CALL library.MenusOf(appAccessTypeID, SchoolId, CategoryId, rcode, rmessage);
+END //
+
+-- All active menus of an access type, IsAssigned marking those assigned to any school.
+CREATE OR REPLACE PROCEDURE dbo.usp_GetAppAccessMenu(IN appAccessTypeID INT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  SELECT m.MenuID, m.AppAccessTypeID, m.URL, m.Priority, t.AppAccess, m.MenuName, m.IsActive,
+         EXISTS (SELECT 1 FROM library.MenuAccess a WHERE a.MenuID = m.MenuID AND a.AppAccessTypeID = m.AppAccessTypeID) AS IsAssigned
+    FROM library.AppMenu m JOIN library.AppAccessType t ON t.AppAccessTypeID = m.AppAccessTypeID
+   WHERE m.AppAccessTypeID = appAccessTypeID AND m.IsActive = 1
+   ORDER BY m.Priority, m.MenuID;
+  SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The menus assigned to the school and category, with StaffId's notification state of each.
+CREATE OR REPLACE PROCEDURE dbo.GetAssignedMenuForNotification(
+  IN appAccessTypeID INT, IN SchoolId INT, IN CategoryId INT, IN StaffId VARCHAR(20), OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  SELECT m.MenuID, m.AppAccessTypeID, m.URL, IFNULL(n.NotificationStatus, 0) AS NotificationStatus, t.AppAccess, m.MenuName, 1 AS IsAssigned
+    FROM library.MenuAccess a JOIN library.AppMenu m ON m.MenuID = a.MenuID AND m.IsActive = 1
+    JOIN library.AppAccessType t ON t.AppAccessTypeID = a.AppAccessTypeID
+    LEFT JOIN library.StaffMenuNotification n ON n.MenuID = m.MenuID AND n.StaffId = StaffId
+   WHERE a.AppAccessTypeID = appAccessTypeID AND a.SchoolId = IFNULL(SchoolId, 0) AND a.CategoryId = IFNULL(CategoryId, 0)
+   ORDER BY a.Priority, m.MenuID;
+  SET rcode = IF(FOUND_ROWS() > 0, 1, 0), rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Makes the menus of pMenus ("4,9", in priority order; those of the access type only) the
+-- assignment of the access type, school and category, the ones in pTop marked top menus; lists it.
+CREATE OR REPLACE PROCEDURE library.AssignMenus(
+  IN pType INT, IN pSchool INT, IN pCategory INT, IN pMenus TEXT, IN pTop TEXT, IN pUser BIGINT, OUT oCode INT, OUT oMessage VARCHAR(500))
+BEGIN
+  DECLARE vIds TEXT DEFAULT CONCAT('[', IFNULL(pMenus, ''), ']');
+  DECLARE vTop TEXT DEFAULT REPLACE(IFNULL(pTop, ''), ' ', '');
+  IF NOT EXISTS (SELECT 1 FROM library.AppAccessType t WHERE t.AppAccessTypeID = pType) THEN
+    SET oCode = 0, oMessage = 'Access type not found';
+  ELSE
+    DELETE a FROM library.MenuAccess a WHERE a.AppAccessTypeID = pType AND a.SchoolId = IFNULL(pSchool, 0) AND a.CategoryId = IFNULL(pCategory, 0);
+    INSERT INTO library.MenuAccess (AppAccessTypeID, SchoolId, CategoryId, MenuID, IsTopMenu, Priority, CreatedBy)
+    SELECT pType, IFNULL(pSchool, 0), IFNULL(pCategory, 0), m.MenuID, FIND_IN_SET(m.MenuID, vTop) > 0, j.Ord, pUser
+      FROM JSON_TABLE(vIds, '$[*]' COLUMNS (Ord FOR ORDINALITY, MenuID INT PATH '$')) j
+      JOIN library.AppMenu m ON m.MenuID = j.MenuID AND m.AppAccessTypeID = pType AND m.IsActive = 1;
+    SET oCode = 1, oMessage = CONCAT(ROW_COUNT(), ' menu(s) assigned');
+  END IF;
+  SELECT a.MenuAccessID, a.AppAccessTypeID, CAST(a.MenuID AS CHAR) AS MenuIDs, a.Priority
+    FROM library.MenuAccess a
+   WHERE a.AppAccessTypeID = pType AND a.SchoolId = IFNULL(pSchool, 0) AND a.CategoryId = IFNULL(pCategory, 0)
+   ORDER BY a.Priority;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_AssignMenu(
+  IN appAccessTypeID INT, IN SchoolId INT, IN CategoryId INT, IN menuid TEXT, IN loggedinuser BIGINT, OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  CALL library.AssignMenus(appAccessTypeID, SchoolId, CategoryId, menuid, NULL, loggedinuser, rcode, rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_AssignTopMenus(
+  IN appAccessTypeID INT, IN SchoolId INT, IN CategoryId INT, IN menuid TEXT, IN topmenuid TEXT, IN loggedinuser BIGINT,
+  OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  CALL library.AssignMenus(appAccessTypeID, SchoolId, CategoryId, menuid, topmenuid, loggedinuser, rcode, rmessage);
+END //
+DELIMITER ;
