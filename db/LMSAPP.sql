@@ -1029,6 +1029,7 @@ DELIMITER //
 CREATE OR REPLACE PROCEDURE dbo.AddLibraryNewspaperDetails(
   IN Action VARCHAR(20),
   IN NewspaperId BIGINT,
+  IN VendorId BIGINT,
   IN NewsPaperName VARCHAR(200),
   IN NewspaperPrice VARCHAR(50),
   IN NewspaperDate VARCHAR(30),
@@ -1070,6 +1071,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.AddLibraryNewspaperDetails2(
   IN Action VARCHAR(20),
   IN NewspaperId BIGINT,
+  IN VendorId BIGINT,
   IN NewsPaperName VARCHAR(200),
   IN NewspaperPrice VARCHAR(50),
   IN NewspaperDate VARCHAR(30),
@@ -1113,6 +1115,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.AddLibraryMagazineDetails(
   IN Action VARCHAR(20),
   IN MagazineId BIGINT,
+  IN VendorId BIGINT,
   IN MagazineName VARCHAR(200),
   IN MagazinePrice VARCHAR(50),
   IN MagazineEditor VARCHAR(200),
@@ -1158,6 +1161,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.AddLibraryMagazineDetails2(
   IN Action VARCHAR(20),
   IN MagazineId BIGINT,
+  IN VendorId BIGINT,
   IN MagazineName VARCHAR(200),
   IN MagazinePrice VARCHAR(50),
   IN MagazineEditor VARCHAR(200),
@@ -1213,6 +1217,7 @@ END //
 CREATE OR REPLACE PROCEDURE examptc.AddPrintedGeneralDetails(
   IN Action VARCHAR(20),
   IN PrintedGeneralId BIGINT,
+  IN VendorId BIGINT,
   IN PrintedGeneralName VARCHAR(200),
   IN PrintedGeneralPrice VARCHAR(50),
   IN PrintedGeneralEditor VARCHAR(200),
@@ -1269,6 +1274,7 @@ END //
 CREATE OR REPLACE PROCEDURE examptc.AddProjectDetails(
   IN Action VARCHAR(20),
   IN ProjectId BIGINT,
+  IN VendorId BIGINT,
   IN ProjectName VARCHAR(200),
   IN ProjectPrice VARCHAR(50),
   IN ProjectEditor VARCHAR(200),
@@ -1325,6 +1331,7 @@ END //
 CREATE OR REPLACE PROCEDURE examptc.AddCDDetails(
   IN Action VARCHAR(20),
   IN CDId BIGINT,
+  IN VendorId BIGINT,
   IN CDName VARCHAR(200),
   IN CDPrice VARCHAR(50),
   IN CDEditor VARCHAR(200),

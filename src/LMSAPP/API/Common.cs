@@ -89,9 +89,8 @@ namespace BusinessLayer.LMSAPP.API
                 string[] tableNames = new string[] { "AppAccess" };
                 SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
 
-                // The value bound here is the enum DbType.Int64 itself, sent as an AnsiString, not
-                // an issue type id. The procedure receives that same fixed value on every call.
-                spparam.Add("@bookIssueTypeID", DbType.AnsiString, DbType.Int64, ParameterDirection.Input);
+                // No issue type id is given here, so 0 asks the procedure for every type.
+                spparam.Add("@bookIssueTypeID", DbType.AnsiString, 0, ParameterDirection.Input);
                 spparam.Add("@rcode", DbType.Int32, 0, ParameterDirection.Output);
                 spparam.Add("@rmessage", DbType.String, "", ParameterDirection.Output);
 
