@@ -161,3 +161,10 @@ CREATE TABLE IF NOT EXISTS dbo.UserMaster (
   UserName VARCHAR(200) NOT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
+
+-- Student categories (General, BC, SC, ...) of a branch.
+CREATE TABLE IF NOT EXISTS dbo.CategoryMaster (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  CategoryName VARCHAR(100) NOT NULL
+);

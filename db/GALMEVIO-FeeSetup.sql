@@ -17,8 +17,6 @@ ALTER TABLE dbo.StudentMaster
   ADD COLUMN IF NOT EXISTS RollNo VARCHAR(20) NULL,
   ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
   ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Gender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS Category VARCHAR(50) NULL,
   ADD COLUMN IF NOT EXISTS Acid INT NULL,
   ADD COLUMN IF NOT EXISTS ParentId INT NULL,
   ADD COLUMN IF NOT EXISTS FeeGroupId INT NULL,
@@ -511,7 +509,7 @@ CREATE OR REPLACE PROCEDURE fee.StudentDistributionFeeGroupGenderWise(IN BranchI
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT IFNULL(g.FeeGroupId, 0) AS FeeGroupId, IFNULL(g.FeeGroup, 'Not assigned') AS FeeGroup,
-         COUNT(IF(s.Gender = 'Male', 1, NULL)) AS Male, COUNT(IF(s.Gender = 'Female', 1, NULL)) AS Female, COUNT(*) AS TotalStudent
+         COUNT(IF(s.GenderId = 1, 1, NULL)) AS Male, COUNT(IF(s.GenderId = 2, 1, NULL)) AS Female, COUNT(*) AS TotalStudent
     FROM dbo.StudentMaster s LEFT JOIN fee.FeeGroup g ON g.FeeGroupId = s.FeeGroupId
    WHERE s.BranchId = BranchId AND s.IsActive = 1
    GROUP BY g.FeeGroupId, g.FeeGroup ORDER BY FeeGroupId;
@@ -521,10 +519,11 @@ END //
 CREATE OR REPLACE PROCEDURE fee.TypeWiseStdDistribution(IN BranchId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT IFNULL(s.Category, 'Not given') AS Category, COUNT(IF(s.Gender = 'Male', 1, NULL)) AS Male, COUNT(IF(s.Gender = 'Female', 1, NULL)) AS Female,
+  SELECT IFNULL(c.CategoryName, 'Not given') AS Category, COUNT(IF(s.GenderId = 1, 1, NULL)) AS Male, COUNT(IF(s.GenderId = 2, 1, NULL)) AS Female,
          COUNT(*) AS TotalStudent
-    FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1
-   GROUP BY s.Category ORDER BY Category;
+    FROM dbo.StudentMaster s LEFT JOIN dbo.CategoryMaster c ON c.CategoryId = s.CategoryId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+   GROUP BY c.CategoryName ORDER BY Category;
 END //
 
 -- Action: any (the caller sends ''). The active students of a branch with their fee group,

@@ -1,5 +1,4 @@
 -- LMSAPP: the library (books, issue/return, fines, racks, floors, periodicals) and the app-menu assignment.
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS AdmissionNo VARCHAR(50) NULL;
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL;
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
@@ -101,8 +100,8 @@ SELECT b.BookID, b.BranchId, b.SchoolId, b.BranchId AS BookBranchId, IFNULL(b.Sc
 
 -- A book with the student or staff member who holds it now (zeros and 1900-01-01 when nobody does).
 CREATE OR REPLACE VIEW library.vBookHolder AS
-SELECT v.*, st.AdmissionNo, IFNULL(st.StudentMasterId, 0) AS StudentID, c.ClassName AS StudentClass, st.StudentName,
-       st.AdmissionNo AS EnrollmentNo, IFNULL(i.ActionTypeID, 0) AS ActionTypeID, IFNULL(i.ActionDate, '1900-01-01') AS IssueDate,
+SELECT v.*, st.AdmissionNumber AS AdmissionNo, IFNULL(st.StudentMasterId, 0) AS StudentID, c.ClassName AS StudentClass, st.StudentName,
+       st.AdmissionNumber AS EnrollmentNo, IFNULL(i.ActionTypeID, 0) AS ActionTypeID, IFNULL(i.ActionDate, '1900-01-01') AS IssueDate,
        DATE_FORMAT(i.DueDate, '%Y-%m-%d') AS DueDate, IFNULL(sf.StaffMasterId, 0) AS staffid, sf.StaffName,
        sf.Designation AS DesignationName, a.ActionName, t.Name AS ActionTypeName, i.IDNum AS IssueID
   FROM library.vBook v
@@ -118,8 +117,8 @@ CREATE OR REPLACE VIEW library.vIssue AS
 SELECT r.IDNum AS BookIssueReturnID, r.IDNum, r.BookID, r.StudentID, r.StaffID AS staffid, r.ActionID, r.ActionDate,
        DATEDIFF(CASE WHEN r.ActionID = 2 THEN r.ActionDate ELSE IFNULL(ret.ActionDate, NOW()) END, IFNULL(iss.ActionDate, r.ActionDate)) AS IssuedDays,
        r.ActionTypeID, r.IsActive, r.CreatedOn, r.CreatedBy, b.Title AS BookName, b.UniqueBarcodeNo AS BookISBN, b.UniqueBarcodeNo,
-       b.AccessionNumber, b.AccessionNo, b.Subject AS BookSubject, bc.ClassName AS BookClass, st.StudentName, st.AdmissionNo,
-       st.AdmissionNo AS AdmissionNumber, st.FatherName, st.MotherName, st.MobileNo1, IFNULL(st.ClassId, 0) AS ClassId,
+       b.AccessionNumber, b.AccessionNo, b.Subject AS BookSubject, bc.ClassName AS BookClass, st.StudentName, st.AdmissionNumber AS AdmissionNo,
+       st.AdmissionNumber, st.FatherName, st.MotherName, st.MobileNo1, IFNULL(st.ClassId, 0) AS ClassId,
        IFNULL(st.SectionId, 0) AS SectionId, c.ClassName, sf.StaffName, sf.Designation AS StaffDesignation, a.ActionName,
        t.Name AS ActionTypeName, t.Name AS BookIssueType, DATE_FORMAT(r.DueDate, '%Y-%m-%d') AS DueDate, r.DueDate AS DueDay,
        CASE WHEN r.ActionID <> 1 THEN a.ActionName WHEN r.IsClosed = 1 THEN 'Returned'
@@ -239,7 +238,7 @@ END //
 CREATE OR REPLACE FUNCTION library.StudentOf(pAdmissionNo VARCHAR(50), pStudentID INT, pBranch INT) RETURNS INT
   RETURN IFNULL((SELECT s.StudentMasterId FROM dbo.StudentMaster s
                   WHERE s.BranchId = pBranch AND ((IFNULL(pStudentID, 0) > 0 AND s.StudentMasterId = pStudentID)
-                     OR (IFNULL(pStudentID, 0) <= 0 AND s.AdmissionNo = pAdmissionNo)) LIMIT 1), 0) //
+                     OR (IFNULL(pStudentID, 0) <= 0 AND s.AdmissionNumber = pAdmissionNo)) LIMIT 1), 0) //
 
 CREATE OR REPLACE FUNCTION library.StaffOf(pStaffID INT, pBranch INT) RETURNS INT
   RETURN IFNULL((SELECT s.StaffMasterId FROM dbo.StaffMaster s WHERE s.StaffMasterId = pStaffID AND s.BranchId = pBranch), 0) //

@@ -31,13 +31,6 @@ CREATE TABLE IF NOT EXISTS dbo.CityMaster (
   CityName VARCHAR(100) NOT NULL
 );
 
--- Student categories (General, BC, SC, ...) of a branch.
-CREATE TABLE IF NOT EXISTS dbo.CategoryMaster (
-  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  CategoryName VARCHAR(100) NOT NULL
-);
-
 -- The subjects taught in a class.
 CREATE TABLE IF NOT EXISTS dbo.ClassSubject (
   ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,

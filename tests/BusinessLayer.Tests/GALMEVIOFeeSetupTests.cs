@@ -19,14 +19,14 @@ namespace BusinessLayer.Tests
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Anil Rao')", branchId);
-            studentId = AddStudent("Riya Sen", "ADM1", "Female", 7000 + branchId);
-            siblingId = AddStudent("Dev Sen", "ADM2", "Male", 7000 + branchId);
+            studentId = AddStudent("Riya Sen", "ADM1", 2, 7000 + branchId);
+            siblingId = AddStudent("Dev Sen", "ADM2", 1, 7000 + branchId);
         }
 
-        private int AddStudent(string name, string admNo, string gender, int acid)
+        private int AddStudent(string name, string admNo, int genderId, int acid)
         {
-            return Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, AdmissionNumber, Gender, Acid, FatherName) " +
-                          "VALUES (@0, @1, @2, @3, @4, @5, @6, 'Arun Sen')", branchId, classId, sectionId, name, admNo, gender, acid);
+            return Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, AdmissionNumber, GenderId, Acid, FatherName) " +
+                          "VALUES (@0, @1, @2, @3, @4, @5, @6, 'Arun Sen')", branchId, classId, sectionId, name, admNo, genderId, acid);
         }
 
         private ResponseFeeStructureBO FeeHeads(string action, int feeId = 0, string name = null, string optional = "No")

@@ -18,7 +18,7 @@ namespace BusinessLayer.Tests
             branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Library branch')");
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'VI')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
-            studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, AdmissionNo) VALUES (@0, @1, @2, 'Asha Rao', @3)",
+            studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, AdmissionNumber) VALUES (@0, @1, @2, 'Asha Rao', @3)",
                 branchId, classId, sectionId, "ADM" + branchId);
             staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, Designation) VALUES (@0, 'Ravi Kumar', 'Teacher')", branchId);
             floorId = Insert("INSERT INTO library.Floor (BranchId, FloorName, FloorDesc) VALUES (@0, 'Ground', 'Reading hall')", branchId);
