@@ -263,7 +263,7 @@ BEGIN
     FROM bizz.OfferDetail d
    WHERE d.IsActive = 1
      AND ((Action = 'GET' AND (IFNULL(CategoryId, 0) = 0 OR d.CategoryId = CategoryId)
-           AND (AppId IS NULL OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE())))
+           AND (IFNULL(AppId, 0) = 0 OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE())))
           OR (Action IN ('SAVE', 'UPDATE') AND d.OfferId = vId))
    ORDER BY d.CategoryId, d.`Rank`, d.OfferId;
 END //
@@ -443,14 +443,14 @@ BEGIN
     FROM bizz.AssignedAdvertisementDetail d
    WHERE d.IsActive = 1 AND d.AfterQuestionCount = 0 AND d.BranchId = BranchId
      AND (IFNULL(PageName, '') = '' OR d.PageName = PageName)
-     AND (AppId IS NULL OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE()))
+     AND (IFNULL(AppId, 0) = 0 OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE()))
    ORDER BY d.Position, d.AssignId;
   SELECT d.AssignId, d.AdvId, d.PageName, d.StartDate, d.EndDate, d.BranchId, d.FileName, d.FileExtension, d.Link,
          d.ImagePath, d.Position, d.ShopId, d.AfterQuestionCount
     FROM bizz.AssignedAdvertisementDetail d
    WHERE d.IsActive = 1 AND d.AfterQuestionCount > 0 AND d.BranchId = BranchId
      AND (IFNULL(PageName, '') = '' OR d.PageName = PageName)
-     AND (AppId IS NULL OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE()))
+     AND (IFNULL(AppId, 0) = 0 OR CURDATE() BETWEEN IFNULL(d.StartOn, CURDATE()) AND IFNULL(d.EndOn, CURDATE()))
    ORDER BY d.Position, d.AssignId;
 END //
 
