@@ -315,10 +315,10 @@ namespace BusinessLayer.Tests
             Section80C saved = Salary.GetSection80C(new AllowancesBO { BranchId = branchId, StaffId = staffId, Year = "2024-25" }).responseObject[0].Section80C.Single();
             Assert.Equal(new[] { "30000", "lic.pdf" }, new[] { saved.Declaration2, saved.UploadFile80C1 });
 
-            var tax = Salary.GetTaxComputationRecord(new AllowancesBO { BranchId = branchId, StaffId = staffId }).responseObject[0];
-            Assert.Equal("1", Salary.GetTaxComputationRecord(new AllowancesBO { BranchId = branchId, StaffId = staffId }).responseCode);
+            // 12 x 1800 provident fund + 80000 declared; 720000 - 50000 - 101600 taxed by the slabs.
+            MonthWiseList tax = Salary.GetTaxComputationRecord(new AllowancesBO { BranchId = branchId, StaffId = staffId }).responseObject[0].MonthWiseList.Single();
+            Assert.Equal(new[] { 101600m, 568400m, 26180m }, new[] { tax.TotalInvestment, tax.TotalSalary, tax.IncomeTaxLiability }.Select(decimal.Parse));
             Assert.Equal("0", Salary.GetTaxComputationRecord(new AllowancesBO { BranchId = branchId, StaffId = -1 }).responseCode);
-            Assert.NotNull(tax);
         }
 
         [Fact]
