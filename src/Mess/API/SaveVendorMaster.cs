@@ -73,11 +73,11 @@ namespace BusinessLayer.Mess.API
                 {
                     foreach (var item in objSaveVendorMasterBO.VendorsList)
                     {
-                        // Both branches set Id to 0, so @Id is always 0 whatever the action.
+                        // Save sends Id 0; update sends the vendor's Id.
                         if (objSaveVendorMasterBO.Action.ToLower() == "save")
                             Id = 0;
                         else
-                            Id = 0;
+                            Id = item.Id;
                         branchId = item.BranchId;
                         VendorName = item.VendorName;
                         OwnerName = item.OwnerName;
@@ -100,7 +100,7 @@ namespace BusinessLayer.Mess.API
                 {
                     foreach (var item in objSaveVendorMasterBO.VendorsList)
                     {
-                        Id = 0;
+                        Id = item.Id;
                         branchId = item.BranchId;
                         IsActive = item.IsActive;
                     }
