@@ -251,7 +251,7 @@ BEGIN
   SELECT s.StudentMasterId AS StudentId, s.StudentName, s.ImagePath, s.FatherName, c.ClassName,
          s.ClassId AS classId, sec.SectionName, s.SectionId, s.MobileNo1, s.MobileNo2, s.UsedApp, s.UsedSMS,
          s.UsedApp AS PTCSMS, s.UsedApp AS RALVINEX, IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber,
-         s.EnrollmentNo, s.Gender, s.GenderId, sh.HostelNo,
+         s.EnrollmentNo, s.Gender, IFNULL(s.GenderId, 0) AS GenderId, sh.HostelNo,
          IFNULL(a.SentSMS, '') AS SentSMS, a.SMSResponse, a.SentMessageTemplate, a.SentNotification,
          a.NotificationResponse, a.Message, a.Title, a.SentBy,
          IFNULL(a.Absent, 0) AS Absent, IFNULL(a.Persent, 0) AS Persent, IFNULL(a.Persent, 0) AS Present,
@@ -262,9 +262,9 @@ BEGIN
          IFNULL(a.Pending, 0) AS Pending, IFNULL(a.LateCommer, 0) AS LateCommer,
          IFNULL(a.PeriodId, NULLIF(pPeriodId, 0)) AS PeriodId, IFNULL(a.SubjectId, NULLIF(pSubjectId, 0)) AS SubjectId,
          p.PeriodName, sub.SubjectName, a.AttendanceTime AS `Time`,
-         st.RoundId, st.TerminalId, t.TerminalName,
-         sh.BuildingId, bd.BuildingName, bd.HostelName, sh.BlockId, bk.BlockName,
-         sm.StudentMessId, sm.MessId, mm.MessName, sm.MessSlotId, ms.MessSlotName,
+         IFNULL(st.RoundId, 0) AS RoundId, IFNULL(st.TerminalId, 0) AS TerminalId, t.TerminalName,
+         IFNULL(sh.BuildingId, 0) AS BuildingId, bd.BuildingName, bd.HostelName, IFNULL(sh.BlockId, 0) AS BlockId, bk.BlockName,
+         IFNULL(sm.StudentMessId, 0) AS StudentMessId, IFNULL(sm.MessId, 0) AS MessId, mm.MessName, IFNULL(sm.MessSlotId, 0) AS MessSlotId, ms.MessSlotName,
          CASE WHEN a.AttendanceId IS NULL THEN '' WHEN a.Persent = 1 THEN 'Present' WHEN a.Absent = 1 THEN 'Absent'
               WHEN a.`Leave` = 1 THEN 'Leave' ELSE '' END AS Attendance
     FROM dbo.StudentMaster s
@@ -801,7 +801,7 @@ BEGIN
   DECLARE vDay DATE DEFAULT IFNULL(ralvinex.ToDate(AttendanceDate), CURDATE());
   SET Rcode = 1, Rmessage = 'PTM attendance';
   SELECT s.StudentMasterId AS StudentId, s.StudentName, s.FatherName, s.ImagePath, IFNULL(s.RollNo, 0) AS RollNo,
-         s.AdmissionNumber, c.ClassName, sec.SectionName, IFNULL(p.AttendanceStatus, '') AS AttendanceStatus,
+         s.AdmissionNumber, s.MobileNo1, c.ClassName, sec.SectionName, IFNULL(p.AttendanceStatus, '') AS AttendanceStatus,
          IFNULL(p.Remarks, '') AS Remarks, DATE_FORMAT(vDay, '%d-%m-%Y') AS AttendanceDate
     FROM dbo.StudentMaster s
     JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId

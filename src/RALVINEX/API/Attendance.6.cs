@@ -59,7 +59,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 // DataRowCollection.Add fills columns by position, not by name, so this argument
                 // order decides which column each value lands in.
-                dt.Rows.Add(row["BranchId"].ToString(), row["studentId"].ToString(), row["Message"].ToString(), row["SentMessageTemplate"].ToString(), row["title"].ToString(), row["MobileNo1"].ToString(), row["Amount"].ToString(), row["smsResponse"].ToString(), row["sentSMS"].ToString());
+                dt.Rows.Add(row["BranchId"].ToString(), row["studentId"].ToString(), row["Message"].ToString(), row["SentMessageTemplate"].ToString(), row["title"].ToString(), row["smsResponse"].ToString(), row["sentSMS"].ToString(), row["MobileNo1"].ToString(), row["Amount"].ToString());
             }
             return dt;
         }
