@@ -157,11 +157,15 @@ namespace BusinessLayer.Tests
             Assert.Equal(ravi.ToString(), absent.Single().StudentId);
         }
 
-        // Attendance.6.cs
+        // Attendance.5.cs (fee balance SMS) and Attendance.6.cs
         [Fact]
         public void FeeSmsSentAreListedInTheFeeSmsReport()
         {
-            Insert("INSERT INTO examptc.FeeSMSReport (ReportType, BranchId, StudentId, MobileNo, Message, Amount) VALUES ('Balance', @0, @1, '9000000000', 'Fee due 500', 500)", branchId, asha);
+            Attendance._getInstance.SendFeeBalanceSms(new AttendanceBo
+            {
+                BranchId = branchId, SentType = "SMS",
+                StudentAttendanceList = new List<StudentAttendanceRecord> { new StudentAttendanceRecord { StudentId = asha, BranchId = branchId, Message = "Fee due 500", MobileNo1 = "9000000000", Amount = 500 } }
+            });
             Insert("INSERT INTO dbo.StaffNotification (BranchId, StaffId, AppName, Title, Message, CreateDate) VALUES (@0, @1, 'GreetingApp', 'Hi', 'Happy Diwali', NOW())", branchId, staffId);
 
             var fees = Attendance._getInstance.GetFeeSmsReport(new AttendanceBo { Action = "GET", BranchId = branchId, StudentId = asha });
@@ -170,6 +174,7 @@ namespace BusinessLayer.Tests
 
             Assert.Equal("Fee due 500", fees.responseObject[0].StudentAttendanceList.Single().Message);
             Assert.Equal(500, fees.responseObject[0].StudentAttendanceList.Single().Amount);
+            Assert.Equal("9000000000", fees.responseObject[0].StudentAttendanceList.Single().MobileNo1);
             Assert.Equal("Happy Diwali", staff.responseObject[0].StaffNotificationRecord.Single().Message);
             Assert.Single(ofStaff.responseObject[0].StaffNotificationRecord);
         }

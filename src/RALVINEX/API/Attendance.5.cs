@@ -649,9 +649,9 @@ namespace BusinessLayer.RALVINEX.API
             // input table yields an empty table, which is still passed to the procedure.
             foreach (DataRow row in AttendanceRecordDt.Rows)
             {
-                dtSMSResponseMessageStatus.Rows.Add(row["studentId"].ToString(),
+                dtSMSResponseMessageStatus.Rows.Add(row["studentId"].ToString(), "",
                  row["Message"].ToString(), row["SentMessageTemplate"].ToString(), row["title"].ToString(),
-                    row["smsResponse"].ToString(), row["sentSMS"].ToString(), row["NotificationResponse"].ToString(), row["Amount"].ToString());
+                    row["smsResponse"].ToString(), row["sentSMS"].ToString(), row["NotificationResponse"].ToString(), row["MobileNo1"].ToString(), row["Amount"].ToString());
 
             }
             return dtSMSResponseMessageStatus;

@@ -1866,7 +1866,7 @@ namespace BusinessLayer.RALVINEX.API
 
             foreach (DataRow dr in AttendanceHostelRecordDt.Rows)
             {
-                dt.Rows.Add(dr["studentId"].ToString(), dr["Message"].ToString(), dr["SentMessageTemplate"].ToString(), dr["title"].ToString(), dr["smsResponse"].ToString(), dr["sentSMS"].ToString(), dr["NotificationResponse"].ToString(), dr["Amount"].ToString());
+                dt.Rows.Add(dr["studentId"].ToString(), "", dr["Message"].ToString(), dr["SentMessageTemplate"].ToString(), dr["title"].ToString(), dr["smsResponse"].ToString(), dr["sentSMS"].ToString(), dr["NotificationResponse"].ToString(), dr["MobileNo1"].ToString(), dr["Amount"].ToString());
             }
 
             return dt;

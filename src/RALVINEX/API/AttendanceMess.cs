@@ -2278,13 +2278,13 @@ namespace BusinessLayer.RALVINEX.API
             foreach (DataRow dr in AttendanceMessRecordDt.Rows)
             {
                 dt.Rows.Add(
-                                        dr["studentId"].ToString(),
+                                        dr["studentId"].ToString(), "",
                                         dr["Message"].ToString(),
                                         dr["SentMessageTemplate"].ToString(),
                                         dr["title"].ToString(),
                                         dr["smsResponse"].ToString(),
                                         dr["sentSMS"].ToString(),
-                                        dr["NotificationResponse"].ToString(),
+                                        dr["NotificationResponse"].ToString(), dr["MobileNo1"].ToString(),
                                         dr["Amount"].ToString()
                                 );
             }
