@@ -2,17 +2,6 @@
 -- menus, prize distributors and prize distribution (quiz/refer schemas).
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ParentId INT NULL;
 
-CREATE TABLE IF NOT EXISTS dbo.StateMaster (
-  StateId INT AUTO_INCREMENT PRIMARY KEY,
-  StateName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS dbo.CityMaster (
-  CityId INT AUTO_INCREMENT PRIMARY KEY,
-  StateId INT NOT NULL,
-  CityName VARCHAR(100) NOT NULL
-);
-
 -- A parent (the app user's family) and the app logins (AppAccessId) of the parents' app.
 CREATE TABLE IF NOT EXISTS dbo.ParentMaster (
   ParentId INT AUTO_INCREMENT PRIMARY KEY,
@@ -216,12 +205,12 @@ CREATE OR REPLACE VIEW bizz.OfferDetail AS
          DATE_FORMAT(o.StartDate, '%d-%m-%Y') AS StartDate, DATE_FORMAT(o.EndDate, '%d-%m-%Y') AS EndDate,
          o.StartDate AS StartOn, o.EndDate AS EndOn, o.`Rank`, o.ShopId, s.ShopName, s.ShopImage,
          s.MobileNo1, s.MobileNo2, s.Email, s.LocationLink, s.Address, IFNULL(s.CityId, 0) AS CityId,
-         ci.CityName AS City, IFNULL(ci.StateId, 0) AS StateId, st.StateName, s.Website, o.IsActive
+         ci.CityName AS City, IFNULL(ci.StateMasterId, 0) AS StateId, st.StateName, s.Website, o.IsActive
     FROM bizz.Offer o
     JOIN bizz.Category c ON c.CategoryId = o.CategoryId
     JOIN bizz.Shop s ON s.ShopId = o.ShopId
     LEFT JOIN dbo.CityMaster ci ON ci.CityId = s.CityId
-    LEFT JOIN dbo.StateMaster st ON st.StateId = ci.StateId //
+    LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId //
 
 -- Action: SAVE adds an offer, UPDATE changes OfferId, DEACTIVATE switches OfferId off, GET lists
 -- the active offers (of CategoryId when given; with AppId, the app's view: only those running today).
@@ -353,12 +342,12 @@ BEGIN
   END IF;
 
   SELECT s.ShopId, s.ShopName, s.ShopImage, s.Address, s.Website, s.MobileNo1, s.MobileNo2,
-         IFNULL(s.CityId, 0) AS CityId, ci.CityName AS City, IFNULL(ci.StateId, 0) AS StateId, st.StateName,
+         IFNULL(s.CityId, 0) AS CityId, ci.CityName AS City, IFNULL(ci.StateMasterId, 0) AS StateId, st.StateName,
          s.Email AS email, s.LocationLink,
          (SELECT COUNT(*) FROM bizz.Offer o WHERE o.ShopId = s.ShopId AND o.IsActive = 1) AS OfferCount
     FROM bizz.Shop s
     LEFT JOIN dbo.CityMaster ci ON ci.CityId = s.CityId
-    LEFT JOIN dbo.StateMaster st ON st.StateId = ci.StateId
+    LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
    WHERE s.IsActive = 1 AND (Action = 'GET' OR (Action IN ('SAVE', 'UPDATE') AND s.ShopId = vId))
    ORDER BY s.ShopId;
 END //
@@ -578,18 +567,18 @@ BEGIN
     SELECT a.ShopId, a.AdvId, k.AppAccessId AS AppaccessId, IFNULL(ap.ParentId, 0) AS ParentId, COUNT(*) AS ClickCount,
            p.FatherName, p.MotherName, (SELECT COUNT(*) FROM dbo.StudentMaster sm WHERE sm.ParentId = ap.ParentId) AS Children,
            p.AddressLine1, p.AddressLine2, p.MobileNo1, p.MobileNo2, IFNULL(p.CityId, 0) AS CityId, ci.CityName AS City,
-           IFNULL(ci.StateId, 0) AS StateId, st.StateName AS State
+           IFNULL(ci.StateMasterId, 0) AS StateId, st.StateName AS State
       FROM bizz.AdvertiseClick k
       JOIN bizz.AssignedAdvertisement aa ON aa.AssignId = k.AssignAdvId
       JOIN bizz.Advertisement a ON a.AdvId = aa.AdvId
       LEFT JOIN dbo.AppAccess ap ON ap.AppAccessId = k.AppAccessId
       LEFT JOIN dbo.ParentMaster p ON p.ParentId = ap.ParentId
       LEFT JOIN dbo.CityMaster ci ON ci.CityId = p.CityId
-      LEFT JOIN dbo.StateMaster st ON st.StateId = ci.StateId
+      LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
      WHERE a.AdvId = AdvId
        AND (FromDate IS NULL OR DATE(k.ClickOn) >= FromDate) AND (ToDate IS NULL OR DATE(k.ClickOn) <= ToDate)
      GROUP BY a.ShopId, a.AdvId, k.AppAccessId, ap.ParentId, p.FatherName, p.MotherName, p.AddressLine1, p.AddressLine2,
-              p.MobileNo1, p.MobileNo2, p.CityId, ci.CityName, ci.StateId, st.StateName
+              p.MobileNo1, p.MobileNo2, p.CityId, ci.CityName, ci.StateMasterId, st.StateName
      ORDER BY k.AppAccessId;
   ELSEIF Action = 'DATEWISE' THEN
     SELECT DATE_FORMAT(DATE(k.ClickOn), '%d-%m-%Y') AS Date, k.AppAccessId, COUNT(*) AS ClickCount,

@@ -168,3 +168,21 @@ CREATE TABLE IF NOT EXISTS dbo.CategoryMaster (
   BranchId INT NOT NULL,
   CategoryName VARCHAR(100) NOT NULL
 );
+
+-- Places: country, state, city.
+CREATE TABLE IF NOT EXISTS dbo.CountryMaster (
+  CountryMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StateMaster (
+  StateMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryMasterId INT NOT NULL,
+  StateName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.CityMaster (
+  CityId INT AUTO_INCREMENT PRIMARY KEY,
+  StateMasterId INT NOT NULL,
+  CityName VARCHAR(100) NOT NULL
+);
