@@ -1,0 +1,662 @@
+-- VALRIVEX staff: staff master and its lookups, app logins, periods, class/subject/section
+-- assignment, staff attendance (manual, QR, biometric in/out, hostel), season timings,
+-- ACR, appraisal forms, TDS declaration, appointment letters.
+-- The staff row itself is dbo.StaffMaster of Common.sql.
+
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL;
+
+CREATE TABLE IF NOT EXISTS dbo.SchoolMaster (
+  SchoolId INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolName VARCHAR(200) NOT NULL,
+  SchoolCode VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.GenderMaster (
+  GenderId INT AUTO_INCREMENT PRIMARY KEY,
+  Gender VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.CountryMaster (
+  CountryMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StateMaster (
+  StateMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryMasterId INT NULL,
+  StateName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.CityMaster (
+  CityId INT AUTO_INCREMENT PRIMARY KEY,
+  StateMasterId INT NULL,
+  CityName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffCategoryMaster (
+  StaffCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffCategory VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.DesignationMaster (
+  DesignationId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffCategoryId INT NULL,
+  DesignationName VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- The branches a staff member works in.
+CREATE TABLE IF NOT EXISTS dbo.StaffBranch (
+  StaffBranchId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  BranchId INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AppAccessTypeMaster (
+  AppAccessTypeId INT AUTO_INCREMENT PRIMARY KEY,
+  UserType VARCHAR(100) NOT NULL
+);
+
+-- A staff member's app login (one row a branch and access type).
+CREATE TABLE IF NOT EXISTS dbo.StaffAppAccess (
+  AppAccessID INT AUTO_INCREMENT PRIMARY KEY,
+  StaffMasterId INT NOT NULL,
+  BrId INT NULL,
+  AppAccessTypeId INT NULL,
+  StaffCode VARCHAR(50) NULL,
+  SchoolCode VARCHAR(50) NULL,
+  UserName VARCHAR(200) NULL,
+  Password VARCHAR(200) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+-- Salary figures of a staff member, as GetStaffWithOutLogin lists them.
+CREATE TABLE IF NOT EXISTS dbo.StaffSalaryStructure (
+  StaffId INT PRIMARY KEY,
+  PF INT NOT NULL DEFAULT 0, UAN VARCHAR(50) NULL, PAN VARCHAR(20) NULL, Rate INT NOT NULL DEFAULT 0,
+  Period INT NOT NULL DEFAULT 0, BasicConsolePay INT NOT NULL DEFAULT 0, GradePay INT NOT NULL DEFAULT 0,
+  DA INT NOT NULL DEFAULT 0, HRA INT NOT NULL DEFAULT 0, MedicalAll INT NOT NULL DEFAULT 0,
+  Total INT NOT NULL DEFAULT 0, IncomeTax INT NOT NULL DEFAULT 0, GrossSalary INT NOT NULL DEFAULT 0,
+  ESI INT NOT NULL DEFAULT 0, ContToCoronaFund INT NOT NULL DEFAULT 0, NetSalary INT NOT NULL DEFAULT 0,
+  PFNo VARCHAR(50) NULL, adv INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS dbo.PeriodMaster (
+  PeriodId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  PeriodName VARCHAR(100) NOT NULL,
+  FromTime VARCHAR(20) NULL,
+  ToTime VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- The subjects taught in a class.
+CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
+  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
+  ClassId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- A staff member's period: class section and class subject, on the days of TeacherTimeTableDay.
+CREATE TABLE IF NOT EXISTS dbo.TeacherTimeTable (
+  TeacherTimeTableId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  PeriodId INT NOT NULL,
+  ClassSubjectId INT NOT NULL,
+  ClassSectionId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IPAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.TeacherTimeTableDay (
+  TeacherTimeTableDayId INT AUTO_INCREMENT PRIMARY KEY,
+  TeacherTimeTableId INT NOT NULL,
+  DayCode INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffClassSubjectAssignment (
+  StaffClassSubjectAssignmentId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  ClassId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffSectionAssign (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  ClassId INT NOT NULL,
+  SectionId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- One row a staff member and day. IsHostel marks the hostel's own register.
+CREATE TABLE IF NOT EXISTS dbo.StaffAttendance (
+  StaffAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffId INT NOT NULL,
+  AttendanceDate DATE NOT NULL,
+  IsHostel TINYINT NOT NULL DEFAULT 0,
+  Present INT NOT NULL DEFAULT 0, Absent INT NOT NULL DEFAULT 0, Holiday INT NOT NULL DEFAULT 0,
+  `Leave` INT NOT NULL DEFAULT 0, LeaveResion VARCHAR(500) NULL, GameLeave INT NOT NULL DEFAULT 0,
+  SummerVacation INT NOT NULL DEFAULT 0, Pending INT NOT NULL DEFAULT 0, OneThird INT NOT NULL DEFAULT 0,
+  ThreeFourth INT NOT NULL DEFAULT 0, OneFourth INT NOT NULL DEFAULT 0, HalfDay INT NOT NULL DEFAULT 0,
+  OnDuty INT NOT NULL DEFAULT 0,
+  InTime VARCHAR(20) NULL, InTimeRemarks VARCHAR(500) NULL, OutTime VARCHAR(20) NULL, OutTimeRemarks VARCHAR(500) NULL,
+  InTimeCreateOn DATETIME NULL, InAttendanceMode VARCHAR(20) NULL, IsBiometricStatus INT NOT NULL DEFAULT 0,
+  LeaveDayType VARCHAR(50) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffAttendanceQRCode (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  QRCode VARCHAR(200) NOT NULL,
+  ValidDate DATE NOT NULL
+);
+
+-- One row a student and day.
+CREATE TABLE IF NOT EXISTS dbo.StudentAttendance (
+  StudentAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentMasterId INT NOT NULL,
+  AttendanceDate DATE NOT NULL,
+  Attendance VARCHAR(20) NOT NULL,
+  Reason VARCHAR(500) NULL,
+  IsBioMetricAttendance INT NOT NULL DEFAULT 0,
+  CreateOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- School in/out times of a staff category between two dates.
+CREATE TABLE IF NOT EXISTS dbo.SeasonMaster (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffcategoryId INT NOT NULL,
+  SeasonName VARCHAR(100) NOT NULL,
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  SchoolInTime VARCHAR(20) NULL,
+  SchoolOutTime VARCHAR(20) NULL,
+  LateIntime INT NOT NULL DEFAULT 0,
+  EarlyOutTime INT NOT NULL DEFAULT 0,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  Uploaddate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AnnualConfidentialReport (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL, BranchId INT NOT NULL, Session VARCHAR(20) NOT NULL, noticerecieved VARCHAR(500) NULL,
+  `6` TEXT NULL, `7` TEXT NULL, `8` TEXT NULL, `11` TEXT NULL, `12` TEXT NULL, `14_b` TEXT NULL, `15` TEXT NULL,
+  `16` TEXT NULL, `17` TEXT NULL, `18` TEXT NULL, `19` TEXT NULL, `20` TEXT NULL, `21` TEXT NULL, `23` TEXT NULL,
+  `24` TEXT NULL, `25` TEXT NULL, `26` TEXT NULL, `27` TEXT NULL, `28` TEXT NULL, `29` TEXT NULL, `30` TEXT NULL,
+  `31` TEXT NULL, `32_a_1` TEXT NULL, `32_a_2` TEXT NULL, `32_b_3` TEXT NULL, `32_b_4` TEXT NULL, `32_b_5` TEXT NULL,
+  `32_c_6` TEXT NULL, `32_c_7` TEXT NULL, `32_c_8` TEXT NULL, `33` TEXT NULL,
+  CreatedBy INT NULL, Inserted DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AnnualConfidentialReport13 (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, Session VARCHAR(20) NOT NULL,
+  Class VARCHAR(100) NULL, Subject VARCHAR(100) NULL, Periods_Per_Week VARCHAR(20) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AnnualConfidentialReport22 (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, Session VARCHAR(20) NOT NULL,
+  Book_ArticalName VARCHAR(500) NULL, Author VARCHAR(200) NULL, Remarks VARCHAR(500) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.ACRQuestion14a (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, ReportSession VARCHAR(20) NOT NULL,
+  Session VARCHAR(20) NULL, Description VARCHAR(1000) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AppraisalForm (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, Session VARCHAR(20) NULL,
+  FromMonth VARCHAR(20) NULL, ClassSubTaught VARCHAR(500) NULL, Punctuality VARCHAR(100) NULL, Planning VARCHAR(100) NULL,
+  Effectiveness VARCHAR(100) NULL, Interest VARCHAR(100) NULL, HomeWork VARCHAR(100) NULL, ClassControl VARCHAR(100) NULL,
+  RelationWithStudent VARCHAR(100) NULL, RelationWithStaff VARCHAR(100) NULL, RelationWithHead VARCHAR(100) NULL,
+  Learning VARCHAR(100) NULL, AnyAdditionalDuty VARCHAR(100) NULL, IfYes VARCHAR(500) NULL, Webinar VARCHAR(500) NULL,
+  Frequently VARCHAR(100) NULL, AnyOtherInfo VARCHAR(1000) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS examptc.AppraisalForm2023 (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, FromMonth VARCHAR(20) NULL,
+  Punctuality INT NULL, Confidence INT NULL, BodyLanguage INT NULL, AcademicResponsibility INT NULL, ExecutionofDuty INT NULL,
+  CommunicationSkill INT NULL, Prepration INT NULL, ImplementationofLesson INT NULL, ClassRoomManagement INT NULL,
+  StudentFeedback INT NULL, intrectionStudents INT NULL, interactionStaffMember INT NULL, InvolvementinSchool INT NULL,
+  EvaluationWork INT NULL, AssigmentPrepration INT NULL, LibraryVist INT NULL,
+  AdditionalDuty VARCHAR(500) NULL, SeminarAttended VARCHAR(500) NULL, ContributioninProject VARCHAR(500) NULL,
+  OtherInfo VARCHAR(1000) NULL, ClassSubjectTaught VARCHAR(500) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.AppraisalForm2024 (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, FromMonth VARCHAR(20) NULL,
+  Punctuality VARCHAR(100) NULL, PlanningAndPreparation VARCHAR(100) NULL, Effectiveness VARCHAR(100) NULL,
+  WorkInterest VARCHAR(100) NULL, HomeworkChecking VARCHAR(100) NULL, AnySpecialTask VARCHAR(500) NULL,
+  SpecialAchievements VARCHAR(500) NULL, CoCurricularActivities VARCHAR(500) NULL, AdviceFromPrincipal VARCHAR(500) NULL,
+  CheckedByPrincipal VARCHAR(100) NULL, ParentsComplaint VARCHAR(500) NULL, WorkshopsAndWebinars VARCHAR(500) NULL,
+  ClassDiscipline VARCHAR(100) NULL, RelationWithStudents VARCHAR(100) NULL, RelationWithColleagues VARCHAR(100) NULL,
+  LearningHabit VARCHAR(100) NULL, SpecifiedDutyAssigned VARCHAR(500) NULL, Results VARCHAR(500) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffTDSDetails (
+  TDSID INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, StaffName VARCHAR(200) NULL,
+  Designation VARCHAR(100) NULL, DateOfJoining DATE NULL, C80 VARCHAR(50) NULL, D80 VARCHAR(50) NULL,
+  E80 VARCHAR(50) NULL, TTA80 VARCHAR(50) NULL, Tentative VARCHAR(50) NULL, Declaration VARCHAR(500) NULL,
+  Date DATE NULL, OldNewValue INT NULL, IpAddress VARCHAR(50) NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StaffAppointmentLtr (
+  Id INT AUTO_INCREMENT PRIMARY KEY, StaffId INT NOT NULL, BranchId INT NOT NULL, StaffName VARCHAR(200) NULL,
+  Salary INT NULL, CurrentDate DATE NULL, FromDate DATE NULL, ToDate DATE NULL, ReportDate DATE NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IPAddress VARCHAR(50) NULL
+);
+
+-- A staff row with its lookups, as the staff lists read it.
+CREATE OR REPLACE VIEW dbo.StaffDetail AS
+SELECT s.*, g.Gender, ct.CityName, st.StateMasterId, st.StateName, co.CountryMasterId, co.CountryName,
+       c.StaffCategory, d.DesignationName,
+       (SELECT COUNT(*) FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1) AS HaveAppacces,
+       (SELECT GROUP_CONCAT(DISTINCT cm.ClassName ORDER BY cm.ClassName) FROM dbo.StaffSectionAssign sa
+          JOIN dbo.ClassMaster cm ON cm.ClassId = sa.ClassId WHERE sa.StaffId = s.StaffMasterId AND sa.IsActive = 1) AS AssigndClass,
+       (SELECT GROUP_CONCAT(CONCAT(cm.ClassName, '-', sm.SectionName) ORDER BY cm.ClassName, sm.SectionName) FROM dbo.StaffSectionAssign sa
+          JOIN dbo.ClassMaster cm ON cm.ClassId = sa.ClassId JOIN dbo.SectionMaster sm ON sm.SectionId = sa.SectionId
+         WHERE sa.StaffId = s.StaffMasterId AND sa.IsActive = 1) AS AssigndSection,
+       (SELECT GROUP_CONCAT(t.UserType ORDER BY t.UserType) FROM dbo.StaffAppAccess a
+          JOIN dbo.AppAccessTypeMaster t ON t.AppAccessTypeId = a.AppAccessTypeId
+         WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1) AS AppAccessType
+  FROM dbo.StaffMaster s
+  LEFT JOIN dbo.GenderMaster g ON g.GenderId = s.GenderId
+  LEFT JOIN dbo.CityMaster ct ON ct.CityId = s.CityId
+  LEFT JOIN dbo.StateMaster st ON st.StateMasterId = IFNULL(s.StateId, ct.StateMasterId)
+  LEFT JOIN dbo.CountryMaster co ON co.CountryMasterId = st.CountryMasterId
+  LEFT JOIN dbo.StaffCategoryMaster c ON c.StaffCategoryId = s.StaffCategoryId
+  LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId;
+
+DELIMITER //
+
+-- Saves the branch links (BranchList: [{BranchId}]) and the app logins (AppAccessList:
+-- [{BrId, AppAccessType, StaffCode, SchoolCode}]) of a staff member; a login that exists is kept.
+CREATE OR REPLACE PROCEDURE dbo.SaveStaffBranchesAndLogins(IN vStaffId INT, IN BranchList LONGTEXT, IN AppAccessList LONGTEXT,
+  IN vPassword VARCHAR(200), IN vCreatedBy INT, IN vIPAddress VARCHAR(50))
+BEGIN
+  IF BranchList IS NOT NULL AND JSON_LENGTH(BranchList) > 0 THEN
+    DELETE FROM dbo.StaffBranch WHERE StaffId = vStaffId;
+    INSERT INTO dbo.StaffBranch (StaffId, BranchId)
+    SELECT DISTINCT vStaffId, b.BranchId FROM JSON_TABLE(BranchList, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) b;
+  END IF;
+  IF AppAccessList IS NOT NULL THEN
+    INSERT INTO dbo.StaffAppAccess (StaffMasterId, BrId, AppAccessTypeId, StaffCode, SchoolCode, UserName, Password, CreatedBy, IPAddress)
+    SELECT vStaffId, l.BrId, l.AppAccessType, l.StaffCode, l.SchoolCode, CONCAT(IFNULL(l.SchoolCode, ''), IFNULL(l.StaffCode, '')),
+           IFNULL(vPassword, (SELECT s.MobileNo1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vStaffId)), vCreatedBy, vIPAddress
+      FROM JSON_TABLE(AppAccessList, '$[*]' COLUMNS (BrId INT PATH '$.BrId', AppAccessType INT PATH '$.AppAccessType',
+             StaffCode VARCHAR(50) PATH '$.StaffCode', SchoolCode VARCHAR(50) PATH '$.SchoolCode')) l
+     WHERE NOT EXISTS (SELECT 1 FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = vStaffId AND a.BrId <=> l.BrId
+                         AND a.AppAccessTypeId <=> l.AppAccessType AND a.IsActive = 1);
+  END IF;
+END //
+
+-- Adds (StaffId 0) or updates a staff member. A name and a branch are required; a staff code
+-- is unique in the branch. StaffId returns the id.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStaff(
+  IN BranchList LONGTEXT, IN AppAccessList LONGTEXT, INOUT StaffId INT, IN StaffName VARCHAR(200), IN StaffCode VARCHAR(50),
+  IN GenderId INT, IN CityId INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20), IN AddressLine1 VARCHAR(500),
+  IN AddressLine2 VARCHAR(500), IN ProfilePic VARCHAR(500), IN AadharNo VARCHAR(20), IN PanNo VARCHAR(20), IN AadharId VARCHAR(20),
+  IN PanId VARCHAR(20), IN OtherId VARCHAR(20), IN AadharPath VARCHAR(500), IN PanPath VARCHAR(500), IN OtherDocPath VARCHAR(500),
+  IN OtherDocumentName VARCHAR(200), IN ConfirmationDate VARCHAR(20), IN JoiningDate VARCHAR(20), IN DOB VARCHAR(20),
+  IN BankDetail VARCHAR(500), IN EmergencyMobileNo VARCHAR(20), IN StaffCategoryId INT, IN DesignationId INT, IN StaffType VARCHAR(50),
+  IN InsertedUserID INT, IN FatherName VARCHAR(200), IN MotherName VARCHAR(200), IN HusbandName VARCHAR(200), IN FamilyId VARCHAR(50),
+  IN Qualification VARCHAR(200), IN EmailId VARCHAR(200), IN OtherDetails VARCHAR(1000), IN BloodGroup VARCHAR(20),
+  IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SaveStaff(BranchList, AppAccessList, StaffId, NULL, StaffName, StaffCode, GenderId, CityId, NULL, MobileNo1, MobileNo2,
+    AddressLine1, AddressLine2, ProfilePic, AadharNo, PanNo, AadharId, PanId, OtherId, AadharPath, PanPath, OtherDocPath,
+    OtherDocumentName, ConfirmationDate, JoiningDate, DOB, BankDetail, EmergencyMobileNo, StaffCategoryId, DesignationId, StaffType,
+    InsertedUserID, FatherName, MotherName, HusbandName, FamilyId, Qualification, EmailId, OtherDetails, BloodGroup, NULL, NULL,
+    IPAddress, Rcode, Rmessage);
+END //
+
+-- As SP_AddUpdateStaff, with the login password, state, consent and referral code; AppAccessID
+-- returns the staff member's first login.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStaffForGreetingApp(
+  IN BranchList LONGTEXT, IN AppAccessList LONGTEXT, INOUT StaffId INT, IN Password VARCHAR(200), IN StaffName VARCHAR(200),
+  IN StaffCode VARCHAR(50), IN GenderId INT, IN CityId INT, IN StateId INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20),
+  IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500), IN ProfilePic VARCHAR(500), IN AadharNo VARCHAR(20),
+  INOUT AppAccessID INT, IN AgreeTermConditions INT, IN PanNo VARCHAR(20), IN AadharId VARCHAR(20), IN PanId VARCHAR(20),
+  IN OtherId VARCHAR(20), IN AadharPath VARCHAR(500), IN PanPath VARCHAR(500), IN OtherDocPath VARCHAR(500),
+  IN OtherDocumentName VARCHAR(200), IN ConfirmationDate VARCHAR(20), IN JoiningDate VARCHAR(20), IN DOB VARCHAR(20),
+  IN BankDetail VARCHAR(500), IN EmergencyMobileNo VARCHAR(20), IN StaffCategoryId INT, IN DesignationId INT, IN StaffType VARCHAR(50),
+  IN InsertedUserID INT, IN FatherName VARCHAR(200), IN MotherName VARCHAR(200), IN HusbandName VARCHAR(200), IN FamilyId VARCHAR(50),
+  IN Qualification VARCHAR(200), IN EmailId VARCHAR(200), IN OtherDetails VARCHAR(1000), IN BloodGroup VARCHAR(20),
+  IN IPAddress VARCHAR(50), IN RefferCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SaveStaff(BranchList, AppAccessList, StaffId, Password, StaffName, StaffCode, GenderId, CityId, StateId, MobileNo1, MobileNo2,
+    AddressLine1, AddressLine2, ProfilePic, AadharNo, PanNo, AadharId, PanId, OtherId, AadharPath, PanPath, OtherDocPath,
+    OtherDocumentName, ConfirmationDate, JoiningDate, DOB, BankDetail, EmergencyMobileNo, StaffCategoryId, DesignationId, StaffType,
+    InsertedUserID, FatherName, MotherName, HusbandName, FamilyId, Qualification, EmailId, OtherDetails, BloodGroup,
+    AgreeTermConditions, RefferCode, IPAddress, Rcode, Rmessage);
+  SET AppAccessID = IF(Rcode = 1, IFNULL((SELECT MIN(a.AppAccessID) FROM dbo.StaffAppAccess a
+                        WHERE a.StaffMasterId = StaffId AND a.IsActive = 1), 0), 0);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SaveStaff(
+  IN BranchList LONGTEXT, IN AppAccessList LONGTEXT, INOUT vStaffId INT, IN vPassword VARCHAR(200), IN vStaffName VARCHAR(200),
+  IN vStaffCode VARCHAR(50), IN vGenderId INT, IN vCityId INT, IN vStateId INT, IN vMobileNo1 VARCHAR(20), IN vMobileNo2 VARCHAR(20),
+  IN vAddressLine1 VARCHAR(500), IN vAddressLine2 VARCHAR(500), IN vProfilePic VARCHAR(500), IN vAadharNo VARCHAR(20),
+  IN vPanNo VARCHAR(20), IN vAadharId VARCHAR(20), IN vPanId VARCHAR(20), IN vOtherId VARCHAR(20), IN vAadharPath VARCHAR(500),
+  IN vPanPath VARCHAR(500), IN vOtherDocPath VARCHAR(500), IN vOtherDocumentName VARCHAR(200), IN vConfirmationDate VARCHAR(20),
+  IN vJoiningDate VARCHAR(20), IN vDOB VARCHAR(20), IN vBankDetail VARCHAR(500), IN vEmergencyMobileNo VARCHAR(20),
+  IN vStaffCategoryId INT, IN vDesignationId INT, IN vStaffType VARCHAR(50), IN vInsertedUserID INT, IN vFatherName VARCHAR(200),
+  IN vMotherName VARCHAR(200), IN vHusbandName VARCHAR(200), IN vFamilyId VARCHAR(50), IN vQualification VARCHAR(200),
+  IN vEmailId VARCHAR(200), IN vOtherDetails VARCHAR(1000), IN vBloodGroup VARCHAR(20), IN vAgreeTermConditions INT,
+  IN vRefferCode VARCHAR(50), IN vIPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranchId INT DEFAULT NULL;
+  IF BranchList IS NOT NULL THEN
+    SELECT MIN(b.BranchId) INTO vBranchId FROM JSON_TABLE(BranchList, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) b;
+  END IF;
+  SET vStaffId = IFNULL(vStaffId, 0);
+  IF IFNULL(TRIM(vStaffName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Staff name is required';
+  ELSEIF vStaffId = 0 AND vBranchId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Select a branch for the staff';
+  ELSEIF vStaffId > 0 AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vStaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSEIF IFNULL(vStaffCode, '') <> '' AND EXISTS (SELECT 1 FROM dbo.StaffMaster s
+          WHERE s.StaffCode = vStaffCode AND s.StaffMasterId <> vStaffId AND s.IsActive = 1
+            AND s.BranchId = IFNULL(vBranchId, (SELECT x.BranchId FROM dbo.StaffMaster x WHERE x.StaffMasterId = vStaffId))) THEN
+    SET Rcode = 0, Rmessage = 'Staff code already exists';
+  ELSE
+    IF vStaffId = 0 THEN
+      INSERT INTO dbo.StaffMaster (BranchId, StaffName, StaffCode, CreatedBy, IPAddress) VALUES (vBranchId, vStaffName, vStaffCode, vInsertedUserID, vIPAddress);
+      SET vStaffId = LAST_INSERT_ID(), Rmessage = 'Staff saved successfully';
+    ELSE
+      SET Rmessage = 'Staff updated successfully';
+    END IF;
+    UPDATE dbo.StaffMaster s
+       SET s.BranchId = IFNULL(vBranchId, s.BranchId), s.StaffName = vStaffName, s.StaffCode = vStaffCode, s.GenderId = vGenderId,
+           s.CityId = vCityId, s.StateId = IFNULL(vStateId, s.StateId), s.MobileNo1 = vMobileNo1, s.MobileNo2 = vMobileNo2,
+           s.AddressLine1 = vAddressLine1, s.AddressLine2 = vAddressLine2, s.ImagePath = IFNULL(vProfilePic, s.ImagePath),
+           s.AadharNo = vAadharNo, s.PanNo = vPanNo, s.AadharId = NULLIF(vAadharId, ''), s.PanId = NULLIF(vPanId, ''),
+           s.OtherDocId = NULLIF(vOtherId, ''), s.AadharPath = IFNULL(vAadharPath, s.AadharPath), s.PanPath = IFNULL(vPanPath, s.PanPath),
+           s.OtherDocPath = IFNULL(vOtherDocPath, s.OtherDocPath), s.OtherDocument = vOtherDocumentName,
+           s.ConfirmationDate = vConfirmationDate, s.JoiningDate = vJoiningDate, s.DOB = vDOB, s.BankDetail = vBankDetail,
+           s.EmergencyMobileNo = vEmergencyMobileNo, s.StaffCategoryId = vStaffCategoryId, s.DesignationId = vDesignationId,
+           s.StaffType = vStaffType, s.FatherName = vFatherName, s.MotherName = vMotherName, s.HusbandName = vHusbandName,
+           s.FamilyId = vFamilyId, s.Qualification = vQualification, s.EmailId = vEmailId, s.OtherDetails = vOtherDetails,
+           s.BloodGroup = vBloodGroup, s.AgreeTermConditions = IFNULL(vAgreeTermConditions, s.AgreeTermConditions),
+           s.RefferCode = IFNULL(vRefferCode, s.RefferCode), s.UpdatedBy = vInsertedUserID, s.UpdatedOn = NOW(), s.IPAddress = vIPAddress
+     WHERE s.StaffMasterId = vStaffId;
+    CALL dbo.SaveStaffBranchesAndLogins(vStaffId, BranchList, AppAccessList, vPassword, vInsertedUserID, vIPAddress);
+    SET Rcode = 1;
+  END IF;
+END //
+
+-- Action: GET lists the staff of BranchId (of the given IsActive state when one is sent; one
+-- staff member with StaffId, one code with StaffCode); DELETE deactivates StaffId, ACTIVE
+-- (or any other value with IsActive) sets StaffId's state to IsActive. Then the list as GET.
+-- Result sets: staff rows, their branches, their app logins.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelStaffList(IN Action VARCHAR(20), IN StaffId INT, IN IsActive VARCHAR(10), IN SchoolId INT,
+  IN BranchId INT, IN StaffCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vIsActive VARCHAR(10) DEFAULT NULLIF(IsActive, '');
+  DECLARE vStaffId INT DEFAULT IFNULL(StaffId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action <> 'GET' THEN
+    UPDATE dbo.StaffMaster s SET s.IsActive = IF(Action = 'DELETE', 0, IFNULL(vIsActive, s.IsActive)), s.UpdatedOn = NOW()
+     WHERE s.StaffMasterId = vStaffId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vStaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSE
+      SET Rmessage = IF(Action = 'DELETE', 'Staff deleted successfully', 'Staff updated successfully');
+    END IF;
+    SET vIsActive = NULL, vStaffId = IF(Action = 'DELETE', 0, vStaffId);
+  END IF;
+
+  CREATE OR REPLACE TEMPORARY TABLE tStaffIds AS
+    SELECT s.StaffMasterId FROM dbo.StaffMaster s
+     WHERE (s.BranchId = BranchId OR EXISTS (SELECT 1 FROM dbo.StaffBranch b WHERE b.StaffId = s.StaffMasterId AND b.BranchId = BranchId))
+       AND (vIsActive IS NULL OR s.IsActive = vIsActive)
+       AND (vStaffId = 0 OR s.StaffMasterId = vStaffId)
+       AND (IFNULL(StaffCode, '') = '' OR s.StaffCode = StaffCode);
+
+  SELECT s.StaffMasterId, s.StaffName, s.StaffCode, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate,
+         s.ConfirmationDate AS confirmationdate, s.ImagePath, s.AadharPath AS AAdharPath, s.OtherDocPath, s.PanPath, s.AadharId,
+         s.PanId, s.OtherDocId, s.IsActive, s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, s.AadharNo, s.PanNo,
+         s.OtherDocument, s.GenderId, s.Gender, s.CountryMasterId, s.CountryName, s.StateMasterId, s.StateName, s.CityId, s.CityName,
+         s.HaveAppacces, s.EmergencyMobileNo, IFNULL(s.StaffCategoryId, 0) AS StaffCategoryId, s.StaffCategory,
+         IFNULL(s.DesignationId, 0) AS DesignationId, s.DesignationName, s.DOB, s.RelieveDate, s.BankDetail, s.FatherName, s.MotherName,
+         s.HusbandName, s.FamilyId, s.Qualification, s.EmailId, s.OtherDetails, s.StaffType, s.BloodGroup, s.EmpId,
+         s.AssigndClass, s.AssigndSection, s.AppAccessType
+    FROM dbo.StaffDetail s JOIN tStaffIds t ON t.StaffMasterId = s.StaffMasterId
+   ORDER BY s.StaffName, s.StaffMasterId;
+  SELECT sb.StaffId, b.BranchId, b.BranchName, IFNULL(b.SchoolId, 0) AS SchoolId, sc.SchoolName
+    FROM dbo.StaffBranch sb JOIN tStaffIds t ON t.StaffMasterId = sb.StaffId
+    JOIN dbo.BranchMaster b ON b.BranchId = sb.BranchId LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+   ORDER BY sb.StaffId, b.BranchName;
+  SELECT a.StaffMasterId, IFNULL(a.AppAccessTypeId, 0) AS AppAccessTypeId, ut.UserType, a.AppAccessID
+    FROM dbo.StaffAppAccess a JOIN tStaffIds t ON t.StaffMasterId = a.StaffMasterId
+    LEFT JOIN dbo.AppAccessTypeMaster ut ON ut.AppAccessTypeId = a.AppAccessTypeId
+   WHERE a.IsActive = 1 ORDER BY a.AppAccessID;
+  DROP TEMPORARY TABLE tStaffIds;
+END //
+
+-- The staff lists that the library reads: LibraryGetParticularStaffList (Action GET: StaffId,
+-- or all staff of BranchId when StaffId is 0) with the same three result sets.
+CREATE OR REPLACE PROCEDURE dbo.LibraryGetParticularStaffList(IN Action VARCHAR(20), IN StaffId INT, IN SchoolId INT, IN BranchId INT)
+BEGIN
+  DECLARE vRcode INT; DECLARE vRmessage VARCHAR(500);
+  CALL dbo.SP_GETDelStaffList('GET', StaffId, '1', SchoolId, BranchId, NULL, vRcode, vRmessage);
+END //
+
+-- Action GET: active staff of BranchId whose name contains StaffName.
+CREATE OR REPLACE PROCEDURE dbo.LibraryGetAutoCompleteParticularStaffList(IN Action VARCHAR(20), IN StaffName VARCHAR(200), IN SchoolId INT, IN BranchId INT)
+BEGIN
+  SELECT s.StaffMasterId, s.StaffName FROM dbo.StaffMaster s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND s.StaffName LIKE CONCAT('%', IFNULL(StaffName, ''), '%')
+   ORDER BY s.StaffName;
+  SELECT b.BranchId, b.BranchName FROM dbo.BranchMaster b WHERE b.BranchId = BranchId;
+  SELECT ut.AppAccessTypeId, ut.UserType FROM dbo.AppAccessTypeMaster ut WHERE 1 = 0;
+END //
+
+-- Action delete_account: with the password of one of StaffId's logins, deactivates the staff
+-- member and the logins and records the reason.
+CREATE OR REPLACE PROCEDURE dbo.SP_DeleteStaffForGreetingApp(IN Action VARCHAR(30), IN StaffId INT, IN Password VARCHAR(200),
+  IN DeleteAccountForGreetingApp VARCHAR(500), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action <> 'delete_account' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = StaffId AND a.Password = Password AND a.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Wrong password';
+  ELSE
+    UPDATE dbo.StaffMaster s SET s.IsActive = 0, s.DeleteAccountForGreetingApp = DeleteAccountForGreetingApp, s.UpdatedOn = NOW(),
+           s.IPAddress = IPAddress WHERE s.StaffMasterId = StaffId;
+    UPDATE dbo.StaffAppAccess a SET a.IsActive = 0, a.UpdatedOn = NOW() WHERE a.StaffMasterId = StaffId;
+    SET Rcode = 1, Rmessage = 'Account deleted successfully';
+  END IF;
+END //
+
+-- The active app logins of StaffId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffAppAccessType(IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.Password, a.UserName, ut.UserType AS AppAccess, a.AppAccessID
+    FROM dbo.StaffAppAccess a LEFT JOIN dbo.AppAccessTypeMaster ut ON ut.AppAccessTypeId = a.AppAccessTypeId
+   WHERE a.StaffMasterId = StaffId AND a.IsActive = 1 ORDER BY a.AppAccessID;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No login found');
+END //
+
+-- Sets the password of the login AppaccessId.
+CREATE OR REPLACE PROCEDURE dbo.SP_Resetpassword(INOUT AppaccessId INT, IN Password VARCHAR(200), IN InsertedUserID INT,
+  IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(Password, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Password is required';
+  ELSE
+    UPDATE dbo.StaffAppAccess a SET a.Password = Password, a.UpdatedBy = InsertedUserID, a.UpdatedOn = NOW(), a.IPAddress = IPAddress
+     WHERE a.AppAccessID = AppaccessId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Password reset successfully', 'Login not found');
+  END IF;
+END //
+
+-- The staff categories (all when CategoryId is 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStaffCategoryList(IN CategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.StaffCategoryId, c.StaffCategory FROM dbo.StaffCategoryMaster c
+   WHERE c.IsActive = 1 AND (IFNULL(CategoryId, 0) = 0 OR c.StaffCategoryId = CategoryId) ORDER BY c.StaffCategory;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The designations of the branches in BranchList ([{BranchId}]), of StaffCategoryId when given.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStaffDesignationList(IN BranchList LONGTEXT, IN StaffCategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT DISTINCT d.DesignationId, d.DesignationName FROM dbo.DesignationMaster d
+    JOIN JSON_TABLE(BranchList, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) b ON b.BranchId = d.BranchId
+   WHERE d.IsActive = 1 AND (IFNULL(StaffCategoryId, 0) = 0 OR d.StaffCategoryId = StaffCategoryId) ORDER BY d.DesignationName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Imports StaffList rows into BranchId; gender, city, category and designation are matched by
+-- name, dates are dd-MM-yyyy. Each row comes back with its Message (imported or why not).
+CREATE OR REPLACE PROCEDURE dbo.Sp_ImportStaff(IN StaffList LONGTEXT, IN BranchId INT, IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tImport AS
+  SELECT j.*, CAST(NULL AS CHAR(200)) AS Message
+    FROM JSON_TABLE(StaffList, '$[*]' COLUMNS (IndexNo INT PATH '$.IndexNo', StaffCode VARCHAR(50) PATH '$.StaffCode',
+      StaffName VARCHAR(200) PATH '$.StaffName', JoiningDate VARCHAR(20) PATH '$.JoiningDate', Gender VARCHAR(50) PATH '$.Gender',
+      City VARCHAR(100) PATH '$.City', MobileNo1 VARCHAR(20) PATH '$.MobileNo1', MobileNo2 VARCHAR(20) PATH '$.MobileNo2',
+      AddressLine1 VARCHAR(500) PATH '$.AddressLine1', AddressLine2 VARCHAR(500) PATH '$.AddressLine2',
+      AadharNo VARCHAR(20) PATH '$.AadharNo', PanNo VARCHAR(20) PATH '$.PanNo', StaffCategory VARCHAR(100) PATH '$.StaffCategory',
+      EmergencyMobileNo VARCHAR(20) PATH '$.EmergencyMobileNo', Designation VARCHAR(100) PATH '$.Designation',
+      DOB VARCHAR(20) PATH '$.DOB', BankDetail VARCHAR(500) PATH '$.BankDetail', FatherName VARCHAR(200) PATH '$.FatherName',
+      MotherName VARCHAR(200) PATH '$.MotherName', HusbandName VARCHAR(200) PATH '$.HusbandName', FamilyId VARCHAR(50) PATH '$.FamilyId',
+      OtherDetails VARCHAR(1000) PATH '$.OtherDetails', Qualification VARCHAR(200) PATH '$.Qualification', EmailId VARCHAR(200) PATH '$.EmailId')) j;
+  UPDATE tImport t SET t.Message = 'Staff name is required' WHERE IFNULL(TRIM(t.StaffName), '') = '';
+  UPDATE tImport t SET t.Message = 'Staff code already exists'
+   WHERE t.Message IS NULL AND IFNULL(t.StaffCode, '') <> ''
+     AND (EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.BranchId = BranchId AND s.StaffCode = t.StaffCode AND s.IsActive = 1)
+          OR (SELECT COUNT(*) FROM JSON_TABLE(StaffList, '$[*]' COLUMNS (StaffCode VARCHAR(50) PATH '$.StaffCode')) o WHERE o.StaffCode = t.StaffCode) > 1);
+  INSERT INTO dbo.StaffMaster (BranchId, StaffName, StaffCode, JoiningDate, GenderId, CityId, MobileNo1, MobileNo2, AddressLine1,
+         AddressLine2, AadharNo, PanNo, StaffCategoryId, EmergencyMobileNo, DesignationId, DOB, BankDetail, FatherName, MotherName,
+         HusbandName, FamilyId, OtherDetails, Qualification, EmailId, CreatedBy, IPAddress)
+  SELECT BranchId, t.StaffName, t.StaffCode, STR_TO_DATE(NULLIF(t.JoiningDate, ''), '%d-%m-%Y'),
+         (SELECT g.GenderId FROM dbo.GenderMaster g WHERE g.Gender = t.Gender LIMIT 1),
+         (SELECT c.CityId FROM dbo.CityMaster c WHERE c.CityName = t.City LIMIT 1), t.MobileNo1, t.MobileNo2, t.AddressLine1,
+         t.AddressLine2, t.AadharNo, t.PanNo,
+         (SELECT c.StaffCategoryId FROM dbo.StaffCategoryMaster c WHERE c.StaffCategory = t.StaffCategory LIMIT 1), t.EmergencyMobileNo,
+         (SELECT d.DesignationId FROM dbo.DesignationMaster d WHERE d.BranchId = BranchId AND d.DesignationName = t.Designation LIMIT 1),
+         STR_TO_DATE(NULLIF(t.DOB, ''), '%d-%m-%Y'), t.BankDetail, t.FatherName, t.MotherName, t.HusbandName, t.FamilyId,
+         t.OtherDetails, t.Qualification, t.EmailId, CreatedBy, IPAddress
+    FROM tImport t WHERE t.Message IS NULL ORDER BY t.IndexNo;
+  UPDATE tImport t SET t.Message = 'Imported' WHERE t.Message IS NULL;
+  SELECT COUNT(*) INTO Rcode FROM tImport t WHERE t.Message = 'Imported';
+  SET Rmessage = CONCAT(Rcode, ' staff imported'), Rcode = IF(Rcode > 0, 1, 0);
+  SELECT t.StaffCode, t.StaffName, t.JoiningDate, t.Gender, t.City, t.MobileNo1, t.MobileNo2, t.AddressLine1, t.AddressLine2,
+         t.AadharNo, t.PanNo, t.StaffCategory, t.EmergencyMobileNo, t.Designation, t.DOB, t.BankDetail, t.FatherName,
+         t.MotherName, t.HusbandName, t.FamilyId, t.OtherDetails, t.Message
+    FROM tImport t ORDER BY t.IndexNo;
+  DROP TEMPORARY TABLE tImport;
+END //
+
+-- The app logins of BranchId's staff (of SchoolCode when given).
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffLoginDetail(IN BranchId INT, IN SchoolCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.MobileNo1, a.SchoolCode, a.UserName, a.Password, s.StaffCode, s.DesignationName
+    FROM dbo.StaffDetail s JOIN dbo.StaffAppAccess a ON a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(SchoolCode, '') = '' OR a.SchoolCode = SchoolCode)
+   ORDER BY s.StaffName, a.AppAccessID;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Active staff of BranchId with no app login, with their salary figures.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffWithOutLogin(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.StaffCode, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate,
+         s.DesignationName, IFNULL(p.PF, 0) AS PF, p.UAN, s.BranchId, IFNULL(p.PAN, s.PanNo) AS PAN, s.EmpId,
+         IFNULL(p.Rate, 0) AS Rate, IFNULL(p.Period, 0) AS Period, IFNULL(p.BasicConsolePay, 0) AS BasicConsolePay,
+         IFNULL(p.GradePay, 0) AS GradePay, IFNULL(p.DA, 0) AS DA, IFNULL(p.HRA, 0) AS HRA, IFNULL(p.MedicalAll, 0) AS MedicalAll,
+         IFNULL(p.Total, 0) AS Total, IFNULL(p.IncomeTax, 0) AS IncomeTax, IFNULL(p.GrossSalary, 0) AS GrossSalary,
+         IFNULL(p.ESI, 0) AS ESI, IFNULL(p.ContToCoronaFund, 0) AS ContToCoronaFund, IFNULL(p.NetSalary, 0) AS NetSalary,
+         p.PFNo, IFNULL(p.adv, 0) AS adv
+    FROM dbo.StaffDetail s LEFT JOIN dbo.StaffSalaryStructure p ON p.StaffId = s.StaffMasterId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND NOT EXISTS (SELECT 1 FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1)
+   ORDER BY s.StaffName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Creates a login for each row of tpStaffCreateStaffLogin ([{IndexNo, StaffId, StaffName,
+-- StaffCode, SchoolCode, AppAccessType, JoiningDate}]) that has none of that type yet; user name
+-- school code + staff code, password the staff member's mobile number.
+CREATE OR REPLACE PROCEDURE dbo.SP_CreateStaffLoginNew(IN CreatedBy INT, IN IpAddress VARCHAR(50), IN tpStaffCreateStaffLogin LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  INSERT INTO dbo.StaffAppAccess (StaffMasterId, BrId, AppAccessTypeId, StaffCode, SchoolCode, UserName, Password, CreatedBy, IPAddress)
+  SELECT s.StaffMasterId, s.BranchId, l.AppAccessType, IFNULL(NULLIF(l.StaffCode, ''), s.StaffCode), l.SchoolCode,
+         CONCAT(IFNULL(l.SchoolCode, ''), IFNULL(NULLIF(l.StaffCode, ''), s.StaffCode)), IFNULL(s.MobileNo1, s.StaffCode), CreatedBy, IpAddress
+    FROM JSON_TABLE(tpStaffCreateStaffLogin, '$[*]' COLUMNS (StaffId INT PATH '$.StaffId', StaffCode VARCHAR(50) PATH '$.StaffCode',
+           SchoolCode VARCHAR(50) PATH '$.SchoolCode', AppAccessType INT PATH '$.AppAccessType')) l
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = l.StaffId
+   WHERE NOT EXISTS (SELECT 1 FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = l.StaffId AND a.AppAccessTypeId <=> l.AppAccessType AND a.IsActive = 1);
+  SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Login created successfully', 'No new login to create');
+END //
+
+-- StaffId's profile with the classes and subjects assigned to the staff member.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetTeacherProfile(IN StaffId INT)
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.StaffCode, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate, s.ImagePath,
+         s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, s.DOB, s.DesignationName, s.FatherName, s.MotherName, s.HusbandName,
+         (SELECT GROUP_CONCAT(DISTINCT c.ClassName ORDER BY c.ClassName) FROM dbo.StaffClassSubjectAssignment a
+            JOIN dbo.ClassMaster c ON c.ClassId = a.ClassId WHERE a.StaffId = s.StaffMasterId AND a.IsActive = 1) AS Class,
+         (SELECT GROUP_CONCAT(DISTINCT sub.SubjectName ORDER BY sub.SubjectName) FROM dbo.StaffClassSubjectAssignment a
+            JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId WHERE a.StaffId = s.StaffMasterId AND a.IsActive = 1) AS Subject,
+         s.BloodGroup, s.AadharNo
+    FROM dbo.StaffDetail s WHERE s.StaffMasterId = StaffId;
+END //
+
+-- Active staff of BranchId of StaffType.
+CREATE OR REPLACE PROCEDURE dbo.GetStaff_StaffTypeWise(IN StaffType VARCHAR(50), IN BranchId INT)
+BEGIN
+  SELECT s.StaffMasterId, s.StaffName FROM dbo.StaffMaster s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND s.StaffType = StaffType ORDER BY s.StaffName;
+END //
+
+-- Staff of BranchId in the given state, of StaffType and categoryId when given.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffByBranchSessionStaffTypeandCategory(IN StaffType VARCHAR(50), IN categoryId INT, IN BranchId INT,
+  IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffMasterId, s.StaffName, s.FatherName, s.BranchId, s.StaffType, s.DesignationName, s.MobileNo1, s.AddressLine1,
+         DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.ImagePath
+    FROM dbo.StaffDetail s
+   WHERE s.BranchId = BranchId AND s.IsActive = IFNULL(IsActive, 1)
+     AND (IFNULL(StaffType, '') IN ('', '0') OR s.StaffType = StaffType)
+     AND (IFNULL(categoryId, 0) = 0 OR s.StaffCategoryId = categoryId)
+   ORDER BY s.StaffName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No staff found');
+END //
+
+DELIMITER ;
