@@ -660,3 +660,263 @@ BEGIN
 END //
 
 DELIMITER ;
+
+DELIMITER //
+
+-- A whole number in words (Indian system: thousand, lakh, crore), for the appointment letter.
+CREATE OR REPLACE FUNCTION dbo.NumberInWords(n BIGINT) RETURNS VARCHAR(500) DETERMINISTIC
+BEGIN
+  DECLARE ones VARCHAR(300) DEFAULT 'One,Two,Three,Four,Five,Six,Seven,Eight,Nine,Ten,Eleven,Twelve,Thirteen,Fourteen,Fifteen,Sixteen,Seventeen,Eighteen,Nineteen';
+  DECLARE tens VARCHAR(100) DEFAULT 'Ten,Twenty,Thirty,Forty,Fifty,Sixty,Seventy,Eighty,Ninety';
+  DECLARE words VARCHAR(500) DEFAULT '';
+  DECLARE part INT;
+  DECLARE unit VARCHAR(20);
+  DECLARE i INT DEFAULT 0;
+  IF n IS NULL THEN RETURN NULL; END IF;
+  IF n = 0 THEN RETURN 'Zero'; END IF;
+  WHILE n > 0 DO
+    IF i = 0 THEN SET part = n % 1000, n = n DIV 1000, unit = '';
+    ELSE SET part = n % 100, n = n DIV 100, unit = ELT(i, ' Thousand', ' Lakh', ' Crore', ' Hundred Crore');
+    END IF;
+    IF part > 0 THEN
+      SET words = CONCAT(TRIM(CONCAT(
+            IF(part >= 100, CONCAT(SUBSTRING_INDEX(SUBSTRING_INDEX(ones, ',', part DIV 100), ',', -1), ' Hundred '), ''),
+            IF(part % 100 = 0, '', IF(part % 100 < 20, SUBSTRING_INDEX(SUBSTRING_INDEX(ones, ',', part % 100), ',', -1),
+               CONCAT(SUBSTRING_INDEX(SUBSTRING_INDEX(tens, ',', (part % 100) DIV 10), ',', -1),
+                      IF(part % 10 = 0, '', CONCAT(' ', SUBSTRING_INDEX(SUBSTRING_INDEX(ones, ',', part % 10), ',', -1)))))))),
+            unit, IF(words = '', '', ' '), words);
+    END IF;
+    SET i = i + 1;
+  END WHILE;
+  RETURN words;
+END //
+
+-- The periods of StaffMasterId's branch, each with the staff member's assignment in it (0 where
+-- none), and the days of those assignments.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetPeriodListForAssign(IN StaffMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT IFNULL(t.TeacherTimeTableId, 0) AS TeacherTimeTableId, s.StaffName, p.PeriodId, p.PeriodName,
+         IFNULL(c.ClassId, 0) AS ClassId, c.ClassName, IFNULL(t.ClassSectionId, 0) AS ClassSectionId, sec.SectionName,
+         IFNULL(t.ClassSubjectId, 0) AS ClassSubjectId, sub.SubjectName, b.BranchId AS BranchMasterId, b.BranchName
+    FROM dbo.StaffMaster s
+    JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+    JOIN dbo.PeriodMaster p ON p.BranchId = s.BranchId AND p.IsActive = 1
+    LEFT JOIN dbo.TeacherTimeTable t ON t.StaffId = s.StaffMasterId AND t.PeriodId = p.PeriodId AND t.IsActive = 1
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = t.ClassSectionId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = sec.ClassId
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = t.ClassSubjectId
+    LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
+   WHERE s.StaffMasterId = StaffMasterId
+   ORDER BY p.PeriodId, t.TeacherTimeTableId;
+  SELECT d.DayCode, ELT(d.DayCode, 'Monday', 'Tuesday', 'Wednesday', 'Thursday', 'Friday', 'Saturday', 'Sunday') AS DayName,
+         d.TeacherTimeTableId
+    FROM dbo.TeacherTimeTableDay d JOIN dbo.TeacherTimeTable t ON t.TeacherTimeTableId = d.TeacherTimeTableId AND t.IsActive = 1
+   WHERE t.StaffId = StaffMasterId ORDER BY d.TeacherTimeTableId, d.DayCode;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: CLASS lists the classes of BranchId, SECTION the sections of ClassId (CommonId),
+-- SUBJECT the subjects taught in ClassId (SubjectId is the class subject's id, which
+-- AssignPeriodToStaff takes as ClassSubjectId).
+CREATE OR REPLACE PROCEDURE dbo.SP_GetClassSectionSubjectToAssignPeriod(IN Action VARCHAR(20), IN CommonId INT, IN ClassId INT,
+  IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'CLASS' THEN
+    SELECT c.ClassId, c.ClassName FROM dbo.ClassMaster c WHERE c.BranchId = BranchId ORDER BY c.ClassId;
+  ELSEIF Action = 'SECTION' THEN
+    SELECT s.SectionId AS ClassSectionId, s.SectionName FROM dbo.SectionMaster s WHERE s.ClassId = ClassId ORDER BY s.SectionName;
+  ELSEIF Action = 'SUBJECT' THEN
+    SELECT cs.ClassSubjectId AS SubjectId, sub.SubjectName FROM dbo.ClassSubjectMaster cs
+      JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId WHERE cs.ClassId = ClassId AND cs.IsActive = 1 ORDER BY sub.SubjectName;
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Saves one period of StaffId (new when TeacherTimeTableId is 0) with its days
+-- (TeacherDayIdList: [{DayCode, TeacherTimeTableId}]). A class section and subject already taught
+-- in that period (by any timetable row) is refused with Rcode 0.
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignPeriodToStaff(INOUT TeacherTimeTableId INT, IN TeacherDayIdList LONGTEXT, IN PeriodId INT,
+  IN ClassSubjectId INT, IN ClassSectionId INT, IN StaffId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(TeacherTimeTableId, 0);
+  IF EXISTS (SELECT 1 FROM dbo.TeacherTimeTable t WHERE t.PeriodId = PeriodId AND t.ClassSectionId = ClassSectionId
+               AND t.ClassSubjectId = ClassSubjectId AND t.IsActive = 1 AND t.TeacherTimeTableId <> vId) THEN
+    SET Rcode = 0, Rmessage = 'Same class, section and subject already assigned in this period';
+  ELSE
+    IF vId = 0 THEN
+      INSERT INTO dbo.TeacherTimeTable (StaffId, PeriodId, ClassSubjectId, ClassSectionId, CreatedBy, IPAddress)
+      VALUES (StaffId, PeriodId, ClassSubjectId, ClassSectionId, InsertedUserID, IPAddress);
+      SET vId = LAST_INSERT_ID();
+    ELSE
+      UPDATE dbo.TeacherTimeTable t SET t.PeriodId = PeriodId, t.ClassSubjectId = ClassSubjectId, t.ClassSectionId = ClassSectionId,
+             t.IPAddress = IPAddress WHERE t.TeacherTimeTableId = vId;
+    END IF;
+    DELETE FROM dbo.TeacherTimeTableDay WHERE TeacherTimeTableDay.TeacherTimeTableId = vId;
+    INSERT INTO dbo.TeacherTimeTableDay (TeacherTimeTableId, DayCode)
+    SELECT DISTINCT vId, d.DayCode FROM JSON_TABLE(IFNULL(TeacherDayIdList, '[]'), '$[*]' COLUMNS (DayCode INT PATH '$.DayCode')) d
+     WHERE d.DayCode IS NOT NULL;
+    SET TeacherTimeTableId = vId, Rcode = 1, Rmessage = 'Period assigned successfully';
+  END IF;
+END //
+
+-- The periods taught in ClassId of BranchId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetClasswisePeriodList(IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffName, p.PeriodName, sec.SectionName, sub.SubjectName, CONCAT_WS(' - ', p.FromTime, p.ToTime) AS PeriodTime
+    FROM dbo.TeacherTimeTable t
+    JOIN dbo.PeriodMaster p ON p.PeriodId = t.PeriodId
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = t.StaffId
+    JOIN dbo.SectionMaster sec ON sec.SectionId = t.ClassSectionId
+    JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = t.ClassSubjectId
+    JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
+   WHERE t.IsActive = 1 AND p.BranchId = BranchId AND sec.ClassId = ClassId
+   ORDER BY p.PeriodId, sec.SectionName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The periods StaffId teaches.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffwisePeriodList(IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT p.PeriodId, p.PeriodName, c.ClassName, sec.SectionName, t.ClassSubjectId, sub.SubjectName,
+         CONCAT_WS(' - ', p.FromTime, p.ToTime) AS StaffPeriodTime
+    FROM dbo.TeacherTimeTable t
+    JOIN dbo.PeriodMaster p ON p.PeriodId = t.PeriodId
+    JOIN dbo.SectionMaster sec ON sec.SectionId = t.ClassSectionId
+    JOIN dbo.ClassMaster c ON c.ClassId = sec.ClassId
+    JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = t.ClassSubjectId
+    JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
+   WHERE t.IsActive = 1 AND t.StaffId = StaffId
+   ORDER BY p.PeriodId;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action GET: the class subjects assigned to StaffId (all staff of BranchId when StaffId is 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStaffwiseSubjectClassList(IN Action VARCHAR(20), IN StaffId INT, IN BranchId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.StaffClassSubjectAssignmentId, s.StaffName, c.ClassName AS ClassMasterName, sub.SubjectName
+    FROM dbo.StaffClassSubjectAssignment a
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+    JOIN dbo.ClassMaster c ON c.ClassId = a.ClassId
+    JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+   WHERE a.IsActive = 1 AND (IFNULL(StaffId, 0) = 0 OR a.StaffId = StaffId) AND (IFNULL(BranchId, 0) = 0 OR s.BranchId = BranchId)
+   ORDER BY s.StaffName, c.ClassName, sub.SubjectName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: ASSIGN gives StaffId the subjects of SubjectIdList (comma-separated subject ids) in
+-- ClassId (one already assigned stays once); UNASSIGN removes StaffClassSubjectAssignmentId.
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignClassSubjectToStaff(IN Action VARCHAR(20), IN ClassId INT, IN StaffId INT,
+  IN SubjectIdList VARCHAR(4000), IN StaffClassSubjectAssignmentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'ASSIGN' THEN
+    IF IFNULL(SubjectIdList, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Select a subject';
+    ELSE
+      INSERT INTO dbo.StaffClassSubjectAssignment (StaffId, ClassId, SubjectId)
+      SELECT DISTINCT StaffId, ClassId, j.SubjectId
+        FROM JSON_TABLE(CONCAT('[', SubjectIdList, ']'), '$[*]' COLUMNS (SubjectId INT PATH '$')) j
+       WHERE NOT EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a WHERE a.StaffId = StaffId AND a.ClassId = ClassId
+                           AND a.SubjectId = j.SubjectId AND a.IsActive = 1);
+      SET Rcode = 1, Rmessage = 'Subject assigned successfully';
+    END IF;
+  ELSEIF Action = 'UNASSIGN' THEN
+    UPDATE dbo.StaffClassSubjectAssignment a SET a.IsActive = 0
+     WHERE a.StaffClassSubjectAssignmentId = StaffClassSubjectAssignmentId AND a.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Subject unassigned successfully', 'Assignment not found');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Every section of BranchId's classes, with Status 1 where it is assigned to StaffId.
+CREATE OR REPLACE PROCEDURE examptc.GetSataffSectionAssignList(IN StaffId INT, IN BranchId INT)
+BEGIN
+  SELECT IFNULL(a.Id, 0) AS Id, c.ClassId, c.ClassName AS Classname, s.SectionId, s.SectionName, IFNULL(a.IsActive, 0) AS Status
+    FROM dbo.ClassMaster c JOIN dbo.SectionMaster s ON s.ClassId = c.ClassId
+    LEFT JOIN dbo.StaffSectionAssign a ON a.StaffId = StaffId AND a.SectionId = s.SectionId AND a.IsActive = 1
+   WHERE c.BranchId = BranchId ORDER BY c.ClassId, s.SectionName;
+END //
+
+-- The sections of StaffId become those of lstStaffSectionList ([{StaffId, ClassId, SectionId}]).
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignSectionToStaff(IN StaffId INT, IN lstStaffSectionList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSE
+    UPDATE dbo.StaffSectionAssign a SET a.IsActive = 0 WHERE a.StaffId = StaffId;
+    INSERT INTO dbo.StaffSectionAssign (StaffId, ClassId, SectionId)
+    SELECT DISTINCT StaffId, j.ClassId, j.SectionId
+      FROM JSON_TABLE(IFNULL(lstStaffSectionList, '[]'), '$[*]' COLUMNS (ClassId INT PATH '$.ClassId', SectionId INT PATH '$.SectionId')) j;
+    SET Rcode = 1, Rmessage = 'Section assigned successfully';
+  END IF;
+END //
+
+-- Saves the TDS declaration of StaffId in BranchId (one a staff member and branch; saving again replaces it).
+CREATE OR REPLACE PROCEDURE dbo.SaveDTSDetailsofStaff(IN StaffId INT, IN BranchId INT, IN StaffName VARCHAR(200), IN Designation VARCHAR(100),
+  IN C80 VARCHAR(50), IN D80 VARCHAR(50), IN E80 VARCHAR(50), IN TTA80 VARCHAR(50), IN DateOfJoining VARCHAR(20), IN `Date` VARCHAR(20),
+  IN IpAddress VARCHAR(50), IN Tentative VARCHAR(50), IN Declaration VARCHAR(500), IN Radiobtn INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSE
+    DELETE FROM dbo.StaffTDSDetails WHERE StaffTDSDetails.StaffId = StaffId AND StaffTDSDetails.BranchId = BranchId;
+    INSERT INTO dbo.StaffTDSDetails (StaffId, BranchId, StaffName, Designation, DateOfJoining, C80, D80, E80, TTA80, Tentative,
+           Declaration, Date, OldNewValue, IpAddress)
+    VALUES (StaffId, BranchId, StaffName, Designation, DateOfJoining, C80, D80, E80, TTA80, Tentative, Declaration, `Date`, Radiobtn, IpAddress);
+    SET Rcode = 1, Rmessage = 'TDS details saved successfully';
+  END IF;
+END //
+
+-- The TDS declaration of StaffId in BranchId with the branch's letterhead.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffTDSDetailsWithBranchDetails(IN StaffId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT t.TDSID, t.StaffId, t.StaffName, t.Designation, t.DateOfJoining, t.C80, t.D80, t.E80, t.TTA80, t.Tentative, t.Declaration,
+         t.Date, b.BranchLogo, b.BranchName, b.AddressLine1, b.MobileNo1, b.EmailId, b.AffiliationNo, IFNULL(t.OldNewValue, 0) AS OldNewValue
+    FROM dbo.StaffTDSDetails t JOIN dbo.BranchMaster b ON b.BranchId = t.BranchId
+   WHERE t.StaffId = StaffId AND t.BranchId = BranchId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No TDS details found');
+END //
+
+-- The name, joining date and designation that the TDS form starts from.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffForTDS(IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffName, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate, s.DesignationName
+    FROM dbo.StaffDetail s WHERE s.StaffMasterId = StaffId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'Staff not found');
+END //
+
+-- Action: SAVE adds an appointment letter, UPDATE changes letter Id, GET lists BranchId's letters.
+-- Save and update return the letter.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetStaffAppointmentLtr(IN Action VARCHAR(20), IN Id INT, IN StaffId INT, IN StaffName VARCHAR(200),
+  IN BranchId INT, IN Salary INT, IN CreatedBy INT, IN CurrentDate VARCHAR(20), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  IN ReportDate VARCHAR(20), IN IPAddress VARCHAR(50))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(Id, 0);
+  IF Action = 'SAVE' THEN
+    INSERT INTO dbo.StaffAppointmentLtr (StaffId, BranchId, StaffName, Salary, CurrentDate, FromDate, ToDate, ReportDate, CreatedBy, IPAddress)
+    VALUES (StaffId, BranchId, StaffName, Salary, CurrentDate, FromDate, ToDate, ReportDate, CreatedBy, IPAddress);
+    SET vId = LAST_INSERT_ID();
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.StaffAppointmentLtr l SET l.StaffId = StaffId, l.StaffName = StaffName, l.Salary = Salary, l.CurrentDate = CurrentDate,
+           l.FromDate = FromDate, l.ToDate = ToDate, l.ReportDate = ReportDate, l.IPAddress = IPAddress
+     WHERE l.Id = vId;
+  END IF;
+  SELECT l.Id, DATE_FORMAT(l.CurrentDate, '%Y-%m-%d') AS CurrentDate, DATE_FORMAT(l.FromDate, '%Y-%m-%d') AS FromDate,
+         DATE_FORMAT(l.ToDate, '%Y-%m-%d') AS ToDate, DATE_FORMAT(l.ReportDate, '%Y-%m-%d') AS ReportDate,
+         DATE_FORMAT(l.CurrentDate, '%d-%m-%Y') AS DisplayCurrentDate, DATE_FORMAT(l.FromDate, '%d-%m-%Y') AS DisplayFromDate,
+         DATE_FORMAT(l.ToDate, '%d-%m-%Y') AS DisplayToDate, DATE_FORMAT(l.ReportDate, '%d-%m-%Y') AS DisplayReportDate,
+         s.DesignationName, IFNULL(l.StaffName, s.StaffName) AS StaffName, IFNULL(l.Salary, 0) AS salary, s.MobileNo1 AS mobile,
+         l.StaffId AS staffId, b.BranchName, CONCAT_WS(', ', s.AddressLine1, s.AddressLine2) AS address,
+         dbo.NumberInWords(l.Salary) AS SalaryWord
+    FROM dbo.StaffAppointmentLtr l
+    LEFT JOIN dbo.StaffDetail s ON s.StaffMasterId = l.StaffId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = l.BranchId
+   WHERE (Action = 'GET' AND l.BranchId = BranchId) OR (Action <> 'GET' AND l.Id = vId)
+   ORDER BY l.Id;
+END //
+
+DELIMITER ;
