@@ -182,6 +182,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentAttendance (
   AttendanceDate DATE NOT NULL,
   Attendance VARCHAR(20) NOT NULL,
   Reason VARCHAR(500) NULL,
+  InTime VARCHAR(20) NULL,
+  OutTime VARCHAR(20) NULL,
   IsBioMetricAttendance INT NOT NULL DEFAULT 0,
   CreateOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
@@ -917,6 +919,444 @@ BEGIN
     LEFT JOIN dbo.BranchMaster b ON b.BranchId = l.BranchId
    WHERE (Action = 'GET' AND l.BranchId = BranchId) OR (Action <> 'GET' AND l.Id = vId)
    ORDER BY l.Id;
+END //
+
+DELIMITER ;
+
+-- A date sent as dd-MM-yyyy or yyyy-MM-dd.
+CREATE OR REPLACE FUNCTION dbo.ParseDate(s VARCHAR(30)) RETURNS DATE DETERMINISTIC
+  RETURN IF(IFNULL(TRIM(s), '') = '', NULL,
+            IF(s REGEXP '^[0-9]{4}-', STR_TO_DATE(LEFT(s, 10), '%Y-%m-%d'), STR_TO_DATE(LEFT(s, 10), '%d-%m-%Y')));
+
+-- The season (school in/out times) of a branch and staff category on a date.
+CREATE OR REPLACE FUNCTION dbo.StaffSeasonId(vBranchId INT, vCategoryId INT, vDate DATE) RETURNS INT
+  RETURN (SELECT x.Id FROM dbo.SeasonMaster x WHERE x.BranchId = vBranchId AND x.StaffcategoryId = vCategoryId AND x.IsActive = 1
+             AND vDate BETWEEN x.StartDate AND x.EndDate ORDER BY x.Id DESC LIMIT 1);
+
+-- An attendance row with its staff member, the season's school times and what they make of the in/out times.
+CREATE OR REPLACE VIEW dbo.StaffAttendanceDetail AS
+SELECT a.StaffAttendanceId, a.BranchId, a.StaffId, a.AttendanceDate, a.IsHostel, a.Present, a.Absent, a.Holiday, a.`Leave`, a.LeaveResion,
+       a.GameLeave, a.SummerVacation, a.Pending, a.OneThird, a.ThreeFourth, a.OneFourth, a.HalfDay, a.OnDuty, a.InTime AS Intime,
+       a.InTimeRemarks, a.OutTime, a.OutTimeRemarks, a.InTimeCreateOn, a.InAttendanceMode, a.IsBiometricStatus, a.LeaveDayType,
+       a.CreatedOn, a.IpAddress, s.StaffName, s.FatherName, s.ImagePath, s.MobileNo1, s.MobileNo2, IFNULL(s.DesignationId, 0) AS DesignationId,
+       s.DesignationName, IFNULL(s.StaffCategoryId, 0) AS StaffCategoryId, s.StaffCategory, IFNULL(s.GenderId, 0) AS GenderId, s.Gender,
+       sm.SchoolInTime AS InSchoolTime, sm.SchoolOutTime AS OutSchoolTime, IFNULL(sm.LateIntime, 0) AS LateInTime,
+       IFNULL(sm.EarlyOutTime, 0) AS EarlyOutTime,
+       (TIME_TO_SEC(NULLIF(a.InTime, '')) - TIME_TO_SEC(sm.SchoolInTime)) DIV 60 AS InTimeDiff,
+       (TIME_TO_SEC(sm.SchoolOutTime) - TIME_TO_SEC(NULLIF(a.OutTime, ''))) DIV 60 AS OutTimeDiff,
+       CASE WHEN IFNULL(a.InTime, '') = '' OR sm.Id IS NULL THEN ''
+            WHEN (TIME_TO_SEC(a.InTime) - TIME_TO_SEC(sm.SchoolInTime)) DIV 60 > sm.LateIntime THEN 'Late' ELSE 'On Time' END AS InTimeStatus,
+       CASE WHEN IFNULL(a.OutTime, '') = '' OR sm.Id IS NULL THEN ''
+            WHEN (TIME_TO_SEC(sm.SchoolOutTime) - TIME_TO_SEC(a.OutTime)) DIV 60 > sm.EarlyOutTime THEN 'Early' ELSE 'On Time' END AS OutTimeStatus,
+       CASE WHEN a.Present = 1 THEN 'Present' WHEN a.Absent = 1 THEN 'Absent' WHEN a.Holiday = 1 THEN 'Holiday'
+            WHEN a.`Leave` = 1 THEN 'Leave' WHEN a.GameLeave = 1 THEN 'GameLeave' WHEN a.SummerVacation = 1 THEN 'SummerVacation'
+            WHEN a.HalfDay = 1 THEN 'HalfDay' WHEN a.OnDuty = 1 THEN 'OnDuty' WHEN a.OneThird = 1 THEN 'OneThird'
+            WHEN a.ThreeFourth = 1 THEN 'ThreeFourth' WHEN a.OneFourth = 1 THEN 'OneFourth' ELSE 'Pending' END AS Attendance,
+       DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS Calenderdate, DATE_FORMAT(a.CreatedOn, '%d-%m-%Y %H:%i') AS UploadDate
+  FROM dbo.StaffAttendance a
+  JOIN dbo.StaffDetail s ON s.StaffMasterId = a.StaffId
+  LEFT JOIN dbo.SeasonMaster sm ON sm.Id = dbo.StaffSeasonId(a.BranchId, s.StaffCategoryId, a.AttendanceDate);
+
+-- A student's attendance row with the student.
+CREATE OR REPLACE VIEW dbo.StudentAttendanceDetail AS
+SELECT a.StudentAttendanceId, a.BranchId, a.StudentMasterId AS Studentmasterid, a.AttendanceDate, a.Attendance, a.Reason, a.InTime, a.OutTime,
+       a.IsBioMetricAttendance, DATE_FORMAT(a.CreateOn, '%d-%m-%Y %H:%i') AS CreateOn, DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS Calenderdate,
+       s.StudentName, c.ClassName, sec.SectionName, s.FatherName, s.MobileNo1, s.MobileNo2, s.ImagePath
+  FROM dbo.StudentAttendance a
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = a.StudentMasterId
+  LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId;
+
+DELIMITER //
+
+-- Every active staff member of vBranchId (of vCategoryId when not 0) with the attendance of
+-- vDate (school or hostel register); a staff member not marked yet is Pending.
+CREATE OR REPLACE PROCEDURE dbo.StaffDayAttendance(IN vBranchId INT, IN vDate DATE, IN vCategoryId INT, IN vIsHostel INT)
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.FatherName, IFNULL(s.GenderId, 0) AS GenderId, s.Gender, s.ImagePath, s.MobileNo1,
+         s.MobileNo2, IFNULL(s.DesignationId, 0) AS DesignationId, s.DesignationName, IFNULL(s.StaffCategoryId, 0) AS StaffCategoryId,
+         s.StaffCategory, IFNULL(a.Present, 0) AS Present, IFNULL(a.Absent, 0) AS Absent, IFNULL(a.Holiday, 0) AS Holiday,
+         IFNULL(a.`Leave`, 0) AS `Leave`, a.LeaveResion, IFNULL(a.GameLeave, 0) AS GameLeave, IFNULL(a.SummerVacation, 0) AS SummerVacation,
+         IFNULL(a.Pending, 1) AS Pending, IFNULL(a.OneThird, 0) AS OneThird, IFNULL(a.ThreeFourth, 0) AS ThreeFourth,
+         IFNULL(a.OneFourth, 0) AS OneFourth, IFNULL(a.HalfDay, 0) AS HalfDay, IFNULL(a.OnDuty, 0) AS OnDuty,
+         a.Intime, a.InTimeRemarks, IFNULL(a.InTimeStatus, '') AS InTimeStatus, a.OutTime, a.OutTimeRemarks,
+         IFNULL(a.OutTimeStatus, '') AS OutTimeStatus, sm.SchoolInTime AS InSchoolTime, sm.SchoolOutTime AS OutSchoolTime,
+         IFNULL(sm.LateIntime, 0) AS LateInTime, IFNULL(sm.EarlyOutTime, 0) AS EarlyOutTime, a.InTimeDiff, a.OutTimeDiff,
+         a.InTimeCreateOn, a.InAttendanceMode, a.UploadDate, IFNULL(a.IsBiometricStatus, 0) AS BiometricStatus, a.IpAddress,
+         DATE_FORMAT(vDate, '%d-%m-%Y') AS Calenderdate, IFNULL(a.Attendance, 'Pending') AS Attendance, a.LeaveDayType,
+         a.LeaveResion AS Reason
+    FROM dbo.StaffDetail s
+    LEFT JOIN dbo.StaffAttendanceDetail a ON a.StaffId = s.StaffMasterId AND a.AttendanceDate = vDate AND a.IsHostel = vIsHostel
+    LEFT JOIN dbo.SeasonMaster sm ON sm.Id = dbo.StaffSeasonId(vBranchId, s.StaffCategoryId, vDate)
+   WHERE s.BranchId = vBranchId AND s.IsActive = 1 AND (IFNULL(vCategoryId, 0) = 0 OR s.StaffCategoryId = vCategoryId)
+   ORDER BY s.StaffName, s.StaffMasterId;
+END //
+
+-- The marked attendance rows of vBranchId between two dates (school register), of one staff
+-- member, category or status (Attendance text, Late, Early; ALL or empty for every row) when given.
+CREATE OR REPLACE PROCEDURE dbo.StaffRangeAttendance(IN vBranchId INT, IN vFrom DATE, IN vTo DATE, IN vStaffId INT, IN vCategoryId INT,
+  IN vStatus VARCHAR(30))
+BEGIN
+  SELECT a.StaffId, a.StaffName, a.FatherName, a.GenderId, a.Gender, a.ImagePath, a.MobileNo1, a.MobileNo2, a.DesignationId, a.DesignationName,
+         a.StaffCategoryId, a.StaffCategory, a.Present, a.Absent, a.Holiday, a.`Leave`, a.LeaveResion, a.GameLeave, a.SummerVacation,
+         a.Pending, a.OneThird, a.ThreeFourth, a.OneFourth, a.HalfDay, a.OnDuty, a.Intime, a.InTimeRemarks, a.InTimeStatus, a.OutTime,
+         a.OutTimeRemarks, a.OutTimeStatus, a.InSchoolTime, a.OutSchoolTime, a.LateInTime, a.EarlyOutTime, a.InTimeDiff, a.OutTimeDiff,
+         a.InTimeCreateOn, a.InAttendanceMode, a.UploadDate, a.IsBiometricStatus AS BiometricStatus, a.Calenderdate, a.Attendance,
+         a.LeaveDayType, a.LeaveResion AS Reason
+    FROM dbo.StaffAttendanceDetail a
+   WHERE a.BranchId = vBranchId AND a.IsHostel = 0 AND a.AttendanceDate BETWEEN IFNULL(vFrom, '1900-01-01') AND IFNULL(vTo, CURDATE())
+     AND (IFNULL(vStaffId, 0) = 0 OR a.StaffId = vStaffId) AND (IFNULL(vCategoryId, 0) = 0 OR a.StaffCategoryId = vCategoryId)
+     AND (IFNULL(vStatus, '') IN ('', 'ALL') OR a.Attendance = vStatus OR a.InTimeStatus = vStatus OR a.OutTimeStatus = vStatus)
+   ORDER BY a.AttendanceDate, a.StaffName;
+END //
+
+-- Marks the rows of tp ([{StaffId, Present, Absent, Holiday, GameLeave, SummerVacation, Pending,
+-- Leave, LeaveResion, OneThird, ThreeFourth, OneFourth, HalfDay, OnDuty}]) on vDate; a staff
+-- member already marked that day is updated.
+CREATE OR REPLACE PROCEDURE dbo.MarkStaffAttendance(IN vBranchId INT, IN vDate DATE, IN vIsHostel INT, IN tp LONGTEXT, IN vCreatedBy INT,
+  IN vIpAddress VARCHAR(50), IN vMode VARCHAR(20))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tMark AS
+  SELECT j.* FROM JSON_TABLE(tp, '$[*]' COLUMNS (StaffId INT PATH '$.StaffId', Present INT PATH '$.Present', Absent INT PATH '$.Absent',
+      Holiday INT PATH '$.Holiday', GameLeave INT PATH '$.GameLeave', SummerVacation INT PATH '$.SummerVacation', Pending INT PATH '$.Pending',
+      `Leave` INT PATH '$.Leave', LeaveResion VARCHAR(500) PATH '$.LeaveResion', OneThird INT PATH '$.OneThird',
+      ThreeFourth INT PATH '$.ThreeFourth', OneFourth INT PATH '$.OneFourth', HalfDay INT PATH '$.HalfDay', OnDuty INT PATH '$.OnDuty')) j
+   WHERE j.StaffId IS NOT NULL;
+  DELETE a FROM dbo.StaffAttendance a JOIN tMark t ON t.StaffId = a.StaffId WHERE a.AttendanceDate = vDate AND a.IsHostel = vIsHostel;
+  INSERT INTO dbo.StaffAttendance (BranchId, StaffId, AttendanceDate, IsHostel, Present, Absent, Holiday, `Leave`, LeaveResion, GameLeave,
+         SummerVacation, Pending, OneThird, ThreeFourth, OneFourth, HalfDay, OnDuty, InAttendanceMode, CreatedBy, IpAddress)
+  SELECT vBranchId, t.StaffId, vDate, vIsHostel, IFNULL(t.Present, 0), IFNULL(t.Absent, 0), IFNULL(t.Holiday, 0), IFNULL(t.`Leave`, 0),
+         t.LeaveResion, IFNULL(t.GameLeave, 0), IFNULL(t.SummerVacation, 0), IFNULL(t.Pending, 0), IFNULL(t.OneThird, 0),
+         IFNULL(t.ThreeFourth, 0), IFNULL(t.OneFourth, 0), IFNULL(t.HalfDay, 0), IFNULL(t.OnDuty, 0), vMode, vCreatedBy, vIpAddress
+    FROM tMark t JOIN dbo.StaffMaster s ON s.StaffMasterId = t.StaffId;
+  DROP TEMPORARY TABLE tMark;
+END //
+
+-- Today's attendance of BranchId's staff (of staff category Category when not 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStaffAttendanceList(IN SchoolId INT, IN BranchId INT, IN Category INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffDayAttendance(BranchId, CURDATE(), Category, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: save marks today's attendance of tpStaffMarkAttendanceHistory and lists today's;
+-- get lists today's; date lists the marked rows between FromDate and ToDate (of staff category
+-- Category when not 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_AddStaffAttendance(IN Action VARCHAR(20), IN BranchId INT, IN CreatedBy INT, IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30), IN Category VARCHAR(20), IN IpAddress VARCHAR(50), IN tpStaffMarkAttendanceHistory LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'save' THEN
+    IF IFNULL(JSON_LENGTH(tpStaffMarkAttendanceHistory), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'No attendance to save';
+    ELSE
+      CALL dbo.MarkStaffAttendance(BranchId, CURDATE(), 0, tpStaffMarkAttendanceHistory, CreatedBy, IpAddress, 'Manual');
+      SET Rmessage = 'Attendance saved successfully';
+    END IF;
+  END IF;
+  IF Action = 'date' THEN
+    CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), 0, NULLIF(Category, ''), NULL);
+  ELSEIF Action IN ('save', 'get') THEN
+    CALL dbo.StaffDayAttendance(BranchId, CURDATE(), 0, 0);
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Action save: marks today's attendance of tpStaffMarkAttendanceHistory when QRCode is the
+-- branch's code of today (dbo.StaffAttendanceQRCode), and lists today's attendance.
+CREATE OR REPLACE PROCEDURE examptc.SP_AddStaffAttendanceByQRCode(IN Action VARCHAR(20), IN BranchId INT, IN QRCode VARCHAR(200),
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), IN tpStaffMarkAttendanceHistory LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StaffAttendanceQRCode q WHERE q.BranchId = BranchId AND q.QRCode = QRCode AND q.ValidDate = CURDATE()) THEN
+    SET Rcode = 0, Rmessage = 'Invalid QR code';
+  ELSE
+    CALL dbo.MarkStaffAttendance(BranchId, CURDATE(), 0, tpStaffMarkAttendanceHistory, CreatedBy, IpAddress, 'QRCode');
+    SET Rcode = 1, Rmessage = 'Attendance saved successfully';
+  END IF;
+  CALL dbo.StaffDayAttendance(BranchId, CURDATE(), 0, 0);
+END //
+
+-- Day by day between FromDate and ToDate: how many staff of BranchId were marked each way.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffAttendanceTotalCountreport(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS UploadDate, SUM(a.Present) AS Present, SUM(a.Absent) AS Absent,
+         SUM(a.Holiday) AS Holiday, SUM(a.`Leave`) AS `Leave`, SUM(a.GameLeave) AS GameLeave, SUM(a.SummerVacation) AS SummerVacation,
+         SUM(a.Pending) AS Pending, COUNT(*) AS TotalStaff
+    FROM dbo.StaffAttendance a
+   WHERE a.BranchId = BranchId AND a.IsHostel = 0
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   GROUP BY a.AttendanceDate ORDER BY a.AttendanceDate;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No attendance found');
+END //
+
+-- Action: the attendance status (Present, Absent, Leave, ..., Late, Early; ALL) of BranchId's
+-- staff on AttendanceDate.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffAttendanceByAttendanceStatus(IN BranchId INT, IN AttendanceDate VARCHAR(30), IN Action VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDate DATE DEFAULT IFNULL(dbo.ParseDate(AttendanceDate), CURDATE());
+  CALL dbo.StaffRangeAttendance(BranchId, vDate, vDate, 0, 0, Action);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The marked days of BranchId's staff between FromDate and ToDate (of staffId, CategoryId when given).
+CREATE OR REPLACE PROCEDURE dbo.StaffAttendanceSheet(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN staffId INT,
+  IN CategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), staffId, CategoryId, NULL);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.GetAttendanceListbyStaffIdandBetweendate(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  IN staffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(staffId, 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Select a staff member';
+  ELSE
+    CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), staffId, 0, NULL);
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+END //
+
+-- Action: the attendance status (as GetStaffAttendanceByAttendanceStatus) of StaffId between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffAttendanceByAttendanceStatusByStaffId(IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN BranchId INT,
+  IN StaffId INT, IN Action VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), StaffId, 0, Action);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Per staff member of BranchId between FromDate and ToDate: days marked and how.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffWiseTotalCount(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.StaffId, s.StaffName, COUNT(*) AS Totalday, SUM(a.Present) AS Present, SUM(a.Absent) AS Absent, SUM(a.Holiday) AS Holiday,
+         SUM(a.`Leave`) AS `Leave`, SUM(a.GameLeave) AS GameLeave, SUM(a.SummerVacation) AS SummerVacation, SUM(a.Pending) AS Pending
+    FROM dbo.StaffAttendance a JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+   WHERE a.BranchId = BranchId AND a.IsHostel = 0
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   GROUP BY a.StaffId, s.StaffName ORDER BY s.StaffName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The staff of BranchId with the most days present (first result) and absent (second) between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.GetHighestAbsentPresentStaff(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tCount AS
+  SELECT a.StaffId, a.StaffName, a.FatherName, a.ImagePath, a.MobileNo1, a.MobileNo2, a.DesignationId, a.DesignationName,
+         SUM(a.Present) AS Present, SUM(a.Absent) AS Absent
+    FROM dbo.StaffAttendanceDetail a
+   WHERE a.BranchId = BranchId AND a.IsHostel = 0
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   GROUP BY a.StaffId;
+  SELECT t.* FROM tCount t WHERE t.Present > 0 ORDER BY t.Present DESC, t.StaffName LIMIT 10;
+  SELECT t.* FROM tCount t WHERE t.Absent > 0 ORDER BY t.Absent DESC, t.StaffName LIMIT 10;
+  DROP TEMPORARY TABLE tCount;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Studentmasterid's attendance days between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.GetAttendanceListbyStudentIdandBetweendate(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  IN Studentmasterid INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.Studentmasterid, a.Calenderdate, a.StudentName, a.ClassName, a.SectionName, a.InTime AS InSchoolTime, a.OutTime AS OutSchoolTime,
+         a.Attendance
+    FROM dbo.StudentAttendanceDetail a
+   WHERE a.BranchId = BranchId AND a.Studentmasterid = Studentmasterid
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   ORDER BY a.AttendanceDate;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Per student of BranchId between FromDate and ToDate: days marked and how.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentWiseTotalCount(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.Studentmasterid, a.StudentName, a.ClassName, a.SectionName, COUNT(*) AS Totalday,
+         SUM(a.Attendance = 'Present') AS Present, SUM(a.Attendance = 'Absent') AS Absent, SUM(a.Attendance = 'Holiday') AS Holiday,
+         SUM(a.Attendance = 'Leave') AS `Leave`, SUM(a.Attendance = 'GameLeave') AS GameLeave,
+         SUM(a.Attendance = 'SummerVacation') AS SummerVacation, SUM(a.Attendance = 'Pending') AS Pending
+    FROM dbo.StudentAttendanceDetail a
+   WHERE a.BranchId = BranchId
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   GROUP BY a.Studentmasterid ORDER BY a.ClassName, a.SectionName, a.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: the attendance (Present, Absent, ...; ALL) of Studentmasterid between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentAttendanceByAttendanceStatusByStudentId(IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  IN BranchId INT, IN Studentmasterid INT, IN Action VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT a.Studentmasterid, a.Calenderdate, a.StudentName, a.ClassName, a.SectionName, a.FatherName, a.MobileNo1, a.Reason, a.Attendance,
+         a.IsBioMetricAttendance, a.CreateOn
+    FROM dbo.StudentAttendanceDetail a
+   WHERE a.BranchId = BranchId AND a.Studentmasterid = Studentmasterid
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+     AND (IFNULL(Action, '') IN ('', 'ALL') OR a.Attendance = Action)
+   ORDER BY a.AttendanceDate;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The students of BranchId with the most days present, absent and on leave between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.GetHighestAbsentPresentStudent(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tCount AS
+  SELECT a.Studentmasterid, a.StudentName, a.ClassName, a.SectionName, a.FatherName, a.ImagePath, a.MobileNo1, a.MobileNo2,
+         SUM(a.Attendance = 'Present') AS Present, SUM(a.Attendance = 'Absent') AS Absent, SUM(a.Attendance = 'Leave') AS `Leave`
+    FROM dbo.StudentAttendanceDetail a
+   WHERE a.BranchId = BranchId
+     AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+   GROUP BY a.Studentmasterid;
+  SELECT t.* FROM tCount t WHERE t.Present > 0 ORDER BY t.Present DESC, t.StudentName LIMIT 10;
+  SELECT t.* FROM tCount t WHERE t.Absent > 0 ORDER BY t.Absent DESC, t.StudentName LIMIT 10;
+  SELECT t.* FROM tCount t WHERE t.`Leave` > 0 ORDER BY t.`Leave` DESC, t.StudentName LIMIT 10;
+  DROP TEMPORARY TABLE tCount;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Today's hostel register of BranchId's staff.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffAttendancehostelList(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffDayAttendance(BranchId, CURDATE(), 0, 1);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- As SP_AddStaffAttendance, on the hostel register.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddHostelStaffAttendance(IN Action VARCHAR(20), IN BranchId INT, IN CreatedBy INT, IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30), IN IpAddress VARCHAR(50), IN tpStaffMarkAttendanceHistory LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'save' THEN
+    IF IFNULL(JSON_LENGTH(tpStaffMarkAttendanceHistory), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'No attendance to save';
+    ELSE
+      CALL dbo.MarkStaffAttendance(BranchId, CURDATE(), 1, tpStaffMarkAttendanceHistory, CreatedBy, IpAddress, 'Manual');
+      SET Rmessage = 'Attendance saved successfully';
+    END IF;
+  END IF;
+  IF Action = 'date' THEN
+    SELECT a.StaffId, a.StaffName, a.GenderId, a.Gender, a.ImagePath, a.MobileNo1, a.MobileNo2, a.DesignationId, a.DesignationName,
+           a.Present, a.Absent, a.Holiday, a.`Leave`, a.LeaveResion, a.GameLeave, a.SummerVacation, a.Pending, a.UploadDate,
+           a.ThreeFourth, a.OneFourth, a.HalfDay, a.OnDuty, a.IpAddress
+      FROM dbo.StaffAttendanceDetail a
+     WHERE a.BranchId = BranchId AND a.IsHostel = 1
+       AND a.AttendanceDate BETWEEN IFNULL(dbo.ParseDate(FromDate), '1900-01-01') AND IFNULL(dbo.ParseDate(ToDate), CURDATE())
+     ORDER BY a.AttendanceDate, a.StaffName;
+  ELSEIF Action IN ('save', 'get') THEN
+    CALL dbo.StaffDayAttendance(BranchId, CURDATE(), 0, 1);
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The staff of the branches of school SchoolId.
+CREATE OR REPLACE PROCEDURE hostel.GetSchoolWiseStaff(IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StaffMasterId, s.StaffName, b.SchoolId FROM dbo.StaffMaster s JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+   WHERE b.SchoolId = SchoolId AND s.IsActive = 1 ORDER BY s.StaffName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No staff found');
+END //
+
+-- Without a season (SeasonName empty) lists BranchId's seasons. With one: adds it (Id 0) or
+-- updates season Id; the dates of a category's seasons may not overlap. Then the list.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetSeasonMaster(IN BranchId INT, IN StaffcategoryId INT, IN Id INT, IN SeasonName VARCHAR(100),
+  IN StartDate VARCHAR(30), IN EndDate VARCHAR(30), IN SchoolInTime VARCHAR(20), IN SchoolOutTime VARCHAR(20), IN LateIntime INT,
+  IN EarlyOutTime VARCHAR(20), IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vStart DATE DEFAULT dbo.ParseDate(StartDate);
+  DECLARE vEnd DATE DEFAULT dbo.ParseDate(EndDate);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF IFNULL(SeasonName, '') <> '' THEN
+    IF vStart IS NULL OR vEnd IS NULL OR vEnd < vStart THEN
+      SET Rcode = 0, Rmessage = 'Enter a valid start and end date';
+    ELSEIF EXISTS (SELECT 1 FROM dbo.SeasonMaster x WHERE x.BranchId = BranchId AND x.StaffcategoryId = StaffcategoryId AND x.IsActive = 1
+                     AND x.Id <> IFNULL(Id, 0) AND x.StartDate <= vEnd AND x.EndDate >= vStart) THEN
+      SET Rcode = 0, Rmessage = 'A season of this category already covers these dates';
+    ELSEIF IFNULL(Id, 0) = 0 THEN
+      INSERT INTO dbo.SeasonMaster (BranchId, StaffcategoryId, SeasonName, StartDate, EndDate, SchoolInTime, SchoolOutTime, LateIntime,
+             EarlyOutTime, CreatedBy, IpAddress)
+      VALUES (BranchId, StaffcategoryId, SeasonName, vStart, vEnd, SchoolInTime, SchoolOutTime, IFNULL(LateIntime, 0),
+             IFNULL(EarlyOutTime, 0), CreatedBy, IpAddress);
+      SET Rmessage = 'Season saved successfully';
+    ELSE
+      UPDATE dbo.SeasonMaster x SET x.StaffcategoryId = StaffcategoryId, x.SeasonName = SeasonName, x.StartDate = vStart, x.EndDate = vEnd,
+             x.SchoolInTime = SchoolInTime, x.SchoolOutTime = SchoolOutTime, x.LateIntime = IFNULL(LateIntime, 0),
+             x.EarlyOutTime = IFNULL(EarlyOutTime, 0), x.IpAddress = IpAddress
+       WHERE x.Id = Id AND x.BranchId = BranchId;
+      SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Season updated successfully', 'Season not found');
+    END IF;
+  END IF;
+  SELECT x.Id, x.StaffcategoryId, c.StaffCategory, x.SeasonName, DATE_FORMAT(x.StartDate, '%d-%m-%Y') AS StartDate,
+         DATE_FORMAT(x.EndDate, '%d-%m-%Y') AS EndDate, x.SchoolInTime, x.SchoolOutTime, x.LateIntime, x.EarlyOutTime, x.IsActive,
+         DATE_FORMAT(x.Uploaddate, '%d-%m-%Y') AS Uploaddate
+    FROM dbo.SeasonMaster x LEFT JOIN dbo.StaffCategoryMaster c ON c.StaffCategoryId = x.StaffcategoryId
+   WHERE x.BranchId = BranchId ORDER BY x.StartDate;
+END //
+
+-- The day's attendance with in/out times of BranchId's staff (of StaffcategoryId when not 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffAttendanceInOutTimeList(IN StaffcategoryId INT, IN BranchId INT, IN AttendanceDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffDayAttendance(BranchId, IFNULL(dbo.ParseDate(AttendanceDate), CURDATE()), StaffcategoryId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.GetStaffBiometricAttendanceList(IN StaffcategoryId INT, IN BranchId INT, IN AttendanceDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffDayAttendance(BranchId, IFNULL(dbo.ParseDate(AttendanceDate), CURDATE()), StaffcategoryId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Marks the rows of StaffAttendanceList ([{RowNo, StaffId, Present, ..., AttendanceDate, inTime,
+-- InTimeRemarks, OutTime, OutTimeRemarks, IsBiometricStatus}]) on their dates with in/out times.
+CREATE OR REPLACE PROCEDURE dbo.MarkStaffInOutAttendance(IN vBranchId INT, IN tp LONGTEXT, IN vCreatedBy INT, IN vIpAddress VARCHAR(50),
+  IN vMode VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tMark AS
+  SELECT j.*, dbo.ParseDate(j.AttendanceDate) AS vDate
+    FROM JSON_TABLE(tp, '$[*]' COLUMNS (StaffId INT PATH '$.StaffId', Present INT PATH '$.Present', Absent INT PATH '$.Absent',
+      Holiday INT PATH '$.Holiday', GameLeave INT PATH '$.GameLeave', SummerVacation INT PATH '$.SummerVacation', Pending INT PATH '$.Pending',
+      `Leave` INT PATH '$.Leave', LeaveResion VARCHAR(500) PATH '$.LeaveResion', AttendanceDate VARCHAR(30) PATH '$.AttendanceDate',
+      InTime VARCHAR(20) PATH '$.inTime', InTimeRemarks VARCHAR(500) PATH '$.InTimeRemarks', OutTime VARCHAR(20) PATH '$.OutTime',
+      OutTimeRemarks VARCHAR(500) PATH '$.OutTimeRemarks', IsBiometricStatus INT PATH '$.IsBiometricStatus')) j
+   WHERE j.StaffId IS NOT NULL;
+  IF NOT EXISTS (SELECT 1 FROM tMark) THEN
+    SET Rcode = 0, Rmessage = 'No attendance to save';
+  ELSEIF EXISTS (SELECT 1 FROM tMark t WHERE t.vDate IS NULL) THEN
+    SET Rcode = 0, Rmessage = 'Attendance date is required';
+  ELSE
+    DELETE a FROM dbo.StaffAttendance a JOIN tMark t ON t.StaffId = a.StaffId AND t.vDate = a.AttendanceDate WHERE a.IsHostel = 0;
+    INSERT INTO dbo.StaffAttendance (BranchId, StaffId, AttendanceDate, Present, Absent, Holiday, `Leave`, LeaveResion, GameLeave,
+           SummerVacation, Pending, InTime, InTimeRemarks, OutTime, OutTimeRemarks, InTimeCreateOn, InAttendanceMode, IsBiometricStatus,
+           CreatedBy, IpAddress)
+    SELECT vBranchId, t.StaffId, t.vDate, IFNULL(t.Present, 0), IFNULL(t.Absent, 0), IFNULL(t.Holiday, 0), IFNULL(t.`Leave`, 0), t.LeaveResion,
+           IFNULL(t.GameLeave, 0), IFNULL(t.SummerVacation, 0), IFNULL(t.Pending, 0), NULLIF(t.InTime, ''), t.InTimeRemarks,
+           NULLIF(t.OutTime, ''), t.OutTimeRemarks, IF(IFNULL(t.InTime, '') = '', NULL, NOW()), vMode, IFNULL(t.IsBiometricStatus, 0),
+           vCreatedBy, vIpAddress
+      FROM tMark t JOIN dbo.StaffMaster s ON s.StaffMasterId = t.StaffId;
+    SET Rcode = 1, Rmessage = 'Attendance saved successfully';
+  END IF;
+  DROP TEMPORARY TABLE tMark;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SaveStaffAttendanceInOutTimeMannualorBioMetric(IN BranchId INT, IN StaffAttendanceList LONGTEXT,
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.MarkStaffInOutAttendance(BranchId, StaffAttendanceList, CreatedBy, IpAddress, 'Manual', Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SaveStaffAttendanceInOutTimeMannualorBioMetric2(IN BranchId INT, IN StaffAttendanceList LONGTEXT,
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.MarkStaffInOutAttendance(BranchId, StaffAttendanceList, CreatedBy, IpAddress, 'Biometric', Rcode, Rmessage);
 END //
 
 DELIMITER ;
