@@ -1360,3 +1360,278 @@ BEGIN
 END //
 
 DELIMITER ;
+
+DELIMITER //
+
+-- The ACR rows (main report, classes taught, publications, session notes) of the staff in
+-- tStaffIds, of BranchId, of Session when given.
+CREATE OR REPLACE PROCEDURE dbo.SelectAnnualConfidentialReport(IN vBranchId INT, IN vSession VARCHAR(20))
+BEGIN
+  SELECT r.StaffId, r.BranchId AS Branchid, r.Session, s.StaffName, s.FatherName, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate,
+         DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.AddressLine1, s.AddressLine2, s.Qualification, s.DesignationName, r.`6`, r.`7`, r.`8`, r.`11`, r.`12`, r.`14_b`, r.`15`, r.`16`, r.`17`, r.`18`, r.`19`, r.`20`, r.`21`, r.`23`, r.`24`, r.`25`, r.`26`, r.`27`, r.`28`, r.`29`, r.`30`, r.`31`, r.`32_a_1`, r.`32_a_2`, r.`32_b_3`, r.`32_b_4`, r.`32_b_5`, r.`32_c_6`, r.`32_c_7`, r.`32_c_8`, r.`33`,
+         DATE_FORMAT(r.Inserted, '%d-%m-%Y') AS Inserted, r.noticerecieved
+    FROM dbo.AnnualConfidentialReport r JOIN tStaffIds t ON t.StaffId = r.StaffId JOIN dbo.StaffDetail s ON s.StaffMasterId = r.StaffId
+   WHERE r.BranchId = vBranchId AND (IFNULL(vSession, '') = '' OR r.Session = vSession) ORDER BY s.StaffName, r.Session;
+  SELECT r.StaffId, r.BranchId, r.Session, r.Class, r.Subject, r.Periods_Per_Week
+    FROM dbo.AnnualConfidentialReport13 r JOIN tStaffIds t ON t.StaffId = r.StaffId
+   WHERE r.BranchId = vBranchId AND (IFNULL(vSession, '') = '' OR r.Session = vSession) ORDER BY r.Id;
+  SELECT r.StaffId, r.BranchId, r.Session, r.Book_ArticalName, r.Author, r.Remarks
+    FROM dbo.AnnualConfidentialReport22 r JOIN tStaffIds t ON t.StaffId = r.StaffId
+   WHERE r.BranchId = vBranchId AND (IFNULL(vSession, '') = '' OR r.Session = vSession) ORDER BY r.Id;
+  SELECT r.StaffId, r.BranchId, r.Session, r.Description
+    FROM dbo.ACRQuestion14a r JOIN tStaffIds t ON t.StaffId = r.StaffId
+   WHERE r.BranchId = vBranchId AND (IFNULL(vSession, '') = '' OR r.ReportSession = vSession) ORDER BY r.Id;
+END //
+
+-- Action: SAVE stores StaffId's annual confidential report of Session in BranchId (the answers,
+-- tpAnnualConfidentialReport13 [{Class, Subject, Periods_Per_Week}], tpAnnualConfidentialReport22
+-- [{Book_ArticalName, Author, Remarks}], tpACRQuestion_14_a [{Session, Description}]); saving
+-- again replaces it. GET returns it. Both return the four result sets.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetAnnualConfidentialReport(IN tpAnnualConfidentialReport13 LONGTEXT,
+  IN tpAnnualConfidentialReport22 LONGTEXT, IN tpACRQuestion_14_a LONGTEXT, IN Action VARCHAR(20), IN Session VARCHAR(20), IN CreatedBy INT,
+  IN StaffId INT, IN BranchId INT, IN ipAddress VARCHAR(50), IN noticerecieved VARCHAR(500), IN `6` TEXT, IN `7` TEXT, IN `8` TEXT, IN `11` TEXT, IN `12` TEXT, IN `14_b` TEXT, IN `15` TEXT, IN `16` TEXT, IN `17` TEXT, IN `18` TEXT, IN `19` TEXT, IN `20` TEXT, IN `21` TEXT, IN `23` TEXT, IN `24` TEXT, IN `25` TEXT, IN `26` TEXT, IN `27` TEXT, IN `28` TEXT, IN `29` TEXT, IN `30` TEXT, IN `31` TEXT, IN `32_a_1` TEXT, IN `32_a_2` TEXT, IN `32_b_3` TEXT, IN `32_b_4` TEXT, IN `32_b_5` TEXT, IN `32_c_6` TEXT, IN `32_c_7` TEXT, IN `32_c_8` TEXT, IN `33` TEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(Session, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Session is required';
+    ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSE
+      DELETE FROM dbo.AnnualConfidentialReport WHERE AnnualConfidentialReport.StaffId = StaffId AND AnnualConfidentialReport.BranchId = BranchId
+         AND AnnualConfidentialReport.Session = Session;
+      DELETE FROM dbo.AnnualConfidentialReport13 WHERE AnnualConfidentialReport13.StaffId = StaffId
+         AND AnnualConfidentialReport13.BranchId = BranchId AND AnnualConfidentialReport13.Session = Session;
+      DELETE FROM dbo.AnnualConfidentialReport22 WHERE AnnualConfidentialReport22.StaffId = StaffId
+         AND AnnualConfidentialReport22.BranchId = BranchId AND AnnualConfidentialReport22.Session = Session;
+      DELETE FROM dbo.ACRQuestion14a WHERE ACRQuestion14a.StaffId = StaffId AND ACRQuestion14a.BranchId = BranchId
+         AND ACRQuestion14a.ReportSession = Session;
+      INSERT INTO dbo.AnnualConfidentialReport (StaffId, BranchId, Session, noticerecieved, `6`, `7`, `8`, `11`, `12`, `14_b`, `15`, `16`, `17`, `18`, `19`, `20`, `21`, `23`, `24`, `25`, `26`, `27`, `28`, `29`, `30`, `31`, `32_a_1`, `32_a_2`, `32_b_3`, `32_b_4`, `32_b_5`, `32_c_6`, `32_c_7`, `32_c_8`, `33`, CreatedBy, IpAddress)
+      VALUES (StaffId, BranchId, Session, noticerecieved, `6`, `7`, `8`, `11`, `12`, `14_b`, `15`, `16`, `17`, `18`, `19`, `20`, `21`, `23`, `24`, `25`, `26`, `27`, `28`, `29`, `30`, `31`, `32_a_1`, `32_a_2`, `32_b_3`, `32_b_4`, `32_b_5`, `32_c_6`, `32_c_7`, `32_c_8`, `33`, CreatedBy, ipAddress);
+      INSERT INTO dbo.AnnualConfidentialReport13 (StaffId, BranchId, Session, Class, Subject, Periods_Per_Week)
+      SELECT StaffId, BranchId, Session, j.Class, j.Subject, j.Periods_Per_Week
+        FROM JSON_TABLE(IFNULL(tpAnnualConfidentialReport13, '[]'), '$[*]' COLUMNS (Class VARCHAR(100) PATH '$.Class',
+             Subject VARCHAR(100) PATH '$.Subject', Periods_Per_Week VARCHAR(20) PATH '$.Periods_Per_Week')) j;
+      INSERT INTO dbo.AnnualConfidentialReport22 (StaffId, BranchId, Session, Book_ArticalName, Author, Remarks)
+      SELECT StaffId, BranchId, Session, j.Book_ArticalName, j.Author, j.Remarks
+        FROM JSON_TABLE(IFNULL(tpAnnualConfidentialReport22, '[]'), '$[*]' COLUMNS (Book_ArticalName VARCHAR(500) PATH '$.Book_ArticalName',
+             Author VARCHAR(200) PATH '$.Author', Remarks VARCHAR(500) PATH '$.Remarks')) j;
+      INSERT INTO dbo.ACRQuestion14a (StaffId, BranchId, ReportSession, Session, Description)
+      SELECT StaffId, BranchId, Session, j.Session, j.Description
+        FROM JSON_TABLE(IFNULL(tpACRQuestion_14_a, '[]'), '$[*]' COLUMNS (Session VARCHAR(20) PATH '$.Session',
+             Description VARCHAR(1000) PATH '$.Description')) j;
+      SET Rmessage = 'Report saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CREATE OR REPLACE TEMPORARY TABLE tStaffIds AS SELECT StaffId AS StaffId;
+  CALL dbo.SelectAnnualConfidentialReport(BranchId, Session);
+  DROP TEMPORARY TABLE tStaffIds;
+END //
+
+-- The annual confidential reports (every session) of the staff in StaffId ([{StaffId}]) in BranchId.
+CREATE OR REPLACE PROCEDURE dbo.GetAnnualConfidentialReport(IN StaffId LONGTEXT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tStaffIds AS
+    SELECT DISTINCT j.StaffId FROM JSON_TABLE(IFNULL(StaffId, '[]'), '$[*]' COLUMNS (StaffId INT PATH '$.StaffId')) j;
+  CALL dbo.SelectAnnualConfidentialReport(BranchId, NULL);
+  DROP TEMPORARY TABLE tStaffIds;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The staff of BranchId (of StaffCategoryId, EmployeeType when given; IsActive = EmployeeStatus)
+-- with whether a report is in: ACR of SessionNew, TDS form, or appraisal of FromMonth (vKind).
+-- Action: SUBMITTED keeps those with one, NOTSUBMITTED those without, anything else (ALL) every one.
+CREATE OR REPLACE PROCEDURE dbo.StaffSubmissionReport(IN vKind VARCHAR(20), IN Action VARCHAR(20), IN StaffCategoryId INT, IN BranchId INT,
+  IN vKey VARCHAR(20), IN EmployeeStatus INT, IN EmployeeType VARCHAR(50))
+BEGIN
+  SELECT x.* FROM (
+    SELECT s.StaffMasterId AS StaffId, s.StaffName, s.FatherName, s.MobileNo1 AS MobileNo, IF(s.IsActive = 1, 'Active', 'Inactive') AS Status,
+           IF(CASE vKind
+                WHEN 'ACR' THEN EXISTS (SELECT 1 FROM dbo.AnnualConfidentialReport r WHERE r.StaffId = s.StaffMasterId AND r.BranchId = BranchId
+                                          AND (IFNULL(vKey, '') = '' OR r.Session = vKey))
+                WHEN 'TDS' THEN EXISTS (SELECT 1 FROM dbo.StaffTDSDetails r WHERE r.StaffId = s.StaffMasterId AND r.BranchId = BranchId)
+                ELSE EXISTS (SELECT 1 FROM dbo.AppraisalForm r WHERE r.StaffId = s.StaffMasterId AND r.BranchId = BranchId
+                               AND (IFNULL(vKey, '') = '' OR r.FromMonth = vKey)) END, 'Submitted', 'Not Submitted') AS ACRStatus,
+           s.DesignationName
+      FROM dbo.StaffDetail s
+     WHERE s.BranchId = BranchId AND s.IsActive = IFNULL(EmployeeStatus, 1)
+       AND (IFNULL(StaffCategoryId, 0) = 0 OR s.StaffCategoryId = StaffCategoryId)
+       AND (IFNULL(EmployeeType, '') IN ('', '0') OR s.StaffType = EmployeeType)) x
+   WHERE (Action = 'SUBMITTED' AND x.ACRStatus = 'Submitted') OR (Action = 'NOTSUBMITTED' AND x.ACRStatus = 'Not Submitted')
+      OR IFNULL(Action, '') NOT IN ('SUBMITTED', 'NOTSUBMITTED')
+   ORDER BY x.StaffName;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.GetStaffRecordWithACRSubmitted(IN Action VARCHAR(20), IN StaffCategoryId INT, IN BranchId INT,
+  IN SessionNew VARCHAR(20), IN EmployeeStatus INT, IN EmployeeType VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffSubmissionReport('ACR', Action, StaffCategoryId, BranchId, SessionNew, EmployeeStatus, EmployeeType);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.GetStaffRecordfromtdsform(IN Action VARCHAR(20), IN StaffCategoryId INT, IN BranchId INT,
+  IN EmployeeStatus INT, IN EmployeeType VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffSubmissionReport('TDS', Action, StaffCategoryId, BranchId, NULL, EmployeeStatus, EmployeeType);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.GetStaffRecordWithAppraisalSubmitted(IN Action VARCHAR(20), IN StaffCategoryId INT, IN BranchId INT,
+  IN EmployeeStatus INT, IN FromMonth VARCHAR(20), IN EmployeeType VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StaffSubmissionReport('APPRAISAL', Action, StaffCategoryId, BranchId, FromMonth, EmployeeStatus, EmployeeType);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The appraisal forms of the staff in tStaffIds in vBranchId (of vFromMonth when given).
+CREATE OR REPLACE PROCEDURE dbo.SelectAppraisalForm(IN vBranchId INT, IN vFromMonth VARCHAR(20))
+BEGIN
+  SELECT a.StaffId, a.BranchId, a.ClassSubTaught, a.Punctuality, a.Planning, a.Effectiveness, a.Interest, a.HomeWork, a.ClassControl,
+         a.RelationWithStudent, a.RelationWithStaff, a.RelationWithHead, a.Learning, a.AnyAdditionalDuty, a.IfYes, a.Webinar, a.Frequently,
+         a.AnyOtherInfo, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate, s.StaffName, s.EmergencyMobileNo, s.DesignationName,
+         s.FatherName, a.FromMonth
+    FROM dbo.AppraisalForm a JOIN tStaffIds t ON t.StaffId = a.StaffId JOIN dbo.StaffDetail s ON s.StaffMasterId = a.StaffId
+   WHERE a.BranchId = vBranchId AND (IFNULL(vFromMonth, '') = '' OR a.FromMonth = vFromMonth)
+   ORDER BY s.StaffName, a.FromMonth;
+END //
+
+-- Action: SAVE adds StaffId's appraisal of FromMonth (one a month), UPDATE changes it, GET returns
+-- StaffId's appraisals (of FromMonth when given). Each returns the rows.
+CREATE OR REPLACE PROCEDURE dbo.AppraisalForm(IN BranchId INT, IN Action VARCHAR(20), IN StaffId INT, IN Session VARCHAR(20),
+  IN ClassSubTaught VARCHAR(500), IN Punctuality VARCHAR(100), IN Planning VARCHAR(100), IN Effectiveness VARCHAR(100), IN Interest VARCHAR(100),
+  IN HomeWork VARCHAR(100), IN ClassControl VARCHAR(100), IN RelationWithStudent VARCHAR(100), IN RelationWithStaff VARCHAR(100),
+  IN RelationWithHead VARCHAR(100), IN Learning VARCHAR(100), IN AnyAdditionalDuty VARCHAR(100), IN IfYes VARCHAR(500), IN Webinar VARCHAR(500),
+  IN Frequently VARCHAR(100), IN AnyOtherInfo VARCHAR(1000), IN FromMonth VARCHAR(20), IN IpAddress VARCHAR(50), IN CreatedBy INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vExists INT DEFAULT (SELECT COUNT(*) FROM dbo.AppraisalForm a WHERE a.StaffId = StaffId AND a.BranchId = BranchId
+                                  AND a.FromMonth <=> FromMonth);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSEIF vExists > 0 THEN
+      SET Rcode = 0, Rmessage = 'Appraisal form already submitted for this month';
+    ELSE
+      INSERT INTO dbo.AppraisalForm (StaffId, BranchId, Session, FromMonth, ClassSubTaught, Punctuality, Planning, Effectiveness, Interest,
+             HomeWork, ClassControl, RelationWithStudent, RelationWithStaff, RelationWithHead, Learning, AnyAdditionalDuty, IfYes, Webinar,
+             Frequently, AnyOtherInfo, CreatedBy, IpAddress)
+      VALUES (StaffId, BranchId, Session, FromMonth, ClassSubTaught, Punctuality, Planning, Effectiveness, Interest, HomeWork, ClassControl,
+             RelationWithStudent, RelationWithStaff, RelationWithHead, Learning, AnyAdditionalDuty, IfYes, Webinar, Frequently, AnyOtherInfo,
+             CreatedBy, IpAddress);
+      SET Rmessage = 'Appraisal form saved successfully';
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AppraisalForm a SET a.Session = Session, a.ClassSubTaught = ClassSubTaught, a.Punctuality = Punctuality, a.Planning = Planning,
+           a.Effectiveness = Effectiveness, a.Interest = Interest, a.HomeWork = HomeWork, a.ClassControl = ClassControl,
+           a.RelationWithStudent = RelationWithStudent, a.RelationWithStaff = RelationWithStaff, a.RelationWithHead = RelationWithHead,
+           a.Learning = Learning, a.AnyAdditionalDuty = AnyAdditionalDuty, a.IfYes = IfYes, a.Webinar = Webinar, a.Frequently = Frequently,
+           a.AnyOtherInfo = AnyOtherInfo, a.IpAddress = IpAddress
+     WHERE a.StaffId = StaffId AND a.BranchId = BranchId AND a.FromMonth <=> FromMonth;
+    SET Rcode = IF(vExists > 0, 1, 0), Rmessage = IF(vExists > 0, 'Appraisal form updated successfully', 'Appraisal form not found');
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CREATE OR REPLACE TEMPORARY TABLE tStaffIds AS SELECT StaffId AS StaffId;
+  CALL dbo.SelectAppraisalForm(BranchId, FromMonth);
+  DROP TEMPORARY TABLE tStaffIds;
+END //
+
+-- The appraisal forms of FromMonth of the staff in StaffId ([{StaffId}]) in BranchId.
+CREATE OR REPLACE PROCEDURE dbo.GetAppraisalForm(IN BranchId INT, IN FromMonth VARCHAR(20), IN StaffId LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tStaffIds AS
+    SELECT DISTINCT j.StaffId FROM JSON_TABLE(IFNULL(StaffId, '[]'), '$[*]' COLUMNS (StaffId INT PATH '$.StaffId')) j;
+  CALL dbo.SelectAppraisalForm(BranchId, FromMonth);
+  DROP TEMPORARY TABLE tStaffIds;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: SAVE stores StaffId's 2023 appraisal of FromMonth (saving again replaces it), GET lists
+-- BranchId's (StaffId's when not 0; of FromMonth when given).
+CREATE OR REPLACE PROCEDURE examptc.AppraisalForm2023(IN Action VARCHAR(20), IN BranchId INT, IN FromMonth VARCHAR(20), IN StaffId INT,
+  IN Punctuality INT, IN Confidence INT, IN BodyLanguage INT, IN AcademicResponsibility INT, IN ExecutionofDuty INT, IN CommunicationSkill INT,
+  IN Prepration INT, IN ImplementationofLesson INT, IN ClassRoomManagement INT, IN StudentFeedback INT, IN intrectionStudents INT,
+  IN interactionStaffMember INT, IN InvolvementinSchool INT, IN EvaluationWork INT, IN AssigmentPrepration INT, IN LibraryVist INT,
+  IN CreatedBy INT, IN AdditionalDuty VARCHAR(500), IN SeminarAttended VARCHAR(500), IN ContributioninProject VARCHAR(500),
+  IN OtherInfo VARCHAR(1000), IN ClassSubjectTaught VARCHAR(500), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSE
+      DELETE FROM examptc.AppraisalForm2023 WHERE AppraisalForm2023.StaffId = StaffId AND AppraisalForm2023.BranchId = BranchId
+         AND AppraisalForm2023.FromMonth <=> FromMonth;
+      INSERT INTO examptc.AppraisalForm2023 (StaffId, BranchId, FromMonth, Punctuality, Confidence, BodyLanguage, AcademicResponsibility,
+             ExecutionofDuty, CommunicationSkill, Prepration, ImplementationofLesson, ClassRoomManagement, StudentFeedback, intrectionStudents,
+             interactionStaffMember, InvolvementinSchool, EvaluationWork, AssigmentPrepration, LibraryVist, AdditionalDuty, SeminarAttended,
+             ContributioninProject, OtherInfo, ClassSubjectTaught, CreatedBy)
+      VALUES (StaffId, BranchId, FromMonth, Punctuality, Confidence, BodyLanguage, AcademicResponsibility, ExecutionofDuty, CommunicationSkill,
+             Prepration, ImplementationofLesson, ClassRoomManagement, StudentFeedback, intrectionStudents, interactionStaffMember,
+             InvolvementinSchool, EvaluationWork, AssigmentPrepration, LibraryVist, AdditionalDuty, SeminarAttended, ContributioninProject,
+             OtherInfo, ClassSubjectTaught, CreatedBy);
+      SET Rmessage = 'Appraisal form saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.StaffId, a.BranchId, IFNULL(a.Punctuality, 0) AS Punctuality, IFNULL(a.Confidence, 0) AS Confidence,
+         IFNULL(a.BodyLanguage, 0) AS BodyLanguage, IFNULL(a.AcademicResponsibility, 0) AS AcademicResponsibility,
+         IFNULL(a.ExecutionofDuty, 0) AS ExecutionofDuty, IFNULL(a.CommunicationSkill, 0) AS CommunicationSkill,
+         IFNULL(a.Prepration, 0) AS Prepration, IFNULL(a.ImplementationofLesson, 0) AS ImplementationofLesson,
+         IFNULL(a.ClassRoomManagement, 0) AS ClassRoomManagement, IFNULL(a.StudentFeedback, 0) AS StudentFeedback,
+         IFNULL(a.intrectionStudents, 0) AS intrectionStudents, IFNULL(a.interactionStaffMember, 0) AS interactionStaffMember,
+         IFNULL(a.InvolvementinSchool, 0) AS InvolvementinSchool, IFNULL(a.EvaluationWork, 0) AS EvaluationWork,
+         IFNULL(a.AssigmentPrepration, 0) AS AssigmentPrepration, IFNULL(a.LibraryVist, 0) AS LibraryVist, a.AdditionalDuty,
+         a.SeminarAttended, a.ContributioninProject, a.OtherInfo, a.ClassSubjectTaught, a.FromMonth
+    FROM examptc.AppraisalForm2023 a
+   WHERE a.BranchId = BranchId AND (IFNULL(StaffId, 0) = 0 OR a.StaffId = StaffId) AND (IFNULL(FromMonth, '') = '' OR a.FromMonth = FromMonth)
+   ORDER BY a.StaffId, a.FromMonth;
+END //
+
+-- Action: SAVE stores StaffId's 2024 appraisal of FromMonth (saving again replaces it), GET lists
+-- BranchId's (StaffId's when not 0; of FromMonth when given), with the classes and subjects the staff member teaches.
+CREATE OR REPLACE PROCEDURE examptc.AppraisalForm2024Model(IN Action VARCHAR(20), IN BranchId INT, IN StaffId INT, IN CreatedBy INT,
+  IN Punctuality VARCHAR(100), IN PlanningAndPreparation VARCHAR(100), IN Effectiveness VARCHAR(100), IN WorkInterest VARCHAR(100),
+  IN HomeworkChecking VARCHAR(100), IN AnySpecialTask VARCHAR(500), IN SpecialAchievements VARCHAR(500), IN CoCurricularActivities VARCHAR(500),
+  IN AdviceFromPrincipal VARCHAR(500), IN CheckedByPrincipal VARCHAR(100), IN ParentsComplaint VARCHAR(500), IN WorkshopsAndWebinars VARCHAR(500),
+  IN ClassDiscipline VARCHAR(100), IN RelationWithStudents VARCHAR(100), IN RelationWithColleagues VARCHAR(100), IN LearningHabit VARCHAR(100),
+  IN SpecifiedDutyAssigned VARCHAR(500), IN Results VARCHAR(500), IN FromMonth VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSE
+      DELETE FROM examptc.AppraisalForm2024 WHERE AppraisalForm2024.StaffId = StaffId AND AppraisalForm2024.BranchId = BranchId
+         AND AppraisalForm2024.FromMonth <=> FromMonth;
+      INSERT INTO examptc.AppraisalForm2024 (StaffId, BranchId, FromMonth, Punctuality, PlanningAndPreparation, Effectiveness, WorkInterest,
+             HomeworkChecking, AnySpecialTask, SpecialAchievements, CoCurricularActivities, AdviceFromPrincipal, CheckedByPrincipal,
+             ParentsComplaint, WorkshopsAndWebinars, ClassDiscipline, RelationWithStudents, RelationWithColleagues, LearningHabit,
+             SpecifiedDutyAssigned, Results, CreatedBy)
+      VALUES (StaffId, BranchId, FromMonth, Punctuality, PlanningAndPreparation, Effectiveness, WorkInterest, HomeworkChecking, AnySpecialTask,
+             SpecialAchievements, CoCurricularActivities, AdviceFromPrincipal, CheckedByPrincipal, ParentsComplaint, WorkshopsAndWebinars,
+             ClassDiscipline, RelationWithStudents, RelationWithColleagues, LearningHabit, SpecifiedDutyAssigned, Results, CreatedBy);
+      SET Rmessage = 'Appraisal form saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.StaffId, a.BranchId, s.StaffName, s.DesignationName, a.Punctuality, a.PlanningAndPreparation, a.Effectiveness, a.WorkInterest,
+         a.HomeworkChecking, a.AnySpecialTask, a.SpecialAchievements, a.CoCurricularActivities, a.AdviceFromPrincipal, a.CheckedByPrincipal,
+         a.ParentsComplaint, a.WorkshopsAndWebinars, a.ClassDiscipline, a.RelationWithStudents, a.RelationWithColleagues, a.LearningHabit,
+         a.SpecifiedDutyAssigned, a.Results, a.FromMonth,
+         (SELECT GROUP_CONCAT(DISTINCT c.ClassName ORDER BY c.ClassName) FROM dbo.StaffClassSubjectAssignment x
+            JOIN dbo.ClassMaster c ON c.ClassId = x.ClassId WHERE x.StaffId = a.StaffId AND x.IsActive = 1) AS ClassMasterName,
+         (SELECT GROUP_CONCAT(DISTINCT sub.SubjectName ORDER BY sub.SubjectName) FROM dbo.StaffClassSubjectAssignment x
+            JOIN dbo.SubjectMaster sub ON sub.SubjectId = x.SubjectId WHERE x.StaffId = a.StaffId AND x.IsActive = 1) AS SubjectName
+    FROM examptc.AppraisalForm2024 a JOIN dbo.StaffDetail s ON s.StaffMasterId = a.StaffId
+   WHERE a.BranchId = BranchId AND (IFNULL(StaffId, 0) = 0 OR a.StaffId = StaffId) AND (IFNULL(FromMonth, '') = '' OR a.FromMonth = FromMonth)
+   ORDER BY s.StaffName, a.FromMonth;
+END //
+
+DELIMITER ;
