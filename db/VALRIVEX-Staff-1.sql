@@ -468,15 +468,17 @@ END //
 
 -- The staff lists that the library reads: LibraryGetParticularStaffList (Action GET: StaffId,
 -- or all staff of BranchId when StaffId is 0) with the same three result sets.
-CREATE OR REPLACE PROCEDURE dbo.LibraryGetParticularStaffList(IN Action VARCHAR(20), IN StaffId INT, IN SchoolId INT, IN BranchId INT)
+CREATE OR REPLACE PROCEDURE dbo.LibraryGetParticularStaffList(IN Action VARCHAR(20), IN StaffId INT, IN SchoolId INT, IN BranchId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  DECLARE vRcode INT; DECLARE vRmessage VARCHAR(500);
-  CALL dbo.SP_GETDelStaffList('GET', StaffId, '1', SchoolId, BranchId, NULL, vRcode, vRmessage);
+  CALL dbo.SP_GETDelStaffList('GET', StaffId, '1', SchoolId, BranchId, NULL, Rcode, Rmessage);
 END //
 
 -- Action GET: active staff of BranchId whose name contains StaffName.
-CREATE OR REPLACE PROCEDURE dbo.LibraryGetAutoCompleteParticularStaffList(IN Action VARCHAR(20), IN StaffName VARCHAR(200), IN SchoolId INT, IN BranchId INT)
+CREATE OR REPLACE PROCEDURE dbo.LibraryGetAutoCompleteParticularStaffList(IN Action VARCHAR(20), IN StaffName VARCHAR(200), IN SchoolId INT,
+  IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
   SELECT s.StaffMasterId, s.StaffName FROM dbo.StaffMaster s
    WHERE s.BranchId = BranchId AND s.IsActive = 1 AND s.StaffName LIKE CONCAT('%', IFNULL(StaffName, ''), '%')
    ORDER BY s.StaffName;
@@ -628,7 +630,7 @@ BEGIN
 END //
 
 -- StaffId's profile with the classes and subjects assigned to the staff member.
-CREATE OR REPLACE PROCEDURE dbo.SP_GetTeacherProfile(IN StaffId INT)
+CREATE OR REPLACE PROCEDURE dbo.SP_GetTeacherProfile(IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT s.StaffMasterId AS StaffId, s.StaffName, s.StaffCode, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate, s.ImagePath,
          s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, s.DOB, s.DesignationName, s.FatherName, s.MotherName, s.HusbandName,
@@ -638,13 +640,15 @@ BEGIN
             JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId WHERE a.StaffId = s.StaffMasterId AND a.IsActive = 1) AS Subject,
          s.BloodGroup, s.AadharNo
     FROM dbo.StaffDetail s WHERE s.StaffMasterId = StaffId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'Staff not found');
 END //
 
 -- Active staff of BranchId of StaffType.
-CREATE OR REPLACE PROCEDURE dbo.GetStaff_StaffTypeWise(IN StaffType VARCHAR(50), IN BranchId INT)
+CREATE OR REPLACE PROCEDURE dbo.GetStaff_StaffTypeWise(IN StaffType VARCHAR(50), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT s.StaffMasterId, s.StaffName FROM dbo.StaffMaster s
    WHERE s.BranchId = BranchId AND s.IsActive = 1 AND s.StaffType = StaffType ORDER BY s.StaffName;
+  SET Rcode = 1, Rmessage = 'Success';
 END //
 
 -- Staff of BranchId in the given state, of StaffType and categoryId when given.
@@ -835,8 +839,9 @@ BEGIN
 END //
 
 -- Every section of BranchId's classes, with Status 1 where it is assigned to StaffId.
-CREATE OR REPLACE PROCEDURE examptc.GetSataffSectionAssignList(IN StaffId INT, IN BranchId INT)
+CREATE OR REPLACE PROCEDURE examptc.GetSataffSectionAssignList(IN StaffId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
   SELECT IFNULL(a.Id, 0) AS Id, c.ClassId, c.ClassName AS Classname, s.SectionId, s.SectionName, IFNULL(a.IsActive, 0) AS Status
     FROM dbo.ClassMaster c JOIN dbo.SectionMaster s ON s.ClassId = c.ClassId
     LEFT JOIN dbo.StaffSectionAssign a ON a.StaffId = StaffId AND a.SectionId = s.SectionId AND a.IsActive = 1
@@ -892,12 +897,16 @@ BEGIN
 END //
 
 -- Action: SAVE adds an appointment letter, UPDATE changes letter Id, GET lists BranchId's letters.
--- Save and update return the letter.
+-- Save and update (of a known staff member) return the letter.
 CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetStaffAppointmentLtr(IN Action VARCHAR(20), IN Id INT, IN StaffId INT, IN StaffName VARCHAR(200),
   IN BranchId INT, IN Salary INT, IN CreatedBy INT, IN CurrentDate VARCHAR(20), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
-  IN ReportDate VARCHAR(20), IN IPAddress VARCHAR(50))
+  IN ReportDate VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT IFNULL(Id, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found', Action = 'NONE';
+  END IF;
   IF Action = 'SAVE' THEN
     INSERT INTO dbo.StaffAppointmentLtr (StaffId, BranchId, StaffName, Salary, CurrentDate, FromDate, ToDate, ReportDate, CreatedBy, IPAddress)
     VALUES (StaffId, BranchId, StaffName, Salary, CurrentDate, FromDate, ToDate, ReportDate, CreatedBy, IPAddress);
@@ -906,6 +915,9 @@ BEGIN
     UPDATE dbo.StaffAppointmentLtr l SET l.StaffId = StaffId, l.StaffName = StaffName, l.Salary = Salary, l.CurrentDate = CurrentDate,
            l.FromDate = FromDate, l.ToDate = ToDate, l.ReportDate = ReportDate, l.IPAddress = IPAddress
      WHERE l.Id = vId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.StaffAppointmentLtr x WHERE x.Id = vId) THEN
+      SET Rcode = 0, Rmessage = 'Letter not found';
+    END IF;
   END IF;
   SELECT l.Id, DATE_FORMAT(l.CurrentDate, '%Y-%m-%d') AS CurrentDate, DATE_FORMAT(l.FromDate, '%Y-%m-%d') AS FromDate,
          DATE_FORMAT(l.ToDate, '%Y-%m-%d') AS ToDate, DATE_FORMAT(l.ReportDate, '%Y-%m-%d') AS ReportDate,
