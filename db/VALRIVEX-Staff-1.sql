@@ -1124,15 +1124,12 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
+-- The marked days of staffId (every staff member of BranchId when 0) between FromDate and ToDate.
 CREATE OR REPLACE PROCEDURE dbo.GetAttendanceListbyStaffIdandBetweendate(IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
   IN staffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  IF IFNULL(staffId, 0) = 0 THEN
-    SET Rcode = 0, Rmessage = 'Select a staff member';
-  ELSE
-    CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), staffId, 0, NULL);
-    SET Rcode = 1, Rmessage = 'Success';
-  END IF;
+  CALL dbo.StaffRangeAttendance(BranchId, dbo.ParseDate(FromDate), dbo.ParseDate(ToDate), staffId, 0, NULL);
+  SET Rcode = 1, Rmessage = 'Success';
 END //
 
 -- Action: the attendance status (as GetStaffAttendanceByAttendanceStatus) of StaffId between FromDate and ToDate.

@@ -256,6 +256,16 @@ namespace BusinessLayer.Tests
             Assert.Equal("0", StaffApi._getInstance.SaveStaffTDSDetails(save).responseCode);
         }
 
+        [Fact]
+        public void StaffOfATypeAndCategoryAreListedWithTheirFathersName()
+        {
+            Insert("UPDATE dbo.StaffMaster SET FatherName = 'Mohan Kumar' WHERE StaffMasterId = @0", staffId);
+            Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, StaffType) VALUES (@0, 'Driver', 'Transport')", branchId);
+            StaffBo listed = StaffApi._getInstance.GetStaffByBranchSessionStaffTypeandCategory(new StaffBo { BranchId = branchId, StaffType = "Teaching", StaffCategoryId = categoryId, IsActive = 1 }).responseObject.Single();
+            Assert.Equal("Ravi Kumar", listed.StaffName);
+            Assert.Equal("Mohan Kumar", listed.FatherName);
+        }
+
         // ACRReport.cs
         [Fact]
         public void SavedConfidentialReportIsReadBackAndCountsAsSubmitted()

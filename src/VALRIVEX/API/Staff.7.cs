@@ -468,7 +468,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                             StaffId = Convert.ToInt32(dr["StaffMasterId"]),
                             StaffName = Convert.ToString(dr["StaffName"]),
-                            FatherName = Convert.ToString(dr["StaffName"]),
+                            FatherName = Convert.ToString(dr["FatherName"]),
                             BranchId = Convert.ToInt32(dr["BranchId"]),
                             StaffType = Convert.ToString(dr["StaffType"]),
                             DesignationName = Convert.ToString(dr["DesignationName"]),
