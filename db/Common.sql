@@ -221,12 +221,12 @@ CREATE TABLE IF NOT EXISTS dbo.CountryMaster (
 
 CREATE TABLE IF NOT EXISTS dbo.StateMaster (
   StateMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  CountryMasterId INT NOT NULL,
+  CountryMasterId INT NULL,
   StateName VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.CityMaster (
   CityId INT AUTO_INCREMENT PRIMARY KEY,
-  StateMasterId INT NOT NULL,
+  StateMasterId INT NULL,
   CityName VARCHAR(100) NOT NULL
 );

@@ -3,7 +3,6 @@
 -- computed from it, the staff's tax declarations (HRA, 80C, 80E, ...), contract renewals.
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS HusbandName VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS Gender INT NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS DOB DATE NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(300) NULL;
@@ -761,7 +760,7 @@ CREATE OR REPLACE PROCEDURE dbo.GetForm11Details(IN BranchId INT, IN Session VAR
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT s.StaffMasterId AS StaffId, s.StaffName, s.PanNo, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.FatherName, s.HusbandName,
-         s.Gender, s.MobileNo1, s.EmailId,
+         s.GenderId AS Gender, s.MobileNo1, s.EmailId,
          (SELECT m.UAN FROM salary.ModelStaffSalary m WHERE m.StaffId = s.StaffMasterId AND m.Session = Session ORDER BY m.Id DESC LIMIT 1) AS UAN,
          (SELECT m.PAN FROM salary.ModelStaffSalary m WHERE m.StaffId = s.StaffMasterId AND m.Session = Session ORDER BY m.Id DESC LIMIT 1) AS PAN,
          s.Qualification
@@ -927,7 +926,7 @@ BEGIN
   SELECT r.renewalid, r.StaffId, DATE_FORMAT(r.FromDate, '%d-%m-%Y') AS FromDate, DATE_FORMAT(r.ToDate, '%d-%m-%Y') AS ToDate,
          DATE_FORMAT(r.ReportDate, '%d-%m-%Y') AS ReportDate, r.SalaryAllot, r.Post, r.Address AS address, r.Session AS session,
          s.StaffName, b.BranchName, s.AddressLine1, s.MobileNo1, s.EmailId, s.FatherName,
-         dbo.NumberToWords(FLOOR(r.SalaryAllot)) AS salaryinword, s.HusbandName, IFNULL(s.Gender, 0) AS Gender
+         dbo.NumberToWords(FLOOR(r.SalaryAllot)) AS salaryinword, s.HusbandName, IFNULL(s.GenderId, 0) AS Gender
     FROM dbo.StaffContractRenewal r JOIN dbo.StaffMaster s ON s.StaffMasterId = r.StaffId JOIN dbo.BranchMaster b ON b.BranchId = r.BranchId
    WHERE (Action = 'SAVE' AND r.renewalid = vId)
       OR (Action = 'GET' AND r.BranchId = BranchId AND (IFNULL(StaffId, 0) = 0 OR r.StaffId = StaffId)
