@@ -526,7 +526,8 @@ namespace BusinessLayer.GATEPASS.API
                 objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
                 if(DS!=null)
                 {
-                    // Rows are read from the first result table.
+                    // Rows are read from the first result table (the VIPs listed), then from the
+                    // second (the VIP a delete removed).
                     if (DS.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in DS.Tables[0].Rows)
@@ -542,7 +543,7 @@ namespace BusinessLayer.GATEPASS.API
                     }
                     if (DS.Tables[1].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in DS.Tables[0].Rows)
+                        foreach (DataRow dr in DS.Tables[1].Rows)
                         {
                             objVIPList.Add(new BusinessLayer.GATEPASS.BO.VIPListing
                             {
