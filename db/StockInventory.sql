@@ -630,3 +630,449 @@ BEGIN
    ORDER BY f.FirmName;
 END //
 DELIMITER ;
+
+DELIMITER //
+-- ===================================================================== purchase
+-- The orders in tmpOrder (Id) with their items: the result sets AddUpdateGetPurchaseOrder returns.
+CREATE OR REPLACE PROCEDURE stockinventory.PurchaseOrderResult()
+BEGIN
+  SELECT o.Id, o.FirmId, f.FirmName, f.MobileNo, f.OtherContactNo, f.Address, f.MailId, f.OwnerName, f.RegistrationNo,
+         f.State, f.City, DATE_FORMAT(o.OrderDate, '%d-%m-%Y') AS OrderDate, DATE_FORMAT(o.OrderRecieveDate, '%d-%m-%Y') AS OrderRecieveDate,
+         o.TotalAmount, o.TotalItem, o.Remarks, b.BranchName, b.BranchLogo, b.BranchAddress, b.AddressLine AS BranchAddress2,
+         o.OrderStatus, o.OrderCompleteStatus, o.CancelRegion
+    FROM stockinventory.PurchaseOrder o
+    JOIN tmpOrder t ON t.Id = o.Id
+    LEFT JOIN stockinventory.FirmMaster f ON f.Id = o.FirmId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = o.BranchId
+   ORDER BY o.Id DESC;
+  SELECT oi.Id, oi.PurchaseOrderId, oi.ItemBrandId, oi.Quantity, IFNULL(ib.Price, 0) AS SalePrice, oi.Price AS PurchasePrice,
+         oi.TotalAmount, oi.OrderItemStatus, i.ItemName, stockinventory.CommonName(ib.ColorId) AS ColorName,
+         stockinventory.CommonName(ib.SizeId) AS SIzeName, stockinventory.CommonName(ib.WeightId) AS WeightName
+    FROM stockinventory.PurchaseOrderItem oi
+    JOIN tmpOrder t ON t.Id = oi.PurchaseOrderId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = oi.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   ORDER BY oi.PurchaseOrderId DESC, oi.Id;
+END //
+
+-- Action: SAVE places an order with FirmId for the items in ItemList ([{ItemBrandId, Quantity,
+-- Price, TotalAmount}]) and returns it; ORDERSTATUS marks OrderId received (IsActive 1) or
+-- cancelled with the reason CancelRegion (IsActive 0), items alike; GET lists the branch's orders.
+CREATE OR REPLACE PROCEDURE stockinventory.AddUpdateGetPurchaseOrder(
+  IN OrderId INT, IN FirmId INT, IN OrderDate VARCHAR(30), IN OrderRecieveDate VARCHAR(30), IN TotalItem INT,
+  IN TotalAmount DECIMAL(12,2), IN ItemList JSON, IN CancelRegion VARCHAR(500), IN IsActive TINYINT,
+  IN Action VARCHAR(20), IN CreatedBy INT, IN BranchId INT, IN IpAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT DEFAULT OrderId;
+  CREATE OR REPLACE TEMPORARY TABLE tmpOrder (Id INT PRIMARY KEY);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM stockinventory.FirmMaster f WHERE f.Id = FirmId AND f.BranchId = BranchId AND f.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Firm not found';
+    ELSEIF IFNULL(JSON_LENGTH(ItemList), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Order has no items';
+    ELSE
+      INSERT INTO stockinventory.PurchaseOrder (BranchId, FirmId, OrderDate, OrderRecieveDate, TotalItem, TotalAmount, IsActive, CreatedBy, IpAddress)
+      VALUES (BranchId, FirmId, OrderDate, OrderRecieveDate, IFNULL(TotalItem, 0), IFNULL(TotalAmount, 0), 1, CreatedBy, IpAddress);
+      SET vId = LAST_INSERT_ID();
+      INSERT INTO stockinventory.PurchaseOrderItem (PurchaseOrderId, ItemBrandId, Quantity, Price, TotalAmount)
+      SELECT vId, t.ItemBrandId, IFNULL(t.Quantity, 0), IFNULL(t.Price, 0), IFNULL(t.TotalAmount, 0)
+        FROM JSON_TABLE(ItemList, '$[*]' COLUMNS (ItemBrandId INT PATH '$.ItemBrandId', Quantity INT PATH '$.Quantity',
+               Price DECIMAL(12,2) PATH '$.Price', TotalAmount DECIMAL(12,2) PATH '$.TotalAmount')) t;
+      INSERT INTO tmpOrder VALUES (vId);
+      SET Rmessage = 'Order saved successfully';
+    END IF;
+  ELSEIF Action = 'ORDERSTATUS' THEN
+    UPDATE stockinventory.PurchaseOrder o
+       SET o.OrderStatus = IF(IFNULL(IsActive, 0) = 1, 'Received', 'Cancelled'),
+           o.OrderCompleteStatus = IF(IFNULL(IsActive, 0) = 1, 'Complete', 'Incomplete'),
+           o.CancelRegion = IF(IFNULL(IsActive, 0) = 1, NULL, CancelRegion),
+           o.UpdatedBy = CreatedBy, o.UpdatedOn = NOW(), o.IpAddress = IpAddress
+     WHERE o.Id = OrderId AND o.BranchId = BranchId AND o.OrderStatus = 'Pending';
+    IF ROW_COUNT() = 0 THEN
+      SET Rcode = 0, Rmessage = 'Pending order not found';
+    ELSE
+      UPDATE stockinventory.PurchaseOrderItem oi SET oi.OrderItemStatus = IF(IFNULL(IsActive, 0) = 1, 'Received', 'Cancelled')
+       WHERE oi.PurchaseOrderId = OrderId;
+      SET Rmessage = IF(IFNULL(IsActive, 0) = 1, 'Order received', 'Order cancelled');
+    END IF;
+    INSERT INTO tmpOrder SELECT o.Id FROM stockinventory.PurchaseOrder o WHERE o.Id = OrderId AND o.BranchId = BranchId;
+  ELSEIF Action = 'GET' THEN
+    INSERT INTO tmpOrder SELECT o.Id FROM stockinventory.PurchaseOrder o WHERE o.BranchId = BranchId AND o.IsActive = 1;
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL stockinventory.PurchaseOrderResult();
+END //
+
+-- Action: SAVE adds Remarks to the history of PurchaseOrderId (numbered in order, the latest
+-- also stands as the order's remark), GET lists that history.
+CREATE OR REPLACE PROCEDURE stockinventory.AddPurchageOrderHisory(
+  IN Action VARCHAR(20), IN PurchaseOrderId INT, IN Remarks VARCHAR(1000), IN IpAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF NOT EXISTS (SELECT 1 FROM stockinventory.PurchaseOrder o WHERE o.Id = PurchaseOrderId) THEN
+    SET Rcode = 0, Rmessage = 'Order not found';
+  ELSEIF Action = 'SAVE' THEN
+    IF IFNULL(TRIM(Remarks), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Remarks are required';
+    ELSE
+      INSERT INTO stockinventory.PurchaseOrderHistory (PurchaseOrderId, OrderNo, Remarks, IpAddress)
+      SELECT PurchaseOrderId, COUNT(*) + 1, TRIM(Remarks), IpAddress
+        FROM stockinventory.PurchaseOrderHistory h WHERE h.PurchaseOrderId = PurchaseOrderId;
+      UPDATE stockinventory.PurchaseOrder o SET o.Remarks = TRIM(Remarks) WHERE o.Id = PurchaseOrderId;
+      SET Rmessage = 'Remark saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT h.Id, h.PurchaseOrderId, h.OrderNo, DATE_FORMAT(h.Createdate, '%d-%m-%Y %H:%i') AS Createdate, h.Remarks
+    FROM stockinventory.PurchaseOrderHistory h
+   WHERE h.PurchaseOrderId = PurchaseOrderId
+   ORDER BY h.OrderNo;
+END //
+
+-- Action: SAVE records a purchase bill from FirmId with its items (ItelList: [{ItemBrandMasterId,
+-- PurchasePrice, noofSet, OpenSet, PieceInSet, price, TotalAmount, Remarks}]) and returns it;
+-- GET lists the branch's bills. Second result: their items.
+CREATE OR REPLACE PROCEDURE stockinventory.SaveGetItemPurchageBillDetails(
+  IN FirmId INT, IN BillNo VARCHAR(50), IN BillImage VARCHAR(500), IN BillDate VARCHAR(30),
+  IN TotalPaidAmount DECIMAL(12,2), IN Balance DECIMAL(12,2), IN PaidMode VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN PaidAmount DECIMAL(12,2), IN ItelList JSON, IN Action VARCHAR(20), IN CreatedBy INT, IN BranchId INT,
+  IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT DEFAULT 0;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM stockinventory.FirmMaster f WHERE f.Id = FirmId AND f.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Firm not found';
+    ELSEIF IFNULL(JSON_LENGTH(ItelList), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Bill has no items';
+    ELSE
+      INSERT INTO stockinventory.PurchaseItemBill (BranchId, FirmId, BillNo, BillImage, BillDate, TotalPaidAmount, PaidAmount, Balance,
+             PaidMode, Remarks, CreatedBy, IpAddress)
+      VALUES (BranchId, FirmId, BillNo, BillImage, stockinventory.ToDate(BillDate), IFNULL(TotalPaidAmount, 0), IFNULL(PaidAmount, 0),
+              IFNULL(Balance, 0), PaidMode, Remarks, CreatedBy, IpAddress);
+      SET vId = LAST_INSERT_ID();
+      INSERT INTO stockinventory.PurchaseItemBillDetail (PurchageItemBillId, ItemBrandMasterId, PurchasePrice, noofSet, OpenSet, PieceInSet, Price, TotalAmount, Remarks)
+      SELECT vId, t.ItemBrandMasterId, IFNULL(t.PurchasePrice, 0), IFNULL(t.noofSet, 0), IFNULL(t.OpenSet, 0), IFNULL(t.PieceInSet, 0),
+             IFNULL(t.price, 0), IFNULL(t.TotalAmount, 0), t.Remarks
+        FROM JSON_TABLE(ItelList, '$[*]' COLUMNS (ItemBrandMasterId INT PATH '$.ItemBrandMasterId', PurchasePrice INT PATH '$.PurchasePrice',
+               noofSet INT PATH '$.noofSet', OpenSet INT PATH '$.OpenSet', PieceInSet INT PATH '$.PieceInSet',
+               price DECIMAL(12,2) PATH '$.price', TotalAmount DECIMAL(12,2) PATH '$.TotalAmount', Remarks VARCHAR(500) PATH '$.Remarks')) t;
+      SET Rmessage = 'Purchase bill saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+
+  SELECT p.Id, p.FirmId, f.FirmName, p.BillNo, p.BillImage, DATE_FORMAT(p.BillDate, '%d-%m-%Y') AS BillDate, p.TotalPaidAmount,
+         p.PaidAmount, p.Balance, p.PaidMode, p.Remarks
+    FROM stockinventory.PurchaseItemBill p
+    LEFT JOIN stockinventory.FirmMaster f ON f.Id = p.FirmId
+   WHERE p.IsActive = 1 AND ((Action = 'SAVE' AND p.Id = vId) OR (Action <> 'SAVE' AND p.BranchId = BranchId))
+   ORDER BY p.Id DESC;
+  SELECT d.Id, d.ItemBrandMasterId, d.PurchageItemBillId, d.PurchasePrice, d.noofSet, d.TotalAmount, d.OpenSet, d.PieceInSet,
+         d.Remarks, i.ItemName, stockinventory.CommonName(ib.ColorId) AS ColorName, stockinventory.CommonName(ib.SizeId) AS SIzeName,
+         stockinventory.CommonName(ib.WeightId) AS WeightName, d.Price
+    FROM stockinventory.PurchaseItemBillDetail d
+    JOIN stockinventory.PurchaseItemBill p ON p.Id = d.PurchageItemBillId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandMasterId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE p.IsActive = 1 AND ((Action = 'SAVE' AND p.Id = vId) OR (Action <> 'SAVE' AND p.BranchId = BranchId))
+   ORDER BY d.PurchageItemBillId DESC, d.Id;
+END //
+
+-- Stock of each item variant of the branch: pieces bought on purchase bills (full sets times
+-- pieces a set, plus loose pieces), pieces sold on active sale bills (directly or inside a
+-- group), and what is left.
+CREATE OR REPLACE PROCEDURE stockinventory.GetItemStockList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT x.ItemBrandMasterId, x.ItemMasterId, x.ItemName, x.Brand, x.Size, x.Color, x.Weight,
+         x.TotalItem, x.TotalSaleItem, x.TotalItem - x.TotalSaleItem AS CurrentStock
+    FROM (SELECT ib.ItemBrandMasterId, ib.ItemMasterId, i.ItemName, stockinventory.CommonName(ib.BrandId) AS Brand,
+                 stockinventory.CommonName(ib.SizeId) AS Size, stockinventory.CommonName(ib.ColorId) AS Color,
+                 stockinventory.CommonName(ib.WeightId) AS Weight,
+                 IFNULL((SELECT SUM(d.noofSet * d.PieceInSet + d.OpenSet) FROM stockinventory.PurchaseItemBillDetail d
+                           JOIN stockinventory.PurchaseItemBill p ON p.Id = d.PurchageItemBillId AND p.IsActive = 1
+                          WHERE d.ItemBrandMasterId = ib.ItemBrandMasterId), 0) AS TotalItem,
+                 IFNULL((SELECT SUM(IF(sd.GroupId = 0, sd.Quantity, sd.Quantity * gi.Quantity))
+                           FROM stockinventory.ItemSaleDetail sd
+                           JOIN stockinventory.ItemSaleMaster sm ON sm.ItemSaleMasterId = sd.ItemSaleMasterId AND sm.IsActive = 1
+                           LEFT JOIN stockinventory.ItemGroupItem gi ON gi.ItemGroupId = sd.GroupId AND sd.GroupId > 0
+                          WHERE sd.IsActive = 1
+                            AND ((sd.GroupId = 0 AND sd.ItemBrandId = ib.ItemBrandMasterId) OR gi.ItemBrandId = ib.ItemBrandMasterId)), 0) AS TotalSaleItem
+            FROM stockinventory.ItemBrandMaster ib
+            JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+           WHERE ib.BranchId = BranchId) x
+   ORDER BY x.ItemName, x.ItemBrandMasterId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+DELIMITER ;
+
+DELIMITER //
+-- ===================================================================== sales
+-- The sale bills in tmpSaleBill (Id) and their lines: the two result sets the bill screens read.
+CREATE OR REPLACE PROCEDURE stockinventory.SaleBillResult()
+BEGIN
+  SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, m.BranchId, b.BranchName,
+         b.BranchAddress AS Address, b.BranchPhoneNo AS Mobile, m.StudentId, s.StudentName, s.AdmissionNumber, s.FatherName,
+         s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class, sec.SectionName AS Section, s.RollNo,
+         m.StaffId, st.StaffName, st.MobileNo1 AS StaffMobileNo, m.TotalItem, m.TotalAmount, m.Discount, m.TotalPaidAmount,
+         m.RecievedAmount, m.Balance, m.PreviousBalance, m.PaymentMode, m.walletId, m.BankName, m.TransactionNo, m.Remarks
+    FROM stockinventory.ItemSaleMaster m
+    JOIN tmpSaleBill t ON t.Id = m.ItemSaleMasterId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = m.StaffId
+   ORDER BY m.BillNo;
+  SELECT d.Id, d.ItemSaleMasterId, IFNULL(m.StudentId, 0) AS StudentId, d.GroupId, g.GroupName,
+         COALESCE(i.ItemName, d.ItemName, g.GroupName) AS ItemName, stockinventory.CommonName(ib.BrandId) AS BrandName,
+         stockinventory.CommonName(ib.ColorId) AS ColorName, stockinventory.CommonName(ib.SizeId) AS SIzeName,
+         stockinventory.CommonName(ib.WeightId) AS WeightName, d.Quantity, d.SalePrice, d.TotalAmount,
+         DATE_FORMAT(IFNULL(d.BillDate, m.BillDate), '%d-%m-%Y') AS BillDate
+    FROM stockinventory.ItemSaleDetail d
+    JOIN tmpSaleBill t ON t.Id = d.ItemSaleMasterId
+    JOIN stockinventory.ItemSaleMaster m ON m.ItemSaleMasterId = d.ItemSaleMasterId
+    LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE d.IsActive = 1
+   ORDER BY d.ItemSaleMasterId, d.Id;
+END //
+
+-- Adds the head of a sale bill to StudentId (or StaffId) of BranchId with the next bill number
+-- of the branch; a wallet payment is debited from walletId, which must be the buyer's, unlocked
+-- and hold RecievedAmount. Rcode 0 (and Id 0) when the buyer or the wallet does not qualify.
+CREATE OR REPLACE PROCEDURE stockinventory.AddSaleBill(
+  IN BranchId INT, IN StudentId INT, IN StaffId INT, IN BillDate DATE, IN TotalItem INT, IN TotalAmount DECIMAL(12,2),
+  IN Discount DECIMAL(12,2), IN TotalPaidAmount DECIMAL(12,2), IN RecievedAmount DECIMAL(12,2), IN Balance DECIMAL(12,2),
+  IN PreviousBalance DECIMAL(12,2), IN PaymentMode VARCHAR(50), IN walletId INT, IN BankName VARCHAR(200),
+  IN TransactionNo VARCHAR(100), IN Remarks VARCHAR(1000), IN CreatedBy INT, IN IpAddress VARCHAR(50),
+  OUT Id INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBillNo INT;
+  SET Id = 0, Rcode = 1, Rmessage = 'Bill saved successfully';
+  IF IFNULL(StudentId, 0) > 0 AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF IFNULL(StudentId, 0) = 0 AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster st WHERE st.StaffMasterId = StaffId AND st.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Student or staff is required';
+  ELSEIF PaymentMode = 'wallet' AND NOT EXISTS (SELECT 1 FROM stockinventory.WalletUser u
+          WHERE u.walletId = walletId AND u.IsActive = 1
+            AND ((IFNULL(StudentId, 0) > 0 AND u.StudentId = StudentId) OR (IFNULL(StudentId, 0) = 0 AND u.StaffId = StaffId))) THEN
+    SET Rcode = 0, Rmessage = 'Wallet is not assigned to this buyer';
+  ELSEIF PaymentMode = 'wallet' AND EXISTS (SELECT 1 FROM stockinventory.WalletMaster w WHERE w.walletId = walletId AND w.IsLocked = 1) THEN
+    SET Rcode = 0, Rmessage = 'Wallet is locked';
+  ELSEIF PaymentMode = 'wallet' AND stockinventory.WalletBalance(walletId) < IFNULL(RecievedAmount, 0) THEN
+    SET Rcode = 0, Rmessage = 'Insufficient wallet balance';
+  ELSE
+    SELECT IFNULL(MAX(m.BillNo), 0) + 1 INTO vBillNo FROM stockinventory.ItemSaleMaster m WHERE m.BranchId = BranchId;
+    INSERT INTO stockinventory.ItemSaleMaster (BranchId, BillNo, BillDate, StudentId, StaffId, TotalItem, TotalAmount, Discount,
+           TotalPaidAmount, RecievedAmount, Balance, PreviousBalance, PaymentMode, walletId, BankName, TransactionNo, Remarks, CreatedBy, IpAddress)
+    VALUES (BranchId, vBillNo, IFNULL(BillDate, CURDATE()), NULLIF(StudentId, 0), IF(IFNULL(StudentId, 0) > 0, NULL, StaffId),
+            IFNULL(TotalItem, 0), IFNULL(TotalAmount, 0), IFNULL(Discount, 0), IFNULL(TotalPaidAmount, 0), IFNULL(RecievedAmount, 0),
+            IFNULL(Balance, 0), IFNULL(PreviousBalance, 0), PaymentMode, IF(PaymentMode = 'wallet', walletId, NULL),
+            BankName, TransactionNo, Remarks, CreatedBy, IpAddress);
+    SET Id = LAST_INSERT_ID();
+    IF PaymentMode = 'wallet' AND IFNULL(RecievedAmount, 0) > 0 THEN
+      INSERT INTO stockinventory.WalletTransaction (walletId, TransactionType, DebitType, Amount, Remarks, ItemSaleMasterId, CreatedBy, IpAddress)
+      VALUES (walletId, 'Debit', 'Sale', RecievedAmount, CONCAT('Bill No ', vBillNo), Id, CreatedBy, IpAddress);
+    END IF;
+  END IF;
+END //
+
+-- Action: SAVE bills StudentId (or StaffId) for the lines in ItemList ([{GroupId, ItemBrandId,
+-- Quantity, SalePrice, TotalAmount}]) and returns the bill; BALANCE returns the buyer's latest
+-- bill (its Balance is what they owe); GET the branch's bill BillNo, or its bills from FromDate
+-- to ToDate (either open when NULL); PAGELOAD the branch's bills of today.
+CREATE OR REPLACE PROCEDURE stockinventory.SaveGetSaleBillMaster(
+  IN Action VARCHAR(20), IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), IN ItemList JSON,
+  IN StudentId INT, IN BankName VARCHAR(200), IN TransactionNo VARCHAR(100), IN Remarks VARCHAR(1000),
+  IN PreviousBalance DECIMAL(12,2), IN StaffId INT, IN TotalItem INT, IN TotalAmount DECIMAL(12,2), IN Discount DECIMAL(12,2),
+  IN TotalPaidAmount DECIMAL(12,2), IN RecievedAmount DECIMAL(12,2), IN Balance DECIMAL(12,2), IN walletId INT,
+  IN PaymentMode VARCHAR(50), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN BillDate VARCHAR(30), IN BillNo INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT 0;
+  CREATE OR REPLACE TEMPORARY TABLE tmpSaleBill (Id INT PRIMARY KEY);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(JSON_LENGTH(ItemList), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Bill has no items';
+    ELSE
+      CALL stockinventory.AddSaleBill(BranchId, StudentId, StaffId, stockinventory.ToDate(BillDate), TotalItem, TotalAmount, Discount,
+           TotalPaidAmount, RecievedAmount, Balance, PreviousBalance, PaymentMode, walletId, BankName, TransactionNo, Remarks,
+           CreatedBy, IpAddress, vId, Rcode, Rmessage);
+      IF vId > 0 THEN
+        INSERT INTO stockinventory.ItemSaleDetail (ItemSaleMasterId, GroupId, ItemBrandId, Quantity, SalePrice, TotalAmount)
+        SELECT vId, IFNULL(t.GroupId, 0), IFNULL(t.ItemBrandId, 0), IFNULL(t.Quantity, 0), IFNULL(t.SalePrice, 0), IFNULL(t.TotalAmount, 0)
+          FROM JSON_TABLE(ItemList, '$[*]' COLUMNS (GroupId INT PATH '$.GroupId', ItemBrandId INT PATH '$.ItemBrandId',
+                 Quantity INT PATH '$.Quantity', SalePrice DECIMAL(12,2) PATH '$.SalePrice', TotalAmount DECIMAL(12,2) PATH '$.TotalAmount')) t;
+        INSERT INTO tmpSaleBill VALUES (vId);
+      END IF;
+    END IF;
+  ELSEIF Action = 'BALANCE' THEN
+    INSERT INTO tmpSaleBill
+    SELECT m.ItemSaleMasterId FROM stockinventory.ItemSaleMaster m
+     WHERE m.BranchId = BranchId AND m.IsActive = 1
+       AND ((IFNULL(StudentId, 0) > 0 AND m.StudentId = StudentId) OR (IFNULL(StudentId, 0) = 0 AND m.StaffId = StaffId))
+     ORDER BY m.BillDate DESC, m.ItemSaleMasterId DESC LIMIT 1;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'No previous bill'; END IF;
+  ELSEIF Action IN ('GET', 'PAGELOAD') THEN
+    INSERT INTO tmpSaleBill
+    SELECT m.ItemSaleMasterId FROM stockinventory.ItemSaleMaster m
+     WHERE m.BranchId = BranchId AND m.IsActive = 1
+       AND (CASE WHEN Action = 'PAGELOAD' THEN m.BillDate = CURDATE()
+                 WHEN IFNULL(BillNo, 0) > 0 THEN m.BillNo = BillNo
+                 ELSE (FromDate IS NULL OR m.BillDate >= stockinventory.ToDate(FromDate))
+                  AND (ToDate IS NULL OR m.BillDate <= stockinventory.ToDate(ToDate)) END);
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'No record found'; END IF;
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL stockinventory.SaleBillResult();
+END //
+
+-- As SaveGetSaleBillMaster, for lines named by ItemName that each carry their own BillDate
+-- (ItemList: [{Rowno, GroupId, ItemName, Quantity, BillDate, SalePrice, TotalAmount}]); a SAVE
+-- without BillDate is dated by its latest line.
+CREATE OR REPLACE PROCEDURE stockinventory.SaveGetSaleBillMasterMultiWithDate(
+  IN Action VARCHAR(20), IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), IN ItemList JSON,
+  IN StudentId INT, IN BankName VARCHAR(200), IN TransactionNo VARCHAR(100), IN Remarks VARCHAR(1000),
+  IN PreviousBalance DECIMAL(12,2), IN StaffId INT, IN TotalItem INT, IN TotalAmount DECIMAL(12,2), IN Discount DECIMAL(12,2),
+  IN TotalPaidAmount DECIMAL(12,2), IN RecievedAmount DECIMAL(12,2), IN Balance DECIMAL(12,2), IN walletId INT,
+  IN PaymentMode VARCHAR(50), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN BillDate VARCHAR(30), IN BillNo INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT 0;
+  DECLARE vBillDate DATE DEFAULT stockinventory.ToDate(BillDate);
+  IF Action = 'SAVE' THEN
+    CREATE OR REPLACE TEMPORARY TABLE tmpSaleBill (Id INT PRIMARY KEY);
+    SET Rcode = 1, Rmessage = 'Success';
+    IF IFNULL(JSON_LENGTH(ItemList), 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Bill has no items';
+    ELSE
+      IF vBillDate IS NULL THEN
+        SELECT MAX(stockinventory.ToDate(t.BillDate)) INTO vBillDate
+          FROM JSON_TABLE(ItemList, '$[*]' COLUMNS (BillDate VARCHAR(30) PATH '$.BillDate')) t;
+      END IF;
+      CALL stockinventory.AddSaleBill(BranchId, StudentId, StaffId, vBillDate, TotalItem, TotalAmount, Discount,
+           TotalPaidAmount, RecievedAmount, Balance, PreviousBalance, PaymentMode, walletId, BankName, TransactionNo, Remarks,
+           CreatedBy, IpAddress, vId, Rcode, Rmessage);
+      IF vId > 0 THEN
+        INSERT INTO stockinventory.ItemSaleDetail (ItemSaleMasterId, GroupId, ItemName, Quantity, SalePrice, TotalAmount, BillDate)
+        SELECT vId, IFNULL(t.GroupId, 0), t.ItemName, IFNULL(t.Quantity, 0), IFNULL(t.SalePrice, 0), IFNULL(t.TotalAmount, 0),
+               IFNULL(stockinventory.ToDate(t.BillDate), vBillDate)
+          FROM JSON_TABLE(ItemList, '$[*]' COLUMNS (Rowno INT PATH '$.Rowno', GroupId INT PATH '$.GroupId', ItemName VARCHAR(200) PATH '$.ItemName',
+                 Quantity INT PATH '$.Quantity', BillDate VARCHAR(30) PATH '$.BillDate', SalePrice DECIMAL(12,2) PATH '$.SalePrice',
+                 TotalAmount DECIMAL(12,2) PATH '$.TotalAmount')) t
+         ORDER BY t.Rowno;
+        INSERT INTO tmpSaleBill VALUES (vId);
+      END IF;
+    END IF;
+    CALL stockinventory.SaleBillResult();
+  ELSE
+    CALL stockinventory.SaveGetSaleBillMaster(Action, BranchId, CreatedBy, IpAddress, ItemList, StudentId, BankName, TransactionNo,
+         Remarks, PreviousBalance, StaffId, TotalItem, TotalAmount, Discount, TotalPaidAmount, RecievedAmount, Balance, walletId,
+         PaymentMode, FromDate, ToDate, BillDate, BillNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: SAVE bills each active student of the classes in ClassSectionIds (comma list of
+-- ClassId-SectionId, or of ClassIds) for Quantity of ItemName (or group GroupId) at SalePrice,
+-- only those of FeeGroupId when it is given; a student already billed for that item on BillDate
+-- is skipped. Each bill carries the student's own previous balance. Rcode 0 when nobody is billed.
+CREATE OR REPLACE PROCEDURE stockinventory.SaveGetSaleBillMasterMultiClass(
+  IN Action VARCHAR(20), IN TotalItem INT, IN PreviousBalance DECIMAL(12,2), IN TotalAmount DECIMAL(12,2),
+  IN Discount DECIMAL(12,2), IN TotalPaidAmount DECIMAL(12,2), IN RecievedAmount DECIMAL(12,2), IN Balance DECIMAL(12,2),
+  IN BillDate VARCHAR(30), IN CreatedBy INT, IN BranchId INT, IN ItemName VARCHAR(200), IN GroupId INT, IN SalePrice DECIMAL(12,2),
+  IN ClassSectionIds VARCHAR(2000), IN IpAddress VARCHAR(50), IN FeeGroupId INT, IN Quantity INT, IN NCode INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vCount INT DEFAULT 0;
+  DECLARE vStudentId INT;
+  DECLARE vId INT;
+  DECLARE vPrev DECIMAL(12,2);
+  DECLARE vAmount DECIMAL(12,2) DEFAULT IFNULL(SalePrice, 0) * IFNULL(Quantity, 0);
+  DECLARE vBillDate DATE DEFAULT IFNULL(stockinventory.ToDate(BillDate), CURDATE());
+  DECLARE vName VARCHAR(200) DEFAULT COALESCE(NULLIF(TRIM(ItemName), ''),
+          (SELECT g.GroupName FROM stockinventory.ItemGroupMaster g WHERE g.Id = GroupId));
+  DECLARE cStudents CURSOR FOR
+    SELECT s.StudentMasterId
+      FROM dbo.StudentMaster s
+      JOIN JSON_TABLE(CONCAT('["', REPLACE(REPLACE(IFNULL(ClassSectionIds, ''), ' ', ''), ',', '","'), '"]'), '$[*]'
+             COLUMNS (Pair VARCHAR(50) PATH '$')) p
+        ON p.Pair <> '' AND s.ClassId = CAST(SUBSTRING_INDEX(REPLACE(p.Pair, '_', '-'), '-', 1) AS UNSIGNED)
+       AND (LOCATE('-', REPLACE(p.Pair, '_', '-')) = 0 OR s.SectionId = CAST(SUBSTRING_INDEX(REPLACE(p.Pair, '_', '-'), '-', -1) AS UNSIGNED))
+     WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(FeeGroupId, 0) = 0 OR s.FeeGroupId = FeeGroupId)
+       AND NOT EXISTS (SELECT 1 FROM stockinventory.ItemSaleDetail d
+                         JOIN stockinventory.ItemSaleMaster m ON m.ItemSaleMasterId = d.ItemSaleMasterId AND m.IsActive = 1
+                        WHERE m.StudentId = s.StudentMasterId AND m.BillDate = vBillDate AND d.IsActive = 1 AND d.ItemName = vName)
+     ORDER BY s.StudentMasterId;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  IF Action <> 'SAVE' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  ELSEIF vName IS NULL OR IFNULL(Quantity, 0) <= 0 THEN
+    SET Rcode = 0, Rmessage = 'Item and quantity are required';
+  ELSE
+    OPEN cStudents;
+    bill: LOOP
+      FETCH cStudents INTO vStudentId;
+      IF vDone = 1 THEN LEAVE bill; END IF;
+      SET vPrev = stockinventory.PersonBalance(vStudentId, NULL);
+      CALL stockinventory.AddSaleBill(BranchId, vStudentId, NULL, vBillDate, Quantity, vAmount, IFNULL(Discount, 0),
+           vAmount - IFNULL(Discount, 0) + vPrev, IFNULL(RecievedAmount, 0), vAmount - IFNULL(Discount, 0) + vPrev - IFNULL(RecievedAmount, 0),
+           vPrev, 'Cash', NULL, NULL, NULL, NULL, CreatedBy, IpAddress, vId, Rcode, Rmessage);
+      INSERT INTO stockinventory.ItemSaleDetail (ItemSaleMasterId, GroupId, ItemName, Quantity, SalePrice, TotalAmount, BillDate)
+      VALUES (vId, IFNULL(GroupId, 0), vName, Quantity, IFNULL(SalePrice, 0), vAmount, vBillDate);
+      SET vCount = vCount + 1;
+    END LOOP;
+    CLOSE cStudents;
+    SET Rcode = IF(vCount > 0, 1, 0),
+        Rmessage = IF(vCount > 0, CONCAT(vCount, ' bill(s) saved successfully'), 'No student to bill');
+  END IF;
+END //
+
+-- The branch's active bills from FromDate to ToDate, each with what was paid in cash and online
+-- and the names of its items, then a total row (no bill id or number) summing them.
+CREATE OR REPLACE PROCEDURE stockinventory.GetSaleBillMaster(
+  IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpBillList AS
+  SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, b.BranchName, b.BranchAddress AS Address,
+         b.BranchPhoneNo AS Mobile, m.StudentId, s.StudentName, s.FatherName, s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class,
+         sec.SectionName AS Section, s.RollNo, m.StaffId, st.StaffName, st.MobileNo1 AS StaffMobileNo, m.TotalItem, m.TotalAmount,
+         m.Discount, m.TotalPaidAmount, m.RecievedAmount, m.Balance, IF(m.PaymentMode = 'Cash', m.RecievedAmount, 0) AS Cash,
+         IF(IFNULL(m.PaymentMode, 'Cash') <> 'Cash', m.RecievedAmount, 0) AS Online, m.PaymentMode, m.BankName, m.TransactionNo,
+         m.Remarks, m.PreviousBalance,
+         (SELECT GROUP_CONCAT(COALESCE(i.ItemName, d.ItemName, g.GroupName) ORDER BY d.Id SEPARATOR ', ')
+            FROM stockinventory.ItemSaleDetail d
+            LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+            LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+            LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+           WHERE d.ItemSaleMasterId = m.ItemSaleMasterId AND d.IsActive = 1) AS ItemName
+    FROM stockinventory.ItemSaleMaster m
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = m.StaffId
+   WHERE m.BranchId = BranchId AND m.IsActive = 1 AND m.BillDate BETWEEN stockinventory.ToDate(FromDate) AND stockinventory.ToDate(ToDate);
+  SET Rcode = IF((SELECT COUNT(*) FROM tmpBillList) > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No record found');
+  CREATE OR REPLACE TEMPORARY TABLE tmpBillTotal AS
+  SELECT NULL AS ItemSaleMasterId, NULL AS BillNo, NULL AS BillDate, NULL AS BranchName, NULL AS Address, NULL AS Mobile,
+         NULL AS StudentId, 'Total' AS StudentName, NULL AS FatherName, NULL AS StudentMobileNo, NULL AS Class, NULL AS Section,
+         NULL AS RollNo, NULL AS StaffId, NULL AS StaffName, NULL AS StaffMobileNo, SUM(l.TotalItem) AS TotalItem,
+         SUM(l.TotalAmount) AS TotalAmount, SUM(l.Discount) AS Discount, SUM(l.TotalPaidAmount) AS TotalPaidAmount,
+         SUM(l.RecievedAmount) AS RecievedAmount, SUM(l.Balance) AS Balance, SUM(l.Cash) AS Cash, SUM(l.Online) AS Online,
+         NULL AS PaymentMode, NULL AS BankName, NULL AS TransactionNo, NULL AS Remarks, NULL AS PreviousBalance, NULL AS ItemName
+    FROM tmpBillList l HAVING COUNT(*) > 0;
+  SELECT x.* FROM (SELECT l.*, 0 AS IsTotal FROM tmpBillList l UNION ALL SELECT t.*, 1 FROM tmpBillTotal t) x
+   ORDER BY x.IsTotal, x.BillNo;
+END //
+DELIMITER ;
