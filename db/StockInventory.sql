@@ -1076,3 +1076,277 @@ BEGIN
    ORDER BY x.IsTotal, x.BillNo;
 END //
 DELIMITER ;
+
+DELIMITER //
+-- Sets a bill's totals from its active lines after some were removed; a bill left without
+-- lines is deleted, and what its wallet paid is given back.
+CREATE OR REPLACE PROCEDURE stockinventory.RecalcSaleBill(IN Id INT)
+BEGIN
+  UPDATE stockinventory.ItemSaleMaster m
+    JOIN (SELECT COUNT(d.Id) AS LineCount, IFNULL(SUM(d.Quantity), 0) AS Qty, IFNULL(SUM(d.TotalAmount), 0) AS Amount
+            FROM stockinventory.ItemSaleDetail d WHERE d.ItemSaleMasterId = Id AND d.IsActive = 1) x
+     SET m.TotalItem = x.Qty, m.TotalAmount = x.Amount,
+         m.TotalPaidAmount = x.Amount - m.Discount + m.PreviousBalance,
+         m.Balance = x.Amount - m.Discount + m.PreviousBalance - m.RecievedAmount,
+         m.IsActive = IF(x.LineCount = 0, 0, m.IsActive)
+   WHERE m.ItemSaleMasterId = Id;
+  DELETE t FROM stockinventory.WalletTransaction t
+    JOIN stockinventory.ItemSaleMaster m ON m.ItemSaleMasterId = t.ItemSaleMasterId AND m.IsActive = 0
+   WHERE t.ItemSaleMasterId = Id;
+END //
+
+-- Deletes bill SaleId of BranchId (and gives back what a wallet paid for it).
+CREATE OR REPLACE PROCEDURE stockinventory.DeleteSaleBillMaster(
+  IN SaleId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE stockinventory.ItemSaleMaster m SET m.IsActive = 0
+   WHERE m.ItemSaleMasterId = SaleId AND m.BranchId = BranchId AND m.IsActive = 1;
+  IF ROW_COUNT() = 0 THEN
+    SET Rcode = 0, Rmessage = 'Bill not found';
+  ELSE
+    DELETE t FROM stockinventory.WalletTransaction t WHERE t.ItemSaleMasterId = SaleId;
+    SET Rcode = 1, Rmessage = 'Bill deleted successfully';
+  END IF;
+END //
+
+-- Action: DELETE removes from bill Id of BranchId its lines named ItemName (all lines when
+-- ItemName is empty) and sets the bill's totals from the rest; UPDATE sets the bill's TotalItem,
+-- TotalAmount (TotalAmt) and BillDate (kept when NULL), and its balance with them.
+CREATE OR REPLACE PROCEDURE examptc.DeleteSaleBillMasterStudentwise(
+  IN Id INT, IN BranchId INT, IN Action VARCHAR(20), IN ItemName VARCHAR(200), IN TotalItem INT, IN TotalAmt DECIMAL(12,2),
+  IN BillDate VARCHAR(30), IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM stockinventory.ItemSaleMaster m WHERE m.ItemSaleMasterId = Id AND m.BranchId = BranchId AND m.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Bill not found';
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE stockinventory.ItemSaleDetail d
+      LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+      LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+      LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+       SET d.IsActive = 0
+     WHERE d.ItemSaleMasterId = Id AND d.IsActive = 1
+       AND (IFNULL(ItemName, '') = '' OR COALESCE(i.ItemName, d.ItemName, g.GroupName) = ItemName);
+    IF ROW_COUNT() = 0 THEN
+      SET Rcode = 0, Rmessage = 'Item not found in this bill';
+    ELSE
+      CALL stockinventory.RecalcSaleBill(Id);
+      SET Rcode = 1, Rmessage = 'Deleted successfully';
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE stockinventory.ItemSaleMaster m
+       SET m.TotalItem = IFNULL(TotalItem, m.TotalItem), m.TotalAmount = IFNULL(TotalAmt, m.TotalAmount),
+           m.BillDate = IFNULL(stockinventory.ToDate(BillDate), m.BillDate),
+           m.TotalPaidAmount = IFNULL(TotalAmt, m.TotalAmount) - m.Discount + m.PreviousBalance,
+           m.Balance = IFNULL(TotalAmt, m.TotalAmount) - m.Discount + m.PreviousBalance - m.RecievedAmount,
+           m.IpAddress = IpAddress
+     WHERE m.ItemSaleMasterId = Id;
+    SET Rcode = 1, Rmessage = 'Updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The lines of StudentId's active bills from FromDate to ToDate (either open when NULL).
+CREATE OR REPLACE PROCEDURE stockinventory.GetStudentWiseSaleList(
+  IN BranchId INT, IN StudentId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, m.StudentId, s.StudentName, s.AdmissionNumber,
+         d.Id, COALESCE(i.ItemName, d.ItemName, g.GroupName) AS ItemName, d.Quantity, d.SalePrice, d.TotalAmount,
+         m.TotalAmount AS BillAmount, m.RecievedAmount, m.Balance, m.PaymentMode
+    FROM stockinventory.ItemSaleMaster m
+    JOIN stockinventory.ItemSaleDetail d ON d.ItemSaleMasterId = m.ItemSaleMasterId AND d.IsActive = 1
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+    LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE m.BranchId = BranchId AND m.StudentId = StudentId AND m.IsActive = 1
+     AND (FromDate IS NULL OR m.BillDate >= stockinventory.ToDate(FromDate))
+     AND (ToDate IS NULL OR m.BillDate <= stockinventory.ToDate(ToDate))
+   ORDER BY m.BillDate, m.BillNo, d.Id;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Sale lines of the branch's active student bills, dates sent as MM-dd-yyyy (open when NULL),
+-- narrowed to admission numbers FromAdm..ToAdm, fee group, hostel and house when given; then
+-- the item-wise totals of those lines.
+CREATE OR REPLACE PROCEDURE stockinventory.GetStudentSaleListReport(
+  IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN FromAdm VARCHAR(50), IN ToAdm VARCHAR(50),
+  IN FeeGroupId INT, IN HostelId INT, IN HouseName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpSaleReport AS
+  SELECT ROW_NUMBER() OVER (ORDER BY m.BillDate, m.BillNo, d.Id) AS RowNo,
+         COALESCE(i.ItemName, d.ItemName, g.GroupName) AS ItemName, m.StudentId, s.AdmissionNumber, b.BranchName AS DisplayBranchName,
+         m.BranchId, m.BillNo, s.StudentName, s.FatherName, s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class, sec.SectionName AS Section,
+         s.RollNo, m.TotalItem AS RollNoTotalItem, d.TotalAmount, m.PaymentMode, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate,
+         d.Quantity, d.SalePrice
+    FROM stockinventory.ItemSaleMaster m
+    JOIN stockinventory.ItemSaleDetail d ON d.ItemSaleMasterId = m.ItemSaleMasterId AND d.IsActive = 1
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE m.BranchId = BranchId AND m.IsActive = 1
+     AND (IFNULL(FromDate, '') = '' OR m.BillDate >= STR_TO_DATE(FromDate, '%m-%d-%Y'))
+     AND (IFNULL(ToDate, '') = '' OR m.BillDate <= STR_TO_DATE(ToDate, '%m-%d-%Y'))
+     AND (IFNULL(FromAdm, '') = '' OR CAST(s.AdmissionNumber AS UNSIGNED) >= CAST(FromAdm AS UNSIGNED))
+     AND (IFNULL(ToAdm, '') = '' OR CAST(s.AdmissionNumber AS UNSIGNED) <= CAST(ToAdm AS UNSIGNED))
+     AND (IFNULL(FeeGroupId, 0) = 0 OR s.FeeGroupId = FeeGroupId)
+     AND (IFNULL(HostelId, 0) = 0 OR s.HostelId = HostelId)
+     AND (IFNULL(HouseName, '') = '' OR s.HouseName = HouseName);
+  SET Rcode = IF((SELECT COUNT(*) FROM tmpSaleReport) > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No record found');
+  SELECT r.* FROM tmpSaleReport r ORDER BY r.RowNo;
+  SELECT r.ItemName, SUM(r.Quantity) AS Quantity, SUM(r.TotalAmount) AS TotalAmount, COUNT(DISTINCT r.StudentId) AS Students
+    FROM tmpSaleReport r GROUP BY r.ItemName ORDER BY r.ItemName;
+END //
+
+-- Item-wise totals of the branch's active bills, then the lines they sum.
+CREATE OR REPLACE PROCEDURE stockinventory.GetMultiItemTransReport(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpItemTrans AS
+  SELECT m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, m.StudentId, m.StaffId,
+         IFNULL(s.StudentName, st.StaffName) AS Name, s.AdmissionNumber,
+         COALESCE(i.ItemName, d.ItemName, g.GroupName) AS ItemName, d.Quantity, d.SalePrice, d.TotalAmount
+    FROM stockinventory.ItemSaleMaster m
+    JOIN stockinventory.ItemSaleDetail d ON d.ItemSaleMasterId = m.ItemSaleMasterId AND d.IsActive = 1
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+    LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = m.StaffId
+    LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE m.BranchId = BranchId AND m.IsActive = 1;
+  SET Rcode = IF((SELECT COUNT(*) FROM tmpItemTrans) > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No record found');
+  SELECT t.ItemName, SUM(t.Quantity) AS Quantity, SUM(t.TotalAmount) AS TotalAmount, COUNT(*) AS Transactions
+    FROM tmpItemTrans t GROUP BY t.ItemName ORDER BY t.ItemName;
+  SELECT t.* FROM tmpItemTrans t ORDER BY t.BillNo, t.ItemName;
+END //
+
+-- Item-wise totals of what StudentId bought on the branch's active bills.
+CREATE OR REPLACE PROCEDURE stockinventory.GetParticularStudentItemsDetails(
+  IN BranchId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.StudentId, COALESCE(i.ItemName, d.ItemName, g.GroupName) AS ItemName, SUM(d.Quantity) AS Quantity,
+         SUM(d.TotalAmount) AS TotalAmount, DATE_FORMAT(MAX(m.BillDate), '%d-%m-%Y') AS LastBillDate
+    FROM stockinventory.ItemSaleMaster m
+    JOIN stockinventory.ItemSaleDetail d ON d.ItemSaleMasterId = m.ItemSaleMasterId AND d.IsActive = 1
+    LEFT JOIN stockinventory.ItemGroupMaster g ON g.Id = d.GroupId
+    LEFT JOIN stockinventory.ItemBrandMaster ib ON ib.ItemBrandMasterId = d.ItemBrandId
+    LEFT JOIN stockinventory.ItemMaster i ON i.ItemMasterId = ib.ItemMasterId
+   WHERE m.BranchId = BranchId AND m.StudentId = StudentId AND m.IsActive = 1
+   GROUP BY m.StudentId, COALESCE(i.ItemName, d.ItemName, g.GroupName)
+   ORDER BY ItemName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Bills the rows of an uploaded sheet (UploadExcelEntry: [{AdmNo, ItemName, rownum, unitprice,
+-- Qty, TotalAmount, BillDate}]): one bill per student and date, carrying the student's previous
+-- balance, nothing paid. Nothing is saved when a row's admission number is not a student of
+-- the branch (Rmessage names the row).
+CREATE OR REPLACE PROCEDURE stockinventory.SaveUploadExcelEntry(
+  IN UploadExcelEntry JSON, IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vBad INT;
+  DECLARE vCount INT DEFAULT 0;
+  DECLARE vStudentId INT;
+  DECLARE vDate DATE;
+  DECLARE vQty INT;
+  DECLARE vAmount DECIMAL(12,2);
+  DECLARE vPrev DECIMAL(12,2);
+  DECLARE vId INT;
+  DECLARE cBills CURSOR FOR
+    SELECT x.StudentId, x.BillDate, SUM(x.Qty), SUM(x.TotalAmount) FROM tmpUpload x GROUP BY x.StudentId, x.BillDate ORDER BY x.BillDate, x.StudentId;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  CREATE OR REPLACE TEMPORARY TABLE tmpUpload AS
+  SELECT t.rownum, t.AdmNo, t.ItemName, IFNULL(t.unitprice, 0) AS unitprice, IFNULL(t.Qty, 0) AS Qty, IFNULL(t.TotalAmount, 0) AS TotalAmount,
+         stockinventory.ToDate(t.BillDate) AS BillDate,
+         (SELECT s.StudentMasterId FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.AdmissionNumber = t.AdmNo LIMIT 1) AS StudentId
+    FROM JSON_TABLE(UploadExcelEntry, '$[*]' COLUMNS (AdmNo VARCHAR(50) PATH '$.AdmNo', ItemName VARCHAR(200) PATH '$.ItemName',
+           rownum INT PATH '$.rownum', unitprice DECIMAL(12,2) PATH '$.unitprice', Qty INT PATH '$.Qty',
+           TotalAmount DECIMAL(12,2) PATH '$.TotalAmount', BillDate VARCHAR(30) PATH '$.BillDate')) t;
+  SELECT MIN(x.rownum) INTO vBad FROM tmpUpload x WHERE x.StudentId IS NULL OR IFNULL(x.ItemName, '') = '';
+  IF (SELECT COUNT(*) FROM tmpUpload) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No rows to upload';
+  ELSEIF vBad IS NOT NULL THEN
+    SET Rcode = 0, Rmessage = CONCAT('Row ', vBad, ': admission number or item not found');
+  ELSE
+    OPEN cBills;
+    bill: LOOP
+      FETCH cBills INTO vStudentId, vDate, vQty, vAmount;
+      IF vDone = 1 THEN LEAVE bill; END IF;
+      SET vPrev = stockinventory.PersonBalance(vStudentId, NULL);
+      CALL stockinventory.AddSaleBill(BranchId, vStudentId, NULL, vDate, vQty, vAmount, 0, vAmount + vPrev, 0, vAmount + vPrev, vPrev,
+           'Cash', NULL, NULL, NULL, 'Uploaded', CreatedBy, IpAddress, vId, Rcode, Rmessage);
+      INSERT INTO stockinventory.ItemSaleDetail (ItemSaleMasterId, ItemName, Quantity, SalePrice, TotalAmount, BillDate)
+      SELECT vId, x.ItemName, x.Qty, x.unitprice, x.TotalAmount, x.BillDate FROM tmpUpload x
+       WHERE x.StudentId = vStudentId AND x.BillDate <=> vDate ORDER BY x.rownum;
+      SET vCount = vCount + 1;
+    END LOOP;
+    CLOSE cBills;
+    SET Rcode = 1, Rmessage = CONCAT(vCount, ' bill(s) saved successfully');
+  END IF;
+END //
+
+-- Action: DELETE removes the lines of item variant ItemBrandId from every active bill and sets
+-- those bills' totals from what is left. Rcode 0 when no bill has it.
+CREATE OR REPLACE PROCEDURE stockinventory.deleteMultipleItems(
+  IN ItemBrandId INT, IN Action VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vId INT;
+  DECLARE cBills CURSOR FOR SELECT DISTINCT d.ItemSaleMasterId FROM stockinventory.ItemSaleDetail d
+    JOIN stockinventory.ItemSaleMaster m ON m.ItemSaleMasterId = d.ItemSaleMasterId AND m.IsActive = 1
+   WHERE d.ItemBrandId = ItemBrandId AND d.GroupId = 0 AND d.IsActive = 1;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  IF Action <> 'DELETE' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  ELSE
+    CREATE OR REPLACE TEMPORARY TABLE tmpBills (Id INT PRIMARY KEY);
+    OPEN cBills;
+    bill: LOOP
+      FETCH cBills INTO vId;
+      IF vDone = 1 THEN LEAVE bill; END IF;
+      INSERT INTO tmpBills VALUES (vId);
+    END LOOP;
+    CLOSE cBills;
+    IF (SELECT COUNT(*) FROM tmpBills) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Item not found in any bill';
+    ELSE
+      UPDATE stockinventory.ItemSaleDetail d SET d.IsActive = 0
+       WHERE d.ItemBrandId = ItemBrandId AND d.GroupId = 0 AND d.ItemSaleMasterId IN (SELECT b.Id FROM tmpBills b);
+      SET vDone = 0;
+      BEGIN
+        DECLARE cRecalc CURSOR FOR SELECT b.Id FROM tmpBills b;
+        OPEN cRecalc;
+        recalc: LOOP
+          FETCH cRecalc INTO vId;
+          IF vDone = 1 THEN LEAVE recalc; END IF;
+          CALL stockinventory.RecalcSaleBill(vId);
+        END LOOP;
+        CLOSE cRecalc;
+      END;
+      SET Rcode = 1, Rmessage = CONCAT('Item deleted from ', (SELECT COUNT(*) FROM tmpBills), ' bill(s)');
+    END IF;
+  END IF;
+END //
+
+-- Each active student of ClassId and SectionId (SecId, from the other caller; all when 0) with
+-- what they owe on their sale bills.
+CREATE OR REPLACE PROCEDURE dbo.InventoryStudentBalance(
+  IN BranchId INT, IN ClassId INT, IN SecId INT, IN SectionId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vSectionId INT DEFAULT IFNULL(NULLIF(SecId, 0), IFNULL(SectionId, 0));
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.FatherName, s.MobileNo1 AS StudentMobileNo,
+         c.ClassName AS Class, sec.SectionName AS Section, NULL AS StaffName, NULL AS StaffMobileNo, NULL AS StaffId,
+         stockinventory.PersonBalance(s.StudentMasterId, NULL) AS Balance
+    FROM dbo.StudentMaster s
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId)
+     AND (vSectionId = 0 OR s.SectionId = vSectionId)
+   ORDER BY c.ClassName, sec.SectionName, s.StudentName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+DELIMITER ;
