@@ -1350,3 +1350,196 @@ BEGIN
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
 END //
 DELIMITER ;
+
+DELIMITER //
+-- ===================================================================== wallets
+-- Creates the wallet numbers in WalletNoList ([{IndexNo, walletNo}]) for BranchId, each with a
+-- four-digit password; nothing is created when one of them is already there.
+CREATE OR REPLACE PROCEDURE stockinventory.CreateNewwallet(
+  IN WalletNoList JSON, IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vTaken VARCHAR(50);
+  SELECT t.walletNo INTO vTaken
+    FROM JSON_TABLE(WalletNoList, '$[*]' COLUMNS (walletNo VARCHAR(50) PATH '$.walletNo')) t
+    JOIN stockinventory.WalletMaster w ON w.walletNo = TRIM(t.walletNo)
+   LIMIT 1;
+  IF IFNULL(JSON_LENGTH(WalletNoList), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No wallet number given';
+  ELSEIF vTaken IS NOT NULL THEN
+    SET Rcode = 0, Rmessage = CONCAT('Wallet no ', vTaken, ' already exists');
+  ELSE
+    INSERT INTO stockinventory.WalletMaster (BranchId, walletNo, Password, CreatedBy, IpAddress)
+    SELECT BranchId, TRIM(t.walletNo), LPAD(FLOOR(RAND() * 10000), 4, '0'), CreatedBy, IpAddress
+      FROM JSON_TABLE(WalletNoList, '$[*]' COLUMNS (IndexNo INT PATH '$.IndexNo', walletNo VARCHAR(50) PATH '$.walletNo')) t
+     WHERE IFNULL(TRIM(t.walletNo), '') <> ''
+     ORDER BY t.IndexNo;
+    SET Rcode = 1, Rmessage = CONCAT(ROW_COUNT(), ' wallet(s) created successfully');
+  END IF;
+END //
+
+-- The branch's wallets not assigned to anyone, then those that are.
+CREATE OR REPLACE PROCEDURE stockinventory.GetwalletList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT w.walletId, w.walletNo, w.Password, w.IsLocked FROM stockinventory.WalletMaster w
+   WHERE w.BranchId = BranchId AND NOT EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.walletId = w.walletId AND u.IsActive = 1)
+   ORDER BY w.walletNo;
+  SELECT w.walletId, w.walletNo, w.Password, w.IsLocked FROM stockinventory.WalletMaster w
+   WHERE w.BranchId = BranchId AND EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.walletId = w.walletId AND u.IsActive = 1)
+   ORDER BY w.walletNo;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The holders of the wallets in tmpWallet (walletId) with what each wallet holds.
+CREATE OR REPLACE PROCEDURE stockinventory.WalletUserResult()
+BEGIN
+  SELECT u.Id, u.walletId, w.walletNo, IFNULL(s.StudentName, st.StaffName) AS Name, IFNULL(s.ImagePath, st.ImagePath) AS ImagePath,
+         u.StudentId, u.StaffId, c.ClassName, sec.SectionName, stockinventory.WalletBalance(u.walletId) AS Amount,
+         DATE_FORMAT(u.CreateOn, '%d-%m-%Y') AS CreateOn, u.AccountType, IFNULL(s.MobileNo1, st.MobileNo1) AS MobileNo, s.FatherName
+    FROM stockinventory.WalletUser u
+    JOIN tmpWallet t ON t.walletId = u.walletId
+    JOIN stockinventory.WalletMaster w ON w.walletId = u.walletId
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = u.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = u.StaffId
+   WHERE u.IsActive = 1
+   ORDER BY w.walletNo;
+END //
+
+-- Who holds WalletId and what it holds.
+CREATE OR REPLACE PROCEDURE stockinventory.GetWalletUserDetails(IN WalletId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpWallet (walletId INT PRIMARY KEY);
+  INSERT INTO tmpWallet VALUES (WalletId);
+  SET Rcode = IF(EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.walletId = WalletId AND u.IsActive = 1), 1, 0),
+      Rmessage = IF(Rcode = 1, 'Success', 'Wallet is not assigned');
+  CALL stockinventory.WalletUserResult();
+END //
+
+-- Action: GET lists the wallet holders of AccountType (student and studentassign: students of
+-- ClassId/SectionId, all classes when 0; staffassign and staff: staff) and then those of them
+-- without a wallet; ASSIGN gives WalletId to StudentId (AccountType student) or StaffId, with
+-- Amount as its opening credit (a wallet already held, or a holder that has one, is refused);
+-- UNASSIGN takes WalletId back. Both then list as GET does.
+CREATE OR REPLACE PROCEDURE stockinventory.AssignWallettoUser(
+  IN Action VARCHAR(20), IN AccountType VARCHAR(20), IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50),
+  IN WalletId INT, IN Amount DECIMAL(12,2), IN StudentId INT, IN StaffId INT, IN ClassId INT, IN SectionId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vStudent INT DEFAULT AccountType IN ('student', 'studentassign');
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'ASSIGN' THEN
+    IF NOT EXISTS (SELECT 1 FROM stockinventory.WalletMaster w WHERE w.walletId = WalletId AND w.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Wallet not found';
+    ELSEIF EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.walletId = WalletId AND u.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Wallet is already assigned';
+    ELSEIF (vStudent AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId))
+        OR (NOT vStudent AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster st WHERE st.StaffMasterId = StaffId AND st.BranchId = BranchId)) THEN
+      SET Rcode = 0, Rmessage = IF(vStudent, 'Student not found', 'Staff not found');
+    ELSEIF EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.IsActive = 1
+                    AND ((vStudent AND u.StudentId = StudentId) OR (NOT vStudent AND u.StaffId = StaffId))) THEN
+      SET Rcode = 0, Rmessage = 'A wallet is already assigned to this user';
+    ELSE
+      INSERT INTO stockinventory.WalletUser (walletId, AccountType, StudentId, StaffId, CreatedBy, IpAddress)
+      VALUES (WalletId, IF(vStudent, 'Student', 'Staff'), IF(vStudent, StudentId, NULL), IF(vStudent, NULL, StaffId), CreatedBy, IpAddress);
+      IF IFNULL(Amount, 0) > 0 THEN
+        INSERT INTO stockinventory.WalletTransaction (walletId, TransactionType, CreditType, Amount, Remarks, CreatedBy, IpAddress)
+        VALUES (WalletId, 'Credit', 'Opening', Amount, 'Opening amount', CreatedBy, IpAddress);
+      END IF;
+      SET Rmessage = 'Wallet assigned successfully';
+    END IF;
+  ELSEIF Action = 'UNASSIGN' THEN
+    UPDATE stockinventory.WalletUser u SET u.IsActive = 0 WHERE u.walletId = WalletId AND u.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Wallet unassigned successfully', 'Wallet is not assigned');
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+
+  CREATE OR REPLACE TEMPORARY TABLE tmpWallet (walletId INT PRIMARY KEY);
+  INSERT INTO tmpWallet
+  SELECT u.walletId FROM stockinventory.WalletUser u
+    JOIN stockinventory.WalletMaster w ON w.walletId = u.walletId AND w.BranchId = BranchId
+    LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = u.StudentId
+   WHERE u.IsActive = 1
+     AND IF(vStudent, u.StudentId IS NOT NULL AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId),
+            u.StaffId IS NOT NULL);
+  CALL stockinventory.WalletUserResult();
+  SELECT s.StudentMasterId AS StudentId, NULL AS StaffId, s.StudentName AS Name, s.FatherName, s.ImagePath, s.RollNo, s.AdmissionNumber,
+         s.MobileNo1 AS MobileNo
+    FROM dbo.StudentMaster s
+   WHERE vStudent AND s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId)
+     AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId)
+     AND NOT EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.StudentId = s.StudentMasterId AND u.IsActive = 1)
+  UNION ALL
+  SELECT NULL, st.StaffMasterId, st.StaffName, NULL, st.ImagePath, NULL, NULL, st.MobileNo1
+    FROM dbo.StaffMaster st
+   WHERE NOT vStudent AND st.BranchId = BranchId AND st.IsActive = 1
+     AND NOT EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.StaffId = st.StaffMasterId AND u.IsActive = 1);
+END //
+
+-- Locks (IsLocked 1) or unlocks WalletId.
+CREATE OR REPLACE PROCEDURE stockinventory.LockUnlockWallet(
+  IN WalletId INT, IN IsLocked INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE stockinventory.WalletMaster w
+     SET w.IsLocked = IF(IFNULL(IsLocked, 0) = 1, 1, 0), w.UpdatedBy = CreatedBy, w.UpdatedOn = NOW(), w.IpAddress = IpAddress
+   WHERE w.walletId = WalletId;
+  IF NOT EXISTS (SELECT 1 FROM stockinventory.WalletMaster w WHERE w.walletId = WalletId) THEN
+    SET Rcode = 0, Rmessage = 'Wallet not found';
+  ELSE
+    SET Rcode = 1, Rmessage = IF(IFNULL(IsLocked, 0) = 1, 'Wallet locked successfully', 'Wallet unlocked successfully');
+  END IF;
+END //
+
+-- Credits Amount to WalletId, which must be assigned and unlocked.
+CREATE OR REPLACE PROCEDURE stockinventory.CreditWallet(
+  IN Remarks VARCHAR(500), IN WalletId INT, IN Amount DECIMAL(12,2), IN CreatedBy INT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(Amount, 0) <= 0 THEN
+    SET Rcode = 0, Rmessage = 'Amount must be more than zero';
+  ELSEIF NOT EXISTS (SELECT 1 FROM stockinventory.WalletUser u WHERE u.walletId = WalletId AND u.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Wallet is not assigned';
+  ELSEIF EXISTS (SELECT 1 FROM stockinventory.WalletMaster w WHERE w.walletId = WalletId AND w.IsLocked = 1) THEN
+    SET Rcode = 0, Rmessage = 'Wallet is locked';
+  ELSE
+    INSERT INTO stockinventory.WalletTransaction (walletId, TransactionType, CreditType, Amount, Remarks, CreatedBy, IpAddress)
+    VALUES (WalletId, 'Credit', 'Recharge', Amount, Remarks, CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Wallet credited successfully';
+  END IF;
+END //
+
+-- Action: BYWALLETID, BYSTUDENTID, BYSTAFFID pick the wallet (a person's current one); its
+-- transactions, then its credit and debit totals and balance.
+CREATE OR REPLACE PROCEDURE stockinventory.GetWalletTransaction(
+  IN Action VARCHAR(20), IN WalletId INT, IN StudentId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vWalletId INT DEFAULT CASE
+    WHEN Action = 'BYWALLETID' THEN WalletId
+    WHEN Action = 'BYSTUDENTID' THEN (SELECT u.walletId FROM stockinventory.WalletUser u WHERE u.StudentId = StudentId AND u.IsActive = 1 LIMIT 1)
+    WHEN Action = 'BYSTAFFID' THEN (SELECT u.walletId FROM stockinventory.WalletUser u WHERE u.StaffId = StaffId AND u.IsActive = 1 LIMIT 1) END;
+  SELECT t.TransactionId, t.walletId, t.TransactionType, t.CreditType, t.DebitType, t.Amount, t.Remarks,
+         DATE_FORMAT(t.TransactionDate, '%d-%m-%Y %H:%i') AS TransactionDate
+    FROM stockinventory.WalletTransaction t WHERE t.walletId = vWalletId ORDER BY t.TransactionId;
+  SELECT w.walletId, IFNULL(SUM(IF(t.TransactionType = 'Credit', t.Amount, 0)), 0) AS TotalCreditAmount,
+         IFNULL(SUM(IF(t.TransactionType = 'Debit', t.Amount, 0)), 0) AS TotalDebitAmount,
+         IFNULL(SUM(IF(t.TransactionType = 'Credit', t.Amount, -t.Amount)), 0) AS WalletBalance
+    FROM stockinventory.WalletMaster w
+    LEFT JOIN stockinventory.WalletTransaction t ON t.walletId = w.walletId
+   WHERE w.walletId = vWalletId
+   GROUP BY w.walletId;
+  SET Rcode = IF(vWalletId IS NULL, 0, 1), Rmessage = IF(vWalletId IS NULL, 'Wallet not found', 'Success');
+END //
+
+-- Action: STUDENT (StudentId) or STAFF (StaffId): the person's current wallet and its balance.
+CREATE OR REPLACE PROCEDURE dbo.GetWalletIdByStaffIdStudentId(
+  IN Action VARCHAR(20), IN StudentId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT w.walletId AS walletid, w.walletNo AS walletno, stockinventory.WalletBalance(w.walletId) AS WalletBalance, w.IsLocked
+    FROM stockinventory.WalletUser u
+    JOIN stockinventory.WalletMaster w ON w.walletId = u.walletId
+   WHERE u.IsActive = 1
+     AND ((Action = 'STUDENT' AND u.StudentId = StudentId) OR (Action = 'STAFF' AND u.StaffId = StaffId));
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No wallet found');
+END //
+DELIMITER ;
