@@ -1543,3 +1543,333 @@ BEGIN
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No wallet found');
 END //
 DELIMITER ;
+
+DELIMITER //
+-- ===================================================================== assets
+-- Pieces of AssetNameId in store: bought on active purchases less those handed to staff.
+CREATE OR REPLACE FUNCTION dbo.AssetStock(AssetNameId INT) RETURNS INT
+  RETURN IFNULL((SELECT SUM(a.AssetQuantity) FROM dbo.AssetMaster a WHERE a.AssetNameId = AssetNameId AND a.IsActive = 1), 0)
+       - IFNULL((SELECT SUM(x.AssetQuantity) FROM dbo.AssignAsset x WHERE x.AssetNameId = AssetNameId AND x.AssetStatus = 'Assigned'), 0);
+
+CREATE OR REPLACE PROCEDURE dbo.GetAssetCategory(IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.CategoryId, c.CategoryName FROM dbo.AssetCategory c
+   WHERE c.SchoolId = SchoolId AND c.IsActive = 1 ORDER BY c.CategoryName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Action: SAVE adds an asset type to CategoryId (a name already there is refused), UPDATE
+-- changes AssetTypeId, DELETE makes it inactive.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateAssetType(
+  IN Action VARCHAR(20), IN AssetTypeId INT, IN SchoolId INT, IN CategoryId INT, IN AssetTypeName VARCHAR(200),
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(AssetTypeName), '') = ''
+      OR NOT EXISTS (SELECT 1 FROM dbo.AssetCategory c WHERE c.CategoryId = CategoryId AND c.SchoolId = SchoolId)) THEN
+    SET Rcode = 0, Rmessage = 'Asset type name and a category of the school are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.AssetType t WHERE t.CategoryId = CategoryId
+          AND t.AssetTypeName = TRIM(AssetTypeName) AND t.AssetTypeId <> IFNULL(AssetTypeId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Asset type already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AssetType (SchoolId, CategoryId, AssetTypeName, CreatedBy, IpAddress)
+    VALUES (SchoolId, CategoryId, TRIM(AssetTypeName), CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Asset type saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    UPDATE dbo.AssetType t
+       SET t.CategoryId = IF(Action = 'UPDATE', CategoryId, t.CategoryId),
+           t.AssetTypeName = IF(Action = 'UPDATE', TRIM(AssetTypeName), t.AssetTypeName),
+           t.IsActive = IF(Action = 'DELETE', 0, t.IsActive), t.UpdatedBy = CreatedBy, t.UpdatedOn = NOW(), t.IpAddress = IpAddress
+     WHERE t.AssetTypeId = AssetTypeId AND t.SchoolId = SchoolId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0),
+        Rmessage = IF(Rcode = 0, 'Asset type not found', IF(Action = 'DELETE', 'Asset type deleted successfully', 'Asset type updated successfully'));
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The school's asset types of CategoryId (all categories when 0), active or not.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetTypeDetail(IN SchoolId INT, IN CategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT t.AssetTypeId, t.AssetTypeName, t.CategoryId, c.CategoryName, t.IsActive,
+         DATE_FORMAT(IFNULL(t.UpdatedOn, t.CreatedOn), '%d-%m-%Y') AS UploadDate,
+         COALESCE(u.UserName, CAST(IFNULL(t.UpdatedBy, t.CreatedBy) AS CHAR)) AS ModifiedBy
+    FROM dbo.AssetType t
+    JOIN dbo.AssetCategory c ON c.CategoryId = t.CategoryId
+    LEFT JOIN dbo.UserMaster u ON u.UserId = IFNULL(t.UpdatedBy, t.CreatedBy)
+   WHERE t.SchoolId = SchoolId AND (IFNULL(CategoryId, 0) = 0 OR t.CategoryId = CategoryId)
+   ORDER BY c.CategoryName, t.AssetTypeName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The active asset types of CategoryId.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetType(IN CategoryId INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT t.AssetTypeId, t.AssetTypeName FROM dbo.AssetType t
+   WHERE t.CategoryId = CategoryId AND t.SchoolId = SchoolId AND t.IsActive = 1 ORDER BY t.AssetTypeName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Action: SAVE adds a sub-type to AssetTypeId (a name already there is refused), UPDATE
+-- changes AssetSubTypeId, DELETE makes it inactive.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateAssetSubType(
+  IN Action VARCHAR(20), IN AssetSubTypeId INT, IN AssetTypeId INT, IN AssetSubTypeName VARCHAR(200), IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(AssetSubTypeName), '') = ''
+      OR NOT EXISTS (SELECT 1 FROM dbo.AssetType t WHERE t.AssetTypeId = AssetTypeId)) THEN
+    SET Rcode = 0, Rmessage = 'Sub-type name and an asset type are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.AssetSubType s WHERE s.AssetTypeId = AssetTypeId
+          AND s.AssetSubTypeName = TRIM(AssetSubTypeName) AND s.AssetSubTypeId <> IFNULL(AssetSubTypeId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Asset sub-type already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AssetSubType (AssetTypeId, AssetSubTypeName, CreatedBy, IpAddress)
+    VALUES (AssetTypeId, TRIM(AssetSubTypeName), CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Asset sub-type saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    UPDATE dbo.AssetSubType s
+       SET s.AssetTypeId = IF(Action = 'UPDATE', AssetTypeId, s.AssetTypeId),
+           s.AssetSubTypeName = IF(Action = 'UPDATE', TRIM(AssetSubTypeName), s.AssetSubTypeName),
+           s.IsActive = IF(Action = 'DELETE', 0, s.IsActive), s.UpdatedBy = CreatedBy, s.UpdatedOn = NOW(), s.IpAddress = IpAddress
+     WHERE s.AssetSubTypeId = AssetSubTypeId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0),
+        Rmessage = IF(Rcode = 0, 'Asset sub-type not found', IF(Action = 'DELETE', 'Asset sub-type deleted successfully', 'Asset sub-type updated successfully'));
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The sub-types of AssetTypeId, active or not.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetSubTypeDetail(IN AssetTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT t.AssetTypeId, t.AssetTypeName, t.CategoryId, c.CategoryName, s.AssetSubTypeId, s.AssetSubTypeName, s.IsActive,
+         DATE_FORMAT(IFNULL(s.UpdatedOn, s.CreatedOn), '%d-%m-%Y') AS UploadDate,
+         COALESCE(u.UserName, CAST(IFNULL(s.UpdatedBy, s.CreatedBy) AS CHAR)) AS ModifiedBy
+    FROM dbo.AssetSubType s
+    JOIN dbo.AssetType t ON t.AssetTypeId = s.AssetTypeId
+    JOIN dbo.AssetCategory c ON c.CategoryId = t.CategoryId
+    LEFT JOIN dbo.UserMaster u ON u.UserId = IFNULL(s.UpdatedBy, s.CreatedBy)
+   WHERE s.AssetTypeId = AssetTypeId
+   ORDER BY s.AssetSubTypeName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The active sub-types of AssetTypeId.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetSubType(IN AssetTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.AssetSubTypeId, s.AssetSubTypeName FROM dbo.AssetSubType s
+   WHERE s.AssetTypeId = AssetTypeId AND s.IsActive = 1 ORDER BY s.AssetSubTypeName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Action: SAVE adds an asset name (price, brand, size, weight, colour) to AssetSubTypeId (a name
+-- already there is refused), UPDATE changes AssetNameId, DELETE makes it inactive.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateAssetName(
+  IN Action VARCHAR(20), IN AssetNameId INT, IN AssetSubTypeId INT, IN AssetName VARCHAR(200), IN Price DECIMAL(12,2),
+  IN Brand VARCHAR(100), IN Size VARCHAR(50), IN Weight VARCHAR(50), IN Color VARCHAR(50), IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(AssetName), '') = ''
+      OR NOT EXISTS (SELECT 1 FROM dbo.AssetSubType s WHERE s.AssetSubTypeId = AssetSubTypeId)) THEN
+    SET Rcode = 0, Rmessage = 'Asset name and a sub-type are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.AssetName n WHERE n.AssetSubTypeId = AssetSubTypeId
+          AND n.AssetName = TRIM(AssetName) AND n.AssetNameId <> IFNULL(AssetNameId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Asset name already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AssetName (AssetSubTypeId, AssetName, Price, Brand, Size, Weight, Color, CreatedBy, IpAddress)
+    VALUES (AssetSubTypeId, TRIM(AssetName), IFNULL(Price, 0), Brand, Size, Weight, Color, CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Asset name saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    UPDATE dbo.AssetName n
+       SET n.AssetSubTypeId = IF(Action = 'UPDATE', AssetSubTypeId, n.AssetSubTypeId),
+           n.AssetName = IF(Action = 'UPDATE', TRIM(AssetName), n.AssetName), n.Price = IF(Action = 'UPDATE', IFNULL(Price, 0), n.Price),
+           n.Brand = IF(Action = 'UPDATE', Brand, n.Brand), n.Size = IF(Action = 'UPDATE', Size, n.Size),
+           n.Weight = IF(Action = 'UPDATE', Weight, n.Weight), n.Color = IF(Action = 'UPDATE', Color, n.Color),
+           n.IsActive = IF(Action = 'DELETE', 0, n.IsActive), n.UpdatedBy = CreatedBy, n.UpdatedOn = NOW(), n.IpAddress = IpAddress
+     WHERE n.AssetNameId = AssetNameId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0),
+        Rmessage = IF(Rcode = 0, 'Asset name not found', IF(Action = 'DELETE', 'Asset name deleted successfully', 'Asset name updated successfully'));
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The school's asset names narrowed by category, type and sub-type (each any when 0).
+CREATE OR REPLACE PROCEDURE dbo.GetAssetNameDetail(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT t.AssetTypeId, t.AssetTypeName, t.CategoryId, c.CategoryName, s.AssetSubTypeId, s.AssetSubTypeName, n.AssetNameId,
+         n.AssetName, n.Price, n.Brand, n.Size, n.Color, n.Weight, n.IsActive
+    FROM dbo.AssetName n
+    JOIN dbo.AssetSubType s ON s.AssetSubTypeId = n.AssetSubTypeId
+    JOIN dbo.AssetType t ON t.AssetTypeId = s.AssetTypeId
+    JOIN dbo.AssetCategory c ON c.CategoryId = t.CategoryId
+   WHERE t.SchoolId = SchoolId AND (IFNULL(CategoryId, 0) = 0 OR t.CategoryId = CategoryId)
+     AND (IFNULL(AssetTypeId, 0) = 0 OR t.AssetTypeId = AssetTypeId) AND (IFNULL(AssetSubTypeId, 0) = 0 OR s.AssetSubTypeId = AssetSubTypeId)
+   ORDER BY n.AssetName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- The active asset names of AssetSubTypeId.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetName(IN AssetSubTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT n.AssetNameId, n.AssetName FROM dbo.AssetName n
+   WHERE n.AssetSubTypeId = AssetSubTypeId AND n.IsActive = 1 ORDER BY n.AssetName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+
+-- Action: SAVE records a purchase of AssetQuantity pieces of AssetNameId, UPDATE changes
+-- purchase AssetId, DELETE makes it inactive (refused when its pieces are out with staff).
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateAssetWithExpiry(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AssetId INT, IN AssetBill VARCHAR(500), IN AssetNameId INT, IN AssetQuantity INT,
+  IN AssetAddedDate VARCHAR(30), IN MfgDate VARCHAR(30), IN ExpiryDate VARCHAR(30), IN AssetAmountUnit DECIMAL(12,2),
+  IN GST DECIMAL(12,2), IN TotalAmount DECIMAL(12,2), IN Description VARCHAR(1000), IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vOldQty INT DEFAULT IFNULL((SELECT a.AssetQuantity FROM dbo.AssetMaster a WHERE a.AssetId = AssetId AND a.IsActive = 1), 0);
+  DECLARE vOldNameId INT DEFAULT (SELECT a.AssetNameId FROM dbo.AssetMaster a WHERE a.AssetId = AssetId);
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(AssetQuantity, 0) <= 0
+      OR NOT EXISTS (SELECT 1 FROM dbo.AssetName n WHERE n.AssetNameId = AssetNameId)) THEN
+    SET Rcode = 0, Rmessage = 'Asset name and a quantity are required';
+  ELSEIF Action IN ('UPDATE', 'DELETE') AND vOldNameId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Asset not found';
+  ELSEIF Action IN ('UPDATE', 'DELETE')
+     AND dbo.AssetStock(vOldNameId) - vOldQty + IF(Action = 'UPDATE' AND AssetNameId = vOldNameId, AssetQuantity, 0) < 0 THEN
+    SET Rcode = 0, Rmessage = 'Pieces of this purchase are assigned to staff';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AssetMaster (AssetNameId, AssetBill, AssetQuantity, AssetAddedDate, MfgDate, ExpiryDate, AssetAmountUnit, GST,
+           TotalAmount, Description, CreatedBy, IpAddress)
+    VALUES (AssetNameId, AssetBill, AssetQuantity, IFNULL(stockinventory.ToDate(AssetAddedDate), CURDATE()), stockinventory.ToDate(MfgDate),
+            stockinventory.ToDate(ExpiryDate), IFNULL(AssetAmountUnit, 0), IFNULL(GST, 0), IFNULL(TotalAmount, 0), Description, CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Asset saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AssetMaster a
+       SET a.AssetNameId = AssetNameId, a.AssetBill = IFNULL(AssetBill, a.AssetBill), a.AssetQuantity = AssetQuantity,
+           a.AssetAddedDate = IFNULL(stockinventory.ToDate(AssetAddedDate), a.AssetAddedDate), a.MfgDate = stockinventory.ToDate(MfgDate),
+           a.ExpiryDate = stockinventory.ToDate(ExpiryDate), a.AssetAmountUnit = IFNULL(AssetAmountUnit, 0), a.GST = IFNULL(GST, 0),
+           a.TotalAmount = IFNULL(TotalAmount, 0), a.Description = Description, a.UpdatedBy = CreatedBy, a.UpdatedOn = NOW(), a.IpAddress = IpAddress
+     WHERE a.AssetId = AssetId;
+    SET Rcode = 1, Rmessage = 'Asset updated successfully';
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE dbo.AssetMaster a SET a.IsActive = 0, a.UpdatedBy = CreatedBy, a.UpdatedOn = NOW(), a.IpAddress = IpAddress WHERE a.AssetId = AssetId;
+    SET Rcode = 1, Rmessage = 'Asset deleted successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- As SaveUpdateAssetWithExpiry, without manufacturing and expiry dates.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateAsset(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AssetId INT, IN AssetBill VARCHAR(500), IN AssetNameId INT, IN AssetQuantity INT,
+  IN AssetAddedDate VARCHAR(30), IN AssetAmountUnit DECIMAL(12,2), IN GST DECIMAL(12,2), IN TotalAmount DECIMAL(12,2),
+  IN Description VARCHAR(1000), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SaveUpdateAssetWithExpiry(Action, CreatedBy, AssetId, AssetBill, AssetNameId, AssetQuantity, AssetAddedDate, NULL, NULL,
+       AssetAmountUnit, GST, TotalAmount, Description, IpAddress, Rcode, Rmessage);
+END //
+
+-- The school's asset purchases narrowed by category, type and sub-type (each any when 0), in
+-- tmpAsset; Action GET keeps the active ones, ALL all of them.
+CREATE OR REPLACE PROCEDURE dbo.AssetDetailRows(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, IN Action VARCHAR(20))
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpAsset AS
+  SELECT a.AssetId, t.AssetTypeId, t.AssetTypeName, t.CategoryId, c.CategoryName, s.AssetSubTypeId, s.AssetSubTypeName, n.AssetNameId,
+         n.AssetName, a.AssetQuantity, a.AssetAmountUnit, a.GST, a.TotalAmount, a.Description, a.AssetBill, a.IsActive,
+         DATE_FORMAT(a.AssetAddedDate, '%Y-%m-%d') AS Edit_AssetAddedDate, DATE_FORMAT(a.AssetAddedDate, '%d-%m-%Y') AS View_AssetAddedDate,
+         COALESCE(cu.UserName, CAST(a.CreatedBy AS CHAR)) AS CreatedBy, COALESCE(uu.UserName, CAST(a.UpdatedBy AS CHAR)) AS UpDatedBy,
+         DATE_FORMAT(a.CreatedOn, '%d-%m-%Y %H:%i') AS CreatedOn, DATE_FORMAT(a.UpdatedOn, '%d-%m-%Y %H:%i') AS LastUpdatedOn,
+         DATE_FORMAT(a.MfgDate, '%d-%m-%Y') AS MfgDate, DATE_FORMAT(a.ExpiryDate, '%d-%m-%Y') AS ExpiryDate
+    FROM dbo.AssetMaster a
+    JOIN dbo.AssetName n ON n.AssetNameId = a.AssetNameId
+    JOIN dbo.AssetSubType s ON s.AssetSubTypeId = n.AssetSubTypeId
+    JOIN dbo.AssetType t ON t.AssetTypeId = s.AssetTypeId
+    JOIN dbo.AssetCategory c ON c.CategoryId = t.CategoryId
+    LEFT JOIN dbo.UserMaster cu ON cu.UserId = a.CreatedBy
+    LEFT JOIN dbo.UserMaster uu ON uu.UserId = a.UpdatedBy
+   WHERE t.SchoolId = SchoolId AND (IFNULL(CategoryId, 0) = 0 OR t.CategoryId = CategoryId)
+     AND (IFNULL(AssetTypeId, 0) = 0 OR t.AssetTypeId = AssetTypeId) AND (IFNULL(AssetSubTypeId, 0) = 0 OR s.AssetSubTypeId = AssetSubTypeId)
+     AND (Action = 'ALL' OR a.IsActive = 1);
+END //
+
+-- Action: GET lists the active purchases, ALL every purchase (see AssetDetailRows).
+CREATE OR REPLACE PROCEDURE dbo.GetAssetDetail(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, IN Action VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.AssetDetailRows(SchoolId, CategoryId, AssetTypeId, AssetSubTypeId, IF(Action IN ('GET', 'ALL'), Action, 'NONE'));
+  SELECT x.* FROM tmpAsset x WHERE Action IN ('GET', 'ALL') ORDER BY x.AssetId DESC;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0),
+      Rmessage = IF(Action NOT IN ('GET', 'ALL'), 'Unknown action', IF(FOUND_ROWS() > 0, 'Success', 'No record found'));
+END //
+
+-- As GetAssetDetail, with manufacturing and expiry dates.
+CREATE OR REPLACE PROCEDURE dbo.GetAssetDetailNew(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, IN Action VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.GetAssetDetail(SchoolId, CategoryId, AssetTypeId, AssetSubTypeId, Action, Rcode, Rmessage);
+END //
+
+-- Every purchase of the school, active or not (see AssetDetailRows).
+CREATE OR REPLACE PROCEDURE dbo.GetAllAssetDetail(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.GetAssetDetail(SchoolId, CategoryId, AssetTypeId, AssetSubTypeId, 'ALL', Rcode, Rmessage);
+END //
+
+-- Action: ASSIGN hands AssetQuantity pieces of AssetNameId to StaffId (no more than are in
+-- store), UNASSIGN takes assignment AssignAssetId back.
+CREATE OR REPLACE PROCEDURE dbo.AssignUnAssignAssetToStaff(
+  IN AssignAssetId INT, IN Action VARCHAR(20), IN CreatedBy INT, IN StaffId INT, IN AssetNameId INT, IN AssetQuantity INT,
+  IN Description VARCHAR(1000), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'ASSIGN' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster st WHERE st.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSEIF IFNULL(AssetQuantity, 0) <= 0 OR AssetQuantity > dbo.AssetStock(AssetNameId) THEN
+      SET Rcode = 0, Rmessage = CONCAT('Only ', dbo.AssetStock(AssetNameId), ' piece(s) in stock');
+    ELSE
+      INSERT INTO dbo.AssignAsset (AssetNameId, StaffId, AssetQuantity, Description, AssignBy, IpAddress)
+      VALUES (AssetNameId, StaffId, AssetQuantity, Description, CreatedBy, IpAddress);
+      SET Rcode = 1, Rmessage = 'Asset assigned successfully';
+    END IF;
+  ELSEIF Action = 'UNASSIGN' THEN
+    UPDATE dbo.AssignAsset x SET x.AssetStatus = 'Returned', x.UnAssignOn = NOW(), x.UnAssignBy = CreatedBy, x.IpAddress = IpAddress
+     WHERE x.AssignAssetId = AssignAssetId AND x.AssetStatus = 'Assigned';
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Asset returned successfully', 'Assignment not found');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Pieces of AssetNameId in store.
+CREATE OR REPLACE PROCEDURE dbo.AssetCurrentStock(IN AssetNameId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT n.AssetNameId, dbo.AssetStock(n.AssetNameId) AS CurrentAssetStock FROM dbo.AssetName n WHERE n.AssetNameId = AssetNameId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'Asset name not found');
+END //
+
+-- Assignments of the school's assets narrowed by category, type, sub-type and staff (each any
+-- when 0), with who assigned and took them back.
+CREATE OR REPLACE PROCEDURE dbo.GetAssignAssetDetail(
+  IN SchoolId INT, IN CategoryId INT, IN AssetTypeId INT, IN AssetSubTypeId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT x.AssignAssetId, t.AssetTypeId, t.AssetTypeName, t.CategoryId, c.CategoryName, s.AssetSubTypeId, s.AssetSubTypeName,
+         n.AssetNameId, n.AssetName, st.StaffName, st.StaffType, st.MobileNo1, x.AssetQuantity, x.Description, x.AssetStatus,
+         DATE_FORMAT(x.AssignOn, '%d-%m-%Y') AS AssignOn, COALESCE(au.UserName, CAST(x.AssignBy AS CHAR)) AS AssignBy,
+         DATE_FORMAT(x.UnAssignOn, '%d-%m-%Y') AS UnAssignOn, COALESCE(uu.UserName, CAST(x.UnAssignBy AS CHAR)) AS UnAssignBy
+    FROM dbo.AssignAsset x
+    JOIN dbo.StaffMaster st ON st.StaffMasterId = x.StaffId
+    JOIN dbo.AssetName n ON n.AssetNameId = x.AssetNameId
+    JOIN dbo.AssetSubType s ON s.AssetSubTypeId = n.AssetSubTypeId
+    JOIN dbo.AssetType t ON t.AssetTypeId = s.AssetTypeId
+    JOIN dbo.AssetCategory c ON c.CategoryId = t.CategoryId
+    LEFT JOIN dbo.UserMaster au ON au.UserId = x.AssignBy
+    LEFT JOIN dbo.UserMaster uu ON uu.UserId = x.UnAssignBy
+   WHERE t.SchoolId = SchoolId AND (IFNULL(CategoryId, 0) = 0 OR t.CategoryId = CategoryId)
+     AND (IFNULL(AssetTypeId, 0) = 0 OR t.AssetTypeId = AssetTypeId) AND (IFNULL(AssetSubTypeId, 0) = 0 OR s.AssetSubTypeId = AssetSubTypeId)
+     AND (IFNULL(StaffId, 0) = 0 OR x.StaffId = StaffId)
+   ORDER BY x.AssignAssetId DESC;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No record found');
+END //
+DELIMITER ;
