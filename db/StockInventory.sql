@@ -1065,12 +1065,15 @@ BEGIN
    WHERE m.BranchId = BranchId AND m.IsActive = 1 AND m.BillDate BETWEEN stockinventory.ToDate(FromDate) AND stockinventory.ToDate(ToDate);
   SET Rcode = IF((SELECT COUNT(*) FROM tmpBillList) > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No record found');
   CREATE OR REPLACE TEMPORARY TABLE tmpBillTotal AS
-  SELECT NULL AS ItemSaleMasterId, NULL AS BillNo, NULL AS BillDate, NULL AS BranchName, NULL AS Address, NULL AS Mobile,
-         NULL AS StudentId, 'Total' AS StudentName, NULL AS FatherName, NULL AS StudentMobileNo, NULL AS Class, NULL AS Section,
-         NULL AS RollNo, NULL AS StaffId, NULL AS StaffName, NULL AS StaffMobileNo, SUM(l.TotalItem) AS TotalItem,
+  SELECT CAST(NULL AS SIGNED) AS ItemSaleMasterId, CAST(NULL AS SIGNED) AS BillNo, CAST(NULL AS CHAR) AS BillDate,
+         CAST(NULL AS CHAR) AS BranchName, CAST(NULL AS CHAR) AS Address, CAST(NULL AS CHAR) AS Mobile, CAST(NULL AS SIGNED) AS StudentId,
+         'Total' AS StudentName, CAST(NULL AS CHAR) AS FatherName, CAST(NULL AS CHAR) AS StudentMobileNo, CAST(NULL AS CHAR) AS Class,
+         CAST(NULL AS CHAR) AS Section, CAST(NULL AS CHAR) AS RollNo, CAST(NULL AS SIGNED) AS StaffId, CAST(NULL AS CHAR) AS StaffName,
+         CAST(NULL AS CHAR) AS StaffMobileNo, SUM(l.TotalItem) AS TotalItem,
          SUM(l.TotalAmount) AS TotalAmount, SUM(l.Discount) AS Discount, SUM(l.TotalPaidAmount) AS TotalPaidAmount,
          SUM(l.RecievedAmount) AS RecievedAmount, SUM(l.Balance) AS Balance, SUM(l.Cash) AS Cash, SUM(l.Online) AS Online,
-         NULL AS PaymentMode, NULL AS BankName, NULL AS TransactionNo, NULL AS Remarks, NULL AS PreviousBalance, NULL AS ItemName
+         CAST(NULL AS CHAR) AS PaymentMode, CAST(NULL AS CHAR) AS BankName, CAST(NULL AS CHAR) AS TransactionNo, CAST(NULL AS CHAR) AS Remarks,
+         CAST(NULL AS DECIMAL(12,2)) AS PreviousBalance, CAST(NULL AS CHAR) AS ItemName
     FROM tmpBillList l HAVING COUNT(*) > 0;
   SELECT x.* FROM (SELECT l.*, 0 AS IsTotal FROM tmpBillList l UNION ALL SELECT t.*, 1 FROM tmpBillTotal t) x
    ORDER BY x.IsTotal, x.BillNo;

@@ -358,9 +358,7 @@ namespace BusinessLayer.StockInventory.API
 
                 //Recieve Parameter
                 SpParameters objParam = new SpParameters(RdbmsType.SQL);
-                // Action is added under the name @Remarks, and @Remarks is added again below with
-                // the remark. No @Action parameter is sent.
-                objParam.Add("@Remarks", DbType.String, objPurchaseOrderBO.Action, ParameterDirection.Input);
+                objParam.Add("@Action", DbType.String, objPurchaseOrderBO.Action, ParameterDirection.Input);
                 objParam.Add("@PurchaseOrderId", DbType.Int32, PurchaseOrderId, ParameterDirection.Input);
                 objParam.Add("@Remarks", DbType.String, Remark, ParameterDirection.Input);
 
