@@ -602,7 +602,7 @@ BEGIN
          IFNULL(a.BrId, s.BranchId) AS PromoteBranchId, IFNULL(a.AppAccessTypeId, 0) AS AppAccessTypeId, s.IsActive,
          CONCAT('#', REPLACE(s.StaffName, ' ', ''), s.StaffMasterId) AS HashTag, IFNULL(s.StateMasterId, 0) AS StateId,
          DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.EmailId, s.CityName AS City, IFNULL(s.CityId, 0) AS CityId, s.StateName AS State,
-         s.MobileNo1, s.MotherName, s.PanNo, s.AadharNo, a.AppAccessID
+         s.MobileNo1, s.AddressLine1, s.MotherName, s.PanNo, s.AadharNo, a.AppAccessID
     FROM dbo.StaffAppAccess a JOIN dbo.StaffDetail s ON s.StaffMasterId = a.StaffMasterId
    WHERE a.AppAccessID = vAppAccessId AND a.IsActive = 1 AND (IFNULL(vStaffId, 0) = 0 OR a.StaffMasterId = vStaffId)
      AND (IFNULL(vBranchId, 0) = 0 OR IFNULL(a.BrId, s.BranchId) = vBranchId);

@@ -395,7 +395,7 @@ namespace BusinessLayer.VALRIVEX.API
                             {
                                 StaffId = Convert.ToInt32(row1["StaffId"]),
                                 StaffName = Convert.ToString(row1["StaffName"]),
-                                MobileNo1 = Convert.ToString(row1["StaffName"]),
+                                MobileNo1 = Convert.ToString(row1["MobileNo1"]),
                                 AppAccessType = Convert.ToInt32(row1["AppAccessType"]),
                                 AppAccessId = Convert.ToInt32(row1["AppAccessId"])
 

@@ -411,7 +411,7 @@ namespace BusinessLayer.VALRIVEX.API
         /// </summary>
         public ResponseStaff AssignClassTeacher(BusinessLayer.VALRIVEX.BO.Staff objStaff)
         {
-            ResponseStaff objResponseStaff = null;
+            ResponseStaff objResponseStaff = new ResponseStaff();
             try
             {
                 System.Collections.Hashtable Setting = new System.Collections.Hashtable();

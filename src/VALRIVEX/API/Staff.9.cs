@@ -62,7 +62,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 FatherName = Convert.ToString(row["FatherName"]),
                                 MobileNo1 = Convert.ToString(row["MobileNo1"]),
                                 MotherName = Convert.ToString(row["MotherName"]),
-                                PanNo = Convert.ToString(row["MotherName"]),
+                                PanNo = Convert.ToString(row["PanNo"]),
                                 AadharNo = Convert.ToString(row["AadharNo"]),
                                 NameAndAddress = Convert.ToString(row["NameAndAddress"]),
                                 CurrentDate = Convert.ToString(row["CurrentDate"]),
