@@ -725,12 +725,18 @@ END //
 
 -- Saves one period of StaffId (new when TeacherTimeTableId is 0) with its days
 -- (TeacherDayIdList: [{DayCode, TeacherTimeTableId}]). A class section and subject already taught
--- in that period (by any timetable row) is refused with Rcode 0.
+-- in that period (by any timetable row) is refused with Rcode 0. A caller that sends only the list
+-- (TimetableSave: rows of StaffId, ClassSectionId, ClassSubjectId, PeriodId, DayCode) has the
+-- staff, period, class section and subject taken from its first row.
 CREATE OR REPLACE PROCEDURE dbo.SP_AssignPeriodToStaff(INOUT TeacherTimeTableId INT, IN TeacherDayIdList LONGTEXT, IN PeriodId INT,
   IN ClassSubjectId INT, IN ClassSectionId INT, IN StaffId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50),
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT IFNULL(TeacherTimeTableId, 0);
+  SET StaffId = IFNULL(StaffId, JSON_VALUE(TeacherDayIdList, '$[0].StaffId')),
+      PeriodId = IFNULL(PeriodId, JSON_VALUE(TeacherDayIdList, '$[0].PeriodId')),
+      ClassSubjectId = IFNULL(ClassSubjectId, JSON_VALUE(TeacherDayIdList, '$[0].ClassSubjectId')),
+      ClassSectionId = IFNULL(ClassSectionId, JSON_VALUE(TeacherDayIdList, '$[0].ClassSectionId'));
   IF EXISTS (SELECT 1 FROM dbo.TeacherTimeTable t WHERE t.PeriodId = PeriodId AND t.ClassSectionId = ClassSectionId
                AND t.ClassSubjectId = ClassSubjectId AND t.IsActive = 1 AND t.TeacherTimeTableId <> vId) THEN
     SET Rcode = 0, Rmessage = 'Same class, section and subject already assigned in this period';
