@@ -1,6 +1,5 @@
 -- Bizz: shops, offer categories, offers, advertisements and their click counts; the quiz app's
 -- menus, prize distributors and prize distribution (quiz/refer schemas).
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ParentId INT NULL;
 
 -- A parent (the app user's family) and the app logins (AppAccessId) of the parents' app.
 CREATE TABLE IF NOT EXISTS dbo.ParentMaster (

@@ -1,7 +1,22 @@
--- Tables that several modules share: branch, session, class, section, subject, student, staff, user.
+-- Tables that several modules share: branch, session, class, section, subject, student, staff, user,
+-- and any other table that more than one db/ file uses.
 CREATE TABLE IF NOT EXISTS dbo.BranchMaster (
   BranchId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchName VARCHAR(200) NOT NULL
+  BranchName VARCHAR(200) NOT NULL,
+  SchoolId INT NULL,
+  BranchCode VARCHAR(50) NULL,
+  DisplayBranchName VARCHAR(200) NULL,
+  BranchLogo VARCHAR(500) NULL,
+  AddressLine1 VARCHAR(500) NULL,
+  AddressLine2 VARCHAR(500) NULL,
+  AddressLine3 VARCHAR(500) NULL,
+  AddressLine4 VARCHAR(500) NULL,
+  MobileNo1 VARCHAR(20) NULL,
+  MobileNo2 VARCHAR(20) NULL,
+  EmailId VARCHAR(200) NULL,
+  WebsiteUrl VARCHAR(300) NULL,
+  AffiliationNo VARCHAR(100) NULL,
+  SchoolCode VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.ClassMaster (
@@ -128,6 +143,7 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMaster (
   DeActiveRemarks VARCHAR(500) NULL,
   DeactivatedBy VARCHAR(50) NULL,
   DeactivatedDateTime DATETIME NULL,
+  ParentId INT NULL,
   InsertedUserID INT NULL,
   IPAddress VARCHAR(50) NULL,
   InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
@@ -229,4 +245,135 @@ CREATE TABLE IF NOT EXISTS dbo.CityMaster (
   CityId INT AUTO_INCREMENT PRIMARY KEY,
   StateMasterId INT NULL,
   CityName VARCHAR(100) NOT NULL
+);
+
+-- Staff categories and designations (dbo.StaffMaster.StaffCategoryId, DesignationId).
+CREATE TABLE IF NOT EXISTS dbo.StaffCategoryMaster (
+  StaffCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffCategory VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.DesignationMaster (
+  DesignationId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffCategoryId INT NULL,
+  DesignationName VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Periods of a school day (timetable).
+CREATE TABLE IF NOT EXISTS dbo.PeriodMaster (
+  PeriodId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  PeriodName VARCHAR(100) NOT NULL,
+  FromTime VARCHAR(20) NULL,
+  ToTime VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- The subjects taught in a class.
+CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
+  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
+  ClassId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Staff attendance: one row a staff member and day. IsHostel marks the hostel's own register.
+CREATE TABLE IF NOT EXISTS dbo.StaffAttendance (
+  StaffAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffId INT NOT NULL,
+  AttendanceDate DATE NOT NULL,
+  IsHostel TINYINT NOT NULL DEFAULT 0,
+  Present INT NOT NULL DEFAULT 0, Absent INT NOT NULL DEFAULT 0, Holiday INT NOT NULL DEFAULT 0,
+  `Leave` INT NOT NULL DEFAULT 0, LeaveResion VARCHAR(500) NULL, GameLeave INT NOT NULL DEFAULT 0,
+  SummerVacation INT NOT NULL DEFAULT 0, Pending INT NOT NULL DEFAULT 0, OneThird INT NOT NULL DEFAULT 0,
+  ThreeFourth INT NOT NULL DEFAULT 0, OneFourth INT NOT NULL DEFAULT 0, HalfDay INT NOT NULL DEFAULT 0,
+  OnDuty INT NOT NULL DEFAULT 0,
+  InTime VARCHAR(20) NULL, InTimeRemarks VARCHAR(500) NULL, OutTime VARCHAR(20) NULL, OutTimeRemarks VARCHAR(500) NULL,
+  InTimeCreateOn DATETIME NULL, InAttendanceMode VARCHAR(20) NULL, IsBiometricStatus INT NOT NULL DEFAULT 0,
+  LeaveDayType VARCHAR(50) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
+);
+
+-- One attendance mark of a student on a day. AttendanceType: Class (daily, by class and
+-- section; also the biometric in/out marks), Period (one period / subject of a day), Bus (one
+-- bus round), Hostel, Mess (one mess slot). The SMS / notification columns hold what was sent
+-- about the mark. AttendanceTime is the time marked (the in-time of a biometric mark).
+CREATE TABLE IF NOT EXISTS ralvinex.StudentAttendance (
+  AttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  AttendanceType VARCHAR(20) NOT NULL,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  ClassId INT NULL,
+  SectionId INT NULL,
+  AttendanceDate DATE NOT NULL,
+  PeriodId INT NULL,
+  SubjectId INT NULL,
+  RoundId INT NULL,
+  BuildingId INT NULL,
+  BlockId INT NULL,
+  MessId INT NULL,
+  MessSlotId INT NULL,
+  Persent INT NOT NULL DEFAULT 0,
+  Absent INT NOT NULL DEFAULT 0,
+  Holiday INT NOT NULL DEFAULT 0,
+  `Leave` INT NOT NULL DEFAULT 0,
+  LeaveResion VARCHAR(500) NULL,
+  GameLeave INT NOT NULL DEFAULT 0,
+  SummerVacation INT NOT NULL DEFAULT 0,
+  Pending INT NOT NULL DEFAULT 0,
+  LateCommer INT NOT NULL DEFAULT 0,
+  AttendanceTime VARCHAR(20) NULL,
+  OutTime VARCHAR(20) NULL,
+  IsBioMetricAttendance INT NOT NULL DEFAULT 0,
+  Message TEXT NULL,
+  SentMessageTemplate TEXT NULL,
+  Title VARCHAR(500) NULL,
+  SMSResponse TEXT NULL,
+  SentSMS VARCHAR(20) NULL,
+  SentNotification VARCHAR(20) NULL,
+  NotificationResponse TEXT NULL,
+  MobileNo VARCHAR(20) NULL,
+  SentBy VARCHAR(50) NULL,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (StudentId, AttendanceDate)
+);
+
+-- Optional fee heads assigned to a student for a month.
+CREATE TABLE IF NOT EXISTS fee.StudentOptionalFee (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  FeeId INT NOT NULL,
+  MonthValue INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UNIQUE KEY (StudentId, FeeId, MonthValue)
+);
+
+-- The model salary sheet: one row a staff member a month of a session.
+CREATE TABLE IF NOT EXISTS salary.ModelStaffSalary (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  Session VARCHAR(20) NOT NULL,
+  MonthId INT NOT NULL,
+  StaffId INT NOT NULL,
+  PFNo VARCHAR(50) NULL, ESINo VARCHAR(50) NULL, PAN VARCHAR(20) NULL, UAN VARCHAR(50) NULL,
+  NameOfEmployee VARCHAR(200) NULL, EmpId INT NULL, LOP DECIMAL(6,2) NOT NULL DEFAULT 0,
+  Rate DECIMAL(12,2) NOT NULL DEFAULT 0, Period DECIMAL(6,2) NOT NULL DEFAULT 0,
+  BasicPay DECIMAL(12,2) NOT NULL DEFAULT 0, GradePay DECIMAL(12,2) NOT NULL DEFAULT 0,
+  DA DECIMAL(12,2) NOT NULL DEFAULT 0, HRA DECIMAL(12,2) NOT NULL DEFAULT 0,
+  MedicalAll DECIMAL(12,2) NOT NULL DEFAULT 0, GrossSalary DECIMAL(12,2) NOT NULL DEFAULT 0,
+  ProvidentFund DECIMAL(12,2) NOT NULL DEFAULT 0, ESI DECIMAL(12,2) NOT NULL DEFAULT 0,
+  PFRull DECIMAL(12,2) NOT NULL DEFAULT 0, Advance DECIMAL(12,2) NOT NULL DEFAULT 0,
+  IncomeTax DECIMAL(12,2) NOT NULL DEFAULT 0, OtherAllownce DECIMAL(12,2) NOT NULL DEFAULT 0,
+  CoronaFund DECIMAL(12,2) NOT NULL DEFAULT 0, TotalDeduction DECIMAL(12,2) NOT NULL DEFAULT 0,
+  NetSalary DECIMAL(12,2) NOT NULL DEFAULT 0, Remarks VARCHAR(500) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
 );

@@ -5,21 +5,9 @@
 
 -- Columns the fee set-up needs on the shared tables.
 ALTER TABLE dbo.BranchMaster
-  ADD COLUMN IF NOT EXISTS SchoolId INT NULL,
-  ADD COLUMN IF NOT EXISTS BranchCode VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine4 VARCHAR(500) NULL,
   ADD COLUMN IF NOT EXISTS DisplayChallan VARCHAR(50) NULL;
 
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS AdmissionNumber VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS RollNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Acid INT NULL,
-  ADD COLUMN IF NOT EXISTS ParentId INT NULL,
-  ADD COLUMN IF NOT EXISTS FeeGroupId INT NULL,
   ADD COLUMN IF NOT EXISTS RouteId INT NULL,
   ADD COLUMN IF NOT EXISTS ImportantRemarks VARCHAR(1000) NULL;
 
@@ -131,19 +119,6 @@ CREATE TABLE IF NOT EXISTS fee.StudentMonthConcession (
   FixAmount INT NOT NULL DEFAULT 0,
   cidOther INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Optional fee heads assigned to a student for a month.
-CREATE TABLE IF NOT EXISTS fee.StudentOptionalFee (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  FeeId INT NOT NULL,
-  MonthValue INT NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UNIQUE KEY (StudentId, FeeId, MonthValue)
 );
 
 -- Late-fee fines: an amount for days FineStartDay..FineEndDay of a month; and how fines apply.
@@ -1254,7 +1229,7 @@ BEGIN
       SET vId = LAST_INSERT_ID(), Rmessage = 'Challan saved successfully';
     END IF;
   END IF;
-  SELECT b.BranchLogo, b.BranchName, b.AddressLine AS addressline, b.DisplayChallan, b.AddressLine4, o.Name, o.Id, o.Category,
+  SELECT b.BranchLogo, b.BranchName, b.AddressLine1 AS addressline, b.DisplayChallan, b.AddressLine4, o.Name, o.Id, o.Category,
          o.Narration, o.BranchId, o.ChallanDate, o.PaidDate, o.ValidUpto, o.Contact, o.Amount, o.Address, o.Bank, o.PaymentMode,
          o.ChequeDDNo, o.TransactionId, o.LateFine, o.Remarks, o.PaidStatus
     FROM dbo.OtherChallan o JOIN dbo.BranchMaster b ON b.BranchId = o.BranchId

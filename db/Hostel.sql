@@ -1,23 +1,9 @@
 -- Hostel: buildings, blocks, floors, rooms, bed categories, beds, bed assignment, leaving,
 -- entry in/out, staff room assignment, gate-pass out list and dashboard counts.
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS GenderId INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS AdmissionNumber VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS RollNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS HostelNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS StudentImage VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS FatherImage VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS MotherImage VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian1Name VARCHAR(200) NULL,
   ADD COLUMN IF NOT EXISTS Guardian2Name VARCHAR(200) NULL,
   ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS GuardianImage1 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS GuardianImage2 VARCHAR(500) NULL;
+  ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
 
 CREATE TABLE IF NOT EXISTS hostel.BuildingMaster (
   BuildingId INT AUTO_INCREMENT PRIMARY KEY,
@@ -129,15 +115,6 @@ CREATE TABLE IF NOT EXISTS hostel.StaffRoomAssignment (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- A hostel staff member's attendance status on a day (read by the dashboard).
-CREATE TABLE IF NOT EXISTS hostel.StaffEntry (
-  EntryId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StaffId INT NOT NULL,
-  EntryStatus VARCHAR(50) NOT NULL,
-  EntryDate DATE NOT NULL
-);
-
 -- Gate passes (GATEPASS module's appointment table; the hostel reads the students who are out).
 CREATE TABLE IF NOT EXISTS gatepass.tblAppointment (
   AppointmentID INT AUTO_INCREMENT PRIMARY KEY,
@@ -170,7 +147,7 @@ CREATE OR REPLACE VIEW hostel.StudentInfo AS
 SELECT s.StudentMasterId, s.StudentName, s.BranchId, s.ClassId, c.ClassName AS ClassMasterName, s.SectionId,
        sec.SectionName, s.GenderId, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS Gender,
        s.AdmissionNumber, s.RollNo, s.HostelNo, s.FatherName, s.MotherName, s.MobileNo1, s.MobileNo2,
-       s.StudentImage, s.FatherImage, s.MotherImage, s.Guardian1Name, s.Guardian2Name, s.Guardian1Mobile,
+       s.ImagePath AS StudentImage, s.FatherImage, s.MotherImage, s.Guardian1Name, s.Guardian2Name, s.Guardian1Mobile,
        s.Guardian2Mobile, s.GuardianImage1, s.GuardianImage2, br.BranchName AS DisplayBranchName
   FROM dbo.StudentMaster s
   LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
@@ -753,8 +730,8 @@ END //
 
 -- Today's hostel counts of BranchId: students with a bed and today's entries by status
 -- (IN/Present, OUT/Absent, Leave, GameLeave; not marked = the rest); staff who look after rooms
--- (TotalTeacher) and staff marked today in hostel.StaffEntry by the same statuses plus
--- SummerVacation and Holiday.
+-- (TotalTeacher) and those staff marked today on the hostel register (dbo.StaffAttendance,
+-- IsHostel 1) by the same statuses plus SummerVacation and Holiday.
 CREATE OR REPLACE PROCEDURE dbo.HostelDashboard(IN BranchId INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vStudents, vPresent, vAbsent, vLeave, vGame, vStaff INT DEFAULT 0;
@@ -770,13 +747,12 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT vStudents AS TotalStudent, vAbsent AS TotalAbsent, vPresent AS TotalPresent, vLeave AS TotalLeave, vGame AS GameLeave,
          vStudents - vPresent - vAbsent - vLeave - vGame AS TotalStudentNotMark, vStaff AS TotalTeacher,
-         IFNULL(SUM(se.EntryStatus IN ('OUT', 'Absent')), 0) AS StaffTotalAbsent,
-         IFNULL(SUM(se.EntryStatus IN ('IN', 'Present')), 0) AS StaffTotalPresent,
-         IFNULL(SUM(se.EntryStatus = 'Leave'), 0) AS StaffTotalLeave, IFNULL(SUM(se.EntryStatus = 'GameLeave'), 0) AS StaffGameLeave,
-         IFNULL(SUM(se.EntryStatus = 'SummerVacation'), 0) AS StaffSummerVacation, IFNULL(SUM(se.EntryStatus = 'Holiday'), 0) AS StaffHoliday,
+         IFNULL(SUM(se.Absent), 0) AS StaffTotalAbsent, IFNULL(SUM(se.Present), 0) AS StaffTotalPresent,
+         IFNULL(SUM(se.`Leave`), 0) AS StaffTotalLeave, IFNULL(SUM(se.GameLeave), 0) AS StaffGameLeave,
+         IFNULL(SUM(se.SummerVacation), 0) AS StaffSummerVacation, IFNULL(SUM(se.Holiday), 0) AS StaffHoliday,
          vStaff - COUNT(se.StaffId) AS StaffNotMark
     FROM (SELECT DISTINCT sr.StaffId FROM hostel.StaffRoomAssignment sr WHERE sr.BranchId = BranchId AND sr.IsActive = 1) t
-    LEFT JOIN hostel.StaffEntry se ON se.StaffId = t.StaffId AND se.EntryDate = CURDATE();
+    LEFT JOIN dbo.StaffAttendance se ON se.StaffId = t.StaffId AND se.IsHostel = 1 AND se.AttendanceDate = CURDATE();
 END //
 
 -- Action: BUILDING counts, for each building of BranchId (only BuildingId when given), its blocks,

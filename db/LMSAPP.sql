@@ -1,8 +1,4 @@
 -- LMSAPP: the library (books, issue/return, fines, racks, floors, periodicals) and the app-menu assignment.
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS Designation VARCHAR(100) NULL;
 
 -- Lookups: book status (as LMSEnum.BookStatus), issue type, issue action, fine type.
 CREATE TABLE IF NOT EXISTS library.BookStatus (Value INT PRIMARY KEY, Name VARCHAR(50) NOT NULL);
@@ -103,12 +99,13 @@ CREATE OR REPLACE VIEW library.vBookHolder AS
 SELECT v.*, st.AdmissionNumber AS AdmissionNo, IFNULL(st.StudentMasterId, 0) AS StudentID, c.ClassName AS StudentClass, st.StudentName,
        st.AdmissionNumber AS EnrollmentNo, IFNULL(i.ActionTypeID, 0) AS ActionTypeID, IFNULL(i.ActionDate, '1900-01-01') AS IssueDate,
        DATE_FORMAT(i.DueDate, '%Y-%m-%d') AS DueDate, IFNULL(sf.StaffMasterId, 0) AS staffid, sf.StaffName,
-       sf.Designation AS DesignationName, a.ActionName, t.Name AS ActionTypeName, i.IDNum AS IssueID
+       dg.DesignationName, a.ActionName, t.Name AS ActionTypeName, i.IDNum AS IssueID
   FROM library.vBook v
   LEFT JOIN library.BookIssueReturn i ON i.BookID = v.BookID AND i.ActionID = 1 AND i.IsClosed = 0 AND i.IsActive = 1
   LEFT JOIN dbo.StudentMaster st ON st.StudentMasterId = i.StudentID AND i.StudentID > 0
   LEFT JOIN dbo.ClassMaster c ON c.ClassId = st.ClassId
   LEFT JOIN dbo.StaffMaster sf ON sf.StaffMasterId = i.StaffID AND i.StaffID > 0
+  LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = sf.DesignationId
   LEFT JOIN library.BookAction a ON a.ActionID = i.ActionID
   LEFT JOIN library.BookIssueType t ON t.Value = i.ActionTypeID;
 
@@ -119,7 +116,7 @@ SELECT r.IDNum AS BookIssueReturnID, r.IDNum, r.BookID, r.StudentID, r.StaffID A
        r.ActionTypeID, r.IsActive, r.CreatedOn, r.CreatedBy, b.Title AS BookName, b.UniqueBarcodeNo AS BookISBN, b.UniqueBarcodeNo,
        b.AccessionNumber, b.AccessionNo, b.Subject AS BookSubject, bc.ClassName AS BookClass, st.StudentName, st.AdmissionNumber AS AdmissionNo,
        st.AdmissionNumber, st.FatherName, st.MotherName, st.MobileNo1, IFNULL(st.ClassId, 0) AS ClassId,
-       IFNULL(st.SectionId, 0) AS SectionId, c.ClassName, sf.StaffName, sf.Designation AS StaffDesignation, a.ActionName,
+       IFNULL(st.SectionId, 0) AS SectionId, c.ClassName, sf.StaffName, dg.DesignationName AS StaffDesignation, a.ActionName,
        t.Name AS ActionTypeName, t.Name AS BookIssueType, DATE_FORMAT(r.DueDate, '%Y-%m-%d') AS DueDate, r.DueDate AS DueDay,
        CASE WHEN r.ActionID <> 1 THEN a.ActionName WHEN r.IsClosed = 1 THEN 'Returned'
             WHEN r.DueDate < CURDATE() THEN 'Overdue' ELSE 'Within due date' END AS DueDateStatus,
@@ -133,6 +130,7 @@ SELECT r.IDNum AS BookIssueReturnID, r.IDNum, r.BookID, r.StudentID, r.StaffID A
   LEFT JOIN dbo.StudentMaster st ON st.StudentMasterId = r.StudentID AND r.StudentID > 0
   LEFT JOIN dbo.ClassMaster c ON c.ClassId = st.ClassId
   LEFT JOIN dbo.StaffMaster sf ON sf.StaffMasterId = r.StaffID AND r.StaffID > 0
+  LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = sf.DesignationId
   LEFT JOIN library.BookAction a ON a.ActionID = r.ActionID
   LEFT JOIN library.BookIssueType t ON t.Value = r.ActionTypeID;
 

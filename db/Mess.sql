@@ -1,17 +1,6 @@
 -- Mess: messes, slots, categories, units, items, recipes, roles, documents, guests, menus,
 -- vendors, orders, purchase bills (the store), kitchen stock, students and staff of a mess,
 -- mess attendance, dashboard and diet cost.
-ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS GenderId INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS DOB DATE NULL,
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.StaffMaster
-  ADD COLUMN IF NOT EXISTS GenderId INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS DOB DATE NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS Address VARCHAR(500) NULL;
 
 CREATE TABLE IF NOT EXISTS mess.MessMaster (
   MessId INT AUTO_INCREMENT PRIMARY KEY, BranchId INT NOT NULL, MessName VARCHAR(200) NOT NULL,
@@ -781,7 +770,7 @@ BEGIN
   END IF;
   SELECT o.OrderNo AS Id, o.VendorId AS FirmId, v.VendorName, v.OwnerName, v.MobileNo, v.State, v.State AS StateName, v.City,
          v.City AS CityName, v.RegistrationNo, o.BranchId, b.BranchName, mess.StatusText(o.IsActive) AS IsActive, v.MailId, v.Address,
-         b.Address AS AddressLine1, DATE_FORMAT(o.OrderRecieveDate, '%d-%m-%Y') AS OrderRecieveDate,
+         b.AddressLine1, DATE_FORMAT(o.OrderRecieveDate, '%d-%m-%Y') AS OrderRecieveDate,
          DATE_FORMAT(o.EstimateRecieveDate, '%d-%m-%Y') AS EstimateRecieveDate, DATE_FORMAT(o.OrderDate, '%d-%m-%Y') AS OrderDate,
          o.OrderNo, o.TotalAmount, o.OrderCompleteStatus
     FROM mess.OrderMaster o
@@ -1039,7 +1028,7 @@ CREATE OR REPLACE PROCEDURE mess.GetMessStaffs(IN BranchId INT, IN MessId INT, I
 BEGIN
   SET Rcode = IF(Action IN ('GET', 'GETDEACTIVE'), 1, 0), Rmessage = IF(Action IN ('GET', 'GETDEACTIVE'), 'Success', 'Unknown action');
   SELECT sm.StaffMessId, sm.BranchId, b.BranchName, sm.StaffId, s.StaffName, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
-         s.GenderId AS Gender, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS GenderName, sm.MessId, m.MessName,
+         IFNULL(s.GenderId, 0) AS Gender, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS GenderName, sm.MessId, m.MessName,
          s.MobileNo1, mess.StatusText(sm.IsActive) AS IsActive, DATE_FORMAT(sm.IssueDate, '%d-%m-%Y') AS IssueDate
     FROM mess.StaffMess sm
     JOIN dbo.StaffMaster s ON s.StaffMasterId = sm.StaffId

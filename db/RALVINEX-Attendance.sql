@@ -2,83 +2,14 @@
 -- notification write-back, the not-marked and absence reports, PTM attendance, the leave report,
 -- student temperatures, fee SMS and notification reports.
 
--- What the attendance lists show of a student and a branch.
+-- What the attendance lists show of a student.
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS RollNo INT NULL,
-  ADD COLUMN IF NOT EXISTS AdmissionNumber VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS EnrollmentNo VARCHAR(50) NULL,
   ADD COLUMN IF NOT EXISTS UsedApp VARCHAR(10) NULL,
-  ADD COLUMN IF NOT EXISTS UsedSMS VARCHAR(10) NULL,
-  ADD COLUMN IF NOT EXISTS Gender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS GenderId INT NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
+  ADD COLUMN IF NOT EXISTS UsedSMS VARCHAR(10) NULL;
 
-ALTER TABLE dbo.BranchMaster
-  ADD COLUMN IF NOT EXISTS SchoolId INT NULL,
-  ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS BranchAddressLine1 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS BranchAddressLine2 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS BranchAddressLine3 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS BranchAddressLine4 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS BranchContactNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-
--- One attendance mark of a student on a day. AttendanceType: Class (daily, by class and
--- section), Period (one period / subject of a day), Bus (one bus round), Hostel, Mess (one mess
--- slot). The SMS / notification columns hold what was sent about the mark.
-CREATE TABLE IF NOT EXISTS ralvinex.StudentAttendance (
-  AttendanceId INT AUTO_INCREMENT PRIMARY KEY,
-  AttendanceType VARCHAR(20) NOT NULL,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  ClassId INT NULL,
-  SectionId INT NULL,
-  AttendanceDate DATE NOT NULL,
-  PeriodId INT NULL,
-  SubjectId INT NULL,
-  RoundId INT NULL,
-  BuildingId INT NULL,
-  BlockId INT NULL,
-  MessId INT NULL,
-  MessSlotId INT NULL,
-  Persent INT NOT NULL DEFAULT 0,
-  Absent INT NOT NULL DEFAULT 0,
-  Holiday INT NOT NULL DEFAULT 0,
-  `Leave` INT NOT NULL DEFAULT 0,
-  LeaveResion VARCHAR(500) NULL,
-  GameLeave INT NOT NULL DEFAULT 0,
-  SummerVacation INT NOT NULL DEFAULT 0,
-  Pending INT NOT NULL DEFAULT 0,
-  LateCommer INT NOT NULL DEFAULT 0,
-  AttendanceTime VARCHAR(20) NULL,
-  Message TEXT NULL,
-  SentMessageTemplate TEXT NULL,
-  Title VARCHAR(500) NULL,
-  SMSResponse TEXT NULL,
-  SentSMS VARCHAR(20) NULL,
-  SentNotification VARCHAR(20) NULL,
-  NotificationResponse TEXT NULL,
-  MobileNo VARCHAR(20) NULL,
-  SentBy VARCHAR(50) NULL,
-  CreatedBy INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  KEY (StudentId, AttendanceDate)
-);
-
--- Periods of a school day (timetable).
-CREATE TABLE IF NOT EXISTS dbo.PeriodMaster (
-  PeriodId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  PeriodName VARCHAR(100) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- The marks are ralvinex.StudentAttendance and the periods dbo.PeriodMaster (Common.sql); the
+-- hostellers are those with a bed (hostel.AssignBed, db/Hostel.sql), the mess members those of
+-- mess.StudentMess, in the slots of mess.MessSlot (db/Mess.sql).
 
 -- Bus terminals (stops) and the round and terminal each student rides.
 CREATE TABLE IF NOT EXISTS transport.TerminalMaster (
@@ -91,47 +22,6 @@ CREATE TABLE IF NOT EXISTS transport.StudentTransport (
   StudentId INT NOT NULL,
   RoundId INT NOT NULL,
   TerminalId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-
--- Hostel buildings, blocks and the room of each hosteller (StaffId: the warden).
-CREATE TABLE IF NOT EXISTS hostel.BuildingMaster (
-  BuildingId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  BuildingName VARCHAR(200) NOT NULL,
-  HostelName VARCHAR(200) NULL
-);
-CREATE TABLE IF NOT EXISTS hostel.BlockMaster (
-  BlockId INT AUTO_INCREMENT PRIMARY KEY,
-  BuildingId INT NOT NULL,
-  BlockName VARCHAR(200) NOT NULL
-);
-CREATE TABLE IF NOT EXISTS hostel.StudentHostel (
-  StudentHostelId INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  BuildingId INT NOT NULL,
-  BlockId INT NULL,
-  HostelNo VARCHAR(50) NULL,
-  StaffId INT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-
--- Messes, their meal slots and the mess / slot of each student.
-CREATE TABLE IF NOT EXISTS mess.MessMaster (
-  MessId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  MessName VARCHAR(200) NOT NULL
-);
-CREATE TABLE IF NOT EXISTS mess.MessSlotMaster (
-  MessSlotId INT AUTO_INCREMENT PRIMARY KEY,
-  MessId INT NOT NULL,
-  MessSlotName VARCHAR(200) NOT NULL
-);
-CREATE TABLE IF NOT EXISTS mess.StudentMess (
-  StudentMessId INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  MessId INT NOT NULL,
-  MessSlotId INT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
@@ -238,8 +128,9 @@ DELIMITER //
 -- Mode: day (every student of the list with the marks of FromDate), pending (the students of the
 -- list with no mark on FromDate), range (each mark between FromDate and ToDate).
 -- Students: BranchId, ClassId when > 0, the sections of SectionList (JSON rows of SectionId) or
--- SectionId when > 0; Bus: those who ride RoundId; Hostel: the hostellers (of BuildingId, BlockId,
--- StaffId's rooms when > 0); Mess: the members (of MessId, MessSlotId when > 0).
+-- SectionId when > 0; Bus: those who ride RoundId; Hostel: the hostellers (with a bed; of
+-- BuildingId, BlockId, StaffId's rooms when > 0); Mess: the members (of MessId when > 0), one row
+-- a slot of their mess (MessSlotId only, when > 0).
 CREATE OR REPLACE PROCEDURE ralvinex.AttendanceList(
   IN pKind VARCHAR(20), IN pMode VARCHAR(10), IN pBranchId INT, IN pClassId INT, IN pSectionId INT,
   IN pSectionList LONGTEXT, IN pFromDate DATE, IN pToDate DATE, IN pPeriodId INT, IN pSubjectId INT,
@@ -251,7 +142,8 @@ BEGIN
   SELECT s.StudentMasterId AS StudentId, s.StudentName, s.ImagePath, s.FatherName, c.ClassName,
          s.ClassId AS classId, sec.SectionName, s.SectionId, s.MobileNo1, s.MobileNo2, s.UsedApp, s.UsedSMS,
          s.UsedApp AS PTCSMS, s.UsedApp AS RALVINEX, IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber,
-         s.EnrollmentNo, s.Gender, IFNULL(s.GenderId, 0) AS GenderId, sh.HostelNo,
+         s.EnrollmentNo, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' WHEN 3 THEN 'Other' END AS Gender,
+         IFNULL(s.GenderId, 0) AS GenderId, s.HostelNo,
          IFNULL(a.SentSMS, '') AS SentSMS, a.SMSResponse, a.SentMessageTemplate, a.SentNotification,
          a.NotificationResponse, a.Message, a.Title, a.SentBy,
          IFNULL(a.Absent, 0) AS Absent, IFNULL(a.Persent, 0) AS Persent, IFNULL(a.Persent, 0) AS Present,
@@ -263,8 +155,8 @@ BEGIN
          IFNULL(a.PeriodId, NULLIF(pPeriodId, 0)) AS PeriodId, IFNULL(a.SubjectId, NULLIF(pSubjectId, 0)) AS SubjectId,
          p.PeriodName, sub.SubjectName, a.AttendanceTime AS `Time`,
          IFNULL(st.RoundId, 0) AS RoundId, IFNULL(st.TerminalId, 0) AS TerminalId, t.TerminalName,
-         IFNULL(sh.BuildingId, 0) AS BuildingId, bd.BuildingName, bd.HostelName, IFNULL(sh.BlockId, 0) AS BlockId, bk.BlockName,
-         IFNULL(sm.StudentMessId, 0) AS StudentMessId, IFNULL(sm.MessId, 0) AS MessId, mm.MessName, IFNULL(sm.MessSlotId, 0) AS MessSlotId, ms.MessSlotName,
+         IFNULL(bl.BuildingId, 0) AS BuildingId, bl.BuildingName, bl.BuildingName AS HostelName, IFNULL(bl.BlockId, 0) AS BlockId, bl.BlockName,
+         IFNULL(sm.StudentMessId, 0) AS StudentMessId, IFNULL(sm.MessId, 0) AS MessId, mm.MessName, IFNULL(ms.MessSlotId, 0) AS MessSlotId, ms.MessSlotName,
          CASE WHEN a.AttendanceId IS NULL THEN '' WHEN a.Persent = 1 THEN 'Present' WHEN a.Absent = 1 THEN 'Absent'
               WHEN a.`Leave` = 1 THEN 'Leave' ELSE '' END AS Attendance
     FROM dbo.StudentMaster s
@@ -272,18 +164,17 @@ BEGIN
     LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
     LEFT JOIN transport.StudentTransport st ON pKind = 'Bus' AND st.StudentId = s.StudentMasterId AND st.RoundId = pRoundId AND st.IsActive = 1
     LEFT JOIN transport.TerminalMaster t ON t.TerminalId = st.TerminalId
-    LEFT JOIN hostel.StudentHostel sh ON sh.StudentId = s.StudentMasterId AND sh.IsActive = 1
-    LEFT JOIN hostel.BuildingMaster bd ON bd.BuildingId = sh.BuildingId
-    LEFT JOIN hostel.BlockMaster bk ON bk.BlockId = sh.BlockId
+    LEFT JOIN hostel.AssignBed ab ON ab.StudentId = s.StudentMasterId AND ab.IsActive = 1
+    LEFT JOIN hostel.BedLocation bl ON bl.BedId = ab.BedId
     LEFT JOIN mess.StudentMess sm ON pKind = 'Mess' AND sm.StudentId = s.StudentMasterId AND sm.IsActive = 1
-         AND (IFNULL(pMessId, 0) = 0 OR sm.MessId = pMessId) AND (IFNULL(pMessSlotId, 0) = 0 OR sm.MessSlotId = pMessSlotId)
+         AND (IFNULL(pMessId, 0) = 0 OR sm.MessId = pMessId)
     LEFT JOIN mess.MessMaster mm ON mm.MessId = sm.MessId
-    LEFT JOIN mess.MessSlotMaster ms ON ms.MessSlotId = sm.MessSlotId
+    LEFT JOIN mess.MessSlot ms ON ms.MessId = sm.MessId AND ms.IsActive = 1 AND (IFNULL(pMessSlotId, 0) = 0 OR ms.MessSlotId = pMessSlotId)
     LEFT JOIN ralvinex.StudentAttendance a ON a.StudentId = s.StudentMasterId AND a.AttendanceType = pKind
          AND a.AttendanceDate BETWEEN vFrom AND IF(pMode = 'range', vTo, vFrom)
          AND (pKind <> 'Period' OR IFNULL(pPeriodId, 0) = 0 OR a.PeriodId = pPeriodId)
          AND (pKind <> 'Bus' OR a.RoundId = pRoundId)
-         AND (pKind <> 'Mess' OR a.MessSlotId <=> sm.MessSlotId)
+         AND (pKind <> 'Mess' OR a.MessSlotId <=> ms.MessSlotId)
     LEFT JOIN dbo.PeriodMaster p ON p.PeriodId = IFNULL(a.PeriodId, NULLIF(pPeriodId, 0))
     LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = IFNULL(a.SubjectId, NULLIF(pSubjectId, 0))
    WHERE s.BranchId = pBranchId AND s.IsActive = 1
@@ -291,9 +182,11 @@ BEGIN
      AND (CASE WHEN vSections > 0 THEN s.SectionId IN (SELECT j.SectionId FROM JSON_TABLE(pSectionList, '$[*]' COLUMNS (SectionId INT PATH '$.SectionId')) j)
                WHEN IFNULL(pSectionId, 0) > 0 THEN s.SectionId = pSectionId ELSE 1 END)
      AND (pKind <> 'Bus' OR st.StudentTransportId IS NOT NULL)
-     AND (pKind <> 'Hostel' OR (sh.StudentHostelId IS NOT NULL AND (IFNULL(pBuildingId, 0) = 0 OR sh.BuildingId = pBuildingId)
-          AND (IFNULL(pBlockId, 0) = 0 OR sh.BlockId = pBlockId) AND (IFNULL(pStaffId, 0) = 0 OR sh.StaffId = pStaffId)))
-     AND (pKind <> 'Mess' OR sm.StudentMessId IS NOT NULL)
+     AND (pKind <> 'Hostel' OR (ab.AssignedId IS NOT NULL AND (IFNULL(pBuildingId, 0) = 0 OR bl.BuildingId = pBuildingId)
+          AND (IFNULL(pBlockId, 0) = 0 OR bl.BlockId = pBlockId)
+          AND (IFNULL(pStaffId, 0) = 0 OR EXISTS (SELECT 1 FROM hostel.StaffRoomAssignment sr
+                 WHERE sr.RoomId = bl.RoomId AND sr.StaffId = pStaffId AND sr.IsActive = 1))))
+     AND (pKind <> 'Mess' OR ms.MessSlotId IS NOT NULL)
      AND (pMode <> 'pending' OR a.AttendanceId IS NULL)
      AND (pMode <> 'range' OR a.AttendanceId IS NOT NULL)
    ORDER BY s.ClassId, s.SectionId, IFNULL(s.RollNo, 0), s.StudentMasterId, a.AttendanceDate;
@@ -637,8 +530,8 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Absent students';
   SELECT s.StudentMasterId AS StudentId, s.StudentName, s.FatherName, c.ClassName, sec.SectionName, s.MobileNo1,
          s.AdmissionNumber, s.AddressLine1, s.AddressLine2, b.BranchName, IFNULL(s.RollNo, 0) AS RollNo,
-         b.DisplayBranchName, b.BranchAddressLine1, b.BranchAddressLine2, b.BranchAddressLine3, b.BranchAddressLine4,
-         b.BranchContactNo, b.BranchLogo, s.EmailId, COUNT(*) AS IsAbsent,
+         b.DisplayBranchName, b.AddressLine1 AS BranchAddressLine1, b.AddressLine2 AS BranchAddressLine2,
+         b.AddressLine3 AS BranchAddressLine3, b.AddressLine4 AS BranchAddressLine4, b.MobileNo1 AS BranchContactNo, b.BranchLogo, s.EmailId, COUNT(*) AS IsAbsent,
          DATE_FORMAT(vFrom, '%d-%m-%Y') AS FromDate, DATE_FORMAT(vTo, '%d-%m-%Y') AS ToDate,
          DATE_FORMAT(CURDATE(), '%d-%m-%Y') AS TodayDate
     FROM ralvinex.StudentAttendance a

@@ -1,30 +1,6 @@
 -- Salary: earning/deduction allowances, a staff member's monthly allowances and paid salary,
 -- the model salary sheet (one row a staff member a month) and the reports, slips and tax forms
 -- computed from it, the staff's tax declarations (HRA, 80C, 80E, ...), contract renewals.
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS HusbandName VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS DOB DATE NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(300) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(300) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS DesignationName VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS StaffType VARCHAR(50) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS PanNo VARCHAR(20) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS Qualification VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS StaffCode VARCHAR(50) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS BankDetail VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(300) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(300) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine3 VARCHAR(300) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine4 VARCHAR(300) NULL;
 
 -- Earning (AllowanceType 'EARNING') and deduction ('DEDUCTION') allowances of a branch.
 CREATE TABLE IF NOT EXISTS salary.Allowances (
@@ -87,27 +63,6 @@ CREATE TABLE IF NOT EXISTS salary.StaffSalaryPaid (
   IpAddress VARCHAR(50) NULL
 );
 
--- The model salary sheet: one row a staff member a month of a session.
-CREATE TABLE IF NOT EXISTS salary.ModelStaffSalary (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  Session VARCHAR(20) NOT NULL,
-  MonthId INT NOT NULL,
-  StaffId INT NOT NULL,
-  PFNo VARCHAR(50) NULL, ESINo VARCHAR(50) NULL, PAN VARCHAR(20) NULL, UAN VARCHAR(50) NULL,
-  NameOfEmployee VARCHAR(200) NULL, EmpId INT NULL, LOP DECIMAL(6,2) NOT NULL DEFAULT 0,
-  Rate DECIMAL(12,2) NOT NULL DEFAULT 0, Period DECIMAL(6,2) NOT NULL DEFAULT 0,
-  BasicPay DECIMAL(12,2) NOT NULL DEFAULT 0, GradePay DECIMAL(12,2) NOT NULL DEFAULT 0,
-  DA DECIMAL(12,2) NOT NULL DEFAULT 0, HRA DECIMAL(12,2) NOT NULL DEFAULT 0,
-  MedicalAll DECIMAL(12,2) NOT NULL DEFAULT 0, GrossSalary DECIMAL(12,2) NOT NULL DEFAULT 0,
-  ProvidentFund DECIMAL(12,2) NOT NULL DEFAULT 0, ESI DECIMAL(12,2) NOT NULL DEFAULT 0,
-  PFRull DECIMAL(12,2) NOT NULL DEFAULT 0, Advance DECIMAL(12,2) NOT NULL DEFAULT 0,
-  IncomeTax DECIMAL(12,2) NOT NULL DEFAULT 0, OtherAllownce DECIMAL(12,2) NOT NULL DEFAULT 0,
-  CoronaFund DECIMAL(12,2) NOT NULL DEFAULT 0, TotalDeduction DECIMAL(12,2) NOT NULL DEFAULT 0,
-  NetSalary DECIMAL(12,2) NOT NULL DEFAULT 0, Remarks VARCHAR(500) NULL,
-  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
-);
-
 -- A staff member's standing salary entry (what the salary entry screen starts from).
 CREATE TABLE IF NOT EXISTS salary.StaffSalaryEntry (
   StaffId INT PRIMARY KEY,
@@ -131,15 +86,6 @@ CREATE TABLE IF NOT EXISTS dbo.StaffContractRenewal (
   CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAdress VARCHAR(50) NULL
 );
 
--- Optional fees assigned to students month by month.
-CREATE TABLE IF NOT EXISTS valbefen.OptionalFeeStudent (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  FeeId INT NOT NULL,
-  MonthId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
 CREATE TABLE IF NOT EXISTS dbo.HRAMaster (
   HRAMasterId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -424,11 +370,11 @@ CREATE OR REPLACE VIEW salary.SalaryRow AS
 -- A staff member's slip header: staff, branch and the latest PF number, UAN and PAN.
 CREATE OR REPLACE VIEW salary.SlipHeader AS
   SELECT s.StaffMasterId AS StaffId, s.StaffName, b.BranchLogo, b.EmailId, b.AddressLine1, b.MobileNo1, b.BranchName,
-         b.AffiliationNo, s.DesignationName AS Designation, s.BranchId,
+         b.AffiliationNo, dg.DesignationName AS Designation, s.BranchId,
          (SELECT m.PFNo FROM salary.ModelStaffSalary m WHERE m.StaffId = s.StaffMasterId ORDER BY m.Id DESC LIMIT 1) AS PFNo,
          (SELECT m.UAN FROM salary.ModelStaffSalary m WHERE m.StaffId = s.StaffMasterId ORDER BY m.Id DESC LIMIT 1) AS UAN,
          (SELECT m.PAN FROM salary.ModelStaffSalary m WHERE m.StaffId = s.StaffMasterId ORDER BY m.Id DESC LIMIT 1) AS PAN
-    FROM dbo.StaffMaster s JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId //
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId //
 
 -- Action: SAVEEARNING / SAVEDEDUCTION add an allowance, UPDATEEARNING / UPDATEDEDUCTION change Id
 -- (name, IsActive), DELETEEARNING / DELETEDEDUCTION delete Id, GETEARNINGALLOWANCE /
@@ -557,9 +503,9 @@ BEGIN
          DATE_FORMAT(p.UploadDate, '%d-%m-%Y') AS UploadDate, s.StaffName, s.FatherName, s.AddressLine1, s.AddressLine2,
          s.BankDetail, s.ImagePath, s.MobileNo1, s.StaffCode, b.BranchName,
          CONCAT_WS(', ', b.AddressLine1, b.AddressLine2) AS BranchAddress, b.BranchLogo, b.MobileNo1 AS BranchMobileNo,
-         s.DesignationName, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS DOJ,
+         dg.DesignationName, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS DOJ,
          p.Id AS SalaryRecieptNo
-    FROM salary.StaffSalaryPaid p JOIN dbo.StaffMaster s ON s.StaffMasterId = p.StaffId JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId
+    FROM salary.StaffSalaryPaid p JOIN dbo.StaffMaster s ON s.StaffMasterId = p.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId
    WHERE p.BranchId = BranchId AND p.StaffId = StaffId AND (IFNULL(MonthId, 0) = 0 OR p.MonthId = MonthId)
    ORDER BY p.MonthId;
   SELECT a.BranchId, a.StaffId, a.MonthId, p.Id AS SalaryRecieptNo, p.MonthName, al.AllowancesName AS EarningAllowance,
@@ -643,11 +589,11 @@ CREATE OR REPLACE PROCEDURE salary.GetStaffRecordbyyearly(
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT m.StaffId, s.StaffName, SUM(m.GrossSalary) AS GrossSalary, SUM(m.TotalDeduction) AS TDeduction, SUM(m.NetSalary) AS NetSalary,
-         s.DesignationName, s.MobileNo1 AS MobileNo
-    FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+         dg.DesignationName, s.MobileNo1 AS MobileNo
+    FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE m.BranchId = BranchId AND m.Session = Session AND s.IsActive = IFNULL(EmployeeStatus, 1)
      AND (IFNULL(EmployeeType, '') IN ('', 'ALL') OR s.StaffType = EmployeeType)
-   GROUP BY m.StaffId, s.StaffName, s.DesignationName, s.MobileNo1
+   GROUP BY m.StaffId, s.StaffName, dg.DesignationName, s.MobileNo1
    ORDER BY s.StaffName;
 END //
 
@@ -721,11 +667,11 @@ CREATE OR REPLACE PROCEDURE salary.ModelSalaryReport(IN BranchId INT, IN MonthId
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT m.Id, m.BranchId, m.StaffId, m.PFNo AS PFNO, m.UAN, m.PAN, IFNULL(m.NameOfEmployee, s.StaffName) AS NameofEmployee,
-         s.DesignationName AS Designation, IFNULL(m.EmpId, 0) AS EmpId, m.Rate, m.Period, m.BasicPay AS BasicConsolePay, m.GradePay,
+         dg.DesignationName AS Designation, IFNULL(m.EmpId, 0) AS EmpId, m.Rate, m.Period, m.BasicPay AS BasicConsolePay, m.GradePay,
          m.DA, IFNULL(p.DA, 0) AS OLDDA, m.HRA, m.MedicalAll, m.IncomeTax, m.NetSalary, s.StaffType, m.CoronaFund AS ContToCoronaFund,
          m.GrossSalary, m.ESI, ROUND(IFNULL(p.ProvidentFund, 0)) AS OldPF, m.TotalDeduction AS Total
     FROM salary.ModelStaffSalary m
-    JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
     LEFT JOIN salary.ModelStaffSalary p ON p.BranchId = m.BranchId AND p.Session = m.Session AND p.StaffId = m.StaffId
           AND p.MonthId = IF(m.MonthId = 1, 12, m.MonthId - 1)
    WHERE m.BranchId = BranchId AND m.MonthId = MonthId AND m.Session = Session
@@ -742,16 +688,16 @@ BEGIN
          ROUND(GREATEST(LEAST(GREATEST(y.Gross_Salary - 50000, 0), 1000000) - 500000, 0) * 0.20) AS TwentyPerTax,
          ROUND(GREATEST(GREATEST(y.Gross_Salary - 50000, 0) - 1000000, 0) * 0.30) AS ThirtyPerTax
     FROM (SELECT m.StaffId, s.StaffName, IFNULL(b.DisplayBranchName, b.BranchName) AS DisplayBranchName, b.AddressLine1, b.AddressLine2,
-                 b.AddressLine3, b.AddressLine4, s.DesignationName, s.PanNo, SUM(m.BasicPay) AS BasicConsolePay, SUM(m.GradePay) AS GradePay,
+                 b.AddressLine3, b.AddressLine4, dg.DesignationName, s.PanNo, SUM(m.BasicPay) AS BasicConsolePay, SUM(m.GradePay) AS GradePay,
                  SUM(m.MedicalAll) AS MedicalAll, SUM(m.DA) AS DA, SUM(m.HRA) AS HRA, SUM(m.OtherAllownce) AS Allowance,
                  SUM(m.GrossSalary - m.BasicPay - m.GradePay - m.MedicalAll - m.DA - m.HRA - m.OtherAllownce) AS Spl_Allowanance,
                  SUM(m.GrossSalary) AS Gross_Salary
             FROM salary.ModelStaffSalary m
             JOIN JSON_TABLE(IFNULL(StaffId, '[]'), '$[*]' COLUMNS (StaffId INT PATH '$.StaffId')) t ON t.StaffId = m.StaffId
-            JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
+            JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
            WHERE m.BranchId = BranchId AND m.Session = Session
            GROUP BY m.StaffId, s.StaffName, b.DisplayBranchName, b.BranchName, b.AddressLine1, b.AddressLine2, b.AddressLine3,
-                    b.AddressLine4, s.DesignationName, s.PanNo) y
+                    b.AddressLine4, dg.DesignationName, s.PanNo) y
    ORDER BY y.StaffId;
 END //
 
@@ -817,29 +763,29 @@ BEGIN
     FROM (SELECT y.*, salary.SlabTax(y.TotalSalary) AS IncomeTaxLiability
             FROM (SELECT x.*, LEAST(x.TotalInvestment, 150000) AS InvestmentActualBenifit,
                          GREATEST(x.TaxableSalary - LEAST(x.TotalInvestment, 150000), 0) AS TotalSalary
-                    FROM (SELECT s.StaffMasterId AS Staffmasterid, s.PanNo, s.DesignationName, s.StaffName,
+                    FROM (SELECT s.StaffMasterId AS Staffmasterid, s.PanNo, dg.DesignationName, s.StaffName,
                                  DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate, SUM(m.BasicPay) AS BasicConsolePay, SUM(m.DA) AS DA,
                                  SUM(m.GradePay) AS GradePay, SUM(m.HRA) AS HRA, SUM(m.MedicalAll) AS MedicalAll, SUM(m.GrossSalary) AS GrossSalary,
                                  GREATEST(SUM(m.GrossSalary) - 50000, 0) AS TaxableSalary, SUM(m.ProvidentFund) AS PF,
                                  SUM(m.ProvidentFund) + IFNULL((SELECT SUM(salary.Amt(d.Declaration1)+salary.Amt(d.Declaration2)+salary.Amt(d.Declaration3)+salary.Amt(d.Declaration4)+salary.Amt(d.Declaration5)+salary.Amt(d.Declaration6)+salary.Amt(d.Declaration7)+salary.Amt(d.Declaration8)+salary.Amt(d.Declaration9)+salary.Amt(d.Declaration10)+salary.Amt(d.Declaration11)+salary.Amt(d.Declaration12)+salary.Amt(d.Declaration13)+salary.Amt(d.Declaration14)+salary.Amt(d.Declaration15)+salary.Amt(d.Declaration16)+salary.Amt(d.Declaration17)+salary.Amt(d.Declaration18)+salary.Amt(d.Declaration19)+salary.Amt(d.Declaration20)+salary.Amt(d.Declaration21)+salary.Amt(d.Declaration22)+salary.Amt(d.Declaration23)+salary.Amt(d.Declaration24)+salary.Amt(d.Declaration25)+salary.Amt(d.Declaration26)+salary.Amt(d.Declaration27)+salary.Amt(d.Declaration28)+salary.Amt(d.Declaration29)) FROM dbo.Section80C c
                                    JOIN dbo.Section80CDeclaration d ON d.Section80CId = c.Id WHERE c.StaffId = s.StaffMasterId AND c.Year = vSession), 0) AS TotalInvestment,
                                  SUM(m.IncomeTax) AS TaxDeductedLastMonth
-                            FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+                            FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
                            WHERE m.BranchId = BranchId AND m.StaffId = StaffId AND m.Session = vSession
-                           GROUP BY s.StaffMasterId, s.PanNo, s.DesignationName, s.StaffName, s.JoiningDate) x) y) z;
+                           GROUP BY s.StaffMasterId, s.PanNo, dg.DesignationName, s.StaffName, s.JoiningDate) x) y) z;
 END //
 
 -- Each active staff member of the branch with their standing salary entry (0 where none).
 CREATE OR REPLACE PROCEDURE salary.GetsalaryEntryCommon(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT s.BranchId, s.StaffMasterId AS StaffId, s.StaffName, s.DesignationName, s.StaffType,
+  SELECT s.BranchId, s.StaffMasterId AS StaffId, s.StaffName, dg.DesignationName, s.StaffType,
          IFNULL(e.BasicSalary, 0) AS BasicSalary, IFNULL(e.HMAll, 0) AS HMAll, IFNULL(e.BoardingAll, 0) AS BoardingAll,
          IFNULL(e.TDSPerMonth, 0) AS TDSPerMonth, IFNULL(e.TotalAdvance, 0) AS TotalAdvance, IFNULL(e.AdvancePerMonth, 0) AS AdvancePerMonth,
          IFNULL(e.TotalSecurity, 0) AS TotalSecurity, IFNULL(e.SecurityPerMonth, 0) AS SecurityPerMonth,
          IFNULL(e.OtherAllowance1, 0) AS txtOtherAllowance1, IFNULL(e.OtherAllowance2, 0) AS txtOtherAllowance2,
          IFNULL(e.OtherDeduction1, 0) AS txtOtherdeduction1, IFNULL(e.OtherDeduction2, 0) AS txtOtherdeduction2
-    FROM dbo.StaffMaster s LEFT JOIN salary.StaffSalaryEntry e ON e.StaffId = s.StaffMasterId
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId LEFT JOIN salary.StaffSalaryEntry e ON e.StaffId = s.StaffMasterId
    WHERE s.BranchId = BranchId AND s.IsActive = 1 ORDER BY s.StaffName;
 END //
 
@@ -849,10 +795,10 @@ CREATE OR REPLACE PROCEDURE salary.StaffSalaryReportCommon(
   IN BranchId INT, IN MonthId INT, IN StaffType VARCHAR(50), IN EmployeeStatus INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT m.StaffId, s.StaffName, s.DesignationName, s.StaffType, m.Session, salary.MonthLabel(m.MonthId) AS MonthName,
+  SELECT m.StaffId, s.StaffName, dg.DesignationName, s.StaffType, m.Session, salary.MonthLabel(m.MonthId) AS MonthName,
          m.Rate, m.Period, m.LOP, m.BasicPay, m.GradePay, m.DA, m.HRA, m.MedicalAll, m.OtherAllownce, m.GrossSalary,
          m.ProvidentFund, m.ESI, m.Advance, m.IncomeTax, m.CoronaFund, m.TotalDeduction, m.NetSalary, m.Remarks
-    FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+    FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE m.BranchId = BranchId AND m.MonthId = MonthId AND s.IsActive = IFNULL(EmployeeStatus, 1)
      AND (IFNULL(StaffType, '') IN ('', 'ALL') OR s.StaffType = StaffType)
      AND m.Session = (SELECT MAX(x.Session) FROM salary.ModelStaffSalary x WHERE x.BranchId = BranchId AND x.MonthId = MonthId)
@@ -880,8 +826,8 @@ CREATE OR REPLACE PROCEDURE salary.StaffSalarySlipStaff(
   IN BranchId INT, IN StaffType VARCHAR(50), IN EmployeeStatus INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.DesignationName, s.StaffType, s.MobileNo1
-    FROM dbo.StaffMaster s
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, dg.DesignationName, s.StaffType, s.MobileNo1
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE s.BranchId = BranchId AND s.IsActive = IFNULL(EmployeeStatus, 1)
      AND (IFNULL(StaffType, '') IN ('', 'ALL') OR s.StaffType = StaffType)
    ORDER BY s.StaffName;
@@ -894,8 +840,8 @@ CREATE OR REPLACE PROCEDURE valbefen.GetAssignOptionFeeStudentList(
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT s.StudentMasterId AS StudentId, s.StudentName, s.ClassId, s.SectionId,
-         IF(EXISTS (SELECT 1 FROM valbefen.OptionalFeeStudent o WHERE o.StudentId = s.StudentMasterId AND o.FeeId = FeeId
-                     AND o.MonthId = MonthId AND o.BranchId = BranchId AND o.IsActive = 1), 1, 0) AS IsAssigned
+         IF(EXISTS (SELECT 1 FROM fee.StudentOptionalFee o WHERE o.StudentId = s.StudentMasterId AND o.FeeId = FeeId
+                     AND o.MonthValue = MonthId AND o.BranchId = BranchId AND o.IsActive = 1), 1, 0) AS IsAssigned
     FROM dbo.StudentMaster s
    WHERE s.BranchId = BranchId AND s.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId) AND s.IsActive = 1
    ORDER BY s.StudentName;

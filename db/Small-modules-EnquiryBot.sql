@@ -1,10 +1,6 @@
 -- Small-modules / EnquiryBot: questions of the enquiry bot, school categories and sub-categories,
 -- facility images, social media, "refer our school" pages, referrals, batch timings and the
 -- admission form.
-ALTER TABLE dbo.BranchMaster
-  ADD COLUMN IF NOT EXISTS WebsiteUrl VARCHAR(300) NULL,
-  ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
 
 CREATE TABLE IF NOT EXISTS enquirybot.QuestionMaster (
   QuestionId INT AUTO_INCREMENT PRIMARY KEY,

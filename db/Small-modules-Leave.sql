@@ -1,11 +1,5 @@
 -- Small-modules / Leave and School: leave types, staff leaves (applied, approved, cancelled), the
 -- monthly leave sheet, and the staff's notification settings.
-ALTER TABLE dbo.StaffMaster
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS DesignationName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS StaffCategory VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS StaffCategoryId INT NOT NULL DEFAULT 0;
 
 CREATE TABLE IF NOT EXISTS quaretia.LeaveType (
   Id INT AUTO_INCREMENT PRIMARY KEY,
@@ -170,10 +164,10 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT l.LeaveId, l.StaffId, l.BranchId, l.Session, DATE_FORMAT(l.FromDate, '%d-%m-%Y') AS FromDate,
          DATE_FORMAT(l.Todate, '%d-%m-%Y') AS Todate, l.Daytype, l.Attachment, l.AttachmentType, l.LeaveDuration, l.LeaveStatus,
-         l.Remarks, l.ApprovedBy, l.ApprovedRemarks, l.ApprovedDate, s.StaffName, s.FatherName, s.MobileNo1, s.DesignationName,
-         s.StaffCategory, l.AdminId, a.StaffName AS AdminName, l.ApplyDate
+         l.Remarks, l.ApprovedBy, l.ApprovedRemarks, l.ApprovedDate, s.StaffName, s.FatherName, s.MobileNo1, dg.DesignationName,
+         sc.StaffCategory, l.AdminId, a.StaffName AS AdminName, l.ApplyDate
     FROM schoolapp.StaffLeave l
-    JOIN dbo.StaffMaster s ON s.StaffMasterId = l.StaffId
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = l.StaffId LEFT JOIN dbo.StaffCategoryMaster sc ON sc.StaffCategoryId = s.StaffCategoryId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
     LEFT JOIN dbo.StaffMaster a ON a.StaffMasterId = l.AdminId
    WHERE l.BranchId = BranchId AND l.AdminId = AdminId
      AND (IFNULL(StaffId, 0) = 0 OR l.StaffId = StaffId)
@@ -191,10 +185,10 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT l.LeaveId, l.StaffId, l.BranchId, l.Session, DATE_FORMAT(l.FromDate, '%d-%m-%Y') AS FromDate,
          DATE_FORMAT(l.Todate, '%d-%m-%Y') AS Todate, l.Daytype, l.Attachment, l.AttachmentType, l.LeaveDuration, l.LeaveStatus,
-         l.Remarks, l.ApprovedBy, l.ApprovedRemarks, l.ApprovedDate, s.StaffName, s.FatherName, s.MobileNo1, s.DesignationName,
-         s.StaffCategory, l.AdminId, a.StaffName AS AdminName, l.ApplyDate
+         l.Remarks, l.ApprovedBy, l.ApprovedRemarks, l.ApprovedDate, s.StaffName, s.FatherName, s.MobileNo1, dg.DesignationName,
+         sc.StaffCategory, l.AdminId, a.StaffName AS AdminName, l.ApplyDate
     FROM schoolapp.StaffLeave l
-    JOIN dbo.StaffMaster s ON s.StaffMasterId = l.StaffId
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = l.StaffId LEFT JOIN dbo.StaffCategoryMaster sc ON sc.StaffCategoryId = s.StaffCategoryId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
     LEFT JOIN dbo.StaffMaster a ON a.StaffMasterId = l.AdminId
    WHERE l.BranchId = BranchId
      AND (IFNULL(AdminId, 0) = 0 OR l.AdminId = AdminId)
@@ -270,14 +264,14 @@ BEGIN
     SET vEnd = LAST_DAY(vStart);
     SET Rcode = 1, Rmessage = 'Success';
   END IF;
-  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.DesignationName, DATE_FORMAT(vStart, '%M %Y') AS Month,
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, dg.DesignationName, DATE_FORMAT(vStart, '%M %Y') AS Month,
          COUNT(l.LeaveId) AS Leaves,
          IFNULL(SUM(DATEDIFF(LEAST(l.Todate, vEnd), GREATEST(l.FromDate, vStart)) + 1), 0) AS LeaveDays
-    FROM dbo.StaffMaster s
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
     LEFT JOIN schoolapp.StaffLeave l ON l.StaffId = s.StaffMasterId AND l.LeaveStatus = 'Approved'
          AND l.FromDate <= vEnd AND l.Todate >= vStart
    WHERE Rcode = 1 AND s.BranchId = BranchId AND s.IsActive = 1
-   GROUP BY s.StaffMasterId, s.StaffName, s.DesignationName
+   GROUP BY s.StaffMasterId, s.StaffName, dg.DesignationName
    ORDER BY s.StaffName;
 END //
 

@@ -1,6 +1,5 @@
 -- Small-modules / SittingPlanner: buildings, floors, rooms and their benches, and the seats that
 -- students are given in them for an exam date and shift.
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS RollNo INT NOT NULL DEFAULT 0;
 
 CREATE TABLE IF NOT EXISTS sittingplanner.BuildingMaster (
   BuildingMasterId INT AUTO_INCREMENT PRIMARY KEY,

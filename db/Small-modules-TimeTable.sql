@@ -1,8 +1,5 @@
 -- Small-modules / TimeTable: lectures of a day, subject allocation to teachers, the time table,
 -- and the lectures when a teacher or a class is not available.
-ALTER TABLE dbo.StaffMaster
-  ADD COLUMN IF NOT EXISTS DesignationName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS StaffCategoryId INT NOT NULL DEFAULT 0;
 
 CREATE TABLE IF NOT EXISTS timetable.LectureMaster (
   LectureId INT AUTO_INCREMENT PRIMARY KEY,
@@ -242,9 +239,9 @@ BEGIN
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
   SELECT n.BranchId, MAX(s.StaffName) AS StaffName, n.TeacherId AS StaffId, MAX(IFNULL(s.StaffCategoryId, 0)) AS StaffCategoryId,
-         DATE_FORMAT(n.Date, '%m/%d/%Y') AS Date, GROUP_CONCAT(n.LectNo ORDER BY n.LectNo) AS LectureNo, MAX(s.DesignationName) AS DesignationName
+         DATE_FORMAT(n.Date, '%m/%d/%Y') AS Date, GROUP_CONCAT(n.LectNo ORDER BY n.LectNo) AS LectureNo, MAX(dg.DesignationName) AS DesignationName
     FROM timetable.TbNotAvail n
-    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = n.TeacherId
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = n.TeacherId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE n.BranchId = BranchId AND (IFNULL(TeacherId, 0) = 0 OR n.TeacherId = TeacherId)
    GROUP BY n.BranchId, n.TeacherId, n.Date
    ORDER BY n.Date, n.TeacherId;

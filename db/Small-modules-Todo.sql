@@ -1,20 +1,8 @@
 -- Small-modules / Todo: works of a branch, works assigned to staff, the staff's daily entries of
 -- what was done, and the reports on them.
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS DesignationName VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster
-  ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS BranchCode VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL,
   ADD COLUMN IF NOT EXISTS SocityName VARCHAR(300) NULL,
   ADD COLUMN IF NOT EXISTS AffilatedBy VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS SchoolCode VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS WebsiteUrl VARCHAR(300) NULL,
-  ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL,
   ADD COLUMN IF NOT EXISTS Palace VARCHAR(200) NULL,
   ADD COLUMN IF NOT EXISTS Releasingdate VARCHAR(30) NULL,
   ADD COLUMN IF NOT EXISTS TeacherSignaturePath VARCHAR(500) NULL;
@@ -204,7 +192,7 @@ CREATE OR REPLACE PROCEDURE valbefen.TodoReport(IN BranchId INT, IN Date VARCHAR
 BEGIN
   DECLARE vDate DATE DEFAULT valbefen.AsDate(Date);
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT s.StaffName, s.DesignationName, a.StaffId AS StaffID, DATE_FORMAT(vDate, '%d-%m-%Y') AS Date, IFNULL(m.WorkStatusId, 0) AS WorkStatusId,
+  SELECT s.StaffName, dg.DesignationName, a.StaffId AS StaffID, DATE_FORMAT(vDate, '%d-%m-%Y') AS Date, IFNULL(m.WorkStatusId, 0) AS WorkStatusId,
          COUNT(*) AS TotalWorkAssigned,
          COUNT(*) - SUM(IFNULL(d.Status, 0) IN (1, 2)) AS Pending,
          SUM(IFNULL(d.Status, 0) = 1) AS Done,
@@ -212,11 +200,11 @@ BEGIN
          IFNULL(m.Remarks, '') AS MasterRemarks
     FROM valbefen.AssignWork a
     JOIN valbefen.TodoWork w ON w.WorkId = a.WorkId AND w.IsActive = 1
-    JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
     LEFT JOIN valbefen.WorkStatusMaster m ON m.StaffId = a.StaffId AND m.Date = vDate
     LEFT JOIN valbefen.WorkStatusDetail d ON d.WorkStatusId = m.WorkStatusId AND d.WorkId = a.WorkId
    WHERE a.BranchId = BranchId AND a.AssignStatus = 1
-   GROUP BY a.StaffId, s.StaffName, s.DesignationName, m.WorkStatusId, m.Remarks
+   GROUP BY a.StaffId, s.StaffName, dg.DesignationName, m.WorkStatusId, m.Remarks
    ORDER BY s.StaffName;
 END //
 
@@ -225,11 +213,11 @@ CREATE OR REPLACE PROCEDURE valbefen.ToDoWorkReportSingleStaff(IN WorkStatusId I
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT s.StaffName, m.StaffId, d.WorkId, DATE_FORMAT(m.Date, '%d-%m-%Y') AS Date, m.WorkStatusId, w.Work, d.Status,
-         IFNULL(m.Remarks, '') AS MasterRemarks, IFNULL(d.Remarks, '') AS Remarks, s.DesignationName
+         IFNULL(m.Remarks, '') AS MasterRemarks, IFNULL(d.Remarks, '') AS Remarks, dg.DesignationName
     FROM valbefen.WorkStatusMaster m
     JOIN valbefen.WorkStatusDetail d ON d.WorkStatusId = m.WorkStatusId
     JOIN valbefen.TodoWork w ON w.WorkId = d.WorkId
-    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE m.WorkStatusId = WorkStatusId AND m.BranchId = BranchId
    ORDER BY d.WorkId;
   SELECT b.BranchId, IFNULL(b.DisplayBranchName, b.BranchName) AS DisplayBranchName, b.BranchCode, b.MobileNo1, b.MobileNo2, b.AddressLine1,
@@ -248,12 +236,12 @@ BEGIN
   ELSE
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT DATE_FORMAT(m.Date, '%d-%m-%Y') AS Date, m.StaffId, s.StaffName, s.DesignationName, d.WorkId, w.Work, m.WorkStatusId, d.Status,
+  SELECT DATE_FORMAT(m.Date, '%d-%m-%Y') AS Date, m.StaffId, s.StaffName, dg.DesignationName, d.WorkId, w.Work, m.WorkStatusId, d.Status,
          IFNULL(m.Remarks, '') AS MasterRemarks, IFNULL(d.Remarks, '') AS Remarks
     FROM valbefen.WorkStatusMaster m
     JOIN valbefen.WorkStatusDetail d ON d.WorkStatusId = m.WorkStatusId
     JOIN valbefen.TodoWork w ON w.WorkId = d.WorkId
-    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId LEFT JOIN dbo.DesignationMaster dg ON dg.DesignationId = s.DesignationId
    WHERE Rcode = 1 AND m.StaffId = StaffId AND (FromDate IS NULL OR m.Date >= FromDate) AND (ToDate IS NULL OR m.Date <= ToDate)
    ORDER BY m.Date, d.WorkId;
 END //

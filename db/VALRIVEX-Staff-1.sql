@@ -1,18 +1,9 @@
 -- VALRIVEX staff: staff master and its lookups, app logins, periods, class/subject/section
 -- assignment, staff attendance (manual, QR, biometric in/out, hostel), season timings,
 -- ACR, appraisal forms, TDS declaration, appointment letters.
--- The staff row itself is dbo.StaffMaster of Common.sql.
-
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL;
+-- The staff row itself is dbo.StaffMaster of Common.sql; so are its categories, designations,
+-- the periods, the subjects of a class, the staff attendance and the student marks
+-- (ralvinex.StudentAttendance) that the biometric reports read.
 
 CREATE TABLE IF NOT EXISTS dbo.SchoolMaster (
   SchoolId INT AUTO_INCREMENT PRIMARY KEY,
@@ -23,20 +14,6 @@ CREATE TABLE IF NOT EXISTS dbo.SchoolMaster (
 CREATE TABLE IF NOT EXISTS dbo.GenderMaster (
   GenderId INT AUTO_INCREMENT PRIMARY KEY,
   Gender VARCHAR(50) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS dbo.StaffCategoryMaster (
-  StaffCategoryId INT AUTO_INCREMENT PRIMARY KEY,
-  StaffCategory VARCHAR(100) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-
-CREATE TABLE IF NOT EXISTS dbo.DesignationMaster (
-  DesignationId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StaffCategoryId INT NULL,
-  DesignationName VARCHAR(100) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
 );
 
 -- The branches a staff member works in.
@@ -67,34 +44,6 @@ CREATE TABLE IF NOT EXISTS dbo.StaffAppAccess (
   UpdatedBy INT NULL,
   UpdatedOn DATETIME NULL,
   IPAddress VARCHAR(50) NULL
-);
-
--- Salary figures of a staff member, as GetStaffWithOutLogin lists them.
-CREATE TABLE IF NOT EXISTS dbo.StaffSalaryStructure (
-  StaffId INT PRIMARY KEY,
-  PF INT NOT NULL DEFAULT 0, UAN VARCHAR(50) NULL, PAN VARCHAR(20) NULL, Rate INT NOT NULL DEFAULT 0,
-  Period INT NOT NULL DEFAULT 0, BasicConsolePay INT NOT NULL DEFAULT 0, GradePay INT NOT NULL DEFAULT 0,
-  DA INT NOT NULL DEFAULT 0, HRA INT NOT NULL DEFAULT 0, MedicalAll INT NOT NULL DEFAULT 0,
-  Total INT NOT NULL DEFAULT 0, IncomeTax INT NOT NULL DEFAULT 0, GrossSalary INT NOT NULL DEFAULT 0,
-  ESI INT NOT NULL DEFAULT 0, ContToCoronaFund INT NOT NULL DEFAULT 0, NetSalary INT NOT NULL DEFAULT 0,
-  PFNo VARCHAR(50) NULL, adv INT NOT NULL DEFAULT 0
-);
-
-CREATE TABLE IF NOT EXISTS dbo.PeriodMaster (
-  PeriodId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  PeriodName VARCHAR(100) NOT NULL,
-  FromTime VARCHAR(20) NULL,
-  ToTime VARCHAR(20) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-
--- The subjects taught in a class.
-CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
-  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
-  ClassId INT NOT NULL,
-  SubjectId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
 );
 
 -- A staff member's period: class section and class subject, on the days of TeacherTimeTableDay.
@@ -132,43 +81,11 @@ CREATE TABLE IF NOT EXISTS dbo.StaffSectionAssign (
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
--- One row a staff member and day. IsHostel marks the hostel's own register.
-CREATE TABLE IF NOT EXISTS dbo.StaffAttendance (
-  StaffAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StaffId INT NOT NULL,
-  AttendanceDate DATE NOT NULL,
-  IsHostel TINYINT NOT NULL DEFAULT 0,
-  Present INT NOT NULL DEFAULT 0, Absent INT NOT NULL DEFAULT 0, Holiday INT NOT NULL DEFAULT 0,
-  `Leave` INT NOT NULL DEFAULT 0, LeaveResion VARCHAR(500) NULL, GameLeave INT NOT NULL DEFAULT 0,
-  SummerVacation INT NOT NULL DEFAULT 0, Pending INT NOT NULL DEFAULT 0, OneThird INT NOT NULL DEFAULT 0,
-  ThreeFourth INT NOT NULL DEFAULT 0, OneFourth INT NOT NULL DEFAULT 0, HalfDay INT NOT NULL DEFAULT 0,
-  OnDuty INT NOT NULL DEFAULT 0,
-  InTime VARCHAR(20) NULL, InTimeRemarks VARCHAR(500) NULL, OutTime VARCHAR(20) NULL, OutTimeRemarks VARCHAR(500) NULL,
-  InTimeCreateOn DATETIME NULL, InAttendanceMode VARCHAR(20) NULL, IsBiometricStatus INT NOT NULL DEFAULT 0,
-  LeaveDayType VARCHAR(50) NULL,
-  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
-);
-
 CREATE TABLE IF NOT EXISTS dbo.StaffAttendanceQRCode (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   QRCode VARCHAR(200) NOT NULL,
   ValidDate DATE NOT NULL
-);
-
--- One row a student and day.
-CREATE TABLE IF NOT EXISTS dbo.StudentAttendance (
-  StudentAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentMasterId INT NOT NULL,
-  AttendanceDate DATE NOT NULL,
-  Attendance VARCHAR(20) NOT NULL,
-  Reason VARCHAR(500) NULL,
-  InTime VARCHAR(20) NULL,
-  OutTime VARCHAR(20) NULL,
-  IsBioMetricAttendance INT NOT NULL DEFAULT 0,
-  CreateOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
 -- School in/out times of a staff category between two dates.
@@ -262,7 +179,12 @@ CREATE TABLE IF NOT EXISTS dbo.StaffAppointmentLtr (
 
 -- A staff row with its lookups, as the staff lists read it.
 CREATE OR REPLACE VIEW dbo.StaffDetail AS
-SELECT s.*, g.Gender, ct.CityName, st.StateMasterId, st.StateName, co.CountryMasterId, co.CountryName,
+SELECT s.StaffMasterId, s.BranchId, s.StaffName, s.IsActive, s.StaffCode, s.EmpId, s.StaffType, s.StaffCategoryId, s.DesignationId,
+       s.GenderId, s.CityId, s.StateId, s.JoiningDate, s.ConfirmationDate, s.RelieveDate, s.DOB, s.FatherName, s.MotherName,
+       s.HusbandName, s.FamilyId, s.Qualification, s.BloodGroup, s.MobileNo1, s.MobileNo2, s.EmergencyMobileNo, s.EmailId,
+       s.AddressLine1, s.AddressLine2, s.ImagePath, s.AadharNo, s.AadharId, s.AadharPath, s.PanNo, s.PanId, s.PanPath,
+       s.OtherDocument, s.OtherDocId, s.OtherDocPath, s.BankDetail, s.OtherDetails, s.AgreeTermConditions, s.RefferCode,
+       s.DeleteAccountForGreetingApp, s.CreatedBy, s.CreatedOn, s.UpdatedBy, s.UpdatedOn, s.IPAddress, g.Gender, ct.CityName, st.StateMasterId, st.StateName, co.CountryMasterId, co.CountryName,
        c.StaffCategory, d.DesignationName,
        (SELECT COUNT(*) FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1) AS HaveAppacces,
        (SELECT GROUP_CONCAT(DISTINCT cm.ClassName ORDER BY cm.ClassName) FROM dbo.StaffSectionAssign sa
@@ -578,17 +500,19 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- Active staff of BranchId with no app login, with their salary figures.
+-- Active staff of BranchId with no app login, with their salary figures (their latest row of
+-- the model salary sheet, salary.ModelStaffSalary).
 CREATE OR REPLACE PROCEDURE dbo.SP_GetStaffWithOutLogin(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT s.StaffMasterId AS StaffId, s.StaffName, s.StaffCode, IFNULL(s.JoiningDate, DATE(s.CreatedOn)) AS JoiningDate,
-         s.DesignationName, IFNULL(p.PF, 0) AS PF, p.UAN, s.BranchId, IFNULL(p.PAN, s.PanNo) AS PAN, s.EmpId,
-         IFNULL(p.Rate, 0) AS Rate, IFNULL(p.Period, 0) AS Period, IFNULL(p.BasicConsolePay, 0) AS BasicConsolePay,
+         s.DesignationName, IFNULL(p.ProvidentFund, 0) AS PF, p.UAN, s.BranchId, IFNULL(p.PAN, s.PanNo) AS PAN, s.EmpId,
+         IFNULL(p.Rate, 0) AS Rate, IFNULL(p.Period, 0) AS Period, IFNULL(p.BasicPay, 0) AS BasicConsolePay,
          IFNULL(p.GradePay, 0) AS GradePay, IFNULL(p.DA, 0) AS DA, IFNULL(p.HRA, 0) AS HRA, IFNULL(p.MedicalAll, 0) AS MedicalAll,
-         IFNULL(p.Total, 0) AS Total, IFNULL(p.IncomeTax, 0) AS IncomeTax, IFNULL(p.GrossSalary, 0) AS GrossSalary,
-         IFNULL(p.ESI, 0) AS ESI, IFNULL(p.ContToCoronaFund, 0) AS ContToCoronaFund, IFNULL(p.NetSalary, 0) AS NetSalary,
-         p.PFNo, IFNULL(p.adv, 0) AS adv
-    FROM dbo.StaffDetail s LEFT JOIN dbo.StaffSalaryStructure p ON p.StaffId = s.StaffMasterId
+         IFNULL(p.TotalDeduction, 0) AS Total, IFNULL(p.IncomeTax, 0) AS IncomeTax, IFNULL(p.GrossSalary, 0) AS GrossSalary,
+         IFNULL(p.ESI, 0) AS ESI, IFNULL(p.CoronaFund, 0) AS ContToCoronaFund, IFNULL(p.NetSalary, 0) AS NetSalary,
+         p.PFNo, IFNULL(p.Advance, 0) AS adv
+    FROM dbo.StaffDetail s
+    LEFT JOIN salary.ModelStaffSalary p ON p.Id = (SELECT MAX(x.Id) FROM salary.ModelStaffSalary x WHERE x.StaffId = s.StaffMasterId)
    WHERE s.BranchId = BranchId AND s.IsActive = 1
      AND NOT EXISTS (SELECT 1 FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1)
    ORDER BY s.StaffName;
@@ -952,13 +876,17 @@ SELECT a.StaffAttendanceId, a.BranchId, a.StaffId, a.AttendanceDate, a.IsHostel,
   JOIN dbo.StaffDetail s ON s.StaffMasterId = a.StaffId
   LEFT JOIN dbo.SeasonMaster sm ON sm.Id = dbo.StaffSeasonId(a.BranchId, s.StaffCategoryId, a.AttendanceDate);
 
--- A student's attendance row with the student.
+-- A student's daily attendance mark (ralvinex.StudentAttendance, kind Class) with the student.
 CREATE OR REPLACE VIEW dbo.StudentAttendanceDetail AS
-SELECT a.StudentAttendanceId, a.BranchId, a.StudentMasterId AS Studentmasterid, a.AttendanceDate, a.Attendance, a.Reason, a.InTime, a.OutTime,
-       a.IsBioMetricAttendance, DATE_FORMAT(a.CreateOn, '%d-%m-%Y %H:%i') AS CreateOn, DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS Calenderdate,
+SELECT a.AttendanceId AS StudentAttendanceId, a.BranchId, a.StudentId AS Studentmasterid, a.AttendanceDate,
+       CASE WHEN a.Persent = 1 THEN 'Present' WHEN a.Absent = 1 THEN 'Absent' WHEN a.Holiday = 1 THEN 'Holiday'
+            WHEN a.`Leave` = 1 THEN 'Leave' WHEN a.GameLeave = 1 THEN 'GameLeave' WHEN a.SummerVacation = 1 THEN 'SummerVacation'
+            ELSE 'Pending' END AS Attendance,
+       a.LeaveResion AS Reason, a.AttendanceTime AS InTime, a.OutTime,
+       a.IsBioMetricAttendance, DATE_FORMAT(a.CreatedOn, '%d-%m-%Y %H:%i') AS CreateOn, DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS Calenderdate,
        s.StudentName, c.ClassName, sec.SectionName, s.FatherName, s.MobileNo1, s.MobileNo2, s.ImagePath
-  FROM dbo.StudentAttendance a
-  JOIN dbo.StudentMaster s ON s.StudentMasterId = a.StudentMasterId
+  FROM ralvinex.StudentAttendance a
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = a.StudentId AND a.AttendanceType = 'Class'
   LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
   LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId;
 

@@ -2,26 +2,10 @@
 -- procedures of Student.cs .. Student.13.cs: lists, saves, imports, documents, siblings,
 -- strengths, certificates, online admission forms, medical details, salary sheets.
 
--- What the student lists show of a branch.
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchAddress VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchPhoneNo VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchEmail VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolCode VARCHAR(50) NULL;
+-- What the student lists show of a branch (its address, phone, e-mail, logo, ... are in Common.sql).
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS UDISECode VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS WebsiteUrl VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolLoginCode VARCHAR(50) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
-
--- The subjects taught in a class.
-CREATE TABLE IF NOT EXISTS dbo.ClassSubject (
-  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ClassId INT NOT NULL,
-  SubjectId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
 
 -- Which subjects a student takes, and as what.
 CREATE TABLE IF NOT EXISTS dbo.StudentSubjectAssignment (
@@ -98,7 +82,7 @@ SELECT s.StudentMasterId, s.StudentMasterId AS StudentId, s.StudentName, s.Enrol
   s.FatherJobName, s.FatherJobName AS FatherJob, s.FatherMaxQualificationName, s.MotherJobName, s.MotherMaxQualificationName,
   s.AdmissionStatus, s.FeeGroupId, NULL AS FeeGroup, NULL AS ConcessionName, s.FatherAadharNo, s.MotherAadharNo, s.FamilyIdNo,
   s.ACID, s.HouseName, s.ImagePath, s.StudentType, s.SRNNo, s.SubCategory, s.AppDownload,
-  b.BranchAddress, b.BranchPhoneNo, b.BranchEmail, b.AffiliationNo, b.SchoolCode, b.UDISECode, b.BranchLogo,
+  b.AddressLine1 AS BranchAddress, b.MobileNo1 AS BranchPhoneNo, b.EmailId AS BranchEmail, b.AffiliationNo, b.SchoolCode, b.UDISECode, b.BranchLogo,
   b.WebsiteUrl, b.SchoolLoginCode, b.CompanyCode,
   (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = s.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS CurrentBatch,
   (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = s.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS Session,
@@ -1896,8 +1880,9 @@ END //
 -- The subjects of a class.
 CREATE OR REPLACE PROCEDURE examptc.GetClassWiseSubject(IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT cs.ClassSubjectId, sm.SubjectName FROM dbo.ClassSubject cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
-  WHERE cs.BranchId = BranchId AND cs.ClassId = ClassId AND cs.IsActive = 1 ORDER BY sm.SubjectName;
+  SELECT cs.ClassSubjectId, sm.SubjectName FROM dbo.ClassSubjectMaster cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+    JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
+  WHERE c.BranchId = BranchId AND cs.ClassId = ClassId AND cs.IsActive = 1 ORDER BY sm.SubjectName;
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
@@ -1905,7 +1890,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentDetailForSLC(IN BranchId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT v.* FROM dbo.StudentDetail v WHERE v.BranchId = BranchId AND v.StudentMasterId = StudentId;
-  SELECT sm.SubjectId, sm.SubjectName FROM dbo.StudentMaster s JOIN dbo.ClassSubject cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
+  SELECT sm.SubjectId, sm.SubjectName FROM dbo.StudentMaster s JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
     JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
   WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId ORDER BY sm.SubjectName;
   IF EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId) THEN
@@ -1922,7 +1907,7 @@ BEGIN
   WHERE v.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
     AND (IFNULL(StudentId, 0) = 0 OR v.StudentMasterId = StudentId)
   ORDER BY v.StudentName;
-  SELECT DISTINCT sm.SubjectId, sm.SubjectName FROM dbo.StudentMaster s JOIN dbo.ClassSubject cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
+  SELECT DISTINCT sm.SubjectId, sm.SubjectName FROM dbo.StudentMaster s JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
     JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
   WHERE s.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId) AND (IFNULL(StudentId, 0) = 0 OR s.StudentMasterId = StudentId)
   ORDER BY sm.SubjectName;
@@ -2138,7 +2123,7 @@ END //
 -- The branch (Tables[0]) and its active students per class and section with boys and girls (Tables[1]).
 CREATE OR REPLACE PROCEDURE dbo.SP_GETMaleFemaleStrenth(IN BranchId INT, IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT b.BranchName, b.BranchAddress AS Address, b.BranchPhoneNo AS Mobile, b.BranchEmail AS EmailId, b.BranchLogo
+  SELECT b.BranchName, b.AddressLine1 AS Address, b.MobileNo1 AS Mobile, b.EmailId, b.BranchLogo
   FROM dbo.BranchMaster b WHERE b.BranchId = BranchId;
   SELECT c.ClassName AS Class, se.SectionName, COUNT(*) AS strength, SUM(s.GenderId = 2) AS Female, SUM(s.GenderId = 1) AS male
   FROM dbo.StudentMaster s JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
@@ -2205,37 +2190,6 @@ CREATE TABLE IF NOT EXISTS fee.StaffSalarySheet (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- A month's staff salary of a branch and session as worked out on screen.
-CREATE TABLE IF NOT EXISTS fee.StaffSalaryModel (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  MonthId INT NOT NULL,
-  Session VARCHAR(20) NULL,
-  StaffId INT NOT NULL DEFAULT 0,
-  NameOfEmpDesignation VARCHAR(200) NULL,
-  StaffType VARCHAR(200) NULL,
-  LWOP VARCHAR(200) NULL,
-  EmpId VARCHAR(200) NULL,
-  Rate INT NOT NULL DEFAULT 0,
-  Period INT NOT NULL DEFAULT 0,
-  BasicConsolePay INT NOT NULL DEFAULT 0,
-  GradePay INT NOT NULL DEFAULT 0,
-  DA INT NOT NULL DEFAULT 0,
-  HRA INT NOT NULL DEFAULT 0,
-  MedicalAll INT NOT NULL DEFAULT 0,
-  GrossSalary INT NOT NULL DEFAULT 0,
-  ProvidentFund INT NOT NULL DEFAULT 0,
-  ESI INT NOT NULL DEFAULT 0,
-  ContToCoronaFund VARCHAR(200) NULL,
-  IncomeTax INT NOT NULL DEFAULT 0,
-  TDeduction INT NOT NULL DEFAULT 0,
-  NetSalary INT NOT NULL DEFAULT 0,
-  OtherAllowance INT NOT NULL DEFAULT 0,
-  Adv INT NOT NULL DEFAULT 0,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
 DELIMITER //
 -- Stores the salary sheet of BranchId for MonthId / YearId (SalaryDetails, JSON rows), replacing one
 -- stored before for that month. Rcode 1, or 0 when the sheet is empty.
@@ -2263,8 +2217,9 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- Stores the salaries of BranchId for MonthId / Session (SalaryDetails, JSON rows), replacing those
--- stored before for that month. Rcode 1, or 0 when there is no row.
+-- Stores the salaries of BranchId for MonthId / Session (SalaryDetails, JSON rows) on the model
+-- salary sheet (salary.ModelStaffSalary; the staff type is the staff member's own), replacing
+-- those stored before for that month. Rcode 1, or 0 when there is no row.
 CREATE OR REPLACE PROCEDURE fee.SalaryStaffDetailsForModel(
   IN SalaryDetails LONGTEXT, IN BranchId INT, IN MonthId INT, IN Session VARCHAR(20), IN CreatedBy INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 proc: BEGIN
@@ -2272,10 +2227,10 @@ proc: BEGIN
     SET Rcode = 0, Rmessage = 'No salary rows';
     LEAVE proc;
   END IF;
-  DELETE t FROM fee.StaffSalaryModel t WHERE t.BranchId = BranchId AND t.MonthId = MonthId AND t.Session <=> Session;
-  INSERT INTO fee.StaffSalaryModel (BranchId, MonthId, Session, StaffId, NameOfEmpDesignation, StaffType, LWOP, EmpId, Rate, Period, BasicConsolePay, GradePay, DA, HRA, MedicalAll, GrossSalary, ProvidentFund, ESI, ContToCoronaFund, IncomeTax, TDeduction, NetSalary, OtherAllowance, Adv, CreatedBy)
-  SELECT BranchId, MonthId, Session, IFNULL(ROUND(NULLIF(x.StaffId, '')), 0), x.NameOfEmpDesignation, x.StaffType, x.LWOP, x.EmpId, IFNULL(ROUND(NULLIF(x.Rate, '')), 0), IFNULL(ROUND(NULLIF(x.Period, '')), 0), IFNULL(ROUND(NULLIF(x.BasicConsolePay, '')), 0), IFNULL(ROUND(NULLIF(x.GradePay, '')), 0), IFNULL(ROUND(NULLIF(x.DA, '')), 0), IFNULL(ROUND(NULLIF(x.HRA, '')), 0), IFNULL(ROUND(NULLIF(x.MedicalAll, '')), 0), IFNULL(ROUND(NULLIF(x.GrossSalary, '')), 0), IFNULL(ROUND(NULLIF(x.ProvidentFund, '')), 0), IFNULL(ROUND(NULLIF(x.ESI, '')), 0), x.ContToCoronaFund, IFNULL(ROUND(NULLIF(x.IncomeTax, '')), 0), IFNULL(ROUND(NULLIF(x.TDeduction, '')), 0), IFNULL(ROUND(NULLIF(x.NetSalary, '')), 0), IFNULL(ROUND(NULLIF(x.OtherAllowance, '')), 0), IFNULL(ROUND(NULLIF(x.Adv, '')), 0), CreatedBy
-  FROM JSON_TABLE(SalaryDetails, '$[*]' COLUMNS (StaffId VARCHAR(200) PATH '$.StaffId', NameOfEmpDesignation VARCHAR(200) PATH '$.NameOfEmpDesignation', StaffType VARCHAR(200) PATH '$.StaffType', LWOP VARCHAR(200) PATH '$.LWOP', EmpId VARCHAR(200) PATH '$.EmpId', Rate VARCHAR(200) PATH '$.Rate', Period VARCHAR(200) PATH '$.Period', BasicConsolePay VARCHAR(200) PATH '$.BasicConsolePay', GradePay VARCHAR(200) PATH '$.GradePay', DA VARCHAR(200) PATH '$.DA', HRA VARCHAR(200) PATH '$.HRA', MedicalAll VARCHAR(200) PATH '$.MedicalAll', GrossSalary VARCHAR(200) PATH '$.GrossSalary', ProvidentFund VARCHAR(200) PATH '$.ProvidentFund', ESI VARCHAR(200) PATH '$.ESI', ContToCoronaFund VARCHAR(200) PATH '$.ContToCoronaFund', IncomeTax VARCHAR(200) PATH '$.IncomeTax', TDeduction VARCHAR(200) PATH '$.TDeduction', NetSalary VARCHAR(200) PATH '$.NetSalary', OtherAllowance VARCHAR(200) PATH '$.OtherAllowance', Adv VARCHAR(200) PATH '$.Adv')) x;
+  DELETE t FROM salary.ModelStaffSalary t WHERE t.BranchId = BranchId AND t.MonthId = MonthId AND t.Session = IFNULL(Session, '');
+  INSERT INTO salary.ModelStaffSalary (BranchId, MonthId, Session, StaffId, NameOfEmployee, LOP, EmpId, Rate, Period, BasicPay, GradePay, DA, HRA, MedicalAll, GrossSalary, ProvidentFund, ESI, CoronaFund, IncomeTax, TotalDeduction, NetSalary, OtherAllownce, Advance, CreatedBy)
+  SELECT BranchId, MonthId, IFNULL(Session, ''), IFNULL(ROUND(NULLIF(x.StaffId, '')), 0), x.NameOfEmpDesignation, salary.Amt(x.LWOP), salary.Amt(x.EmpId), salary.Amt(x.Rate), salary.Amt(x.Period), salary.Amt(x.BasicConsolePay), salary.Amt(x.GradePay), salary.Amt(x.DA), salary.Amt(x.HRA), salary.Amt(x.MedicalAll), salary.Amt(x.GrossSalary), salary.Amt(x.ProvidentFund), salary.Amt(x.ESI), salary.Amt(x.ContToCoronaFund), salary.Amt(x.IncomeTax), salary.Amt(x.TDeduction), salary.Amt(x.NetSalary), salary.Amt(x.OtherAllowance), salary.Amt(x.Adv), CreatedBy
+  FROM JSON_TABLE(SalaryDetails, '$[*]' COLUMNS (StaffId VARCHAR(200) PATH '$.StaffId', NameOfEmpDesignation VARCHAR(200) PATH '$.NameOfEmpDesignation', LWOP VARCHAR(200) PATH '$.LWOP', EmpId VARCHAR(200) PATH '$.EmpId', Rate VARCHAR(200) PATH '$.Rate', Period VARCHAR(200) PATH '$.Period', BasicConsolePay VARCHAR(200) PATH '$.BasicConsolePay', GradePay VARCHAR(200) PATH '$.GradePay', DA VARCHAR(200) PATH '$.DA', HRA VARCHAR(200) PATH '$.HRA', MedicalAll VARCHAR(200) PATH '$.MedicalAll', GrossSalary VARCHAR(200) PATH '$.GrossSalary', ProvidentFund VARCHAR(200) PATH '$.ProvidentFund', ESI VARCHAR(200) PATH '$.ESI', ContToCoronaFund VARCHAR(200) PATH '$.ContToCoronaFund', IncomeTax VARCHAR(200) PATH '$.IncomeTax', TDeduction VARCHAR(200) PATH '$.TDeduction', NetSalary VARCHAR(200) PATH '$.NetSalary', OtherAllowance VARCHAR(200) PATH '$.OtherAllowance', Adv VARCHAR(200) PATH '$.Adv')) x;
   SET Rcode = 1, Rmessage = 'Salary details saved successfully';
 END //
 DELIMITER ;

@@ -22,7 +22,8 @@ namespace BusinessLayer.Tests
             branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Bizz branch')");
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
-            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationName, StaffType, FatherName) VALUES (@0, 'Asha Rao', 'PGT', 'Teaching', 'Ravi Rao')", branchId);
+            int pgt = Insert("INSERT INTO dbo.DesignationMaster (BranchId, DesignationName) VALUES (@0, 'PGT')", branchId);
+            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationId, StaffType, FatherName) VALUES (@0, 'Asha Rao', @1, 'Teaching', 'Ravi Rao')", branchId, pgt);
             int parentId = Insert("INSERT INTO dbo.ParentMaster (FatherName, MobileNo1) VALUES ('Vikram Sen', '9800000001')");
             studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, ParentId) VALUES (@0, @1, @2, 'Mira Sen', @3)", branchId, classId, sectionId, parentId);
         }

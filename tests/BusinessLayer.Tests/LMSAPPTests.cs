@@ -20,7 +20,8 @@ namespace BusinessLayer.Tests
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, AdmissionNumber) VALUES (@0, @1, @2, 'Asha Rao', @3)",
                 branchId, classId, sectionId, "ADM" + branchId);
-            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, Designation) VALUES (@0, 'Ravi Kumar', 'Teacher')", branchId);
+            int teacher = Insert("INSERT INTO dbo.DesignationMaster (BranchId, DesignationName) VALUES (@0, 'Teacher')", branchId);
+            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationId) VALUES (@0, 'Ravi Kumar', @1)", branchId, teacher);
             floorId = Insert("INSERT INTO library.Floor (BranchId, FloorName, FloorDesc) VALUES (@0, 'Ground', 'Reading hall')", branchId);
         }
 

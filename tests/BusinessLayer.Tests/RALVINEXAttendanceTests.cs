@@ -214,8 +214,14 @@ namespace BusinessLayer.Tests
         [Fact]
         public void HostelMarksAreListedForTheBuildingAndItsWarden()
         {
-            int building = Insert("INSERT INTO hostel.BuildingMaster (BranchId, BuildingName, HostelName) VALUES (@0, 'Tagore', 'Boys')", branchId);
-            Insert("INSERT INTO hostel.StudentHostel (StudentId, BuildingId, HostelNo, StaffId) VALUES (@0, @1, 'T-12', @2)", ravi, building, staffId);
+            int building = Insert("INSERT INTO hostel.BuildingMaster (BranchId, BuildingName) VALUES (@0, 'Tagore')", branchId);
+            int block = Insert("INSERT INTO hostel.BlockMaster (BranchId, BlockName) VALUES (@0, 'Boys')", branchId);
+            int floor = Insert("INSERT INTO hostel.FloorMaster (BranchId, BuildingId, BlockId, FloorName) VALUES (@0, @1, @2, 'Ground')", branchId, building, block);
+            int room = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, @1, @2, @3, '12')", branchId, building, block, floor);
+            int bed = Insert("INSERT INTO hostel.BedMaster (BranchId, RoomId, BedNo) VALUES (@0, @1, 1)", branchId, room);
+            Insert("INSERT INTO hostel.AssignBed (BranchId, BedId, StudentId) VALUES (@0, @1, @2)", branchId, bed, ravi);
+            Insert("INSERT INTO hostel.StaffRoomAssignment (BranchId, StaffId, RoomId) VALUES (@0, @1, @2)", branchId, staffId, room);
+            Insert("UPDATE dbo.StudentMaster SET HostelNo = 'T-12' WHERE StudentMasterId = @0", ravi);
             var bo = new AttendanceHostelBo
             {
                 Action = "save", BranchId = branchId, BuildingId = building, CreatedBy = staffId, SchoolCode = "test", SectionList = new List<SectionMaster>(),
@@ -237,8 +243,8 @@ namespace BusinessLayer.Tests
         public void MessMarksAreListedPerSlotAndReported()
         {
             int mess = Insert("INSERT INTO mess.MessMaster (BranchId, MessName) VALUES (@0, 'Main mess')", branchId);
-            int lunch = Insert("INSERT INTO mess.MessSlotMaster (MessId, MessSlotName) VALUES (@0, 'Lunch')", mess);
-            Insert("INSERT INTO mess.StudentMess (StudentId, MessId, MessSlotId) VALUES (@0, @1, @2)", asha, mess, lunch);
+            int lunch = Insert("INSERT INTO mess.MessSlot (MessId, BranchId, MessSlotName) VALUES (@0, @1, 'Lunch')", mess, branchId);
+            Insert("INSERT INTO mess.StudentMess (BranchId, StudentId, MessId) VALUES (@0, @1, @2)", branchId, asha, mess);
             var bo = new AttendanceMessBo
             {
                 Action = "save", BranchId = branchId, MessId = mess, MessSlotId = lunch, CreatedBy = staffId, FromDate = today, ToDate = today, TodayDate = today,

@@ -30,7 +30,8 @@ namespace BusinessLayer.Tests
             branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Small modules branch')");
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'IX')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
-            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationName) VALUES (@0, 'Asha Rao', 'PGT')", branchId);
+            int pgt = Insert("INSERT INTO dbo.DesignationMaster (BranchId, DesignationName) VALUES (@0, 'PGT')", branchId);
+            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationId) VALUES (@0, 'Asha Rao', @1)", branchId, pgt);
             adminId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Vikram Sen')", branchId);
             studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo) VALUES (@0, @1, @2, 'Anil', 1)", branchId, classId, sectionId);
             student2Id = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo) VALUES (@0, @1, @2, 'Bina', 2)", branchId, classId, sectionId);

@@ -21,7 +21,7 @@ namespace BusinessLayer.Tests
             sectionA = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             sectionB = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'B')", classId);
             subjectId = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Maths')", branchId);
-            Insert("INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId) VALUES (@0, @1, @2)", branchId, classId, subjectId);
+            Insert("INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId) VALUES (@0, @1)", classId, subjectId);
         }
 
         private StudentBO NewStudent(string name, string admissionNo, int genderId = 1, string dob = "05-03-2014")
