@@ -2218,8 +2218,8 @@ BEGIN
 END //
 
 -- Stores the salaries of BranchId for MonthId / Session (SalaryDetails, JSON rows) on the model
--- salary sheet (salary.ModelStaffSalary; the staff type is the staff member's own), replacing
--- those stored before for that month. Rcode 1, or 0 when there is no row.
+-- salary sheet (salary.ModelStaffSalary; the staff type is the staff member's own; EmpId is kept
+-- when it is a number, as that sheet holds it), replacing those stored before for that month. Rcode 1, or 0 when there is no row.
 CREATE OR REPLACE PROCEDURE fee.SalaryStaffDetailsForModel(
   IN SalaryDetails LONGTEXT, IN BranchId INT, IN MonthId INT, IN Session VARCHAR(20), IN CreatedBy INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 proc: BEGIN
@@ -2229,7 +2229,7 @@ proc: BEGIN
   END IF;
   DELETE t FROM salary.ModelStaffSalary t WHERE t.BranchId = BranchId AND t.MonthId = MonthId AND t.Session = IFNULL(Session, '');
   INSERT INTO salary.ModelStaffSalary (BranchId, MonthId, Session, StaffId, NameOfEmployee, LOP, EmpId, Rate, Period, BasicPay, GradePay, DA, HRA, MedicalAll, GrossSalary, ProvidentFund, ESI, CoronaFund, IncomeTax, TotalDeduction, NetSalary, OtherAllownce, Advance, CreatedBy)
-  SELECT BranchId, MonthId, IFNULL(Session, ''), IFNULL(ROUND(NULLIF(x.StaffId, '')), 0), x.NameOfEmpDesignation, salary.Amt(x.LWOP), salary.Amt(x.EmpId), salary.Amt(x.Rate), salary.Amt(x.Period), salary.Amt(x.BasicConsolePay), salary.Amt(x.GradePay), salary.Amt(x.DA), salary.Amt(x.HRA), salary.Amt(x.MedicalAll), salary.Amt(x.GrossSalary), salary.Amt(x.ProvidentFund), salary.Amt(x.ESI), salary.Amt(x.ContToCoronaFund), salary.Amt(x.IncomeTax), salary.Amt(x.TDeduction), salary.Amt(x.NetSalary), salary.Amt(x.OtherAllowance), salary.Amt(x.Adv), CreatedBy
+  SELECT BranchId, MonthId, IFNULL(Session, ''), IFNULL(ROUND(NULLIF(x.StaffId, '')), 0), x.NameOfEmpDesignation, salary.Amt(x.LWOP), IF(TRIM(x.EmpId) REGEXP '^[0-9]+$', TRIM(x.EmpId), NULL), salary.Amt(x.Rate), salary.Amt(x.Period), salary.Amt(x.BasicConsolePay), salary.Amt(x.GradePay), salary.Amt(x.DA), salary.Amt(x.HRA), salary.Amt(x.MedicalAll), salary.Amt(x.GrossSalary), salary.Amt(x.ProvidentFund), salary.Amt(x.ESI), salary.Amt(x.ContToCoronaFund), salary.Amt(x.IncomeTax), salary.Amt(x.TDeduction), salary.Amt(x.NetSalary), salary.Amt(x.OtherAllowance), salary.Amt(x.Adv), CreatedBy
   FROM JSON_TABLE(SalaryDetails, '$[*]' COLUMNS (StaffId VARCHAR(200) PATH '$.StaffId', NameOfEmpDesignation VARCHAR(200) PATH '$.NameOfEmpDesignation', LWOP VARCHAR(200) PATH '$.LWOP', EmpId VARCHAR(200) PATH '$.EmpId', Rate VARCHAR(200) PATH '$.Rate', Period VARCHAR(200) PATH '$.Period', BasicConsolePay VARCHAR(200) PATH '$.BasicConsolePay', GradePay VARCHAR(200) PATH '$.GradePay', DA VARCHAR(200) PATH '$.DA', HRA VARCHAR(200) PATH '$.HRA', MedicalAll VARCHAR(200) PATH '$.MedicalAll', GrossSalary VARCHAR(200) PATH '$.GrossSalary', ProvidentFund VARCHAR(200) PATH '$.ProvidentFund', ESI VARCHAR(200) PATH '$.ESI', ContToCoronaFund VARCHAR(200) PATH '$.ContToCoronaFund', IncomeTax VARCHAR(200) PATH '$.IncomeTax', TDeduction VARCHAR(200) PATH '$.TDeduction', NetSalary VARCHAR(200) PATH '$.NetSalary', OtherAllowance VARCHAR(200) PATH '$.OtherAllowance', Adv VARCHAR(200) PATH '$.Adv')) x;
   SET Rcode = 1, Rmessage = 'Salary details saved successfully';
 END //
