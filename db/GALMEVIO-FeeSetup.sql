@@ -9,7 +9,7 @@ ALTER TABLE dbo.BranchMaster
 
 ALTER TABLE dbo.StudentMaster
   ADD COLUMN IF NOT EXISTS RouteId INT NULL,
-  ADD COLUMN IF NOT EXISTS ImportantRemarks VARCHAR(1000) NULL;
+  ADD COLUMN IF NOT EXISTS ImportantRemarks TEXT NULL;
 
 -- Banks a fee can be paid into (not per branch).
 CREATE TABLE IF NOT EXISTS fee.BankMaster (

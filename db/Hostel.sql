@@ -1,7 +1,7 @@
 -- Hostel: buildings, blocks, floors, rooms, bed categories, beds, bed assignment, leaving,
 -- entry in/out, staff room assignment, gate-pass out list and dashboard counts.
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS Guardian2Name VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS Guardian2Name TEXT NULL,
   ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL,
   ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
 
