@@ -504,3 +504,568 @@ BEGIN
   IF vCount > 0 THEN SET Rcode = 1, Rmessage = CONCAT(vCount, ' requests saved');
   ELSE SET Rcode = 0, Rmessage = 'No student of the branch in the list'; END IF;
 END //
+
+-- ===================== Student.17 =====================
+-- Action: INSERT records a meal request (RequestFor = Status) of each student of StudentList for
+-- each month of MonthList (JSON rows StudentId / MonthId) and lists the branch's meal requests;
+-- GET lists them; GETFORSTAFF lists those made by CreatedBy. Rcode 0 when INSERT has no student,
+-- no month, or a student not of the branch.
+CREATE OR REPLACE PROCEDURE fee.AddGetRequestMeal23Feb2024(
+  IN Action VARCHAR(50), IN BranchId INT, IN StudentList LONGTEXT, IN MonthList LONGTEXT, IN CreatedBy INT, IN feeid INT,
+  IN Status VARCHAR(100), IN Attachment VARCHAR(500), IN IPAddress VARCHAR(50), IN Remarks VARCHAR(1000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRequestSave('Meal', Action, BranchId, StudentList, MonthList, CreatedBy, feeid, NULL, Status, Attachment, IPAddress, Remarks, Rcode, Rmessage);
+  SELECT r.StudentId, r.StudentName, r.ClassName, r.SectionName, r.StaffName, r.Date, r.Status, r.monthvalue, r.Attachment, r.Remarks
+  FROM dbo.StudentRequestDetail r
+  WHERE r.BranchId = BranchId AND r.Request = 'Meal' AND (Action <> 'GETFORSTAFF' OR r.CreatedBy = CreatedBy)
+  ORDER BY r.CreatedOn DESC, r.StudentName, r.MonthId;
+END //
+
+-- Action: INSERT records a transport request (route RouteId, RequestFor = Status) of each student of
+-- StudentList for each month of MonthList and lists the branch's transport requests; GET lists
+-- them; GETFORSTAFF lists those made by CreatedBy. Rcode 0 as for meal requests.
+CREATE OR REPLACE PROCEDURE fee.AddGetRequestTransport2(
+  IN Action VARCHAR(50), IN BranchId INT, IN StudentList LONGTEXT, IN MonthList LONGTEXT, IN CreatedBy INT, IN RouteId INT,
+  IN Status VARCHAR(100), IN Attachment VARCHAR(500), IN IPAddress VARCHAR(50), IN Remarks VARCHAR(1000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRequestSave('Transport', Action, BranchId, StudentList, MonthList, CreatedBy, NULL, RouteId, Status, Attachment, IPAddress, Remarks, Rcode, Rmessage);
+  SELECT r.StudentId, r.StudentName, r.ClassName, r.SectionName, r.StaffName, r.Date, r.Status, r.monthvalue, r.Remarks, r.RouteName, r.Attachment
+  FROM dbo.StudentRequestDetail r
+  WHERE r.BranchId = BranchId AND r.Request = 'Transport' AND (Action <> 'GETFORSTAFF' OR r.CreatedBy = CreatedBy)
+  ORDER BY r.CreatedOn DESC, r.StudentName, r.MonthId;
+END //
+
+-- For the meal / transport requests: INSERT stores one request a student and month.
+CREATE OR REPLACE PROCEDURE dbo.StudentRequestSave(
+  IN vRequest VARCHAR(50), IN Action VARCHAR(50), IN BranchId INT, IN StudentList LONGTEXT, IN MonthList LONGTEXT, IN CreatedBy INT,
+  IN FeeId INT, IN RouteId INT, IN Status VARCHAR(100), IN Attachment VARCHAR(500), IN IPAddress VARCHAR(50), IN Remarks VARCHAR(1000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action <> 'INSERT' THEN LEAVE proc; END IF;
+  DROP TEMPORARY TABLE IF EXISTS RequestStudent;
+  CREATE TEMPORARY TABLE RequestStudent AS
+  SELECT x.StudentId, s.StudentMasterId FROM JSON_TABLE(IFNULL(StudentList, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId')) x
+  LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = x.StudentId AND s.BranchId = BranchId;
+  IF NOT EXISTS (SELECT 1 FROM RequestStudent) OR JSON_LENGTH(IFNULL(MonthList, '[]')) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Choose the students and the months';
+  ELSEIF EXISTS (SELECT 1 FROM RequestStudent t WHERE t.StudentMasterId IS NULL) THEN
+    SET Rcode = 0, Rmessage = 'A student is not of the branch';
+  ELSE
+    INSERT INTO dbo.StudentRequest (BranchId, StudentId, Request, MonthId, FeeId, RouteId, RequestFor, Attachment, Remarks, CreatedBy, IPAddress)
+    SELECT BranchId, t.StudentId, vRequest, m.MonthId, FeeId, RouteId, Status, Attachment, Remarks, CreatedBy, IPAddress
+    FROM RequestStudent t CROSS JOIN JSON_TABLE(MonthList, '$[*]' COLUMNS (MonthId INT PATH '$.MonthId')) m;
+    SET Rmessage = CONCAT(ROW_COUNT(), ' requests saved');
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS RequestStudent;
+END //
+
+-- Action: GET (any value lists). The active students of BranchId / ClassId / SectionId / StudentId
+-- (0 = all) who eat in a mess.
+CREATE OR REPLACE PROCEDURE mess.SP_GETStudentListForMess(
+  IN Action VARCHAR(50), IN ClassId INT, IN SectionId INT, IN BranchId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.* FROM dbo.StudentDetail v
+  WHERE v.IsActive = 1 AND v.BranchId = BranchId
+    AND (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
+    AND (IFNULL(StudentId, 0) = 0 OR v.StudentMasterId = StudentId)
+    AND EXISTS (SELECT 1 FROM mess.StudentMess sm WHERE sm.StudentId = v.StudentMasterId AND sm.IsActive = 1)
+  ORDER BY v.ClassId, v.SectionId, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The active students of each mess of BranchId (MessId 0 = all): total, boys and girls.
+CREATE OR REPLACE PROCEDURE mess.GETStudentStrenth(IN BranchId INT, IN MessId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.MessId, m.MessName, COUNT(s.StudentMasterId) AS Total,
+    SUM(IFNULL(s.GenderId, 0) = 1) AS Male, SUM(IFNULL(s.GenderId, 0) = 2) AS Female
+  FROM mess.MessMaster m
+  LEFT JOIN mess.StudentMess sm ON sm.MessId = m.MessId AND sm.IsActive = 1
+  LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = sm.StudentId AND s.IsActive = 1
+  WHERE m.BranchId = BranchId AND (IFNULL(MessId, 0) = 0 OR m.MessId = MessId)
+  GROUP BY m.MessId, m.MessName ORDER BY m.MessName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Every meal and transport request of BranchId, newest first.
+CREATE OR REPLACE PROCEDURE dbo.getRequestAll(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT r.Request, r.StudentId, r.StudentName, r.ClassMasterName, r.SectionName, r.StaffName, r.Status, r.monthvalue AS Monthvalue,
+    r.Date, r.Remarks, r.RouteName, r.Attachment
+  FROM dbo.StudentRequestDetail r
+  WHERE r.BranchId = BranchId AND r.Request IN ('Meal', 'Transport')
+  ORDER BY r.CreatedOn DESC, r.RequestId DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: MEAL or TRANSPORT lists those requests (any other value both) of BranchId / ClassId /
+-- SectionId (0 = all) made between FromDate and ToDate when given.
+CREATE OR REPLACE PROCEDURE dbo.getStudentRequestWithDatewise(
+  IN Action VARCHAR(50), IN BranchId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), IN ClassId INT, IN SectionId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT r.Request, r.StudentId, r.StudentName, r.ClassMasterName, r.SectionName, r.StaffName, r.Status, r.monthvalue AS Monthvalue,
+    r.Date, r.Remarks, r.RouteName, r.Attachment, r.RequestFor, r.ActionDate
+  FROM dbo.StudentRequestDetail r
+  WHERE r.BranchId = BranchId AND r.Request IN ('Meal', 'Transport')
+    AND (Action NOT IN ('MEAL', 'TRANSPORT') OR r.Request = Action)
+    AND (IFNULL(ClassId, 0) = 0 OR r.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR r.SectionId = SectionId)
+    AND (FromDate IS NULL OR DATE(r.CreatedOn) >= FromDate) AND (ToDate IS NULL OR DATE(r.CreatedOn) <= ToDate)
+  ORDER BY r.CreatedOn DESC, r.RequestId DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- ===================== Student.18 =====================
+-- Sets the status of the pending Request (Meal / Transport) of StudentId for the month MonthValue
+-- (its name as the lists show it, or its number) to Action (e.g. Approved, Rejected). Rcode 0 when
+-- there is no such pending request.
+CREATE OR REPLACE PROCEDURE fee.UpdateStudentRequest(
+  IN BranchId INT, IN StudentId INT, IN Action VARCHAR(50), IN Request VARCHAR(50), IN MonthValue VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE dbo.StudentRequest r SET r.Status = Action, r.PendingStatus = 1, r.ActionDate = NOW()
+  WHERE r.BranchId = BranchId AND r.StudentId = StudentId AND r.Request = Request AND r.Status = 'Pending'
+    AND (CAST(r.MonthId AS CHAR) = MonthValue OR dbo.RequestMonthName(r.BranchId, r.MonthId) = MonthValue);
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = CONCAT('Request ', Action);
+  ELSE SET Rcode = 0, Rmessage = 'No pending request found'; END IF;
+END //
+
+-- The meal and transport requests of BranchId whose status is Action (Pending, Approved, ...).
+CREATE OR REPLACE PROCEDURE dbo.getRequestActionwise(IN Action VARCHAR(50), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT r.Request, r.StudentId, r.StudentName, r.ClassMasterName, r.SectionName, r.StaffName, r.Status, r.monthvalue AS Monthvalue,
+    r.Date, r.Remarks, r.RouteName, r.Attachment, r.RequestFor, r.ActionDate
+  FROM dbo.StudentRequestDetail r
+  WHERE r.BranchId = BranchId AND r.Request IN ('Meal', 'Transport') AND r.Status = Action
+  ORDER BY r.CreatedOn DESC, r.RequestId DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The active students of a class / section with their subjects and their remarks of MonthId.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentSubjectListwithRemarks(
+  IN BranchId INT, IN ClassId INT, IN SectionId INT, IN MonthId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.StudentId, v.StudentName, v.FatherName, v.MotherName, v.ClassMasterName, v.SectionName, v.RollNo, v.AdmissionNumber,
+    (SELECT mr.Remarks FROM dbo.StudentMonthRemark mr WHERE mr.StudentId = v.StudentId AND mr.MonthId = MonthId ORDER BY mr.Id DESC LIMIT 1) AS Remarks,
+    GROUP_CONCAT(IF(a.IsCompulsory = 1, sm.SubjectName, NULL) ORDER BY sm.SubjectName SEPARATOR ', ') AS CompulsorySubject,
+    GROUP_CONCAT(IF(a.IsOptional = 1, sm.SubjectName, NULL) ORDER BY sm.SubjectName SEPARATOR ', ') AS OptionalSubject,
+    GROUP_CONCAT(IF(a.IsAdditional = 1, sm.SubjectName, NULL) ORDER BY sm.SubjectName SEPARATOR ', ') AS AdditionalSubject
+  FROM dbo.StudentDetail v
+  LEFT JOIN dbo.StudentSubjectAssignment a ON a.StudentId = v.StudentMasterId
+  LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = a.SubjectId
+  WHERE v.IsActive = 1 AND v.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId)
+    AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
+  GROUP BY v.StudentId, v.StudentName, v.FatherName, v.MotherName, v.ClassMasterName, v.SectionName, v.RollNo, v.AdmissionNumber
+  ORDER BY v.RollNo + 0, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The active students of the classes in ClassIdList (JSON rows ClassId), for export.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentDetailsJalriTorByClassId(IN ClassIdList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.StudentId, v.AdmissionNumber, v.StudentName, v.ClassName, v.SectionName, v.RollNo, v.Gender, v.DOB, v.FatherName,
+    v.MotherName, v.MobileNo1, v.MobileNo2, v.AddressLine1, v.CityName, v.AadharNumber, v.CategoryName, v.AdmissionDate, v.BranchName
+  FROM dbo.StudentDetail v
+  WHERE v.IsActive = 1 AND v.ClassId IN (SELECT x.ClassId FROM JSON_TABLE(IFNULL(ClassIdList, '[]'), '$[*]' COLUMNS (ClassId INT PATH '$.ClassId')) x)
+  ORDER BY v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The students of the class / section pairs in Class_SectionIdList (JSON rows ClassId, SectionId,
+-- Row; SectionId 0 = whole class) whose IsActive is Active and AdmissionStatus AdmStatus (empty =
+-- any). ColNames lists the columns wanted (comma-separated); the others come back empty.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentDetailsJalriTorByClassId2(
+  IN Class_SectionIdList LONGTEXT, IN Active INT, IN AdmStatus VARCHAR(50), IN ColNames VARCHAR(4000), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentSelectedColumns(ColNames, 'CS', Class_SectionIdList, NULL, NULL, NULL, NULL, Active, AdmStatus);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The selected columns (comma-separated names in Cols) of the students that the filters name:
+-- Mode CS: the class / section pairs of ClassSectionList, Active, AdmStatus; Mode SEL: the
+-- comma-separated lists of schools, classes, sections, branches, active states and admission states.
+CREATE OR REPLACE PROCEDURE dbo.StudentSelectedColumns(
+  IN Cols VARCHAR(4000), IN Mode VARCHAR(10), IN ClassSectionList LONGTEXT, IN Schools VARCHAR(4000), IN Classes VARCHAR(4000),
+  IN Sections VARCHAR(4000), IN Branches VARCHAR(4000), IN Actives VARCHAR(100), IN AdmStatuses VARCHAR(4000))
+BEGIN
+  DECLARE c VARCHAR(4000) DEFAULT REPLACE(IFNULL(Cols, ''), ' ', '');
+  SELECT v.StudentId,
+    IF(FIND_IN_SET('StudentName', c), v.StudentName, NULL) AS StudentName,
+    IF(FIND_IN_SET('AdmissionNumber', c) OR FIND_IN_SET('AdmissionNo', c), v.AdmissionNumber, NULL) AS AdmissionNumber,
+    IF(FIND_IN_SET('EnrollmentNo', c), v.EnrollmentNo, NULL) AS EnrollmentNo,
+    IF(FIND_IN_SET('ClassName', c), v.ClassName, NULL) AS ClassName,
+    IF(FIND_IN_SET('SectionName', c), v.SectionName, NULL) AS SectionName,
+    IF(FIND_IN_SET('RollNo', c), v.RollNo, NULL) AS RollNo,
+    IF(FIND_IN_SET('Gender', c), v.Gender, NULL) AS Gender,
+    IF(FIND_IN_SET('DOB', c), DATE_FORMAT(v.DOB, '%d-%m-%Y'), NULL) AS DOB,
+    IF(FIND_IN_SET('FatherName', c), v.FatherName, NULL) AS FatherName,
+    IF(FIND_IN_SET('MotherName', c), v.MotherName, NULL) AS MotherName,
+    IF(FIND_IN_SET('MobileNo1', c), v.MobileNo1, NULL) AS MobileNo1,
+    IF(FIND_IN_SET('MobileNo2', c), v.MobileNo2, NULL) AS MobileNo2,
+    IF(FIND_IN_SET('AddressLine1', c), v.AddressLine1, NULL) AS AddressLine1,
+    IF(FIND_IN_SET('CityName', c), v.CityName, NULL) AS CityName,
+    IF(FIND_IN_SET('AadharNumber', c), v.AadharNumber, NULL) AS AadharNumber,
+    IF(FIND_IN_SET('CategoryName', c), v.CategoryName, NULL) AS CategoryName,
+    IF(FIND_IN_SET('AdmissionDate', c), DATE_FORMAT(v.AdmissionDate, '%d-%m-%Y'), NULL) AS AdmissionDate,
+    IF(FIND_IN_SET('AdmissionStatus', c), v.AdmissionStatus, NULL) AS AdmissionStatus,
+    IF(FIND_IN_SET('BloodGroup', c), v.BloodGroup, NULL) AS BloodGroup,
+    IF(FIND_IN_SET('HouseName', c), v.HouseName, NULL) AS HouseName,
+    IF(FIND_IN_SET('SRNNo', c), v.SRNNo, NULL) AS SRNNo,
+    IF(FIND_IN_SET('BranchName', c), v.BranchName, NULL) AS BranchName
+  FROM dbo.StudentDetail v JOIN dbo.StudentMaster s ON s.StudentMasterId = v.StudentMasterId
+  WHERE IF(Mode = 'CS',
+      EXISTS (SELECT 1 FROM JSON_TABLE(IFNULL(ClassSectionList, '[]'), '$[*]' COLUMNS (ClassId INT PATH '$.ClassId', SectionId INT PATH '$.SectionId')) x
+              WHERE x.ClassId = v.ClassId AND (IFNULL(x.SectionId, 0) = 0 OR x.SectionId = v.SectionId))
+        AND v.IsActive = IFNULL(Actives, 1) AND (IFNULL(AdmStatuses, '') = '' OR v.AdmissionStatus = AdmStatuses),
+      (IFNULL(Schools, '') = '' OR FIND_IN_SET(s.SchoolId, Schools)) AND (IFNULL(Classes, '') = '' OR FIND_IN_SET(v.ClassId, Classes))
+        AND (IFNULL(Sections, '') = '' OR FIND_IN_SET(v.SectionId, Sections)) AND (IFNULL(Branches, '') = '' OR FIND_IN_SET(v.BranchId, Branches))
+        AND (IFNULL(Actives, '') = '' OR FIND_IN_SET(v.IsActive, Actives))
+        AND (IFNULL(AdmStatuses, '') = '' OR FIND_IN_SET(v.AdmissionStatus, AdmStatuses)))
+  ORDER BY v.BranchId, v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
+END //
+
+-- The class / section pairs of the branches of SchoolId.
+CREATE OR REPLACE PROCEDURE ralvinex.GetAllClassSchoolWise(IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.ClassId, se.SectionId, c.ClassName, se.SectionName
+  FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId
+  WHERE b.SchoolId = SchoolId ORDER BY c.ClassId, se.SectionName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The class / section pairs of BranchId (of SchoolId when the branch has one).
+CREATE OR REPLACE PROCEDURE ralvinex.GetAllClassSchoolWise3(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.ClassId, se.SectionId, c.ClassName, se.SectionName
+  FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId
+  WHERE c.BranchId = BranchId AND (IFNULL(SchoolId, 0) = 0 OR IFNULL(b.SchoolId, SchoolId) = SchoolId)
+  ORDER BY c.ClassId, se.SectionName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Updates name, father's name, section and admission number of the students in StudentList (JSON
+-- rows InsertedUserID, StudentId, StudentName, FatherName, SectionId, AdmissionNo; an empty value
+-- leaves the field). Rcode 1, or 0 when none of them exists.
+CREATE OR REPLACE PROCEDURE dbo.UpdateStudentInBulk2(IN StudentList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT;
+  SELECT COUNT(*) INTO vCount FROM dbo.StudentMaster s
+  JOIN JSON_TABLE(IFNULL(StudentList, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId')) x ON x.StudentId = s.StudentMasterId;
+  UPDATE dbo.StudentMaster s
+  JOIN JSON_TABLE(IFNULL(StudentList, '[]'), '$[*]' COLUMNS (
+    InsertedUserID VARCHAR(20) PATH '$.InsertedUserID', StudentId INT PATH '$.StudentId', StudentName VARCHAR(200) PATH '$.StudentName',
+    FatherName VARCHAR(200) PATH '$.FatherName', SectionId VARCHAR(20) PATH '$.SectionId', AdmissionNo VARCHAR(50) PATH '$.AdmissionNo')) x
+    ON x.StudentId = s.StudentMasterId
+  SET s.StudentName = IFNULL(NULLIF(x.StudentName, ''), s.StudentName), s.FatherName = IFNULL(NULLIF(x.FatherName, ''), s.FatherName),
+    s.SectionId = IFNULL(NULLIF(NULLIF(x.SectionId, ''), '0') + 0, s.SectionId), s.AdmissionNumber = IFNULL(NULLIF(x.AdmissionNo, ''), s.AdmissionNumber),
+    s.InsertedUserID = IFNULL(NULLIF(x.InsertedUserID, '') + 0, s.InsertedUserID), s.UpdatedOn = NOW();
+  IF vCount > 0 THEN SET Rcode = 1, Rmessage = CONCAT(vCount, ' students updated');
+  ELSE SET Rcode = 0, Rmessage = 'No student updated'; END IF;
+END //
+
+-- The selected columns (SelectedvaluesSelected) of the students of the schools, classes, sections,
+-- branches, active states and admission states chosen (comma-separated lists; empty = all).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithSelectedValue(
+  IN SchoolIdSelected VARCHAR(4000), IN ClassIdSelected VARCHAR(4000), IN SectionIdSelected VARCHAR(4000), IN BranchIdSelected VARCHAR(4000),
+  IN ActiveStatusSelected VARCHAR(100), IN AdmissionStatusSelected VARCHAR(4000), IN SelectedvaluesSelected VARCHAR(4000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentSelectedColumns(SelectedvaluesSelected, 'SEL', NULL, SchoolIdSelected, ClassIdSelected, SectionIdSelected,
+    BranchIdSelected, ActiveStatusSelected, AdmissionStatusSelected);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- ===================== Student.19 / Student.20 =====================
+-- Sets, for each row of StudentList (JSON rows StudentId, columnName, columnValue, BranchId,
+-- ClassId, Row), the named column of the student of that branch to columnValue. The columns that can
+-- be set: StudentName, FatherName, MotherName, MobileNo1, MobileNo2, EmailId, AddressLine1,
+-- AddressLine2, RollNo, AdmissionNumber, EnrollmentNo, SRNNo, AadharNumber, BloodGroup, HouseName,
+-- ApaarId, DOB, AdmissionDate. Rcode 1 with the count, 0 when no row was applied.
+CREATE OR REPLACE PROCEDURE dbo.UpdateStudentInBulkWithSelectedValue(IN StudentList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT DEFAULT 0;
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vStudentId INT;
+  DECLARE vBranchId INT;
+  DECLARE vCol VARCHAR(100);
+  DECLARE vVal VARCHAR(1000);
+  DECLARE cur CURSOR FOR SELECT x.StudentId, x.BranchId, x.columnName, x.columnValue
+    FROM JSON_TABLE(IFNULL(StudentList, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId', columnName VARCHAR(100) PATH '$.columnName',
+      columnValue VARCHAR(1000) PATH '$.columnValue', BranchId INT PATH '$.BranchId', RowNo INT PATH '$.Row')) x ORDER BY x.RowNo;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  OPEN cur;
+  eachrow: LOOP
+    FETCH cur INTO vStudentId, vBranchId, vCol, vVal;
+    IF vDone = 1 THEN LEAVE eachrow; END IF;
+    UPDATE dbo.StudentMaster s SET
+      s.StudentName = IF(vCol = 'StudentName', vVal, s.StudentName), s.FatherName = IF(vCol = 'FatherName', vVal, s.FatherName),
+      s.MotherName = IF(vCol = 'MotherName', vVal, s.MotherName), s.MobileNo1 = IF(vCol = 'MobileNo1', vVal, s.MobileNo1),
+      s.MobileNo2 = IF(vCol = 'MobileNo2', vVal, s.MobileNo2), s.EmailId = IF(vCol = 'EmailId', vVal, s.EmailId),
+      s.AddressLine1 = IF(vCol = 'AddressLine1', vVal, s.AddressLine1), s.AddressLine2 = IF(vCol = 'AddressLine2', vVal, s.AddressLine2),
+      s.RollNo = IF(vCol = 'RollNo', vVal, s.RollNo), s.AdmissionNumber = IF(vCol IN ('AdmissionNumber', 'AdmissionNo'), vVal, s.AdmissionNumber),
+      s.EnrollmentNo = IF(vCol = 'EnrollmentNo', vVal, s.EnrollmentNo), s.SRNNo = IF(vCol = 'SRNNo', vVal, s.SRNNo),
+      s.AadharNumber = IF(vCol = 'AadharNumber', vVal, s.AadharNumber), s.BloodGroup = IF(vCol = 'BloodGroup', vVal, s.BloodGroup),
+      s.HouseName = IF(vCol = 'HouseName', vVal, s.HouseName), s.ApaarId = IF(vCol = 'ApaarId', vVal, s.ApaarId),
+      s.DOB = IF(vCol = 'DOB', dbo.StudentDate(vVal), s.DOB), s.AdmissionDate = IF(vCol = 'AdmissionDate', dbo.StudentDate(vVal), s.AdmissionDate),
+      s.UpdatedOn = NOW()
+    WHERE s.StudentMasterId = vStudentId AND (IFNULL(vBranchId, 0) = 0 OR s.BranchId = vBranchId)
+      AND vCol IN ('StudentName', 'FatherName', 'MotherName', 'MobileNo1', 'MobileNo2', 'EmailId', 'AddressLine1', 'AddressLine2', 'RollNo',
+        'AdmissionNumber', 'AdmissionNo', 'EnrollmentNo', 'SRNNo', 'AadharNumber', 'BloodGroup', 'HouseName', 'ApaarId', 'DOB', 'AdmissionDate');
+    SET vCount = vCount + (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.StudentMasterId = vStudentId
+      AND (IFNULL(vBranchId, 0) = 0 OR s.BranchId = vBranchId)
+      AND vCol IN ('StudentName', 'FatherName', 'MotherName', 'MobileNo1', 'MobileNo2', 'EmailId', 'AddressLine1', 'AddressLine2', 'RollNo',
+        'AdmissionNumber', 'AdmissionNo', 'EnrollmentNo', 'SRNNo', 'AadharNumber', 'BloodGroup', 'HouseName', 'ApaarId', 'DOB', 'AdmissionDate'));
+  END LOOP;
+  CLOSE cur;
+  IF vCount > 0 THEN SET Rcode = 1, Rmessage = CONCAT(vCount, ' values updated');
+  ELSE SET Rcode = 0, Rmessage = 'No value updated'; END IF;
+END //
+
+-- Saves a student with every field (StudentId 0 adds one, StudentId comes back with its id; another
+-- id updates it). HouseNameList: a house of dbo.HouseMaster whose name is stored; Ncode 1: give a new
+-- admission number (one more than the highest numeric one of the branch) when AdmissionNo is empty;
+-- RoomId: the hostel room when HostelNo is empty; SiblingAdmissionNo: marks the student of that
+-- admission number in the branch as a sibling. Rcode 1; 0 when the name is empty, the admission
+-- number is another student's of the branch, the student to update or the sibling does not exist.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStudentNewSOLROTIA(
+  IN HouseNameList INT, IN Ncode INT, IN ShiftRemarks VARCHAR(500), INOUT StudentId INT, IN StudentName VARCHAR(200),
+  IN EnrollmentNo VARCHAR(50), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200), IN GenderId INT, IN CityId INT,
+  IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500), IN Pincode VARCHAR(10), IN SubjectList VARCHAR(1000),
+  IN SubjectIdList VARCHAR(500), IN ClassId INT, IN SectionId INT, IN RollNo VARCHAR(20), IN MobileNo1 VARCHAR(20),
+  IN MobileNo2 VARCHAR(20), IN LandlineNo VARCHAR(20), IN AdmissionNo VARCHAR(50), IN CategoryId INT, IN BankAccountNo VARCHAR(50),
+  IN TransportId INT, IN TerminalId INT, IN FatherJob VARCHAR(200), IN FatherMaxQualification VARCHAR(200), IN MotherJob VARCHAR(200),
+  IN MotherMaxQualification VARCHAR(200), IN AadharNumber VARCHAR(20), IN RegistrationType VARCHAR(50), IN StudentType VARCHAR(50),
+  IN InsertedType VARCHAR(50), IN StudentStatus VARCHAR(50), IN AdmissionDate VARCHAR(20), IN AnniversaryDate VARCHAR(20),
+  IN DOB VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN HaveStudy INT, IN InsertedUserID INT, IN IPAddess VARCHAR(50),
+  IN AdmissionStatus VARCHAR(50), IN FeeGroupId VARCHAR(20), IN FatherAadharNo VARCHAR(20), IN MotherAadharNo VARCHAR(20),
+  IN FamilyIdNo VARCHAR(50), IN ACID INT, IN HouseName VARCHAR(100), IN SubCategory VARCHAR(100), IN SRNNo VARCHAR(50),
+  IN ImagePath VARCHAR(500), IN UseTransport VARCHAR(10), IN UseCafeteria VARCHAR(10), IN BusNo VARCHAR(50),
+  IN SiblingName VARCHAR(200), IN SiblingClass VARCHAR(100), IN FatherImage VARCHAR(500), IN MotherImage VARCHAR(500),
+  IN GuardianImage1 VARCHAR(500), IN GuardianImage2 VARCHAR(500), IN EmailId VARCHAR(200), IN AnnualIncome VARCHAR(50),
+  IN HostelNo VARCHAR(50), IN RegistrationNoix VARCHAR(50), IN RegistrationNox VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN CBSERollNoX VARCHAR(50), IN CBSERollNoXII VARCHAR(50), IN RoomId VARCHAR(50), IN CreatedBy VARCHAR(50),
+  IN PermanentEducationNum BIGINT, IN CheckBirthCertificate TINYINT, IN CheckFamilyId TINYINT, IN CheckTC TINYINT,
+  IN CheckStudentImage TINYINT, IN CheckResult TINYINT, IN CheckAadharCard TINYINT, IN CheckPENNo TINYINT, IN CheckSRNNo TINYINT,
+  IN FeeId INT, IN Amount INT, IN ApaarId VARCHAR(50), IN SiblingAdmissionNo VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vAdm VARCHAR(50) DEFAULT NULLIF(AdmissionNo, '');
+  DECLARE vHouse VARCHAR(100) DEFAULT IFNULL((SELECT h.HouseName FROM dbo.HouseMaster h WHERE h.HouseId = HouseNameList AND h.BranchId = BranchId), HouseName);
+  DECLARE vSibling INT;
+  IF IFNULL(TRIM(StudentName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Student name is required';
+    LEAVE proc;
+  END IF;
+  IF IFNULL(SiblingAdmissionNo, '') <> '' THEN
+    SELECT s.StudentMasterId INTO vSibling FROM dbo.StudentMaster s
+    WHERE s.BranchId = BranchId AND s.AdmissionNumber = SiblingAdmissionNo AND s.StudentMasterId <> IFNULL(StudentId, 0) LIMIT 1;
+    IF vSibling IS NULL THEN
+      SET Rcode = 0, Rmessage = 'No student with the sibling''s admission number';
+      LEAVE proc;
+    END IF;
+  END IF;
+  IF vAdm IS NULL AND IFNULL(Ncode, 0) = 1 THEN
+    SELECT CAST(IFNULL(MAX(CAST(s.AdmissionNumber AS UNSIGNED)), 0) + 1 AS CHAR) INTO vAdm FROM dbo.StudentMaster s
+    WHERE s.BranchId = BranchId AND s.AdmissionNumber REGEXP '^[0-9]+$';
+  END IF;
+  IF vAdm IS NOT NULL AND EXISTS (SELECT 1 FROM dbo.StudentMaster s
+      WHERE s.BranchId = BranchId AND s.AdmissionNumber = vAdm AND s.StudentMasterId <> IFNULL(StudentId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Admission number already exists';
+    LEAVE proc;
+  END IF;
+  IF IFNULL(StudentId, 0) = 0 THEN
+    INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName) VALUES (BranchId, IFNULL(ClassId, 0), IFNULL(SectionId, 0), StudentName);
+    SET StudentId = LAST_INSERT_ID(), Rmessage = 'Student saved successfully';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+    LEAVE proc;
+  ELSE
+    SET Rmessage = 'Student updated successfully';
+  END IF;
+  UPDATE dbo.StudentMaster s SET
+    s.ShiftRemarks = ShiftRemarks, s.StudentName = StudentName, s.EnrollmentNo = EnrollmentNo, s.FatherName = FatherName,
+    s.MotherName = MotherName, s.GenderId = IFNULL(GenderId, 0), s.CityId = IFNULL(CityId, 0), s.AddressLine1 = AddressLine1,
+    s.AddressLine2 = AddressLine2, s.Pincode = Pincode, s.SubjectList = SubjectList, s.SubjectIdList = SubjectIdList,
+    s.ClassId = IFNULL(ClassId, 0), s.SectionId = IFNULL(SectionId, 0), s.RollNo = RollNo, s.MobileNo1 = MobileNo1, s.MobileNo2 = MobileNo2,
+    s.LandlineNo = LandlineNo, s.AdmissionNumber = vAdm, s.CategoryId = IFNULL(CategoryId, 0), s.ParentsAccountNumber = BankAccountNo,
+    s.TransportId = IFNULL(TransportId, 0), s.TerminalId = IFNULL(TerminalId, 0), s.FatherJobName = FatherJob,
+    s.FatherMaxQualificationName = FatherMaxQualification, s.MotherJobName = MotherJob, s.MotherMaxQualificationName = MotherMaxQualification,
+    s.AadharNumber = AadharNumber, s.RegistrationType = RegistrationType, s.StudentType = StudentType, s.InsertedType = InsertedType,
+    s.IsActive = IF(StudentStatus IS NULL, s.IsActive, StudentStatus IN ('1', 'Active')),
+    s.AdmissionDate = AdmissionDate, s.AnniversaryDate = AnniversaryDate, s.DOB = DOB, s.SchoolId = IFNULL(SchoolId, 0),
+    s.HaveStudy = IFNULL(HaveStudy, 0), s.InsertedUserID = IFNULL(InsertedUserID, NULLIF(CreatedBy, '') + 0), s.IPAddress = IPAddess,
+    s.AdmissionStatus = AdmissionStatus, s.FeeGroupId = NULLIF(FeeGroupId, '') + 0, s.FatherAadharNo = FatherAadharNo,
+    s.MotherAadharNo = MotherAadharNo, s.FamilyIdNo = FamilyIdNo, s.ACID = ACID, s.HouseName = vHouse, s.SubCategory = SubCategory,
+    s.SRNNo = SRNNo, s.ImagePath = ImagePath, s.UseTransport = UseTransport, s.UseCafeteria = UseCafeteria, s.BusNo = BusNo,
+    s.SiblingName = IFNULL(SiblingName, (SELECT sb.StudentName FROM dbo.StudentMaster sb WHERE sb.StudentMasterId = vSibling)),
+    s.SiblingClass = SiblingClass, s.FatherImage = FatherImage, s.MotherImage = MotherImage, s.GuardianImage1 = GuardianImage1,
+    s.GuardianImage2 = GuardianImage2, s.EmailId = EmailId, s.AnnualIncome = AnnualIncome, s.HostelNo = IFNULL(NULLIF(HostelNo, ''), NULLIF(RoomId, '')),
+    s.RegistrationNoix = RegistrationNoix, s.RegistrationNox = RegistrationNox, s.Remarks = Remarks, s.CBSERollNoX = CBSERollNoX,
+    s.CBSERollNoXII = CBSERollNoXII, s.PermanentEducationNum = NULLIF(PermanentEducationNum, 0),
+    s.CheckBirthCertificate = IFNULL(CheckBirthCertificate, 0), s.CheckFamilyId = IFNULL(CheckFamilyId, 0), s.CheckTC = IFNULL(CheckTC, 0),
+    s.CheckStudentImage = IFNULL(CheckStudentImage, 0), s.CheckResult = IFNULL(CheckResult, 0), s.CheckAadharCard = IFNULL(CheckAadharCard, 0),
+    s.CheckPENNo = IFNULL(CheckPENNo, 0), s.CheckSRNNo = IFNULL(CheckSRNNo, 0), s.FeeId = FeeId, s.Amount = Amount, s.ApaarId = ApaarId,
+    s.UpdatedOn = NOW()
+  WHERE s.StudentMasterId = StudentId;
+  IF vSibling IS NOT NULL AND NOT EXISTS (SELECT 1 FROM dbo.StudentSibling sb
+      WHERE (sb.StudentId = StudentId AND sb.PartnerId = vSibling) OR (sb.StudentId = vSibling AND sb.PartnerId = StudentId)) THEN
+    INSERT INTO dbo.StudentSibling (BranchId, StudentId, PartnerId, InsertedUserID, IPAddress) VALUES (BranchId, StudentId, vSibling, InsertedUserID, IPAddess);
+  END IF;
+  SET Rcode = 1;
+END //
+
+-- As SP_AddUpdateStudentNewSOLROTIA, with a sibling given by admission number (SiblingAdmissionNo).
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStudentNewwithSibling(
+  IN ShiftRemarks VARCHAR(500), INOUT StudentId INT, IN StudentName VARCHAR(200),
+  IN EnrollmentNo VARCHAR(50), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200), IN GenderId INT, IN CityId INT,
+  IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500), IN Pincode VARCHAR(10), IN SubjectList VARCHAR(1000),
+  IN SubjectIdList VARCHAR(500), IN ClassId INT, IN SectionId INT, IN RollNo VARCHAR(20), IN MobileNo1 VARCHAR(20),
+  IN MobileNo2 VARCHAR(20), IN LandlineNo VARCHAR(20), IN AdmissionNo VARCHAR(50), IN CategoryId INT, IN BankAccountNo VARCHAR(50),
+  IN TransportId INT, IN TerminalId INT, IN FatherJob VARCHAR(200), IN FatherMaxQualification VARCHAR(200), IN MotherJob VARCHAR(200),
+  IN MotherMaxQualification VARCHAR(200), IN AadharNumber VARCHAR(20), IN RegistrationType VARCHAR(50), IN StudentType VARCHAR(50),
+  IN InsertedType VARCHAR(50), IN StudentStatus VARCHAR(50), IN SiblingAdmissionNo VARCHAR(50), IN AdmissionDate VARCHAR(20),
+  IN AnniversaryDate VARCHAR(20), IN DOB VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN HaveStudy INT, IN InsertedUserID INT,
+  IN IPAddess VARCHAR(50), IN AdmissionStatus VARCHAR(50), IN FeeGroupId VARCHAR(20), IN FatherAadharNo VARCHAR(20),
+  IN MotherAadharNo VARCHAR(20), IN FamilyIdNo VARCHAR(50), IN ACID INT, IN HouseName VARCHAR(100), IN SubCategory VARCHAR(100),
+  IN SRNNo VARCHAR(50), IN ImagePath VARCHAR(500), IN UseTransport VARCHAR(10), IN UseCafeteria VARCHAR(10), IN BusNo VARCHAR(50),
+  IN SiblingName VARCHAR(200), IN SiblingClass VARCHAR(100), IN FatherImage VARCHAR(500), IN MotherImage VARCHAR(500),
+  IN GuardianImage1 VARCHAR(500), IN GuardianImage2 VARCHAR(500), IN EmailId VARCHAR(200), IN AnnualIncome VARCHAR(50),
+  IN HostelNo VARCHAR(50), IN RegistrationNoix VARCHAR(50), IN RegistrationNox VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN CBSERollNoX VARCHAR(50), IN CBSERollNoXII VARCHAR(50), IN PermanentEducationNum BIGINT, IN CheckBirthCertificate TINYINT,
+  IN CheckFamilyId TINYINT, IN CheckTC TINYINT, IN CheckStudentImage TINYINT, IN CheckResult TINYINT, IN CheckAadharCard TINYINT,
+  IN CheckPENNo TINYINT, IN CheckSRNNo TINYINT, IN FeeId INT, IN Amount INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SP_AddUpdateStudentNewSOLROTIA(NULL, 0, ShiftRemarks, StudentId, StudentName, EnrollmentNo, FatherName, MotherName, GenderId,
+    CityId, AddressLine1, AddressLine2, Pincode, SubjectList, SubjectIdList, ClassId, SectionId, RollNo, MobileNo1, MobileNo2, LandlineNo,
+    AdmissionNo, CategoryId, BankAccountNo, TransportId, TerminalId, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification,
+    AadharNumber, RegistrationType, StudentType, InsertedType, StudentStatus, AdmissionDate, AnniversaryDate, DOB, BranchId, SchoolId,
+    HaveStudy, InsertedUserID, IPAddess, AdmissionStatus, FeeGroupId, FatherAadharNo, MotherAadharNo, FamilyIdNo, ACID, HouseName,
+    SubCategory, SRNNo, ImagePath, UseTransport, UseCafeteria, BusNo, SiblingName, SiblingClass, FatherImage, MotherImage, GuardianImage1,
+    GuardianImage2, EmailId, AnnualIncome, HostelNo, RegistrationNoix, RegistrationNox, Remarks, CBSERollNoX, CBSERollNoXII, NULL, NULL,
+    PermanentEducationNum, CheckBirthCertificate, CheckFamilyId, CheckTC, CheckStudentImage, CheckResult, CheckAadharCard, CheckPENNo,
+    CheckSRNNo, FeeId, Amount, NULL, SiblingAdmissionNo, Rcode, Rmessage);
+END //
+
+-- Action: GET (any value lists). The active students of SchoolId, narrowed by BranchId, ClassId,
+-- SectionId, StudentId when not 0.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilterWithSchoolid(
+  IN Action VARCHAR(50), IN ClassId INT, IN SectionId INT, IN BranchId INT, IN StudentId INT, IN SchoolId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.* FROM dbo.StudentDetail v JOIN dbo.StudentMaster s ON s.StudentMasterId = v.StudentMasterId
+  WHERE s.SchoolId = SchoolId AND v.IsActive = 1
+    AND (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
+    AND (IFNULL(BranchId, 0) = 0 OR v.BranchId = BranchId) AND (IFNULL(StudentId, 0) = 0 OR v.StudentMasterId = StudentId)
+  ORDER BY v.BranchId, v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The student StudentId of BranchId and ClassId, with its website admission form (OnlineWebId, 0
+-- when none). Rcode 0 when there is none.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentByStudentIdandClassid(
+  IN ClassId INT, IN StudentId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.StudentId, v.StudentName, v.AdmissionNumber, v.DOB, v.FatherName, v.MotherName, v.ClassName, v.ClassId, v.SectionName,
+    v.SectionId, v.RollNo, IFNULL((SELECT MAX(o.OnlineWebId) FROM dbo.OnlineAdmission o WHERE o.StudentId = v.StudentId), 0) AS OnlineWebId
+  FROM dbo.StudentDetail v
+  WHERE v.BranchId = BranchId AND v.ClassId = ClassId AND v.StudentMasterId = StudentId;
+  IF FOUND_ROWS() > 0 THEN SET Rcode = 1, Rmessage = 'Success';
+  ELSE SET Rcode = 0, Rmessage = 'Student not found'; END IF;
+END //
+
+-- Moves StudentId into ToBranchId / ClassId / SectionId (fee group and route when given) and records
+-- the move. Rcode 0 when the student does not exist, is already of that branch, or the class is not
+-- of ToBranchId.
+CREATE OR REPLACE PROCEDURE dbo.StudentShiftBranchSave(
+  IN StudentId INT, IN AdmissionNumber VARCHAR(50), IN ToBranchId INT, IN ClassId INT, IN SectionId INT, IN FeeGroup VARCHAR(50),
+  IN RouteId VARCHAR(50), IN Remarks VARCHAR(500), IN ShiftBy VARCHAR(50), IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vFrom INT;
+  SELECT s.BranchId INTO vFrom FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId;
+  IF vFrom IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF vFrom = ToBranchId THEN
+    SET Rcode = 0, Rmessage = 'The student is already of this branch';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = ClassId AND c.BranchId = ToBranchId) THEN
+    SET Rcode = 0, Rmessage = 'The class is not of the branch';
+  ELSE
+    INSERT INTO dbo.StudentBranchShift (StudentId, AdmissionNumber, SchoolId, FromBranchId, FromClassId, FromSectionId, ToBranchId, ClassId,
+      SectionId, FeeGroup, RouteId, Remarks, ShiftBy)
+    SELECT s.StudentMasterId, IFNULL(NULLIF(AdmissionNumber, ''), s.AdmissionNumber), IFNULL(SchoolId, s.SchoolId), s.BranchId, s.ClassId,
+      s.SectionId, ToBranchId, ClassId, IFNULL(SectionId, 0), FeeGroup, RouteId, Remarks, ShiftBy
+    FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId;
+    UPDATE dbo.StudentMaster s SET s.BranchId = ToBranchId, s.ClassId = ClassId, s.SectionId = IFNULL(SectionId, 0),
+      s.FeeGroupId = IFNULL(NULLIF(NULLIF(FeeGroup, ''), '0') + 0, s.FeeGroupId), s.TransportId = IFNULL(NULLIF(NULLIF(RouteId, ''), '0') + 0, s.TransportId),
+      s.ShiftRemarks = Remarks, s.UpdatedOn = NOW()
+    WHERE s.StudentMasterId = StudentId;
+    SET Rcode = 1, Rmessage = 'Student shifted successfully';
+  END IF;
+END //
+
+-- Shifts StudentID from FromBranchID to ToBranchID (see StudentShiftBranchSave); Rcode 0 also when
+-- the student is not of FromBranchID.
+CREATE OR REPLACE PROCEDURE dbo.SavedetailsShiftBranch(
+  IN StudentID INT, IN AdmissionNumber VARCHAR(50), IN ToBranchID INT, IN FromBranchID INT, IN Remarks VARCHAR(500), IN SchoolId INT,
+  IN SectionID INT, IN ClassID INT, IN FeeGroup VARCHAR(50), IN RouteID VARCHAR(50), IN ShiftBy VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(FromBranchID, 0) <> 0 AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentID AND s.BranchId = FromBranchID) THEN
+    SET Rcode = 0, Rmessage = 'The student is not of the branch it is shifted from';
+  ELSE
+    CALL dbo.StudentShiftBranchSave(StudentID, AdmissionNumber, ToBranchID, ClassID, SectionID, FeeGroup, RouteID, Remarks, ShiftBy, SchoolId, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Shifts StudentID to ToBranchID (see StudentShiftBranchSave).
+CREATE OR REPLACE PROCEDURE dbo.ShiftStudentBranch(
+  IN ToBranchID INT, IN StudentID INT, IN ClassID INT, IN SectionID INT, IN RouteId INT, IN FeeGroup INT, IN Remarks VARCHAR(500),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentShiftBranchSave(StudentID, NULL, ToBranchID, ClassID, SectionID, FeeGroup, RouteId, Remarks, NULL, NULL, Rcode, Rmessage);
+END //
+
+-- The branch shifts into or out of BranchId (or of SchoolId), of ClassId / SectionId of the new
+-- branch and ShiftBy CreatedBy when not 0, made between FromDate and ToDate when given.
+CREATE OR REPLACE PROCEDURE dbo.getdetailsShiftBranch2(
+  IN ClassId INT, IN SectionId INT, IN SchoolId INT, IN CreatedBy INT, IN BranchId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT h.Id, h.StudentId, s.StudentName, h.AdmissionNumber, fb.BranchName AS FromBranchName, tb.BranchName AS ToBranchName,
+    h.FromBranchId, h.ToBranchId, fc.ClassName AS FromClassName, c.ClassName, se.SectionName, h.FeeGroup, h.RouteId, h.Remarks, h.ShiftBy,
+    DATE_FORMAT(h.ShiftDate, '%d-%m-%Y') AS ShiftDate
+  FROM dbo.StudentBranchShift h
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId
+  LEFT JOIN dbo.BranchMaster fb ON fb.BranchId = h.FromBranchId
+  LEFT JOIN dbo.BranchMaster tb ON tb.BranchId = h.ToBranchId
+  LEFT JOIN dbo.ClassMaster fc ON fc.ClassId = h.FromClassId
+  LEFT JOIN dbo.ClassMaster c ON c.ClassId = h.ClassId
+  LEFT JOIN dbo.SectionMaster se ON se.SectionId = h.SectionId
+  WHERE (IFNULL(BranchId, 0) = 0 OR h.FromBranchId = BranchId OR h.ToBranchId = BranchId)
+    AND (IFNULL(SchoolId, 0) = 0 OR h.SchoolId = SchoolId)
+    AND (IFNULL(ClassId, 0) = 0 OR h.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR h.SectionId = SectionId)
+    AND (IFNULL(CreatedBy, 0) = 0 OR h.ShiftBy = CreatedBy)
+    AND (FromDate IS NULL OR DATE(h.ShiftDate) >= FromDate) AND (ToDate IS NULL OR DATE(h.ShiftDate) <= ToDate)
+  ORDER BY h.ShiftDate DESC, h.Id DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The branch of class ClassId. Rcode 0 when there is no such class.
+CREATE OR REPLACE PROCEDURE dbo.GetBranchDetailsByClassId(IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT b.BranchId, b.BranchName, b.SchoolId, b.BranchAddress, b.BranchPhoneNo, b.BranchEmail, b.AffiliationNo, b.SchoolCode,
+    b.BranchLogo, c.ClassId, c.ClassName
+  FROM dbo.ClassMaster c JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId WHERE c.ClassId = ClassId;
+  IF FOUND_ROWS() > 0 THEN SET Rcode = 1, Rmessage = 'Success';
+  ELSE SET Rcode = 0, Rmessage = 'Class not found'; END IF;
+END //
+
+-- Action: GET (any value lists). The active houses of BranchId (of every branch of SchoolId when
+-- BranchId is 0).
+CREATE OR REPLACE PROCEDURE dbo.SP_getHouseNameID(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT h.HouseId, h.HouseName, h.BranchId FROM dbo.HouseMaster h JOIN dbo.BranchMaster b ON b.BranchId = h.BranchId
+  WHERE h.IsActive = 1 AND IF(IFNULL(BranchId, 0) = 0, b.SchoolId = SchoolId, h.BranchId = BranchId)
+  ORDER BY h.HouseName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
