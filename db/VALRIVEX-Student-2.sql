@@ -1069,3 +1069,541 @@ BEGIN
   ORDER BY h.HouseName;
   SET Rcode = 1, Rmessage = 'Success';
 END //
+
+-- ===================== StudentEnquiry / StudentAdmission =====================
+-- Saves an enquiry (StudentEnquiryAdmission's admission form too, which sends AdmissionDate,
+-- Session and the job / qualification / talent ids): StudentEnquiryMasterId 0 adds one (its id comes
+-- back, its code is ENQ<id>), another id updates it (a value not sent stays). Rcode 1; 0 when the
+-- name is empty, the branch is missing on a new one, or the enquiry to update does not exist.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateSudentEnquiry(
+  INOUT StudentEnquiryMasterId INT, IN BranchId INT, IN StudentName VARCHAR(200), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200),
+  IN DOB VARCHAR(20), IN AadharNumber VARCHAR(20), IN Gender INT, IN ClassIdEnquiryFor INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20),
+  IN LandlineNo VARCHAR(20), IN EnquiryDate VARCHAR(20), IN CategoryId INT, IN SubCategory VARCHAR(100), IN IsEWS VARCHAR(10),
+  IN ReferalBy VARCHAR(200), IN ReferalId INT, IN CityId INT, IN Pincode VARCHAR(10), IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500),
+  IN FatherJob VARCHAR(200), IN FatherJobId INT, IN FatherMaxQualification VARCHAR(200), IN FatherMaxQualificationId INT,
+  IN MotherJob VARCHAR(200), IN MotherJobId INT, IN MotherMaxQualification VARCHAR(200), IN MotherMaxQualificationId INT,
+  IN FatherAadharNo VARCHAR(20), IN MotherAadharNo VARCHAR(20), IN FamilyId VARCHAR(50), IN AnniversaryDate VARCHAR(20),
+  IN BankAccountNo VARCHAR(50), IN CurrentClassId INT, IN CurrentSchoolName VARCHAR(200), IN CurrentClassPercentage VARCHAR(20),
+  IN ShiftPreference VARCHAR(50), IN Session VARCHAR(50), IN SpecialTalent VARCHAR(200), IN SpecialTalentId INT, IN SpecialProblemId INT,
+  IN EnquiryDescription VARCHAR(1000), IN Email VARCHAR(200), IN FatherAnnualIncome VARCHAR(50), IN MotherAnnualIncome VARCHAR(50),
+  IN Reference VARCHAR(200), IN AlreadyStudyingStudent VARCHAR(200), IN AlreadyStudyingStudentClass VARCHAR(100),
+  IN AlreadyStudentYearOfJoining VARCHAR(20), IN RelationShipWithAlreadyStudyingStudent VARCHAR(100), IN IntrestedStudent1 VARCHAR(200),
+  IN IntrestedStudent1MobileNo VARCHAR(20), IN IntrestedStudent2 VARCHAR(200), IN IntrestedStudent2MobileNo VARCHAR(20),
+  IN AdvisorName VARCHAR(200), IN ContactedAgain VARCHAR(50), IN TotalFee VARCHAR(50), IN AdmissionStatusNew VARCHAR(50),
+  IN FollowUP1 VARCHAR(500), IN FollowUP2 VARCHAR(500), IN FollowUP3 VARCHAR(500), IN AdmissionDate VARCHAR(20),
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  IF IFNULL(TRIM(StudentName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Student name is required';
+    LEAVE proc;
+  END IF;
+  IF IFNULL(StudentEnquiryMasterId, 0) = 0 THEN
+    IF IFNULL(BranchId, 0) = 0 THEN
+      SET Rcode = 0, Rmessage = 'Branch is required';
+      LEAVE proc;
+    END IF;
+    INSERT INTO dbo.StudentEnquiryMaster (BranchId, StudentName, EnquiryDate) VALUES (BranchId, StudentName, IFNULL(EnquiryDate, CURDATE()));
+    SET StudentEnquiryMasterId = LAST_INSERT_ID(), Rmessage = 'Enquiry saved successfully';
+    UPDATE dbo.StudentEnquiryMaster e SET e.EnquiryMasterCode = CONCAT('ENQ', e.StudentEnquiryMasterId) WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StudentEnquiryMaster e WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId) THEN
+    SET Rcode = 0, Rmessage = 'Enquiry not found';
+    LEAVE proc;
+  ELSE
+    SET Rmessage = 'Enquiry updated successfully';
+  END IF;
+  UPDATE dbo.StudentEnquiryMaster e SET
+    e.StudentName = StudentName, e.FatherName = IFNULL(FatherName, e.FatherName), e.MotherName = IFNULL(MotherName, e.MotherName),
+    e.DOB = IFNULL(DOB, e.DOB), e.AadharNumber = IFNULL(AadharNumber, e.AadharNumber), e.GenderId = IFNULL(Gender, e.GenderId),
+    e.ClassIdEnquiryFor = IFNULL(ClassIdEnquiryFor, e.ClassIdEnquiryFor), e.MobileNo1 = IFNULL(MobileNo1, e.MobileNo1),
+    e.MobileNo2 = IFNULL(MobileNo2, e.MobileNo2), e.LandlineNo = IFNULL(LandlineNo, e.LandlineNo), e.EnquiryDate = IFNULL(EnquiryDate, e.EnquiryDate),
+    e.CategoryId = IFNULL(CategoryId, e.CategoryId), e.SubCategory = IFNULL(SubCategory, e.SubCategory), e.IsEWS = IFNULL(IsEWS, e.IsEWS),
+    e.ReferalBy = IFNULL(ReferalBy, e.ReferalBy), e.ReferalId = IFNULL(ReferalId, e.ReferalId), e.CityId = IFNULL(CityId, e.CityId),
+    e.Pincode = IFNULL(Pincode, e.Pincode), e.AddressLine1 = IFNULL(AddressLine1, e.AddressLine1), e.AddressLine2 = IFNULL(AddressLine2, e.AddressLine2),
+    e.FatherJob = IFNULL(FatherJob, e.FatherJob), e.FatherJobId = IFNULL(FatherJobId, e.FatherJobId),
+    e.FatherMaxQualification = IFNULL(FatherMaxQualification, e.FatherMaxQualification), e.FatherMaxQualificationId = IFNULL(FatherMaxQualificationId, e.FatherMaxQualificationId),
+    e.MotherJob = IFNULL(MotherJob, e.MotherJob), e.MotherJobId = IFNULL(MotherJobId, e.MotherJobId),
+    e.MotherMaxQualification = IFNULL(MotherMaxQualification, e.MotherMaxQualification), e.MotherMaxQualificationId = IFNULL(MotherMaxQualificationId, e.MotherMaxQualificationId),
+    e.FatherAadharNo = IFNULL(FatherAadharNo, e.FatherAadharNo), e.MotherAadharNo = IFNULL(MotherAadharNo, e.MotherAadharNo),
+    e.FamilyId = IFNULL(FamilyId, e.FamilyId), e.AnniversaryDate = IFNULL(AnniversaryDate, e.AnniversaryDate), e.BankAccountNo = IFNULL(BankAccountNo, e.BankAccountNo),
+    e.CurrentClassId = IFNULL(CurrentClassId, e.CurrentClassId),
+    e.CurrentClassName = IFNULL((SELECT c.ClassName FROM dbo.ClassMaster c WHERE c.ClassId = CurrentClassId), e.CurrentClassName),
+    e.CurrentSchoolName = IFNULL(CurrentSchoolName, e.CurrentSchoolName), e.CurrentClassPercentage = IFNULL(CurrentClassPercentage, e.CurrentClassPercentage),
+    e.ShiftPreferenceId = IF(ShiftPreference REGEXP '^[0-9]+$', ShiftPreference + 0, e.ShiftPreferenceId),
+    e.ShiftPreference = IF(ShiftPreference REGEXP '^[0-9]+$', e.ShiftPreference, IFNULL(ShiftPreference, e.ShiftPreference)),
+    e.Session = IFNULL(Session, e.Session), e.SpecialTalent = IFNULL(SpecialTalent, e.SpecialTalent), e.SpecialTalentId = IFNULL(SpecialTalentId, e.SpecialTalentId),
+    e.SpecialProblemId = IFNULL(SpecialProblemId, e.SpecialProblemId), e.EnquiryDescription = IFNULL(EnquiryDescription, e.EnquiryDescription),
+    e.Email = IFNULL(Email, e.Email), e.FatherAnnualIncome = IFNULL(FatherAnnualIncome, e.FatherAnnualIncome),
+    e.MotherAnnualIncome = IFNULL(MotherAnnualIncome, e.MotherAnnualIncome), e.Reference = IFNULL(Reference, e.Reference),
+    e.AlreadyStudyingStudent = IFNULL(AlreadyStudyingStudent, e.AlreadyStudyingStudent),
+    e.AlreadyStudyingStudentClass = IFNULL(AlreadyStudyingStudentClass, e.AlreadyStudyingStudentClass),
+    e.AlreadyStudentYearOfJoining = IFNULL(AlreadyStudentYearOfJoining, e.AlreadyStudentYearOfJoining),
+    e.RelationShipWithAlreadyStudyingStudent = IFNULL(RelationShipWithAlreadyStudyingStudent, e.RelationShipWithAlreadyStudyingStudent),
+    e.IntrestedStudent1 = IFNULL(IntrestedStudent1, e.IntrestedStudent1), e.IntrestedStudent1MobileNo = IFNULL(IntrestedStudent1MobileNo, e.IntrestedStudent1MobileNo),
+    e.IntrestedStudent2 = IFNULL(IntrestedStudent2, e.IntrestedStudent2), e.IntrestedStudent2MobileNo = IFNULL(IntrestedStudent2MobileNo, e.IntrestedStudent2MobileNo),
+    e.AdvisorName = IFNULL(AdvisorName, e.AdvisorName), e.ContactedAgain = IFNULL(ContactedAgain, e.ContactedAgain), e.TotalFee = IFNULL(TotalFee, e.TotalFee),
+    e.AdmissionStatusNew = IFNULL(AdmissionStatusNew, e.AdmissionStatusNew), e.FollowUP1 = IFNULL(FollowUP1, e.FollowUP1),
+    e.FollowUP2 = IFNULL(FollowUP2, e.FollowUP2), e.FollowUP3 = IFNULL(FollowUP3, e.FollowUP3), e.AdmissionDate = IFNULL(AdmissionDate, e.AdmissionDate),
+    e.InsertedUserID = IFNULL(InsertedUserID, e.InsertedUserID), e.IPAddress = IPAddress
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+  SET Rcode = 1;
+END //
+
+-- Action: GET lists the active enquiries of BranchId (ClassId: the class enquired for, 0 = all;
+-- StudentEnquiryMasterId: one, 0 = all), newest first, at most PageSize (0 = all); DELETE
+-- deactivates StudentEnquiryMasterId and lists the rest. Rcode 0 when DELETE finds no such enquiry.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelStudentEnquiryList(
+  IN Action VARCHAR(50), IN PageSize INT, IN StudentEnquiryMasterId INT, IN BranchId INT, IN ClassId INT, IN SchoolId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vLimit BIGINT DEFAULT IF(IFNULL(PageSize, 0) > 0, PageSize, 1000000000);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.StudentEnquiryMaster e SET e.IsActive = 0 WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.BranchId = BranchId AND e.IsActive = 1;
+    IF ROW_COUNT() > 0 THEN SET Rmessage = 'Enquiry deleted successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Enquiry not found'; END IF;
+  END IF;
+  SELECT e.* FROM dbo.StudentEnquiryDetail e
+  WHERE e.BranchId = BranchId AND e.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR e.ClassIdEnquiryFor = ClassId)
+    AND (Action = 'DELETE' OR IFNULL(StudentEnquiryMasterId, 0) = 0 OR e.StudentEnquiryMasterId = StudentEnquiryMasterId)
+  ORDER BY e.StudentEnquiryMasterId DESC
+  LIMIT vLimit;
+END //
+
+-- Enquiries per day of BranchId between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDatewiseStudentEnquiryCountList(
+  IN BranchId INT, IN SchoolId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT DATE_FORMAT(e.EnquiryDate, '%d-%m-%Y') AS EnquiryDate, COUNT(*) AS Total
+  FROM dbo.StudentEnquiryMaster e
+  WHERE e.BranchId = BranchId AND e.IsActive = 1 AND e.EnquiryDate BETWEEN FromDate AND ToDate
+  GROUP BY e.EnquiryDate ORDER BY e.EnquiryDate;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The active enquiries of BranchId made on EnquiryDate.
+CREATE OR REPLACE PROCEDURE dbo.GetDatewiseStudentEnquiryList(
+  IN BranchId INT, IN SchoolId INT, IN EnquiryDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT e.* FROM dbo.StudentEnquiryDetail e
+  WHERE e.BranchId = BranchId AND e.IsActive = 1 AND e.EnquiryDate = EnquiryDate
+  ORDER BY e.StudentEnquiryMasterId;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Registers enquiry StudentEnquiryMasterId (registration number REG<id>, TransactionType, Amount,
+-- Remarks). Rcode 1; 0 when there is no such active enquiry or it is already registered.
+CREATE OR REPLACE PROCEDURE dbo.SP_ConvertTORegistration(
+  IN TransactionType VARCHAR(50), IN Amount VARCHAR(50), IN Remarks VARCHAR(500), IN StudentEnquiryMasterId INT, IN InsertedUserID INT,
+  IN RegistrationID INT, IN RegistrationNo VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE dbo.StudentEnquiryMaster e SET e.RegistrationStatus = 'Registered',
+    e.RegistrationNo = IFNULL(NULLIF(RegistrationNo, ''), CONCAT('REG', e.StudentEnquiryMasterId)), e.TransactionType = TransactionType,
+    e.RegistrationAmount = Amount, e.RegistrationRemarks = Remarks, e.RegistrationDate = NOW()
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.RegistrationStatus <> 'Registered';
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Enquiry converted to registration';
+  ELSE SET Rcode = 0, Rmessage = 'No open enquiry with this id'; END IF;
+END //
+
+-- Registers enquiry StudentEnquiryMasterId (as SP_ConvertTORegistration) and admits it as a student
+-- of its branch in the class enquired for, with fee group FeeGroup. Rcode 0 as there.
+CREATE OR REPLACE PROCEDURE dbo.SP_ConvertTORegistrationSOLROTIA(
+  IN TransactionType VARCHAR(50), IN Amount VARCHAR(50), IN Remarks VARCHAR(500), IN StudentEnquiryMasterId INT, IN InsertedUserID INT,
+  IN RegistrationID INT, IN FeeGroup INT, IN RegistrationNo VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SP_ConvertTORegistration(TransactionType, Amount, Remarks, StudentEnquiryMasterId, InsertedUserID, RegistrationID, RegistrationNo, IPAddress, Rcode, Rmessage);
+  IF Rcode = 1 THEN
+    INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, FatherName, MotherName, DOB, GenderId, MobileNo1, MobileNo2,
+      AadharNumber, CategoryId, CityId, Pincode, AddressLine1, AddressLine2, FeeGroupId, AdmissionDate, AdmissionStatus, RegistrationType,
+      InsertedUserID, IPAddress)
+    SELECT e.BranchId, e.ClassIdEnquiryFor, 0, e.StudentName, e.FatherName, e.MotherName, e.DOB, e.GenderId, e.MobileNo1, e.MobileNo2,
+      e.AadharNumber, e.CategoryId, e.CityId, e.Pincode, e.AddressLine1, e.AddressLine2, NULLIF(FeeGroup, 0), CURDATE(), 'New', 'Registration',
+      InsertedUserID, IPAddress
+    FROM dbo.StudentEnquiryMaster e WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+    UPDATE dbo.StudentEnquiryMaster e SET e.StudentId = LAST_INSERT_ID(), e.FeeGroupId = NULLIF(FeeGroup, 0)
+    WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+    SET Rmessage = 'Enquiry registered and admitted';
+  END IF;
+END //
+
+-- Imports spreadsheet rows (lstExcel, JSON) as enquiries of BranchId; class, category and city by
+-- name. Rcode 1 with the count; 0 (nothing saved) when a row has no name or names a class that the
+-- branch does not have.
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportStudentEnquiry(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentEnquiryImportRows(lstExcel, BranchId, InsertedUserID, IPAddress, Rcode, Rmessage);
+END //
+
+-- As sp_ImportStudentEnquiry, the rows numbered (IndexNo) and saved in that order.
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportStudentEnquiry_2(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentEnquiryImportRows(lstExcel, BranchId, InsertedUserID, IPAddress, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.StudentEnquiryImportRows(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vBad VARCHAR(200);
+  DROP TEMPORARY TABLE IF EXISTS EnquiryImport;
+  CREATE TEMPORARY TABLE EnquiryImport AS
+  SELECT x.*, (SELECT c.ClassId FROM dbo.ClassMaster c WHERE c.BranchId = BranchId AND c.ClassName = x.ClassEnquiry LIMIT 1) AS ClassId
+  FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (
+    IndexNo VARCHAR(10) PATH '$.IndexNo', StudentName VARCHAR(200) PATH '$.StudentName', FatherName VARCHAR(200) PATH '$.FatherName',
+    MotherName VARCHAR(200) PATH '$.MotherName', DOB VARCHAR(30) PATH '$.DOB', StudentAadharNumber VARCHAR(20) PATH '$.StudentAadharNumber',
+    Gender VARCHAR(20) PATH '$.Gender', ClassEnquiry VARCHAR(100) PATH '$.ClassEnquiry', MobileNo1 VARCHAR(20) PATH '$.MobileNo1',
+    MobileNo2 VARCHAR(20) PATH '$.MobileNo2', LandlineNo VARCHAR(20) PATH '$.LandlineNo', EnquiryDate VARCHAR(30) PATH '$.EnquiryDate',
+    Category VARCHAR(100) PATH '$.Category', SubCategory VARCHAR(100) PATH '$.SubCategory', IsEWS VARCHAR(10) PATH '$.IsEWS',
+    ReferBy VARCHAR(200) PATH '$.ReferBy', FatherOccupation VARCHAR(200) PATH '$.FatherOccupation',
+    FatherQualification VARCHAR(200) PATH '$.FatherQualification', MotherOccupation VARCHAR(200) PATH '$.MotherOccupation',
+    MotherQualification VARCHAR(200) PATH '$.MotherQualification', FatherAadharNumber VARCHAR(20) PATH '$.FatherAadharNumber',
+    MotherAadharNumber VARCHAR(20) PATH '$.MotherAadharNumber', FamilyIdNumber VARCHAR(50) PATH '$.FamilyIdNumber',
+    anniversaryDate VARCHAR(30) PATH '$.anniversaryDate', ParentBankAccountNumber VARCHAR(50) PATH '$.ParentBankAccountNumber',
+    City VARCHAR(100) PATH '$.City', Pincode VARCHAR(10) PATH '$.Pincode', AddressLine1 VARCHAR(500) PATH '$.AddressLine1',
+    AddressLine2 VARCHAR(500) PATH '$.AddressLine2', PreviousClass VARCHAR(100) PATH '$.PreviousClass', Percentage VARCHAR(20) PATH '$.Percentage',
+    PreviousSchoolName VARCHAR(200) PATH '$.PreviousSchoolName', ShiftPrefrence VARCHAR(50) PATH '$.ShiftPrefrence',
+    ExtraTalent VARCHAR(200) PATH '$.ExtraTalent', Problem VARCHAR(200) PATH '$.Problem', Description VARCHAR(1000) PATH '$.Description')) x;
+  SELECT IFNULL(i.ClassEnquiry, '') INTO vBad FROM EnquiryImport i WHERE i.ClassId IS NULL OR IFNULL(TRIM(i.StudentName), '') = '' LIMIT 1;
+  IF vBad IS NOT NULL THEN
+    SET Rcode = 0, Rmessage = CONCAT('Row with class ''', vBad, ''' has no student name or the class does not exist');
+    DROP TEMPORARY TABLE IF EXISTS EnquiryImport;
+    LEAVE proc;
+  END IF;
+  INSERT INTO dbo.StudentEnquiryMaster (BranchId, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId, ClassIdEnquiryFor,
+    MobileNo1, MobileNo2, LandlineNo, EnquiryDate, CategoryId, SubCategory, IsEWS, ReferalBy, FatherJob, FatherMaxQualification, MotherJob,
+    MotherMaxQualification, FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, BankAccountNo, CityId, Pincode, AddressLine1,
+    AddressLine2, CurrentClassName, CurrentClassPercentage, CurrentSchoolName, ShiftPreference, SpecialTalent, SpecialProblem,
+    EnquiryDescription, InsertedUserID, IPAddress)
+  SELECT BranchId, i.StudentName, i.FatherName, i.MotherName, dbo.StudentDate(i.DOB), i.StudentAadharNumber,
+    CASE LOWER(i.Gender) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 WHEN 'other' THEN 3 ELSE 0 END,
+    i.ClassId, i.MobileNo1, i.MobileNo2, i.LandlineNo, IFNULL(dbo.StudentDate(i.EnquiryDate), CURDATE()),
+    IFNULL((SELECT cat.CategoryId FROM dbo.CategoryMaster cat WHERE cat.BranchId = BranchId AND cat.CategoryName = i.Category LIMIT 1), 0),
+    i.SubCategory, i.IsEWS, i.ReferBy, i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification,
+    i.FatherAadharNumber, i.MotherAadharNumber, i.FamilyIdNumber, dbo.StudentDate(i.anniversaryDate), i.ParentBankAccountNumber,
+    IFNULL((SELECT ci.CityId FROM dbo.CityMaster ci WHERE ci.CityName = i.City LIMIT 1), 0), i.Pincode, i.AddressLine1, i.AddressLine2,
+    i.PreviousClass, i.Percentage, i.PreviousSchoolName, i.ShiftPrefrence, i.ExtraTalent, i.Problem, i.Description,
+    NULLIF(InsertedUserID, '') + 0, IPAddress
+  FROM EnquiryImport i ORDER BY i.IndexNo + 0;
+  SET Rcode = 1, Rmessage = CONCAT(ROW_COUNT(), ' enquiries imported successfully');
+  UPDATE dbo.StudentEnquiryMaster e SET e.EnquiryMasterCode = CONCAT('ENQ', e.StudentEnquiryMasterId) WHERE e.EnquiryMasterCode IS NULL;
+  DROP TEMPORARY TABLE IF EXISTS EnquiryImport;
+END //
+
+-- Action: GET lists the admissions (enquiries with an admission date) of BranchId, newest first, at
+-- most PageSize (0 = all) (StudentEnquiryMasterId: one, 0 = all); DELETE deactivates
+-- StudentEnquiryMasterId and lists the rest. Rcode 0 when DELETE finds no such admission.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelStudentADMISSIONList(
+  IN Action VARCHAR(50), IN StudentEnquiryMasterId INT, IN BranchId INT, IN SchoolId INT, IN PageSize INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vLimit BIGINT DEFAULT IF(IFNULL(PageSize, 0) > 0, PageSize, 1000000000);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.StudentEnquiryMaster e SET e.IsActive = 0
+    WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.BranchId = BranchId AND e.IsActive = 1 AND e.AdmissionDate IS NOT NULL;
+    IF ROW_COUNT() > 0 THEN SET Rmessage = 'Admission deleted successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Admission not found'; END IF;
+  END IF;
+  SELECT e.* FROM dbo.StudentEnquiryDetail e
+  WHERE e.BranchId = BranchId AND e.IsActive = 1 AND e.AdmissionDate IS NOT NULL
+    AND (Action = 'DELETE' OR IFNULL(StudentEnquiryMasterId, 0) = 0 OR e.StudentEnquiryMasterId = StudentEnquiryMasterId)
+  ORDER BY e.StudentEnquiryMasterId DESC
+  LIMIT vLimit;
+END //
+
+-- Imports spreadsheet rows (lstExcel, JSON) of BranchId as admissions (admission date =
+-- RegistrationDate, registered when a RegistrationAmount is given). Rcode is the count imported
+-- (0, nothing saved, when a row has no name, no registration date, or a class the branch lacks).
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportStudentAdmission(
+  IN lstExcel LONGTEXT, IN BranchId INT, IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vBad VARCHAR(200);
+  DROP TEMPORARY TABLE IF EXISTS AdmissionImport;
+  CREATE TEMPORARY TABLE AdmissionImport AS
+  SELECT x.*, (SELECT c.ClassId FROM dbo.ClassMaster c WHERE c.BranchId = BranchId AND c.ClassName = x.Class LIMIT 1) AS ClassId
+  FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (
+    StudentName VARCHAR(200) PATH '$.StudentName', Gender VARCHAR(20) PATH '$.Gender', Class VARCHAR(100) PATH '$.Class',
+    City VARCHAR(100) PATH '$.City', MobileNo1 VARCHAR(20) PATH '$.MobileNo1', MobileNo2 VARCHAR(20) PATH '$.MobileNo2',
+    LandlineNo VARCHAR(20) PATH '$.LandlineNo', RegistrationDate VARCHAR(30) PATH '$.RegistrationDate', Category VARCHAR(100) PATH '$.Category',
+    AddressLine1 VARCHAR(500) PATH '$.AddressLine1', AddressLine2 VARCHAR(500) PATH '$.AddressLine2', CurrentClass VARCHAR(100) PATH '$.CurrentClass',
+    FatherName VARCHAR(200) PATH '$.FatherName', MotherName VARCHAR(200) PATH '$.MotherName', ReferBy VARCHAR(200) PATH '$.ReferBy',
+    Percentage VARCHAR(20) PATH '$.Percentage', CurrentSchoolName VARCHAR(200) PATH '$.CurrentSchoolName', ShiftPrefrence VARCHAR(50) PATH '$.ShiftPrefrence',
+    IsEWS VARCHAR(10) PATH '$.IsEWS', FatherOccupation VARCHAR(200) PATH '$.FatherOccupation', FatherQualification VARCHAR(200) PATH '$.FatherQualification',
+    MotherOccupation VARCHAR(200) PATH '$.MotherOccupation', MotherQualification VARCHAR(200) PATH '$.MotherQualification',
+    ExtraTalent VARCHAR(200) PATH '$.ExtraTalent', Problem VARCHAR(200) PATH '$.Problem', Descriptions VARCHAR(1000) PATH '$.Descriptions',
+    TransactionType VARCHAR(50) PATH '$.TransactionType', RegistrationAmount VARCHAR(50) PATH '$.RegistrationAmount',
+    RegistrationRemarks VARCHAR(500) PATH '$.RegistrationRemarks', EnrollmentNo VARCHAR(50) PATH '$.EnrollmentNo', DOB VARCHAR(30) PATH '$.DOB')) x;
+  SELECT IFNULL(i.Class, '') INTO vBad FROM AdmissionImport i
+  WHERE i.ClassId IS NULL OR IFNULL(TRIM(i.StudentName), '') = '' OR dbo.StudentDate(i.RegistrationDate) IS NULL LIMIT 1;
+  IF vBad IS NOT NULL OR NOT EXISTS (SELECT 1 FROM AdmissionImport) THEN
+    SET Rcode = 0, Rmessage = CONCAT('Row with class ''', IFNULL(vBad, ''), ''' has no student name, no registration date or the class does not exist');
+    DROP TEMPORARY TABLE IF EXISTS AdmissionImport;
+    LEAVE proc;
+  END IF;
+  INSERT INTO dbo.StudentEnquiryMaster (BranchId, StudentName, GenderId, ClassIdEnquiryFor, CityId, MobileNo1, MobileNo2, LandlineNo,
+    EnquiryDate, AdmissionDate, CategoryId, AddressLine1, AddressLine2, CurrentClassName, FatherName, MotherName, ReferalBy,
+    CurrentClassPercentage, CurrentSchoolName, ShiftPreference, IsEWS, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification,
+    SpecialTalent, SpecialProblem, EnquiryDescription, TransactionType, RegistrationAmount, RegistrationRemarks, RegistrationStatus,
+    RegistrationDate, EnrollmentNo, DOB, InsertedUserID, IPAddress)
+  SELECT BranchId, i.StudentName,
+    CASE LOWER(i.Gender) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 WHEN 'other' THEN 3 ELSE 0 END,
+    i.ClassId, IFNULL((SELECT ci.CityId FROM dbo.CityMaster ci WHERE ci.CityName = i.City LIMIT 1), 0), i.MobileNo1, i.MobileNo2, i.LandlineNo,
+    dbo.StudentDate(i.RegistrationDate), dbo.StudentDate(i.RegistrationDate),
+    IFNULL((SELECT cat.CategoryId FROM dbo.CategoryMaster cat WHERE cat.BranchId = BranchId AND cat.CategoryName = i.Category LIMIT 1), 0),
+    i.AddressLine1, i.AddressLine2, i.CurrentClass, i.FatherName, i.MotherName, i.ReferBy, i.Percentage, i.CurrentSchoolName, i.ShiftPrefrence,
+    i.IsEWS, i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification, i.ExtraTalent, i.Problem, i.Descriptions,
+    i.TransactionType, i.RegistrationAmount, i.RegistrationRemarks, IF(IFNULL(i.RegistrationAmount, '') = '', 'Enquiry', 'Registered'),
+    IF(IFNULL(i.RegistrationAmount, '') = '', NULL, NOW()), i.EnrollmentNo, dbo.StudentDate(i.DOB), NULLIF(InsertedUserID, '') + 0, IPAddress
+  FROM AdmissionImport i;
+  SET Rcode = ROW_COUNT(), Rmessage = 'Admissions imported successfully';
+  UPDATE dbo.StudentEnquiryMaster e SET e.EnquiryMasterCode = CONCAT('ENQ', e.StudentEnquiryMasterId) WHERE e.EnquiryMasterCode IS NULL;
+  DROP TEMPORARY TABLE IF EXISTS AdmissionImport;
+END //
+
+-- Action: PROMOTE (any value) moves the students of tvp (JSON rows StudentId) that are in BranchFrom
+-- / ClassFrom (/ SectionFrom when not 0) to BranchTo / ClassTo / SectionTo and records each move.
+-- Rcode 1 with the count; 0 when none of them is there or ClassTo is not of BranchTo.
+CREATE OR REPLACE PROCEDURE dbo.StudentSessionPromote2023(
+  IN Action VARCHAR(50), IN BranchFrom INT, IN ClassFrom INT, IN SectionFrom INT, IN BranchTo INT, IN ClassTo INT, IN SectionTo VARCHAR(20),
+  IN tvp LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vCount INT;
+  IF NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = ClassTo AND c.BranchId = BranchTo) THEN
+    SET Rcode = 0, Rmessage = 'The class to promote to is not of the branch';
+    LEAVE proc;
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS PromoteStudent;
+  CREATE TEMPORARY TABLE PromoteStudent AS
+  SELECT s.StudentMasterId, s.SectionId FROM dbo.StudentMaster s
+  JOIN JSON_TABLE(IFNULL(tvp, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId')) x ON x.StudentId = s.StudentMasterId
+  WHERE s.BranchId = BranchFrom AND s.ClassId = ClassFrom AND (IFNULL(SectionFrom, 0) = 0 OR s.SectionId = SectionFrom);
+  SELECT COUNT(*) INTO vCount FROM PromoteStudent;
+  IF vCount = 0 THEN
+    SET Rcode = 0, Rmessage = 'None of the students is in the class promoted from';
+  ELSE
+    INSERT INTO dbo.StudentSessionPromotion (StudentId, BranchFrom, ClassFrom, SectionFrom, BranchTo, ClassTo, SectionTo)
+    SELECT p.StudentMasterId, BranchFrom, ClassFrom, p.SectionId, BranchTo, ClassTo, IFNULL(NULLIF(SectionTo, '') + 0, 0) FROM PromoteStudent p;
+    UPDATE dbo.StudentMaster s JOIN PromoteStudent p ON p.StudentMasterId = s.StudentMasterId
+    SET s.BranchId = BranchTo, s.ClassId = ClassTo, s.SectionId = IFNULL(NULLIF(SectionTo, '') + 0, 0), s.UpdatedOn = NOW();
+    SET Rcode = 1, Rmessage = CONCAT(vCount, ' students promoted');
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS PromoteStudent;
+END //
+
+-- Action: GET (any value lists). The active students of BranchId / CurrentClassId / SectionId (0 =
+-- all sections) that can be promoted.
+CREATE OR REPLACE PROCEDURE dbo.getStudentSessionPromote(
+  IN Action VARCHAR(50), IN BranchId INT, IN CurrentClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.*, v.ClassName AS CurrentClassName, v.ClassId AS CurrentClassId FROM dbo.StudentDetail v
+  WHERE v.IsActive = 1 AND v.BranchId = BranchId AND v.ClassId = CurrentClassId AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
+  ORDER BY v.RollNo + 0, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- ===================== StudentExamModulewise =====================
+-- The students who answered exam module ModuleId and whose checking is not finalized yet.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetStudentListExamModuleWiseForChecking(IN ModuleId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.StudentMasterId, v.StudentName, v.ClassName, v.SectionName AS Section, v.EnrollmentNo, v.RollNo
+  FROM dbo.StudentDetail v
+  WHERE EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = v.StudentMasterId AND a.ModuleId = ModuleId)
+    AND NOT EXISTS (SELECT 1 FROM dbo.StudentModuleResult r WHERE r.StudentId = v.StudentMasterId AND r.ModuleId = ModuleId)
+  ORDER BY v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Marks the answers in lstExcel (JSON rows QuestionId, QuestionMark, StudentId, CheckerComment,
+-- CheckerAnswer) as checked by InsertedUserID. Rcode 1 with the count; 0 when no row matches an
+-- answer or a module of a row is already finalized.
+CREATE OR REPLACE PROCEDURE dbo.SP_CheckQuestionModuleStudentwise(
+  IN lstExcel LONGTEXT, IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT;
+  DROP TEMPORARY TABLE IF EXISTS CheckedAnswer;
+  CREATE TEMPORARY TABLE CheckedAnswer AS
+  SELECT a.Id, a.ModuleId, a.StudentId, x.QuestionMark, x.CheckerComment, x.CheckerAnswer
+  FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (QuestionId INT PATH '$.QuestionId', QuestionMark VARCHAR(20) PATH '$.QuestionMark',
+    StudentId INT PATH '$.StudentId', CheckerComment VARCHAR(1000) PATH '$.CheckerComment', CheckerAnswer TEXT PATH '$.CheckerAnswer')) x
+  JOIN dbo.StudentModuleAnswer a ON a.QuestionId = x.QuestionId AND a.StudentId = x.StudentId;
+  SELECT COUNT(*) INTO vCount FROM CheckedAnswer;
+  IF vCount = 0 THEN
+    SET Rcode = 0, Rmessage = 'No answer found for these questions';
+  ELSEIF EXISTS (SELECT 1 FROM CheckedAnswer c JOIN dbo.StudentModuleResult r ON r.ModuleId = c.ModuleId AND r.StudentId = c.StudentId) THEN
+    SET Rcode = 0, Rmessage = 'The checking of this module is already finalized';
+  ELSE
+    UPDATE dbo.StudentModuleAnswer a JOIN CheckedAnswer c ON c.Id = a.Id
+    SET a.QuestionMark = NULLIF(c.QuestionMark, '') + 0, a.CheckerComment = c.CheckerComment, a.CheckerAnswer = c.CheckerAnswer,
+      a.IsChecked = 1, a.CheckedBy = NULLIF(InsertedUserID, '') + 0, a.CheckedOn = NOW();
+    SET Rcode = 1, Rmessage = CONCAT(vCount, ' answers checked');
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS CheckedAnswer;
+END //
+
+-- Finalizes the checking of module ModuleId for StudentId: its total is the sum of the marks given.
+-- Rcode 1; 0 when the student has no answer in the module, an answer is not checked yet, or it is
+-- already finalized.
+CREATE OR REPLACE PROCEDURE dbo.SP_FinalizeModuleChecking(
+  IN StudentId INT, IN ModuleId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId) THEN
+    SET Rcode = 0, Rmessage = 'The student has no answer in this module';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.StudentModuleResult r WHERE r.StudentId = StudentId AND r.ModuleId = ModuleId) THEN
+    SET Rcode = 0, Rmessage = 'The checking of this module is already finalized';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId AND a.IsChecked = 0) THEN
+    SET Rcode = 0, Rmessage = 'Check every answer first';
+  ELSE
+    INSERT INTO dbo.StudentModuleResult (ModuleId, StudentId, TotalMarks, FinalizedBy, IPAddress)
+    SELECT ModuleId, StudentId, IFNULL(SUM(a.QuestionMark), 0), NULLIF(InsertedUserID, '') + 0, IPAddress
+    FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
+    SET Rcode = 1, Rmessage = 'Module checking finalized';
+  END IF;
+END //
+
+-- ===================== StudentMedicalDetails =====================
+-- Action: GET returns the medical record of StudentId (kept on dbo.StudentMaster; Id is the
+-- student's id); SAVE / UPDATE (any other value) sets it and returns it. Rcode 0 when there is no
+-- such student (of BranchId when given).
+CREATE OR REPLACE PROCEDURE dbo.SaveGetStudentMedicalDetails(
+  IN Action VARCHAR(50), IN StudentId INT, IN Id INT, IN BranchId INT, IN CreatedBy VARCHAR(50), IN BloodGroup VARCHAR(10), IN Weight VARCHAR(20),
+  IN SufferingAnyDisease VARCHAR(200), IN eyedisease VARCHAR(200), IN AnyTypeAllergy VARCHAR(200), IN Height VARCHAR(20),
+  IN AnyDisability VARCHAR(200), IN AnyRemarks VARCHAR(500), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND (IFNULL(BranchId, 0) = 0 OR s.BranchId = BranchId)) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    UPDATE dbo.StudentMaster s SET s.BloodGroup = BloodGroup, s.Weight = Weight, s.SufferingAnyDisease = SufferingAnyDisease,
+      s.EyeDisease = eyedisease, s.AnyTypeAllergy = AnyTypeAllergy, s.Height = Height, s.AnyDisability = AnyDisability,
+      s.AnyRemarks = AnyRemarks, s.UpdatedOn = NOW(), s.IPAddress = IpAddress
+    WHERE s.StudentMasterId = StudentId;
+    SET Rcode = 1, Rmessage = 'Medical details saved successfully';
+  END IF;
+  SELECT s.StudentMasterId AS Id, s.StudentMasterId AS StudentId, s.BranchId, s.BloodGroup, s.Weight, s.SufferingAnyDisease,
+    s.EyeDisease AS eyedisease, s.AnyTypeAllergy, s.Height, s.AnyDisability, s.AnyRemarks, IFNULL(s.UpdatedOn, s.InsertedOn) AS UploadDate
+  FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND Rcode = 1;
+END //
+
+-- Action: GET returns the medical records of StaffId; SAVE adds one (Id 0) or UPDATE changes record
+-- Id, and returns the staff member's records. Rcode 0 when the staff member (or record Id) does not exist.
+CREATE OR REPLACE PROCEDURE dbo.SaveGetStaffMedicalDetails(
+  IN Action VARCHAR(50), IN StaffId INT, IN Id INT, IN BranchId INT, IN CreatedBy VARCHAR(50), IN BloodGroup VARCHAR(10), IN Weight VARCHAR(20),
+  IN SufferingAnyDisease VARCHAR(200), IN eyedisease VARCHAR(200), IN AnyTypeAllergy VARCHAR(200), IN Height VARCHAR(20),
+  IN AnyDisability VARCHAR(200), IN AnyRemarks VARCHAR(500), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSEIF Action <> 'GET' AND IFNULL(Id, 0) = 0 THEN
+    INSERT INTO dbo.StaffMedicalDetail (StaffId, BranchId, BloodGroup, Weight, Height, SufferingAnyDisease, EyeDisease, AnyTypeAllergy,
+      AnyDisability, AnyRemarks, CreatedBy, IpAddress)
+    VALUES (StaffId, IFNULL(BranchId, (SELECT s.BranchId FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId)), BloodGroup, Weight, Height,
+      SufferingAnyDisease, eyedisease, AnyTypeAllergy, AnyDisability, AnyRemarks, CreatedBy, IpAddress);
+    SET Rmessage = 'Medical details saved successfully';
+  ELSEIF Action <> 'GET' THEN
+    UPDATE dbo.StaffMedicalDetail m SET m.BloodGroup = BloodGroup, m.Weight = Weight, m.Height = Height, m.SufferingAnyDisease = SufferingAnyDisease,
+      m.EyeDisease = eyedisease, m.AnyTypeAllergy = AnyTypeAllergy, m.AnyDisability = AnyDisability, m.AnyRemarks = AnyRemarks,
+      m.IpAddress = IpAddress, m.UploadDate = NOW()
+    WHERE m.Id = Id AND m.StaffId = StaffId;
+    IF ROW_COUNT() > 0 THEN SET Rmessage = 'Medical details updated successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Medical record not found'; END IF;
+  END IF;
+  SELECT m.Id, m.StaffId, m.BranchId, m.BloodGroup, m.Weight, m.SufferingAnyDisease, m.EyeDisease AS eyedisease, m.AnyTypeAllergy,
+    m.Height, m.AnyDisability, m.AnyRemarks, m.UploadDate
+  FROM dbo.StaffMedicalDetail m WHERE m.StaffId = StaffId ORDER BY m.Id DESC;
+END //
+
+-- Action: GET lists the medical history of StudentId; SAVE (any other value) adds an entry
+-- (TodayDisease, Medician) and lists it. Rcode 0 when there is no such student or SAVE has no disease.
+CREATE OR REPLACE PROCEDURE dbo.SaveGetStudentMedicalHistory(
+  IN Action VARCHAR(50), IN StudentId INT, IN BranchId INT, IN CreatedBy VARCHAR(50), IN TodayDisease VARCHAR(500), IN Medician VARCHAR(500),
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF Action <> 'GET' THEN
+    IF IFNULL(TodayDisease, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Disease is required';
+    ELSE
+      INSERT INTO dbo.StudentMedicalHistory (StudentId, BranchId, TodayDisease, Medician, CreatedBy, IpAddress)
+      VALUES (StudentId, IFNULL(BranchId, (SELECT s.BranchId FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId)), TodayDisease, Medician, CreatedBy, IpAddress);
+      SET Rmessage = 'Medical history saved successfully';
+    END IF;
+  END IF;
+  SELECT h.Id, h.TodayDisease, h.Medician, h.UploadDate FROM dbo.StudentMedicalHistory h WHERE h.StudentId = StudentId ORDER BY h.Id DESC;
+END //
+
+-- As SaveGetStudentMedicalHistory, for StaffId.
+CREATE OR REPLACE PROCEDURE dbo.SaveGetStaffMedicalHistory(
+  IN Action VARCHAR(50), IN StaffId INT, IN BranchId INT, IN CreatedBy VARCHAR(50), IN TodayDisease VARCHAR(500), IN Medician VARCHAR(500),
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSEIF Action <> 'GET' THEN
+    IF IFNULL(TodayDisease, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Disease is required';
+    ELSE
+      INSERT INTO dbo.StaffMedicalHistory (StaffId, BranchId, TodayDisease, Medician, CreatedBy, IpAddress)
+      VALUES (StaffId, IFNULL(BranchId, (SELECT s.BranchId FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId)), TodayDisease, Medician, CreatedBy, IpAddress);
+      SET Rmessage = 'Medical history saved successfully';
+    END IF;
+  END IF;
+  SELECT h.Id, h.TodayDisease, h.Medician, h.UploadDate FROM dbo.StaffMedicalHistory h WHERE h.StaffId = StaffId ORDER BY h.Id DESC;
+END //
+
+-- Action: SAVE adds a history entry of StudentId with the medicine items of StudentMedicalHistoryNew
+-- (JSON rows Studentid, ItemId, Qty); UPDATE changes entry Id (its items replaced); GET (any other
+-- value) changes nothing. Returns the student's entries. Rcode 0 when the student or entry does not exist.
+CREATE OR REPLACE PROCEDURE dbo.SaveGetStudentMedicalHistoryNew(
+  IN StudentMedicalHistoryNew LONGTEXT, IN Action VARCHAR(50), IN Id INT, IN StudentId INT, IN BranchId INT, IN CreatedBy VARCHAR(50),
+  IN TodayDisease VARCHAR(500), IN Medician VARCHAR(500), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT Id;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.StudentMedicalHistory (StudentId, BranchId, TodayDisease, Medician, CreatedBy, IpAddress)
+    VALUES (StudentId, IFNULL(BranchId, 0), TodayDisease, Medician, CreatedBy, IpAddress);
+    SET vId = LAST_INSERT_ID(), Rmessage = 'Medical history saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.StudentMedicalHistory h SET h.TodayDisease = TodayDisease, h.Medician = Medician, h.IpAddress = IpAddress
+    WHERE h.Id = Id AND h.StudentId = StudentId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.StudentMedicalHistory h WHERE h.Id = Id AND h.StudentId = StudentId) THEN
+      SET Rcode = 0, Rmessage = 'Medical history not found';
+    ELSE
+      DELETE FROM dbo.StudentMedicalHistoryItem WHERE MedHisId = Id;
+      SET Rmessage = 'Medical history updated successfully';
+    END IF;
+  END IF;
+  IF Rcode = 1 AND Action IN ('SAVE', 'UPDATE') THEN
+    INSERT INTO dbo.StudentMedicalHistoryItem (MedHisId, StudentId, ItemId, Qty)
+    SELECT vId, IFNULL(x.Studentid, StudentId), x.ItemId, IFNULL(x.Qty, 0)
+    FROM JSON_TABLE(IFNULL(StudentMedicalHistoryNew, '[]'), '$[*]' COLUMNS (Studentid INT PATH '$.Studentid', ItemId INT PATH '$.ItemId', Qty DECIMAL(10,2) PATH '$.Qty')) x
+    WHERE x.ItemId IS NOT NULL;
+  END IF;
+  SELECT h.Id, h.TodayDisease, h.Medician, h.UploadDate FROM dbo.StudentMedicalHistory h WHERE h.StudentId = StudentId ORDER BY h.Id DESC;
+END //
+
+-- The medical history entries of StudentId (of every student of BranchId when StudentId is 0), one
+-- row per medicine item given (entries without items once, with zero item fields).
+CREATE OR REPLACE PROCEDURE dbo.GetStudentMedicalHistoryNew2(
+  IN Action VARCHAR(50), IN Id INT, IN StudentId INT, IN BranchId INT, IN CreatedBy VARCHAR(50), IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT h.Id, h.StudentId AS Studentid, h.TodayDisease, s.StudentName, b.BranchName, DATE_FORMAT(h.UploadDate, '%d-%m-%Y') AS CreateOn,
+    h.Medician, IFNULL(i.Id, 0) AS Id2, IFNULL(i.MedHisId, 0) AS MedHisId, IFNULL(i.StudentId, 0) AS Studentid2,
+    IFNULL(i.ItemId, 0) AS ItemId2, IFNULL(i.Qty, 0) AS Qty2, a.AssetName
+  FROM dbo.StudentMedicalHistory h
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId
+  LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+  LEFT JOIN dbo.StudentMedicalHistoryItem i ON i.MedHisId = h.Id
+  LEFT JOIN stockinventory.AssetMaster a ON a.AssetId = i.ItemId
+  WHERE IF(IFNULL(StudentId, 0) = 0, s.BranchId = BranchId, h.StudentId = StudentId) AND (IFNULL(Id, 0) = 0 OR h.Id = Id)
+  ORDER BY h.Id DESC, i.Id;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+DELIMITER ;

@@ -168,6 +168,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // enquiry. It is read back below as Nid. Existing records pass their own id and
                 // get it returned.
                 spParameters.Add("@StudentEnquiryMasterId", System.Data.DbType.Int32, objStudentAdmission.StudentEnquiryMasterId, System.Data.ParameterDirection.InputOutput);
+                spParameters.Add("@BranchId", System.Data.DbType.Int32, objStudentAdmission.BranchId, System.Data.ParameterDirection.Input);
                 spParameters.Add("@StudentName", System.Data.DbType.String, objStudentAdmission.StudentName, System.Data.ParameterDirection.Input);
                 spParameters.Add("@Gender", System.Data.DbType.Int32, objStudentAdmission.GenderId, System.Data.ParameterDirection.Input);
                 spParameters.Add("@CityId", System.Data.DbType.Int32, objStudentAdmission.CityId, System.Data.ParameterDirection.Input);
@@ -322,6 +323,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // AddSQL is used because a table-valued parameter needs SqlDbType.Structured,
                 // which DbType cannot express.
                 spParameters.AddSQL("@lstExcel", SqlDbType.Structured, tblstudent, ParameterDirection.Input);
+                spParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 // InsertedUserID is sent as a string here, unlike the Int32 used by
                 // SaveUpdateStudentAdmission.
                 spParameters.Add("@InsertedUserID", System.Data.DbType.String, objStudent.InsertedUserID, System.Data.ParameterDirection.Input);
