@@ -76,7 +76,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentSessionPromotion (
   PromotedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Enquiries (and admission forms) of prospective students, and their registration.
+-- Enquiries (and admission forms) of prospective students, and their registration
+-- (RegistrationStatus 1 = registered; StudentId: the student it was admitted as).
 CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
   StudentEnquiryMasterId INT AUTO_INCREMENT PRIMARY KEY,
   EnquiryMasterCode VARCHAR(50) NULL,
@@ -87,15 +88,15 @@ CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
   ClassIdEnquiryFor INT NOT NULL DEFAULT 0,
   MobileNo1 VARCHAR(20) NULL, MobileNo2 VARCHAR(20) NULL, LandlineNo VARCHAR(20) NULL,
   EnquiryDate DATE NULL, CategoryId INT NOT NULL DEFAULT 0, SubCategory VARCHAR(100) NULL,
-  IsEWS VARCHAR(10) NULL, ReferalBy VARCHAR(200) NULL, ReferalId INT NULL,
+  IsEWS VARCHAR(10) NOT NULL DEFAULT '0', ReferalBy VARCHAR(200) NULL, ReferalId INT NOT NULL DEFAULT 0,
   CityId INT NOT NULL DEFAULT 0, Pincode VARCHAR(10) NULL, AddressLine1 VARCHAR(500) NULL, AddressLine2 VARCHAR(500) NULL,
-  FatherJob VARCHAR(200) NULL, FatherJobId INT NULL, FatherMaxQualification VARCHAR(200) NULL, FatherMaxQualificationId INT NULL,
-  MotherJob VARCHAR(200) NULL, MotherJobId INT NULL, MotherMaxQualification VARCHAR(200) NULL, MotherMaxQualificationId INT NULL,
+  FatherJob VARCHAR(200) NULL, FatherJobId INT NOT NULL DEFAULT 0, FatherMaxQualification VARCHAR(200) NULL, FatherMaxQualificationId INT NOT NULL DEFAULT 0,
+  MotherJob VARCHAR(200) NULL, MotherJobId INT NOT NULL DEFAULT 0, MotherMaxQualification VARCHAR(200) NULL, MotherMaxQualificationId INT NOT NULL DEFAULT 0,
   FatherAadharNo VARCHAR(20) NULL, MotherAadharNo VARCHAR(20) NULL, FamilyId VARCHAR(50) NULL,
   AnniversaryDate DATE NULL, BankAccountNo VARCHAR(50) NULL,
   CurrentClassId INT NOT NULL DEFAULT 0, CurrentClassName VARCHAR(100) NULL, CurrentSchoolName VARCHAR(200) NULL, CurrentClassPercentage VARCHAR(20) NULL,
   ShiftPreferenceId INT NOT NULL DEFAULT 0, ShiftPreference VARCHAR(50) NULL,
-  SpecialTalent VARCHAR(200) NULL, SpecialTalentId INT NULL, SpecialProblem VARCHAR(200) NULL, SpecialProblemId INT NULL,
+  SpecialTalent VARCHAR(200) NULL, SpecialTalentId INT NOT NULL DEFAULT 0, SpecialProblem VARCHAR(200) NULL, SpecialProblemId INT NOT NULL DEFAULT 0,
   EnquiryDescription VARCHAR(1000) NULL, Email VARCHAR(200) NULL,
   FatherAnnualIncome VARCHAR(50) NULL, MotherAnnualIncome VARCHAR(50) NULL, Reference VARCHAR(200) NULL,
   AlreadyStudyingStudent VARCHAR(200) NULL, AlreadyStudyingStudentClass VARCHAR(100) NULL,
@@ -105,7 +106,7 @@ CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
   AdvisorName VARCHAR(200) NULL, ContactedAgain VARCHAR(50) NULL, TotalFee VARCHAR(50) NULL, AdmissionStatusNew VARCHAR(50) NULL,
   FollowUP1 VARCHAR(500) NULL, FollowUP2 VARCHAR(500) NULL, FollowUP3 VARCHAR(500) NULL,
   Session VARCHAR(50) NULL, AdmissionDate DATE NULL, AdmissionNo VARCHAR(50) NULL, EnrollmentNo VARCHAR(50) NULL,
-  RegistrationStatus VARCHAR(50) NOT NULL DEFAULT 'Enquiry', RegistrationNo VARCHAR(50) NULL, RegistrationAmount VARCHAR(50) NULL,
+  RegistrationStatus INT NOT NULL DEFAULT 0, RegistrationNo VARCHAR(50) NULL, RegistrationAmount VARCHAR(50) NULL,
   TransactionType VARCHAR(50) NULL, RegistrationRemarks VARCHAR(500) NULL, RegistrationDate DATETIME NULL,
   FeeGroupId INT NULL, StudentId INT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1, InsertedUserID INT NULL, IPAddress VARCHAR(50) NULL,
@@ -217,7 +218,7 @@ SELECT e.*, b.BranchName, CASE e.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female
   e.SpecialTalent AS TalentName, e.SpecialTalentId AS TalentCode, e.SpecialProblem AS ProblemName,
   e.SpecialProblemId AS ProblemCode, e.ReferalId AS ReferalById, e.ReferalBy AS ReferalByName,
   e.BankAccountNo AS ParentsAccountNumber, e.IsActive AS IsAdmissionActive,
-  e.AdmissionStatusNew AS AdmissionStatus
+  IF(e.StudentId IS NULL, 0, 1) AS AdmissionStatus
 FROM dbo.StudentEnquiryMaster e
 LEFT JOIN dbo.BranchMaster b ON b.BranchId = e.BranchId
 LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassIdEnquiryFor
@@ -1196,10 +1197,10 @@ CREATE OR REPLACE PROCEDURE dbo.SP_ConvertTORegistration(
   IN TransactionType VARCHAR(50), IN Amount VARCHAR(50), IN Remarks VARCHAR(500), IN StudentEnquiryMasterId INT, IN InsertedUserID INT,
   IN RegistrationID INT, IN RegistrationNo VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  UPDATE dbo.StudentEnquiryMaster e SET e.RegistrationStatus = 'Registered',
+  UPDATE dbo.StudentEnquiryMaster e SET e.RegistrationStatus = 1,
     e.RegistrationNo = IFNULL(NULLIF(RegistrationNo, ''), CONCAT('REG', e.StudentEnquiryMasterId)), e.TransactionType = TransactionType,
     e.RegistrationAmount = Amount, e.RegistrationRemarks = Remarks, e.RegistrationDate = NOW()
-  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.RegistrationStatus <> 'Registered';
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.RegistrationStatus = 0;
   IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Enquiry converted to registration';
   ELSE SET Rcode = 0, Rmessage = 'No open enquiry with this id'; END IF;
 END //
@@ -1278,7 +1279,7 @@ proc: BEGIN
     CASE LOWER(i.Gender) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 WHEN 'other' THEN 3 ELSE 0 END,
     i.ClassId, i.MobileNo1, i.MobileNo2, i.LandlineNo, IFNULL(dbo.StudentDate(i.EnquiryDate), CURDATE()),
     IFNULL((SELECT cat.CategoryId FROM dbo.CategoryMaster cat WHERE cat.BranchId = BranchId AND cat.CategoryName = i.Category LIMIT 1), 0),
-    i.SubCategory, i.IsEWS, i.ReferBy, i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification,
+    i.SubCategory, IFNULL(i.IsEWS, '0'), i.ReferBy, i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification,
     i.FatherAadharNumber, i.MotherAadharNumber, i.FamilyIdNumber, dbo.StudentDate(i.anniversaryDate), i.ParentBankAccountNumber,
     IFNULL((SELECT ci.CityId FROM dbo.CityMaster ci WHERE ci.CityName = i.City LIMIT 1), 0), i.Pincode, i.AddressLine1, i.AddressLine2,
     i.PreviousClass, i.Percentage, i.PreviousSchoolName, i.ShiftPrefrence, i.ExtraTalent, i.Problem, i.Description,
@@ -1350,8 +1351,8 @@ proc: BEGIN
     dbo.StudentDate(i.RegistrationDate), dbo.StudentDate(i.RegistrationDate),
     IFNULL((SELECT cat.CategoryId FROM dbo.CategoryMaster cat WHERE cat.BranchId = BranchId AND cat.CategoryName = i.Category LIMIT 1), 0),
     i.AddressLine1, i.AddressLine2, i.CurrentClass, i.FatherName, i.MotherName, i.ReferBy, i.Percentage, i.CurrentSchoolName, i.ShiftPrefrence,
-    i.IsEWS, i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification, i.ExtraTalent, i.Problem, i.Descriptions,
-    i.TransactionType, i.RegistrationAmount, i.RegistrationRemarks, IF(IFNULL(i.RegistrationAmount, '') = '', 'Enquiry', 'Registered'),
+    IFNULL(i.IsEWS, '0'), i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification, i.ExtraTalent, i.Problem, i.Descriptions,
+    i.TransactionType, i.RegistrationAmount, i.RegistrationRemarks, IF(IFNULL(i.RegistrationAmount, '') = '', 0, 1),
     IF(IFNULL(i.RegistrationAmount, '') = '', NULL, NOW()), i.EnrollmentNo, dbo.StudentDate(i.DOB), NULLIF(InsertedUserID, '') + 0, IPAddress
   FROM AdmissionImport i;
   SET Rcode = ROW_COUNT(), Rmessage = 'Admissions imported successfully';
