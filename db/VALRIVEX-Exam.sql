@@ -997,7 +997,7 @@ proc: BEGIN
   IF Action = 'get' THEN
     SELECT r.ExamId AS ExamID, IFNULL(r.PassPercentage, e.PassPercentage) AS QualifyingPercentage, e.ExamName,
            IFNULL(DATE_FORMAT(e.ResultDate, '%d-%m-%Y'), '') AS ResultDate, e.BranchId, b.BranchName, IFNULL(b.BranchLogo, '') AS BranchLogo,
-           CAST(IFNULL((SELECT MAX(qa.ScorePercentage) FROM quiz.QuizAttempt qa WHERE qa.ExamId = r.ExamId AND qa.StudentId = r.StudentId), 0) AS CHAR) AS ScorePercentage,
+           ROUND(IFNULL((SELECT MAX(qa.ScorePercentage) FROM quiz.QuizAttempt qa WHERE qa.ExamId = r.ExamId AND qa.StudentId = r.StudentId), 0)) AS ScorePercentage,
            r.StudentId, s.StudentName, IFNULL(s.ImagePath, '') AS imagepath, s.ClassId, c.ClassName, s.SectionId, IFNULL(sec.SectionName, '') AS SectionName,
            IFNULL(s.FatherName, '') AS FatherName, IFNULL(s.MotherName, '') AS MotherName, IFNULL(r.Position, '') AS Position,
            IFNULL(r.PrizeTakenPhoto, '') AS prizeTakenPhoto
