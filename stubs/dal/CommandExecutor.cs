@@ -1,6 +1,6 @@
 // Stand-in for the maker's data-access library `dal`, which is not published: runs the named
 // stored procedure on MariaDB through MySqlConnector. "[Schema].[Name]" is `schema`.`Name`
-// (an unqualified name is in `dbo`); arguments are matched to the declared parameters by
+// (an unqualified name is in `dbo`; a name longer than MariaDB's 64 characters is cut to 64); arguments are matched to the declared parameters by
 // name, a declared parameter that the caller did not add gets NULL, output values are copied
 // back into the SpParameters, and table-valued parameters go in as a JSON array of rows.
 using System;
@@ -99,6 +99,8 @@ namespace dal
             string[] parts = procedureName.Split('.').Select(p => p.Trim().Trim('[', ']', '`').Trim()).Where(p => p.Length > 0).ToArray();
             string schema = parts.Length > 1 ? parts[parts.Length - 2].ToLowerInvariant() : "dbo";
             string name = parts[parts.Length - 1];
+            if (name.Length > 64)
+                name = name.Substring(0, 64); // MariaDB keeps at most 64 characters of a name
             List<SpParameters.Parameter> given = parameters == null ? new List<SpParameters.Parameter>() : parameters.Items;
 
             MySqlConnection connection = transactionConnection ?? new MySqlConnection(connectionString);
