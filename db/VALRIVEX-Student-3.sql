@@ -1179,3 +1179,523 @@ BEGIN
 END //
 
 DELIMITER ;
+
+DELIMITER //
+
+-- ===================== StudentRegistration.cs, StudentRegistrationCount.cs =====================
+
+-- A date written dd-MM-yyyy, dd/MM/yyyy or yyyy-MM-dd (NULL for anything else).
+CREATE OR REPLACE FUNCTION dbo.TextToDate(t VARCHAR(50)) RETURNS DATE DETERMINISTIC
+BEGIN
+  SET t = TRIM(IFNULL(t, ''));
+  IF t REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}$' THEN RETURN STR_TO_DATE(t, '%d-%m-%Y'); END IF;
+  IF t REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}$' THEN RETURN STR_TO_DATE(t, '%d/%m/%Y'); END IF;
+  IF t REGEXP '^[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}' THEN RETURN STR_TO_DATE(LEFT(t, 10), '%Y-%m-%d'); END IF;
+  RETURN NULL;
+END //
+
+-- Saves a registration: StudentEnquiryMasterId 0 adds one (the id comes back, RegistrationNo is
+-- R<n> for the branch's n-th registration), another id updates it. FeeGroup NULL keeps the stored one.
+-- Rcode 1, or 0 when the name or the class is missing or the registration does not exist.
+CREATE OR REPLACE PROCEDURE dbo.StudentRegistrationSave(
+  INOUT StudentEnquiryMasterId INT, IN BranchId INT, IN StudentName VARCHAR(200), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200),
+  IN DOB VARCHAR(20), IN AadharNumber VARCHAR(20), IN Gender INT, IN ClassIdEnquiryFor INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20),
+  IN LandlineNo VARCHAR(20), IN RegistDate VARCHAR(20), IN CategoryId INT, IN SubCategory VARCHAR(100), IN IsEWS VARCHAR(10),
+  IN ReferalBy VARCHAR(200), IN CityId INT, IN Pincode VARCHAR(10), IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500),
+  IN FatherJob VARCHAR(200), IN FatherMaxQualification VARCHAR(200), IN MotherJob VARCHAR(200), IN MotherMaxQualification VARCHAR(200),
+  IN FatherAadharNo VARCHAR(20), IN MotherAadharNo VARCHAR(20), IN FamilyId VARCHAR(50), IN AnniversaryDate VARCHAR(20),
+  IN BankAccountNo VARCHAR(50), IN CurrentClassId INT, IN CurrentSchoolName VARCHAR(200), IN CurrentClassPercentage VARCHAR(20),
+  IN ShiftPreference INT, IN SpecialTalent VARCHAR(200), IN SpecialProblemId INT, IN EnquiryDescription VARCHAR(1000),
+  IN TransactionType VARCHAR(50), IN Amount VARCHAR(20), IN BankName VARCHAR(200), IN ChequeNo VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), IN Email VARCHAR(200), IN FatherAnnualIncome VARCHAR(50), IN MotherAnnualIncome VARCHAR(50),
+  IN Reference VARCHAR(200), IN AlreadyStudyingStudent VARCHAR(200), IN AlreadyStudyingStudentClass VARCHAR(100),
+  IN AlreadyStudentYearOfJoining VARCHAR(20), IN RelationShipWithAlreadyStudyingStudent VARCHAR(100), IN IntrestedStudent1 VARCHAR(200),
+  IN IntrestedStudent1MobileNo VARCHAR(20), IN IntrestedStudent2 VARCHAR(200), IN IntrestedStudent2MobileNo VARCHAR(20),
+  IN AdvisorName VARCHAR(200), IN ContactedAgain VARCHAR(50), IN TotalFee VARCHAR(50), IN AdmissionStatusNew VARCHAR(50), IN FeeGroup VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vCount INT;
+  IF IFNULL(TRIM(StudentName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Student name is required';
+    LEAVE proc;
+  END IF;
+  IF NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = ClassIdEnquiryFor AND c.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Class not found';
+    LEAVE proc;
+  END IF;
+  IF IFNULL(StudentEnquiryMasterId, 0) = 0 THEN
+    SELECT COUNT(*) + 1 INTO vCount FROM dbo.StudentEnquiryMaster e WHERE e.BranchId = BranchId AND e.IsRegistration = 1;
+    INSERT INTO dbo.StudentEnquiryMaster (BranchId, RegistrationNo, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId,
+      ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, EnquiryDate, RegistrationDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId,
+      PinCode, AddressLine1, AddressLine2, FatherJobName, FatherMaxQualName, MotherJobName, MotherMaxQualName, FatherAadharNo, MotherAadharNo,
+      FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId, TalentName,
+      ProblemCode, EnquiryDescription, TransactionType, Amount, BankName, ChequeNo, Remarks, Email, FatherAnnualIncome, MotherAnnualIncome,
+      Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass, AlreadyStudentYearOfJoining, RelationShipWithAlreadyStudyingStudent,
+      IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2, IntrestedStudent2MobileNo, AdvisorName, ContactedAgain, TotalFee,
+      AdmissionStatusNew, FeeGroup, IsRegistration, InsertedUserID, IPAddress)
+    VALUES (BranchId, CONCAT('R', vCount), TRIM(StudentName), FatherName, MotherName, DOB, AadharNumber, IFNULL(Gender, 0), ClassIdEnquiryFor,
+      MobileNo1, MobileNo2, LandlineNo, IFNULL(RegistDate, CURDATE()), IFNULL(RegistDate, CURDATE()), IFNULL(CategoryId, 0), SubCategory, IsEWS,
+      ReferalBy, IFNULL(CityId, 0), Pincode, AddressLine1, AddressLine2, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification,
+      FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, BankAccountNo, IFNULL(CurrentClassId, 0), CurrentSchoolName, CurrentClassPercentage,
+      IFNULL(ShiftPreference, 0), SpecialTalent, IFNULL(SpecialProblemId, 0), EnquiryDescription, TransactionType, IFNULL(NULLIF(Amount, ''), 0),
+      BankName, ChequeNo, Remarks, Email, FatherAnnualIncome, MotherAnnualIncome, Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass,
+      AlreadyStudentYearOfJoining, RelationShipWithAlreadyStudyingStudent, IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2,
+      IntrestedStudent2MobileNo, AdvisorName, ContactedAgain, TotalFee, AdmissionStatusNew, FeeGroup, 1, InsertedUserID, IPAddress);
+    SET StudentEnquiryMasterId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Registration saved successfully';
+  ELSE
+    UPDATE dbo.StudentEnquiryMaster e SET e.StudentName = TRIM(StudentName), e.FatherName = FatherName, e.MotherName = MotherName,
+      e.DOB = DOB, e.AadharNumber = AadharNumber, e.GenderId = IFNULL(Gender, 0), e.ClassIdEnquiryFor = ClassIdEnquiryFor,
+      e.MobileNo1 = MobileNo1, e.MobileNo2 = MobileNo2, e.LandlineNo = LandlineNo, e.RegistrationDate = IFNULL(RegistDate, e.RegistrationDate),
+      e.CategoryId = IFNULL(CategoryId, 0), e.SubCategory = SubCategory, e.IsEWS = IsEWS, e.ReferalBy = ReferalBy, e.CityId = IFNULL(CityId, 0),
+      e.PinCode = Pincode, e.AddressLine1 = AddressLine1, e.AddressLine2 = AddressLine2, e.FatherJobName = FatherJob,
+      e.FatherMaxQualName = FatherMaxQualification, e.MotherJobName = MotherJob, e.MotherMaxQualName = MotherMaxQualification,
+      e.FatherAadharNo = FatherAadharNo, e.MotherAadharNo = MotherAadharNo, e.FamilyId = FamilyId, e.AnniversaryDate = AnniversaryDate,
+      e.ParentsAccountNumber = BankAccountNo, e.CurrentClassId = IFNULL(CurrentClassId, 0), e.CurrentSchoolName = CurrentSchoolName,
+      e.CurrentClassPercentage = CurrentClassPercentage, e.ShiftPreferenceId = IFNULL(ShiftPreference, 0), e.TalentName = SpecialTalent,
+      e.ProblemCode = IFNULL(SpecialProblemId, 0), e.EnquiryDescription = EnquiryDescription, e.TransactionType = TransactionType,
+      e.Amount = IFNULL(NULLIF(Amount, ''), 0), e.BankName = BankName, e.ChequeNo = ChequeNo, e.Remarks = Remarks, e.Email = Email,
+      e.FatherAnnualIncome = FatherAnnualIncome, e.MotherAnnualIncome = MotherAnnualIncome, e.Reference = Reference,
+      e.AlreadyStudyingStudent = AlreadyStudyingStudent, e.AlreadyStudyingStudentClass = AlreadyStudyingStudentClass,
+      e.AlreadyStudentYearOfJoining = AlreadyStudentYearOfJoining, e.RelationShipWithAlreadyStudyingStudent = RelationShipWithAlreadyStudyingStudent,
+      e.IntrestedStudent1 = IntrestedStudent1, e.IntrestedStudent1MobileNo = IntrestedStudent1MobileNo, e.IntrestedStudent2 = IntrestedStudent2,
+      e.IntrestedStudent2MobileNo = IntrestedStudent2MobileNo, e.AdvisorName = AdvisorName, e.ContactedAgain = ContactedAgain,
+      e.TotalFee = TotalFee, e.AdmissionStatusNew = AdmissionStatusNew, e.FeeGroup = IFNULL(FeeGroup, e.FeeGroup), e.IsRegistration = 1,
+      e.InsertedUserID = InsertedUserID, e.IPAddress = IPAddress, e.UpdatedOn = NOW()
+    WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.BranchId = BranchId AND e.IsActive = 1;
+    IF ROW_COUNT() = 0 THEN
+      SET Rcode = 0, Rmessage = 'Registration not found';
+    ELSE
+      SET Rcode = 1, Rmessage = 'Registration updated successfully';
+    END IF;
+  END IF;
+END //
+
+-- Saves a registration (see dbo.StudentRegistrationSave).
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStudentRegistration(
+  INOUT StudentEnquiryMasterId INT, IN BranchId INT, IN StudentName VARCHAR(200), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200),
+  IN DOB VARCHAR(20), IN AadharNumber VARCHAR(20), IN Gender INT, IN ClassIdEnquiryFor INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20),
+  IN LandlineNo VARCHAR(20), IN RegistDate VARCHAR(20), IN CategoryId INT, IN SubCategory VARCHAR(100), IN IsEWS VARCHAR(10),
+  IN ReferalBy VARCHAR(200), IN CityId INT, IN Pincode VARCHAR(10), IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500),
+  IN FatherJob VARCHAR(200), IN FatherMaxQualification VARCHAR(200), IN MotherJob VARCHAR(200), IN MotherMaxQualification VARCHAR(200),
+  IN FatherAadharNo VARCHAR(20), IN MotherAadharNo VARCHAR(20), IN FamilyId VARCHAR(50), IN AnniversaryDate VARCHAR(20),
+  IN BankAccountNo VARCHAR(50), IN CurrentClassId INT, IN CurrentSchoolName VARCHAR(200), IN CurrentClassPercentage VARCHAR(20),
+  IN ShiftPreference INT, IN SpecialTalent VARCHAR(200), IN SpecialProblemId INT, IN EnquiryDescription VARCHAR(1000),
+  IN TransactionType VARCHAR(50), IN Amount VARCHAR(20), IN BankName VARCHAR(200), IN ChequeNo VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), IN Email VARCHAR(200), IN FatherAnnualIncome VARCHAR(50), IN MotherAnnualIncome VARCHAR(50),
+  IN Reference VARCHAR(200), IN AlreadyStudyingStudent VARCHAR(200), IN AlreadyStudyingStudentClass VARCHAR(100),
+  IN AlreadyStudentYearOfJoining VARCHAR(20), IN RelationShipWithAlreadyStudyingStudent VARCHAR(100), IN IntrestedStudent1 VARCHAR(200),
+  IN IntrestedStudent1MobileNo VARCHAR(20), IN IntrestedStudent2 VARCHAR(200), IN IntrestedStudent2MobileNo VARCHAR(20),
+  IN AdvisorName VARCHAR(200), IN ContactedAgain VARCHAR(50), IN TotalFee VARCHAR(50), IN AdmissionStatusNew VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRegistrationSave(StudentEnquiryMasterId, BranchId, StudentName, FatherName, MotherName, DOB, AadharNumber, Gender,
+    ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, RegistDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId, Pincode, AddressLine1,
+    AddressLine2, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification, FatherAadharNo, MotherAadharNo, FamilyId,
+    AnniversaryDate, BankAccountNo, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreference, SpecialTalent, SpecialProblemId,
+    EnquiryDescription, TransactionType, Amount, BankName, ChequeNo, Remarks, InsertedUserID, IPAddress, Email, FatherAnnualIncome,
+    MotherAnnualIncome, Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass, AlreadyStudentYearOfJoining,
+    RelationShipWithAlreadyStudyingStudent, IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2, IntrestedStudent2MobileNo,
+    AdvisorName, ContactedAgain, TotalFee, AdmissionStatusNew, NULL, Rcode, Rmessage);
+END //
+
+-- Saves a registration with its fee group (FeeGroup: a fee.FeeGroup id), see dbo.StudentRegistrationSave.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateStudentRegistrationFORDPS(
+  INOUT StudentEnquiryMasterId INT, IN BranchId INT, IN StudentName VARCHAR(200), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200),
+  IN DOB VARCHAR(20), IN AadharNumber VARCHAR(20), IN Gender INT, IN ClassIdEnquiryFor INT, IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20),
+  IN LandlineNo VARCHAR(20), IN RegistDate VARCHAR(20), IN CategoryId INT, IN SubCategory VARCHAR(100), IN IsEWS VARCHAR(10),
+  IN ReferalBy VARCHAR(200), IN CityId INT, IN Pincode VARCHAR(10), IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500),
+  IN FatherJob VARCHAR(200), IN FatherMaxQualification VARCHAR(200), IN MotherJob VARCHAR(200), IN MotherMaxQualification VARCHAR(200),
+  IN FatherAadharNo VARCHAR(20), IN MotherAadharNo VARCHAR(20), IN FamilyId VARCHAR(50), IN AnniversaryDate VARCHAR(20),
+  IN BankAccountNo VARCHAR(50), IN CurrentClassId INT, IN CurrentSchoolName VARCHAR(200), IN CurrentClassPercentage VARCHAR(20),
+  IN ShiftPreference INT, IN SpecialTalent VARCHAR(200), IN SpecialProblemId INT, IN EnquiryDescription VARCHAR(1000),
+  IN TransactionType VARCHAR(50), IN Amount VARCHAR(20), IN BankName VARCHAR(200), IN ChequeNo VARCHAR(50), IN Remarks VARCHAR(1000),
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), IN Email VARCHAR(200), IN FatherAnnualIncome VARCHAR(50), IN MotherAnnualIncome VARCHAR(50),
+  IN Reference VARCHAR(200), IN AlreadyStudyingStudent VARCHAR(200), IN AlreadyStudyingStudentClass VARCHAR(100),
+  IN AlreadyStudentYearOfJoining VARCHAR(20), IN RelationShipWithAlreadyStudyingStudent VARCHAR(100), IN IntrestedStudent1 VARCHAR(200),
+  IN IntrestedStudent1MobileNo VARCHAR(20), IN IntrestedStudent2 VARCHAR(200), IN IntrestedStudent2MobileNo VARCHAR(20),
+  IN AdvisorName VARCHAR(200), IN ContactedAgain VARCHAR(50), IN TotalFee VARCHAR(50), IN AdmissionStatusNew VARCHAR(50), IN FeeGroup VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRegistrationSave(StudentEnquiryMasterId, BranchId, StudentName, FatherName, MotherName, DOB, AadharNumber, Gender,
+    ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, RegistDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId, Pincode, AddressLine1,
+    AddressLine2, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification, FatherAadharNo, MotherAadharNo, FamilyId,
+    AnniversaryDate, BankAccountNo, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreference, SpecialTalent, SpecialProblemId,
+    EnquiryDescription, TransactionType, Amount, BankName, ChequeNo, Remarks, InsertedUserID, IPAddress, Email, FatherAnnualIncome,
+    MotherAnnualIncome, Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass, AlreadyStudentYearOfJoining,
+    RelationShipWithAlreadyStudyingStudent, IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2, IntrestedStudent2MobileNo,
+    AdvisorName, ContactedAgain, TotalFee, AdmissionStatusNew, IFNULL(FeeGroup, ''), Rcode, Rmessage);
+END //
+
+-- Action: DELETE deactivates registration StudentEnquiryMasterId of BranchId (Rcode 0 when there is
+-- none), then lists; GET (any other value) lists the active registrations of BranchId, of ClassId
+-- (0 = all), registered between FromDate and ToDate, StudentEnquiryMasterId only when not 0, at most
+-- PageSize rows (0 = all).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelStudentRegisterList(
+  IN PageSize INT, IN Action VARCHAR(20), IN StudentEnquiryMasterId INT, IN BranchId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  IN ClassId INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vLimit INT DEFAULT IF(IFNULL(PageSize, 0) > 0, PageSize, 1000000000);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.StudentEnquiryMaster e SET e.IsActive = 0, e.IsRegistrationActive = 0, e.UpdatedOn = NOW()
+    WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.BranchId = BranchId AND e.IsActive = 1;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Registration not found';
+    ELSE SET Rmessage = 'Registration deleted successfully'; END IF;
+  END IF;
+  SELECT r.* FROM dbo.StudentRegistrationDetail r
+  WHERE r.BranchId = BranchId AND r.IsRegistration = 1 AND r.IsActive = 1
+    AND (Action = 'DELETE' OR IFNULL(StudentEnquiryMasterId, 0) = 0 OR r.StudentEnquiryMasterId = StudentEnquiryMasterId)
+    AND (IFNULL(ClassId, 0) = 0 OR r.ClassIdEnquiryFor = ClassId)
+    AND (FromDate IS NULL OR r.RegistrationDate >= FromDate) AND (ToDate IS NULL OR r.RegistrationDate <= ToDate)
+  ORDER BY r.RegistrationDate DESC, r.StudentEnquiryMasterId DESC
+  LIMIT vLimit;
+END //
+
+-- As SP_GETDelStudentRegisterList, with the fee group of each registration.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelStudentRegisterListFORDPS(
+  IN PageSize INT, IN Action VARCHAR(20), IN StudentEnquiryMasterId INT, IN BranchId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  IN ClassId INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SP_GETDelStudentRegisterList(PageSize, Action, StudentEnquiryMasterId, BranchId, FromDate, ToDate, ClassId, SchoolId, Rcode, Rmessage);
+END //
+
+-- The active registrations of BranchId registered on RegistrationDate (all when not given).
+CREATE OR REPLACE PROCEDURE dbo.SP_GetDatewiseStudentRegisterList(
+  IN BranchId INT, IN SchoolId INT, IN RegistrationDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT r.* FROM dbo.StudentRegistrationDetail r
+  WHERE r.BranchId = BranchId AND r.IsRegistration = 1 AND r.IsActive = 1
+    AND (RegistrationDate IS NULL OR r.RegistrationDate = RegistrationDate)
+  ORDER BY r.StudentEnquiryMasterId;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The number of active registrations of BranchId day by day, between FromDate and ToDate when given.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDatewiseStudentRegisterCountList(
+  IN BranchId INT, IN SchoolId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT DATE_FORMAT(e.RegistrationDate, '%d-%m-%Y') AS RegistrationDate, COUNT(*) AS Total
+  FROM dbo.StudentEnquiryMaster e
+  WHERE e.BranchId = BranchId AND e.IsRegistration = 1 AND e.IsActive = 1
+    AND (FromDate IS NULL OR e.RegistrationDate >= FromDate) AND (ToDate IS NULL OR e.RegistrationDate <= ToDate)
+  GROUP BY e.RegistrationDate ORDER BY e.RegistrationDate;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Admits registration StudentEnquiryMasterId: a student of its branch and class is made in section
+-- SectionId with the given admission details (AdmissionNo '0' or empty: none), the registration is
+-- marked admitted, and LoginInfo tells the student's login (user name: admission number or the new
+-- id; password: date of birth ddMMyyyy, else the user name). Rcode 0 when the registration does not
+-- exist or is admitted already, the section is not of the class, or the admission number is taken.
+CREATE OR REPLACE PROCEDURE dbo.SP_ConvertTOAdmission(
+  IN StudentEnquiryMasterId INT, IN SectionId INT, IN StudentAdmissionStatus VARCHAR(50), IN StudentFeeGroupId INT, IN AdmissionNo VARCHAR(50),
+  IN EnrollmentNo VARCHAR(50), IN SRNNo VARCHAR(50), IN HouseName VARCHAR(100), IN SubjectList VARCHAR(1000), IN SubjectIdList VARCHAR(500),
+  IN TransportId INT, IN TerminalId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50), IN StudentId INT, IN RegistrationType VARCHAR(50),
+  IN StudentType VARCHAR(50), IN InsertedType VARCHAR(50), IN StudentStatus VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT LoginInfo VARCHAR(500))
+proc: BEGIN
+  DECLARE vBranch, vClass, vNew INT;
+  DECLARE vAdm VARCHAR(50) DEFAULT NULLIF(NULLIF(AdmissionNo, '0'), '');
+  DECLARE vUser, vPass VARCHAR(100);
+  SELECT e.BranchId, e.ClassIdEnquiryFor INTO vBranch, vClass FROM dbo.StudentEnquiryMaster e
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.IsAdmission = 0;
+  IF vBranch IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Registration not found or already admitted';
+    LEAVE proc;
+  END IF;
+  IF NOT EXISTS (SELECT 1 FROM dbo.SectionMaster se WHERE se.SectionId = SectionId AND se.ClassId = vClass) THEN
+    SET Rcode = 0, Rmessage = 'Section not found in the class';
+    LEAVE proc;
+  END IF;
+  IF vAdm IS NOT NULL AND EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.BranchId = vBranch AND s.AdmissionNumber = vAdm) THEN
+    SET Rcode = 0, Rmessage = 'Admission number already exists';
+    LEAVE proc;
+  END IF;
+  INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId, MobileNo1,
+    MobileNo2, LandlineNo, CategoryId, SubCategory, CityId, Pincode, AddressLine1, AddressLine2, FatherJobName, FatherMaxQualificationName,
+    MotherJobName, MotherMaxQualificationName, FatherAadharNo, MotherAadharNo, FamilyIdNo, AnniversaryDate, ParentsAccountNumber, EmailId,
+    CurrentSchool, AdmissionNumber, EnrollmentNo, SRNNo, HouseName, SubjectList, SubjectIdList, TransportId, TerminalId, FeeGroupId,
+    AdmissionStatus, AdmissionDate, RegistrationType, StudentType, InsertedType, InsertedUserID, IPAddress)
+  SELECT e.BranchId, e.ClassIdEnquiryFor, SectionId, e.StudentName, e.FatherName, e.MotherName, e.DOB, e.AadharNumber, e.GenderId, e.MobileNo1,
+    e.MobileNo2, e.LandlineNo, e.CategoryId, e.SubCategory, e.CityId, e.PinCode, e.AddressLine1, e.AddressLine2, e.FatherJobName,
+    e.FatherMaxQualName, e.MotherJobName, e.MotherMaxQualName, e.FatherAadharNo, e.MotherAadharNo, e.FamilyId, e.AnniversaryDate,
+    e.ParentsAccountNumber, e.Email, e.CurrentSchoolName, vAdm, NULLIF(NULLIF(EnrollmentNo, '0'), ''), NULLIF(NULLIF(SRNNo, '0'), ''),
+    HouseName, SubjectList, SubjectIdList, IFNULL(TransportId, 0), IFNULL(TerminalId, 0), NULLIF(StudentFeeGroupId, 0),
+    StudentAdmissionStatus, CURDATE(), RegistrationType, StudentType, InsertedType, InsertedUserID, IPAddress
+  FROM dbo.StudentEnquiryMaster e WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+  SET vNew = LAST_INSERT_ID();
+  SELECT IFNULL(vAdm, CONCAT('S', vNew)), IFNULL(DATE_FORMAT(s.DOB, '%d%m%Y'), IFNULL(vAdm, CONCAT('S', vNew))) INTO vUser, vPass
+  FROM dbo.StudentMaster s WHERE s.StudentMasterId = vNew;
+  UPDATE dbo.StudentMaster s SET s.Username = vUser, s.Password = vPass WHERE s.StudentMasterId = vNew;
+  UPDATE dbo.StudentEnquiryMaster e SET e.IsAdmission = 1, e.AdmissionStatus = 1, e.AdmissionDate = CURDATE(),
+    e.AdmissionNo = IFNULL(vAdm, e.AdmissionNo), e.StudentId = vNew, e.UpdatedOn = NOW()
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+  SET Rcode = 1, Rmessage = 'Admission done successfully', LoginInfo = CONCAT('UserName: ', vUser, ', Password: ', vPass);
+END //
+
+-- Imports spreadsheet rows (lstExcel: JSON rows; class, category and city by name, Gender Male /
+-- Female, dates dd-MM-yyyy) as registrations of BranchId. Rcode is the number of rows saved; 0
+-- (nothing saved) when a row has no student name or names a class the branch does not have.
+CREATE OR REPLACE PROCEDURE dbo.StudentRegistrationImportRows(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vBad VARCHAR(300);
+  DECLARE vStart INT;
+  DROP TEMPORARY TABLE IF EXISTS RegImport;
+  CREATE TEMPORARY TABLE RegImport AS
+  SELECT x.* FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (RowNo FOR ORDINALITY, IndexNo VARCHAR(20) PATH '$.IndexNo',
+    StudentName VARCHAR(200) PATH '$.StudentName', FatherName VARCHAR(200) PATH '$.FatherName', MotherName VARCHAR(200) PATH '$.MotherName',
+    DOB VARCHAR(50) PATH '$.DOB', StudentAadharNumber VARCHAR(20) PATH '$.StudentAadharNumber', Gender VARCHAR(20) PATH '$.Gender',
+    ClassRegistration VARCHAR(100) PATH '$.ClassRegistration', MobileNo1 VARCHAR(20) PATH '$.MobileNo1', MobileNo2 VARCHAR(20) PATH '$.MobileNo2',
+    LandlineNo VARCHAR(20) PATH '$.LandlineNo', RegistrationDate VARCHAR(50) PATH '$.RegistrationDate', Category VARCHAR(100) PATH '$.Category',
+    SubCategory VARCHAR(100) PATH '$.SubCategory', IsEWS VARCHAR(10) PATH '$.IsEWS', ReferBy VARCHAR(200) PATH '$.ReferBy',
+    FatherOccupation VARCHAR(200) PATH '$.FatherOccupation', FatherQualification VARCHAR(200) PATH '$.FatherQualification',
+    MotherOccupation VARCHAR(200) PATH '$.MotherOccupation', MotherQualification VARCHAR(200) PATH '$.MotherQualification',
+    FatherAadharNumber VARCHAR(20) PATH '$.FatherAadharNumber', MotherAadharNumber VARCHAR(20) PATH '$.MotherAadharNumber',
+    FamilyIdNumber VARCHAR(50) PATH '$.FamilyIdNumber', anniversaryDate VARCHAR(50) PATH '$.anniversaryDate',
+    ParentBankAccountNumber VARCHAR(50) PATH '$.ParentBankAccountNumber', City VARCHAR(100) PATH '$.City', Pincode VARCHAR(10) PATH '$.Pincode',
+    AddressLine1 VARCHAR(500) PATH '$.AddressLine1', AddressLine2 VARCHAR(500) PATH '$.AddressLine2', PreviousClass VARCHAR(100) PATH '$.PreviousClass',
+    Percentage VARCHAR(20) PATH '$.Percentage', PreviousSchoolName VARCHAR(200) PATH '$.PreviousSchoolName', ShiftPrefrence VARCHAR(50) PATH '$.ShiftPrefrence',
+    ExtraTalent VARCHAR(200) PATH '$.ExtraTalent', Problem VARCHAR(200) PATH '$.Problem', Description VARCHAR(1000) PATH '$.Description',
+    TransactionType VARCHAR(50) PATH '$.TransactionType', RegistrationAmount VARCHAR(20) PATH '$.RegistrationAmount',
+    RegistrationRemarks VARCHAR(1000) PATH '$.RegistrationRemarks')) x;
+  SELECT CONCAT('Row ', IFNULL(r.IndexNo, r.RowNo), IF(IFNULL(TRIM(r.StudentName), '') = '', ': student name is required', CONCAT(': class ', IFNULL(r.ClassRegistration, ''), ' not found')))
+    INTO vBad
+  FROM RegImport r
+  WHERE IFNULL(TRIM(r.StudentName), '') = ''
+     OR NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.BranchId = BranchId AND c.ClassName = TRIM(r.ClassRegistration))
+  ORDER BY r.RowNo LIMIT 1;
+  IF vBad IS NOT NULL OR NOT EXISTS (SELECT 1 FROM RegImport) THEN
+    SET Rcode = 0, Rmessage = IFNULL(vBad, 'No row given');
+    DROP TEMPORARY TABLE RegImport;
+    LEAVE proc;
+  END IF;
+  SELECT COUNT(*) INTO vStart FROM dbo.StudentEnquiryMaster e WHERE e.BranchId = BranchId AND e.IsRegistration = 1;
+  INSERT INTO dbo.StudentEnquiryMaster (BranchId, RegistrationNo, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId,
+    ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, EnquiryDate, RegistrationDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId,
+    PinCode, AddressLine1, AddressLine2, FatherJobName, FatherMaxQualName, MotherJobName, MotherMaxQualName, FatherAadharNo, MotherAadharNo,
+    FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId, TalentName,
+    EnquiryDescription, TransactionType, Amount, Remarks, IsRegistration, InsertedUserID, IPAddress)
+  SELECT BranchId, CONCAT('R', vStart + r.RowNo), TRIM(r.StudentName), r.FatherName, r.MotherName, dbo.TextToDate(r.DOB), r.StudentAadharNumber,
+    CASE LOWER(TRIM(IFNULL(r.Gender, ''))) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 ELSE 0 END,
+    c.ClassId, r.MobileNo1, r.MobileNo2, r.LandlineNo, IFNULL(dbo.TextToDate(r.RegistrationDate), CURDATE()),
+    IFNULL(dbo.TextToDate(r.RegistrationDate), CURDATE()), IFNULL(cat.CategoryId, 0), r.SubCategory, r.IsEWS, r.ReferBy, IFNULL(ci.CityId, 0),
+    r.Pincode, r.AddressLine1, r.AddressLine2, r.FatherOccupation, r.FatherQualification, r.MotherOccupation, r.MotherQualification,
+    r.FatherAadharNumber, r.MotherAadharNumber, r.FamilyIdNumber, dbo.TextToDate(r.anniversaryDate), r.ParentBankAccountNumber,
+    IFNULL(pc.ClassId, 0), r.PreviousSchoolName, r.Percentage, CASE LOWER(TRIM(IFNULL(r.ShiftPrefrence, ''))) WHEN 'morning' THEN 1 WHEN 'evening' THEN 2 ELSE 0 END,
+    r.ExtraTalent, CONCAT_WS(' ', NULLIF(r.Problem, ''), NULLIF(r.Description, '')), r.TransactionType,
+    IF(r.RegistrationAmount REGEXP '^[0-9]+(\\.[0-9]+)?$', r.RegistrationAmount, 0), r.RegistrationRemarks, 1, InsertedUserID, IPAddress
+  FROM RegImport r
+  JOIN dbo.ClassMaster c ON c.ClassId = (SELECT MIN(c2.ClassId) FROM dbo.ClassMaster c2 WHERE c2.BranchId = BranchId AND c2.ClassName = TRIM(r.ClassRegistration))
+  LEFT JOIN dbo.ClassMaster pc ON pc.ClassId = (SELECT MIN(c3.ClassId) FROM dbo.ClassMaster c3 WHERE c3.BranchId = BranchId AND c3.ClassName = TRIM(r.PreviousClass))
+  LEFT JOIN dbo.CategoryMaster cat ON cat.CategoryId = (SELECT MIN(k.CategoryId) FROM dbo.CategoryMaster k WHERE k.BranchId = BranchId AND k.CategoryName = TRIM(r.Category))
+  LEFT JOIN dbo.CityMaster ci ON ci.CityId = (SELECT MIN(y.CityId) FROM dbo.CityMaster y WHERE y.CityName = TRIM(r.City))
+  ORDER BY r.RowNo;
+  SET Rcode = ROW_COUNT(), Rmessage = 'Registrations imported successfully';
+  DROP TEMPORARY TABLE RegImport;
+END //
+
+-- Imports spreadsheet rows as registrations (see dbo.StudentRegistrationImportRows).
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportStudentRegistration(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRegistrationImportRows(lstExcel, BranchId, InsertedUserID, IPAddress, Rcode, Rmessage);
+END //
+
+-- As sp_ImportStudentRegistration; rows carry an IndexNo that an error message names.
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportStudentRegistration_2(
+  IN lstExcel LONGTEXT, IN BranchId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.StudentRegistrationImportRows(lstExcel, BranchId, InsertedUserID, IPAddress, Rcode, Rmessage);
+END //
+
+-- The registration receipt of StudentEnquiryMasterId: the payment with the branch's details.
+-- Rcode 0 when there is no such registration.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetRegistrationPaymentDetail(IN StudentEnquiryMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF EXISTS (SELECT 1 FROM dbo.StudentEnquiryMaster e WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsRegistration = 1) THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Registration not found';
+  END IF;
+  SELECT r.StudentEnquiryMasterId, r.StudentName, r.FatherName, r.MotherName, r.MobileNo1, r.AddressLine1, r.AddressLine2,
+    (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = r.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS Session,
+    r.RegistrationDate, r.RegistrationNo, r.BranchId, r.TransactionType AS TrasactionType, r.CurrentClassId, r.BranchName,
+    b.AddressLine1 AS BranchAddressLine1, b.AddressLine2 AS BranchAddressLine2, b.MobileNo1 AS BranchMobile1, b.MobileNo2 AS BranchMobile2,
+    b.AffiliationNo AS AffilatedBy, b.SchoolCode AS BranchRegistrationNo, r.ClassEnquiryFor AS ClassMasterName, r.Amount, r.BankName, r.ChequeNo
+  FROM dbo.StudentRegistrationDetail r JOIN dbo.BranchMaster b ON b.BranchId = r.BranchId
+  WHERE r.StudentEnquiryMasterId = StudentEnquiryMasterId AND r.IsRegistration = 1;
+END //
+
+-- Gives registration StudentEnquiryMasterId the next admission number of its branch: one more than
+-- the highest numeric admission number of its students and registrations. Rcode 0 when there is no
+-- such registration or it has one already.
+CREATE OR REPLACE PROCEDURE valbefen.GenerateAdmissionNoSOLROTIA(IN StudentEnquiryMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vBranch INT;
+  DECLARE vNext BIGINT;
+  SELECT e.BranchId INTO vBranch FROM dbo.StudentEnquiryMaster e
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND IFNULL(e.AdmissionNo, '') = '';
+  IF vBranch IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Registration not found or admission number already given';
+    LEAVE proc;
+  END IF;
+  SELECT GREATEST(
+      IFNULL((SELECT MAX(CAST(s.AdmissionNumber AS UNSIGNED)) FROM dbo.StudentMaster s WHERE s.BranchId = vBranch AND s.AdmissionNumber REGEXP '^[0-9]+$'), 0),
+      IFNULL((SELECT MAX(CAST(e.AdmissionNo AS UNSIGNED)) FROM dbo.StudentEnquiryMaster e WHERE e.BranchId = vBranch AND e.AdmissionNo REGEXP '^[0-9]+$'), 0)) + 1
+    INTO vNext;
+  UPDATE dbo.StudentEnquiryMaster e SET e.AdmissionNo = vNext, e.UpdatedOn = NOW() WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
+  SET Rcode = 1, Rmessage = CONCAT('Admission number ', vNext, ' generated');
+END //
+
+-- The last admission number given in BranchId to a boarder (StudentType 'Boarder') and to a day scholar (any other type).
+CREATE OR REPLACE PROCEDURE valbefen.GetLastAdmissionNoSOLROTIA(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT
+    (SELECT s.AdmissionNumber FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND IFNULL(s.AdmissionNumber, '') <> '' AND s.StudentType = 'Boarder'
+     ORDER BY s.StudentMasterId DESC LIMIT 1) AS AdmBoarder,
+    (SELECT s.AdmissionNumber FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND IFNULL(s.AdmissionNumber, '') <> '' AND IFNULL(s.StudentType, '') <> 'Boarder'
+     ORDER BY s.StudentMasterId DESC LIMIT 1) AS AdmScholars;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- ===================== StudentMigration.cs =====================
+
+-- Records the request to move student FromStudentMasterId from FromBranchID to ToBranchID (Status:
+-- 'Pending' when empty). Rcode 0 when the branches are the same, the student is not an active student
+-- of FromBranchID, or a pending request for the student exists.
+CREATE OR REPLACE PROCEDURE dbo.SaveStudentMigration(
+  IN FromBranchID INT, IN ToBranchID INT, IN FromStudentMasterId INT, IN ToStudentMasterId VARCHAR(20), IN FromOnlineWebId VARCHAR(20),
+  IN FromAdmissionNumber VARCHAR(50), IN ToAdmissionNumber VARCHAR(50), IN StudentName VARCHAR(200), IN Class VARCHAR(100), IN Section VARCHAR(100),
+  IN RollNo VARCHAR(20), IN FatherName VARCHAR(200), IN MotherName VARCHAR(200), IN MigrationFee VARCHAR(50), IN ReasonShift VARCHAR(500),
+  IN Status VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  IF IFNULL(FromBranchID, 0) = IFNULL(ToBranchID, 0) OR NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = ToBranchID) THEN
+    SET Rcode = 0, Rmessage = 'Choose another branch to move to';
+    LEAVE proc;
+  END IF;
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = FromStudentMasterId AND s.BranchId = FromBranchID AND s.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Student not found in the branch';
+    LEAVE proc;
+  END IF;
+  IF EXISTS (SELECT 1 FROM dbo.StudentMigration m WHERE m.FromStudentMasterId = FromStudentMasterId AND m.Status = 'Pending') THEN
+    SET Rcode = 0, Rmessage = 'A migration of the student is pending already';
+    LEAVE proc;
+  END IF;
+  INSERT INTO dbo.StudentMigration (FromBranchID, ToBranchID, FromStudentMasterId, ToStudentMasterId, FromOnlineWebId, FromAdmissionNumber,
+    ToAdmissionNumber, StudentName, Class, Section, RollNo, FatherName, MotherName, MigrationFee, ReasonShift, Status)
+  VALUES (FromBranchID, ToBranchID, FromStudentMasterId, IFNULL(NULLIF(ToStudentMasterId, ''), 0), IFNULL(NULLIF(FromOnlineWebId, ''), 0),
+    FromAdmissionNumber, ToAdmissionNumber, StudentName, Class, Section, RollNo, FatherName, MotherName, MigrationFee, ReasonShift,
+    IFNULL(NULLIF(Status, ''), 'Pending'));
+  SET Rcode = 1, Rmessage = 'Migration saved successfully';
+END //
+
+-- The other branches of BranchId's school, a student can move to.
+CREATE OR REPLACE PROCEDURE dbo.getMigrationBranchList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT b.BranchId, b.BranchName FROM dbo.BranchMaster b
+  JOIN dbo.BranchMaster me ON me.BranchId = BranchId
+  WHERE b.BranchId <> me.BranchId AND b.SchoolId = me.SchoolId ORDER BY b.BranchName;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The migrations from or to BranchId, newest first.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentMigration(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.*, fb.BranchName AS FromBranch, tb.BranchName AS ToBranch, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB
+  FROM dbo.StudentMigration m
+  LEFT JOIN dbo.BranchMaster fb ON fb.BranchId = m.FromBranchID
+  LEFT JOIN dbo.BranchMaster tb ON tb.BranchId = m.ToBranchID
+  LEFT JOIN dbo.StudentMaster s ON s.StudentMasterId = m.FromStudentMasterId
+  WHERE m.FromBranchID = BranchId OR m.ToBranchID = BranchId
+  ORDER BY m.MigrationID DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The classes of BranchId (Class: the class name).
+CREATE OR REPLACE PROCEDURE dbo.getMigrationClassList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT c.ClassId, c.ClassName AS Class FROM dbo.ClassMaster c WHERE c.BranchId = BranchId ORDER BY c.ClassId;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The migrations out of BranchId of students of class Class (all classes when empty).
+CREATE OR REPLACE PROCEDURE dbo.GetStudentMigrationDetailsByFromBranchidandClass(IN BranchId INT, IN Class VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.*, fb.BranchName AS FromBranch, tb.BranchName AS ToBranch
+  FROM dbo.StudentMigration m
+  LEFT JOIN dbo.BranchMaster fb ON fb.BranchId = m.FromBranchID
+  LEFT JOIN dbo.BranchMaster tb ON tb.BranchId = m.ToBranchID
+  WHERE m.FromBranchID = BranchId AND (IFNULL(Class, '') = '' OR m.Class = Class)
+  ORDER BY m.MigrationID DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Migration MigrationID with the details of the student (the new one once approved).
+CREATE OR REPLACE PROCEDURE dbo.GetStudentMigrationDetailsByMigrationIdAdmissionNo(IN MigrationID INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.MigrationID, m.ToStudentMasterId, m.ToAdmissionNumber, m.MigrationVerifiedDate, m.StudentName, m.Class, m.Section, m.RollNo,
+    m.FatherName, m.MotherName, fb.BranchName AS FromBranch, tb.BranchName AS ToBranch, v.AdmissionStatus AS AdmissionQuata, v.SRNNo,
+    DATE_FORMAT(v.DOB, '%d-%m-%Y') AS DOB, v.Gender, v.CategoryName, v.MobileNo1
+  FROM dbo.StudentMigration m
+  LEFT JOIN dbo.BranchMaster fb ON fb.BranchId = m.FromBranchID
+  LEFT JOIN dbo.BranchMaster tb ON tb.BranchId = m.ToBranchID
+  LEFT JOIN dbo.StudentDetail v ON v.StudentId = IF(m.ToStudentMasterId > 0, m.ToStudentMasterId, m.FromStudentMasterId)
+  WHERE m.MigrationID = MigrationID;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Approves pending migration MigrationID: the student is made anew in ToBranchID, in class ToClass
+-- and section ToSection of that branch (by name or id), the old student is deactivated ('Migrated'),
+-- and the migration takes Status ('Approved' when empty), the new student and its verified date.
+-- Rcode 0 when the migration is not pending, the student or branches do not match, or the class /
+-- section is not in the new branch.
+CREATE OR REPLACE PROCEDURE dbo.updateMigrationandstudentstatus(
+  IN MigrationID INT, IN FromStudentMasterId INT, IN ToBranchID INT, IN FromBranchID INT, IN Status VARCHAR(50),
+  IN ToClass VARCHAR(100), IN ToSection VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+proc: BEGIN
+  DECLARE vClass, vSection, vNew INT;
+  DECLARE vAdm VARCHAR(50);
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMigration m WHERE m.MigrationID = MigrationID AND m.Status = 'Pending'
+      AND m.FromStudentMasterId = FromStudentMasterId AND m.FromBranchID = FromBranchID AND m.ToBranchID = ToBranchID) THEN
+    SET Rcode = 0, Rmessage = 'Pending migration not found';
+    LEAVE proc;
+  END IF;
+  SELECT MIN(c.ClassId) INTO vClass FROM dbo.ClassMaster c WHERE c.BranchId = ToBranchID AND (c.ClassName = ToClass OR CAST(c.ClassId AS CHAR) = ToClass);
+  SELECT MIN(se.SectionId) INTO vSection FROM dbo.SectionMaster se WHERE se.ClassId = vClass AND (se.SectionName = ToSection OR CAST(se.SectionId AS CHAR) = ToSection);
+  IF vClass IS NULL OR vSection IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Class or section not found in the new branch';
+    LEAVE proc;
+  END IF;
+  SELECT NULLIF(m.ToAdmissionNumber, '') INTO vAdm FROM dbo.StudentMigration m WHERE m.MigrationID = MigrationID;
+  INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, SchoolId, EnrollmentNo, AdmissionNumber, SRNNo, GenderId, DOB,
+    AadharNumber, CategoryId, SubCategory, StudentType, Relegion, HouseName, FatherName, MotherName, Guardian1Name, FatherEmail, MotherEmail,
+    EmailId, FatherJobName, FatherMaxQualificationName, MotherJobName, MotherMaxQualificationName, FatherAadharNo, MotherAadharNo, FamilyIdNo,
+    AnnualIncome, ParentsAccountNumber, MobileNo1, MobileNo2, LandlineNo, AddressLine1, AddressLine2, CityId, Pincode, ImagePath, BloodGroup,
+    PermanentEducationNum, ApaarId, FeeGroupId, AdmissionStatus, AdmissionDate, InsertedType)
+  SELECT ToBranchID, vClass, vSection, s.StudentName, s.SchoolId, s.EnrollmentNo, IFNULL(vAdm, s.AdmissionNumber), s.SRNNo, s.GenderId, s.DOB,
+    s.AadharNumber, s.CategoryId, s.SubCategory, s.StudentType, s.Relegion, s.HouseName, s.FatherName, s.MotherName, s.Guardian1Name,
+    s.FatherEmail, s.MotherEmail, s.EmailId, s.FatherJobName, s.FatherMaxQualificationName, s.MotherJobName, s.MotherMaxQualificationName,
+    s.FatherAadharNo, s.MotherAadharNo, s.FamilyIdNo, s.AnnualIncome, s.ParentsAccountNumber, s.MobileNo1, s.MobileNo2, s.LandlineNo,
+    s.AddressLine1, s.AddressLine2, s.CityId, s.Pincode, s.ImagePath, s.BloodGroup, s.PermanentEducationNum, s.ApaarId, NULL,
+    s.AdmissionStatus, CURDATE(), 'Migration'
+  FROM dbo.StudentMaster s WHERE s.StudentMasterId = FromStudentMasterId;
+  SET vNew = LAST_INSERT_ID();
+  UPDATE dbo.StudentMaster s SET s.IsActive = 0, s.DeActiveStatus = 'Migrated', s.DeActiveRemarks = CONCAT('Migrated to branch ', ToBranchID),
+    s.DeactivatedDateTime = NOW() WHERE s.StudentMasterId = FromStudentMasterId;
+  UPDATE dbo.StudentMigration m SET m.Status = IFNULL(NULLIF(Status, ''), 'Approved'), m.ToStudentMasterId = vNew,
+    m.ToAdmissionNumber = (SELECT s.AdmissionNumber FROM dbo.StudentMaster s WHERE s.StudentMasterId = vNew), m.MigrationVerifiedDate = NOW()
+  WHERE m.MigrationID = MigrationID;
+  SET Rcode = 1, Rmessage = 'Student migrated successfully';
+END //
+
+-- Cancels pending migration MigrationID (Status: 'Cancelled' when empty). Rcode 0 when it is not pending.
+CREATE OR REPLACE PROCEDURE dbo.CancelMigrationandstudentstatus(IN MigrationID INT, IN Status VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE dbo.StudentMigration m SET m.Status = IFNULL(NULLIF(Status, ''), 'Cancelled'), m.MigrationVerifiedDate = NOW()
+  WHERE m.MigrationID = MigrationID AND m.Status = 'Pending';
+  IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Pending migration not found';
+  ELSE SET Rcode = 1, Rmessage = 'Migration cancelled successfully'; END IF;
+END //
+
+DELIMITER ;
