@@ -1383,7 +1383,8 @@ BEGIN
 END //
 
 -- Admits registration StudentEnquiryMasterId: a student of its branch and class is made in section
--- SectionId with the given admission details (AdmissionNo '0' or empty: none), the registration is
+-- SectionId with the given admission details (AdmissionNo '0' or empty: the one generated for the
+-- registration, if any), the registration is
 -- marked admitted, and LoginInfo tells the student's login (user name: admission number or the new
 -- id; password: date of birth ddMMyyyy, else the user name). Rcode 0 when the registration does not
 -- exist or is admitted already, the section is not of the class, or the admission number is taken.
@@ -1397,7 +1398,7 @@ proc: BEGIN
   DECLARE vBranch, vClass, vNew INT;
   DECLARE vAdm VARCHAR(50) DEFAULT NULLIF(NULLIF(AdmissionNo, '0'), '');
   DECLARE vUser, vPass VARCHAR(100);
-  SELECT e.BranchId, e.ClassIdEnquiryFor INTO vBranch, vClass FROM dbo.StudentEnquiryMaster e
+  SELECT e.BranchId, e.ClassIdEnquiryFor, IFNULL(vAdm, NULLIF(e.AdmissionNo, '')) INTO vBranch, vClass, vAdm FROM dbo.StudentEnquiryMaster e
   WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.IsAdmission = 0;
   IF vBranch IS NULL THEN
     SET Rcode = 0, Rmessage = 'Registration not found or already admitted';
