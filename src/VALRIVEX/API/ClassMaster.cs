@@ -182,15 +182,15 @@ namespace BusinessLayer.VALRIVEX.API
                 DataTable excelExport = new DataTable();
                 excelExport.Columns.Add("ClassMasterCode");
                 excelExport.Columns.Add("ClassMasterName");
-                // Branch is declared so the table shape matches the procedure's table type, but
-                // rows are added with only code and name, so Branch is always null.
+                // Branch is declared so the table shape matches the procedure's table type; each
+                // row carries the caller's BranchId, the branch the classes are imported into.
                 excelExport.Columns.Add("Branch");
 
                 // If lstExcel is null, the loop throws and the call returns code "0". An empty
                 // list sends an empty table.
                 foreach (var item in objClass.lstExcel)
                 {
-                    excelExport.Rows.Add(item.ClassMasterCode, item.ClassMasterName);
+                    excelExport.Rows.Add(item.ClassMasterCode, item.ClassMasterName, objClass.BranchId);
                 }
                 SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
                 parameters.AddSQL("@lstExcel", SqlDbType.Structured, excelExport, ParameterDirection.Input);

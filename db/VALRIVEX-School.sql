@@ -1,0 +1,734 @@
+-- VALRIVEX-School: classes, sections, subjects, chapters, topics, places and common values,
+-- branch details, app settings, logins (sign up, validate, 2FA/OTP, passwords, auto login),
+-- packages and exam modules, dashboards and menus, student and staff I-cards.
+
+-- What these jobs read of the shared tables.
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchCode VARCHAR(50) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS LandlineNo VARCHAR(20) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CityId INT NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SocityName VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffilatedBy VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS WebsiteUrl VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS WebURL VARCHAR(200) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS RegistrationNumber VARCHAR(100) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolImg VARCHAR(500) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS Description VARCHAR(1000) NULL;
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS TeacherSignaturePath VARCHAR(500) NULL;
+ALTER TABLE dbo.ClassMaster ADD COLUMN IF NOT EXISTS ClassCode VARCHAR(50) NULL;
+ALTER TABLE dbo.ClassMaster ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ClassMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.ClassMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
+ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS SectionCode VARCHAR(50) NULL;
+ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.SubjectMaster ADD COLUMN IF NOT EXISTS SubjectCode VARCHAR(50) NULL;
+ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS HusbandName VARCHAR(200) NULL;
+ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL;
+ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AadharNo VARCHAR(20) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian1Relation VARCHAR(50) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Name VARCHAR(200) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Relation VARCHAR(50) NULL;
+ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Village VARCHAR(200) NULL;
+-- A user who signs up in the app (SP_UserSignUp).
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS MachineId VARCHAR(100) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS GenderId INT NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS CityId INT NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS DOB DATE NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
+
+-- The subjects of a class (dbo.ClassSubject of VALRIVEX-Student-1) and how they are taken.
+CREATE TABLE IF NOT EXISTS dbo.ClassSubject (
+  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  ClassId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IsMandatory TINYINT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IsReportCard TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
+
+-- The staff login rows (dbo.AppAccess of Bizz.sql) with what logging in needs.
+CREATE TABLE IF NOT EXISTS dbo.AppAccess (
+  AppAccessId INT AUTO_INCREMENT PRIMARY KEY,
+  ParentId INT NULL,
+  AppAccessDisplayName VARCHAR(200) NULL
+);
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS UserName VARCHAR(200) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS Password VARCHAR(200) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS AppAccessTypeId INT NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS BrId INT NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS StudentId INT NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS StaffId INT NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS UserId INT NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS LoginImage VARCHAR(500) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS HaveStudy INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS DashboardURL VARCHAR(200) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS IsSmsOTP INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS Is2FA INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS LoginOTP VARCHAR(10) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS OTPDateTime DATETIME NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS DeviceId VARCHAR(200) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS MachineId VARCHAR(100) NULL;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.AppAccess ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
+
+-- Each login attempt of UserValidate_2FA.
+CREATE TABLE IF NOT EXISTS dbo.LoginHistory (
+  LoginHistoryId INT AUTO_INCREMENT PRIMARY KEY,
+  AppAccessId INT NULL,
+  UserName VARCHAR(200) NULL,
+  IpAddress VARCHAR(50) NULL,
+  DeviceDetails VARCHAR(500) NULL,
+  IsSuccess TINYINT NOT NULL DEFAULT 0,
+  LoginOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Chapters of a class subject, and topics of a chapter.
+CREATE TABLE IF NOT EXISTS dbo.ChapterMaster (
+  ChapterMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  ClassSubjectId INT NOT NULL,
+  ChapterName VARCHAR(200) NOT NULL,
+  ChapterCode INT NOT NULL DEFAULT 0,
+  ChapterDescription VARCHAR(1000) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.TopicMaster (
+  TopicMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  ChapterMasterId INT NOT NULL,
+  TopicName VARCHAR(200) NOT NULL,
+  TopicCode INT NOT NULL DEFAULT 0,
+  TopicDescription VARCHAR(1000) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Code/name values of a group (CommonMasterCode: e.g. RELIGION, BLOODGROUP) for a branch.
+CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  CommonMasterCode VARCHAR(50) NOT NULL,
+  CommonMasterValueCode VARCHAR(50) NOT NULL,
+  CommonMasterValueName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Apps and their release notes.
+CREATE TABLE IF NOT EXISTS dbo.AppSetting (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  AppName VARCHAR(200) NOT NULL,
+  AppSenderId VARCHAR(200) NULL,
+  AppSenderAuthKey VARCHAR(500) NULL,
+  AppVersion VARCHAR(50) NULL,
+  PlayStoreURL VARCHAR(500) NULL,
+  NormalUpdate VARCHAR(50) NULL,
+  NormalUpdateCode VARCHAR(50) NULL,
+  WebLink VARCHAR(500) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.AppUpdateDescription (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  AppSettingId INT NOT NULL,
+  AppVersion VARCHAR(50) NULL,
+  AppUpdateDescription VARCHAR(2000) NULL,
+  ReleaseDate DATE NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+
+-- ===== Classes =====
+-- Action: GET lists the classes of BranchId (all branches of SchoolId when BranchId is 0;
+-- one class when ClassId is given), DELETE deactivates ClassId, RESTORE activates it again.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelClassList(
+  IN Action VARCHAR(20), IN ClassId INT, IN BranchId INT, IN SchoolId INT, IN InsertedUserID INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('DELETE', 'RESTORE') THEN
+    UPDATE dbo.ClassMaster c SET c.IsActive = IF(Action = 'DELETE', 0, 1), c.InsertedUserID = InsertedUserID
+     WHERE c.ClassId = ClassId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, IF(Action = 'DELETE', 'Class deleted successfully', 'Class restored successfully'), 'Class not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT c.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName, c.ClassCode AS ClassMasterCode,
+         c.BranchId AS BranchMasterId, b.BranchName, IFNULL(b.SchoolId, 0) AS SchoolId, sc.SchoolName, c.IsActive
+    FROM dbo.ClassMaster c
+    JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+   WHERE Action = 'GET'
+     AND (IFNULL(ClassId, 0) = 0 OR c.ClassId = ClassId)
+     AND ((IFNULL(BranchId, 0) > 0 AND c.BranchId = BranchId) OR (IFNULL(BranchId, 0) = 0 AND b.SchoolId = SchoolId))
+   ORDER BY c.ClassId;
+END //
+
+-- Adds (ClassId 0) or updates a class. A name and a branch are required; a name is unique in
+-- its branch. ClassId returns the id.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateClass(
+  INOUT ClassId INT, IN ClassName VARCHAR(100), IN ClassCode VARCHAR(50), IN BranchId INT,
+  IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(ClassName), '') = '' OR IFNULL(BranchId, 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Class name and branch are required';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.BranchId = BranchId AND c.ClassName = ClassName
+                  AND c.ClassId <> IFNULL(ClassId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Class already exists';
+  ELSEIF IFNULL(ClassId, 0) = 0 THEN
+    INSERT INTO dbo.ClassMaster (BranchId, ClassName, ClassCode, InsertedUserID, IPAddress)
+    VALUES (BranchId, ClassName, ClassCode, NULLIF(InsertedUserID, ''), IPAddress);
+    SET ClassId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Class saved successfully';
+  ELSE
+    UPDATE dbo.ClassMaster c SET c.ClassName = ClassName, c.ClassCode = ClassCode, c.BranchId = BranchId,
+           c.InsertedUserID = NULLIF(InsertedUserID, ''), c.IPAddress = IPAddress
+     WHERE c.ClassId = ClassId;
+    SET Rcode = IF(ROW_COUNT() > 0 OR EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = ClassId), 1, 0);
+    SET Rmessage = IF(Rcode = 1, 'Class updated successfully', 'Class not found');
+  END IF;
+END //
+
+-- Imports the classes of lstExcel ([{ClassMasterCode, ClassMasterName, Branch}]) into branch
+-- Branch; a name that the branch has already is skipped. Rcode is the number of classes added.
+CREATE OR REPLACE PROCEDURE dbo.sp_ImportClass(
+  IN lstExcel LONGTEXT, IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  INSERT INTO dbo.ClassMaster (BranchId, ClassName, ClassCode, InsertedUserID, IPAddress)
+  SELECT DISTINCT x.Branch, x.ClassMasterName, x.ClassMasterCode, NULLIF(InsertedUserID, ''), IPAddress
+    FROM JSON_TABLE(lstExcel, '$[*]' COLUMNS (ClassMasterCode VARCHAR(50) PATH '$.ClassMasterCode',
+         ClassMasterName VARCHAR(100) PATH '$.ClassMasterName', Branch INT PATH '$.Branch')) x
+   WHERE IFNULL(TRIM(x.ClassMasterName), '') <> '' AND IFNULL(x.Branch, 0) > 0
+     AND NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.BranchId = x.Branch AND c.ClassName = x.ClassMasterName);
+  SET Rcode = ROW_COUNT();
+  SET Rmessage = IF(Rcode > 0, CONCAT(Rcode, ' classes imported'), 'No new class to import');
+END //
+
+-- ===== Sections =====
+-- A section of a class is a dbo.SectionMaster row (ClassId); it is assigned while active.
+-- Action: BOTH returns the sections assigned to classId, then the section names used in the
+-- branch's other classes that classId lacks (unassigned); ASSIGNED/GET returns only the
+-- assigned ones (only those of StaffId, from dbo.StaffSectionAssign, when StaffId is given).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETAssingUssignSectionList(
+  IN Action VARCHAR(20), IN StaffId INT, IN classId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.SectionId AS SectionMasterId, s.SectionCode, s.SectionName, s.IsActive
+    FROM dbo.SectionMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+   WHERE s.ClassId = classId AND s.IsActive = 1 AND (IFNULL(BranchId, 0) = 0 OR c.BranchId = BranchId)
+     AND (IFNULL(StaffId, 0) = 0 OR EXISTS (SELECT 1 FROM dbo.StaffSectionAssign a
+          WHERE a.StaffId = StaffId AND a.SectionId = s.SectionId AND a.IsActive = 1))
+   ORDER BY s.SectionName;
+  IF Action = 'BOTH' THEN
+    SELECT MIN(s.SectionId) AS SectionMasterId, MIN(s.SectionCode) AS SectionCode, s.SectionName, 0 AS IsActive
+      FROM dbo.SectionMaster s
+      JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+     WHERE c.BranchId = (SELECT c2.BranchId FROM dbo.ClassMaster c2 WHERE c2.ClassId = classId)
+       AND NOT EXISTS (SELECT 1 FROM dbo.SectionMaster a WHERE a.ClassId = classId AND a.SectionName = s.SectionName AND a.IsActive = 1)
+     GROUP BY s.SectionName
+     ORDER BY s.SectionName;
+  END IF;
+END //
+
+-- Action: ASSIGN gives ClassId the sections of SectionIdList (comma separated ids of any class's
+-- section rows; the class gets a section of that name, or its old one back), UNASSIGN
+-- deactivates ClassId's sections in SectionIdList.
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignUnassignSectionToClass(
+  IN Action VARCHAR(20), IN SectionIdList VARCHAR(2000), IN ClassId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vList VARCHAR(2000) DEFAULT REPLACE(IFNULL(SectionIdList, ''), ' ', '');
+  IF vList = '' OR NOT EXISTS (SELECT 1 FROM dbo.ClassMaster c WHERE c.ClassId = ClassId) THEN
+    SET Rcode = 0, Rmessage = 'Choose a class and at least one section';
+  ELSEIF Action = 'ASSIGN' THEN
+    UPDATE dbo.SectionMaster a
+      JOIN (SELECT DISTINCT s.SectionName FROM dbo.SectionMaster s WHERE FIND_IN_SET(s.SectionId, vList)) n ON n.SectionName = a.SectionName
+       SET a.IsActive = 1
+     WHERE a.ClassId = ClassId;
+    INSERT INTO dbo.SectionMaster (ClassId, SectionName, SectionCode)
+    SELECT ClassId, s.SectionName, MIN(s.SectionCode) FROM dbo.SectionMaster s
+     WHERE FIND_IN_SET(s.SectionId, vList)
+       AND NOT EXISTS (SELECT 1 FROM dbo.SectionMaster a WHERE a.ClassId = ClassId AND a.SectionName = s.SectionName)
+     GROUP BY s.SectionName;
+    SET Rcode = 1, Rmessage = 'Sections assigned successfully';
+  ELSEIF Action = 'UNASSIGN' THEN
+    UPDATE dbo.SectionMaster s SET s.IsActive = 0 WHERE s.ClassId = ClassId AND FIND_IN_SET(s.SectionId, vList);
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, 'Sections unassigned successfully', 'No such section in the class');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- The staff in charge (dbo.StaffInchargeAssign) with the staff they look after, for appraisals.
+CREATE OR REPLACE PROCEDURE dbo.GetStaffInchargeforAppraisal()
+BEGIN
+  SELECT i.*, s.StaffName
+    FROM dbo.StaffInchargeAssign i
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = i.StaffId
+   ORDER BY 1;
+END //
+
+-- The classes, sections and subjects of BranchId that a staff member teaches.
+CREATE OR REPLACE PROCEDURE dbo.GetClassSectionSubjectAssigned(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.ClassId, c.ClassName, se.SectionId, se.SectionName, sm.SubjectId, sm.SubjectName,
+         st.StaffMasterId AS StaffId, st.StaffName
+    FROM dbo.StaffClassSubjectAssignment a
+    JOIN dbo.ClassMaster c ON c.ClassId = a.ClassId
+    JOIN dbo.SubjectMaster sm ON sm.SubjectId = a.SubjectId
+    JOIN dbo.StaffMaster st ON st.StaffMasterId = a.StaffId
+    LEFT JOIN dbo.StaffSectionAssign ss ON ss.StaffId = a.StaffId AND ss.ClassId = a.ClassId AND ss.IsActive = 1
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = ss.SectionId
+   WHERE c.BranchId = BranchId AND a.IsActive = 1
+   ORDER BY c.ClassName, se.SectionName, sm.SubjectName;
+END //
+
+-- The class, section and subject pairs of BranchId that no staff member teaches yet.
+CREATE OR REPLACE PROCEDURE dbo.GetunAssignDetailClassSectionSubjectToStaff(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.ClassId, c.ClassName, se.SectionId, se.SectionName, sm.SubjectId, sm.SubjectName
+    FROM dbo.ClassSubject cs
+    JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
+    JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+    JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
+   WHERE c.BranchId = BranchId AND cs.IsActive = 1
+     AND NOT EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a JOIN dbo.StaffSectionAssign ss
+                      ON ss.StaffId = a.StaffId AND ss.ClassId = a.ClassId AND ss.IsActive = 1
+                     WHERE a.ClassId = cs.ClassId AND a.SubjectId = cs.SubjectId AND ss.SectionId = se.SectionId AND a.IsActive = 1)
+   ORDER BY c.ClassName, se.SectionName, sm.SubjectName;
+END //
+
+-- The active sections of each class of BranchId.
+CREATE OR REPLACE PROCEDURE dbo.GetClassSectionAssigmentList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.ClassId, c.ClassName, se.SectionId AS ClassSectionId, se.SectionId, se.SectionName
+    FROM dbo.ClassMaster c
+    JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
+   WHERE c.BranchId = BranchId AND c.IsActive = 1
+   ORDER BY c.ClassName, se.SectionName;
+END //
+
+-- ===== Subjects =====
+-- Action: GET lists the subjects of BranchId (of every branch of SchoolId when BranchId is 0;
+-- one when SubjectId is given), DELETE deactivates SubjectId, RESTORE activates it again.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelSubjectList(
+  IN Action VARCHAR(20), IN SubjectId INT, IN BranchId INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('DELETE', 'RESTORE') THEN
+    UPDATE dbo.SubjectMaster s SET s.IsActive = IF(Action = 'DELETE', 0, 1) WHERE s.SubjectId = SubjectId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, IF(Action = 'DELETE', 'Subject deleted successfully', 'Subject restored successfully'), 'Subject not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode, s.BranchId, b.BranchName,
+         IFNULL(b.SchoolId, 0) AS SchoolId, sc.SchoolName, s.IsActive
+    FROM dbo.SubjectMaster s
+    JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+   WHERE Action = 'GET'
+     AND (IFNULL(SubjectId, 0) = 0 OR s.SubjectId = SubjectId)
+     AND ((IFNULL(BranchId, 0) > 0 AND s.BranchId = BranchId) OR (IFNULL(BranchId, 0) = 0 AND b.SchoolId = SchoolId))
+   ORDER BY s.SubjectId;
+END //
+
+-- Adds (SubjectMasterId 0) or updates a subject; a name and a branch are required, and a name
+-- is unique in its branch. SubjectMasterId returns the id.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateSubject(
+  INOUT SubjectMasterId INT, IN BranchId INT, IN SubjectName VARCHAR(200), IN SubjectCode VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(SubjectName), '') = '' OR IFNULL(BranchId, 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Subject name and branch are required';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.SubjectMaster s WHERE s.BranchId = BranchId AND s.SubjectName = SubjectName
+                  AND s.SubjectId <> IFNULL(SubjectMasterId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Subject already exists';
+  ELSEIF IFNULL(SubjectMasterId, 0) = 0 THEN
+    INSERT INTO dbo.SubjectMaster (BranchId, SubjectName, SubjectCode) VALUES (BranchId, SubjectName, SubjectCode);
+    SET SubjectMasterId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Subject saved successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.SubjectMaster s WHERE s.SubjectId = SubjectMasterId) THEN
+    UPDATE dbo.SubjectMaster s SET s.SubjectName = SubjectName, s.SubjectCode = SubjectCode, s.BranchId = BranchId
+     WHERE s.SubjectId = SubjectMasterId;
+    SET Rcode = 1, Rmessage = 'Subject updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Subject not found';
+  END IF;
+END //
+
+-- Action: ASSIGNED (or GET) lists the active subjects of ClassId (only those that StaffId teaches,
+-- from dbo.StaffClassSubjectAssignment, when StaffId is given); UNASSIGNED lists the branch's
+-- active subjects that ClassId does not have.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETClasswiseSubjectList(
+  IN Action VARCHAR(20), IN ClassId INT, IN BranchId INT, IN StaffId INT, IN InsertedUserID INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'UNASSIGNED' THEN
+    SELECT 0 AS ClassSubjectAssignmentId, s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode, s.IsActive,
+           0 AS IsMandatory, 0 AS IsReportCard
+      FROM dbo.SubjectMaster s
+     WHERE s.BranchId = IFNULL(NULLIF(BranchId, 0), (SELECT c.BranchId FROM dbo.ClassMaster c WHERE c.ClassId = ClassId))
+       AND s.IsActive = 1
+       AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId AND cs.IsActive = 1)
+     ORDER BY s.SubjectName;
+  ELSE
+    SELECT cs.ClassSubjectId AS ClassSubjectAssignmentId, s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode,
+           cs.IsActive, cs.IsMandatory, cs.IsReportCard
+      FROM dbo.ClassSubject cs
+      JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
+     WHERE cs.ClassId = ClassId AND cs.IsActive = 1
+       AND (IFNULL(StaffId, 0) = 0 OR EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a
+            WHERE a.StaffId = StaffId AND a.ClassId = cs.ClassId AND a.SubjectId = cs.SubjectId AND a.IsActive = 1))
+     ORDER BY s.SubjectName;
+  END IF;
+END //
+
+-- The subjects of the class of SectionId (ClassId when no section is given), only those that
+-- StaffId teaches in that section when StaffId is given. Action as SP_GETClasswiseSubjectList.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetSectionwiseSubjectList(
+  IN Action VARCHAR(20), IN ClassId INT, IN BranchId INT, IN SectionId INT, IN StaffId INT, IN InsertedUserID INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vClassId INT DEFAULT IFNULL((SELECT se.ClassId FROM dbo.SectionMaster se WHERE se.SectionId = SectionId), ClassId);
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT cs.ClassSubjectId AS ClassSubjectAssignmentId, s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode,
+         cs.IsActive, cs.IsMandatory, cs.IsReportCard
+    FROM dbo.ClassSubject cs
+    JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
+   WHERE cs.ClassId = vClassId AND cs.IsActive = 1
+     AND (IFNULL(StaffId, 0) = 0 OR (EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a
+          WHERE a.StaffId = StaffId AND a.ClassId = cs.ClassId AND a.SubjectId = cs.SubjectId AND a.IsActive = 1)
+          AND (IFNULL(SectionId, 0) = 0 OR EXISTS (SELECT 1 FROM dbo.StaffSectionAssign ss
+          WHERE ss.StaffId = StaffId AND ss.SectionId = SectionId AND ss.IsActive = 1))))
+   ORDER BY s.SubjectName;
+END //
+
+-- Action: ASSIGN gives ClassId the subjects of SubjectIdList (comma separated subject ids), those
+-- in IsmandatorySubjectIdList as mandatory; UNASSIGN removes ClassSubjectAssignmentId (or the
+-- subjects of SubjectIdList) from the class.
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignUnassignSubjectToClass(
+  IN Action VARCHAR(20), IN SubjectIdList VARCHAR(2000), IN IsmandatorySubjectIdList VARCHAR(2000), IN ClassId INT,
+  IN ClassSubjectAssignmentId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vList VARCHAR(2000) DEFAULT REPLACE(IFNULL(SubjectIdList, ''), ' ', '');
+  DECLARE vMandatory VARCHAR(2000) DEFAULT REPLACE(IFNULL(IsmandatorySubjectIdList, ''), ' ', '');
+  DECLARE vBranchId INT DEFAULT (SELECT c.BranchId FROM dbo.ClassMaster c WHERE c.ClassId = ClassId);
+  IF Action = 'ASSIGN' THEN
+    IF vBranchId IS NULL OR vList = '' THEN
+      SET Rcode = 0, Rmessage = 'Choose a class and at least one subject';
+    ELSE
+      UPDATE dbo.ClassSubject cs SET cs.IsActive = 1, cs.IsMandatory = IF(FIND_IN_SET(cs.SubjectId, vMandatory), 1, 0),
+             cs.InsertedUserID = InsertedUserID, cs.IPAddress = IPAddress
+       WHERE cs.ClassId = ClassId AND FIND_IN_SET(cs.SubjectId, vList);
+      INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId, IsMandatory, InsertedUserID, IPAddress)
+      SELECT vBranchId, ClassId, s.SubjectId, IF(FIND_IN_SET(s.SubjectId, vMandatory), 1, 0), InsertedUserID, IPAddress
+        FROM dbo.SubjectMaster s
+       WHERE FIND_IN_SET(s.SubjectId, vList)
+         AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId);
+      SET Rcode = 1, Rmessage = 'Subjects assigned successfully';
+    END IF;
+  ELSEIF Action = 'UNASSIGN' THEN
+    UPDATE dbo.ClassSubject cs SET cs.IsActive = 0, cs.InsertedUserID = InsertedUserID, cs.IPAddress = IPAddress
+     WHERE cs.IsActive = 1 AND (cs.ClassSubjectId = ClassSubjectAssignmentId OR (cs.ClassId = ClassId AND FIND_IN_SET(cs.SubjectId, vList)));
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, 'Subjects unassigned successfully', 'No such subject in the class');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- ===== Chapters and topics =====
+-- Action: GET lists the chapters of ClassSubjectId (or ChapterMasterId), DELETE deactivates
+-- ChapterMasterId, RESTORE activates it again.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelChapterList(
+  IN Action VARCHAR(20), IN ChapterMasterId INT, IN ClassSubjectId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('DELETE', 'RESTORE') THEN
+    UPDATE dbo.ChapterMaster ch SET ch.IsActive = IF(Action = 'DELETE', 0, 1) WHERE ch.ChapterMasterId = ChapterMasterId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, IF(Action = 'DELETE', 'Chapter deleted successfully', 'Chapter restored successfully'), 'Chapter not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT ch.ChapterMasterId, ch.ChapterName, ch.ChapterDescription, ch.ChapterCode, ch.IsActive, c.ClassName,
+         s.SubjectName, c.ClassId AS ClassMasterId, ch.ClassSubjectId AS ClassSubjectAssignmentId
+    FROM dbo.ChapterMaster ch
+    JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = ch.ClassSubjectId
+    JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
+    JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
+   WHERE Action = 'GET'
+     AND (IFNULL(ChapterMasterId, 0) = 0 OR ch.ChapterMasterId = ChapterMasterId)
+     AND (IFNULL(ClassSubjectId, 0) = 0 OR ch.ClassSubjectId = ClassSubjectId)
+   ORDER BY ch.ChapterCode, ch.ChapterMasterId;
+END //
+
+-- Adds (ChapterId 0) or updates a chapter of a class subject. ChapterId returns the id.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateChapter(
+  INOUT ChapterId INT, IN ClassSubjectId VARCHAR(20), IN ChapterName VARCHAR(200), IN ChapterCode VARCHAR(20),
+  IN ChapterDescription VARCHAR(1000), IN IPAddress VARCHAR(50), IN InsertedUserID VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(ChapterName), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassSubjectId = ClassSubjectId) THEN
+    SET Rcode = 0, Rmessage = 'Chapter name and class subject are required';
+  ELSEIF IFNULL(ChapterId, 0) = 0 THEN
+    INSERT INTO dbo.ChapterMaster (ClassSubjectId, ChapterName, ChapterCode, ChapterDescription, InsertedUserID, IPAddress)
+    VALUES (ClassSubjectId, ChapterName, IFNULL(NULLIF(ChapterCode, ''), 0), ChapterDescription, NULLIF(InsertedUserID, ''), IPAddress);
+    SET ChapterId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Chapter saved successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.ChapterMaster ch WHERE ch.ChapterMasterId = ChapterId) THEN
+    UPDATE dbo.ChapterMaster ch SET ch.ClassSubjectId = ClassSubjectId, ch.ChapterName = ChapterName,
+           ch.ChapterCode = IFNULL(NULLIF(ChapterCode, ''), 0), ch.ChapterDescription = ChapterDescription,
+           ch.InsertedUserID = NULLIF(InsertedUserID, ''), ch.IPAddress = IPAddress
+     WHERE ch.ChapterMasterId = ChapterId;
+    SET Rcode = 1, Rmessage = 'Chapter updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Chapter not found';
+  END IF;
+END //
+
+-- Action: GET lists the topics of ChapterMasterId (or TopicMasterId), DELETE deactivates
+-- TopicMasterId, RESTORE activates it again.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelTopicList(
+  IN Action VARCHAR(20), IN ChapterMasterId INT, IN TopicMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('DELETE', 'RESTORE') THEN
+    UPDATE dbo.TopicMaster t SET t.IsActive = IF(Action = 'DELETE', 0, 1) WHERE t.TopicMasterId = TopicMasterId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, IF(Action = 'DELETE', 'Topic deleted successfully', 'Topic restored successfully'), 'Topic not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT t.TopicMasterId, t.TopicName, t.TopicDescription, t.TopicCode, t.IsActive, ch.ChapterMasterId, ch.ChapterName,
+         s.SubjectId AS SubjectMasterID, s.SubjectName, c.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName,
+         ch.ClassSubjectId AS ClassSubjectId
+    FROM dbo.TopicMaster t
+    JOIN dbo.ChapterMaster ch ON ch.ChapterMasterId = t.ChapterMasterId
+    JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = ch.ClassSubjectId
+    JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
+    JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
+   WHERE Action = 'GET'
+     AND (IFNULL(TopicMasterId, 0) = 0 OR t.TopicMasterId = TopicMasterId)
+     AND (IFNULL(ChapterMasterId, 0) = 0 OR t.ChapterMasterId = ChapterMasterId)
+   ORDER BY t.TopicCode, t.TopicMasterId;
+END //
+
+-- Adds (TopicId 0) or updates a topic of a chapter. TopicId returns the id.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateTopic(
+  INOUT TopicId INT, IN ChapterId VARCHAR(20), IN TopicName VARCHAR(200), IN TopicCode VARCHAR(20),
+  IN TopicDescription VARCHAR(1000), IN IPAddress VARCHAR(50), IN InsertedUserID VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(TopicName), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ChapterMaster ch WHERE ch.ChapterMasterId = ChapterId) THEN
+    SET Rcode = 0, Rmessage = 'Topic name and chapter are required';
+  ELSEIF IFNULL(TopicId, 0) = 0 THEN
+    INSERT INTO dbo.TopicMaster (ChapterMasterId, TopicName, TopicCode, TopicDescription, InsertedUserID, IPAddress)
+    VALUES (ChapterId, TopicName, IFNULL(NULLIF(TopicCode, ''), 0), TopicDescription, NULLIF(InsertedUserID, ''), IPAddress);
+    SET TopicId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Topic saved successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.TopicMaster t WHERE t.TopicMasterId = TopicId) THEN
+    UPDATE dbo.TopicMaster t SET t.ChapterMasterId = ChapterId, t.TopicName = TopicName,
+           t.TopicCode = IFNULL(NULLIF(TopicCode, ''), 0), t.TopicDescription = TopicDescription,
+           t.InsertedUserID = NULLIF(InsertedUserID, ''), t.IPAddress = IPAddress
+     WHERE t.TopicMasterId = TopicId;
+    SET Rcode = 1, Rmessage = 'Topic updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Topic not found';
+  END IF;
+END //
+
+-- ===== Places, common values, images =====
+-- The countries (one when CountryId is given).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETCountryList(IN CountryId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.CountryMasterId, c.CountryName FROM dbo.CountryMaster c
+   WHERE IFNULL(NULLIF(CountryId, ''), '0') = '0' OR c.CountryMasterId = CountryId
+   ORDER BY c.CountryName;
+END //
+
+-- The states of CountryId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETStateList(IN CountryId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StateMasterId, s.StateName FROM dbo.StateMaster s WHERE s.CountryMasterId = CountryId ORDER BY s.StateName;
+END //
+
+-- The cities of StateId. CommonId (sent by GetProfileImage, without a state) lists nothing.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETCityList(IN StateId VARCHAR(20), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.CityId, c.CityName, NULL AS PinCode FROM dbo.CityMaster c WHERE c.StateMasterId = StateId ORDER BY c.CityName;
+END //
+
+-- Action: STUDENT, STAFF or BRANCH writes Path as the image (logo) of student, staff member or
+-- branch CommonId.
+CREATE OR REPLACE PROCEDURE dbo.SP_UpdateImage(
+  IN Action VARCHAR(20), IN Path VARCHAR(500), IN CommonId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'STUDENT' THEN
+    UPDATE dbo.StudentMaster s SET s.ImagePath = Path WHERE s.StudentMasterId = CommonId;
+  ELSEIF Action = 'STAFF' THEN
+    UPDATE dbo.StaffMaster s SET s.ImagePath = Path WHERE s.StaffMasterId = CommonId;
+  ELSEIF Action = 'BRANCH' THEN
+    UPDATE dbo.BranchMaster b SET b.BranchLogo = Path WHERE b.BranchId = CommonId;
+  END IF;
+  SET Rcode = IF(Action IN ('STUDENT', 'STAFF', 'BRANCH') AND ROW_COUNT() > 0, 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Image updated successfully', 'Record not found');
+END //
+
+-- The active values of group CommonMasterCode for BranchId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETCommonDataList(IN BranchId INT, IN CommonMasterCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT v.CommonMasterValueCode, v.CommonMasterValueName FROM dbo.CommonMasterValue v
+   WHERE v.BranchId = BranchId AND v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1
+   ORDER BY v.Id;
+END //
+
+-- The active values of group CommonMasterCode for the branches of BranchList ([{BranchId}]),
+-- each value once.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETCommonDataListByBranch(IN BranchList LONGTEXT, IN CommonMasterCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT v.CommonMasterValueCode, MIN(v.CommonMasterValueName) AS CommonMasterValueName FROM dbo.CommonMasterValue v
+    JOIN JSON_TABLE(BranchList, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) b ON b.BranchId = v.BranchId
+   WHERE v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1
+   GROUP BY v.CommonMasterValueCode
+   ORDER BY MIN(v.Id);
+END //
+
+-- ===== Branch details =====
+CREATE OR REPLACE PROCEDURE dbo.GetBranchDetail(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT b.BranchName, b.BranchCode, b.MobileNo1, b.MobileNo2, ci.CityName, b.Pincode, b.AddressLine1, b.AddressLine2,
+         b.SocityName, b.AffilatedBy, b.EmailId, b.WebsiteUrl, b.RegistrationNumber, b.WebURL, b.BranchLogo, b.LandlineNo,
+         b.SchoolImg, b.Description
+    FROM dbo.BranchMaster b LEFT JOIN dbo.CityMaster ci ON ci.CityId = b.CityId
+   WHERE b.BranchId = BranchId;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'Branch not found');
+END //
+
+-- Each branch with its strength and how much of each module it uses. Counts come from the
+-- module tables that exist here (students, report cards, library, fee receipts, logins);
+-- modules without a table here count 0.
+CREATE OR REPLACE PROCEDURE dbo.BranchReportForSuperAdmin(OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT b.BranchId AS BranchMasterId, b.BranchName,
+         (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.BranchId = b.BranchId AND s.IsActive = 1) AS Strength,
+         0 AS UseReportCard,
+         (SELECT COUNT(*) FROM library.Book k WHERE k.BranchId = b.BranchId) AS LibraryBoks,
+         0 AS InventoryStock, 0 AS IncomeExpense,
+         (SELECT COUNT(*) FROM dbo.AppAccess a WHERE a.BrId = b.BranchId) AS Downloads,
+         (SELECT COUNT(DISTINCT a.DeviceId) FROM dbo.AppAccess a WHERE a.BrId = b.BranchId) AS UniqueDonload,
+         0 AS OnlineClassCount, NULL AS OnlineLastUse, 0 AS MultiMediaCount, NULL AS MultiLatUse,
+         0 AS CircularCount, NULL AS CircularLast, 0 AS HomeworkCount, NULL AS HomeworkLast,
+         (SELECT COUNT(*) FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId WHERE s.BranchId = b.BranchId) AS FeeReceipt,
+         NULL AS FeeLastUse
+    FROM dbo.BranchMaster b
+   ORDER BY b.BranchId;
+END //
+
+-- ===== App settings =====
+-- Action: SAVE adds app AppName (or updates the app of that name), GET lists the apps.
+CREATE OR REPLACE PROCEDURE dbo.SaveGetAppSetting(
+  IN AppName VARCHAR(200), IN AppSenderId VARCHAR(200), IN AppSenderAuthKey VARCHAR(500), IN AppVersion VARCHAR(50),
+  IN PlayStoreURL VARCHAR(500), IN Action VARCHAR(20), IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'SAVE' THEN
+    IF IFNULL(TRIM(AppName), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'App name is required';
+    ELSEIF EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.AppName = AppName) THEN
+      UPDATE dbo.AppSetting a SET a.AppSenderId = AppSenderId, a.AppSenderAuthKey = AppSenderAuthKey, a.AppVersion = AppVersion,
+             a.PlayStoreURL = PlayStoreURL, a.CreatedBy = CreatedBy, a.IPAddress = IPAddress
+       WHERE a.AppName = AppName;
+      SET Rcode = 1, Rmessage = 'App setting updated successfully';
+    ELSE
+      INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey, AppVersion, PlayStoreURL, CreatedBy, IPAddress)
+      VALUES (AppName, AppSenderId, AppSenderAuthKey, AppVersion, PlayStoreURL, CreatedBy, IPAddress);
+      SET Rcode = 1, Rmessage = 'App setting saved successfully';
+    END IF;
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.Id, a.AppName, a.AppSenderId, a.IsActive, a.AppSenderAuthKey, a.AppVersion, a.PlayStoreURL, a.NormalUpdate,
+         a.NormalUpdateCode, a.WebLink
+    FROM dbo.AppSetting a ORDER BY a.Id;
+END //
+
+-- Action: SAVE adds a release note to app AppSettingId, UPDATE changes note Id, GET lists the
+-- notes of app AppSettingId (of every app when it is 0).
+CREATE OR REPLACE PROCEDURE dbo.SaveGetAppUpdateDescription(
+  IN AppUpdateDescription VARCHAR(2000), IN AppSettingId INT, IN AppVersion VARCHAR(50), IN Id INT, IN ReleaseDate VARCHAR(30),
+  IN Action VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vAppSettingId INT DEFAULT AppSettingId;
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.Id = AppSettingId) THEN
+      SET Rcode = 0, Rmessage = 'App not found';
+    ELSE
+      INSERT INTO dbo.AppUpdateDescription (AppSettingId, AppVersion, AppUpdateDescription, ReleaseDate)
+      VALUES (AppSettingId, AppVersion, AppUpdateDescription, NULLIF(ReleaseDate, ''));
+      SET Rcode = 1, Rmessage = 'Description saved successfully';
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AppUpdateDescription d SET d.AppUpdateDescription = AppUpdateDescription, d.AppVersion = AppVersion,
+           d.ReleaseDate = NULLIF(ReleaseDate, ''), d.AppSettingId = IFNULL(NULLIF(AppSettingId, 0), d.AppSettingId)
+     WHERE d.Id = Id;
+    SET Rcode = IF(ROW_COUNT() > 0 OR EXISTS (SELECT 1 FROM dbo.AppUpdateDescription d WHERE d.Id = Id), 1, 0);
+    SET Rmessage = IF(Rcode = 1, 'Description updated successfully', 'Description not found');
+    SET vAppSettingId = (SELECT d.AppSettingId FROM dbo.AppUpdateDescription d WHERE d.Id = Id);
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT d.Id, d.AppSettingId, a.AppName, d.AppUpdateDescription, d.AppVersion, d.UploadDate, d.ReleaseDate
+    FROM dbo.AppUpdateDescription d JOIN dbo.AppSetting a ON a.Id = d.AppSettingId
+   WHERE IFNULL(vAppSettingId, 0) = 0 OR d.AppSettingId = vAppSettingId
+   ORDER BY d.Id DESC;
+END //
+
+DELIMITER ;
