@@ -732,3 +732,331 @@ BEGIN
 END //
 
 DELIMITER ;
+
+-- ===== Exams (read here; the exam part fills them), modules, packages =====
+CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
+  ExamId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  ClassId INT NULL,
+  SubjectId INT NULL,
+  ExamName VARCHAR(200) NOT NULL,
+  ExamCode VARCHAR(50) NULL,
+  ExamStatus VARCHAR(50) NULL,
+  ExamStartDate DATE NULL,
+  ExamEndDate DATE NULL,
+  ExamStartTime VARCHAR(20) NULL,
+  ExamEndTime VARCHAR(20) NULL,
+  Description VARCHAR(1000) NULL,
+  FinalizeRemarks VARCHAR(500) NULL,
+  CreatedBy INT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Modules (question sets) of an exam. TimeType 1 module-wise time, 2 question-wise time;
+-- ModuleType 1 objective, 2 subjective.
+CREATE TABLE IF NOT EXISTS dbo.ExamModule (
+  ModuleID INT AUTO_INCREMENT PRIMARY KEY,
+  ExamId INT NOT NULL,
+  ModuleTitle VARCHAR(200) NOT NULL,
+  NoOfQuestion INT NOT NULL DEFAULT 0,
+  QuestionMark INT NOT NULL DEFAULT 0,
+  TimeType INT NOT NULL DEFAULT 1,
+  QuestionWiseTime INT NOT NULL DEFAULT 0,
+  ModuleWiseTime INT NOT NULL DEFAULT 0,
+  IsNegativeMarking INT NOT NULL DEFAULT 0,
+  NegativeMarkingPercentage INT NOT NULL DEFAULT 0,
+  ModuleType INT NOT NULL DEFAULT 1,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+-- A student's go at a module (usp_BindModuleStatus).
+CREATE TABLE IF NOT EXISTS dbo.StudentModuleAttempt (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  StudentId INT NOT NULL,
+  ModuleID INT NOT NULL,
+  TotalAttempted INT NOT NULL DEFAULT 0,
+  Skipped INT NOT NULL DEFAULT 0,
+  ModuleStatus VARCHAR(50) NULL,
+  AttemptDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.PackageMaster (
+  PackageMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  PackageName VARCHAR(200) NOT NULL,
+  PackageCode VARCHAR(50) NULL,
+  ValidityInDays INT NOT NULL DEFAULT 0,
+  Cost DECIMAL(12,2) NOT NULL DEFAULT 0,
+  NoOfExam INT NOT NULL DEFAULT 0,
+  NoOfClass INT NOT NULL DEFAULT 0,
+  Description VARCHAR(1000) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  IsFinalize TINYINT NOT NULL DEFAULT 0,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+-- The classes (DetailTypeId 1) and exams (DetailTypeId 2) of a package.
+CREATE TABLE IF NOT EXISTS dbo.PackageDetail (
+  PackageDetailId INT AUTO_INCREMENT PRIMARY KEY,
+  PackageId INT NOT NULL,
+  DetailTypeId INT NOT NULL,
+  ClassId INT NULL,
+  ExamId INT NULL,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+-- Packages a user has bought; dropped ones are inactive.
+CREATE TABLE IF NOT EXISTS dbo.UserPackage (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  UserId INT NOT NULL,
+  PackageId INT NOT NULL,
+  StartDate DATE NOT NULL,
+  ExpireDate DATE NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+DELIMITER //
+
+-- Action: GET lists the active modules of ExamId (or ModuleId), DELETE deactivates ModuleId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelExamwiseModuleListNew(
+  IN Action VARCHAR(20), IN ModuleId INT, IN ExamId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.ExamModule m SET m.IsActive = 0 WHERE m.ModuleID = ModuleId AND m.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Module deleted successfully', 'Module not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT m.ModuleID, m.ModuleTitle, m.TimeType, m.NoOfQuestion, m.QuestionWiseTime, m.ModuleWiseTime, m.IsNegativeMarking,
+         m.NegativeMarkingPercentage, e.ExamName, m.ModuleType, IF(m.ModuleType = 2, 'Subjective', 'Objective') AS ModuleTypeName,
+         m.QuestionMark
+    FROM dbo.ExamModule m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
+   WHERE Action = 'GET' AND m.IsActive = 1
+     AND (IFNULL(ModuleId, 0) = 0 OR m.ModuleID = ModuleId) AND (IFNULL(ExamId, 0) = 0 OR m.ExamId = ExamId)
+   ORDER BY m.ModuleID;
+END //
+
+-- Adds (ModuleId 0) or updates a module of exam ExamID. TimeType is 2 (or 'Question Wise Time')
+-- for question-wise time, else module-wise time. A title and a known exam are required.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateModuleNew(
+  IN ModuleId INT, IN ModuleTitle VARCHAR(200), IN ExamID INT, IN NoOfQuestion INT, IN QuestionMark INT, IN TimeType VARCHAR(50),
+  IN QuestionWiseTime INT, IN ModuleWiseTime INT, IN IsNegativeMarking INT, IN NegativeMarkingPercentage INT, IN ModuleType INT,
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vTimeType INT DEFAULT IF(TimeType IN ('2', 'Question Wise Time'), 2, 1);
+  IF IFNULL(TRIM(ModuleTitle), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ExamMaster e WHERE e.ExamId = ExamID) THEN
+    SET Rcode = 0, Rmessage = 'Module title and exam are required';
+  ELSEIF IFNULL(ModuleId, 0) = 0 THEN
+    INSERT INTO dbo.ExamModule (ExamId, ModuleTitle, NoOfQuestion, QuestionMark, TimeType, QuestionWiseTime, ModuleWiseTime,
+                                IsNegativeMarking, NegativeMarkingPercentage, ModuleType, InsertedUserID, IPAddress)
+    VALUES (ExamID, ModuleTitle, IFNULL(NoOfQuestion, 0), IFNULL(QuestionMark, 0), vTimeType, IFNULL(QuestionWiseTime, 0),
+            IFNULL(ModuleWiseTime, 0), IFNULL(IsNegativeMarking, 0), IFNULL(NegativeMarkingPercentage, 0), IFNULL(NULLIF(ModuleType, 0), 1),
+            InsertedUserID, IPAddress);
+    SET Rcode = 1, Rmessage = 'Module saved successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.ExamModule m WHERE m.ModuleID = ModuleId) THEN
+    UPDATE dbo.ExamModule m SET m.ExamId = ExamID, m.ModuleTitle = ModuleTitle, m.NoOfQuestion = IFNULL(NoOfQuestion, 0),
+           m.QuestionMark = IFNULL(QuestionMark, 0), m.TimeType = vTimeType, m.QuestionWiseTime = IFNULL(QuestionWiseTime, 0),
+           m.ModuleWiseTime = IFNULL(ModuleWiseTime, 0), m.IsNegativeMarking = IFNULL(IsNegativeMarking, 0),
+           m.NegativeMarkingPercentage = IFNULL(NegativeMarkingPercentage, 0), m.ModuleType = IFNULL(NULLIF(ModuleType, 0), 1),
+           m.InsertedUserID = InsertedUserID, m.IPAddress = IPAddress
+     WHERE m.ModuleID = ModuleId;
+    SET Rcode = 1, Rmessage = 'Module updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Module not found';
+  END IF;
+END //
+
+-- Action: GET lists the active packages (one when PackageMasterId is given), DELETE deactivates
+-- PackageMasterId, FINALIZE marks it final (it can then be bought).
+CREATE OR REPLACE PROCEDURE dbo.SP_GETDelPackageList(IN Action VARCHAR(20), IN PackageMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('DELETE', 'FINALIZE') THEN
+    UPDATE dbo.PackageMaster p SET p.IsActive = IF(Action = 'DELETE', 0, p.IsActive), p.IsFinalize = IF(Action = 'FINALIZE', 1, p.IsFinalize)
+     WHERE p.PackageMasterId = PackageMasterId AND p.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
+    SET Rmessage = IF(Rcode = 1, IF(Action = 'DELETE', 'Package deleted successfully', 'Package finalized successfully'), 'Package not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT p.PackageMasterId AS PackageMasterID, p.PackageName, p.PackageCode, p.ValidityInDays, p.Cost, p.NoOfExam, p.NoOfClass,
+         p.Description, p.IsActive, p.IsFinalize
+    FROM dbo.PackageMaster p
+   WHERE Action = 'GET' AND p.IsActive = 1 AND (IFNULL(PackageMasterId, 0) = 0 OR p.PackageMasterId = PackageMasterId)
+   ORDER BY p.PackageMasterId;
+END //
+
+-- Adds (PackageMasterId 0) or updates a package; a name is required and unique.
+CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdatePackage(
+  INOUT PackageMasterId INT, IN PackageName VARCHAR(200), IN PackageCode VARCHAR(50), IN ValidityInDays INT, IN PackageCost DECIMAL(12,2),
+  IN Description VARCHAR(1000), IN NoOfClass DECIMAL(12,2), IN NoOfExam DECIMAL(12,2), IN InsertedUserID INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(PackageName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Package name is required';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.PackageMaster p WHERE p.PackageName = PackageName AND p.IsActive = 1
+                  AND p.PackageMasterId <> IFNULL(PackageMasterId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Package already exists';
+  ELSEIF IFNULL(PackageMasterId, 0) = 0 THEN
+    INSERT INTO dbo.PackageMaster (PackageName, PackageCode, ValidityInDays, Cost, Description, NoOfClass, NoOfExam, InsertedUserID, IPAddress)
+    VALUES (PackageName, PackageCode, IFNULL(ValidityInDays, 0), IFNULL(PackageCost, 0), Description, IFNULL(NoOfClass, 0),
+            IFNULL(NoOfExam, 0), InsertedUserID, IPAddress);
+    SET PackageMasterId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Package saved successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.PackageMaster p WHERE p.PackageMasterId = PackageMasterId) THEN
+    UPDATE dbo.PackageMaster p SET p.PackageName = PackageName, p.PackageCode = PackageCode, p.ValidityInDays = IFNULL(ValidityInDays, 0),
+           p.Cost = IFNULL(PackageCost, 0), p.Description = Description, p.NoOfClass = IFNULL(NoOfClass, 0), p.NoOfExam = IFNULL(NoOfExam, 0),
+           p.InsertedUserID = InsertedUserID, p.IPAddress = IPAddress
+     WHERE p.PackageMasterId = PackageMasterId;
+    SET Rcode = 1, Rmessage = 'Package updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Package not found';
+  END IF;
+END //
+
+-- Action: ASSIGN adds the classes (DetailType 1) or exams (DetailType 2) of ClassOrExamIdList
+-- (comma separated ids) to PackageId, up to the package's NoOfClass/NoOfExam; UNASSIGN removes them.
+CREATE OR REPLACE PROCEDURE dbo.SP_AssignUnAssignPackageDetail(
+  IN Action VARCHAR(20), IN PackageId INT, IN DetailType INT, IN ClassOrExamIdList VARCHAR(2000), IN InsertedUserID INT,
+  IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vList VARCHAR(2000) DEFAULT REPLACE(IFNULL(ClassOrExamIdList, ''), ' ', '');
+  DECLARE vLimit INT DEFAULT (SELECT IF(DetailType = 1, p.NoOfClass, p.NoOfExam) FROM dbo.PackageMaster p
+                               WHERE p.PackageMasterId = PackageId AND p.IsActive = 1);
+  DECLARE vHave INT DEFAULT (SELECT COUNT(*) FROM dbo.PackageDetail d WHERE d.PackageId = PackageId AND d.DetailTypeId = DetailType);
+  DECLARE vNew INT DEFAULT 0;
+  IF vLimit IS NULL OR DetailType NOT IN (1, 2) OR vList = '' THEN
+    SET Rcode = 0, Rmessage = 'Choose a package, a detail type and at least one class or exam';
+  ELSEIF Action = 'ASSIGN' THEN
+    IF DetailType = 1 THEN
+      SET vNew = (SELECT COUNT(*) FROM dbo.ClassMaster c WHERE FIND_IN_SET(c.ClassId, vList)
+                   AND NOT EXISTS (SELECT 1 FROM dbo.PackageDetail d WHERE d.PackageId = PackageId AND d.DetailTypeId = 1 AND d.ClassId = c.ClassId));
+    ELSE
+      SET vNew = (SELECT COUNT(*) FROM dbo.ExamMaster e WHERE FIND_IN_SET(e.ExamId, vList)
+                   AND NOT EXISTS (SELECT 1 FROM dbo.PackageDetail d WHERE d.PackageId = PackageId AND d.DetailTypeId = 2 AND d.ExamId = e.ExamId));
+    END IF;
+    IF vLimit > 0 AND vHave + vNew > vLimit THEN
+      SET Rcode = 0, Rmessage = CONCAT('The package takes at most ', vLimit, IF(DetailType = 1, ' classes', ' exams'));
+    ELSE
+      IF DetailType = 1 THEN
+        INSERT INTO dbo.PackageDetail (PackageId, DetailTypeId, ClassId, InsertedUserID, IPAddress)
+        SELECT PackageId, 1, c.ClassId, InsertedUserID, IPAddress FROM dbo.ClassMaster c WHERE FIND_IN_SET(c.ClassId, vList)
+           AND NOT EXISTS (SELECT 1 FROM dbo.PackageDetail d WHERE d.PackageId = PackageId AND d.DetailTypeId = 1 AND d.ClassId = c.ClassId);
+      ELSE
+        INSERT INTO dbo.PackageDetail (PackageId, DetailTypeId, ExamId, InsertedUserID, IPAddress)
+        SELECT PackageId, 2, e.ExamId, InsertedUserID, IPAddress FROM dbo.ExamMaster e WHERE FIND_IN_SET(e.ExamId, vList)
+           AND NOT EXISTS (SELECT 1 FROM dbo.PackageDetail d WHERE d.PackageId = PackageId AND d.DetailTypeId = 2 AND d.ExamId = e.ExamId);
+      END IF;
+      SET Rcode = 1, Rmessage = 'Assigned successfully';
+    END IF;
+  ELSEIF Action = 'UNASSIGN' THEN
+    DELETE d FROM dbo.PackageDetail d
+     WHERE d.PackageId = PackageId AND d.DetailTypeId = DetailType AND FIND_IN_SET(IF(DetailType = 1, d.ClassId, d.ExamId), vList);
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Unassigned successfully', 'Nothing to unassign');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Action: GET lists the active exams that PackageMasterId does not have yet; ASSIGNED lists
+-- those it has.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetExamForPackage(IN Action VARCHAR(20), IN PackageMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT e.ExamId, e.ExamName FROM dbo.ExamMaster e
+   WHERE e.IsActive = 1
+     AND (EXISTS (SELECT 1 FROM dbo.PackageDetail d WHERE d.PackageId = PackageMasterId AND d.DetailTypeId = 2 AND d.ExamId = e.ExamId))
+         = (Action = 'ASSIGNED')
+   ORDER BY e.ExamName;
+END //
+
+-- Action: GET lists the classes and exams of PackageMasterId, DELETE removes PackageDetailId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetDelPackageDetail(
+  IN Action VARCHAR(20), IN PackageMasterId INT, IN PackageDetailId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'DELETE' THEN
+    DELETE d FROM dbo.PackageDetail d WHERE d.PackageDetailId = PackageDetailId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Deleted successfully', 'Package detail not found');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT d.PackageDetailId, d.DetailTypeId, IF(d.DetailTypeId = 1, 'Class', 'Exam') AS DetailType, e.ExamName,
+         IFNULL(d.ExamId, 0) AS ExamId, c.ClassName, IFNULL(d.ClassId, 0) AS ClassId, d.PackageId
+    FROM dbo.PackageDetail d
+    LEFT JOIN dbo.ExamMaster e ON e.ExamId = d.ExamId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = d.ClassId
+   WHERE Action = 'GET' AND d.PackageId = PackageMasterId
+   ORDER BY d.DetailTypeId, d.PackageDetailId;
+END //
+
+-- Action: GET lists the final, active packages that UserId has not bought (one when
+-- PackageMasterId is given) with their classes and exams; DELETE drops UserId's PackageMasterId.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETAssignDelPackageListForUser(
+  IN Action VARCHAR(20), IN UserId INT, IN PackageMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.UserPackage u SET u.IsActive = 0 WHERE u.UserId = UserId AND u.PackageId = PackageMasterId AND u.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Package removed successfully', 'Package not assigned');
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  SELECT p.PackageMasterId, p.PackageName, p.PackageCode, p.ValidityInDays, p.Cost, p.Description,
+         (SELECT GROUP_CONCAT(c.ClassName ORDER BY c.ClassName SEPARATOR ', ') FROM dbo.PackageDetail d JOIN dbo.ClassMaster c ON c.ClassId = d.ClassId
+           WHERE d.PackageId = p.PackageMasterId AND d.DetailTypeId = 1) AS ClassListName,
+         (SELECT GROUP_CONCAT(e.ExamName ORDER BY e.ExamName SEPARATOR ', ') FROM dbo.PackageDetail d JOIN dbo.ExamMaster e ON e.ExamId = d.ExamId
+           WHERE d.PackageId = p.PackageMasterId AND d.DetailTypeId = 2) AS ExamListName
+    FROM dbo.PackageMaster p
+   WHERE p.IsActive = 1 AND p.IsFinalize = 1 AND (IFNULL(PackageMasterId, 0) = 0 OR Action = 'DELETE' OR p.PackageMasterId = PackageMasterId)
+     AND NOT EXISTS (SELECT 1 FROM dbo.UserPackage u WHERE u.UserId = UserId AND u.PackageId = p.PackageMasterId AND u.IsActive = 1)
+   ORDER BY p.PackageMasterId;
+END //
+
+-- The packages UserId holds (one when PackageMasterId is given), with start and expiry dates.
+CREATE OR REPLACE PROCEDURE dbo.SP_GETAssignedPackageListForUser(
+  IN Action VARCHAR(20), IN UserId INT, IN PackageMasterId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT p.PackageMasterId, p.PackageName, p.PackageCode, u.StartDate, u.ExpireDate, p.ValidityInDays, p.Cost, p.Description,
+         (SELECT GROUP_CONCAT(c.ClassName ORDER BY c.ClassName SEPARATOR ', ') FROM dbo.PackageDetail d JOIN dbo.ClassMaster c ON c.ClassId = d.ClassId
+           WHERE d.PackageId = p.PackageMasterId AND d.DetailTypeId = 1) AS ClassListName,
+         (SELECT GROUP_CONCAT(e.ExamName ORDER BY e.ExamName SEPARATOR ', ') FROM dbo.PackageDetail d JOIN dbo.ExamMaster e ON e.ExamId = d.ExamId
+           WHERE d.PackageId = p.PackageMasterId AND d.DetailTypeId = 2) AS ExamListName
+    FROM dbo.UserPackage u JOIN dbo.PackageMaster p ON p.PackageMasterId = u.PackageId
+   WHERE u.UserId = UserId AND u.IsActive = 1 AND (IFNULL(PackageMasterId, 0) = 0 OR p.PackageMasterId = PackageMasterId)
+   ORDER BY u.Id;
+END //
+
+-- Action: PURCHASE gives UserId final package PackageId from today for its ValidityInDays,
+-- DROP takes it away.
+CREATE OR REPLACE PROCEDURE dbo.SP_PurchaseDropPackageByUser(
+  IN Action VARCHAR(20), IN PackageId INT, IN UserId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'PURCHASE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.PackageMaster p WHERE p.PackageMasterId = PackageId AND p.IsActive = 1 AND p.IsFinalize = 1) THEN
+      SET Rcode = 0, Rmessage = 'Package not available';
+    ELSEIF EXISTS (SELECT 1 FROM dbo.UserPackage u WHERE u.UserId = UserId AND u.PackageId = PackageId AND u.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Package already purchased';
+    ELSE
+      INSERT INTO dbo.UserPackage (UserId, PackageId, StartDate, ExpireDate, InsertedUserID, IPAddress)
+      SELECT UserId, p.PackageMasterId, CURDATE(), CURDATE() + INTERVAL p.ValidityInDays DAY, InsertedUserID, IPAddress
+        FROM dbo.PackageMaster p WHERE p.PackageMasterId = PackageId;
+      SET Rcode = 1, Rmessage = 'Package purchased successfully';
+    END IF;
+  ELSEIF Action = 'DROP' THEN
+    UPDATE dbo.UserPackage u SET u.IsActive = 0 WHERE u.UserId = UserId AND u.PackageId = PackageId AND u.IsActive = 1;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Package dropped successfully', 'Package not purchased');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+DELIMITER ;
