@@ -1060,3 +1060,217 @@ BEGIN
 END //
 
 DELIMITER ;
+
+-- ===== Logins =====
+-- AppAccessTypeId of the logins made here: 3 a student (SP_StudentSignUp), 6 an app user
+-- (SP_UserSignUp); the other types come with the staff and parent logins.
+DELIMITER //
+
+-- The three result sets of a login (used by UserValidate, UserValidateForGreetingApp,
+-- UserValidate_2FA): the login, the branches of its school, the access types of its user name.
+CREATE OR REPLACE PROCEDURE dbo.LoginResult(IN vAppAccessId INT)
+BEGIN
+  SELECT a.AppAccessId, a.AppAccessDisplayName, IFNULL(a.AppAccessTypeId, 0) AS AppAccessType, IFNULL(a.BrId, 0) AS BRID,
+         a.LoginImage, a.HaveStudy, a.DashboardURL, IFNULL(b.SchoolId, 0) AS SchoolId, IFNULL(a.BrId, 0) AS BranchId,
+         sc.SchoolName, IFNULL(a.StudentId, 0) AS StudentId, a.IsSmsOTP, a.Is2FA
+    FROM dbo.AppAccess a
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+   WHERE a.AppAccessId = vAppAccessId;
+  SELECT b2.BranchId, b2.BranchName
+    FROM dbo.AppAccess a
+    JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+    JOIN dbo.BranchMaster b2 ON b2.BranchId = b.BranchId OR (b.SchoolId IS NOT NULL AND b2.SchoolId = b.SchoolId)
+   WHERE a.AppAccessId = vAppAccessId
+   ORDER BY b2.BranchId;
+  SELECT DISTINCT a2.AppAccessTypeId AS AppAccessType
+    FROM dbo.AppAccess a JOIN dbo.AppAccess a2 ON a2.UserName = a.UserName AND a2.IsActive = 1 AND a2.BrId <=> a.BrId
+   WHERE a.AppAccessId = vAppAccessId AND a2.AppAccessTypeId IS NOT NULL
+   ORDER BY 1;
+END //
+
+-- The active login of UserName/Password in the school or branch of CompanyCode (a login without
+-- a branch when CompanyCode is empty); NULL when there is none.
+CREATE OR REPLACE FUNCTION dbo.FindLogin(CompanyCode VARCHAR(50), UserName VARCHAR(200), Password VARCHAR(200)) RETURNS INT
+  RETURN (SELECT a.AppAccessId FROM dbo.AppAccess a
+            LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+            LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+           WHERE a.UserName = UserName AND a.Password = Password AND a.IsActive = 1
+             AND ((IFNULL(CompanyCode, '') = '' AND a.BrId IS NULL) OR b.CompanyCode = CompanyCode OR b.BranchCode = CompanyCode
+                  OR sc.SchoolCode = CompanyCode)
+           ORDER BY a.AppAccessId LIMIT 1) //
+
+CREATE OR REPLACE PROCEDURE dbo.UserValidate(
+  IN CompanyCode VARCHAR(50), IN UserName VARCHAR(200), IN Password VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT dbo.FindLogin(CompanyCode, UserName, Password);
+  SET Rcode = IF(vId IS NULL, 0, 1), Rmessage = IF(vId IS NULL, 'Invalid user name or password', 'Login successful');
+  CALL dbo.LoginResult(vId);
+END //
+
+-- As UserValidate, for the greeting app: staff and admin logins only (no student or app user).
+CREATE OR REPLACE PROCEDURE dbo.UserValidateForGreetingApp(
+  IN CompanyCode VARCHAR(50), IN UserName VARCHAR(200), IN Password VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT dbo.FindLogin(CompanyCode, UserName, Password);
+  IF vId IS NOT NULL AND (SELECT a.AppAccessTypeId FROM dbo.AppAccess a WHERE a.AppAccessId = vId) IN (3, 6) THEN
+    SET vId = NULL;
+  END IF;
+  SET Rcode = IF(vId IS NULL, 0, 1), Rmessage = IF(vId IS NULL, 'Invalid user name or password', 'Login successful');
+  CALL dbo.LoginResult(vId);
+END //
+
+-- As UserValidate, and records the attempt (IpAddress, DeviceDetails) in dbo.LoginHistory; the
+-- device is kept on the login for auto login. A login with Is2FA gets a new six-digit LoginOTP
+-- that VerifyOTP checks.
+CREATE OR REPLACE PROCEDURE dbo.UserValidate_2FA(
+  IN CompanyCode VARCHAR(50), IN UserName VARCHAR(200), IN Password VARCHAR(200), IN IpAddress VARCHAR(50),
+  IN DeviceDetails VARCHAR(500), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT dbo.FindLogin(CompanyCode, UserName, Password);
+  INSERT INTO dbo.LoginHistory (AppAccessId, UserName, IpAddress, DeviceDetails, IsSuccess)
+  VALUES (vId, UserName, IpAddress, DeviceDetails, vId IS NOT NULL);
+  IF vId IS NOT NULL THEN
+    UPDATE dbo.AppAccess a
+       SET a.DeviceId = IFNULL(NULLIF(DeviceDetails, ''), a.DeviceId),
+           a.LoginOTP = IF(a.Is2FA = 1, LPAD(FLOOR(RAND() * 1000000), 6, '0'), a.LoginOTP),
+           a.OTPDateTime = IF(a.Is2FA = 1, NOW(), a.OTPDateTime)
+     WHERE a.AppAccessId = vId;
+  END IF;
+  SET Rcode = IF(vId IS NULL, 0, 1), Rmessage = IF(vId IS NULL, 'Invalid user name or password', 'Login successful');
+  CALL dbo.LoginResult(vId);
+END //
+
+-- Rcode 1 when OTP is the login's current OTP (given in the last 10 minutes); it is then used up.
+CREATE OR REPLACE PROCEDURE dbo.VerifyOTP(IN OTP VARCHAR(10), IN AppaccessId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE dbo.AppAccess a SET a.LoginOTP = NULL
+   WHERE a.AppAccessId = AppaccessId AND a.LoginOTP = OTP AND IFNULL(OTP, '') <> '' AND a.OTPDateTime >= NOW() - INTERVAL 10 MINUTE;
+  SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'OTP verified', 'Invalid or expired OTP');
+END //
+
+-- Action: GET lists the staff logins of SchoolId's branches that hold an unused OTP, newest first.
+CREATE OR REPLACE PROCEDURE examptc.GetLoginOTPforStaff(IN Action VARCHAR(20), IN SchoolId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = IF(Action = 'GET', 1, 0), Rmessage = IF(Action = 'GET', 'Success', 'Unknown action');
+  SELECT DATE_FORMAT(a.OTPDateTime, '%d-%m-%Y %H:%i') AS DateTime, a.UserName, s.StaffName, s.StaffMasterId AS StaffId,
+         s.MobileNo1, s.ImagePath, a.LoginOTP AS OTP
+    FROM dbo.AppAccess a
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+    JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+   WHERE Action = 'GET' AND b.SchoolId = SchoolId AND a.LoginOTP IS NOT NULL
+   ORDER BY a.OTPDateTime DESC;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SP_ChangePassword(
+  IN AppAccessId VARCHAR(20), IN OldPassword VARCHAR(200), IN NewPassword VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(NewPassword, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'New password is required';
+  ELSE
+    UPDATE dbo.AppAccess a SET a.Password = NewPassword WHERE a.AppAccessId = AppAccessId AND a.Password = OldPassword;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Password changed successfully', 'Old password is wrong');
+  END IF;
+END //
+
+-- Sets the password of AppAccessId (after the OTP check of the app).
+CREATE OR REPLACE PROCEDURE dbo.SP_ChangePasswordByOTP(
+  IN AppAccessId VARCHAR(20), IN NewPassword VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(NewPassword, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'New password is required';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.AppAccess a WHERE a.AppAccessId = AppAccessId AND a.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Login not found';
+  ELSE
+    UPDATE dbo.AppAccess a SET a.Password = NewPassword WHERE a.AppAccessId = AppAccessId;
+    SET Rcode = 1, Rmessage = 'Password changed successfully';
+  END IF;
+END //
+
+-- Rcode 1 when an active login has Email.
+CREATE OR REPLACE PROCEDURE dbo.SP_IsValidEmail(IN Email VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = IF(IFNULL(Email, '') <> '' AND EXISTS (SELECT 1 FROM dbo.AppAccess a WHERE a.EmailId = Email AND a.IsActive = 1), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Valid email', 'Email not registered');
+END //
+
+-- The active logins of UserName; MobileNo returns the mobile number of the first.
+CREATE OR REPLACE PROCEDURE dbo.SP_CheckUserName(
+  IN UserName VARCHAR(200), INOUT MobileNo VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET MobileNo = (SELECT a.MobileNo FROM dbo.AppAccess a WHERE a.UserName = UserName AND a.IsActive = 1 ORDER BY a.AppAccessId LIMIT 1);
+  SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.AppAccess a WHERE a.UserName = UserName AND a.IsActive = 1), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Valid user name', 'User name not found');
+  SELECT a.AppAccessId, a.UserName, a.MobileNo FROM dbo.AppAccess a WHERE a.UserName = UserName AND a.IsActive = 1 ORDER BY a.AppAccessId;
+END //
+
+-- Makes the login of the student with EnrollmentNo (user name EnrollmentNo) once.
+CREATE OR REPLACE PROCEDURE dbo.SP_StudentSignUp(
+  IN MachineId VARCHAR(100), IN EnrollmentNo VARCHAR(50), IN Password VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vStudentId INT DEFAULT (SELECT s.StudentMasterId FROM dbo.StudentMaster s
+                                   WHERE s.EnrollmentNo = EnrollmentNo AND s.IsActive = 1 ORDER BY s.StudentMasterId LIMIT 1);
+  IF IFNULL(EnrollmentNo, '') = '' OR vStudentId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Enrollment number not found';
+  ELSEIF IFNULL(Password, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Password is required';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.AppAccess a WHERE a.StudentId = vStudentId AND a.AppAccessTypeId = 3 AND a.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Student already signed up';
+  ELSE
+    INSERT INTO dbo.AppAccess (AppAccessDisplayName, UserName, Password, AppAccessTypeId, BrId, StudentId, MobileNo, EmailId, MachineId)
+    SELECT s.StudentName, EnrollmentNo, Password, 3, s.BranchId, s.StudentMasterId, s.MobileNo1, s.EmailId, MachineId
+      FROM dbo.StudentMaster s WHERE s.StudentMasterId = vStudentId;
+    SET Rcode = 1, Rmessage = 'Signed up successfully';
+  END IF;
+END //
+
+-- Adds (UserId 0) an app user with a login (user name MobileNo1, which must be new) or updates
+-- user UserId and its login; returns the login.
+CREATE OR REPLACE PROCEDURE dbo.SP_UserSignUp(
+  IN MachineId VARCHAR(100), INOUT UserId INT, IN Name VARCHAR(200), IN Password VARCHAR(200), IN GenderId VARCHAR(10),
+  IN CityId VARCHAR(10), IN MobileNo1 VARCHAR(20), IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500), IN DOB VARCHAR(30),
+  IN Pincode VARCHAR(10), IN EmailId VARCHAR(200), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(Name), '') = '' OR IFNULL(MobileNo1, '') = '' OR IFNULL(Password, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Name, mobile number and password are required';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.AppAccess a WHERE a.UserName = MobileNo1 AND a.IsActive = 1 AND (IFNULL(UserId, 0) = 0 OR NOT (a.UserId <=> UserId))) THEN
+    SET Rcode = 0, Rmessage = 'Mobile number already registered';
+  ELSEIF IFNULL(UserId, 0) = 0 THEN
+    INSERT INTO dbo.UserMaster (BranchId, UserName, MachineId, GenderId, CityId, MobileNo1, EmailId, AddressLine1, AddressLine2, DOB,
+                                Pincode, InsertedUserID, IPAddress)
+    VALUES (0, Name, MachineId, NULLIF(GenderId, ''), NULLIF(CityId, ''), MobileNo1, EmailId, AddressLine1, AddressLine2, NULLIF(DOB, ''),
+            Pincode, NULLIF(InsertedUserID, ''), IPAddress);
+    SET UserId = LAST_INSERT_ID();
+    INSERT INTO dbo.AppAccess (AppAccessDisplayName, UserName, Password, AppAccessTypeId, UserId, MobileNo, EmailId, MachineId)
+    VALUES (Name, MobileNo1, Password, 6, UserId, MobileNo1, EmailId, MachineId);
+    SET Rcode = 1, Rmessage = 'Signed up successfully';
+  ELSEIF EXISTS (SELECT 1 FROM dbo.UserMaster u WHERE u.UserId = UserId) THEN
+    UPDATE dbo.UserMaster u SET u.UserName = Name, u.MachineId = MachineId, u.GenderId = NULLIF(GenderId, ''), u.CityId = NULLIF(CityId, ''),
+           u.MobileNo1 = MobileNo1, u.EmailId = EmailId, u.AddressLine1 = AddressLine1, u.AddressLine2 = AddressLine2,
+           u.DOB = NULLIF(DOB, ''), u.Pincode = Pincode, u.IPAddress = IPAddress
+     WHERE u.UserId = UserId;
+    UPDATE dbo.AppAccess a SET a.AppAccessDisplayName = Name, a.UserName = MobileNo1, a.Password = Password, a.MobileNo = MobileNo1,
+           a.EmailId = EmailId, a.MachineId = MachineId
+     WHERE a.UserId = UserId AND a.AppAccessTypeId = 6;
+    SET Rcode = 1, Rmessage = 'Profile updated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'User not found';
+  END IF;
+  SELECT a.AppAccessId, a.AppAccessDisplayName, a.AppAccessTypeId AS AppAccessType, IFNULL(a.BrId, 0) AS BRID, a.LoginImage, a.HaveStudy
+    FROM dbo.AppAccess a WHERE Rcode = 1 AND a.UserId = UserId AND a.AppAccessTypeId = 6 AND a.IsActive = 1;
+END //
+
+-- The login last used on DeviceId (that login only when AccessId is given), to log in again.
+CREATE OR REPLACE PROCEDURE dbo.sp_GetAutoLoginDetails(IN DeviceId VARCHAR(200), IN AccessId VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT a.DeviceId, a.AppAccessId AS AccessId, IFNULL(b.CompanyCode, IFNULL(sc.SchoolCode, b.BranchCode)) AS CompanyCode, a.UserName, a.Password
+    FROM dbo.AppAccess a
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+   WHERE IFNULL(DeviceId, '') <> '' AND a.DeviceId = DeviceId AND a.IsActive = 1
+     AND (IFNULL(AccessId, '') IN ('', '0') OR a.AppAccessId = AccessId);
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No login on this device');
+END //
+
+DELIMITER ;
