@@ -1274,3 +1274,398 @@ BEGIN
 END //
 
 DELIMITER ;
+
+-- ===== Dashboards and menus =====
+ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS PermissionStudentImage TINYINT NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS dbo.MenuCategory (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryName VARCHAR(200) NOT NULL,
+  CategoryIcon VARCHAR(200) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.MenuMaster (
+  MenuId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NOT NULL,
+  MenuName VARCHAR(200) NOT NULL,
+  URL VARCHAR(500) NULL,
+  MenuIcon VARCHAR(200) NULL,
+  AppURL VARCHAR(500) NULL,
+  MenuAppIcon VARCHAR(200) NULL,
+  IsTopMenu TINYINT NOT NULL DEFAULT 0,
+  Priority INT NOT NULL DEFAULT 0,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- A menu given to an access type of a school, or to one staff member (StaffId).
+CREATE TABLE IF NOT EXISTS dbo.MenuAssign (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  MenuId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  AppAccessTypeID INT NULL,
+  StaffId INT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- School news shown on the dashboard of a branch (one current message a branch).
+CREATE TABLE IF NOT EXISTS dbo.SchoolNews (
+  NewsId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  Message VARCHAR(2000) NOT NULL,
+  CreatedBy INT NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdateDate DATETIME NULL
+);
+
+-- Messages shown on every dashboard.
+CREATE TABLE IF NOT EXISTS dbo.DashboardMessage (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  Message VARCHAR(2000) NOT NULL,
+  isActive TINYINT NOT NULL DEFAULT 1,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+
+-- The branches a dashboard covers: BranchId, or every branch of SchoolId when BranchId is 0.
+CREATE OR REPLACE FUNCTION dbo.InDashboard(vBranchId INT, vSchoolId INT, vRowBranchId INT) RETURNS TINYINT
+  RETURN IF(IFNULL(vBranchId, 0) > 0, vRowBranchId = vBranchId,
+            vRowBranchId IN (SELECT b.BranchId FROM dbo.BranchMaster b WHERE b.SchoolId = vSchoolId)) //
+
+-- Exam counts, exams waiting for approval (ExamStatus PENDING) and expired exams (ended before
+-- today) of the branches covered; vStaffId narrows them to the exams that staff member made.
+CREATE OR REPLACE PROCEDURE dbo.ExamDashboard(IN vSchoolId INT, IN vBranchId INT, IN vStaffId INT)
+BEGIN
+  SELECT (SELECT COUNT(*) FROM dbo.ExamMaster e WHERE e.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
+            AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)) AS ExamCount,
+         (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, s.BranchId)) AS StudentCount;
+  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName, sm.SubjectName, e.IsActive,
+         e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description, e.FinalizeRemarks
+    FROM dbo.ExamMaster e LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
+   WHERE e.IsActive = 1 AND e.ExamStatus = 'PENDING' AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
+     AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)
+   ORDER BY e.ExamStartDate;
+  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName, sm.SubjectName, e.IsActive,
+         e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description
+    FROM dbo.ExamMaster e LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
+   WHERE e.IsActive = 1 AND e.ExamEndDate < CURDATE() AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
+     AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)
+   ORDER BY e.ExamEndDate DESC;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SP_BindAdminDashboard(IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL dbo.ExamDashboard(SchoolId, 0, 0);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SP_BindBranchAdminDashboard(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = BranchId), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Success', 'Branch not found');
+  CALL dbo.ExamDashboard(0, IFNULL(BranchId, -1), 0);
+END //
+
+-- The exams of the HOD StaffId, in the staff member's branch.
+CREATE OR REPLACE PROCEDURE dbo.SP_BindHODDashboard(IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranchId INT DEFAULT (SELECT s.BranchId FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId);
+  SET Rcode = IF(vBranchId IS NULL, 0, 1), Rmessage = IF(vBranchId IS NULL, 'Staff not found', 'Success');
+  CALL dbo.ExamDashboard(0, IFNULL(vBranchId, -1), StaffId);
+END //
+
+-- A student's modules of the exams starting between fromdate and todate (all when empty):
+-- questions, attempted, skipped, status.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindModuleStatus(
+  IN StudentID INT, IN fromdate VARCHAR(20), IN todate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT e.ExamName, m.ModuleTitle, m.NoOfQuestion AS TotalCount, IFNULL(a.TotalAttempted, 0) AS TotalAttempted,
+         IFNULL(a.Skipped, 0) AS Skipped, IFNULL(a.ModuleStatus, 'Not Attempted') AS ModuleStatus,
+         DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS ExamStartDate, e.ExamStartTime, sm.SubjectName
+    FROM dbo.StudentMaster s
+    JOIN dbo.ExamMaster e ON e.BranchId = s.BranchId AND (e.ClassId IS NULL OR e.ClassId = s.ClassId) AND e.IsActive = 1
+    JOIN dbo.ExamModule m ON m.ExamId = e.ExamId AND m.IsActive = 1
+    LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
+    LEFT JOIN dbo.StudentModuleAttempt a ON a.StudentId = s.StudentMasterId AND a.ModuleID = m.ModuleID
+   WHERE s.StudentMasterId = StudentID
+     AND (IFNULL(fromdate, '') = '' OR e.ExamStartDate >= fromdate) AND (IFNULL(todate, '') = '' OR e.ExamStartDate <= todate)
+   ORDER BY e.ExamStartDate, m.ModuleID;
+END //
+
+-- Menus: the active menus assigned to access type vType of school vSchoolId (or to staff vStaffId),
+-- their categories, the top menus among them.
+CREATE OR REPLACE PROCEDURE dbo.MenuResult(IN vType INT, IN vSchoolId INT, IN vStaffId INT, IN vTop TINYINT)
+BEGIN
+  SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon, 0 AS Count
+    FROM dbo.MenuMaster m
+   WHERE m.IsActive = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
+         AND ((IFNULL(vStaffId, 0) > 0 AND a.StaffId = vStaffId) OR (IFNULL(vStaffId, 0) = 0 AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))))
+   ORDER BY m.CategoryId, m.Priority, m.MenuId;
+  SELECT DISTINCT c.CategoryId, c.CategoryName, c.CategoryIcon
+    FROM dbo.MenuCategory c JOIN dbo.MenuMaster m ON m.CategoryId = c.CategoryId AND m.IsActive = 1
+    JOIN dbo.MenuAssign a ON a.MenuId = m.MenuId AND a.IsActive = 1
+   WHERE (IFNULL(vStaffId, 0) > 0 AND a.StaffId = vStaffId) OR (IFNULL(vStaffId, 0) = 0 AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))
+   ORDER BY c.CategoryId;
+  IF vTop = 1 THEN
+    SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+      FROM dbo.MenuMaster m
+     WHERE m.IsActive = 1 AND m.IsTopMenu = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
+           AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))
+     ORDER BY m.Priority, m.MenuId;
+  END IF;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_BindMenu(IN AppAccessTypeID INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL dbo.MenuResult(AppAccessTypeID, SchoolId, 0, 1);
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.usp_BindMenuV2(
+  IN AppAccessTypeID INT, IN SchoolId INT, IN BranchId INT, IN StaffId INT, IN AppAccessId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL dbo.MenuResult(AppAccessTypeID, SchoolId, 0, 0);
+END //
+
+-- Only the menu list of access type AppAccessTypeID of SchoolId.
+CREATE OR REPLACE PROCEDURE dbo.BindOnlyAssignedMenus(IN AppAccessTypeID INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+    FROM dbo.MenuMaster m
+   WHERE m.IsActive = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
+         AND a.AppAccessTypeID = AppAccessTypeID AND a.SchoolId = IFNULL(SchoolId, 0))
+   ORDER BY m.CategoryId, m.Priority, m.MenuId;
+END //
+
+-- Action: GET lists the menus given to StaffId, UNASSIGNED the school's active menus not given to
+-- StaffId; each with the categories of its menus.
+CREATE OR REPLACE PROCEDURE dbo.usp_BindMenuStaffWise(IN StaffId INT, IN Action VARCHAR(20), IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'UNASSIGNED' THEN
+    SELECT m.URL, m.MenuId, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+      FROM dbo.MenuMaster m
+     WHERE m.IsActive = 1 AND NOT EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.StaffId = StaffId AND a.IsActive = 1)
+     ORDER BY m.CategoryId, m.Priority, m.MenuId;
+    SELECT DISTINCT c.CategoryId, c.CategoryName, c.CategoryIcon FROM dbo.MenuCategory c
+      JOIN dbo.MenuMaster m ON m.CategoryId = c.CategoryId AND m.IsActive = 1
+     WHERE NOT EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.StaffId = StaffId AND a.IsActive = 1)
+     ORDER BY c.CategoryId;
+  ELSE
+    CALL dbo.MenuResult(0, SchoolId, IFNULL(NULLIF(StaffId, 0), -1), 0);
+  END IF;
+END //
+
+-- The parents' app: the menus of AppAccessTypeID of SchoolId, categories, top menus, the
+-- advertisements running today for BranchId, and whether parents may change the student image.
+CREATE OR REPLACE PROCEDURE dbo.BindMenuUserWiseOfParentsApp(
+  IN AppAccessTypeID INT, IN SchoolId INT, IN BranchId INT, IN AppAccessId INT, IN ParentId INT, IN StudentId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL dbo.MenuResult(AppAccessTypeID, SchoolId, 0, 1);
+  SELECT aa.AssignId AS Id, ad.ImagePath, ad.Link AS Url, aa.BranchId
+    FROM bizz.AssignedAdvertisement aa JOIN bizz.Advertisement ad ON ad.AdvId = aa.AdvId AND ad.IsActive = 1
+   WHERE aa.BranchId = BranchId AND aa.IsActive = 1
+     AND (aa.StartDate IS NULL OR aa.StartDate <= CURDATE()) AND (aa.EndDate IS NULL OR aa.EndDate >= CURDATE())
+   ORDER BY aa.Position, aa.AssignId;
+  SELECT IFNULL((SELECT b.PermissionStudentImage FROM dbo.BranchMaster b WHERE b.BranchId = BranchId), 0) AS permissionStudentImage;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.BindMenuUserWiseOfCalmelia(
+  IN AppAccessTypeID INT, IN SchoolId INT, IN BranchId INT, IN AppAccessId INT, IN ParentId INT, IN StudentId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.BindMenuUserWiseOfParentsApp(AppAccessTypeID, SchoolId, BranchId, AppAccessId, ParentId, StudentId, Rcode, Rmessage);
+END //
+
+-- Month-wise fee collected (fee.FeeReceipt) in the branches covered, of ClassId's students when
+-- ClassId is given, for the last twelve months.
+CREATE OR REPLACE PROCEDURE dbo.FeeCollectionChart2(IN SchoolId INT, IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT DATE_FORMAT(r.ReceiptDate, '%b-%Y') AS Month, CAST(SUM(r.Amount) AS SIGNED) AS Fee
+    FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+   WHERE r.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, r.BranchId) AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId)
+     AND r.ReceiptDate >= DATE_FORMAT(CURDATE() - INTERVAL 11 MONTH, '%Y-%m-01')
+   GROUP BY DATE_FORMAT(r.ReceiptDate, '%Y-%m'), DATE_FORMAT(r.ReceiptDate, '%b-%Y')
+   ORDER BY DATE_FORMAT(r.ReceiptDate, '%Y-%m');
+END //
+
+-- The counters of the branch (or school) dashboard for today, the dashboard messages, the fee
+-- chart and the receipt counts. Receipts carry no payment mode here, so the day's fee is all
+-- in TotalFee (Cheque/Cash/Online 0); modules without a table here count 0.
+CREATE OR REPLACE PROCEDURE dbo.DeshboardShowRecord(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalStudent,
+    (SELECT IFNULL(SUM(a.Absent), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalAbsent,
+    (SELECT IFNULL(SUM(a.Persent), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalPresent,
+    (SELECT IFNULL(SUM(a.`Leave`), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalLeave,
+    (SELECT IFNULL(SUM(a.GameLeave), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS GameLeave,
+    (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS SummerVacation,
+    (SELECT IFNULL(SUM(a.Holiday), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS Holiday,
+    (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalTeacher,
+    (SELECT IFNULL(SUM(a.Absent), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalAbsent,
+    (SELECT IFNULL(SUM(a.Present), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalPresent,
+    (SELECT IFNULL(SUM(a.`Leave`), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalLeave,
+    (SELECT IFNULL(SUM(a.GameLeave), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffGameLeave,
+    (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffSummerVacation,
+    (SELECT IFNULL(SUM(a.Holiday), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffHoliday,
+    (SELECT COUNT(*) FROM dbo.ClassMaster c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS TotalClass,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND s.TransportId > 0 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalTransport,
+    '0' AS TodayEnquiries,
+    (SELECT COUNT(*) FROM dbo.OnlineAdmission o WHERE dbo.InDashboard(BranchId, SchoolId, o.BranchId) AND DATE(o.CreatedOn) = CURDATE()) AS TodayRegistration,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
+    0 AS Cheque, 0 AS Cash, 0 AS Online,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
+    0 AS Meal, 0 AS Transport, 0 AS Balance, 0 AS Concession, 0 AS ExpenseCheque, 0 AS ExpenseCash, 0 AS ExpenseOnline, 0 AS ExpenseTotal,
+    0 AS TotalBus, 0 AS TotalDriver, 0 AS TotalComplain,
+    (SELECT COUNT(*) FROM hostel.BuildingMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalBuilding,
+    (SELECT COUNT(*) FROM hostel.BlockMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalBlock,
+    (SELECT COUNT(*) FROM hostel.FloorMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalFloor,
+    (SELECT COUNT(*) FROM hostel.RoomMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalRoom,
+    (SELECT COUNT(*) FROM hostel.BedMaster x WHERE x.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalBed,
+    (SELECT COUNT(*) FROM hostel.BedMaster x WHERE x.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, x.BranchId)
+        AND NOT EXISTS (SELECT 1 FROM hostel.AssignBed ab WHERE ab.BedId = x.BedId AND ab.IsActive = 1)) AS TotalUnAssignBed,
+    (SELECT COUNT(*) FROM hostel.AssignBed ab WHERE ab.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, ab.BranchId)) AS TotalAssignBed,
+    (SELECT COUNT(DISTINCT ab.StudentId) FROM hostel.AssignBed ab WHERE ab.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, ab.BranchId)) AS TotalHostelStudent,
+    0 AS NetCheque, 0 AS NetCash, 0 AS NetOnline,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalNetCashOnline,
+    0 AS OtherIncomeCheque, 0 AS OtherIncomeCash, 0 AS OtherIncomeOnline, 0 AS OtherIncomeTotal,
+    0 AS DailyVisitorTotal, 0 AS DailyVisitorComplete, 0 AS DailyVisitorIncomplete, 0 AS TodayConcession,
+    0 AS YesterdayCheque, 0 AS YesterdayCash, 0 AS YesterdayOnline,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() - INTERVAL 1 DAY AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalYesterdayCashOnline;
+  SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
+         DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
+    FROM dbo.DashboardMessage m WHERE m.isActive = 1 ORDER BY m.Id DESC;
+  SELECT DATE_FORMAT(r.ReceiptDate, '%b-%Y') AS Month, CAST(SUM(r.Amount) AS SIGNED) AS Fee
+    FROM fee.FeeReceipt r
+   WHERE r.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, r.BranchId) AND r.ReceiptDate >= DATE_FORMAT(CURDATE() - INTERVAL 11 MONTH, '%Y-%m-01')
+   GROUP BY DATE_FORMAT(r.ReceiptDate, '%Y-%m'), DATE_FORMAT(r.ReceiptDate, '%b-%Y')
+   ORDER BY DATE_FORMAT(r.ReceiptDate, '%Y-%m');
+  SELECT COUNT(*) AS TotalCount, SUM(r.IsActive = 1 AND r.ReceiptDate = CURDATE()) AS SameDateReceipts,
+         SUM(r.IsActive = 1 AND r.ReceiptDate > CURDATE()) AS AdvanceDateReceipt, SUM(r.IsActive = 0) AS CanceledReceipt,
+         SUM(r.IsActive = 1 AND r.ReceiptDate < CURDATE()) AS BackDateReceipt, 0 AS UpdatedReceipt
+    FROM fee.FeeReceipt r WHERE dbo.InDashboard(BranchId, SchoolId, r.BranchId);
+END //
+
+-- The director's counters (students by state, attendance today, staff, admissions, fee), the
+-- dashboard messages and the fee chart.
+CREATE OR REPLACE PROCEDURE dbo.BindDirectorDeshboardRecord(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalStudent,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS ActiveStudent,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 0 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS DeActiveStudent,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 0 AND s.DeActiveStatus = 'SLC' AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS SLC,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 0 AND s.DeActiveStatus = 'DropOut' AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS DropOut,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 0 AND s.DeActiveStatus = 'DeRegistred' AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS DeRegistred,
+    (SELECT IFNULL(SUM(a.Absent), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalAbsent,
+    (SELECT IFNULL(SUM(a.Persent), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalPresent,
+    (SELECT IFNULL(SUM(a.`Leave`), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS TotalLeave,
+    (SELECT IFNULL(SUM(a.GameLeave), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS GameLeave,
+    (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS SummerVacation,
+    (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalTeacher,
+    (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalStaffActive,
+    (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE s.IsActive = 0 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalStaffDeActive,
+    (SELECT IFNULL(SUM(a.Absent), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalAbsent,
+    (SELECT IFNULL(SUM(a.Present), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalPresent,
+    (SELECT IFNULL(SUM(a.`Leave`), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalLeave,
+    (SELECT IFNULL(SUM(a.GameLeave), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffGameLeave,
+    (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffSummerVacation,
+    '0' AS TodayEnquiries,
+    (SELECT COUNT(*) FROM dbo.OnlineAdmission o WHERE dbo.InDashboard(BranchId, SchoolId, o.BranchId) AND DATE(o.CreatedOn) = CURDATE()) AS TodayRegistration,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
+    0 AS Cheque, 0 AS Cash, 0 AS Online,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
+    0 AS Meal, 0 AS Transport, 0 AS Balance, 0 AS Concession;
+  SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
+         DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
+    FROM dbo.DashboardMessage m WHERE m.isActive = 1 ORDER BY m.Id DESC;
+  SELECT DATE_FORMAT(r.ReceiptDate, '%b-%Y') AS Month, CAST(SUM(r.Amount) AS SIGNED) AS Fee
+    FROM fee.FeeReceipt r
+   WHERE r.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, r.BranchId) AND r.ReceiptDate >= DATE_FORMAT(CURDATE() - INTERVAL 11 MONTH, '%Y-%m-01')
+   GROUP BY DATE_FORMAT(r.ReceiptDate, '%Y-%m'), DATE_FORMAT(r.ReceiptDate, '%b-%Y')
+   ORDER BY DATE_FORMAT(r.ReceiptDate, '%Y-%m');
+END //
+
+-- The operator's day in BranchId: class attendance marked or not per section, homework given
+-- or not per section, today's student birthdays, today's staff birthdays.
+CREATE OR REPLACE PROCEDURE dbo.SP_GetOperatorDashBord(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT IF(EXISTS (SELECT 1 FROM ralvinex.StudentAttendance a WHERE a.AttendanceType = 'Class' AND a.SectionId = se.SectionId
+            AND a.AttendanceDate = CURDATE()), 'Marked', 'Not Marked') AS Status, c.ClassName, se.SectionName AS Section
+    FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
+   WHERE c.BranchId = BranchId AND c.IsActive = 1
+   ORDER BY c.ClassName, se.SectionName;
+  SELECT 'Not Given' AS Status, c.ClassName, se.SectionName AS Section
+    FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
+   WHERE c.BranchId = BranchId AND c.IsActive = 1
+   ORDER BY c.ClassName, se.SectionName;
+  SELECT s.StudentName, s.FatherName, s.ImagePath, c.ClassName AS Class, se.SectionName, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
+         s.AddressLine1, s.MotherJobName AS MotherJob, g.Gender, NULL AS FrameImage
+    FROM dbo.StudentMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
+    LEFT JOIN dbo.GenderMaster g ON g.GenderId = s.GenderId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND MONTH(s.DOB) = MONTH(CURDATE()) AND DAY(s.DOB) = DAY(CURDATE())
+   ORDER BY s.StudentName;
+  SELECT s.StaffName, d.DesignationName, s.ImagePath, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, NULL AS FrameImage
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND MONTH(s.DOB) = MONTH(CURDATE()) AND DAY(s.DOB) = DAY(CURDATE())
+   ORDER BY s.StaffName;
+END //
+
+CREATE OR REPLACE PROCEDURE dbo.SP_GetOperatorDashBordV2(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.SP_GetOperatorDashBord(BranchId, Rcode, Rmessage);
+END //
+
+-- With a Message, makes it the news of each branch of tpSchoolNews ([{BranchId}]) (replacing
+-- the branch's earlier news); without one, only lists. Returns the news of those branches.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateNewsDashboard(IN CreatedBy INT, IN tpSchoolNews LONGTEXT, IN Message VARCHAR(2000), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Message IS NOT NULL THEN
+    UPDATE dbo.SchoolNews n JOIN JSON_TABLE(tpSchoolNews, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) t ON t.BranchId = n.BranchId
+       SET n.Message = Message, n.CreatedBy = CreatedBy, n.UpdateDate = NOW();
+    INSERT INTO dbo.SchoolNews (BranchId, Message, CreatedBy)
+    SELECT DISTINCT t.BranchId, Message, CreatedBy FROM JSON_TABLE(tpSchoolNews, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) t
+     WHERE t.BranchId IS NOT NULL AND NOT EXISTS (SELECT 1 FROM dbo.SchoolNews n WHERE n.BranchId = t.BranchId);
+    SET Rcode = 1, Rmessage = 'News saved successfully';
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  SELECT n.NewsId, n.Message, n.BranchId, DATE_FORMAT(n.UploadDate, '%d-%m-%Y %H:%i') AS UploadDate,
+         DATE_FORMAT(n.UpdateDate, '%d-%m-%Y %H:%i') AS UpdateDate
+    FROM dbo.SchoolNews n JOIN JSON_TABLE(tpSchoolNews, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) t ON t.BranchId = n.BranchId
+   ORDER BY n.BranchId;
+END //
+
+-- Action: save adds Message, get lists the messages (newest first).
+CREATE OR REPLACE PROCEDURE dbo.DashboardMessage(IN Action VARCHAR(20), IN Id VARCHAR(20), IN isActive VARCHAR(10), IN Message VARCHAR(2000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'save' THEN
+    IF IFNULL(TRIM(Message), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Message is required';
+    ELSE
+      INSERT INTO dbo.DashboardMessage (Message, isActive) VALUES (Message, IFNULL(NULLIF(isActive, ''), 1));
+      SET Rcode = 1, Rmessage = 'Message saved successfully';
+    END IF;
+  ELSEIF Action = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT m.Id, m.Message, m.isActive, DATE_FORMAT(m.CreatedOn, '%d-%m-%Y %H:%i') AS CreatedOn
+    FROM dbo.DashboardMessage m ORDER BY m.Id DESC;
+END //
+
+DELIMITER ;
