@@ -1519,7 +1519,7 @@ BEGIN
     (SELECT COUNT(*) FROM dbo.ClassMaster c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS TotalClass,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND s.TransportId > 0 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalTransport,
     '0' AS TodayEnquiries,
-    (SELECT COUNT(*) FROM dbo.OnlineAdmission o WHERE dbo.InDashboard(BranchId, SchoolId, o.BranchId) AND DATE(o.CreatedOn) = CURDATE()) AS TodayRegistration,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND DATE(s.InsertedOn) = CURDATE()) AS TodayRegistration,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
     0 AS Cheque, 0 AS Cash, 0 AS Online,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
@@ -1580,7 +1580,7 @@ BEGIN
     (SELECT IFNULL(SUM(a.GameLeave), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffGameLeave,
     (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffSummerVacation,
     '0' AS TodayEnquiries,
-    (SELECT COUNT(*) FROM dbo.OnlineAdmission o WHERE dbo.InDashboard(BranchId, SchoolId, o.BranchId) AND DATE(o.CreatedOn) = CURDATE()) AS TodayRegistration,
+    (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND DATE(s.InsertedOn) = CURDATE()) AS TodayRegistration,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
     0 AS Cheque, 0 AS Cash, 0 AS Online,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
@@ -1666,6 +1666,116 @@ BEGIN
   END IF;
   SELECT m.Id, m.Message, m.isActive, DATE_FORMAT(m.CreatedOn, '%d-%m-%Y %H:%i') AS CreatedOn
     FROM dbo.DashboardMessage m ORDER BY m.Id DESC;
+END //
+
+DELIMITER ;
+
+-- ===== I-cards =====
+DELIMITER //
+
+-- The branch part of an I-card (BranchId), with its current session.
+CREATE OR REPLACE PROCEDURE icard.IcardBranch(IN vBranchId INT)
+BEGIN
+  SELECT b.BranchName, b.BranchCode, b.MobileNo1, b.MobileNo2, b.Pincode, b.AddressLine1, b.AddressLine2, b.SocityName,
+         b.AffilatedBy, b.EmailId, b.WebsiteUrl, b.RegistrationNumber, b.WebURL, b.BranchLogo, b.LandlineNo,
+         b.TeacherSignaturePath, b.AffiliationNo,
+         (SELECT se.SessionName FROM dbo.SessionMaster se WHERE se.BranchId = b.BranchId AND se.IsActive = 1
+           ORDER BY se.SessionId DESC LIMIT 1) AS Session
+    FROM dbo.BranchMaster b WHERE b.BranchId = vBranchId;
+END //
+
+-- The student part of I-cards: the active students of vBranchId in vClassId/vSectionId (0: all),
+-- or only vStudentId, or only the ids of the JSON list vIds ([{RowNo, StudentId}]) in its order.
+CREATE OR REPLACE PROCEDURE icard.IcardStudents(IN vBranchId INT, IN vClassId INT, IN vSectionId INT, IN vStudentId INT, IN vIds LONGTEXT)
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.FatherName, s.MotherName, s.MobileNo1, s.MobileNo2, s.AddressLine1,
+         s.AddressLine2, s.AdmissionNumber, s.ImagePath, s.RollNo, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, c.ClassName, se.SectionName,
+         s.AadharNumber, s.BloodGroup, s.FatherImage, s.MotherImage, s.GuardianImage1, s.GuardianImage2, s.Guardian1Name,
+         s.Guardian1Mobile, s.Guardian1Relation, s.Guardian2Name, s.Guardian2Mobile, s.Guardian2Relation, g.Gender, s.Village,
+         r.RouteName AS Route, s.TransportId
+    FROM dbo.StudentMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
+    LEFT JOIN dbo.GenderMaster g ON g.GenderId = s.GenderId
+    LEFT JOIN transport.RouteMaster r ON r.RouteId = s.RouteId
+    LEFT JOIN JSON_TABLE(IFNULL(vIds, '[]'), '$[*]' COLUMNS (RowNo INT PATH '$.RowNo', StudentId INT PATH '$.StudentId')) l ON l.StudentId = s.StudentMasterId
+   WHERE s.BranchId = vBranchId AND s.IsActive = 1
+     AND (IFNULL(vClassId, 0) = 0 OR s.ClassId = vClassId) AND (IFNULL(vSectionId, 0) = 0 OR s.SectionId = vSectionId)
+     AND (IFNULL(vStudentId, 0) = 0 OR s.StudentMasterId = vStudentId)
+     AND (vIds IS NULL OR l.StudentId IS NOT NULL)
+   ORDER BY l.RowNo, c.ClassName, se.SectionName, s.StudentName;
+END //
+
+-- The staff part of I-cards: the active staff of vBranchId (only vStaffId, or staff category
+-- vCategoryId, when given).
+CREATE OR REPLACE PROCEDURE icard.IcardStaff(IN vBranchId INT, IN vStaffId INT, IN vCategoryId INT)
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, d.DesignationName, s.HusbandName, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate,
+         s.FatherName, s.MotherName, s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
+         s.ImagePath, s.AadharNo, s.BloodGroup, s.StaffCode
+    FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+   WHERE s.BranchId = vBranchId AND s.IsActive = 1
+     AND (IFNULL(vStaffId, 0) = 0 OR s.StaffMasterId = vStaffId) AND (IFNULL(vCategoryId, 0) = 0 OR s.StaffCategoryId = vCategoryId)
+   ORDER BY s.StaffName;
+END //
+
+CREATE OR REPLACE PROCEDURE usdormeno1.GetStudentIcardRecordCommon(IN SectionId INT, IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStudents(BranchId, ClassId, SectionId, 0, NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE usdormeno1.GetStudentIcardRecordCommonDBC(IN SectionId INT, IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStudents(BranchId, ClassId, SectionId, 0, NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE usdormeno1.GetSingleStudentIcardRecordCommon(
+  IN SectionId INT, IN BranchId INT, IN ClassId INT, IN studentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = studentId AND s.BranchId = BranchId), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Success', 'Student not found');
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStudents(BranchId, 0, 0, IFNULL(NULLIF(studentId, 0), -1), NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE usdormeno1.GetStudentIcardRecordCommonByStudentId(
+  IN SectionId INT, IN BranchId INT, IN ClassId INT, IN studentId LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStudents(BranchId, 0, 0, 0, IFNULL(studentId, '[]'));
+END //
+
+CREATE OR REPLACE PROCEDURE icard.GetStaffIcardRecordCommon(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStaff(BranchId, 0, 0);
+END //
+
+CREATE OR REPLACE PROCEDURE icard.GetParticularStaffIcardRecordCommon(IN BranchId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId AND s.BranchId = BranchId), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Success', 'Staff not found');
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStaff(BranchId, IFNULL(NULLIF(StaffId, 0), -1), 0);
+END //
+
+CREATE OR REPLACE PROCEDURE icard.GetStaffIcardRecordWithStaffID(IN BranchId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL icard.GetParticularStaffIcardRecordCommon(BranchId, StaffId, Rcode, Rmessage);
+END //
+
+-- The staff of StaffCategoryId (all when 0) of BranchId.
+CREATE OR REPLACE PROCEDURE icard.GetStaffIcardRecordCommon_Gardatix2024(IN BranchId INT, IN StaffCategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL icard.IcardBranch(BranchId);
+  CALL icard.IcardStaff(BranchId, 0, StaffCategoryId);
 END //
 
 DELIMITER ;
