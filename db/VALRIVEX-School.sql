@@ -53,18 +53,18 @@ ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL;
 ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
 ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
--- The subjects of a class (dbo.ClassSubject of VALRIVEX-Student-1) and how they are taken.
-CREATE TABLE IF NOT EXISTS dbo.ClassSubject (
+-- The subjects of a class (dbo.ClassSubjectMaster, as Common.sql defines it on main) and how
+-- they are taken.
+CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
   ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
   ClassId INT NOT NULL,
   SubjectId INT NOT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
-ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IsMandatory TINYINT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IsReportCard TINYINT NOT NULL DEFAULT 1;
-ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
-ALTER TABLE dbo.ClassSubject ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
+ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS IsMandatory TINYINT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS IsReportCard TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
 -- The staff login rows (dbo.AppAccess of Bizz.sql) with what logging in needs.
 CREATE TABLE IF NOT EXISTS dbo.AppAccess (
@@ -131,11 +131,11 @@ CREATE TABLE IF NOT EXISTS dbo.TopicMaster (
 
 -- Code/name values of a group (CommonMasterCode: e.g. RELIGION, BLOODGROUP) for a branch.
 CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
+  CommonMasterValueId INT AUTO_INCREMENT PRIMARY KEY,
   CommonMasterCode VARCHAR(50) NOT NULL,
   CommonMasterValueCode VARCHAR(50) NOT NULL,
   CommonMasterValueName VARCHAR(200) NOT NULL,
+  BranchId INT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
@@ -321,7 +321,7 @@ CREATE OR REPLACE PROCEDURE dbo.GetunAssignDetailClassSectionSubjectToStaff(IN B
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT c.ClassId, c.ClassName, se.SectionId, se.SectionName, sm.SubjectId, sm.SubjectName
-    FROM dbo.ClassSubject cs
+    FROM dbo.ClassSubjectMaster cs
     JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
     JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
     JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
@@ -406,12 +406,12 @@ BEGIN
       FROM dbo.SubjectMaster s
      WHERE s.BranchId = IFNULL(NULLIF(BranchId, 0), (SELECT c.BranchId FROM dbo.ClassMaster c WHERE c.ClassId = ClassId))
        AND s.IsActive = 1
-       AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId AND cs.IsActive = 1)
+       AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubjectMaster cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId AND cs.IsActive = 1)
      ORDER BY s.SubjectName;
   ELSE
     SELECT cs.ClassSubjectId AS ClassSubjectAssignmentId, s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode,
            cs.IsActive, cs.IsMandatory, cs.IsReportCard
-      FROM dbo.ClassSubject cs
+      FROM dbo.ClassSubjectMaster cs
       JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
      WHERE cs.ClassId = ClassId AND cs.IsActive = 1
        AND (IFNULL(StaffId, 0) = 0 OR EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a
@@ -430,7 +430,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT cs.ClassSubjectId AS ClassSubjectAssignmentId, s.SubjectId AS SubjectMasterID, s.SubjectName, s.SubjectCode,
          cs.IsActive, cs.IsMandatory, cs.IsReportCard
-    FROM dbo.ClassSubject cs
+    FROM dbo.ClassSubjectMaster cs
     JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
    WHERE cs.ClassId = vClassId AND cs.IsActive = 1
      AND (IFNULL(StaffId, 0) = 0 OR (EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment a
@@ -454,18 +454,18 @@ BEGIN
     IF vBranchId IS NULL OR vList = '' THEN
       SET Rcode = 0, Rmessage = 'Choose a class and at least one subject';
     ELSE
-      UPDATE dbo.ClassSubject cs SET cs.IsActive = 1, cs.IsMandatory = IF(FIND_IN_SET(cs.SubjectId, vMandatory), 1, 0),
+      UPDATE dbo.ClassSubjectMaster cs SET cs.IsActive = 1, cs.IsMandatory = IF(FIND_IN_SET(cs.SubjectId, vMandatory), 1, 0),
              cs.InsertedUserID = InsertedUserID, cs.IPAddress = IPAddress
        WHERE cs.ClassId = ClassId AND FIND_IN_SET(cs.SubjectId, vList);
-      INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId, IsMandatory, InsertedUserID, IPAddress)
-      SELECT vBranchId, ClassId, s.SubjectId, IF(FIND_IN_SET(s.SubjectId, vMandatory), 1, 0), InsertedUserID, IPAddress
+      INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId, IsMandatory, InsertedUserID, IPAddress)
+      SELECT ClassId, s.SubjectId, IF(FIND_IN_SET(s.SubjectId, vMandatory), 1, 0), InsertedUserID, IPAddress
         FROM dbo.SubjectMaster s
        WHERE FIND_IN_SET(s.SubjectId, vList)
-         AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId);
+         AND NOT EXISTS (SELECT 1 FROM dbo.ClassSubjectMaster cs WHERE cs.ClassId = ClassId AND cs.SubjectId = s.SubjectId);
       SET Rcode = 1, Rmessage = 'Subjects assigned successfully';
     END IF;
   ELSEIF Action = 'UNASSIGN' THEN
-    UPDATE dbo.ClassSubject cs SET cs.IsActive = 0, cs.InsertedUserID = InsertedUserID, cs.IPAddress = IPAddress
+    UPDATE dbo.ClassSubjectMaster cs SET cs.IsActive = 0, cs.InsertedUserID = InsertedUserID, cs.IPAddress = IPAddress
      WHERE cs.IsActive = 1 AND (cs.ClassSubjectId = ClassSubjectAssignmentId OR (cs.ClassId = ClassId AND FIND_IN_SET(cs.SubjectId, vList)));
     SET Rcode = IF(ROW_COUNT() > 0, 1, 0);
     SET Rmessage = IF(Rcode = 1, 'Subjects unassigned successfully', 'No such subject in the class');
@@ -492,7 +492,7 @@ BEGIN
   SELECT ch.ChapterMasterId, ch.ChapterName, ch.ChapterDescription, ch.ChapterCode, ch.IsActive, c.ClassName,
          s.SubjectName, c.ClassId AS ClassMasterId, ch.ClassSubjectId AS ClassSubjectAssignmentId
     FROM dbo.ChapterMaster ch
-    JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = ch.ClassSubjectId
+    JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = ch.ClassSubjectId
     JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
     JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
    WHERE Action = 'GET'
@@ -507,7 +507,7 @@ CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateChapter(
   IN ChapterDescription VARCHAR(1000), IN IPAddress VARCHAR(50), IN InsertedUserID VARCHAR(20),
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  IF IFNULL(TRIM(ChapterName), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ClassSubject cs WHERE cs.ClassSubjectId = ClassSubjectId) THEN
+  IF IFNULL(TRIM(ChapterName), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ClassSubjectMaster cs WHERE cs.ClassSubjectId = ClassSubjectId) THEN
     SET Rcode = 0, Rmessage = 'Chapter name and class subject are required';
   ELSEIF IFNULL(ChapterId, 0) = 0 THEN
     INSERT INTO dbo.ChapterMaster (ClassSubjectId, ChapterName, ChapterCode, ChapterDescription, InsertedUserID, IPAddress)
@@ -543,7 +543,7 @@ BEGIN
          ch.ClassSubjectId AS ClassSubjectId
     FROM dbo.TopicMaster t
     JOIN dbo.ChapterMaster ch ON ch.ChapterMasterId = t.ChapterMasterId
-    JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = ch.ClassSubjectId
+    JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = ch.ClassSubjectId
     JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
     JOIN dbo.SubjectMaster s ON s.SubjectId = cs.SubjectId
    WHERE Action = 'GET'
@@ -621,7 +621,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT v.CommonMasterValueCode, v.CommonMasterValueName FROM dbo.CommonMasterValue v
    WHERE v.BranchId = BranchId AND v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1
-   ORDER BY v.Id;
+   ORDER BY v.CommonMasterValueId;
 END //
 
 -- The active values of group CommonMasterCode for the branches of BranchList ([{BranchId}]),
@@ -633,7 +633,7 @@ BEGIN
     JOIN JSON_TABLE(BranchList, '$[*]' COLUMNS (BranchId INT PATH '$.BranchId')) b ON b.BranchId = v.BranchId
    WHERE v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1
    GROUP BY v.CommonMasterValueCode
-   ORDER BY MIN(v.Id);
+   ORDER BY MIN(v.CommonMasterValueId);
 END //
 
 -- ===== Branch details =====
@@ -734,42 +734,47 @@ END //
 DELIMITER ;
 
 -- ===== Exams (read here; the exam part fills them), modules, packages =====
+-- Exams and their modules as VALRIVEX-Other defines them (ExamFinalStatus 1: finalized), with
+-- what the module screens keep. TimeType 1 module-wise time, 2 question-wise time; ModuleType 1
+-- objective, 2 subjective.
 CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
   ExamId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
-  ClassId INT NULL,
-  SubjectId INT NULL,
   ExamName VARCHAR(200) NOT NULL,
-  ExamCode VARCHAR(50) NULL,
-  ExamStatus VARCHAR(50) NULL,
+  ClassSubjectId INT NULL,
+  Description VARCHAR(1000) NULL,
   ExamStartDate DATE NULL,
   ExamEndDate DATE NULL,
   ExamStartTime VARCHAR(20) NULL,
   ExamEndTime VARCHAR(20) NULL,
-  Description VARCHAR(1000) NULL,
-  FinalizeRemarks VARCHAR(500) NULL,
-  CreatedBy INT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsMultiModule INT NOT NULL DEFAULT 0,
+  ExamFinalStatus INT NOT NULL DEFAULT 0,
+  FinalizeReason VARCHAR(500) NULL,
+  FinalizedBy INT NULL,
+  FinalizedOn DATETIME NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
+ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS ExamCode VARCHAR(50) NULL;
 
--- Modules (question sets) of an exam. TimeType 1 module-wise time, 2 question-wise time;
--- ModuleType 1 objective, 2 subjective.
-CREATE TABLE IF NOT EXISTS dbo.ExamModule (
-  ModuleID INT AUTO_INCREMENT PRIMARY KEY,
+CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (
+  ModuleId INT AUTO_INCREMENT PRIMARY KEY,
   ExamId INT NOT NULL,
   ModuleTitle VARCHAR(200) NOT NULL,
-  NoOfQuestion INT NOT NULL DEFAULT 0,
-  QuestionMark INT NOT NULL DEFAULT 0,
-  TimeType INT NOT NULL DEFAULT 1,
-  QuestionWiseTime INT NOT NULL DEFAULT 0,
-  ModuleWiseTime INT NOT NULL DEFAULT 0,
-  IsNegativeMarking INT NOT NULL DEFAULT 0,
-  NegativeMarkingPercentage INT NOT NULL DEFAULT 0,
   ModuleType INT NOT NULL DEFAULT 1,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NoOfQuestion INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionMark INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS TimeType INT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionWiseTime INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS ModuleWiseTime INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IsNegativeMarking INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NegativeMarkingPercentage INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
 -- A student's go at a module (usp_BindModuleStatus).
 CREATE TABLE IF NOT EXISTS dbo.StudentModuleAttempt (
@@ -827,20 +832,20 @@ CREATE OR REPLACE PROCEDURE dbo.SP_GETDelExamwiseModuleListNew(
   IN Action VARCHAR(20), IN ModuleId INT, IN ExamId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   IF Action = 'DELETE' THEN
-    UPDATE dbo.ExamModule m SET m.IsActive = 0 WHERE m.ModuleID = ModuleId AND m.IsActive = 1;
+    UPDATE dbo.ModuleMaster m SET m.IsActive = 0 WHERE m.ModuleId = ModuleId AND m.IsActive = 1;
     SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Module deleted successfully', 'Module not found');
   ELSEIF Action = 'GET' THEN
     SET Rcode = 1, Rmessage = 'Success';
   ELSE
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT m.ModuleID, m.ModuleTitle, m.TimeType, m.NoOfQuestion, m.QuestionWiseTime, m.ModuleWiseTime, m.IsNegativeMarking,
+  SELECT m.ModuleId AS ModuleID, m.ModuleTitle, m.TimeType, m.NoOfQuestion, m.QuestionWiseTime, m.ModuleWiseTime, m.IsNegativeMarking,
          m.NegativeMarkingPercentage, e.ExamName, m.ModuleType, IF(m.ModuleType = 2, 'Subjective', 'Objective') AS ModuleTypeName,
          m.QuestionMark
-    FROM dbo.ExamModule m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
+    FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
    WHERE Action = 'GET' AND m.IsActive = 1
-     AND (IFNULL(ModuleId, 0) = 0 OR m.ModuleID = ModuleId) AND (IFNULL(ExamId, 0) = 0 OR m.ExamId = ExamId)
-   ORDER BY m.ModuleID;
+     AND (IFNULL(ModuleId, 0) = 0 OR m.ModuleId = ModuleId) AND (IFNULL(ExamId, 0) = 0 OR m.ExamId = ExamId)
+   ORDER BY m.ModuleId;
 END //
 
 -- Adds (ModuleId 0) or updates a module of exam ExamID. TimeType is 2 (or 'Question Wise Time')
@@ -854,19 +859,19 @@ BEGIN
   IF IFNULL(TRIM(ModuleTitle), '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ExamMaster e WHERE e.ExamId = ExamID) THEN
     SET Rcode = 0, Rmessage = 'Module title and exam are required';
   ELSEIF IFNULL(ModuleId, 0) = 0 THEN
-    INSERT INTO dbo.ExamModule (ExamId, ModuleTitle, NoOfQuestion, QuestionMark, TimeType, QuestionWiseTime, ModuleWiseTime,
-                                IsNegativeMarking, NegativeMarkingPercentage, ModuleType, InsertedUserID, IPAddress)
+    INSERT INTO dbo.ModuleMaster (ExamId, ModuleTitle, NoOfQuestion, QuestionMark, TimeType, QuestionWiseTime, ModuleWiseTime,
+                                  IsNegativeMarking, NegativeMarkingPercentage, ModuleType, CreatedBy, IPAddress)
     VALUES (ExamID, ModuleTitle, IFNULL(NoOfQuestion, 0), IFNULL(QuestionMark, 0), vTimeType, IFNULL(QuestionWiseTime, 0),
             IFNULL(ModuleWiseTime, 0), IFNULL(IsNegativeMarking, 0), IFNULL(NegativeMarkingPercentage, 0), IFNULL(NULLIF(ModuleType, 0), 1),
             InsertedUserID, IPAddress);
     SET Rcode = 1, Rmessage = 'Module saved successfully';
-  ELSEIF EXISTS (SELECT 1 FROM dbo.ExamModule m WHERE m.ModuleID = ModuleId) THEN
-    UPDATE dbo.ExamModule m SET m.ExamId = ExamID, m.ModuleTitle = ModuleTitle, m.NoOfQuestion = IFNULL(NoOfQuestion, 0),
+  ELSEIF EXISTS (SELECT 1 FROM dbo.ModuleMaster m WHERE m.ModuleId = ModuleId) THEN
+    UPDATE dbo.ModuleMaster m SET m.ExamId = ExamID, m.ModuleTitle = ModuleTitle, m.NoOfQuestion = IFNULL(NoOfQuestion, 0),
            m.QuestionMark = IFNULL(QuestionMark, 0), m.TimeType = vTimeType, m.QuestionWiseTime = IFNULL(QuestionWiseTime, 0),
            m.ModuleWiseTime = IFNULL(ModuleWiseTime, 0), m.IsNegativeMarking = IFNULL(IsNegativeMarking, 0),
            m.NegativeMarkingPercentage = IFNULL(NegativeMarkingPercentage, 0), m.ModuleType = IFNULL(NULLIF(ModuleType, 0), 1),
-           m.InsertedUserID = InsertedUserID, m.IPAddress = IPAddress
-     WHERE m.ModuleID = ModuleId;
+           m.IPAddress = IPAddress
+     WHERE m.ModuleId = ModuleId;
     SET Rcode = 1, Rmessage = 'Module updated successfully';
   ELSE
     SET Rcode = 0, Rmessage = 'Module not found';
@@ -1284,18 +1289,20 @@ CREATE TABLE IF NOT EXISTS dbo.MenuCategory (
   CategoryIcon VARCHAR(200) NULL
 );
 
+-- The menus (dbo.MenuMaster as VALRIVEX-Staff-2 defines it) with their category, icons, app
+-- link and place.
 CREATE TABLE IF NOT EXISTS dbo.MenuMaster (
   MenuId INT AUTO_INCREMENT PRIMARY KEY,
-  CategoryId INT NOT NULL,
   MenuName VARCHAR(200) NOT NULL,
-  URL VARCHAR(500) NULL,
-  MenuIcon VARCHAR(200) NULL,
-  AppURL VARCHAR(500) NULL,
-  MenuAppIcon VARCHAR(200) NULL,
-  IsTopMenu TINYINT NOT NULL DEFAULT 0,
-  Priority INT NOT NULL DEFAULT 0,
+  MenuUrl VARCHAR(500) NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS CategoryId INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS MenuIcon VARCHAR(200) NULL;
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS AppURL VARCHAR(500) NULL;
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS MenuAppIcon VARCHAR(200) NULL;
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS IsTopMenu TINYINT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS Priority INT NOT NULL DEFAULT 0;
 
 -- A menu given to an access type of a school, or to one staff member (StaffId).
 CREATE TABLE IF NOT EXISTS dbo.MenuAssign (
@@ -1332,22 +1339,27 @@ CREATE OR REPLACE FUNCTION dbo.InDashboard(vBranchId INT, vSchoolId INT, vRowBra
   RETURN IF(IFNULL(vBranchId, 0) > 0, vRowBranchId = vBranchId,
             vRowBranchId IN (SELECT b.BranchId FROM dbo.BranchMaster b WHERE b.SchoolId = vSchoolId)) //
 
--- Exam counts, exams waiting for approval (ExamStatus PENDING) and expired exams (ended before
--- today) of the branches covered; vStaffId narrows them to the exams that staff member made.
+-- Exam counts, exams waiting for approval (not finalized) and expired exams (ended before today)
+-- of the branches covered; vStaffId narrows them to the exams that staff member made.
 CREATE OR REPLACE PROCEDURE dbo.ExamDashboard(IN vSchoolId INT, IN vBranchId INT, IN vStaffId INT)
 BEGIN
   SELECT (SELECT COUNT(*) FROM dbo.ExamMaster e WHERE e.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
             AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)) AS ExamCount,
          (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, s.BranchId)) AS StudentCount;
-  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName, sm.SubjectName, e.IsActive,
-         e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description, e.FinalizeRemarks
-    FROM dbo.ExamMaster e LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
-   WHERE e.IsActive = 1 AND e.ExamStatus = 'PENDING' AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
+  SELECT e.ExamId, e.ExamName, e.ExamCode, IF(e.ExamFinalStatus = 1, 'Finalized', 'Pending') AS ExamStatus, c.ClassName AS ClassMasterName,
+         sm.SubjectName, e.IsActive, e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description,
+         e.FinalizeReason AS FinalizeRemarks
+    FROM dbo.ExamMaster e
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+   WHERE e.IsActive = 1 AND e.ExamFinalStatus = 0 AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
      AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)
    ORDER BY e.ExamStartDate;
-  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName, sm.SubjectName, e.IsActive,
-         e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description
-    FROM dbo.ExamMaster e LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
+  SELECT e.ExamId, e.ExamName, e.ExamCode, IF(e.ExamFinalStatus = 1, 'Finalized', 'Pending') AS ExamStatus, c.ClassName AS ClassMasterName,
+         sm.SubjectName, e.IsActive, e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description
+    FROM dbo.ExamMaster e
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
    WHERE e.IsActive = 1 AND e.ExamEndDate < CURDATE() AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
      AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)
    ORDER BY e.ExamEndDate DESC;
@@ -1384,20 +1396,21 @@ BEGIN
          IFNULL(a.Skipped, 0) AS Skipped, IFNULL(a.ModuleStatus, 'Not Attempted') AS ModuleStatus,
          DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS ExamStartDate, e.ExamStartTime, sm.SubjectName
     FROM dbo.StudentMaster s
-    JOIN dbo.ExamMaster e ON e.BranchId = s.BranchId AND (e.ClassId IS NULL OR e.ClassId = s.ClassId) AND e.IsActive = 1
-    JOIN dbo.ExamModule m ON m.ExamId = e.ExamId AND m.IsActive = 1
-    LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = e.SubjectId
-    LEFT JOIN dbo.StudentModuleAttempt a ON a.StudentId = s.StudentMasterId AND a.ModuleID = m.ModuleID
-   WHERE s.StudentMasterId = StudentID
+    JOIN dbo.ExamMaster e ON e.BranchId = s.BranchId AND e.IsActive = 1
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
+    JOIN dbo.ModuleMaster m ON m.ExamId = e.ExamId AND m.IsActive = 1
+    LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+    LEFT JOIN dbo.StudentModuleAttempt a ON a.StudentId = s.StudentMasterId AND a.ModuleID = m.ModuleId
+   WHERE s.StudentMasterId = StudentID AND (cs.ClassId IS NULL OR cs.ClassId = s.ClassId)
      AND (IFNULL(fromdate, '') = '' OR e.ExamStartDate >= fromdate) AND (IFNULL(todate, '') = '' OR e.ExamStartDate <= todate)
-   ORDER BY e.ExamStartDate, m.ModuleID;
+   ORDER BY e.ExamStartDate, m.ModuleId;
 END //
 
 -- Menus: the active menus assigned to access type vType of school vSchoolId (or to staff vStaffId),
 -- their categories, the top menus among them.
 CREATE OR REPLACE PROCEDURE dbo.MenuResult(IN vType INT, IN vSchoolId INT, IN vStaffId INT, IN vTop TINYINT)
 BEGIN
-  SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon, 0 AS Count
+  SELECT m.MenuId, m.MenuUrl AS URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon, 0 AS Count
     FROM dbo.MenuMaster m
    WHERE m.IsActive = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
          AND ((IFNULL(vStaffId, 0) > 0 AND a.StaffId = vStaffId) OR (IFNULL(vStaffId, 0) = 0 AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))))
@@ -1408,7 +1421,7 @@ BEGIN
    WHERE (IFNULL(vStaffId, 0) > 0 AND a.StaffId = vStaffId) OR (IFNULL(vStaffId, 0) = 0 AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))
    ORDER BY c.CategoryId;
   IF vTop = 1 THEN
-    SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+    SELECT m.MenuId, m.MenuUrl AS URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
       FROM dbo.MenuMaster m
      WHERE m.IsActive = 1 AND m.IsTopMenu = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
            AND a.AppAccessTypeID = vType AND a.SchoolId = IFNULL(vSchoolId, 0))
@@ -1433,7 +1446,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.BindOnlyAssignedMenus(IN AppAccessTypeID INT, IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT m.MenuId, m.URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+  SELECT m.MenuId, m.MenuUrl AS URL, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
     FROM dbo.MenuMaster m
    WHERE m.IsActive = 1 AND EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.IsActive = 1
          AND a.AppAccessTypeID = AppAccessTypeID AND a.SchoolId = IFNULL(SchoolId, 0))
@@ -1446,7 +1459,7 @@ CREATE OR REPLACE PROCEDURE dbo.usp_BindMenuStaffWise(IN StaffId INT, IN Action 
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'UNASSIGNED' THEN
-    SELECT m.URL, m.MenuId, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
+    SELECT m.MenuUrl AS URL, m.MenuId, m.MenuName, m.CategoryId, m.MenuIcon, m.AppURL, m.MenuAppIcon
       FROM dbo.MenuMaster m
      WHERE m.IsActive = 1 AND NOT EXISTS (SELECT 1 FROM dbo.MenuAssign a WHERE a.MenuId = m.MenuId AND a.StaffId = StaffId AND a.IsActive = 1)
      ORDER BY m.CategoryId, m.Priority, m.MenuId;
