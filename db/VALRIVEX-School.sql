@@ -31,6 +31,7 @@ ALTER TABLE dbo.ClassMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS SectionCode VARCHAR(50) NULL;
 ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
 ALTER TABLE dbo.SubjectMaster ADD COLUMN IF NOT EXISTS SubjectCode VARCHAR(50) NULL;
+ALTER TABLE dbo.CityMaster ADD COLUMN IF NOT EXISTS PinCode VARCHAR(10) NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS HusbandName VARCHAR(200) NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL;
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AadharNo VARCHAR(20) NULL;
@@ -593,10 +594,11 @@ BEGIN
 END //
 
 -- The cities of StateId. CommonId (sent by GetProfileImage, without a state) lists nothing.
+-- The five look-ups below are created alike in GATEPASS.sql (on main); one copy can go.
 CREATE OR REPLACE PROCEDURE dbo.SP_GETCityList(IN StateId VARCHAR(20), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT c.CityId, c.CityName, NULL AS PinCode FROM dbo.CityMaster c WHERE c.StateMasterId = StateId ORDER BY c.CityName;
+  SELECT c.CityId, c.CityName, c.PinCode FROM dbo.CityMaster c WHERE c.StateMasterId = StateId ORDER BY c.CityName;
 END //
 
 -- Action: STUDENT, STAFF or BRANCH writes Path as the image (logo) of student, staff member or
@@ -615,12 +617,12 @@ BEGIN
   SET Rmessage = IF(Rcode = 1, 'Image updated successfully', 'Record not found');
 END //
 
--- The active values of group CommonMasterCode for BranchId.
+-- The active values of group CommonMasterCode for BranchId (and those of every branch).
 CREATE OR REPLACE PROCEDURE dbo.SP_GETCommonDataList(IN BranchId INT, IN CommonMasterCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT v.CommonMasterValueCode, v.CommonMasterValueName FROM dbo.CommonMasterValue v
-   WHERE v.BranchId = BranchId AND v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1
+   WHERE v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1 AND (v.BranchId IS NULL OR v.BranchId = BranchId)
    ORDER BY v.CommonMasterValueId;
 END //
 
@@ -734,13 +736,14 @@ END //
 DELIMITER ;
 
 -- ===== Exams (read here; the exam part fills them), modules, packages =====
--- Exams and their modules as VALRIVEX-Other defines them (ExamFinalStatus 1: finalized), with
--- what the module screens keep. TimeType 1 module-wise time, 2 question-wise time; ModuleType 1
--- objective, 2 subjective.
+-- Exams and their modules as VALRIVEX-Exam defines them (ExamStatus Pending/Finalized), with the
+-- columns these jobs read added where another definition came first. TimeType as Module.cs
+-- reads it: 2 question-wise time, else module-wise time; ModuleType 1 objective, 2 subjective.
 CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
   ExamId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   ExamName VARCHAR(200) NOT NULL,
+  ExamCode VARCHAR(50) NULL,
   ClassSubjectId INT NULL,
   Description VARCHAR(1000) NULL,
   ExamStartDate DATE NULL,
@@ -748,32 +751,50 @@ CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
   ExamStartTime VARCHAR(20) NULL,
   ExamEndTime VARCHAR(20) NULL,
   IsMultiModule INT NOT NULL DEFAULT 0,
-  ExamFinalStatus INT NOT NULL DEFAULT 0,
-  FinalizeReason VARCHAR(500) NULL,
-  FinalizedBy INT NULL,
-  FinalizedOn DATETIME NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+  ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  ExamType VARCHAR(30) NULL,
+  PassPercentage INT NOT NULL DEFAULT 0,
+  ResultDate DATETIME NULL,
+  NewExamStartDate DATE NULL,
+  NewExamEndDate DATE NULL,
+  NewExamStartTime VARCHAR(20) NULL,
+  NewExamEndTime VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IPAddress VARCHAR(50) NULL
 );
 ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS ExamCode VARCHAR(50) NULL;
+ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending';
+ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS FinalizeReason VARCHAR(500) NULL;
 
 CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (
   ModuleId INT AUTO_INCREMENT PRIMARY KEY,
   ExamId INT NOT NULL,
   ModuleTitle VARCHAR(200) NOT NULL,
+  NoOfQuestion INT NOT NULL DEFAULT 0,
+  QuestionMark INT NOT NULL DEFAULT 1,
+  TimeType INT NOT NULL DEFAULT 0,
+  QuestionWiseTime INT NOT NULL DEFAULT 0,
+  ModuleWiseTime INT NOT NULL DEFAULT 0,
+  IsNegativeMarking INT NOT NULL DEFAULT 0,
+  NegativeMarkingPercentage INT NOT NULL DEFAULT 0,
   ModuleType INT NOT NULL DEFAULT 1,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NoOfQuestion INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionMark INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS TimeType INT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionMark INT NOT NULL DEFAULT 1;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS TimeType INT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionWiseTime INT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS ModuleWiseTime INT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IsNegativeMarking INT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NegativeMarkingPercentage INT NOT NULL DEFAULT 0;
+ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
 ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
 -- A student's go at a module (usp_BindModuleStatus).
@@ -860,7 +881,7 @@ BEGIN
     SET Rcode = 0, Rmessage = 'Module title and exam are required';
   ELSEIF IFNULL(ModuleId, 0) = 0 THEN
     INSERT INTO dbo.ModuleMaster (ExamId, ModuleTitle, NoOfQuestion, QuestionMark, TimeType, QuestionWiseTime, ModuleWiseTime,
-                                  IsNegativeMarking, NegativeMarkingPercentage, ModuleType, CreatedBy, IPAddress)
+                                  IsNegativeMarking, NegativeMarkingPercentage, ModuleType, InsertedUserID, IPAddress)
     VALUES (ExamID, ModuleTitle, IFNULL(NoOfQuestion, 0), IFNULL(QuestionMark, 0), vTimeType, IFNULL(QuestionWiseTime, 0),
             IFNULL(ModuleWiseTime, 0), IFNULL(IsNegativeMarking, 0), IFNULL(NegativeMarkingPercentage, 0), IFNULL(NULLIF(ModuleType, 0), 1),
             InsertedUserID, IPAddress);
@@ -870,7 +891,7 @@ BEGIN
            m.QuestionMark = IFNULL(QuestionMark, 0), m.TimeType = vTimeType, m.QuestionWiseTime = IFNULL(QuestionWiseTime, 0),
            m.ModuleWiseTime = IFNULL(ModuleWiseTime, 0), m.IsNegativeMarking = IFNULL(IsNegativeMarking, 0),
            m.NegativeMarkingPercentage = IFNULL(NegativeMarkingPercentage, 0), m.ModuleType = IFNULL(NULLIF(ModuleType, 0), 1),
-           m.IPAddress = IPAddress
+           m.InsertedUserID = InsertedUserID, m.IPAddress = IPAddress
      WHERE m.ModuleId = ModuleId;
     SET Rcode = 1, Rmessage = 'Module updated successfully';
   ELSE
@@ -1339,23 +1360,23 @@ CREATE OR REPLACE FUNCTION dbo.InDashboard(vBranchId INT, vSchoolId INT, vRowBra
   RETURN IF(IFNULL(vBranchId, 0) > 0, vRowBranchId = vBranchId,
             vRowBranchId IN (SELECT b.BranchId FROM dbo.BranchMaster b WHERE b.SchoolId = vSchoolId)) //
 
--- Exam counts, exams waiting for approval (not finalized) and expired exams (ended before today)
+-- Exam counts, exams waiting for approval (not Finalized) and expired exams (ended before today)
 -- of the branches covered; vStaffId narrows them to the exams that staff member made.
 CREATE OR REPLACE PROCEDURE dbo.ExamDashboard(IN vSchoolId INT, IN vBranchId INT, IN vStaffId INT)
 BEGIN
   SELECT (SELECT COUNT(*) FROM dbo.ExamMaster e WHERE e.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
             AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)) AS ExamCount,
          (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND dbo.InDashboard(vBranchId, vSchoolId, s.BranchId)) AS StudentCount;
-  SELECT e.ExamId, e.ExamName, e.ExamCode, IF(e.ExamFinalStatus = 1, 'Finalized', 'Pending') AS ExamStatus, c.ClassName AS ClassMasterName,
+  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName,
          sm.SubjectName, e.IsActive, e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description,
          e.FinalizeReason AS FinalizeRemarks
     FROM dbo.ExamMaster e
     LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
-   WHERE e.IsActive = 1 AND e.ExamFinalStatus = 0 AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
+   WHERE e.IsActive = 1 AND e.ExamStatus <> 'Finalized' AND dbo.InDashboard(vBranchId, vSchoolId, e.BranchId)
      AND (IFNULL(vStaffId, 0) = 0 OR e.CreatedBy = vStaffId)
    ORDER BY e.ExamStartDate;
-  SELECT e.ExamId, e.ExamName, e.ExamCode, IF(e.ExamFinalStatus = 1, 'Finalized', 'Pending') AS ExamStatus, c.ClassName AS ClassMasterName,
+  SELECT e.ExamId, e.ExamName, e.ExamCode, e.ExamStatus, c.ClassName AS ClassMasterName,
          sm.SubjectName, e.IsActive, e.ExamStartDate, e.ExamEndDate, e.ExamStartTime, e.ExamEndTime, e.Description
     FROM dbo.ExamMaster e
     LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId

@@ -35,9 +35,9 @@ namespace BusinessLayer.Tests
             Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, EnrollmentNo, DOB, FatherName) VALUES (@0, @1, @2, @3, @4, @5, 'Ravi')",
                 branchId, classId, sectionId, name, enrollmentNo, dob);
 
-        private int Exam(string name, int finalStatus = 1, string endDate = "2099-01-01") =>
-            Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamFinalStatus, ExamStartDate, ExamEndDate) VALUES (@0, @1, @2, '2020-01-01', @3)",
-                branchId, name, finalStatus, endDate);
+        private int Exam(string name, string status = "Finalized", string endDate = "2099-01-01") =>
+            Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamStatus, ExamStartDate, ExamEndDate) VALUES (@0, @1, @2, '2020-01-01', @3)",
+                branchId, name, status, endDate);
 
         private int Login(string userName, string password, int is2FA = 0) =>
             Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName, UserName, Password, AppAccessTypeId, BrId, Is2FA) VALUES (@0, @0, @1, 1, @2, @3)",
@@ -244,8 +244,8 @@ namespace BusinessLayer.Tests
         public void DashboardsCountTheBranchsRows()
         {
             Student("Today child", dob: DateTime.Today.AddYears(-10).ToString("yyyy-MM-dd"));
-            Exam("Waiting", 0);
-            Exam("Old", 1, "2021-01-01");
+            Exam("Waiting", "Pending");
+            Exam("Old", "Finalized", "2021-01-01");
             Insert("INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate) SELECT @0, s.StudentMasterId, 1500, CURDATE() FROM dbo.StudentMaster s WHERE s.BranchId = @0", branchId);
 
             var admin = Api.Dashboard._getInstance.BindBranchAdminDashboard(new Bo.Dashboard { BranchId = branchId });
