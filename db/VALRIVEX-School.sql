@@ -105,30 +105,31 @@ CREATE TABLE IF NOT EXISTS dbo.LoginHistory (
   LoginOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Chapters of a class subject, and topics of a chapter.
+-- Chapters of a class subject, and topics of a chapter (as VALRIVEX-Exam defines them), with who
+-- saved them.
 CREATE TABLE IF NOT EXISTS dbo.ChapterMaster (
   ChapterMasterId INT AUTO_INCREMENT PRIMARY KEY,
   ClassSubjectId INT NOT NULL,
   ChapterName VARCHAR(200) NOT NULL,
-  ChapterCode INT NOT NULL DEFAULT 0,
+  ChapterCode VARCHAR(50) NULL,
   ChapterDescription VARCHAR(1000) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+  IsActive TINYINT NOT NULL DEFAULT 1
 );
+ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS ChapterCode VARCHAR(50) NULL;
+ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS ChapterDescription VARCHAR(1000) NULL;
+ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
 CREATE TABLE IF NOT EXISTS dbo.TopicMaster (
   TopicMasterId INT AUTO_INCREMENT PRIMARY KEY,
   ChapterMasterId INT NOT NULL,
   TopicName VARCHAR(200) NOT NULL,
-  TopicCode INT NOT NULL DEFAULT 0,
+  TopicCode VARCHAR(50) NULL,
   TopicDescription VARCHAR(1000) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+  IsActive TINYINT NOT NULL DEFAULT 1
 );
+ALTER TABLE dbo.TopicMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
+ALTER TABLE dbo.TopicMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
 -- Code/name values of a group (CommonMasterCode: e.g. RELIGION, BLOODGROUP) for a branch.
 CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
@@ -490,7 +491,7 @@ BEGIN
   ELSE
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT ch.ChapterMasterId, ch.ChapterName, ch.ChapterDescription, ch.ChapterCode, ch.IsActive, c.ClassName,
+  SELECT ch.ChapterMasterId, ch.ChapterName, ch.ChapterDescription, IFNULL(ch.ChapterCode, 0) AS ChapterCode, ch.IsActive, c.ClassName,
          s.SubjectName, c.ClassId AS ClassMasterId, ch.ClassSubjectId AS ClassSubjectAssignmentId
     FROM dbo.ChapterMaster ch
     JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = ch.ClassSubjectId
@@ -499,7 +500,7 @@ BEGIN
    WHERE Action = 'GET'
      AND (IFNULL(ChapterMasterId, 0) = 0 OR ch.ChapterMasterId = ChapterMasterId)
      AND (IFNULL(ClassSubjectId, 0) = 0 OR ch.ClassSubjectId = ClassSubjectId)
-   ORDER BY ch.ChapterCode, ch.ChapterMasterId;
+   ORDER BY ch.ChapterMasterId;
 END //
 
 -- Adds (ChapterId 0) or updates a chapter of a class subject. ChapterId returns the id.
@@ -539,7 +540,7 @@ BEGIN
   ELSE
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT t.TopicMasterId, t.TopicName, t.TopicDescription, t.TopicCode, t.IsActive, ch.ChapterMasterId, ch.ChapterName,
+  SELECT t.TopicMasterId, t.TopicName, t.TopicDescription, IFNULL(t.TopicCode, 0) AS TopicCode, t.IsActive, ch.ChapterMasterId, ch.ChapterName,
          s.SubjectId AS SubjectMasterID, s.SubjectName, c.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName,
          ch.ClassSubjectId AS ClassSubjectId
     FROM dbo.TopicMaster t
@@ -550,7 +551,7 @@ BEGIN
    WHERE Action = 'GET'
      AND (IFNULL(TopicMasterId, 0) = 0 OR t.TopicMasterId = TopicMasterId)
      AND (IFNULL(ChapterMasterId, 0) = 0 OR t.ChapterMasterId = ChapterMasterId)
-   ORDER BY t.TopicCode, t.TopicMasterId;
+   ORDER BY t.TopicMasterId;
 END //
 
 -- Adds (TopicId 0) or updates a topic of a chapter. TopicId returns the id.
@@ -603,18 +604,25 @@ END //
 
 -- Action: STUDENT, STAFF or BRANCH writes Path as the image (logo) of student, staff member or
 -- branch CommonId.
-CREATE OR REPLACE PROCEDURE dbo.SP_UpdateImage(
-  IN Action VARCHAR(20), IN Path VARCHAR(500), IN CommonId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+CREATE OR REPLACE PROCEDURE dbo.SP_UpdateImage(IN Action VARCHAR(20), IN Path VARCHAR(500), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
+  DECLARE vId INT DEFAULT IF(CommonId REGEXP '^[0-9]+$', CAST(CommonId AS UNSIGNED), NULL);
   IF Action = 'STUDENT' THEN
-    UPDATE dbo.StudentMaster s SET s.ImagePath = Path WHERE s.StudentMasterId = CommonId;
+    UPDATE dbo.StudentMaster s SET s.ImagePath = Path WHERE s.StudentMasterId = vId;
   ELSEIF Action = 'STAFF' THEN
-    UPDATE dbo.StaffMaster s SET s.ImagePath = Path WHERE s.StaffMasterId = CommonId;
+    UPDATE dbo.StaffMaster s SET s.ImagePath = Path WHERE s.StaffMasterId = vId;
   ELSEIF Action = 'BRANCH' THEN
-    UPDATE dbo.BranchMaster b SET b.BranchLogo = Path WHERE b.BranchId = CommonId;
+    UPDATE dbo.BranchMaster b SET b.BranchLogo = Path WHERE b.BranchId = vId;
   END IF;
-  SET Rcode = IF(Action IN ('STUDENT', 'STAFF', 'BRANCH') AND ROW_COUNT() > 0, 1, 0);
-  SET Rmessage = IF(Rcode = 1, 'Image updated successfully', 'Record not found');
+  IF Action NOT IN ('STUDENT', 'STAFF', 'BRANCH') THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  ELSEIF vId IS NULL OR (Action = 'STUDENT' AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = vId))
+      OR (Action = 'STAFF' AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vId))
+      OR (Action = 'BRANCH' AND NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = vId)) THEN
+    SET Rcode = 0, Rmessage = 'Record not found';
+  ELSE
+    SET Rcode = 1, Rmessage = 'Image updated';
+  END IF;
 END //
 
 -- The active values of group CommonMasterCode for BranchId (and those of every branch).
