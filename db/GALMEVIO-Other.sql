@@ -385,7 +385,7 @@ CREATE TABLE IF NOT EXISTS fee.Slc (
   AadharNumber VARCHAR(20) NULL, RegistrationXI VARCHAR(50) NULL, RegistrationNoix VARCHAR(50) NULL,
   DeactivateDate VARCHAR(30) NULL, Religion VARCHAR(100) NULL, PermanentEduNo VARCHAR(50) NULL,
   ProofofDOB VARCHAR(200) NULL, IsSchoolUnderGovt VARCHAR(50) NULL,
-  Applicationdate VARCHAR(30) NULL, Issuedate VARCHAR(30) NULL, Reason VARCHAR(500) NULL,
+  Applicationdate DATE NULL, Issuedate DATE NULL, Reason VARCHAR(500) NULL,
   ChallanNo VARCHAR(50) NULL, Remarks VARCHAR(1000) NULL,
   CreatedBy INT NOT NULL DEFAULT 0, IsActive INT NOT NULL DEFAULT 1,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, UpdatedOn DATETIME NULL, IpAddress VARCHAR(50) NULL
@@ -1391,7 +1391,7 @@ SELECT s.ClassId, s.ClassId AS CurrentClassId, s.HouseName, sl.BranchId, sl.SlcI
        sl.PromotionclassInFigures, sl.PromotionclassInWords, sl.MonthUptoPaid, sl.Concessionname, sl.Workingdays, sl.Presentdays,
        sl.Nccdetail, sl.Games, sl.Generalconduct, sl.AadharNumber, sl.RegistrationXI, sl.RegistrationNoix, sl.DeactivateDate, sl.Religion,
        sl.ProofofDOB, sl.IsSchoolUnderGovt, sl.Applicationdate, sl.Issuedate, sl.Reason, sl.Remarks, sl.CreatedBy, sl.IsActive,
-       DATE_FORMAT(sl.CreatedOn, '%d-%m-%Y') AS CreatedOn, DATE(sl.CreatedOn) AS CreatedDate, DATE_FORMAT(sl.UpdatedOn, '%d-%m-%Y') AS UpdatedOn,
+       sl.CreatedOn, DATE(sl.CreatedOn) AS CreatedDate, sl.UpdatedOn,
        b.BranchName, CONCAT_WS(', ', b.AddressLine1, b.AddressLine2) AS BranchAddress, b.MobileNo1 AS BranchPhoneNo, b.EmailId AS BranchEmail,
        b.AffiliationNo, b.SchoolCode, b.BranchLogo, sl.ChallanNo,
        IF(IFNULL(sl.ChallanNo, '') = '', 'Not Generated',
@@ -1433,7 +1433,7 @@ BEGIN
       VALUES (pBranchId, pStudentId, pTCNumber, pSRNNumber, pPEN, pAdmissionno, pName, pMname, pFname, pNationality, pScheduleCaste, pFirstAdmission,
               pDob, pDobInWords, pLastclass, pLastclassInWords, pLastschool, pFailedclass, pSubjects, pQualifiedPromotion, pPromotionFig, pPromotionWords,
               pMonthUptoPaid, pConcessionname, pWorkingdays, pPresentdays, pNccdetail, pGames, pGeneralconduct, pAadharNumber, pRegistrationXI,
-              pRegistrationNoix, pDeactivateDate, pReligion, pPermanentEduNo, pProofofDOB, pIsSchoolUnderGovt, pApplicationdate, pIssuedate, pReason,
+              pRegistrationNoix, pDeactivateDate, pReligion, pPermanentEduNo, pProofofDOB, pIsSchoolUnderGovt, dbo.ParseDate(pApplicationdate), dbo.ParseDate(pIssuedate), pReason,
               pChallanNo, pRemarks, IFNULL(pCreatedBy, 0), 1, pIp);
       SET vId = LAST_INSERT_ID(), Rmessage = 'SLC saved successfully';
     END IF;
@@ -1446,7 +1446,7 @@ BEGIN
            x.Workingdays = pWorkingdays, x.Presentdays = pPresentdays, x.Nccdetail = pNccdetail, x.Games = pGames, x.Generalconduct = pGeneralconduct,
            x.AadharNumber = pAadharNumber, x.RegistrationXI = pRegistrationXI, x.RegistrationNoix = pRegistrationNoix,
            x.DeactivateDate = pDeactivateDate, x.Religion = pReligion, x.PermanentEduNo = pPermanentEduNo, x.ProofofDOB = pProofofDOB,
-           x.IsSchoolUnderGovt = pIsSchoolUnderGovt, x.Applicationdate = pApplicationdate, x.Issuedate = pIssuedate, x.Reason = pReason,
+           x.IsSchoolUnderGovt = pIsSchoolUnderGovt, x.Applicationdate = dbo.ParseDate(pApplicationdate), x.Issuedate = dbo.ParseDate(pIssuedate), x.Reason = pReason,
            x.ChallanNo = pChallanNo, x.Remarks = pRemarks, x.UpdatedOn = NOW()
      WHERE x.SlcId = pSlcId AND x.BranchId = pBranchId;
     SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(Rcode = 1, 'SLC updated successfully', 'SLC not found');
