@@ -970,7 +970,7 @@ BEGIN
          s.MotherMaxQualificationName AS MotherMaxQualification, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' END AS Gender,
          s.FatherAadharNo, s.MotherAadharNo, s.BloodGroup, cat.CategoryName, s.PermanentEducationNum, s.StudentMasterId AS LetterNo,
          IFNULL(s.FeeGroupId, 0) AS FeeGroupId, DATE_FORMAT(s.AdmissionDate, '%d-%m-%Y') AS ClassDate
-    FROM dbo.StudentMaster s JOIN tAdmno t ON t.Admno = s.AdmissionNumber
+    FROM dbo.StudentMaster s JOIN examptc.tAdmno t ON t.Admno = s.AdmissionNumber
     JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
     LEFT JOIN dbo.CategoryMaster cat ON cat.CategoryId = s.CategoryId
@@ -980,21 +980,21 @@ END //
 -- The certificate row of the student with admission number Admno.
 CREATE OR REPLACE PROCEDURE dbo.GameEventsCertificate(IN BranchId INT, IN Admno VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  CREATE OR REPLACE TEMPORARY TABLE tAdmno AS SELECT CAST(Admno AS CHAR(50)) AS Admno;
+  CREATE OR REPLACE TEMPORARY TABLE examptc.tAdmno AS SELECT CAST(Admno AS CHAR(50)) AS Admno;
   SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.AdmissionNumber = Admno AND s.BranchId = BranchId), 1, 0);
   SET Rmessage = IF(Rcode = 1, 'Success', 'Student not found');
   CALL examptc.GameEventsRows(BranchId);
-  DROP TEMPORARY TABLE tAdmno;
+  DROP TEMPORARY TABLE examptc.tAdmno;
 END //
 
 -- The certificate rows of the students of Admno ([{Admno}]).
 CREATE OR REPLACE PROCEDURE examptc.GameEventsCertificateNew(IN BranchId INT, IN Admno LONGTEXT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  CREATE OR REPLACE TEMPORARY TABLE tAdmno AS
+  CREATE OR REPLACE TEMPORARY TABLE examptc.tAdmno AS
     SELECT DISTINCT j.Admno FROM JSON_TABLE(IFNULL(Admno, '[]'), '$[*]' COLUMNS (Admno VARCHAR(50) PATH '$.Admno')) j WHERE j.Admno IS NOT NULL;
   SET Rcode = 1, Rmessage = 'Success';
   CALL examptc.GameEventsRows(BranchId);
-  DROP TEMPORARY TABLE tAdmno;
+  DROP TEMPORARY TABLE examptc.tAdmno;
 END //
 
 -- Action: SAVE adds a subject/stream change of StudentId, UPDATE changes request Id, DELETE removes
