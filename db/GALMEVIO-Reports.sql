@@ -27,6 +27,7 @@ ALTER TABLE fee.FeeReceipt
   ADD COLUMN IF NOT EXISTS DirectDiscount INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS NetPayable INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS CurrentBalance INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS LateFine INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS PaidStatus VARCHAR(20) NULL,
   ADD COLUMN IF NOT EXISTS PaymentMode VARCHAR(50) NULL,
   ADD COLUMN IF NOT EXISTS BankName VARCHAR(200) NULL,
@@ -91,16 +92,16 @@ CREATE TABLE IF NOT EXISTS dbo.AdmitCardDateSheet (
   ExamDate DATE NOT NULL
 );
 
--- Notices sent to students and staff (what the notification report lists).
-CREATE TABLE IF NOT EXISTS dbo.NotificationLog (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
+-- Homework given to a class section on a day (what the homework-sent report counts).
+CREATE TABLE IF NOT EXISTS ralvinex.Homework (
+  HomeWorkId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
-  StudentId INT NULL,
-  Title VARCHAR(500) NULL,
-  Message TEXT NULL,
-  NotificationType VARCHAR(50) NULL,
-  SentNotification VARCHAR(20) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+  ClassId INT NOT NULL,
+  SectionId INT NOT NULL,
+  SubjectId INT NULL,
+  HomeWorkDate DATE NOT NULL,
+  Description TEXT NULL,
+  IsActive INT NOT NULL DEFAULT 1
 );
 
 -- A student as the reports print it.
@@ -327,6 +328,647 @@ BEGIN
     FROM fee.RptReceipt v
    WHERE fee.RptInBranch(v.BranchId, v.SchoolId, BranchId, SchoolId) AND fee.RptInDates(v.ReceiptDate, FromDate, ToDate) AND v.IsActive = 1
    GROUP BY IF(v.Acid > 0, v.Acid, -v.StudentId);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- ============================== Balances and pending fees ==============================
+-- Students of a branch (or school), class, section and fee group (0 = all) whose fee lines of
+-- month orders pFrom..pTo (0 = open) still owe more than pMin: what they owe, over which months,
+-- what they were asked and what they paid. pAdmFrom..pAdmTo filters admission numbers (0 = open).
+CREATE OR REPLACE PROCEDURE fee.RptBalanceList(IN pBranchId INT, IN pSchoolId INT, IN pClassId INT, IN pSecId INT, IN pFeeGroupId INT,
+  IN pFrom INT, IN pTo INT, IN pMin INT, IN pAdmFrom INT, IN pAdmTo INT)
+BEGIN
+  SELECT p.BranchId, p.StudentId, p.StudentName, p.StudentName AS Name, p.FatherName, p.MotherName, p.ClassId, p.SectionId,
+         p.ClassName AS ClassMasterName, p.ClassName, p.ClassName AS Class, p.SectionName, p.SectionName AS Section,
+         p.EnrollmentNo, p.AdmissionNumber, p.AdmissionNumber AS Adm, p.AdmissionStatus, p.BranchCode, p.ConcessionName, p.RollNo,
+         p.MobileNo1 AS MobileNo, p.AddressLine1 AS Address, p.HostelNo, p.HostelNo AS HostelName, p.RouteName, p.FeeGroupId,
+         GROUP_CONCAT(DISTINCT IF(l.Balance > 0, l.Months, NULL) ORDER BY l.MonthOrder SEPARATOR ', ') AS BalanceMonths,
+         SUBSTRING_INDEX(GROUP_CONCAT(IF(l.Balance > 0, l.Months, NULL) ORDER BY l.MonthOrder SEPARATOR ','), ',', 1) AS StartMonth,
+         SUBSTRING_INDEX(GROUP_CONCAT(IF(l.Balance > 0, l.Months, NULL) ORDER BY l.MonthOrder SEPARATOR ','), ',', -1) AS TillMonth,
+         CAST(SUM(l.Payable) AS SIGNED) AS Payable, CAST(SUM(l.Concession) AS SIGNED) AS Concession,
+         CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS PaidAmt, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt,
+         CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmts,
+         CAST(IFNULL((SELECT SUM(r.Amount) FROM fee.FeeReceipt r WHERE r.StudentId = p.StudentId AND r.IsActive = 1), 0) AS SIGNED) AS TotalPaid,
+         (SELECT DATE_FORMAT(MAX(r.ReceiptDate), '%d-%m-%Y') FROM fee.FeeReceipt r WHERE r.StudentId = p.StudentId AND r.IsActive = 1) AS LastPaidDate
+    FROM fee.RptStudent p
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE fee.RptInBranch(p.BranchId, p.SchoolId, pBranchId, pSchoolId) AND p.IsActive = 1
+     AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pSecId, 0) = 0 OR p.SectionId = pSecId)
+     AND (IFNULL(pFeeGroupId, 0) = 0 OR p.FeeGroupId = pFeeGroupId)
+     AND (IFNULL(pFrom, 0) = 0 OR l.MonthOrder >= pFrom) AND (IFNULL(pTo, 0) = 0 OR l.MonthOrder <= pTo)
+     AND (IFNULL(pAdmFrom, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) >= pAdmFrom)
+     AND (IFNULL(pAdmTo, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= pAdmTo)
+   GROUP BY p.StudentId
+  HAVING SUM(l.Balance) > IFNULL(pMin, 0)
+   ORDER BY p.ClassName, p.SectionName, p.StudentName;
+END //
+
+-- Action: GET (any value) lists the students owing more than Amount (0 = any balance). Status is
+-- the student state (0 = active ones; the list holds active students only).
+CREATE OR REPLACE PROCEDURE fee.FeeBalance(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN Status INT, IN SecId INT,
+  IN MonthOrderFrom INT, IN MonthOrderTo INT, IN Action VARCHAR(50), IN Amount INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, 0, MonthOrderFrom, MonthOrderTo, Amount, 0, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.FeeBalance2(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT,
+  IN MonthOrderFrom INT, IN MonthOrderTo INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, 0, MonthOrderFrom, MonthOrderTo, 0, 0, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Action: GET (any value): the balance of each student, fee head by fee head and month.
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceDetails(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT,
+  IN MonthOrderFrom INT, IN MonthOrderTo INT, IN Action VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassName, p.SectionName, l.FeeId, l.FeeName, l.Months,
+         l.MonthOrder, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
+    FROM fee.RptStudent p
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND l.Balance > 0
+     AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+     AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+   ORDER BY p.ClassName, p.SectionName, p.StudentName, l.MonthOrder, l.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Balances of the branches BranchId (comma list) for the classes of ClassIdList (JSON rows with
+-- ClassId; none = every class) up to month order MonthOrderFrom: [0] students, [1] class totals,
+-- [2] branch totals. Action: GET (any value).
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceJalriTor(IN BranchId VARCHAR(500), IN SchoolId INT, IN ClassIdList LONGTEXT,
+  IN MonthOrderFrom VARCHAR(20), IN Action VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpJalBal;
+  CREATE TEMPORARY TABLE tmpJalBal AS
+  SELECT p.BranchId, p.BranchName, p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassId, p.ClassName, p.SectionName,
+         GROUP_CONCAT(DISTINCT l.Months ORDER BY l.MonthOrder SEPARATOR ', ') AS BalanceMonths, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
+    FROM fee.RptStudent p
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE FIND_IN_SET(p.BranchId, REPLACE(BranchId, ' ', '')) AND l.Balance > 0
+     AND (IFNULL(CAST(NULLIF(MonthOrderFrom, '') AS SIGNED), 0) = 0 OR l.MonthOrder <= CAST(MonthOrderFrom AS SIGNED))
+     AND (IFNULL(JSON_LENGTH(ClassIdList), 0) = 0
+          OR p.ClassId IN (SELECT j.ClassId FROM JSON_TABLE(ClassIdList, '$[*]' COLUMNS (ClassId INT PATH '$.ClassId')) j))
+   GROUP BY p.StudentId;
+  SELECT t.* FROM tmpJalBal t ORDER BY t.BranchId, t.ClassName, t.StudentName;
+  SELECT t.BranchId, t.ClassId, t.ClassName, COUNT(*) AS Students, SUM(t.BalanceAmt) AS BalanceAmt FROM tmpJalBal t GROUP BY t.BranchId, t.ClassId, t.ClassName;
+  SELECT t.BranchId, MIN(t.BranchName) AS BranchName, COUNT(*) AS Students, SUM(t.BalanceAmt) AS BalanceAmt FROM tmpJalBal t GROUP BY t.BranchId;
+  SELECT COUNT(*) INTO @jalRows FROM tmpJalBal;
+  CALL fee.RptCode(@jalRows, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceSOLROTIA(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN MonthOrderFrom INT,
+  IN FeeGroupId INT, IN MonthOrderTo INT, IN FromAdmission INT, IN ToAdmission INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, FeeGroupId, MonthOrderFrom, MonthOrderTo, 0, FromAdmission, ToAdmission);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Balances of the hostel students in the care of warden StaffId (0 = every hostel student).
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceSOLROTIAForHostelStudent(IN BranchId INT, IN StaffId INT, IN MonthOrderFrom INT,
+  IN MonthOrderTo INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.StudentName AS Name, IFNULL(h.HostelNo, p.HostelNo) AS HostelNo, p.ClassName AS Class, p.SectionName AS Section,
+         CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt, p.FatherName, p.MotherName
+    FROM fee.RptStudent p
+    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(StaffId, 0) = 0 OR h.StaffId = StaffId)
+     AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+   GROUP BY p.StudentId, h.HostelNo
+  HAVING SUM(l.Balance) > 0
+   ORDER BY p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- A student's statement up to month order MonthOrderTo: [0] the student, [1] the fee lines month
+-- by month, [2] the receipts.
+CREATE OR REPLACE PROCEDURE fee.GetStudentFeeStatement(IN BranchId INT, IN SchoolId INT, IN StudentId INT, IN MonthOrderTo INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.StudentName, p.FatherName, p.MotherName, p.AdmissionNumber, p.ClassName, p.SectionName, p.BranchName,
+         p.ConcessionName, p.MobileNo1
+    FROM fee.RptStudent p WHERE p.StudentId = StudentId AND p.BranchId = BranchId;
+  SET @stRows = FOUND_ROWS();
+  SELECT l.Months, l.MonthOrder, l.FeeName, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
+    FROM fee.RptFeeLine l
+   WHERE l.StudentId = StudentId AND l.BranchId = BranchId AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+   ORDER BY l.MonthOrder, l.FeeName;
+  SELECT v.Receiptno, v.PaidDate, v.Months, v.GrossPayable, v.BothDiscount, v.NetPayable, v.Paid, v.Balance, v.PaymentMode, v.PaidStatus
+    FROM fee.RptReceipt v WHERE v.StudentId = StudentId AND v.IsActive = 1 ORDER BY v.ReceiptDate, v.Receiptno;
+  CALL fee.RptCode(@stRows, Rcode, Rmessage);
+END //
+
+-- Statements of several students: Action 'family' = the students of StudentId's family (Acid),
+-- any other value = the students of the branch with admission number up to ToAdm (0 = all).
+-- [0] students, [1] fee lines, [2] receipts.
+CREATE OR REPLACE PROCEDURE fee.GetStudentFeeStatementMulti8July2024(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN MonthOrderTo INT, IN ToAdm INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpStmt;
+  CREATE TEMPORARY TABLE tmpStmt AS
+  SELECT p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassName, p.SectionName
+    FROM fee.RptStudent p
+   WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
+     AND IF(Action = 'family', p.Acid > 0 AND p.Acid = (SELECT s.ACID FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId),
+            IFNULL(ToAdm, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= ToAdm);
+  SELECT t.* FROM tmpStmt t ORDER BY t.AdmissionNumber;
+  SELECT l.StudentId, l.Months, l.MonthOrder, l.FeeName, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
+    FROM fee.RptFeeLine l JOIN tmpStmt t ON t.StudentId = l.StudentId
+   WHERE IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo
+   ORDER BY l.StudentId, l.MonthOrder, l.FeeName;
+  SELECT v.StudentId, v.Receiptno, v.PaidDate, v.Months, v.Paid, v.PaymentMode
+    FROM fee.RptReceipt v JOIN tmpStmt t ON t.StudentId = v.StudentId WHERE v.IsActive = 1 ORDER BY v.StudentId, v.ReceiptDate;
+  SELECT COUNT(*) INTO @stRows FROM tmpStmt;
+  CALL fee.RptCode(@stRows, Rcode, Rmessage);
+END //
+
+-- Receipts of a school's branches by kind: all, made on their own date, back-dated, advance-dated,
+-- modified afterwards, cancelled.
+CREATE OR REPLACE PROCEDURE fee.GetFeeReceiptCounts(IN SchoolId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT COUNT(*) AS TotalCount, IFNULL(SUM(r.ReceiptDate = DATE(r.CreatedOn)), 0) AS SameDateReceipts,
+         IFNULL(SUM(r.ReceiptDate > DATE(r.CreatedOn)), 0) AS AdvanceDateReceipt, IFNULL(SUM(r.PaidStatus = 'Cancel'), 0) AS CanceledReceipt,
+         IFNULL(SUM(r.ReceiptDate < DATE(r.CreatedOn)), 0) AS BackDateReceipt, IFNULL(SUM(r.ModifiedOn IS NOT NULL), 0) AS UpdatedReceipt
+    FROM fee.FeeReceipt r JOIN dbo.BranchMaster b ON b.BranchId = r.BranchId
+   WHERE b.SchoolId = SchoolId AND r.ReceiptType = 'Receipt';
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The receipts of one kind (Action: 'SameDate', 'BackDate', 'AdvanceDate', 'Updated', 'Cancelled';
+-- anything else = all) of a branch of the school: [0] the receipts, [1] their count and total.
+CREATE OR REPLACE PROCEDURE fee.GetFeeReceiptCountsDetailsWithBranch(IN SchoolId INT, IN BranchId INT, IN Action VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpCnt;
+  CREATE TEMPORARY TABLE tmpCnt AS
+  SELECT v.StudentId, v.BranchId, v.AdmissionNumber, v.StudentName, v.FatherName, v.MobileNo, v.Paid, v.PaymentMode,
+         v.Receiptno AS ReceiptNo, v.PaidStatus AS paidStatus, v.PaidDate
+    FROM fee.RptReceipt v JOIN fee.FeeReceipt r ON r.ReceiptId = v.ReceiptId
+   WHERE fee.RptInBranch(v.BranchId, v.SchoolId, BranchId, SchoolId) AND r.ReceiptType = 'Receipt'
+     AND CASE LOWER(Action) WHEN 'samedate' THEN r.ReceiptDate = DATE(r.CreatedOn) WHEN 'backdate' THEN r.ReceiptDate < DATE(r.CreatedOn)
+           WHEN 'advancedate' THEN r.ReceiptDate > DATE(r.CreatedOn) WHEN 'updated' THEN r.ModifiedOn IS NOT NULL
+           WHEN 'cancelled' THEN r.PaidStatus = 'Cancel' ELSE 1 END;
+  SELECT t.* FROM tmpCnt t ORDER BY t.ReceiptNo;
+  SELECT COUNT(*) AS TotalCount, IFNULL(SUM(t.Paid), 0) AS Paid FROM tmpCnt t;
+  SELECT COUNT(*) INTO @cRows FROM tmpCnt;
+  CALL fee.RptCode(@cRows, Rcode, Rmessage);
+END //
+
+-- The receipts of a student in the date range: [0] the receipts, [1] their total.
+CREATE OR REPLACE PROCEDURE fee.GetStudentReceiptList(IN StudentId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT v.StudentId, v.BranchId, v.AdmissionNumber, v.StudentName, v.FatherName, v.MobileNo, v.Paid, v.PaymentMode,
+         v.Receiptno AS ReceiptNo, v.PaidStatus AS paidStatus, v.PaidDate
+    FROM fee.RptReceipt v
+   WHERE v.StudentId = StudentId AND v.ReceiptType = 'Receipt' AND fee.RptInDates(v.ReceiptDate, FromDate, ToDate)
+   ORDER BY v.ReceiptDate, v.Receiptno;
+  SET @rRows = FOUND_ROWS();
+  SELECT COUNT(*) AS TotalCount, IFNULL(SUM(v.Paid), 0) AS Paid
+    FROM fee.RptReceipt v WHERE v.StudentId = StudentId AND v.IsActive = 1 AND fee.RptInDates(v.ReceiptDate, FromDate, ToDate);
+  CALL fee.RptCode(@rRows, Rcode, Rmessage);
+END //
+
+-- Students (class, section, fee group, admission number range) with their route and transport.
+CREATE OR REPLACE PROCEDURE fee.getStudentRecordForBus(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN FeeGroupId INT,
+  IN FromAdmission INT, IN ToAdmission INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassName, p.SectionName, p.RouteId, p.RouteName,
+         p.UseTransport, p.MobileNo1, p.FeeGroupId
+    FROM fee.RptStudent p
+   WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
+     AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+     AND (IFNULL(FeeGroupId, 0) = 0 OR p.FeeGroupId = FeeGroupId)
+     AND (IFNULL(FromAdmission, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) >= FromAdmission)
+     AND (IFNULL(ToAdmission, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= ToAdmission)
+   ORDER BY p.ClassName, p.SectionName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Class-wise balance: Action 'classwise' = one row a class with its students and balance; any
+-- other value = the students (as FeeBalance). StaffId, Status: not used for filtering.
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceClassWise11July2024(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN Status INT,
+  IN StaffId INT, IN MonthOrderFrom INT, IN MonthOrderTo INT, IN Action VARCHAR(50), IN Amount INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF LOWER(Action) = 'classwise' THEN
+    SELECT p.ClassId, p.ClassName, COUNT(DISTINCT IF(l.Balance > 0, p.StudentId, NULL)) AS Students,
+           CAST(SUM(l.Payable) AS SIGNED) AS Payable, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
+      FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+     WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId)
+       AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+       AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+     GROUP BY p.ClassId, p.ClassName ORDER BY p.ClassName;
+  ELSE
+    CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, 0, MonthOrderFrom, MonthOrderTo, Amount, 0, 0);
+  END IF;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Balances summed by family (Acid; a student without one is a family alone), over Amount.
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceFamilyWise(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN Status INT, IN SecId INT,
+  IN MonthOrderFrom INT, IN MonthOrderTo INT, IN Action VARCHAR(50), IN Amount INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT IF(p.Acid > 0, p.Acid, -p.StudentId) AS FamilyId, MIN(p.FatherName) AS FatherName, MIN(p.MobileNo1) AS MobileNo,
+         GROUP_CONCAT(DISTINCT CONCAT(p.StudentName, ' (', p.ClassName, ')') SEPARATOR ', ') AS Students, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
+     AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+     AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+   GROUP BY IF(p.Acid > 0, p.Acid, -p.StudentId)
+  HAVING SUM(l.Balance) > IFNULL(Amount, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Pending fee of hostel students, hostel (building) by hostel.
+CREATE OR REPLACE PROCEDURE fee.GetHostelWisePending(IN BranchId INT, IN MonthOrderFrom INT, IN MonthOrderTo INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT h.BuildingId, bm.BuildingName, COUNT(DISTINCT p.StudentId) AS Students, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
+    FROM fee.RptStudent p
+    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    LEFT JOIN hostel.BuildingMaster bm ON bm.BuildingId = h.BuildingId
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId AND l.Balance > 0
+   WHERE p.BranchId = BranchId
+     AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+   GROUP BY h.BuildingId, bm.BuildingName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Siblings of the branch (dbo.StudentSibling pairs) with each one's concession.
+CREATE OR REPLACE PROCEDURE ptcsms.GetSiblinglistWithConcession(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.StudentName, p.ClassName, p.SectionName, p.AdmissionNumber, p.ConcessionName,
+         q.StudentId AS SiblingId, q.StudentName AS SiblingName, q.ClassName AS SiblingClass, q.ConcessionName AS SiblingConcession
+    FROM dbo.StudentSibling ss
+    JOIN fee.RptStudent p ON p.StudentId = ss.StudentId
+    JOIN fee.RptStudent q ON q.StudentId = ss.PartnerId
+   WHERE ss.BranchId = BranchId
+   ORDER BY p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- ============================== Balance SMS / notifications ==============================
+-- Action: GET (any value): students owing fee in the month-order range, with mobile and last payment.
+CREATE OR REPLACE PROCEDURE fee.FeeBalance_30nov(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN MonthOrderFrom INT,
+  IN MonthOrderTo INT, IN Action VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, 0, MonthOrderFrom, MonthOrderTo, 0, 0, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- As FeeBalance_30nov, for a fee group (0 = all) and over Amount; with address and hostel.
+CREATE OR REPLACE PROCEDURE fee.FeeBalanceNotification(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN MonthOrderFrom INT,
+  IN MonthOrderTo INT, IN Action VARCHAR(50), IN FeeGroupId INT, IN Amount INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, FeeGroupId, MonthOrderFrom, MonthOrderTo, Amount, 0, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- The fee SMS / notifications sent (examptc.FeeSMSReport) to students of a class and section
+-- (0 = all) in the date range; Action = the report type ('' = every type).
+CREATE OR REPLACE PROCEDURE dbo.GetNotificationReport(IN BranchId INT, IN ClassId INT, IN SecId INT, IN FromDate VARCHAR(20),
+  IN ToDate VARCHAR(20), IN Action VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT f.Id, f.ReportType, f.StudentId, p.StudentName, p.ClassName, p.SectionName, p.AdmissionNumber, f.MobileNo, f.Title, f.Message,
+         f.Amount, f.SentSMS, f.SentNotification, DATE_FORMAT(f.CreateOn, '%d-%m-%Y %H:%i') AS SentOn
+    FROM examptc.FeeSMSReport f
+    JOIN fee.RptStudent p ON p.StudentId = f.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+     AND fee.RptInDates(DATE(f.CreateOn), FromDate, ToDate) AND (IFNULL(Action, '') = '' OR f.ReportType = Action)
+   ORDER BY f.CreateOn DESC;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- ============================== Consolidation / reconciliation ==============================
+-- The challans and receipts of a class and section (0 = all): [0] the students, [1] one row a
+-- challan/receipt with its amount under each fee head's name, [2] the remarks written on them.
+CREATE OR REPLACE PROCEDURE fee.RptConsolidate(IN pBranchId INT, IN pClassId INT, IN pSecId INT)
+BEGIN
+  SELECT p.BranchId, p.StudentId, p.StudentName, p.ClassId, p.SectionId, p.ClassName AS ClassMasterName, p.SectionName, p.FatherName,
+         p.AdmissionNumber, p.IsActive
+    FROM fee.RptStudent p
+   WHERE p.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pSecId, 0) = 0 OR p.SectionId = pSecId)
+   ORDER BY p.ClassName, p.SectionName, p.StudentName;
+  SELECT r.StudentId, p.ClassId AS Classid, p.SectionId AS sectionid, p.ClassName AS ClassMasterName, p.SectionName,
+         (SELECT GROUP_CONCAT(DISTINCT IFNULL(m.Months, d2.MonthId) SEPARATOR ', ') FROM fee.FeeReceiptDetail d2
+            LEFT JOIN fee.FeeMonthMaster m ON m.BranchId = d2.BranchId AND m.MonthValue = d2.MonthId WHERE d2.ReceiptId = r.ReceiptId) AS Months,
+         r.ReceiptType AS ChallanType, p.AdmissionNumber, r.QuarterId, IFNULL(r.ChallanNo, r.ReceiptNo) AS Challan,
+         IF(r.IsActive = 1, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y'), '') AS PaidDate, DATE_FORMAT(r.ClearDate, '%d-%m-%Y') AS ClearDate,
+         r.TransactionId, r.ChequeDDCardNo AS ChequeNo,
+         SUM(IF(f.FeeName = 'Admission Fee', d.NetPayable, 0)) AS `Admission Fee`, SUM(IF(f.FeeName = 'Arrear', d.NetPayable, 0)) AS Arrear,
+         SUM(IF(f.FeeName = 'Bonafide', d.NetPayable, 0)) AS Bonafide,
+         SUM(IF(f.FeeName = 'Diary and ID card Charges', d.NetPayable, 0)) AS `Diary and ID card Charges`, MAX(r.LateFine) AS `Late Fine`,
+         SUM(IF(f.FeeName = 'Migration', d.NetPayable, 0)) AS Migration, SUM(IF(f.FeeName = 'MISC', d.NetPayable, 0)) AS MISC,
+         SUM(IF(f.FeeName = 'Other', d.NetPayable, 0)) AS Other, SUM(IF(f.FeeName = 'Preliminary', d.NetPayable, 0)) AS Preliminary,
+         SUM(IF(f.FeeName = 'Prospectus Fee', d.NetPayable, 0)) AS `Prospectus Fee`,
+         SUM(IF(f.FeeName = 'Registration Fee', d.NetPayable, 0)) AS `Registration Fee`,
+         SUM(IF(f.FeeName = 'Running & Maintenance Charges', d.NetPayable, 0)) AS `Running & Maintenance Charges`,
+         SUM(IF(f.FeeName = 'Security(Ref.)', d.NetPayable, 0)) AS `Security(Ref.)`,
+         SUM(IF(f.FeeName = 'Student Activity Fee', d.NetPayable, 0)) AS `Student Activity Fee`,
+         SUM(IF(f.FeeName = 'Transfer Certificate', d.NetPayable, 0)) AS `Transfer Certificate`,
+         SUM(IF(f.FeeName = 'Transport', d.NetPayable, 0)) AS Transport, SUM(IF(f.FeeName = 'Transport Fee', d.NetPayable, 0)) AS `Transport Fee`,
+         SUM(IF(f.FeeName = 'Tuition Fee', d.NetPayable, 0)) AS `Tuition Fee`,
+         CAST(r.Amount AS SIGNED) AS Total, IFNULL(SUM(d.NetPayable), 0) + MAX(r.LateFine) AS TotalDue
+    FROM fee.FeeReceipt r
+    JOIN fee.RptStudent p ON p.StudentId = r.StudentId
+    LEFT JOIN fee.FeeReceiptDetail d ON d.ReceiptId = r.ReceiptId
+    LEFT JOIN fee.FeeMaster f ON f.FeeId = d.FeeId
+   WHERE r.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pSecId, 0) = 0 OR p.SectionId = pSecId)
+     AND IFNULL(r.PaidStatus, '') NOT IN ('Cancel', 'Deleted')
+   GROUP BY r.ReceiptId
+   ORDER BY p.StudentName, r.ReceiptId;
+  SELECT r.StudentId AS Studentid, IFNULL(r.ChallanNo, r.ReceiptNo) AS ChallanNo, r.Remarks
+    FROM fee.FeeReceipt r JOIN fee.RptStudent p ON p.StudentId = r.StudentId
+   WHERE r.BranchId = pBranchId AND IFNULL(r.Remarks, '') <> ''
+     AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pSecId, 0) = 0 OR p.SectionId = pSecId);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.FeeConsolidate(IN BranchId INT, IN ClassId INT, IN SecId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptConsolidate(BranchId, ClassId, SecId);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE fee.feeconsolidateClassWise(IN BranchId INT, IN ClassId INT, IN SecId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptConsolidate(BranchId, ClassId, SecId);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Bank statement rows (Feetvp: ChallanNo, PaidAmount, PaidDate, ClearDate; dates yyyy-MM-dd or
+-- dd-MM-yyyy) against the branch's challans. Action: CHECK returns [0] the rows whose amount is not
+-- the challan's (with ChallanPaidAmt = what the challan asks) and [1] the rows whose challan is
+-- not found; SAVE also marks each matching unpaid challan paid (amount, paid and clear dates).
+CREATE OR REPLACE PROCEDURE fee.Feereconciliation(IN Action VARCHAR(20), IN BranchId INT, IN Feetvp LONGTEXT, IN CreatedBy VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpRecon;
+  CREATE TEMPORARY TABLE tmpRecon AS
+  SELECT j.ChallanNo, CAST(NULLIF(j.PaidAmount, '') AS SIGNED) AS PaidAmount,
+         COALESCE(STR_TO_DATE(j.PaidDate, '%Y-%m-%d'), STR_TO_DATE(j.PaidDate, '%d-%m-%Y')) AS PaidDate,
+         COALESCE(STR_TO_DATE(j.ClearDate, '%Y-%m-%d'), STR_TO_DATE(j.ClearDate, '%d-%m-%Y')) AS ClearDate,
+         (SELECT r.ReceiptId FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND r.ReceiptType = 'Challan' AND r.ChallanNo = j.ChallanNo
+           ORDER BY r.ReceiptId DESC LIMIT 1) AS ReceiptId
+    FROM JSON_TABLE(IFNULL(Feetvp, '[]'), '$[*]' COLUMNS (ChallanNo VARCHAR(50) PATH '$.ChallanNo', PaidAmount VARCHAR(20) PATH '$.PaidAmount',
+         PaidDate VARCHAR(20) PATH '$.PaidDate', ClearDate VARCHAR(20) PATH '$.ClearDate')) j;
+  IF LOWER(Action) = 'save' THEN
+    UPDATE fee.FeeReceipt r JOIN tmpRecon t ON t.ReceiptId = r.ReceiptId
+       SET r.Amount = t.PaidAmount, r.ReceiptDate = IFNULL(t.PaidDate, r.ReceiptDate), r.ClearDate = t.ClearDate, r.PaidStatus = 'Paid',
+           r.IsActive = 1, r.ModifiedOn = NOW()
+     WHERE r.IsActive = 0 AND IFNULL(r.PaidStatus, '') = 'Unpaid' AND t.PaidAmount = r.NetPayable;
+  END IF;
+  SELECT r.ReceiptNo AS Receiptno, t.ChallanNo, t.PaidAmount, DATE_FORMAT(t.PaidDate, '%d-%m-%Y') AS PaidDate,
+         DATE_FORMAT(t.ClearDate, '%d-%m-%Y') AS ClearDate, r.NetPayable AS ChallanPaidAmt
+    FROM tmpRecon t JOIN fee.FeeReceipt r ON r.ReceiptId = t.ReceiptId WHERE t.PaidAmount <> r.NetPayable;
+  SELECT '' AS Receiptno, t.ChallanNo, IFNULL(t.PaidAmount, 0) AS PaidAmount, DATE_FORMAT(t.PaidDate, '%d-%m-%Y') AS PaidDate,
+         DATE_FORMAT(t.ClearDate, '%d-%m-%Y') AS ClearDate, '' AS ChallanPaidAmt
+    FROM tmpRecon t WHERE t.ReceiptId IS NULL;
+  SET Rcode = 1, Rmessage = IF(LOWER(Action) = 'save', 'Saved Successfully', 'Success');
+END //
+
+-- ============================== Pending / excel ==============================
+CREATE OR REPLACE PROCEDURE fee.ScholarsPending(IN BranchId INT, IN SchoolId INT, IN ClassId INT, IN SecId INT, IN MonthOrderFrom INT,
+  IN MonthOrderTo INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SecId, 0, MonthOrderFrom, MonthOrderTo, 0, 0, 0);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Payable, paid and balance of each student of a fee group (0 = all) for quarter QuaterId
+-- (months 3*(Q-1)+1 .. 3*Q of the session order; 0 = the whole session).
+CREATE OR REPLACE PROCEDURE fee.GenerateExcel(IN BranchId INT, IN FeegroupId INT, IN QuaterId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.FatherName, p.ClassName, p.SectionName, p.MobileNo1 AS MobileNo,
+         CAST(SUM(l.Payable - l.Concession) AS SIGNED) AS Payable, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(FeegroupId, 0) = 0 OR p.FeeGroupId = FeegroupId)
+     AND (IFNULL(QuaterId, 0) = 0 OR l.MonthOrder BETWEEN 3 * QuaterId - 2 AND 3 * QuaterId)
+   GROUP BY p.StudentId ORDER BY p.ClassName, p.SectionName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.GenerateExcelSolrotia(IN BranchId INT, IN FeeGroupId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.GenerateExcel(BranchId, FeeGroupId, 0, Rmessage, Rcode);
+END //
+
+-- ============================== Counter reports ==============================
+-- The days of FromDate..ToDate (a missing end = today), for the day-by-day reports.
+CREATE OR REPLACE PROCEDURE fee.RptDays(IN pFrom VARCHAR(20), IN pTo VARCHAR(20))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpDays;
+  CREATE TEMPORARY TABLE tmpDays AS
+  SELECT DATE(IFNULL(NULLIF(pFrom, ''), CURDATE())) + INTERVAL q.seq DAY AS D
+    FROM fee.seq_0_to_400 q
+   WHERE DATE(IFNULL(NULLIF(pFrom, ''), CURDATE())) + INTERVAL q.seq DAY <= DATE(IFNULL(NULLIF(pTo, ''), CURDATE()));
+END //
+
+-- Action: FEE / INCOME / EXPENSE / NETCASH = [0] day-wise Cash, Cheque, Online, Total (fee
+-- receipts; income or expense entries; fee + income - expense) and [1] the total; FEEDETAILS =
+-- [0] the receipts (PaymentMode filters when given), [1] the total; INCOMEDETAILS /
+-- EXPENSEDETAILS = the entries; STUDENTATTENDANCE / STAFFATTENDANCE = day-wise present, absent,
+-- leave, holiday, not marked; ATTENDANCEMARKSTATUS (+DETAILS) = sections marked per day;
+-- HOMEWORKSENDSTATUS (+DETAILS) = sections given homework per day; RECEIPT = receipts per day by
+-- kind (same date, back date, advance date, updated, cancelled). Status: for the DETAILS actions,
+-- 'Marked'/'Sent' or 'Not Marked'/'Not Sent' keeps only those rows.
+CREATE OR REPLACE PROCEDURE fee.GetFeeCounterReport(IN Action VARCHAR(50), IN PaymentMode VARCHAR(50), IN Status VARCHAR(50), IN BranchId INT,
+  IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vAction VARCHAR(50) DEFAULT LOWER(IFNULL(Action, ''));
+  CALL fee.RptDays(FromDate, ToDate);
+  IF vAction IN ('fee', 'income', 'expense', 'netcash') THEN
+    DROP TEMPORARY TABLE IF EXISTS tmpMoney;
+    CREATE TEMPORARY TABLE tmpMoney AS
+    SELECT r.ReceiptDate AS D, 1 AS Sign, r.PaymentMode AS Mode, r.Amount FROM fee.FeeReceipt r
+     WHERE r.BranchId = BranchId AND r.IsActive = 1 AND vAction IN ('fee', 'netcash')
+    UNION ALL
+    SELECT t.TransactionDate, IF(h.ModeId = 2, -1, 1), t.PaymentMode, t.Amount FROM fee.IncomeExpenseTransaction t
+      JOIN fee.IncomeExpenseHead h ON h.HeadId = t.HeadId
+     WHERE t.BranchId = BranchId AND t.IsActive = 1
+       AND ((vAction = 'income' AND h.ModeId <> 2) OR (vAction = 'expense' AND h.ModeId = 2) OR vAction = 'netcash');
+    UPDATE tmpMoney m SET m.Sign = 1 WHERE vAction = 'expense';
+    SELECT BranchId AS BranchId, DATE_FORMAT(m.D, '%d-%m-%Y') AS PaidDate, CAST(SUM(IF(m.Mode = 'Cash', m.Sign * m.Amount, 0)) AS SIGNED) AS Cash,
+           CAST(SUM(IF(m.Mode IN ('Cheque', 'DD'), m.Sign * m.Amount, 0)) AS SIGNED) AS Cheque,
+           CAST(SUM(IF(m.Mode IN ('Cash', 'Cheque', 'DD'), 0, m.Sign * m.Amount)) AS SIGNED) AS Online, CAST(SUM(m.Sign * m.Amount) AS SIGNED) AS Total
+      FROM tmpMoney m JOIN tmpDays d ON d.D = m.D GROUP BY m.D ORDER BY m.D;
+    SET @fcRows = FOUND_ROWS();
+    SELECT CAST(IFNULL(SUM(m.Sign * m.Amount), 0) AS SIGNED) AS Total FROM tmpMoney m JOIN tmpDays d ON d.D = m.D;
+  ELSEIF vAction = 'feedetails' THEN
+    SELECT v.BranchId, v.StudentName, v.AdmissionNumber, v.Class, v.Section, v.PaidDate, v.Receiptno AS ReceiptNo, v.Paid AS Amount, v.PaymentMode
+      FROM fee.RptReceipt v JOIN tmpDays d ON d.D = v.ReceiptDate
+     WHERE v.BranchId = BranchId AND v.IsActive = 1 AND (IFNULL(PaymentMode, '') = '' OR v.PaymentMode = PaymentMode)
+     ORDER BY v.ReceiptDate, v.Receiptno;
+    SET @fcRows = FOUND_ROWS();
+    SELECT CAST(IFNULL(SUM(v.Paid), 0) AS SIGNED) AS Total FROM fee.RptReceipt v JOIN tmpDays d ON d.D = v.ReceiptDate
+     WHERE v.BranchId = BranchId AND v.IsActive = 1 AND (IFNULL(PaymentMode, '') = '' OR v.PaymentMode = PaymentMode);
+  ELSEIF vAction IN ('incomedetails', 'expensedetails') THEN
+    SELECT t.BranchId, h.HeadName, t.Narration, DATE_FORMAT(t.TransactionDate, '%d-%m-%Y') AS TransactionDate, t.TransactionId, t.Amount,
+           t.PaymentMode, IF(h.ModeId = 2, 'Expense', 'Income') AS ModeName
+      FROM fee.IncomeExpenseTransaction t JOIN fee.IncomeExpenseHead h ON h.HeadId = t.HeadId JOIN tmpDays d ON d.D = t.TransactionDate
+     WHERE t.BranchId = BranchId AND t.IsActive = 1 AND (h.ModeId = 2) = (vAction = 'expensedetails')
+     ORDER BY t.TransactionDate, t.TransactionId;
+    SET @fcRows = FOUND_ROWS();
+  ELSEIF vAction = 'studentattendance' THEN
+    SELECT DATE_FORMAT(d.D, '%d-%m-%Y') AS UploadDate, BranchId AS BranchId,
+           (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1) AS Total,
+           IFNULL(SUM(a.Persent), 0) AS Present, IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`,
+           IFNULL(SUM(a.Holiday), 0) AS Holiday,
+           (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1) - COUNT(DISTINCT a.StudentId) AS NotMark
+      FROM tmpDays d
+      LEFT JOIN ralvinex.StudentAttendance a ON a.AttendanceDate = d.D AND a.BranchId = BranchId AND a.AttendanceType = 'Day'
+     GROUP BY d.D ORDER BY d.D;
+    SET @fcRows = FOUND_ROWS();
+  ELSEIF vAction = 'staffattendance' THEN
+    SELECT DATE_FORMAT(d.D, '%d-%m-%Y') AS UploadDate, BranchId AS BranchId,
+           (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1) AS Total,
+           IFNULL(SUM(a.Present), 0) AS Present, IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`,
+           IFNULL(SUM(a.Holiday), 0) AS Holiday,
+           (SELECT COUNT(*) FROM dbo.StaffMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1) - COUNT(DISTINCT a.StaffId) AS NotMark
+      FROM tmpDays d LEFT JOIN dbo.StaffAttendance a ON a.AttendanceDate = d.D AND a.BranchId = BranchId
+     GROUP BY d.D ORDER BY d.D;
+    SET @fcRows = FOUND_ROWS();
+  ELSEIF vAction IN ('attendancemarkstatus', 'attendancemarkstatusdetails', 'homeworksendstatus', 'homeworksendstatusdetails') THEN
+    DROP TEMPORARY TABLE IF EXISTS tmpMark;
+    CREATE TEMPORARY TABLE tmpMark AS
+    SELECT d.D, c.ClassId, c.ClassName, sec.SectionId, sec.SectionName,
+           IF(vAction LIKE 'attendance%',
+              EXISTS (SELECT 1 FROM ralvinex.StudentAttendance a WHERE a.BranchId = BranchId AND a.SectionId = sec.SectionId AND a.AttendanceDate = d.D),
+              EXISTS (SELECT 1 FROM ralvinex.Homework h WHERE h.BranchId = BranchId AND h.SectionId = sec.SectionId AND h.HomeWorkDate = d.D AND h.IsActive = 1)) AS Done
+      FROM tmpDays d JOIN dbo.ClassMaster c ON c.BranchId = BranchId JOIN dbo.SectionMaster sec ON sec.ClassId = c.ClassId;
+    IF vAction = 'attendancemarkstatus' THEN
+      SELECT DATE_FORMAT(m.D, '%d-%m-%Y') AS Date, COUNT(*) AS Total, SUM(m.Done) AS Mark, COUNT(*) - SUM(m.Done) AS NotMark
+        FROM tmpMark m GROUP BY m.D ORDER BY m.D;
+    ELSEIF vAction = 'homeworksendstatus' THEN
+      SELECT DATE_FORMAT(m.D, '%d-%m-%Y') AS Date, COUNT(*) AS Total, SUM(m.Done) AS Send, COUNT(*) - SUM(m.Done) AS NotSend
+        FROM tmpMark m GROUP BY m.D ORDER BY m.D;
+    ELSE
+      SELECT DATE_FORMAT(m.D, '%d-%m-%Y') AS Date, m.ClassName AS Class, m.SectionName AS Section,
+             IF(vAction LIKE 'attendance%', IF(m.Done, 'Marked', 'Not Marked'), IF(m.Done, 'Sent', 'Not Sent')) AS Status, m.ClassId, m.SectionId
+        FROM tmpMark m
+       WHERE vStatus = '' OR vStatus = IF(vAction LIKE 'attendance%', IF(m.Done, 'Marked', 'Not Marked'), IF(m.Done, 'Sent', 'Not Sent'))
+       ORDER BY m.D, m.ClassName, m.SectionName;
+    END IF;
+    SET @fcRows = FOUND_ROWS();
+  ELSEIF vAction = 'receipt' THEN
+    SELECT DATE_FORMAT(d.D, '%d-%m-%Y') AS ReceiptDate, COUNT(r.ReceiptId) AS TotalCount,
+           IFNULL(SUM(r.ReceiptDate = DATE(r.CreatedOn)), 0) AS SameDateReceipt, IFNULL(SUM(r.ReceiptDate < DATE(r.CreatedOn)), 0) AS BackDateReceipt,
+           IFNULL(SUM(r.ReceiptDate > DATE(r.CreatedOn)), 0) AS AdvanceDateReceipt, IFNULL(SUM(r.ModifiedOn IS NOT NULL), 0) AS UpdatedReceipt,
+           IFNULL(SUM(r.PaidStatus = 'Cancel'), 0) AS CancelledReceipt
+      FROM tmpDays d JOIN fee.FeeReceipt r ON r.ReceiptDate = d.D AND r.BranchId = BranchId AND r.ReceiptType = 'Receipt'
+     GROUP BY d.D ORDER BY d.D;
+    SET @fcRows = FOUND_ROWS();
+  ELSE
+    SET @fcRows = 0;
+  END IF;
+  SET Rcode = IF(@fcRows > 0, 1, 0), Rmessage = IF(@fcRows > 0, 'Success', IF(vAction = '', 'Action is required', 'No Record Found'));
+END //
+
+-- Action: TRANSPORT = students using a route; MEAL = students taking cafeteria meals; CONCESSION =
+-- students with a concession and its amount over the session.
+CREATE OR REPLACE PROCEDURE fee.CounterDetails(IN Action VARCHAR(50), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT p.BranchId, p.ClassName, p.ClassId, p.SectionName, p.SectionId, p.StudentId, p.StudentName, p.AdmissionNumber, p.RollNo,
+         p.FatherName, p.MotherName, p.RouteName, p.ConcessionName,
+         CAST(IFNULL((SELECT SUM(l.Concession) FROM fee.RptFeeLine l WHERE l.StudentId = p.StudentId), 0) AS SIGNED) AS ConcessionAmount
+    FROM fee.RptStudent p JOIN dbo.StudentMaster s ON s.StudentMasterId = p.StudentId
+   WHERE p.BranchId = BranchId AND p.IsActive = 1
+     AND CASE LOWER(Action) WHEN 'transport' THEN p.RouteId > 0 WHEN 'meal' THEN s.UseCafeteria = 'Yes' WHEN 'concession' THEN p.Cid > 0 ELSE 0 END
+   ORDER BY p.ClassName, p.SectionName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Action as CounterDetails (TRANSPORT, MEAL, CONCESSION) for a class and section (0 = all):
+-- [0] the students, [1] their count class by class, [2] section by section.
+CREATE OR REPLACE PROCEDURE fee.CounterReport(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpCounter;
+  CREATE TEMPORARY TABLE tmpCounter AS
+  SELECT p.BranchId, p.ClassName, p.ClassId, p.SectionName, p.SectionId, p.StudentId, p.StudentName, p.AdmissionNumber, p.RollNo,
+         p.FatherName, p.MotherName, IFNULL(p.RouteName, '') AS RouteName, IFNULL(p.ConcessionName, '') AS ConcessionName,
+         CAST(IFNULL((SELECT SUM(l.Concession) FROM fee.RptFeeLine l WHERE l.StudentId = p.StudentId), 0) AS SIGNED) AS ConcessionAmt
+    FROM fee.RptStudent p JOIN dbo.StudentMaster s ON s.StudentMasterId = p.StudentId
+   WHERE p.BranchId = BranchId AND p.IsActive = 1
+     AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId)
+     AND CASE LOWER(Action) WHEN 'transport' THEN p.RouteId > 0 WHEN 'meal' THEN s.UseCafeteria = 'Yes' WHEN 'concession' THEN p.Cid > 0 ELSE 0 END;
+  SELECT t.* FROM tmpCounter t ORDER BY t.ClassName, t.SectionName, t.StudentName;
+  SELECT MIN(t.BranchId) AS BranchId, t.ClassName, t.ClassId, '' AS SectionName, 0 AS SectionId, 0 AS StudentId, '' AS StudentName,
+         '' AS AdmissionNumber, 0 AS RollNo, '' AS FatherName, '' AS MotherName, COUNT(*) AS Count, '' AS ConcessionName, SUM(t.ConcessionAmt) AS ConcessionAmt
+    FROM tmpCounter t GROUP BY t.ClassId, t.ClassName ORDER BY t.ClassName;
+  SELECT MIN(t.BranchId) AS BranchId, t.ClassName, t.ClassId, t.SectionName, t.SectionId, 0 AS StudentId, '' AS StudentName,
+         '' AS AdmissionNumber, 0 AS RollNo, '' AS FatherName, '' AS MotherName, COUNT(*) AS Count, '' AS ConcessionName, SUM(t.ConcessionAmt) AS ConcessionAmt
+    FROM tmpCounter t GROUP BY t.ClassId, t.ClassName, t.SectionId, t.SectionName ORDER BY t.ClassName, t.SectionName;
+  SELECT COUNT(*) INTO @cRows FROM tmpCounter;
+  CALL fee.RptCode(@cRows, Rcode, Rmessage);
+END //
+
+-- Action: STUDENTWISE = each student's balance and months; CLASSWISE / SECTIONWISE = the
+-- balance summed by class / section (Total).
+CREATE OR REPLACE PROCEDURE fee.GetFeeBalanceForApp(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN MonthOrderFrom INT, IN MonthOrderTo INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF LOWER(Action) = 'studentwise' THEN
+    CALL fee.RptBalanceList(BranchId, SchoolId, ClassId, SectionId, 0, MonthOrderFrom, MonthOrderTo, 0, 0, 0);
+  ELSE
+    SELECT MIN(p.BranchId) AS BranchId, p.ClassName, p.ClassId, IF(LOWER(Action) = 'sectionwise', p.SectionName, '') AS SectionName,
+           IF(LOWER(Action) = 'sectionwise', p.SectionId, 0) AS SectionId, 0 AS StudentId, '' AS StudentName, '' AS AdmissionNumber,
+           0 AS RollNo, '' AS FatherName, '' AS MotherName, CAST(SUM(l.Balance) AS SIGNED) AS Total
+      FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+     WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
+       AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId)
+       AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
+       AND LOWER(Action) IN ('classwise', 'sectionwise')
+     GROUP BY p.ClassId, p.ClassName, IF(LOWER(Action) = 'sectionwise', p.SectionId, 0), IF(LOWER(Action) = 'sectionwise', p.SectionName, '')
+    HAVING SUM(l.Balance) > 0
+     ORDER BY p.ClassName;
+  END IF;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Action: STUDENTWISE = students, STAFFWISE = staff, whose birthday (day and month) falls in
+-- FromDate..ToDate (dd-MM-yyyy or yyyy-MM-dd; none = today).
+CREATE OR REPLACE PROCEDURE fee.Sp_BirthdayAPI(IN Action VARCHAR(50), IN BranchId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFrom DATE DEFAULT IFNULL(COALESCE(STR_TO_DATE(NULLIF(FromDate, ''), '%d-%m-%Y'), STR_TO_DATE(NULLIF(FromDate, ''), '%Y-%m-%d')), CURDATE());
+  DECLARE vTo DATE DEFAULT IFNULL(COALESCE(STR_TO_DATE(NULLIF(ToDate, ''), '%d-%m-%Y'), STR_TO_DATE(NULLIF(ToDate, ''), '%Y-%m-%d')), vFrom);
+  IF LOWER(Action) = 'staffwise' THEN
+    SELECT DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.BranchId, s.StaffName, s.StaffMasterId AS StaffId, IFNULL(s.DesignationId, 0) AS DesignationId,
+           d.DesignationName, s.ImagePath, c.StaffCategory AS StaffCategory, s.MobileNo1, s.MobileNo2, '' AS Frameimage
+      FROM dbo.StaffMaster s
+      LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+      LEFT JOIN dbo.StaffCategoryMaster c ON c.StaffCategoryId = s.StaffCategoryId
+     WHERE s.BranchId = BranchId AND s.IsActive = 1 AND s.DOB IS NOT NULL
+       AND DATE_FORMAT(s.DOB, '%m%d') BETWEEN DATE_FORMAT(vFrom, '%m%d') AND DATE_FORMAT(vTo, '%m%d')
+     ORDER BY DATE_FORMAT(s.DOB, '%m%d'), s.StaffName;
+  ELSE
+    SELECT DATE_FORMAT(p.DOB, '%d-%m-%Y') AS DOB, p.BranchId, p.RollNo, p.AdmissionNumber, p.StudentId, p.StudentName, p.ClassName, p.ClassId,
+           p.SectionName, p.SectionId, p.FatherName, p.MotherName, p.ImagePath, p.MobileNo1, p.MobileNo2, '' AS Frameimage
+      FROM fee.RptStudent p
+     WHERE p.BranchId = BranchId AND p.IsActive = 1 AND p.DOB IS NOT NULL AND LOWER(Action) = 'studentwise'
+       AND DATE_FORMAT(p.DOB, '%m%d') BETWEEN DATE_FORMAT(vFrom, '%m%d') AND DATE_FORMAT(vTo, '%m%d')
+     ORDER BY DATE_FORMAT(p.DOB, '%m%d'), p.StudentName;
+  END IF;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Action: PAGELOAD = students of a class and section with a concession and its total amount;
+-- MONTHWISE = StudentId's concession month by month.
+CREATE OR REPLACE PROCEDURE fee.ConcessionReport(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT, IN SectionId INT, IN StudentId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT p.BranchId, p.ClassName, p.ClassId, p.SectionName, p.SectionId, p.StudentId, p.StudentName, p.AdmissionNumber, p.RollNo,
+         p.FatherName, p.MotherName, IFNULL(p.ConcessionName, '') AS ConcessionName, IF(LOWER(Action) = 'monthwise', l.Months, '') AS Months,
+         CAST(SUM(l.Concession) AS SIGNED) AS ConcessionAmt
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId
+     AND IF(LOWER(Action) = 'monthwise', p.StudentId = StudentId,
+            LOWER(Action) = 'pageload' AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId))
+   GROUP BY p.StudentId, IF(LOWER(Action) = 'monthwise', l.MonthOrder, 0), IF(LOWER(Action) = 'monthwise', l.Months, '')
+  HAVING SUM(l.Concession) > 0
+   ORDER BY p.ClassName, p.SectionName, p.StudentName, MIN(l.MonthOrder);
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
 END //
 DELIMITER ;
