@@ -971,4 +971,218 @@ BEGIN
    ORDER BY p.ClassName, p.SectionName, p.StudentName, MIN(l.MonthOrder);
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
 END //
+
+-- ============================== Head-wise pending ==============================
+-- Each student's fee lines of a class and section (0 = all) up to month order pTill (0 = all),
+-- for quarter pQuarter (0 = all), fee head by fee head: payable, concession, paid, balance.
+CREATE OR REPLACE PROCEDURE fee.RptHeadwise(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pTill INT, IN pQuarter INT, IN pOnlyDue INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.FatherName, p.ClassName, p.SectionName, l.FeeId, l.FeeName,
+         CAST(SUM(l.Payable) AS SIGNED) AS Payable, CAST(SUM(l.Concession) AS SIGNED) AS Concession,
+         CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR p.SectionId = pSectionId)
+     AND (IFNULL(pTill, 0) = 0 OR l.MonthOrder <= pTill) AND (IFNULL(pQuarter, 0) = 0 OR l.MonthOrder BETWEEN 3 * pQuarter - 2 AND 3 * pQuarter)
+   GROUP BY p.StudentId, l.FeeId, l.FeeName
+  HAVING pOnlyDue = 0 OR SUM(l.Balance) > 0
+   ORDER BY p.ClassName, p.SectionName, p.StudentName, l.FeeName;
+END //
+
+CREATE OR REPLACE PROCEDURE fee.HeadwiseBalance(IN BranchId INT, IN TillMonth INT, IN ClassId INT, IN SectionId INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadwise(BranchId, ClassId, SectionId, TillMonth, 0, 1);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- StatusId 1 = the heads still due only, else every head; QuarterId limits to a quarter.
+CREATE OR REPLACE PROCEDURE fee.HeadwisePendingModel(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN TillMonth INT, IN StatusId INT,
+  IN QuarterId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadwise(BranchId, ClassId, SectionId, TillMonth, QuarterId, IFNULL(StatusId, 0) = 1);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.HeadwisePendingAmerican(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN TillMonth INT, IN StatusId INT,
+  IN QuarterId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadwise(BranchId, ClassId, SectionId, TillMonth, QuarterId, IFNULL(StatusId, 0) = 1);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Each student's concession fee head by fee head.
+CREATE OR REPLACE PROCEDURE fee.HeadwiseConcession(IN BranchId INT, IN ClassId INT, IN SectionId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, p.ConcessionName, l.FeeName,
+         CAST(SUM(l.Concession) AS SIGNED) AS Concession
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId)
+   GROUP BY p.StudentId, l.FeeId, l.FeeName
+  HAVING SUM(l.Concession) > 0
+   ORDER BY p.ClassName, p.StudentName, l.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Comma lists of branches, classes, sections and fee heads ('' = all): [0] each student's balance
+-- head by head up to month order TillMonth, [1] the balance of each head.
+CREATE OR REPLACE PROCEDURE fee.`HeadwiseBalanceHolyChild-28-may-2024`(IN BranchId VARCHAR(500), IN TillMonth VARCHAR(20), IN ClassId VARCHAR(1000),
+  IN SectionId VARCHAR(1000), IN FeeStructureselectedValues VARCHAR(1000), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpHoly;
+  CREATE TEMPORARY TABLE tmpHoly AS
+  SELECT p.BranchId, p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, l.FeeId, l.FeeName,
+         CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE FIND_IN_SET(p.BranchId, REPLACE(BranchId, ' ', ''))
+     AND (IFNULL(ClassId, '') IN ('', '0') OR FIND_IN_SET(p.ClassId, REPLACE(ClassId, ' ', '')))
+     AND (IFNULL(SectionId, '') IN ('', '0') OR FIND_IN_SET(p.SectionId, REPLACE(SectionId, ' ', '')))
+     AND (IFNULL(FeeStructureselectedValues, '') = '' OR FIND_IN_SET(l.FeeId, REPLACE(FeeStructureselectedValues, ' ', '')))
+     AND (IFNULL(CAST(NULLIF(TillMonth, '') AS SIGNED), 0) = 0 OR l.MonthOrder <= CAST(TillMonth AS SIGNED))
+   GROUP BY p.StudentId, l.FeeId, l.FeeName
+  HAVING SUM(l.Balance) > 0;
+  SELECT t.* FROM tmpHoly t ORDER BY t.ClassName, t.StudentName, t.FeeName;
+  SELECT t.FeeId, t.FeeName, SUM(t.Balance) AS Balance FROM tmpHoly t GROUP BY t.FeeId, t.FeeName ORDER BY t.FeeName;
+  SELECT COUNT(*) INTO @hRows FROM tmpHoly;
+  CALL fee.RptCode(@hRows, Rcode, Rmessage);
+END //
+
+-- Students of the branch, class and section (comma lists; '' = all) with what the session's fee
+-- structure asks of them, for the confirmation letter.
+CREATE OR REPLACE PROCEDURE dbo.GetStudentDataForConfermationLetter(IN BranchId VARCHAR(500), IN ClassId VARCHAR(500), IN SectionId VARCHAR(500),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.FatherName, p.MotherName, p.ClassName, p.SectionName, p.AddressLine1, p.MobileNo1,
+         p.BranchName, CAST(IFNULL(SUM(l.Payable - l.Concession), 0) AS SIGNED) AS TotalFee
+    FROM fee.RptStudent p LEFT JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE FIND_IN_SET(p.BranchId, REPLACE(BranchId, ' ', '')) AND p.IsActive = 1
+     AND (IFNULL(ClassId, '') IN ('', '0') OR FIND_IN_SET(p.ClassId, REPLACE(ClassId, ' ', '')))
+     AND (IFNULL(SectionId, '') IN ('', '0') OR FIND_IN_SET(p.SectionId, REPLACE(SectionId, ' ', '')))
+   GROUP BY p.StudentId ORDER BY p.ClassName, p.SectionName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- ============================== Head-wise receipt summaries ==============================
+-- What the counted receipts of the date range paid, fee head by fee head, in branches pBranches
+-- (comma list), receipt modes pModes, fee heads pFees and users pUsers ('' = all), class and
+-- section (0 = all), quarter (0 = all), PaidStatus ('' = all), bank ('' = all).
+CREATE OR REPLACE PROCEDURE fee.RptHeadPaid(IN pBranches VARCHAR(1000), IN pClassId INT, IN pSectionId INT, IN pQuarter INT, IN pModes VARCHAR(1000),
+  IN pPaidStatus VARCHAR(50), IN pBank VARCHAR(200), IN pFees VARCHAR(1000), IN pUsers VARCHAR(1000), IN pFrom VARCHAR(20), IN pTo VARCHAR(20))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpHeadPaid;
+  CREATE TEMPORARY TABLE tmpHeadPaid AS
+  SELECT v.BranchId, v.ReceiptId, v.Receiptno, v.PaidDate, v.ReceiptDate, v.StudentId, v.AdmissionNumber, v.StudentName, v.ClassMasterName,
+         v.SectionName, v.PaymentMode, v.UserName, d.MonthId, d.FeeId, f.FeeName, d.Paid, d.DirectDiscount, d.Concession
+    FROM fee.RptReceipt v
+    JOIN fee.FeeReceiptDetail d ON d.ReceiptId = v.ReceiptId
+    JOIN fee.FeeMaster f ON f.FeeId = d.FeeId
+   WHERE v.IsActive = 1 AND FIND_IN_SET(v.BranchId, REPLACE(pBranches, ' ', '')) AND fee.RptInDates(v.ReceiptDate, pFrom, pTo)
+     AND (IFNULL(pClassId, 0) = 0 OR v.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR v.SectionId = pSectionId)
+     AND (IFNULL(pQuarter, 0) = 0 OR v.QuarterId = pQuarter)
+     AND (IFNULL(pModes, '') = '' OR FIND_IN_SET(v.PaymentMode, REPLACE(pModes, ', ', ',')))
+     AND (IFNULL(pPaidStatus, '') = '' OR v.PaidStatus = pPaidStatus) AND (IFNULL(pBank, '') = '' OR v.BankName = pBank)
+     AND (IFNULL(pFees, '') = '' OR FIND_IN_SET(d.FeeId, REPLACE(pFees, ' ', '')))
+     AND (IFNULL(pUsers, '') = '' OR FIND_IN_SET(v.CreatedBy, REPLACE(pUsers, ' ', '')));
+END //
+
+-- One row a fee head: what the receipts paid on it. PaymentType / SearchBy: not used for filtering.
+CREATE OR REPLACE PROCEDURE fee.HeadwiseReceiptSummary(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN QuarterId INT, IN SessionId INT,
+  IN PaymentMode VARCHAR(50), IN PaymentType VARCHAR(50), IN PaidStatus VARCHAR(50), IN SearchBy VARCHAR(50), IN FromDate VARCHAR(20),
+  IN ToDate VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadPaid(BranchId, ClassId, SectionId, QuarterId, PaymentMode, PaidStatus, NULL, NULL, NULL, FromDate, ToDate);
+  SELECT t.FeeId, t.FeeName, COUNT(DISTINCT t.ReceiptId) AS Receipts, SUM(t.Paid) AS Paid, SUM(t.DirectDiscount) AS Discount
+    FROM tmpHeadPaid t GROUP BY t.FeeId, t.FeeName ORDER BY t.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- One row a receipt and fee head (with BankName as a filter).
+CREATE OR REPLACE PROCEDURE fee.HeadwiseReceiptSummaryModel(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN QuarterId INT, IN SessionId INT,
+  IN PaymentType VARCHAR(50), IN PaidStatus VARCHAR(50), IN SearchBy VARCHAR(50), IN BankName VARCHAR(200), IN FromDate VARCHAR(20),
+  IN ToDate VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadPaid(BranchId, ClassId, SectionId, QuarterId, NULL, PaidStatus, BankName, NULL, NULL, FromDate, ToDate);
+  SELECT t.Receiptno, t.PaidDate, t.AdmissionNumber, t.StudentName, t.ClassMasterName, t.SectionName, t.PaymentMode, t.FeeName, SUM(t.Paid) AS Paid
+    FROM tmpHeadPaid t GROUP BY t.ReceiptId, t.FeeId ORDER BY t.ReceiptDate, t.Receiptno, t.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- [0] one row a receipt and fee head, [1] the total of each head, [2] the total of each mode.
+CREATE OR REPLACE PROCEDURE fee.`HeadwiseReceiptSummaryHoly29-March-2024bakas30mar`(IN BranchselectedValues VARCHAR(1000),
+  IN ReceiptModeselectedValues VARCHAR(1000), IN FeeStructureselectedValues VARCHAR(1000), IN FeeUserselectedValues VARCHAR(1000),
+  IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadPaid(BranchselectedValues, 0, 0, 0, ReceiptModeselectedValues, NULL, NULL, FeeStructureselectedValues, FeeUserselectedValues, FromDate, ToDate);
+  SELECT t.BranchId, t.Receiptno, t.PaidDate, t.AdmissionNumber, t.StudentName, t.ClassMasterName, t.SectionName, t.PaymentMode, t.UserName,
+         t.FeeName, SUM(t.Paid) AS Paid
+    FROM tmpHeadPaid t GROUP BY t.ReceiptId, t.FeeId ORDER BY t.ReceiptDate, t.Receiptno, t.FeeName;
+  SET @hpRows = FOUND_ROWS();
+  SELECT t.FeeName, SUM(t.Paid) AS Paid FROM tmpHeadPaid t GROUP BY t.FeeId, t.FeeName ORDER BY t.FeeName;
+  SELECT t.PaymentMode, SUM(t.Paid) AS Paid FROM tmpHeadPaid t GROUP BY t.PaymentMode ORDER BY t.PaymentMode;
+  CALL fee.RptCode(@hpRows, Rcode, Rmessage);
+END //
+
+-- [0] the total of each fee head, [1] the total of each receipt mode.
+CREATE OR REPLACE PROCEDURE fee.FeeSummaryHoly(IN BranchselectedValues VARCHAR(1000), IN ReceiptModeselectedValues VARCHAR(1000),
+  IN FeeStructureselectedValues VARCHAR(1000), IN FeeUserselectedValues VARCHAR(1000), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadPaid(BranchselectedValues, 0, 0, 0, ReceiptModeselectedValues, NULL, NULL, FeeStructureselectedValues, FeeUserselectedValues, FromDate, ToDate);
+  SELECT t.FeeName, COUNT(DISTINCT t.ReceiptId) AS Receipts, SUM(t.Paid) AS Paid FROM tmpHeadPaid t GROUP BY t.FeeId, t.FeeName ORDER BY t.FeeName;
+  SET @hpRows = FOUND_ROWS();
+  SELECT t.PaymentMode, COUNT(DISTINCT t.ReceiptId) AS Receipts, SUM(t.Paid) AS Paid FROM tmpHeadPaid t GROUP BY t.PaymentMode;
+  CALL fee.RptCode(@hpRows, Rcode, Rmessage);
+END //
+
+-- Students of the branches (comma list) with a concession: its name and the amount over the session.
+CREATE OR REPLACE PROCEDURE fee.FeeConcessionReport(IN BranchselectedValues VARCHAR(1000), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.BranchName, p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, p.ConcessionName,
+         CAST(SUM(l.Concession) AS SIGNED) AS ConcessionAmt
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE FIND_IN_SET(p.BranchId, REPLACE(BranchselectedValues, ' ', ''))
+   GROUP BY p.StudentId
+  HAVING SUM(l.Concession) > 0
+   ORDER BY p.BranchName, p.ClassName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- The students of a branch charged fee head NCodeId (a FeeId): payable, paid and balance on it.
+CREATE OR REPLACE PROCEDURE fee.GetCodeWiseReport(IN BranchId VARCHAR(20), IN NCodeId VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, l.FeeName,
+         CAST(SUM(l.Payable - l.Concession) AS SIGNED) AS Payable, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = CAST(BranchId AS SIGNED) AND l.FeeId = CAST(NCodeId AS SIGNED)
+   GROUP BY p.StudentId, l.FeeName ORDER BY p.ClassName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- What each student of a class and section paid, month by month, in the date range.
+CREATE OR REPLACE PROCEDURE fee.StudentMonthlyReport(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN QuarterId INT, IN SessionId INT,
+  IN PaymentType VARCHAR(50), IN PaidStatus VARCHAR(50), IN SearchBy VARCHAR(50), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptHeadPaid(BranchId, ClassId, SectionId, QuarterId, NULL, PaidStatus, NULL, NULL, NULL, FromDate, ToDate);
+  SELECT t.StudentId, t.AdmissionNumber, t.StudentName, t.ClassMasterName, t.SectionName,
+         IFNULL(m.Months, MONTHNAME(MAKEDATE(2000, 1) + INTERVAL t.MonthId - 1 MONTH)) AS Months, SUM(t.Paid) AS Paid
+    FROM tmpHeadPaid t LEFT JOIN fee.FeeMonthMaster m ON m.BranchId = t.BranchId AND m.MonthValue = t.MonthId
+   GROUP BY t.StudentId, t.MonthId ORDER BY t.StudentName, MIN(IFNULL(m.MonthOrder, t.MonthId));
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Each student's payable, paid and balance head by head for month orders FromMonth..ToMonth;
+-- IsActive '0' = the inactive students, else the active ones.
+CREATE OR REPLACE PROCEDURE fee.GetHeadwiseDetailReport(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN FromMonth INT, IN ToMonth INT,
+  IN IsActive VARCHAR(10), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, l.FeeName,
+         CAST(SUM(l.Payable) AS SIGNED) AS Payable, CAST(SUM(l.Concession) AS SIGNED) AS Concession,
+         CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p
+    JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId)
+     AND (IFNULL(FromMonth, 0) = 0 OR l.MonthOrder >= FromMonth) AND (IFNULL(ToMonth, 0) = 0 OR l.MonthOrder <= ToMonth)
+   GROUP BY p.StudentId, l.FeeId, l.FeeName ORDER BY p.ClassName, p.StudentName, l.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
 DELIMITER ;
