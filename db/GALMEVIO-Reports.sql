@@ -1171,7 +1171,7 @@ BEGIN
 END //
 
 -- Each student's payable, paid and balance head by head for month orders FromMonth..ToMonth;
--- IsActive '0' = the inactive students, else the active ones.
+-- IsActive: not used (the fee lines are those of active students).
 CREATE OR REPLACE PROCEDURE fee.GetHeadwiseDetailReport(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN FromMonth INT, IN ToMonth INT,
   IN IsActive VARCHAR(10), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
@@ -1184,5 +1184,290 @@ BEGIN
      AND (IFNULL(FromMonth, 0) = 0 OR l.MonthOrder >= FromMonth) AND (IFNULL(ToMonth, 0) = 0 OR l.MonthOrder <= ToMonth)
    GROUP BY p.StudentId, l.FeeId, l.FeeName ORDER BY p.ClassName, p.StudentName, l.FeeName;
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- ============================== Admit cards, priorities, cancel check, transport ==============================
+-- Admit cards of a class and section (0 = all) for exam ExamId: [0] the students with the exam,
+-- [1] the exam's date sheet for the class.
+CREATE OR REPLACE PROCEDURE dbo.PrintAdmitCard(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN ExamId INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL dbo.PrintAdmitCardNew(BranchId, ClassId, '', SectionId, ExamId, Rmessage, Rcode);
+END //
+
+-- As PrintAdmitCard; StudentId: a comma list of students ('' / '0' = all of the class section).
+CREATE OR REPLACE PROCEDURE dbo.PrintAdmitCardNew(IN BranchId INT, IN ClassId INT, IN StudentId VARCHAR(2000), IN SectionId INT, IN ExamId INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.EmailId, p.MobileNo1, p.AddressLine1, p.StudentName, p.FatherName, p.MotherName, DATE_FORMAT(p.DOB, '%d-%m-%Y') AS DOB,
+         p.AdmissionNumber, p.ClassName AS ClassMasterName, p.SectionName, p.BranchId, e.ExamName AS ExaminationName, e.ExaminationCenter,
+         e.ExamTime, p.ImagePath, p.RollNo, b.BranchLogo, p.BranchName AS DisplayBranchName, '' AS TeacherSignaturePath,
+         (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = p.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS `Session`
+    FROM fee.RptStudent p
+    JOIN dbo.AdmitCardExamMaster e ON e.ExamId = ExamId AND e.BranchId = p.BranchId AND e.IsActive = 1
+    JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId
+   WHERE p.BranchId = BranchId AND p.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId) AND p.IsActive = 1
+     AND (IFNULL(StudentId, '') IN ('', '0') OR FIND_IN_SET(p.StudentId, REPLACE(StudentId, ' ', '')))
+   ORDER BY p.RollNo, p.StudentName;
+  SET @acRows = FOUND_ROWS();
+  SELECT sm.SubjectName AS Subject, DATE_FORMAT(ds.ExamDate, '%d-%m-%Y') AS `date`, DAYNAME(ds.ExamDate) AS DayName
+    FROM dbo.AdmitCardDateSheet ds JOIN dbo.SubjectMaster sm ON sm.SubjectId = ds.SubjectId
+   WHERE ds.ExamId = ExamId AND ds.ClassId = ClassId
+   ORDER BY ds.ExamDate;
+  CALL fee.RptCode(@acRows, Rcode, Rmessage);
+END //
+
+-- Action: SAVE adds FeeId's priority number (one a fee head: an existing one is changed), UPDATE
+-- changes PriorityId's number and state, GET lists the branch's priorities. Every action then
+-- lists them.
+CREATE OR REPLACE PROCEDURE dbo.FeePriorityNo(IN Action VARCHAR(20), IN FeeId INT, IN PriorityId INT, IN BranchId INT, IN PriorityNumber INT,
+  IN CreatedBy INT, IN IsActive INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF LOWER(Action) = 'save' THEN
+    IF IFNULL(FeeId, 0) = 0 OR NOT EXISTS (SELECT 1 FROM fee.FeeMaster f WHERE f.FeeId = FeeId AND f.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Fee head not found';
+    ELSEIF EXISTS (SELECT 1 FROM fee.FeePriority fp WHERE fp.BranchId = BranchId AND fp.FeeId = FeeId) THEN
+      UPDATE fee.FeePriority fp SET fp.PriorityOrder = PriorityNumber, fp.IsActive = IsActive WHERE fp.BranchId = BranchId AND fp.FeeId = FeeId;
+      SET Rmessage = 'Updated Successfully';
+    ELSE
+      INSERT INTO fee.FeePriority (BranchId, FeeId, PriorityOrder, IsActive, CreatedBy, IpAddress)
+      VALUES (BranchId, FeeId, PriorityNumber, IFNULL(IsActive, 1), CreatedBy, ipAddress);
+      SET Rmessage = 'Saved Successfully';
+    END IF;
+  ELSEIF LOWER(Action) = 'update' THEN
+    UPDATE fee.FeePriority fp SET fp.PriorityOrder = PriorityNumber, fp.IsActive = IsActive, fp.FeeId = IFNULL(NULLIF(FeeId, 0), fp.FeeId)
+     WHERE fp.Id = PriorityId AND fp.BranchId = BranchId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM fee.FeePriority fp WHERE fp.Id = PriorityId AND fp.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Priority not found';
+    ELSE
+      SET Rmessage = 'Updated Successfully';
+    END IF;
+  END IF;
+  SELECT fp.BranchId, fp.FeeId, f.FeeName, fp.Id AS PriorityId, fp.PriorityOrder AS PriorityNumber, fp.IsActive,
+         DATE_FORMAT(fp.CreatedOn, '%d-%m-%Y') AS CreatedOn
+    FROM fee.FeePriority fp JOIN fee.FeeMaster f ON f.FeeId = fp.FeeId
+   WHERE fp.BranchId = BranchId
+   ORDER BY fp.PriorityOrder;
+END //
+
+-- Action: GET = receipt Receiptno of the branch (before it is cancelled): its amounts and student.
+CREATE OR REPLACE PROCEDURE fee.ReceiptCancelCheckDetail(IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT v.BranchId, v.StudentId, v.Receiptno, v.PaidDate, v.GrossPayable, v.Concession, v.DirectDiscount, v.NetPayable, v.Paid,
+         v.Balance AS Balalnce, v.AdmissionNumber, v.StudentName
+    FROM fee.RptReceipt v
+   WHERE v.BranchId = BranchId AND v.Receiptno = Receiptno AND v.ReceiptType = 'Receipt' AND LOWER(Action) = 'get';
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Puts the student's present route and terminal on the months of pMonths (comma list of months
+-- 1..12) in the student's transport fee settings (added where a month has none).
+CREATE OR REPLACE PROCEDURE fee.RptReviseTransport(IN pBranchId INT, IN pStudentId INT, IN pMonths VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vRoute INT;
+  DECLARE vTerminal INT;
+  SELECT IFNULL(NULLIF(s.RouteId, 0), s.TransportId), s.TerminalId INTO vRoute, vTerminal
+    FROM dbo.StudentMaster s WHERE s.StudentMasterId = pStudentId AND s.BranchId = pBranchId;
+  IF vRoute IS NULL OR vRoute = 0 THEN
+    SET Rcode = 0, Rmessage = 'Student has no route';
+  ELSEIF IFNULL(pMonths, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Month is required';
+  ELSE
+    INSERT INTO fee.StudentTransportFeeSetting (BranchId, StudentId, MonthId, TransportFeeType, RouteId, TerminalId)
+    SELECT pBranchId, pStudentId, q.seq, 'Revised', vRoute, vTerminal
+      FROM fee.seq_1_to_12 q WHERE FIND_IN_SET(q.seq, REPLACE(pMonths, ' ', ''))
+    ON DUPLICATE KEY UPDATE RouteId = vRoute, TerminalId = vTerminal, TransportFeeType = 'Revised';
+    SET Rcode = 1, Rmessage = 'Transport amount revised';
+  END IF;
+END //
+
+-- From MonthId to the end of the session (month order), the student's present route.
+CREATE OR REPLACE PROCEDURE fee.RevisedTransportAmt(IN BranchId INT, IN StudentId INT, IN MonthId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vMonths VARCHAR(200);
+  DECLARE vFrom INT DEFAULT IFNULL((SELECT m.MonthOrder FROM fee.FeeMonthMaster m WHERE m.BranchId = BranchId AND m.MonthValue = MonthId), (MonthId + 8) MOD 12 + 1);
+  SELECT GROUP_CONCAT(q.seq) INTO vMonths FROM fee.seq_1_to_12 q
+   WHERE IFNULL((SELECT m.MonthOrder FROM fee.FeeMonthMaster m WHERE m.BranchId = BranchId AND m.MonthValue = q.seq), (q.seq + 8) MOD 12 + 1) >= vFrom
+     AND IFNULL(MonthId, 0) BETWEEN 1 AND 12;
+  CALL fee.RptReviseTransport(BranchId, StudentId, vMonths, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.RevisedTransportAmtMulti(IN BranchId INT, IN StudentId INT, IN MonthIdList VARCHAR(200), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptReviseTransport(BranchId, StudentId, MonthIdList, Rcode, Rmessage);
+END //
+
+-- ============================== Route, hostel, ledger, totals ==============================
+-- Action: DETAILS = the students using transport (of class CurrentClassId and route TransportId;
+-- 0 = all), any other value = their count route by route and class by class.
+CREATE OR REPLACE PROCEDURE fee.RptRouteClass(IN pBranchId INT, IN pClassId INT, IN pRouteId INT, IN pAction VARCHAR(50), IN pBusNo VARCHAR(50))
+BEGIN
+  IF LOWER(pAction) = 'details' THEN
+    SELECT p.RouteName, s.BusNo, p.ClassName, p.SectionName, p.StudentId, p.AdmissionNumber, p.StudentName, p.FatherName, p.MobileNo1
+      FROM fee.RptStudent p JOIN dbo.StudentMaster s ON s.StudentMasterId = p.StudentId
+     WHERE p.BranchId = pBranchId AND p.IsActive = 1 AND p.RouteId > 0
+       AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pRouteId, 0) = 0 OR p.RouteId = pRouteId)
+       AND (IFNULL(pBusNo, '') = '' OR s.BusNo = pBusNo)
+     ORDER BY p.RouteName, p.ClassName, p.StudentName;
+  ELSE
+    SELECT p.RouteId, p.RouteName, p.ClassId, p.ClassName, COUNT(*) AS Students
+      FROM fee.RptStudent p JOIN dbo.StudentMaster s ON s.StudentMasterId = p.StudentId
+     WHERE p.BranchId = pBranchId AND p.IsActive = 1 AND p.RouteId > 0
+       AND (IFNULL(pClassId, 0) = 0 OR p.ClassId = pClassId) AND (IFNULL(pRouteId, 0) = 0 OR p.RouteId = pRouteId)
+       AND (IFNULL(pBusNo, '') = '' OR s.BusNo = pBusNo)
+     GROUP BY p.RouteId, p.RouteName, p.ClassId, p.ClassName ORDER BY p.RouteName, p.ClassName;
+  END IF;
+END //
+
+CREATE OR REPLACE PROCEDURE fee.GetRouteWiseClassWiseDetails(IN BranchId INT, IN CurrentClassId INT, IN TransportId INT, IN Action VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptRouteClass(BranchId, CurrentClassId, TransportId, Action, NULL);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- As GetRouteWiseClassWiseDetails, for bus BusNo ('' = any).
+CREATE OR REPLACE PROCEDURE fee.GetRouteWiseClassWiseDetailsWithBusNo(IN BranchId INT, IN CurrentClassId INT, IN TransportId INT, IN Action VARCHAR(50),
+  IN BusNo VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptRouteClass(BranchId, CurrentClassId, TransportId, Action, BusNo);
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Payable, paid and balance for month orders FromMonth..ToMonth, class by class.
+CREATE OR REPLACE PROCEDURE fee.PayablePaidBalance(IN BranchId INT, IN FromMonth INT, IN ToMonth INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.ClassId, p.ClassName, COUNT(DISTINCT p.StudentId) AS Students, CAST(SUM(l.Payable) AS SIGNED) AS Payable,
+         CAST(SUM(l.Concession) AS SIGNED) AS Concession, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(FromMonth, 0) = 0 OR l.MonthOrder >= FromMonth) AND (IFNULL(ToMonth, 0) = 0 OR l.MonthOrder <= ToMonth)
+   GROUP BY p.ClassId, p.ClassName ORDER BY p.ClassName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- The same for the students of class ClassId, student by student.
+CREATE OR REPLACE PROCEDURE fee.PayablePaidBalClasswise(IN BranchId INT, IN ClassId INT, IN FromMonth INT, IN ToMonth INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.FatherName, p.SectionName, CAST(SUM(l.Payable) AS SIGNED) AS Payable,
+         CAST(SUM(l.Concession) AS SIGNED) AS Concession, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND p.ClassId = ClassId
+     AND (IFNULL(FromMonth, 0) = 0 OR l.MonthOrder >= FromMonth) AND (IFNULL(ToMonth, 0) = 0 OR l.MonthOrder <= ToMonth)
+   GROUP BY p.StudentId ORDER BY p.SectionName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- The transport fee (fee heads named like 'Transport') of the students of route RouteId (0 = all
+-- routes) for month orders FromMonthId..ToMonthId: payable, paid, balance.
+CREATE OR REPLACE PROCEDURE fee.RouteWiseCollection(IN BranchId INT, IN FromMonthId INT, IN ToMonthId INT, IN RouteId INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.RouteName, p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName,
+         CAST(SUM(l.Payable - l.Concession) AS SIGNED) AS Payable, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId AND l.FeeName LIKE '%Transport%'
+   WHERE p.BranchId = BranchId AND p.RouteId > 0 AND (IFNULL(RouteId, 0) = 0 OR p.RouteId = RouteId)
+     AND (IFNULL(FromMonthId, 0) = 0 OR l.MonthOrder >= FromMonthId) AND (IFNULL(ToMonthId, 0) = 0 OR l.MonthOrder <= ToMonthId)
+   GROUP BY p.StudentId ORDER BY p.RouteName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- The fee lines of a student (or of a class and section when StudentId is 0) up to month order TillMonth.
+CREATE OR REPLACE PROCEDURE fee.HeadwiseStudentFeeStructure(IN BranchId INT, IN ClassId INT, IN SecId INT, IN StudentId INT, IN TillMonth INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, l.Months, l.MonthOrder, l.FeeName, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND IF(IFNULL(StudentId, 0) > 0, p.StudentId = StudentId,
+         (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId))
+     AND (IFNULL(TillMonth, 0) = 0 OR l.MonthOrder <= TillMonth)
+   ORDER BY p.StudentName, l.MonthOrder, l.FeeName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Day attendance of a class and section in calendar month Month: each student's present,
+-- absent, leave and marked days.
+CREATE OR REPLACE PROCEDURE ptcsms.AttendanceReport(IN BranchId INT, IN ClassId INT, IN SecId INT, IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.RollNo, p.StudentName, COUNT(a.AttendanceId) AS Marked, IFNULL(SUM(a.Persent), 0) AS Present,
+         IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`
+    FROM fee.RptStudent p
+    LEFT JOIN ralvinex.StudentAttendance a ON a.StudentId = p.StudentId AND a.AttendanceType = 'Day' AND MONTH(a.AttendanceDate) = Month
+   WHERE p.BranchId = BranchId AND p.ClassId = ClassId AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId) AND p.IsActive = 1
+   GROUP BY p.StudentId ORDER BY p.RollNo, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Optional fee head FeeId (0 = every optional head) of the students it is assigned to, month
+-- orders FromMonth..ToMonth: payable, paid, balance.
+CREATE OR REPLACE PROCEDURE fee.PayablePaidBalanceOptionalFee(IN BranchId INT, IN FromMonth INT, IN ToMonth INT, IN FeeId INT,
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, l.FeeName,
+         CAST(SUM(l.Payable - l.Concession) AS SIGNED) AS Payable, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId AND l.Optional = 'Yes'
+   WHERE p.BranchId = BranchId AND (IFNULL(FeeId, 0) = 0 OR l.FeeId = FeeId)
+     AND (IFNULL(FromMonth, 0) = 0 OR l.MonthOrder >= FromMonth) AND (IFNULL(ToMonth, 0) = 0 OR l.MonthOrder <= ToMonth)
+   GROUP BY p.StudentId, l.FeeId, l.FeeName ORDER BY p.ClassName, p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Hostel attendance (AttendanceType 'Hostel') of the students of a class, section, building and
+-- block (0 = all) in calendar month Month.
+CREATE OR REPLACE PROCEDURE ptcsms.HostelAttendanceReport(IN BranchId INT, IN ClassId INT, IN SecId INT, IN BuildingId INT, IN BlockId INT,
+  IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, h.HostelNo, COUNT(a.AttendanceId) AS Marked,
+         IFNULL(SUM(a.Persent), 0) AS Present, IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`
+    FROM fee.RptStudent p
+    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    LEFT JOIN ralvinex.StudentAttendance a ON a.StudentId = p.StudentId AND a.AttendanceType = 'Hostel' AND MONTH(a.AttendanceDate) = Month
+   WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
+     AND (IFNULL(BuildingId, 0) = 0 OR h.BuildingId = BuildingId) AND (IFNULL(BlockId, 0) = 0 OR h.BlockId = BlockId)
+   GROUP BY p.StudentId, h.HostelNo ORDER BY p.StudentName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Hostel staff attendance (IsHostel = 1) of the branch in calendar month Month, staff by staff.
+CREATE OR REPLACE PROCEDURE ptcsms.HostelStaffAttendanceReport(IN BranchId INT, IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, COUNT(*) AS Marked, SUM(a.Present) AS Present, SUM(a.Absent) AS Absent, SUM(a.`Leave`) AS `Leave`
+    FROM dbo.StaffAttendance a JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+   WHERE a.BranchId = BranchId AND a.IsHostel = 1 AND MONTH(a.AttendanceDate) = Month
+   GROUP BY s.StaffMasterId, s.StaffName ORDER BY s.StaffName;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- Each student of a class and section, month by month: payable, concession, paid, balance.
+CREATE OR REPLACE PROCEDURE dbo.StudentMonthlyLedger(IN BranchId INT, IN ClassId INT, IN SectionId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, l.Months, CAST(SUM(l.Payable) AS SIGNED) AS Payable,
+         CAST(SUM(l.Concession) AS SIGNED) AS Concession, CAST(SUM(l.Paid + l.Discount) AS SIGNED) AS Paid, CAST(SUM(l.Balance) AS SIGNED) AS Balance
+    FROM fee.RptStudent p JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
+   WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR p.SectionId = SectionId)
+   GROUP BY p.StudentId, l.MonthOrder, l.Months ORDER BY p.StudentName, l.MonthOrder;
+  CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
+END //
+
+-- [0] the receipts of the date range (as CashSummary), [1] the mode totals day by day
+-- (Particulars = the date) and a last row 'Total'.
+CREATE OR REPLACE PROCEDURE fee.TotalSummary(IN BranchId INT, IN SchoolId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.RptCashList(BranchId, SchoolId, 0, FromDate, ToDate, 0, 0, 0);
+  SET @tsRows = FOUND_ROWS();
+  SELECT IFNULL(DATE_FORMAT(v.ReceiptDate, '%d-%m-%Y'), 'Total') AS Particulars, SUM(v.Cash) AS Cash, SUM(v.Cheque) AS Cheque, SUM(v.Swipe) AS Swipe,
+         SUM(v.Online + v.Gateway) AS Online, SUM(v.UPI) AS UPI, SUM(v.BankTransfer) AS BankTransfer, SUM(v.Paid) AS Paid
+    FROM fee.RptReceipt v
+   WHERE fee.RptInBranch(v.BranchId, v.SchoolId, BranchId, SchoolId) AND fee.RptInDates(v.ReceiptDate, FromDate, ToDate) AND v.IsActive = 1
+   GROUP BY v.ReceiptDate WITH ROLLUP;
+  CALL fee.RptCode(@tsRows, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE fee.TotalSummaryScholar(IN BranchId INT, IN SchoolId INT, IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.TotalSummary(BranchId, SchoolId, FromDate, ToDate, Rmessage, Rcode);
 END //
 DELIMITER ;
