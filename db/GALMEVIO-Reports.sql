@@ -777,6 +777,7 @@ CREATE OR REPLACE PROCEDURE fee.GetFeeCounterReport(IN Action VARCHAR(50), IN Pa
   IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vAction VARCHAR(50) DEFAULT LOWER(IFNULL(Action, ''));
+  DECLARE vStatus VARCHAR(50) DEFAULT IFNULL(Status, '');
   CALL fee.RptDays(FromDate, ToDate);
   IF vAction IN ('fee', 'income', 'expense', 'netcash') THEN
     DROP TEMPORARY TABLE IF EXISTS tmpMoney;
@@ -860,6 +861,7 @@ BEGIN
      GROUP BY d.D ORDER BY d.D;
     SET @fcRows = FOUND_ROWS();
   ELSE
+    SELECT BranchId AS BranchId, '' AS PaidDate, 0 AS Total LIMIT 0;
     SET @fcRows = 0;
   END IF;
   SET Rcode = IF(@fcRows > 0, 1, 0), Rmessage = IF(@fcRows > 0, 'Success', IF(vAction = '', 'Action is required', 'No Record Found'));
