@@ -167,7 +167,7 @@ SELECT r.ReceiptId, r.BranchId, p.BranchName, p.BranchName AS DisplayBranchName,
        CAST(IF(r.PaymentMode = 'Card', r.Amount, 0) AS SIGNED) AS Card,
        CAST(IF(r.PaymentMode = 'BankTransfer', r.Amount, 0) AS SIGNED) AS BankTransfer,
        CAST(IF(r.PaymentMode = 'UPI', r.Amount, 0) AS SIGNED) AS UPI,
-       (SELECT GROUP_CONCAT(DISTINCT IFNULL(m.Months, d.MonthId) ORDER BY IFNULL(m.MonthOrder, d.MonthId) SEPARATOR ', ')
+       (SELECT GROUP_CONCAT(DISTINCT IFNULL(m.Months, MONTHNAME(MAKEDATE(2000, 1) + INTERVAL d.MonthId - 1 MONTH)) ORDER BY IFNULL(m.MonthOrder, d.MonthId) SEPARATOR ', ')
           FROM fee.FeeReceiptDetail d LEFT JOIN fee.FeeMonthMaster m ON m.BranchId = d.BranchId AND m.MonthValue = d.MonthId
          WHERE d.ReceiptId = r.ReceiptId) AS Months,
        u.UserName, cu.UserName AS CancelByName
