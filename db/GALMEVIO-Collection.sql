@@ -39,6 +39,7 @@ ALTER TABLE fee.FeeReceipt
   ADD COLUMN IF NOT EXISTS ChallanDate DATE NULL,
   ADD COLUMN IF NOT EXISTS ValidTillDate DATE NULL,
   ADD COLUMN IF NOT EXISTS QuarterId INT NULL,
+  ADD COLUMN IF NOT EXISTS FamilyReceiptNo INT NULL,
   ADD COLUMN IF NOT EXISTS CheqDate DATE NULL,
   ADD COLUMN IF NOT EXISTS ClearDate DATE NULL,
   ADD COLUMN IF NOT EXISTS PreviousBalance INT NOT NULL DEFAULT 0,
@@ -545,4 +546,563 @@ BEGIN
            WHERE pr.AdmissionNo = p.AdmissionNumber AND pr.Schoolid = IFNULL(p.SchoolId, 0)) AS PendingRemarks
     FROM tmpProfile p;
   CALL fee.FeeSets('LEDGER', BranchId, vStudentId, 0, MonthOrderTo, 'RECEIPT', 0);
+END //
+
+-- ============================== Saving receipts and challans ==============================
+-- A date sent as 'dd-MM-yyyy' or 'yyyy-MM-dd' (NULL when empty).
+CREATE OR REPLACE FUNCTION fee.ToDate(v VARCHAR(50)) RETURNS DATE
+  DETERMINISTIC
+  RETURN IF(IFNULL(TRIM(v), '') = '', NULL,
+            IFNULL(STR_TO_DATE(LEFT(TRIM(v), 10), '%d-%m-%Y'), STR_TO_DATE(LEFT(TRIM(v), 10), '%Y-%m-%d'))) //
+
+-- Saves one receipt (pKind 'Receipt') or challan (pKind 'Challan') of a student with its fee lines
+-- (pDetails: [{BranchId, StudentId, MonthId, FeeId, GrossPayable, Concession, DirectDiscount,
+-- NetPayable, Paid, Balance}], the lines of other students left out) and payment modes (pModes:
+-- [{PaymentMode, BankName, ReffNo, Amount, MonthId, Chequedate}]). A receipt counts as paid at
+-- once; a challan is 'Unpaid' until it is received, dated pIssueDate and valid till pPaidDate.
+-- Rmessage = the new receipt number. Errors: unknown student, no fee lines (unless pNoLines = 1),
+-- a negative amount.
+CREATE OR REPLACE PROCEDURE fee.SaveReceipt(
+  IN pKind VARCHAR(20), IN pBranchId INT, IN pStudentId INT, IN pPaidDate VARCHAR(50), IN pIssueDate VARCHAR(50), IN pCheqDate VARCHAR(50),
+  IN pPreviousBalance INT, IN pGrossPayable INT, IN pConcession INT, IN pDirectDiscount INT, IN pNetPayable INT, IN pPaid INT,
+  IN pCurrentBalance INT, IN pPaidStatus VARCHAR(20), IN pRemarks VARCHAR(1000), IN pPaymentMode VARCHAR(50), IN pBankName VARCHAR(200),
+  IN pChequeDDCardNo VARCHAR(100), IN pDetails JSON, IN pModes JSON, IN pCreatedBy INT, IN pIpAddress VARCHAR(50), IN pOtherFee INT,
+  IN pOtherFeeRemarks VARCHAR(500), IN pManualReceiptNo VARCHAR(50), IN pConcessionId INT, IN pNoLines INT, IN pFamilyReceiptNo INT,
+  OUT vReceiptNo INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vReceiptId INT;
+  DECLARE vLines INT DEFAULT 0;
+  SET vReceiptNo = NULL;
+  DROP TEMPORARY TABLE IF EXISTS tmpLines;
+  CREATE TEMPORARY TABLE tmpLines AS
+    SELECT IFNULL(NULLIF(j.StudentId, 0), pStudentId) AS StudentId, j.MonthId, j.FeeId, IFNULL(j.GrossPayable, 0) AS GrossPayable,
+           IFNULL(j.Concession, 0) AS Concession, IFNULL(j.DirectDiscount, 0) AS DirectDiscount, IFNULL(j.NetPayable, 0) AS NetPayable,
+           IFNULL(j.Paid, 0) AS Paid, IFNULL(j.Balance, 0) AS Balance
+      FROM JSON_TABLE(IFNULL(pDetails, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId', MonthId INT PATH '$.MonthId',
+           FeeId INT PATH '$.FeeId', GrossPayable INT PATH '$.GrossPayable', Concession INT PATH '$.Concession',
+           DirectDiscount INT PATH '$.DirectDiscount', NetPayable INT PATH '$.NetPayable', Paid INT PATH '$.Paid',
+           Balance INT PATH '$.Balance')) j;
+  DELETE FROM tmpLines WHERE StudentId <> pStudentId OR IFNULL(FeeId, 0) = 0 OR IFNULL(MonthId, 0) = 0;
+  SET vLines = (SELECT COUNT(*) FROM tmpLines);
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = pStudentId AND s.BranchId = pBranchId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSEIF vLines = 0 AND IFNULL(pNoLines, 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No fee details given';
+  ELSEIF IFNULL(pPaid, 0) < 0 OR EXISTS (SELECT 1 FROM tmpLines l WHERE l.Paid < 0) THEN
+    SET Rcode = 0, Rmessage = 'Amount cannot be negative';
+  ELSE
+    SET vReceiptNo = fee.NextReceiptNo(pBranchId);
+    INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate, IsActive, ReceiptNo, ReceiptType, ChallanNo, ChallanDate,
+           ValidTillDate, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount, NetPayable, CurrentBalance, OtherFee,
+           OtherFeeRemarks, PaidStatus, PaymentMode, BankName, ChequeDDCardNo, ManualReceiptNo, ConcessionId, Remarks, FamilyReceiptNo,
+           CreatedBy, IpAddress)
+    VALUES (pBranchId, pStudentId, IFNULL(pPaid, 0),
+            IF(pKind = 'Challan', IFNULL(fee.ToDate(pIssueDate), CURDATE()), IFNULL(fee.ToDate(pPaidDate), CURDATE())),
+            IF(pKind = 'Challan', 0, 1), vReceiptNo, pKind, IF(pKind = 'Challan', CONCAT('CH', pBranchId, '-', vReceiptNo), NULL),
+            IF(pKind = 'Challan', IFNULL(fee.ToDate(pIssueDate), CURDATE()), NULL), IF(pKind = 'Challan', fee.ToDate(pPaidDate), NULL),
+            fee.ToDate(pCheqDate), IFNULL(pPreviousBalance, 0), IFNULL(pGrossPayable, 0), IFNULL(pConcession, 0), IFNULL(pDirectDiscount, 0),
+            IFNULL(pNetPayable, 0), IFNULL(pCurrentBalance, 0), IFNULL(pOtherFee, 0), pOtherFeeRemarks,
+            IF(pKind = 'Challan', 'Unpaid', IFNULL(NULLIF(pPaidStatus, ''), 'Paid')), pPaymentMode, pBankName, pChequeDDCardNo,
+            pManualReceiptNo, NULLIF(pConcessionId, 0), pRemarks, pFamilyReceiptNo, pCreatedBy, pIpAddress);
+    SET vReceiptId = LAST_INSERT_ID();
+    INSERT INTO fee.FeeReceiptDetail (ReceiptId, BranchId, StudentId, MonthId, FeeId, GrossPayable, Concession, DirectDiscount, NetPayable, Paid, Balance)
+    SELECT vReceiptId, pBranchId, l.StudentId, l.MonthId, l.FeeId, l.GrossPayable, l.Concession, l.DirectDiscount, l.NetPayable, l.Paid, l.Balance
+      FROM tmpLines l;
+    INSERT INTO fee.FeeReceiptPayment (ReceiptId, BranchId, StudentId, PaymentMode, BankName, ReffNo, Amount, MonthId, Chequedate)
+    SELECT vReceiptId, pBranchId, pStudentId, j.PaymentMode, j.BankName, j.ReffNo, IFNULL(j.Amount, 0), j.MonthId, fee.ToDate(j.Chequedate)
+      FROM JSON_TABLE(IFNULL(pModes, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId', PaymentMode VARCHAR(50) PATH '$.PaymentMode',
+           BankName VARCHAR(200) PATH '$.BankName', ReffNo VARCHAR(100) PATH '$.ReffNo', Amount INT PATH '$.Amount',
+           MonthId INT PATH '$.MonthId', Chequedate VARCHAR(50) PATH '$.Chequedate')) j
+     WHERE IFNULL(NULLIF(j.StudentId, 0), pStudentId) = pStudentId AND IFNULL(j.Amount, 0) <> 0;
+    SET Rcode = 1, Rmessage = CAST(vReceiptNo AS CHAR);
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS tmpLines;
+END //
+
+-- Action: save. A paid receipt of StudentId with the lines FeeSaveDetails; Rmessage = its
+-- number. ManualReceiptNo: the number written on a manual receipt book (FeeSaveDps).
+CREATE OR REPLACE PROCEDURE fee.FeeSave(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN CheqDate VARCHAR(50), IN PreviousBalance INT,
+  IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN ManualReceiptNo VARCHAR(50), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSE
+    CALL fee.SaveReceipt('Receipt', BranchId, StudentId, PaidDate, NULL, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, NULL, CreatedBy,
+         IpAddress, 0, NULL, ManualReceiptNo, NULL, 0, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save (as fee.FeeSave; the school that prints American-style invoices).
+CREATE OR REPLACE PROCEDURE fee.FeeSaveAmerican(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN CheqDate VARCHAR(50), IN PreviousBalance INT,
+  IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSE
+    CALL fee.SaveReceipt('Receipt', BranchId, StudentId, PaidDate, NULL, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, NULL, CreatedBy,
+         IpAddress, 0, NULL, NULL, NULL, 0, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save. A receipt that may carry no fee lines (a lump sum), with OtherFee/OtherFeeRemarks.
+CREATE OR REPLACE PROCEDURE fee.FeeSaveWithoutHead(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN CheqDate VARCHAR(50), IN PreviousBalance INT,
+  IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), IN OtherFee INT, IN OtherFeeRemarks VARCHAR(500), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSEIF IFNULL(Paid, 0) <= 0 AND JSON_LENGTH(IFNULL(FeeSaveDetails, '[]')) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Paid amount is required';
+  ELSE
+    CALL fee.SaveReceipt('Receipt', BranchId, StudentId, PaidDate, NULL, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, NULL, CreatedBy,
+         IpAddress, OtherFee, OtherFeeRemarks, NULL, NULL, 1, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save. An unpaid challan of StudentId issued on IssueDate, valid till PaidDate, with the
+-- lines FeeSaveDetails and the concession ConcessionId; Rmessage = its receipt number.
+CREATE OR REPLACE PROCEDURE fee.ChallanSave(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN IssueDate VARCHAR(50), IN CheqDate VARCHAR(50),
+  IN PreviousBalance INT, IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), IN ConcessionId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSE
+    CALL fee.SaveReceipt('Challan', BranchId, StudentId, PaidDate, IssueDate, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, NULL, CreatedBy,
+         IpAddress, 0, NULL, NULL, ConcessionId, 0, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save (as fee.ChallanSave; an American-style invoice).
+CREATE OR REPLACE PROCEDURE fee.ChallanSaveAmerican(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN IssueDate VARCHAR(50), IN CheqDate VARCHAR(50),
+  IN PreviousBalance INT, IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN CreatedBy INT,
+  IN IpAddress VARCHAR(50), IN ConcessionId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSE
+    CALL fee.SaveReceipt('Challan', BranchId, StudentId, PaidDate, IssueDate, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, NULL, CreatedBy,
+         IpAddress, 0, NULL, NULL, ConcessionId, 0, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save. A receipt paid in several modes (MultiFeePay: [{BranchId, StudentId, PaymentMode,
+-- BankName, ReffNo, Amount, MonthId, Chequedate}]); the modes must add up to Paid.
+CREATE OR REPLACE PROCEDURE fee.FeeSaveHoly(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN CheqDate VARCHAR(50), IN PreviousBalance INT,
+  IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN MultiFeePay JSON,
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vNo INT;
+  DECLARE vModes INT DEFAULT (SELECT IFNULL(SUM(j.Amount), 0) FROM JSON_TABLE(IFNULL(MultiFeePay, '[]'), '$[*]' COLUMNS (Amount INT PATH '$.Amount')) j);
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSEIF JSON_LENGTH(IFNULL(MultiFeePay, '[]')) > 0 AND vModes <> IFNULL(Paid, 0) THEN
+    SET Rcode = 0, Rmessage = 'The payment modes do not add up to the paid amount';
+  ELSE
+    CALL fee.SaveReceipt('Receipt', BranchId, StudentId, PaidDate, NULL, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount,
+         NetPayable, Paid, CurrentBalance, PaidStatus, Remarks, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, MultiFeePay, CreatedBy,
+         IpAddress, 0, NULL, NULL, NULL, 0, NULL, vNo, Rcode, Rmessage);
+  END IF;
+END //
+
+-- Action: save (as fee.FeeSaveHoly; the modes carry no cheque date).
+CREATE OR REPLACE PROCEDURE fee.FeeSaveHOlyWithoutdate(
+  IN Action VARCHAR(20), IN BranchId INT, IN StudentId INT, IN PaidDate VARCHAR(50), IN CheqDate VARCHAR(50), IN PreviousBalance INT,
+  IN GrossPayable INT, IN Concession INT, IN DirectDiscount INT, IN NetPayable INT, IN Paid INT, IN CurrentBalance INT,
+  IN PaidStatus VARCHAR(20), IN Remarks VARCHAR(1000), IN CancelRemarks VARCHAR(1000), IN CancelDate VARCHAR(50),
+  IN PaymentMode VARCHAR(50), IN BankName VARCHAR(200), IN ChequeDDCardNo VARCHAR(100), IN FeeSaveDetails JSON, IN MultiFeePay JSON,
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSaveHoly(Action, BranchId, StudentId, PaidDate, CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount, NetPayable,
+       Paid, CurrentBalance, PaidStatus, Remarks, CancelRemarks, CancelDate, PaymentMode, BankName, ChequeDDCardNo, FeeSaveDetails, MultiFeePay,
+       CreatedBy, IpAddress, Rmessage, Rcode);
+END //
+
+-- Action: save. One receipt for each student of StudentFeeList ([{BranchId, StudentId, PaidDate,
+-- CheqDate, PreviousBalance, GrossPayable, Concession, DirectDiscount, NetPayable, Paid,
+-- CurrentBalance, PaidStatus, Remarks, CancelRemarks, CancelDate, PaymentMode, BankName,
+-- ChequeDDCardNo, CreatedBy, IpAddress}], dates yyyy-MM-dd) with that student's lines of
+-- FeeSaveDetails; the receipts share FamilyReceiptNo (the first one's number), which Rmessage holds.
+-- All or none: a student that fails rolls the others back.
+CREATE OR REPLACE PROCEDURE fee.FeeSaveFamilyWise(
+  IN Action VARCHAR(20), IN StudentFeeList JSON, IN FeeSaveDetails JSON, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vFirst INT DEFAULT NULL;
+  DECLARE vNo INT;
+  DECLARE cBranchId, cStudentId, cPrev, cGross, cCon, cDisc, cNet, cPaid, cCur, cBy INT;
+  DECLARE cPaidDate, cCheqDate, cStatus, cMode, cBank, cCheque, cIp VARCHAR(200);
+  DECLARE cRemarks VARCHAR(1000);
+  DECLARE cur CURSOR FOR
+    SELECT j.BranchId, j.StudentId, j.PaidDate, j.CheqDate, j.PreviousBalance, j.GrossPayable, j.Concession, j.DirectDiscount, j.NetPayable,
+           j.Paid, j.CurrentBalance, j.PaidStatus, j.Remarks, j.PaymentMode, j.BankName, j.ChequeDDCardNo, j.CreatedBy, j.IpAddress
+      FROM JSON_TABLE(IFNULL(StudentFeeList, '[]'), '$[*]' COLUMNS (BranchId INT PATH '$.BranchId', StudentId INT PATH '$.StudentId',
+           PaidDate VARCHAR(50) PATH '$.PaidDate', CheqDate VARCHAR(50) PATH '$.CheqDate', PreviousBalance INT PATH '$.PreviousBalance',
+           GrossPayable INT PATH '$.GrossPayable', Concession INT PATH '$.Concession', DirectDiscount INT PATH '$.DirectDiscount',
+           NetPayable INT PATH '$.NetPayable', Paid INT PATH '$.Paid', CurrentBalance INT PATH '$.CurrentBalance',
+           PaidStatus VARCHAR(20) PATH '$.PaidStatus', Remarks VARCHAR(1000) PATH '$.Remarks', PaymentMode VARCHAR(50) PATH '$.PaymentMode',
+           BankName VARCHAR(200) PATH '$.BankName', ChequeDDCardNo VARCHAR(100) PATH '$.ChequeDDCardNo', CreatedBy INT PATH '$.CreatedBy',
+           IpAddress VARCHAR(50) PATH '$.IpAddress')) j;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  IF LOWER(IFNULL(Action, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSEIF JSON_LENGTH(IFNULL(StudentFeeList, '[]')) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No student given';
+  ELSE
+    START TRANSACTION;
+    SET Rcode = 1;
+    OPEN cur;
+    rd: LOOP
+      FETCH cur INTO cBranchId, cStudentId, cPaidDate, cCheqDate, cPrev, cGross, cCon, cDisc, cNet, cPaid, cCur, cStatus, cRemarks, cMode, cBank, cCheque, cBy, cIp;
+      IF vDone = 1 THEN LEAVE rd; END IF;
+      CALL fee.SaveReceipt('Receipt', cBranchId, cStudentId, cPaidDate, NULL, cCheqDate, cPrev, cGross, cCon, cDisc, cNet, cPaid, cCur,
+           cStatus, cRemarks, cMode, cBank, cCheque, FeeSaveDetails, NULL, cBy, cIp, 0, NULL, NULL, NULL, 0,
+           IFNULL(vFirst, fee.NextReceiptNo(cBranchId)), vNo, Rcode, Rmessage);
+      IF Rcode <> 1 THEN LEAVE rd; END IF;
+      SET vFirst = IFNULL(vFirst, vNo);
+    END LOOP;
+    CLOSE cur;
+    IF Rcode = 1 THEN
+      COMMIT;
+      SET Rmessage = CAST(vFirst AS CHAR);
+    ELSE
+      ROLLBACK;
+    END IF;
+  END IF;
+END //
+
+-- Other fee amounts put on students (SaveFee: [{Amount, StudentId, Feeid, Monthid, Status,
+-- Remarks, Row}]); a row with amount 0 removes the student's amount for that head and month.
+CREATE OR REPLACE PROCEDURE fee.SaveStudentOtherAmount(
+  IN BranchId INT, IN SaveFee JSON, IN CreatedBy INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpOther;
+  CREATE TEMPORARY TABLE tmpOther AS
+    SELECT j.StudentId, j.Feeid, j.Monthid, IFNULL(j.Amount, 0) AS Amount, j.Status, j.Remarks
+      FROM JSON_TABLE(IFNULL(SaveFee, '[]'), '$[*]' COLUMNS (Amount INT PATH '$.Amount', StudentId INT PATH '$.StudentId',
+           Feeid INT PATH '$.Feeid', Monthid INT PATH '$.Monthid', Status VARCHAR(50) PATH '$.Status', Remarks VARCHAR(500) PATH '$.Remarks')) j;
+  IF NOT EXISTS (SELECT 1 FROM tmpOther) THEN
+    SET Rcode = 0, Rmessage = 'No fee given';
+  ELSEIF EXISTS (SELECT 1 FROM tmpOther t WHERE NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = t.StudentId AND s.BranchId = BranchId)) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSE
+    DELETE o FROM fee.StudentOtherFee o JOIN tmpOther t ON t.StudentId = o.StudentId AND t.Feeid = o.FeeId AND t.Monthid = o.MonthId
+     WHERE o.BranchId = BranchId;
+    INSERT INTO fee.StudentOtherFee (BranchId, StudentId, MonthId, FeeId, Amount, Remarks, Status, CreatedBy)
+    SELECT BranchId, t.StudentId, t.Monthid, t.Feeid, t.Amount, t.Remarks, t.Status, CreatedBy FROM tmpOther t WHERE t.Amount <> 0;
+    SET Rcode = 1, Rmessage = 'Saved successfully';
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS tmpOther;
+END //
+
+-- ============================== Cancel, delete, modify ==============================
+-- Cancels paid receipt ReceiptNo of BranchId (its money no longer counts); remarks are required.
+CREATE OR REPLACE PROCEDURE fee.CancelReceipt(
+  IN BranchId INT, IN ReceiptNo INT, IN CancelRemarks VARCHAR(1000), IN CreatedBy INT, IN ipAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vStatus VARCHAR(20) DEFAULT (SELECT r.PaidStatus FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND r.ReceiptNo = ReceiptNo);
+  IF vStatus IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Receipt not found';
+  ELSEIF IFNULL(TRIM(CancelRemarks), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Cancel remarks are required';
+  ELSEIF vStatus IN ('Cancel', 'Deleted') THEN
+    SET Rcode = 0, Rmessage = 'Receipt is already cancelled';
+  ELSEIF vStatus = 'Unpaid' THEN
+    SET Rcode = 0, Rmessage = 'Receipt is not paid';
+  ELSE
+    UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Cancel', r.IsActive = 0, r.CancelRemarks = CancelRemarks, r.CancelDate = CURDATE(),
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.BranchId = BranchId AND r.ReceiptNo = ReceiptNo;
+    SET Rcode = 1, Rmessage = 'Receipt cancelled successfully';
+  END IF;
+END //
+
+-- Cancels unpaid challan ChallanNo (its display number, or its receipt number) of BranchId.
+CREATE OR REPLACE PROCEDURE fee.CancelChallan(
+  IN BranchId INT, IN ChallanNo VARCHAR(50), IN CancelRemarks VARCHAR(1000), IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT;
+  DECLARE vStatus VARCHAR(20);
+  SELECT r.ReceiptId, r.PaidStatus INTO vId, vStatus FROM fee.FeeReceipt r
+   WHERE r.BranchId = BranchId AND r.ReceiptType = 'Challan' AND (r.ChallanNo = ChallanNo OR CAST(r.ReceiptNo AS CHAR) = ChallanNo) LIMIT 1;
+  IF vId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Challan not found';
+  ELSEIF vStatus <> 'Unpaid' THEN
+    SET Rcode = 0, Rmessage = CONCAT('Challan is ', vStatus, ' and cannot be cancelled');
+  ELSE
+    UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Cancel', r.CancelRemarks = CancelRemarks, r.CancelDate = CURDATE(),
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.ReceiptId = vId;
+    SET Rcode = 1, Rmessage = 'Challan cancelled successfully';
+  END IF;
+END //
+
+-- Deletes receipt ReceiptNo of StudentId in BranchId: it stays listed as deleted (who and when).
+CREATE OR REPLACE PROCEDURE fee.DeletedStudentFeeByReceiptNo(
+  IN BranchId INT, IN ReceiptNo INT, IN StudentId INT, IN DeletedBy INT, IN DeletedIPAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Deleted', r.IsActive = 0, r.DeletedBy = DeletedBy, r.DeletedDate = NOW(),
+         r.DeletedIPAddress = DeletedIPAddress
+   WHERE r.BranchId = BranchId AND r.ReceiptNo = ReceiptNo AND r.StudentId = StudentId AND r.PaidStatus <> 'Deleted';
+  IF ROW_COUNT() > 0 THEN
+    SET Rcode = 1, Rmessage = 'Receipt deleted successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Receipt not found';
+  END IF;
+END //
+
+-- The rows of the cancelled / deleted receipt lists (pStatus 'Cancel' / 'Deleted') of a branch.
+CREATE OR REPLACE PROCEDURE fee.ReceiptList(IN pBranchId INT, IN pStatus VARCHAR(20))
+BEGIN
+  SELECT r.StudentId, s.StudentName, s.FatherName, c.ClassName, sec.SectionName, s.AdmissionNumber,
+         DATE_FORMAT(s.AdmissionDate, '%d-%m-%Y') AS AdmissionDate, s.AdmissionStatus, s.MobileNo1, s.AddressLine1,
+         r.ReceiptNo AS Receiptno, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, r.GrossPayable, r.Concession, r.DirectDiscount,
+         r.NetPayable, CAST(r.Amount AS SIGNED) AS Paid, r.CurrentBalance AS Balance, r.CancelRemarks,
+         DATE_FORMAT(r.CancelDate, '%d-%m-%Y') AS CancelDate, r.PaymentMode, r.BankName, r.ChequeDDCardNo, b.BranchName, r.BranchId,
+         IFNULL(u.UserName, '') AS StaffName, IFNULL(u.UserName, '') AS Staffname, DATE_FORMAT(r.DeletedDate, '%d-%m-%Y') AS DeletedDate
+    FROM fee.FeeReceipt r
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+    JOIN dbo.BranchMaster b ON b.BranchId = r.BranchId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN dbo.UserMaster u ON u.UserId = IF(pStatus = 'Deleted', r.DeletedBy, r.ModifiedBy)
+   WHERE r.BranchId = pBranchId AND r.PaidStatus = pStatus
+   ORDER BY r.ReceiptNo;
+END //
+
+-- The cancelled receipts of BranchId.
+CREATE OR REPLACE PROCEDURE dbo.GetFeeCancelReceipt(IN BranchId INT, IN SchoolId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL fee.ReceiptList(BranchId, 'Cancel');
+END //
+
+-- The deleted receipts of BranchId (who deleted them: Staffname, when: DeletedDate).
+CREATE OR REPLACE PROCEDURE dbo.GetFeeDeleteReceipt(IN BranchId INT, IN SchoolId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL fee.ReceiptList(BranchId, 'Deleted');
+END //
+
+-- One receipt or challan as the modify screens read it (ReceiptNo: its number or challan number).
+CREATE OR REPLACE PROCEDURE fee.ReceiptRow(IN pBranchId INT, IN pReceiptNo VARCHAR(50))
+BEGIN
+  SELECT r.ReceiptId AS Id, r.StudentId, s.StudentName, s.FatherName, c.ClassName, sec.SectionName, s.AdmissionNumber,
+         CAST(r.Amount AS SIGNED) AS Paid, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, DATE_FORMAT(r.ClearDate, '%d-%m-%Y') AS ClearDate,
+         r.PaymentMode, r.BankName, r.ChequeDDCardNo, r.Remarks, r.PaidStatus, DATE_FORMAT(r.ChallanDate, '%d-%m-%Y') AS ChallanDate,
+         r.LateFine, r.TransactionId, r.RecvFeeRemarks, r.ReceiptNo AS Receiptno, r.ChallanNo AS ChallanDisplayNo, r.NetPayable
+    FROM fee.FeeReceipt r
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+   WHERE r.BranchId = pBranchId AND (CAST(r.ReceiptNo AS CHAR) = pReceiptNo OR r.ChallanNo = pReceiptNo) AND r.PaidStatus <> 'Deleted';
+END //
+
+-- Action: get (the receipt ReceiptNo), any other (update): changes the paid date, payment mode,
+-- bank, cheque number, remarks and status of the receipt.
+CREATE OR REPLACE PROCEDURE fee.ModifyFeeSlip(
+  IN Action VARCHAR(20), IN BranchId INT, IN ReceiptNo VARCHAR(50), IN PaidDate VARCHAR(50), IN PaymentMode VARCHAR(50), IN CreatedBy INT,
+  IN IPAddress VARCHAR(50), IN Remarks VARCHAR(1000), IN PaidStatus VARCHAR(20), IN BankName VARCHAR(200), IN ChequeNo VARCHAR(100),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo AND r.PaidStatus <> 'Deleted') THEN
+    SET Rcode = 0, Rmessage = 'Receipt not found';
+  ELSEIF LOWER(Action) = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    UPDATE fee.FeeReceipt r
+       SET r.ReceiptDate = IFNULL(fee.ToDate(PaidDate), r.ReceiptDate), r.PaymentMode = IFNULL(PaymentMode, r.PaymentMode),
+           r.BankName = IFNULL(BankName, r.BankName), r.ChequeDDCardNo = IFNULL(ChequeNo, r.ChequeDDCardNo),
+           r.Remarks = IFNULL(Remarks, r.Remarks), r.PaidStatus = IFNULL(NULLIF(PaidStatus, ''), r.PaidStatus),
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo;
+    SET Rcode = 1, Rmessage = 'Receipt updated successfully';
+  END IF;
+  CALL fee.ReceiptRow(BranchId, IF(LOWER(Action) = 'get', ReceiptNo, NULL));
+END //
+
+-- Action: get (the challan ReceiptNo), unpaid (a received challan back to unpaid), modifylatefee
+-- (changes LateFine and RecvFeeRemarks of an unpaid challan), any other (paid: receives the
+-- challan on PaidDate, with mode, cheque, bank, clear date, transaction; a LateFine > 0 is added
+-- to the challan as a line of fee head FeeId in the month paid).
+CREATE OR REPLACE PROCEDURE fee.ModifyChallanFee(
+  IN Action VARCHAR(20), IN BranchId INT, IN ReceiptNo VARCHAR(50), IN PaymentMode VARCHAR(50), IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  IN PaidDate VARCHAR(50), IN ClearDate VARCHAR(50), IN ChequeNo VARCHAR(100), IN BankName VARCHAR(200), IN FeeId INT, IN LateFine INT,
+  IN RecvFeeRemarks VARCHAR(1000), IN TransactionId VARCHAR(100), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT;
+  DECLARE vStatus VARCHAR(20);
+  SELECT r.ReceiptId, r.PaidStatus INTO vId, vStatus FROM fee.FeeReceipt r
+   WHERE r.BranchId = BranchId AND r.ReceiptType = 'Challan' AND (CAST(r.ReceiptNo AS CHAR) = ReceiptNo OR r.ChallanNo = ReceiptNo) LIMIT 1;
+  IF vId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Challan not found';
+  ELSEIF Action = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSEIF Action = 'unpaid' THEN
+    IF vStatus <> 'Paid' THEN
+      SET Rcode = 0, Rmessage = 'Challan is not paid';
+    ELSE
+      DELETE d FROM fee.FeeReceiptDetail d JOIN fee.FeeReceipt r ON r.ReceiptId = d.ReceiptId
+       WHERE d.ReceiptId = vId AND r.LateFine > 0 AND d.FeeId = IFNULL(NULLIF(FeeId, 0), -1) AND d.Paid = r.LateFine;
+      UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Unpaid', r.IsActive = 0, r.Amount = r.Amount - r.LateFine, r.LateFine = 0,
+             r.ReceiptDate = r.ChallanDate, r.ClearDate = NULL, r.PaymentMode = NULL, r.ChequeDDCardNo = NULL, r.BankName = NULL,
+             r.TransactionId = NULL, r.RecvFeeRemarks = RecvFeeRemarks, r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+       WHERE r.ReceiptId = vId;
+      SET Rcode = 1, Rmessage = 'Challan marked unpaid';
+    END IF;
+  ELSEIF Action = 'modifylatefee' THEN
+    IF vStatus <> 'Unpaid' THEN
+      SET Rcode = 0, Rmessage = 'Late fee can be changed only on an unpaid challan';
+    ELSE
+      UPDATE fee.FeeReceipt r SET r.LateFine = IFNULL(LateFine, 0), r.RecvFeeRemarks = RecvFeeRemarks, r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+       WHERE r.ReceiptId = vId;
+      SET Rcode = 1, Rmessage = 'Late fee updated';
+    END IF;
+  ELSEIF vStatus <> 'Unpaid' THEN
+    SET Rcode = 0, Rmessage = CONCAT('Challan is ', vStatus);
+  ELSEIF fee.ToDate(PaidDate) IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Paid date is required';
+  ELSE
+    IF IFNULL(LateFine, 0) > 0 AND IFNULL(FeeId, 0) > 0 THEN
+      INSERT INTO fee.FeeReceiptDetail (ReceiptId, BranchId, StudentId, MonthId, FeeId, GrossPayable, NetPayable, Paid)
+      SELECT r.ReceiptId, r.BranchId, r.StudentId, MONTH(fee.ToDate(PaidDate)), FeeId, LateFine, LateFine, LateFine FROM fee.FeeReceipt r WHERE r.ReceiptId = vId;
+    END IF;
+    UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Paid', r.IsActive = 1, r.ReceiptDate = fee.ToDate(PaidDate), r.ClearDate = fee.ToDate(ClearDate),
+           r.PaymentMode = PaymentMode, r.ChequeDDCardNo = ChequeNo, r.BankName = BankName, r.TransactionId = TransactionId,
+           r.LateFine = IF(IFNULL(FeeId, 0) > 0, IFNULL(LateFine, 0), 0), r.Amount = r.Amount + IF(IFNULL(FeeId, 0) > 0, IFNULL(LateFine, 0), 0),
+           r.RecvFeeRemarks = RecvFeeRemarks, r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.ReceiptId = vId;
+    SET Rcode = 1, Rmessage = 'Challan received successfully';
+  END IF;
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+END //
+
+-- Clears cheque Id (a receipt paid by cheque, status 'Cheque') of receipt ReceiptNo: it becomes
+-- paid, cleared today.
+CREATE OR REPLACE PROCEDURE fee.ModifyChequeFee(
+  IN Id INT, IN BranchId INT, IN ReceiptNo VARCHAR(50), IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vStatus VARCHAR(20) DEFAULT (SELECT r.PaidStatus FROM fee.FeeReceipt r
+                                        WHERE r.ReceiptId = Id AND r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo);
+  IF vStatus IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Cheque not found';
+  ELSEIF vStatus <> 'Cheque' THEN
+    SET Rcode = 0, Rmessage = CONCAT('Cheque is already ', vStatus);
+  ELSE
+    UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Paid', r.IsActive = 1, r.ClearDate = CURDATE(), r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.ReceiptId = Id;
+    SET Rcode = 1, Rmessage = 'Cheque cleared successfully';
+  END IF;
+END //
+
+-- Action: get (the receipt ReceiptNo), ChequeBounce (its cheque bounced: the receipt no longer
+-- counts, FineAmount is kept as its late fine).
+CREATE OR REPLACE PROCEDURE fee.ChequeBouncesch(
+  IN Action VARCHAR(20), IN BranchId INT, IN FineAmount INT, IN ReceiptNo VARCHAR(50), IN chequeNo VARCHAR(100), IN BankName VARCHAR(200),
+  IN PaymentMode VARCHAR(50), IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vStatus VARCHAR(20) DEFAULT (SELECT r.PaidStatus FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo);
+  IF vStatus IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Receipt not found';
+  ELSEIF Action = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSEIF vStatus NOT IN ('Paid', 'Cheque') THEN
+    SET Rcode = 0, Rmessage = CONCAT('Receipt is ', vStatus);
+  ELSE
+    UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Bounce', r.IsActive = 0, r.LateFine = IFNULL(FineAmount, 0),
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo;
+    SET Rcode = 1, Rmessage = 'Cheque bounce saved';
+  END IF;
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+END //
+
+-- Action: get (the receipts of BranchId paid with cheque chequeNo), any other (update: sets the
+-- payment mode, cheque number and bank of receipt ReceiptNo).
+CREATE OR REPLACE PROCEDURE fee.DisplayChequeDetails(
+  IN Action VARCHAR(20), IN BranchId INT, IN ReceiptNo VARCHAR(50), IN chequeNo VARCHAR(100), IN BankName VARCHAR(200),
+  IN PaymentMode VARCHAR(50), IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF Action = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+    SELECT r.ReceiptId AS Id, r.ReceiptNo AS Receiptno, r.StudentId, s.StudentName, s.AdmissionNumber, r.ChequeDDCardNo, r.BankName,
+           r.PaymentMode, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, CAST(r.Amount AS SIGNED) AS Paid, r.PaidStatus
+      FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+     WHERE r.BranchId = BranchId AND r.ChequeDDCardNo = chequeNo AND r.PaidStatus <> 'Deleted'
+     ORDER BY r.ReceiptNo;
+  ELSE
+    UPDATE fee.FeeReceipt r SET r.PaymentMode = PaymentMode, r.ChequeDDCardNo = chequeNo, r.BankName = BankName,
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo AND r.PaidStatus <> 'Deleted';
+    IF ROW_COUNT() > 0 THEN
+      SET Rcode = 1, Rmessage = 'Cheque details updated';
+    ELSE
+      SET Rcode = 0, Rmessage = 'Receipt not found';
+    END IF;
+    SELECT r.ReceiptId AS Id FROM fee.FeeReceipt r WHERE 1 = 0;
+  END IF;
+END //
+
+-- Action: get ([0] the receipt ReceiptNo, [1] its payment modes), any other (update: the modes of
+-- UpdateMultiPAy [{StudentId, ReceiptNo, BankName, ReffNo, PaymentMode, PaymentId}] and the
+-- receipt's paid date and remarks).
+CREATE OR REPLACE PROCEDURE fee.ModifyFeeSlipMulti(
+  IN Action VARCHAR(20), IN BranchId INT, IN ReceiptNo VARCHAR(50), IN UpdateMultiPAy JSON, IN PaidDate VARCHAR(50), IN CreatedBy INT,
+  IN IPAddress VARCHAR(50), IN Remarks VARCHAR(1000), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT DEFAULT (SELECT r.ReceiptId FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo
+                            AND r.PaidStatus <> 'Deleted');
+  IF vId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Receipt not found';
+  ELSEIF Action = 'get' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    UPDATE fee.FeeReceiptPayment p
+      JOIN JSON_TABLE(IFNULL(UpdateMultiPAy, '[]'), '$[*]' COLUMNS (PaymentId INT PATH '$.PaymentId', BankName VARCHAR(200) PATH '$.BankName',
+           ReffNo VARCHAR(100) PATH '$.ReffNo', PaymentMode VARCHAR(50) PATH '$.PaymentMode')) j ON j.PaymentId = p.PaymentId
+       SET p.BankName = j.BankName, p.ReffNo = j.ReffNo, p.PaymentMode = j.PaymentMode
+     WHERE p.ReceiptId = vId;
+    UPDATE fee.FeeReceipt r SET r.ReceiptDate = IFNULL(fee.ToDate(PaidDate), r.ReceiptDate), r.Remarks = IFNULL(Remarks, r.Remarks),
+           r.ModifiedBy = CreatedBy, r.ModifiedOn = NOW()
+     WHERE r.ReceiptId = vId;
+    SET Rcode = 1, Rmessage = 'Receipt updated successfully';
+  END IF;
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+  SELECT p.PaymentId, p.StudentId, r.ReceiptNo, p.PaymentMode, p.BankName, p.ReffNo, p.Amount, p.MonthId,
+         DATE_FORMAT(p.Chequedate, '%d-%m-%Y') AS Chequedate
+    FROM fee.FeeReceiptPayment p JOIN fee.FeeReceipt r ON r.ReceiptId = p.ReceiptId
+   WHERE p.ReceiptId = vId AND Action = 'get' ORDER BY p.PaymentId;
 END //
