@@ -1106,3 +1106,598 @@ BEGIN
     FROM fee.FeeReceiptPayment p JOIN fee.FeeReceipt r ON r.ReceiptId = p.ReceiptId
    WHERE p.ReceiptId = vId AND Action = 'get' ORDER BY p.PaymentId;
 END //
+
+-- ============================== Fee slips ==============================
+-- Action: getfeeslip. [0] receipt Receiptno of BranchId (of StudentId when it is given), [1] its
+-- lines, [2] totals by fee head; Rcode 0 when there is no such receipt.
+CREATE OR REPLACE PROCEDURE fee.FeeSlip1(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpSlipKey;
+  CREATE TEMPORARY TABLE tmpSlipKey AS
+    SELECT r.ReceiptId FROM fee.FeeReceipt r
+     WHERE LOWER(IFNULL(Action, '')) = 'getfeeslip' AND r.BranchId = BranchId AND r.ReceiptNo = Receiptno
+       AND (IFNULL(StudentId, 0) = 0 OR r.StudentId = StudentId) AND r.PaidStatus <> 'Deleted';
+  SET Rcode = IF(EXISTS (SELECT 1 FROM tmpSlipKey), 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  CALL fee.SlipSets();
+END //
+
+-- Action: getfeeslip (as fee.FeeSlip1: a challan as an American-style invoice).
+CREATE OR REPLACE PROCEDURE fee.FeeSlip1AmericanChallan(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, StudentId, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (as fee.FeeSlip1: the receipt of an American-style invoice).
+CREATE OR REPLACE PROCEDURE fee.FeeSlip1AmericanReceipt(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, StudentId, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (as fee.FeeSlip1; [0] also has the receipt's totals, OtherFee and balances).
+CREATE OR REPLACE PROCEDURE fee.FeeSlipWithoutHead(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, StudentId, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (any value: the scholar slip names no action).
+CREATE OR REPLACE PROCEDURE fee.FeeSlipScholar1(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1('getfeeslip', BranchId, Receiptno, StudentId, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (receipt Receiptno of BranchId, whoever's it is).
+CREATE OR REPLACE PROCEDURE fee.FeeSlip1ReceiptWise(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, 0, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (as fee.FeeSlip1).
+CREATE OR REPLACE PROCEDURE fee.FeeSlipMulti(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, StudentId, Rmessage, Rcode);
+END //
+
+-- Action: getfeeslip (as fee.FeeSlip1, and [3] the receipt's payment modes).
+CREATE OR REPLACE PROCEDURE fee.FeeSlipMultiMode(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.FeeSlip1(Action, BranchId, Receiptno, StudentId, Rmessage, Rcode);
+  SELECT p.PaymentMode, p.BankName, p.ReffNo, p.Amount, DATE_FORMAT(IFNULL(p.Chequedate, r.ReceiptDate), '%d-%m-%Y') AS `Date`,
+         p.BranchId, r.ReceiptNo, p.StudentId
+    FROM tmpSlipKey k JOIN fee.FeeReceiptPayment p ON p.ReceiptId = k.ReceiptId JOIN fee.FeeReceipt r ON r.ReceiptId = p.ReceiptId
+   ORDER BY p.PaymentId;
+END //
+
+-- Action: getfeeslip. The receipts saved together for family Acid (FamilyReceiptNo = Receiptno).
+CREATE OR REPLACE PROCEDURE fee.FeeSlipFamilywise(
+  IN Action VARCHAR(20), IN BranchId INT, IN Receiptno INT, IN Acid INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpSlipKey;
+  CREATE TEMPORARY TABLE tmpSlipKey AS
+    SELECT r.ReceiptId FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+     WHERE LOWER(IFNULL(Action, '')) = 'getfeeslip' AND r.BranchId = BranchId AND IFNULL(r.FamilyReceiptNo, r.ReceiptNo) = Receiptno
+       AND (IFNULL(Acid, 0) = 0 OR s.ACID = Acid) AND r.PaidStatus <> 'Deleted';
+  SET Rcode = IF(EXISTS (SELECT 1 FROM tmpSlipKey), 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  CALL fee.SlipSets();
+END //
+
+-- Action: getfeeslip. The slips of the receipts in BulkChallan ([{BranchId, Receiptno, StudentId}]).
+CREATE OR REPLACE PROCEDURE fee.sp_BulkPrintChallan(IN Action VARCHAR(20), IN BulkChallan JSON, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpSlipKey;
+  CREATE TEMPORARY TABLE tmpSlipKey AS
+    SELECT DISTINCT r.ReceiptId FROM fee.FeeReceipt r
+      JOIN JSON_TABLE(IFNULL(BulkChallan, '[]'), '$[*]' COLUMNS (BranchId INT PATH '$.BranchId', Receiptno INT PATH '$.Receiptno',
+           StudentId INT PATH '$.StudentId')) j ON j.BranchId = r.BranchId AND j.Receiptno = r.ReceiptNo
+           AND (IFNULL(j.StudentId, 0) = 0 OR j.StudentId = r.StudentId)
+     WHERE LOWER(IFNULL(Action, '')) = 'getfeeslip' AND r.PaidStatus <> 'Deleted';
+  SET Rcode = IF(EXISTS (SELECT 1 FROM tmpSlipKey), 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  CALL fee.SlipSets();
+END //
+
+-- Action: getfeeslip. What family Acid owes up to month order FirstMonthOrder: [0] its students
+-- with the branch heading (no receipt yet: Receiptno 0), [1] the lines due with StudentId.
+CREATE OR REPLACE PROCEDURE fee.ViewFeeSlipTotal(
+  IN Action VARCHAR(20), IN BranchId INT, IN FirstMonthOrder INT, IN Acid INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.LoadStudents(BranchId, -1, IF(LOWER(IFNULL(Action, '')) = 'getfeeslip' AND IFNULL(Acid, 0) > 0, Acid, -1));
+  CALL fee.LoadDue(FirstMonthOrder, 0);
+  SET Rcode = IF(EXISTS (SELECT 1 FROM tmpProfile), 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  SELECT p.Acid, p.BranchId, b.BranchName, b.AddressLine1 AS BranchAddressLine1, b.AddressLine2 AS BranchAddressLine2,
+         b.MobileNo1 AS BranchMobile1, b.MobileNo2 AS BranchMobile2, b.AddressLine3 AS BranchAddressLine3, b.AddressLine4 AS BranchAddressLine4,
+         b.AffilatedBy AS AffilationIdBy, b.BranchRegistrationNo, p.ClassName AS ClassMasterName, p.SectionName, p.StudentName, p.FatherName,
+         p.MotherName, p.AdmissionNumber, p.EnrollmentNo, p.MobileNo1, p.AddressLine1, p.AddressLine2, 0 AS Receiptno, p.StudentId,
+         DATE_FORMAT(CURDATE(), '%d-%m-%Y') AS PaidDate, NULL AS ChallanDate, NULL AS ValidTillDate, NULL AS Remarks, NULL AS PaymentMode,
+         NULL AS BankName, NULL AS ChequeDDCardNo,
+         (SELECT GROUP_CONCAT(DISTINCT d.Months ORDER BY d.MonthOrder SEPARATOR ', ') FROM tmpFeeDue d WHERE d.StudentId = p.StudentId) AS Months,
+         b.BranchLogo, b.AffiliationNo, NULL AS ChallanDisplayNo, NULL AS TransactionId, 'Unpaid' AS PaidStatus, p.ConcessionName,
+         NULL AS ChequeDate, DATE_FORMAT(p.DOB, '%d-%m-%Y') AS DOB, p.RouteName, p.FeeGroup, p.HostelNo, DATE_FORMAT(NOW(), '%H:%i') AS `Time`,
+         (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = p.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS `Session`,
+         p.RollNo, NULL AS StaffName
+    FROM tmpProfile p JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId ORDER BY p.StudentName;
+  SELECT d.* FROM tmpFeeDue d ORDER BY d.StudentId, d.MonthOrder, d.FeeId;
+END //
+
+-- The challans of quarter QuarterId for the active students of class ClassId (SectionId,
+-- FeeGroupId 0 = all; pList: comma-separated student ids, NULL = all), as bills: [0] the challans,
+-- [1] their lines with srno, [2] totals by head with the amount in words.
+CREATE OR REPLACE PROCEDURE fee.QuarterBills(
+  IN pBranchId INT, IN pClassId INT, IN pFeeGroupId INT, IN pSectionId INT, IN pQuarterId INT, IN pList VARCHAR(4000),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpSlipKey;
+  CREATE TEMPORARY TABLE tmpSlipKey AS
+    SELECT r.ReceiptId FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+     WHERE r.BranchId = pBranchId AND r.ReceiptType = 'Challan' AND r.QuarterId = pQuarterId AND r.PaidStatus NOT IN ('Cancel', 'Deleted')
+       AND s.ClassId = pClassId AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+       AND (IFNULL(pFeeGroupId, 0) = 0 OR s.FeeGroupId = pFeeGroupId)
+       AND (pList IS NULL OR FIND_IN_SET(s.StudentMasterId, REPLACE(pList, ' ', '')) > 0);
+  SET Rcode = IF(EXISTS (SELECT 1 FROM tmpSlipKey), 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  CALL fee.SlipSets();
+END //
+
+-- The bills (challans) of quarter QuarterId for a class, made by fee.VerifiedModelChallan.
+CREATE OR REPLACE PROCEDURE fee.`generatebill2-testing`(
+  IN BranchId INT, IN ClassId INT, IN FeeGroupId INT, IN SectionId INT, IN QuarterId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.QuarterBills(BranchId, ClassId, FeeGroupId, SectionId, QuarterId, NULL, Rmessage, Rcode);
+END //
+
+-- Action: any (the caller sends its own). The same for the students of StudentIdList ('1,2,3').
+CREATE OR REPLACE PROCEDURE fee.generatebill2ParticularStudent(
+  IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT, IN FeeGroupId INT, IN SectionId INT, IN QuarterId INT, IN StudentIdList VARCHAR(4000),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.QuarterBills(BranchId, ClassId, FeeGroupId, SectionId, QuarterId, IFNULL(StudentIdList, ''), Rmessage, Rcode);
+END //
+
+-- Makes the challans of quarter QuarterId (fee months of order (QuarterId-1)*3+1 .. QuarterId*3)
+-- for the students of lstStudentId ([{IndexNo, StudentId}]) in class ClassId: one challan a
+-- student with the lines still due in those months; a student who already has a live challan for
+-- the quarter, or owes nothing, is skipped. pPrefix starts the challan numbers.
+CREATE OR REPLACE PROCEDURE fee.MakeQuarterChallans(
+  IN pAction VARCHAR(20), IN pBranchId INT, IN pClassId INT, IN pList JSON, IN pQuarterId INT, IN pCreatedBy INT, IN pIPAddress VARCHAR(50),
+  IN pPrefix VARCHAR(10), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vDone INT DEFAULT 0;
+  DECLARE vStudentId, vNo, vCount INT DEFAULT 0;
+  DECLARE cur CURSOR FOR
+    SELECT DISTINCT s.StudentMasterId FROM JSON_TABLE(IFNULL(pList, '[]'), '$[*]' COLUMNS (StudentId INT PATH '$.StudentId')) j
+      JOIN dbo.StudentMaster s ON s.StudentMasterId = j.StudentId
+     WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+       AND NOT EXISTS (SELECT 1 FROM fee.FeeReceipt r WHERE r.StudentId = s.StudentMasterId AND r.ReceiptType = 'Challan'
+                        AND r.QuarterId = pQuarterId AND r.PaidStatus NOT IN ('Cancel', 'Deleted'));
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET vDone = 1;
+  IF LOWER(IFNULL(pAction, '')) <> 'save' THEN
+    SET Rcode = 0, Rmessage = 'Invalid action';
+  ELSEIF IFNULL(pQuarterId, 0) NOT BETWEEN 1 AND 4 THEN
+    SET Rcode = 0, Rmessage = 'Invalid quarter';
+  ELSE
+    OPEN cur;
+    rd: LOOP
+      FETCH cur INTO vStudentId;
+      IF vDone = 1 THEN LEAVE rd; END IF;
+      CALL fee.LoadStudents(pBranchId, vStudentId, 0);
+      CALL fee.LoadDue(0, 0);
+      DELETE FROM tmpFeeDue WHERE MonthOrder NOT BETWEEN (pQuarterId - 1) * 3 + 1 AND pQuarterId * 3;
+      IF EXISTS (SELECT 1 FROM tmpFeeDue) THEN
+        SET vNo = fee.NextReceiptNo(pBranchId);
+        INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate, IsActive, ReceiptNo, ReceiptType, ChallanNo, ChallanDate,
+               QuarterId, GrossPayable, Concession, NetPayable, PaidStatus, CreatedBy, IpAddress)
+        SELECT pBranchId, vStudentId, SUM(d.NetPayable), CURDATE(), 0, vNo, 'Challan', CONCAT(pPrefix, pBranchId, '-', vNo), CURDATE(),
+               pQuarterId, SUM(d.GrossPayable), SUM(d.Concession), SUM(d.NetPayable), 'Unpaid', pCreatedBy, pIPAddress
+          FROM tmpFeeDue d;
+        INSERT INTO fee.FeeReceiptDetail (ReceiptId, BranchId, StudentId, MonthId, FeeId, GrossPayable, Concession, NetPayable, Paid)
+        SELECT LAST_INSERT_ID(), pBranchId, d.StudentId, d.MonthValue, d.FeeId, d.GrossPayable, d.Concession, d.NetPayable, d.NetPayable
+          FROM tmpFeeDue d;
+        SET vCount = vCount + 1;
+      END IF;
+    END LOOP;
+    CLOSE cur;
+    SET Rcode = IF(vCount > 0, 1, 0), Rmessage = IF(vCount > 0, CONCAT(vCount, ' challan(s) generated'), 'No challan generated');
+  END IF;
+END //
+
+-- Action: save (challans of the quarter, numbered CH<branch>-<n>).
+CREATE OR REPLACE PROCEDURE fee.VerifiedModelChallan(
+  IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT, IN lstStudentId JSON, IN QuarterId INT, IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.MakeQuarterChallans(Action, BranchId, ClassId, lstStudentId, QuarterId, CreatedBy, IPAddress, 'CH', Rmessage, Rcode);
+END //
+
+-- Action: save (as fee.VerifiedModelChallan; invoices numbered INV<branch>-<n>).
+CREATE OR REPLACE PROCEDURE fee.VerifiedAmericanChallan(
+  IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT, IN lstStudentId JSON, IN QuarterId INT, IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.MakeQuarterChallans(Action, BranchId, ClassId, lstStudentId, QuarterId, CreatedBy, IPAddress, 'INV', Rmessage, Rcode);
+END //
+
+-- ============================== Lists ==============================
+-- The challans of the student with admission number AdmissionNo in BranchId.
+CREATE OR REPLACE PROCEDURE fee.AdmNoWiseChallanDetail(IN BranchId INT, IN AdmissionNo VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT r.BranchId, r.ChallanNo AS ChallanDisplayNo, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, CAST(r.Amount AS SIGNED) AS Paid,
+         r.PaidStatus, IFNULL(CONCAT('Q', r.QuarterId), '') AS Quarter, r.ReceiptNo AS Receiptno, r.StudentId
+    FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+   WHERE r.BranchId = BranchId AND s.AdmissionNumber = AdmissionNo AND r.ReceiptType = 'Challan' AND r.PaidStatus <> 'Deleted'
+   ORDER BY r.ReceiptNo;
+END //
+
+-- The cheque payments of the student with admission number AdmissionNo in BranchId (Id: for
+-- fee.ModifyChequeFee).
+CREATE OR REPLACE PROCEDURE fee.AdmNoWiseChequeDetail(IN BranchId INT, IN AdmissionNo VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT r.ReceiptId AS Id, r.BranchId, r.StudentId, r.ReceiptNo AS Receiptno, r.ChequeDDCardNo, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate,
+         CAST(r.Amount AS SIGNED) AS Paid, r.PaidStatus, IFNULL(CONCAT('Q', r.QuarterId), '') AS Quarter
+    FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+   WHERE r.BranchId = BranchId AND s.AdmissionNumber = AdmissionNo AND r.PaymentMode = 'Cheque' AND r.PaidStatus <> 'Deleted'
+   ORDER BY r.ReceiptNo;
+END //
+
+-- Action: get. The challans of class ClassId / SectionId (0 = all) in BranchId that hold month
+-- MonthId (0 = any).
+CREATE OR REPLACE PROCEDURE fee.GetAllChallanModel(
+  IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT, IN SectionId INT, IN MonthId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = IF(LOWER(IFNULL(Action, '')) = 'get', 1, 0), Rmessage = IF(Rcode = 1, 'Success', 'Invalid action');
+  SELECT r.BranchId, r.StudentId, r.ReceiptNo AS Receiptno, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, s.StudentName, r.PaidStatus,
+         r.NetPayable, CAST(r.Amount AS SIGNED) AS Paid, r.ChallanNo AS ChallanDisplayNo, s.FatherName, s.AdmissionNumber, c.ClassName, sec.SectionName
+    FROM fee.FeeReceipt r
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+   WHERE Rcode = 1 AND r.BranchId = BranchId AND r.ReceiptType = 'Challan' AND r.PaidStatus NOT IN ('Deleted')
+     AND s.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId)
+     AND (IFNULL(MonthId, 0) = 0 OR EXISTS (SELECT 1 FROM fee.FeeReceiptDetail d WHERE d.ReceiptId = r.ReceiptId AND d.MonthId = MonthId))
+   ORDER BY s.StudentName, r.ReceiptNo;
+END //
+
+-- Action: get (as fee.GetAllChallanModel: the invoices).
+CREATE OR REPLACE PROCEDURE fee.GetAllInvoiceAmerican(
+  IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT, IN SectionId INT, IN MonthId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL fee.GetAllChallanModel(Action, BranchId, ClassId, SectionId, MonthId, Rmessage, Rcode);
+END //
+
+-- The lines of receipt Receiptno of BranchId with their fee head and month.
+CREATE OR REPLACE PROCEDURE fee.GetReceiptDetails(IN BranchId INT, IN Receiptno INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = IF(EXISTS (SELECT 1 FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND r.ReceiptNo = Receiptno), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Success', 'Receipt not found');
+  SELECT r.ReceiptNo AS Receiptno, r.StudentId, d.MonthId, IFNULL(m.Months, d.MonthId) AS Months, d.FeeId, f.FeeName, d.GrossPayable,
+         d.Concession, d.DirectDiscount, d.NetPayable, d.Paid, d.Balance, r.PaidStatus
+    FROM fee.FeeReceipt r JOIN fee.FeeReceiptDetail d ON d.ReceiptId = r.ReceiptId
+    JOIN fee.FeeMaster f ON f.FeeId = d.FeeId
+    LEFT JOIN fee.FeeMonthMaster m ON m.BranchId = r.BranchId AND m.MonthValue = d.MonthId
+   WHERE r.BranchId = BranchId AND r.ReceiptNo = Receiptno
+   ORDER BY IFNULL(m.MonthOrder, d.MonthId), d.FeeId;
+END //
+
+-- The months for which StudentId has paid (active receipts), with the amount paid in each.
+CREATE OR REPLACE PROCEDURE fee.GetPaidMonthStudentwise(IN BranchId INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT d.MonthId, IFNULL(m.Months, d.MonthId) AS Months, IFNULL(m.MonthOrder, d.MonthId) AS MonthOrder, SUM(d.Paid) AS Paid
+    FROM fee.FeeReceipt r JOIN fee.FeeReceiptDetail d ON d.ReceiptId = r.ReceiptId
+    LEFT JOIN fee.FeeMonthMaster m ON m.BranchId = r.BranchId AND m.MonthValue = d.MonthId
+   WHERE r.BranchId = BranchId AND r.StudentId = StudentId AND r.IsActive = 1
+   GROUP BY d.MonthId, m.Months, m.MonthOrder ORDER BY MonthOrder;
+END //
+
+-- The paid receipts of the students of family Acid.
+CREATE OR REPLACE PROCEDURE fee.PreviousStudentreceiptFamilyWise(IN BranchId INT, IN SchoolId INT, IN Acid INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT r.BranchId, r.StudentId, r.ReceiptNo AS Receiptno, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, r.GrossPayable, r.Concession,
+         r.DirectDiscount, r.NetPayable, CAST(r.Amount AS SIGNED) AS Paid, r.CurrentBalance AS Balalnce, IFNULL(g.FeeGroup, '') AS FeeGroup
+    FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+    LEFT JOIN fee.FeeGroup g ON g.FeeGroupId = s.FeeGroupId
+   WHERE (IFNULL(BranchId, 0) = 0 OR r.BranchId = BranchId) AND IFNULL(Acid, 0) > 0 AND s.ACID = Acid AND r.IsActive = 1
+   ORDER BY r.ReceiptDate, r.ReceiptNo;
+END //
+
+-- The student's house and the direct discount given on its paid receipts.
+CREATE OR REPLACE PROCEDURE fee.GetParticularStudentDetail(IN BranchId INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = IF(EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId), 1, 0);
+  SET Rmessage = IF(Rcode = 1, 'Success', 'No Record Found !');
+  SELECT s.StudentMasterId AS StudentId, s.HouseName,
+         IFNULL((SELECT SUM(r.DirectDiscount) FROM fee.FeeReceipt r WHERE r.StudentId = s.StudentMasterId AND r.IsActive = 1), 0) AS DirectDiscount
+    FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId;
+END //
+
+-- ============================== Pending-fee remarks ==============================
+-- Adds a remark on the pending fee of the student with admission number AdmissionNo in a branch
+-- of school Schoolid.
+CREATE OR REPLACE PROCEDURE dbo.SavePendingFeeRemarks(
+  IN Schoolid INT, IN AdmissionNo VARCHAR(50), IN Remarks VARCHAR(1000), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF IFNULL(TRIM(Remarks), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Remarks are required';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+                      WHERE s.AdmissionNumber = AdmissionNo AND b.SchoolId = Schoolid) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSE
+    INSERT INTO dbo.PendingFeeRemarks (Schoolid, AdmissionNo, Remarks) VALUES (Schoolid, AdmissionNo, Remarks);
+    SET Rcode = 1, Rmessage = 'Remarks saved successfully';
+  END IF;
+END //
+
+-- Action: Get (the remarks of school Schoolid), Delete (removes those of AdmissionNo, then lists).
+CREATE OR REPLACE PROCEDURE dbo.GetPendingFeeRemarks(
+  IN Action VARCHAR(20), IN AdmissionNo VARCHAR(50), IN Schoolid INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF Action = 'Delete' THEN
+    DELETE p FROM dbo.PendingFeeRemarks p WHERE p.Schoolid = Schoolid AND p.AdmissionNo = AdmissionNo;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Remarks deleted successfully', 'Remarks not found');
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  SELECT p.Schoolid, p.AdmissionNo,
+         (SELECT MAX(s.StudentName) FROM dbo.StudentMaster s JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+           WHERE s.AdmissionNumber = p.AdmissionNo AND b.SchoolId = p.Schoolid) AS StudentName, p.Remarks
+    FROM dbo.PendingFeeRemarks p WHERE p.Schoolid = Schoolid ORDER BY p.Id;
+END //
+
+-- ============================== Online payments ==============================
+-- The branch's receipts/challans with a gateway order that are still unpaid or cancelled, with the
+-- branch's gateway keys: orderId is the gateway's order id, orderid the same without 'order_'.
+CREATE OR REPLACE PROCEDURE fee.UnPaidOrCancelReceiptsByBranchId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT g.keyValue, g.secretkey, r.OrderId AS orderId, r.ReceiptNo AS receiptno, REPLACE(r.OrderId, 'order_', '') AS orderid,
+         r.BranchId, r.StudentId
+    FROM fee.FeeReceipt r JOIN fee.PaymentGatewaySetting g ON g.BranchId = r.BranchId AND g.IsActive = 1
+   WHERE r.BranchId = BranchId AND IFNULL(r.OrderId, '') <> '' AND r.PaidStatus IN ('Unpaid', 'Cancel')
+   ORDER BY r.ReceiptNo;
+END //
+
+-- Marks receipt Receiptno of StudentId in BranchId paid (the gateway reported its order paid).
+CREATE OR REPLACE PROCEDURE fee.UpdateUnpaidOrCancelReceiptFromPaymentGateway(
+  IN BranchId INT, IN StudentId INT, IN Receiptno INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Paid', r.IsActive = 1, r.ReceiptDate = CURDATE(), r.PaymentMode = IFNULL(r.PaymentMode, 'Online'),
+         r.TransactionId = IFNULL(r.TransactionId, r.OrderId), r.ModifiedOn = NOW()
+   WHERE r.BranchId = BranchId AND r.StudentId = StudentId AND r.ReceiptNo = Receiptno AND r.PaidStatus IN ('Unpaid', 'Cancel');
+  IF ROW_COUNT() > 0 THEN
+    SET Rcode = 1, Rmessage = CONCAT('Receipt ', Receiptno, ' marked paid');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Receipt not found or already paid';
+  END IF;
+END //
+
+-- Records an online payment's response; a successful one ('Success') receives the student's
+-- unpaid challan ChalanNo (or receipt RecieptNo) with the gateway's tracking id.
+CREATE OR REPLACE PROCEDURE dbo.AddOnlineTransaction(
+  IN Action VARCHAR(20), IN StudentId VARCHAR(50), IN Amount DECIMAL(12,2), IN RecieptNo VARCHAR(50), IN ChalanNo VARCHAR(50),
+  IN tracking_id VARCHAR(100), IN bank_ref_no VARCHAR(100), IN order_status VARCHAR(50), IN failure_message VARCHAR(500),
+  IN payment_mode VARCHAR(100), IN card_name VARCHAR(100), IN status_code VARCHAR(50), IN status_message VARCHAR(500), IN currency VARCHAR(20),
+  IN billing_name VARCHAR(200), IN billing_address VARCHAR(500), IN billing_city VARCHAR(100), IN billing_state VARCHAR(100),
+  IN billing_zip VARCHAR(20), IN billing_country VARCHAR(100), IN billing_tel VARCHAR(50), IN billing_email VARCHAR(200),
+  IN delivery_name VARCHAR(200), IN delivery_address VARCHAR(500), IN delivery_city VARCHAR(100), IN delivery_state VARCHAR(100),
+  IN delivery_zip VARCHAR(20), IN delivery_country VARCHAR(100), IN delivery_tel VARCHAR(50), IN merchant_param1 VARCHAR(200),
+  IN merchant_param2 VARCHAR(200), IN merchant_param3 VARCHAR(200), IN merchant_param4 VARCHAR(200), IN merchant_param5 VARCHAR(200),
+  IN vault VARCHAR(50), IN offer_type VARCHAR(100), IN offer_code VARCHAR(100), IN discount_value VARCHAR(50), IN mer_amount VARCHAR(50),
+  IN eci_value VARCHAR(50), IN retry VARCHAR(50), IN response_code VARCHAR(50), IN billing_notes VARCHAR(500), IN trans_date VARCHAR(50),
+  IN bin_country VARCHAR(100), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(StudentId, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSE
+    INSERT INTO dbo.OnlineTransaction (StudentId, Amount, RecieptNo, ChalanNo, tracking_id, bank_ref_no, order_status, failure_message,
+           payment_mode, card_name, status_code, status_message, currency, billing_name, billing_address, billing_city, billing_state,
+           billing_zip, billing_country, billing_tel, billing_email, delivery_name, delivery_address, delivery_city, delivery_state,
+           delivery_zip, delivery_country, delivery_tel, merchant_param1, merchant_param2, merchant_param3, merchant_param4, merchant_param5,
+           vault, offer_type, offer_code, discount_value, mer_amount, eci_value, retry, response_code, billing_notes, trans_date, bin_country, IpAddress)
+    VALUES (StudentId, Amount, RecieptNo, ChalanNo, tracking_id, bank_ref_no, order_status, failure_message,
+           payment_mode, card_name, status_code, status_message, currency, billing_name, billing_address, billing_city, billing_state,
+           billing_zip, billing_country, billing_tel, billing_email, delivery_name, delivery_address, delivery_city, delivery_state,
+           delivery_zip, delivery_country, delivery_tel, merchant_param1, merchant_param2, merchant_param3, merchant_param4, merchant_param5,
+           vault, offer_type, offer_code, discount_value, mer_amount, eci_value, retry, response_code, billing_notes, trans_date, bin_country, IpAddress);
+    IF order_status = 'Success' THEN
+      UPDATE fee.FeeReceipt r SET r.PaidStatus = 'Paid', r.IsActive = 1, r.ReceiptDate = CURDATE(), r.PaymentMode = 'Online',
+             r.TransactionId = tracking_id, r.BankName = IFNULL(card_name, payment_mode), r.ModifiedOn = NOW()
+       WHERE r.StudentId = StudentId AND r.PaidStatus = 'Unpaid'
+         AND ((IFNULL(ChalanNo, '') <> '' AND r.ChallanNo = ChalanNo) OR (IFNULL(RecieptNo, '') <> '' AND CAST(r.ReceiptNo AS CHAR) = RecieptNo));
+      SET Rcode = 1, Rmessage = IF(ROW_COUNT() > 0, 'Payment received', 'Transaction saved');
+    ELSE
+      SET Rcode = 1, Rmessage = 'Transaction saved';
+    END IF;
+  END IF;
+END //
+
+-- ============================== Other fees, refunds, staff challans, uploads ==============================
+-- The month number of a month sent as a number or a name.
+CREATE OR REPLACE FUNCTION fee.MonthNo(v VARCHAR(20)) RETURNS INT
+  DETERMINISTIC
+  RETURN IF(TRIM(v) REGEXP '^[0-9]+$', CAST(TRIM(v) AS UNSIGNED),
+            MONTH(STR_TO_DATE(CONCAT('1 ', LEFT(TRIM(v), 3), ' 2000'), '%d %b %Y'))) //
+
+-- Action: save (puts Amount of fee head OtherFeeId on StudentId for Month), update (changes
+-- row Id), get (the branch's other fees; those of StudentId when given), orderstatus (the other
+-- fees of StudentId with FeeStatus: 'Paid' once a paid receipt holds the head and month).
+CREATE OR REPLACE PROCEDURE examptc.StaffOtherFee(
+  IN Action VARCHAR(20), IN Id INT, IN BranchId INT, IN StudentId VARCHAR(50), IN Month VARCHAR(20), IN OtherFeeId VARCHAR(50),
+  IN Amount VARCHAR(50), IN Remarks VARCHAR(500), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT DEFAULT Id;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF LOWER(Action) IN ('save', 'update') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Student not found';
+    ELSEIF IFNULL(fee.MonthNo(Month), 0) NOT BETWEEN 1 AND 12 THEN
+      SET Rcode = 0, Rmessage = 'Invalid month';
+    ELSEIF NOT (IFNULL(Amount, '') REGEXP '^[0-9]+(\\.[0-9]+)?$') THEN
+      SET Rcode = 0, Rmessage = 'Invalid amount';
+    ELSEIF LOWER(Action) = 'save' THEN
+      INSERT INTO fee.StudentOtherFee (BranchId, StudentId, MonthId, FeeId, Amount, Remarks)
+      VALUES (BranchId, StudentId, fee.MonthNo(Month), OtherFeeId, Amount, Remarks);
+      SET vId = LAST_INSERT_ID(), Rmessage = 'Other fee saved successfully';
+    ELSE
+      UPDATE fee.StudentOtherFee o SET o.StudentId = StudentId, o.MonthId = fee.MonthNo(Month), o.FeeId = OtherFeeId, o.Amount = Amount,
+             o.Remarks = Remarks
+       WHERE o.Id = Id AND o.BranchId = BranchId;
+      SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Other fee updated successfully', 'Other fee not found');
+    END IF;
+  END IF;
+  SELECT o.Id, o.BranchId, o.StudentId, s.StudentName, MONTHNAME(MAKEDATE(2000, 1) + INTERVAL o.MonthId - 1 MONTH) AS Month,
+         o.FeeId AS OtherFeeId, f.FeeName, o.Amount, o.Remarks, IFNULL(o.CreatedBy, 0) AS CreatedBy,
+         DATE_FORMAT(o.CreatedOn, '%d-%m-%Y') AS CreatedOn,
+         IF(EXISTS (SELECT 1 FROM fee.FeeReceiptDetail d JOIN fee.FeeReceipt r ON r.ReceiptId = d.ReceiptId
+                     WHERE r.IsActive = 1 AND d.StudentId = o.StudentId AND d.FeeId = o.FeeId AND d.MonthId = o.MonthId), 'Paid',
+            IFNULL(o.Status, 'Unpaid')) AS FeeStatus
+    FROM fee.StudentOtherFee o
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = o.StudentId
+    LEFT JOIN fee.FeeMaster f ON f.FeeId = o.FeeId
+   WHERE o.BranchId = BranchId
+     AND CASE WHEN LOWER(Action) IN ('save', 'update') THEN o.Id = vId
+              WHEN LOWER(Action) = 'orderstatus' THEN o.StudentId = StudentId
+              ELSE IFNULL(StudentId, '') IN ('', '0') OR o.StudentId = StudentId END
+   ORDER BY o.Id;
+END //
+
+-- Action: save (a security refund of StudentId; DeactiveStudent 'Yes'/'1'/'true' also makes the
+-- student inactive), update (changes SecurityRefundId), statusupdate (sets its SecurityStatus),
+-- any other (get: BranchId's refunds made FromDate..ToDate). Each lists the refunds it touched.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetSecurityRefund(
+  IN Action VARCHAR(20), IN SecurityRefundId INT, IN BranchId INT, IN StudentId INT, IN Status VARCHAR(50), IN SecurityStatus VARCHAR(50),
+  IN Amount VARCHAR(50), IN Remarks VARCHAR(500), IN DeactiveStudent VARCHAR(10), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20),
+  IN InsertedUserID INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT SecurityRefundId;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF LOWER(Action) = 'save' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Student not found';
+    ELSEIF EXISTS (SELECT 1 FROM dbo.SecurityRefund x WHERE x.StudentId = StudentId) THEN
+      SET Rcode = 0, Rmessage = 'Security refund already saved for this student';
+    ELSE
+      INSERT INTO dbo.SecurityRefund (BranchId, StudentId, Status, SecurityStatus, Amount, Remarks, DeactiveStudent, InsertedUserID, IPAddress)
+      VALUES (BranchId, StudentId, Status, SecurityStatus, Amount, Remarks, DeactiveStudent, InsertedUserID, IPAddress);
+      SET vId = LAST_INSERT_ID(), Rmessage = 'Security refund saved successfully';
+      IF LOWER(IFNULL(DeactiveStudent, '')) IN ('yes', '1', 'true') THEN
+        UPDATE dbo.StudentMaster s SET s.IsActive = 0 WHERE s.StudentMasterId = StudentId;
+      END IF;
+    END IF;
+  ELSEIF LOWER(Action) = 'update' THEN
+    UPDATE dbo.SecurityRefund x SET x.Status = Status, x.Amount = Amount, x.Remarks = Remarks, x.UpdatedOn = NOW()
+     WHERE x.SecurityRefundId = SecurityRefundId AND x.StudentId = StudentId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Security refund updated successfully', 'Security refund not found');
+  ELSEIF LOWER(Action) = 'statusupdate' THEN
+    UPDATE dbo.SecurityRefund x SET x.SecurityStatus = SecurityStatus, x.UpdatedOn = NOW()
+     WHERE x.SecurityRefundId = SecurityRefundId AND x.StudentId = StudentId;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Status updated successfully', 'Security refund not found');
+  END IF;
+  SELECT x.SecurityRefundId, x.BranchId, b.BranchName, x.StudentId, s.AdmissionNumber, s.StudentName, s.FatherName, s.MotherName,
+         c.ClassName, sec.SectionName, s.RollNo, x.Status, x.Amount, x.Remarks, x.DeactiveStudent,
+         DATE_FORMAT(x.CreatedOn, '%d-%m-%Y') AS CreatedOn, x.SecurityStatus, s.HostelNo, s.HostelNo AS HostelNoOldSecurity
+    FROM dbo.SecurityRefund x
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = x.StudentId
+    JOIN dbo.BranchMaster b ON b.BranchId = x.BranchId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+   WHERE IF(LOWER(Action) IN ('save', 'update', 'statusupdate'), x.SecurityRefundId = vId,
+            x.BranchId = BranchId AND DATE(x.CreatedOn) BETWEEN IFNULL(fee.ToDate(FromDate), '1900-01-01') AND IFNULL(fee.ToDate(ToDate), '2999-12-31'))
+   ORDER BY x.SecurityRefundId;
+END //
+
+-- Action: get (challan ReceiptNo of BranchId; all the branch's challans when ReceiptNo is empty),
+-- paid (receives it on PaidDate with mode, cheque, bank, transaction, clear date), unpaid (back to
+-- unpaid), modifylatefee (changes the payment details of a received challan). On dbo.OtherChallan,
+-- ReceiptNo = its Id.
+CREATE OR REPLACE PROCEDURE fee.ReceiveStaffOtherChallan(
+  IN Action VARCHAR(20), IN BranchId INT, IN PaymentMode VARCHAR(50), IN ReceiptNo VARCHAR(50), IN PaidStatus VARCHAR(50), IN ChequeNo VARCHAR(50),
+  IN BankName VARCHAR(200), IN PaidDate VARCHAR(50), IN DisplayChallan VARCHAR(50), IN Remarks VARCHAR(500), IN CreatedBy INT,
+  IN IPAddress VARCHAR(50), IN TransactionId VARCHAR(100), IN ClearDate VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vStatus VARCHAR(50);
+  DECLARE vCancelled INT;
+  SELECT o.PaidStatus, o.IsCancelled INTO vStatus, vCancelled FROM dbo.OtherChallan o WHERE o.BranchId = BranchId AND CAST(o.Id AS CHAR) = ReceiptNo;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action <> 'get' AND vStatus IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Challan not found';
+  ELSEIF Action <> 'get' AND vCancelled = 1 THEN
+    SET Rcode = 0, Rmessage = 'Challan is cancelled';
+  ELSEIF Action = 'paid' THEN
+    IF vStatus = 'Paid' THEN
+      SET Rcode = 0, Rmessage = 'Challan is already paid';
+    ELSE
+      UPDATE dbo.OtherChallan o SET o.PaidStatus = 'Paid', o.PaidDate = fee.ToDate(PaidDate), o.PaymentMode = PaymentMode, o.ChequeDDNo = ChequeNo,
+             o.Bank = BankName, o.TransactionId = TransactionId, o.ClearDate = fee.ToDate(ClearDate), o.ModifiedBy = CreatedBy
+       WHERE o.BranchId = BranchId AND CAST(o.Id AS CHAR) = ReceiptNo;
+      SET Rmessage = 'Challan received successfully';
+    END IF;
+  ELSEIF Action = 'unpaid' THEN
+    UPDATE dbo.OtherChallan o SET o.PaidStatus = 'Unpaid', o.PaidDate = NULL, o.PaymentMode = NULL, o.ChequeDDNo = NULL, o.Bank = NULL,
+           o.TransactionId = NULL, o.ClearDate = NULL, o.ModifiedBy = CreatedBy
+     WHERE o.BranchId = BranchId AND CAST(o.Id AS CHAR) = ReceiptNo;
+    SET Rmessage = 'Challan marked unpaid';
+  ELSEIF Action = 'modifylatefee' THEN
+    IF vStatus <> 'Paid' THEN
+      SET Rcode = 0, Rmessage = 'Challan is not paid';
+    ELSE
+      UPDATE dbo.OtherChallan o SET o.PaidDate = IFNULL(fee.ToDate(PaidDate), o.PaidDate), o.PaymentMode = PaymentMode, o.ChequeDDNo = ChequeNo,
+             o.Bank = BankName, o.TransactionId = TransactionId, o.ClearDate = fee.ToDate(ClearDate), o.ModifiedBy = CreatedBy
+       WHERE o.BranchId = BranchId AND CAST(o.Id AS CHAR) = ReceiptNo;
+      SET Rmessage = 'Challan updated successfully';
+    END IF;
+  END IF;
+  SELECT o.Id, o.Id AS ReceiptNo, CONCAT(IFNULL(b.DisplayChallan, ''), o.Id) AS DisplayChallan, o.Name, o.Category, o.Narration,
+         DATE_FORMAT(o.ChallanDate, '%d-%m-%Y') AS ChallanDate, DATE_FORMAT(o.PaidDate, '%d-%m-%Y') AS PaidDate, o.BranchId, o.Contact, o.Amount,
+         o.Address, o.Bank, o.PaymentMode, o.ChequeDDNo, o.TransactionId, o.ValidUpto, o.PaidStatus,
+         DATE_FORMAT(o.ClearDate, '%d-%m-%Y') AS ClearDate, o.Remarks
+    FROM dbo.OtherChallan o JOIN dbo.BranchMaster b ON b.BranchId = o.BranchId
+   WHERE Action = 'get' AND o.BranchId = BranchId AND o.IsCancelled = 0 AND (IFNULL(ReceiptNo, '') = '' OR CAST(o.Id AS CHAR) = ReceiptNo)
+   ORDER BY o.Id;
+END //
+
+-- A fee payment read from the bank's statement: recorded, and a paid receipt of TotalPayment for
+-- StudentId (paid by bank on PaymentDate, CourseTerm in the remarks).
+CREATE OR REPLACE PROCEDURE dbo.UploadBankFeeExcel(
+  IN StudentId BIGINT, IN PaymentDate VARCHAR(50), IN CourseTerm VARCHAR(100), IN BankName VARCHAR(200), IN LateFeePaid VARCHAR(50),
+  IN TotalPayment VARCHAR(50), IN SCHOOLFEE VARCHAR(50), IN SCHOOLFEEPREVIOUSBALANCE VARCHAR(50), IN SCHOOLFEETUITIONFEE VARCHAR(50),
+  IN Remarks VARCHAR(500), OUT rcode INT, OUT rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranchId INT DEFAULT (SELECT s.BranchId FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId);
+  DECLARE vNo INT;
+  IF vBranchId IS NULL THEN
+    SET rcode = 0, rmessage = 'Student not found';
+  ELSEIF NOT (IFNULL(TotalPayment, '') REGEXP '^[0-9]+(\\.[0-9]+)?$') THEN
+    SET rcode = 0, rmessage = 'Invalid total payment';
+  ELSE
+    INSERT INTO dbo.BankFeeUpload (StudentId, PaymentDate, CourseTerm, BankName, LateFeePaid, TotalPayment, SCHOOLFEE, SCHOOLFEEPREVIOUSBALANCE,
+           SCHOOLFEETUITIONFEE, Remarks)
+    VALUES (StudentId, PaymentDate, CourseTerm, BankName, LateFeePaid, TotalPayment, SCHOOLFEE, SCHOOLFEEPREVIOUSBALANCE, SCHOOLFEETUITIONFEE, Remarks);
+    SET vNo = fee.NextReceiptNo(vBranchId);
+    INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate, IsActive, ReceiptNo, ReceiptType, NetPayable, PreviousBalance,
+           LateFine, PaidStatus, PaymentMode, BankName, Remarks)
+    VALUES (vBranchId, StudentId, TotalPayment, IFNULL(fee.ToDate(PaymentDate), CURDATE()), 1, vNo, 'Receipt', ROUND(TotalPayment),
+            ROUND(IFNULL(NULLIF(SCHOOLFEEPREVIOUSBALANCE, ''), 0)), ROUND(IFNULL(NULLIF(LateFeePaid, ''), 0)), 'Paid', 'Bank', BankName,
+            CONCAT_WS(' ', CourseTerm, Remarks));
+    SET rcode = 1, rmessage = CONCAT('Receipt ', vNo, ' saved');
+  END IF;
+END //
+
+-- Makes StudentId of BranchId inactive (the student took a school leaving certificate).
+CREATE OR REPLACE PROCEDURE dbo.DeactiveStudentFromSLC(IN BranchId INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  UPDATE dbo.StudentMaster s SET s.IsActive = 0 WHERE s.StudentMasterId = StudentId AND s.BranchId = BranchId AND s.IsActive = 1;
+  IF ROW_COUNT() > 0 THEN
+    SET Rcode = 1, Rmessage = 'Student deactivated successfully';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Active student not found';
+  END IF;
+END //
+
+DELIMITER ;
