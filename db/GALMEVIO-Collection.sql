@@ -553,7 +553,8 @@ END //
 CREATE OR REPLACE FUNCTION fee.ToDate(v VARCHAR(50)) RETURNS DATE
   DETERMINISTIC
   RETURN IF(IFNULL(TRIM(v), '') = '', NULL,
-            IFNULL(STR_TO_DATE(LEFT(TRIM(v), 10), '%d-%m-%Y'), STR_TO_DATE(LEFT(TRIM(v), 10), '%Y-%m-%d'))) //
+            IF(TRIM(v) REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}', STR_TO_DATE(LEFT(TRIM(v), 10), '%d-%m-%Y'),
+               STR_TO_DATE(LEFT(TRIM(v), 10), '%Y-%m-%d'))) //
 
 -- Saves one receipt (pKind 'Receipt') or challan (pKind 'Challan') of a student with its fee lines
 -- (pDetails: [{BranchId, StudentId, MonthId, FeeId, GrossPayable, Concession, DirectDiscount,
@@ -1007,7 +1008,7 @@ BEGIN
      WHERE r.ReceiptId = vId;
     SET Rcode = 1, Rmessage = 'Challan received successfully';
   END IF;
-  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get' AND Rcode = 1, ReceiptNo, NULL));
 END //
 
 -- Clears cheque Id (a receipt paid by cheque, status 'Cheque') of receipt ReceiptNo: it becomes
@@ -1047,7 +1048,7 @@ BEGIN
      WHERE r.BranchId = BranchId AND CAST(r.ReceiptNo AS CHAR) = ReceiptNo;
     SET Rcode = 1, Rmessage = 'Cheque bounce saved';
   END IF;
-  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get' AND Rcode = 1, ReceiptNo, NULL));
 END //
 
 -- Action: get (the receipts of BranchId paid with cheque chequeNo), any other (update: sets the
@@ -1100,7 +1101,7 @@ BEGIN
      WHERE r.ReceiptId = vId;
     SET Rcode = 1, Rmessage = 'Receipt updated successfully';
   END IF;
-  CALL fee.ReceiptRow(BranchId, IF(Action = 'get', ReceiptNo, NULL));
+  CALL fee.ReceiptRow(BranchId, IF(Action = 'get' AND Rcode = 1, ReceiptNo, NULL));
   SELECT p.PaymentId, p.StudentId, r.ReceiptNo, p.PaymentMode, p.BankName, p.ReffNo, p.Amount, p.MonthId,
          DATE_FORMAT(p.Chequedate, '%d-%m-%Y') AS Chequedate
     FROM fee.FeeReceiptPayment p JOIN fee.FeeReceipt r ON r.ReceiptId = p.ReceiptId
@@ -1452,12 +1453,12 @@ END //
 
 -- ============================== Online payments ==============================
 -- The branch's receipts/challans with a gateway order that are still unpaid or cancelled, with the
--- branch's gateway keys: orderId is the gateway's order id, orderid the same without 'order_'.
+-- branch's gateway keys; orderId is the gateway's order id ('order_...'; the caller reads it as
+-- orderId and as orderid, one column of its DataTable).
 CREATE OR REPLACE PROCEDURE fee.UnPaidOrCancelReceiptsByBranchId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT g.keyValue, g.secretkey, r.OrderId AS orderId, r.ReceiptNo AS receiptno, REPLACE(r.OrderId, 'order_', '') AS orderid,
-         r.BranchId, r.StudentId
+  SELECT g.keyValue, g.secretkey, r.OrderId AS orderId, r.ReceiptNo AS receiptno, r.BranchId, r.StudentId
     FROM fee.FeeReceipt r JOIN fee.PaymentGatewaySetting g ON g.BranchId = r.BranchId AND g.IsActive = 1
    WHERE r.BranchId = BranchId AND IFNULL(r.OrderId, '') <> '' AND r.PaidStatus IN ('Unpaid', 'Cancel')
    ORDER BY r.ReceiptNo;

@@ -346,10 +346,11 @@ namespace BusinessLayer.GALMEVIO.API
                         // Trim "order_" from order.id
                         string trimmedOrderId = order.id.Replace("order_", "");
 
-                        // Find the corresponding DataRow for the current order
+                        // Find the corresponding DataRow for the current order ("orderid" is the same
+                        // column as "orderId", the full gateway id, so it is trimmed alike)
                         DataRow matchingRow = DS.Tables[0].AsEnumerable().FirstOrDefault(dr =>
                             Convert.ToString(dr["receiptno"]) == order.receipt &&
-                            Convert.ToString(dr["orderid"]) == trimmedOrderId);
+                            Convert.ToString(dr["orderid"]).Replace("order_", "") == trimmedOrderId);
 
                         // A paid order with no matching row is skipped silently, and the string
                         // returned by the update is discarded, so a failed update is not visible
