@@ -1,7 +1,22 @@
--- Tables that several modules share: branch, session, class, section, subject, student, staff, user.
+-- Tables that several modules share: branch, session, class, section, subject, student, staff, user,
+-- and any other table that more than one db/ file uses.
 CREATE TABLE IF NOT EXISTS dbo.BranchMaster (
   BranchId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchName VARCHAR(200) NOT NULL
+  BranchName VARCHAR(200) NOT NULL,
+  SchoolId INT NULL,
+  BranchCode VARCHAR(50) NULL,
+  DisplayBranchName VARCHAR(200) NULL,
+  BranchLogo VARCHAR(500) NULL,
+  AddressLine1 VARCHAR(500) NULL,
+  AddressLine2 VARCHAR(500) NULL,
+  AddressLine3 VARCHAR(500) NULL,
+  AddressLine4 VARCHAR(500) NULL,
+  MobileNo1 VARCHAR(20) NULL,
+  MobileNo2 VARCHAR(20) NULL,
+  EmailId VARCHAR(200) NULL,
+  WebsiteUrl VARCHAR(300) NULL,
+  AffiliationNo VARCHAR(100) NULL,
+  SchoolCode VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.ClassMaster (
@@ -22,14 +37,168 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMaster (
   ClassId INT NOT NULL,
   SectionId INT NOT NULL,
   StudentName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  SchoolId INT NOT NULL DEFAULT 0,
+  EnrollmentNo VARCHAR(50) NULL,
+  AdmissionNumber VARCHAR(50) NULL,
+  SRNNo VARCHAR(50) NULL,
+  ACID INT NULL,
+  RollNo VARCHAR(20) NULL,
+  CBSERollNo VARCHAR(50) NULL,
+  CBSERollNoX VARCHAR(50) NULL,
+  CBSERollNoXII VARCHAR(50) NULL,
+  RegistrationNoix VARCHAR(50) NULL,
+  RegistrationNox VARCHAR(50) NULL,
+  PermanentEducationNum BIGINT NULL,
+  ApaarId VARCHAR(50) NULL,
+  GenderId INT NOT NULL DEFAULT 0,
+  DOB DATE NULL,
+  AadharNumber VARCHAR(20) NULL,
+  CategoryId INT NOT NULL DEFAULT 0,
+  SubCategory VARCHAR(100) NULL,
+  StudentType VARCHAR(50) NULL,
+  RegistrationType VARCHAR(50) NULL,
+  InsertedType VARCHAR(50) NULL,
+  Relegion VARCHAR(50) NULL,
+  HouseName VARCHAR(100) NULL,
+  FatherName TEXT NULL,
+  MotherName TEXT NULL,
+  Guardian1Name TEXT NULL,
+  FatherEmail TEXT NULL,
+  MotherEmail TEXT NULL,
+  EmailId TEXT NULL,
+  FatherJobName TEXT NULL,
+  FatherMaxQualificationName TEXT NULL,
+  MotherJobName TEXT NULL,
+  MotherMaxQualificationName TEXT NULL,
+  FatherAadharNo VARCHAR(20) NULL,
+  MotherAadharNo VARCHAR(20) NULL,
+  FamilyIdNo VARCHAR(50) NULL,
+  AnnualIncome VARCHAR(50) NULL,
+  ParentsAccountNumber VARCHAR(50) NULL,
+  MobileNo1 VARCHAR(20) NULL,
+  MobileNo2 VARCHAR(20) NULL,
+  LandlineNo VARCHAR(20) NULL,
+  AddressLine1 TEXT NULL,
+  AddressLine2 TEXT NULL,
+  CityId INT NOT NULL DEFAULT 0,
+  Pincode VARCHAR(10) NULL,
+  SubjectList TEXT NULL,
+  SubjectIdList TEXT NULL,
+  AdmissionDate DATE NULL,
+  AnniversaryDate DATE NULL,
+  AWDate DATE NULL,
+  AdmissionStatus VARCHAR(50) NULL,
+  EducationalBackground TEXT NULL,
+  CurrentSchool TEXT NULL,
+  HaveStudy INT NOT NULL DEFAULT 0,
+  FeeGroupId INT NULL,
+  FeeId INT NULL,
+  Amount INT NULL,
+  TransportId INT NOT NULL DEFAULT 0,
+  TerminalId INT NOT NULL DEFAULT 0,
+  UseTransport VARCHAR(10) NULL,
+  UseCafeteria VARCHAR(10) NULL,
+  BusNo VARCHAR(50) NULL,
+  HostelNo VARCHAR(50) NULL,
+  SiblingName TEXT NULL,
+  SiblingClass VARCHAR(100) NULL,
+  ImagePath TEXT NULL,
+  FatherImage TEXT NULL,
+  MotherImage TEXT NULL,
+  GuardianImage1 TEXT NULL,
+  GuardianImage2 TEXT NULL,
+  BloodGroup VARCHAR(10) NULL,
+  Height VARCHAR(20) NULL,
+  Weight VARCHAR(20) NULL,
+  RemarksTerm1 TEXT NULL,
+  AnyTypeAllergy TEXT NULL,
+  AnyRemarks TEXT NULL,
+  EyeDisease TEXT NULL,
+  SufferingAnyDisease TEXT NULL,
+  AnyDisability TEXT NULL,
+  Remarks TEXT NULL,
+  ShiftRemarks TEXT NULL,
+  Achivement TEXT NULL,
+  CheckBirthCertificate TINYINT NOT NULL DEFAULT 0,
+  CheckFamilyId TINYINT NOT NULL DEFAULT 0,
+  CheckTC TINYINT NOT NULL DEFAULT 0,
+  CheckStudentImage TINYINT NOT NULL DEFAULT 0,
+  CheckResult TINYINT NOT NULL DEFAULT 0,
+  CheckAadharCard TINYINT NOT NULL DEFAULT 0,
+  CheckPENNo TINYINT NOT NULL DEFAULT 0,
+  CheckSRNNo TINYINT NOT NULL DEFAULT 0,
+  ChildWithSpecialNeed TINYINT NOT NULL DEFAULT 0,
+  BplHolder TINYINT NOT NULL DEFAULT 0,
+  Minority TINYINT NOT NULL DEFAULT 0,
+  IsDND TINYINT NOT NULL DEFAULT 0,
+  HaveAppacces INT NOT NULL DEFAULT 0,
+  AppAccessId INT NOT NULL DEFAULT 0,
+  AppDownload VARCHAR(10) NULL,
+  IsViewStudentDocuments TINYINT NOT NULL DEFAULT 0,
+  LetterNo INT NOT NULL DEFAULT 0,
+  Username VARCHAR(100) NULL,
+  Password VARCHAR(100) NULL,
+  DeActiveStatus VARCHAR(50) NULL,
+  DeActiveRemarks TEXT NULL,
+  DeactivatedBy VARCHAR(50) NULL,
+  DeactivatedDateTime DATETIME NULL,
+  ParentId INT NULL,
+  InsertedUserID INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedOn DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.StaffMaster (
   StaffMasterId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   StaffName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  StaffCode VARCHAR(50) NULL,
+  EmpId VARCHAR(50) NULL,
+  StaffType VARCHAR(50) NULL,
+  StaffCategoryId INT NULL,
+  DesignationId INT NULL,
+  GenderId INT NULL,
+  CityId INT NULL,
+  StateId INT NULL,
+  JoiningDate DATE NULL,
+  ConfirmationDate DATE NULL,
+  RelieveDate DATE NULL,
+  DOB DATE NULL,
+  FatherName VARCHAR(200) NULL,
+  MotherName VARCHAR(200) NULL,
+  HusbandName VARCHAR(200) NULL,
+  FamilyId VARCHAR(50) NULL,
+  Qualification VARCHAR(200) NULL,
+  BloodGroup VARCHAR(20) NULL,
+  MobileNo1 VARCHAR(20) NULL,
+  MobileNo2 VARCHAR(20) NULL,
+  EmergencyMobileNo VARCHAR(20) NULL,
+  EmailId VARCHAR(200) NULL,
+  AddressLine1 VARCHAR(500) NULL,
+  AddressLine2 VARCHAR(500) NULL,
+  ImagePath VARCHAR(500) NULL,
+  AadharNo VARCHAR(20) NULL,
+  AadharId INT NULL,
+  AadharPath VARCHAR(500) NULL,
+  PanNo VARCHAR(20) NULL,
+  PanId INT NULL,
+  PanPath VARCHAR(500) NULL,
+  OtherDocument VARCHAR(200) NULL,
+  OtherDocId INT NULL,
+  OtherDocPath VARCHAR(500) NULL,
+  BankDetail VARCHAR(500) NULL,
+  OtherDetails VARCHAR(1000) NULL,
+  AgreeTermConditions INT NULL,
+  RefferCode VARCHAR(50) NULL,
+  DeleteAccountForGreetingApp VARCHAR(500) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IPAddress VARCHAR(50) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.SessionMaster (
@@ -51,4 +220,160 @@ CREATE TABLE IF NOT EXISTS dbo.UserMaster (
   BranchId INT NOT NULL,
   UserName VARCHAR(200) NOT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Student categories (General, BC, SC, ...) of a branch.
+CREATE TABLE IF NOT EXISTS dbo.CategoryMaster (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  CategoryName VARCHAR(100) NOT NULL
+);
+
+-- Places: country, state, city.
+CREATE TABLE IF NOT EXISTS dbo.CountryMaster (
+  CountryMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.StateMaster (
+  StateMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CountryMasterId INT NULL,
+  StateName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.CityMaster (
+  CityId INT AUTO_INCREMENT PRIMARY KEY,
+  StateMasterId INT NULL,
+  CityName VARCHAR(100) NOT NULL
+);
+
+-- Staff categories and designations (dbo.StaffMaster.StaffCategoryId, DesignationId).
+CREATE TABLE IF NOT EXISTS dbo.StaffCategoryMaster (
+  StaffCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffCategory VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS dbo.DesignationMaster (
+  DesignationId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffCategoryId INT NULL,
+  DesignationName VARCHAR(100) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Periods of a school day (timetable).
+CREATE TABLE IF NOT EXISTS dbo.PeriodMaster (
+  PeriodId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  PeriodName VARCHAR(100) NOT NULL,
+  FromTime VARCHAR(20) NULL,
+  ToTime VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- The subjects taught in a class.
+CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
+  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
+  ClassId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Staff attendance: one row a staff member and day. IsHostel marks the hostel's own register.
+CREATE TABLE IF NOT EXISTS dbo.StaffAttendance (
+  StaffAttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffId INT NOT NULL,
+  AttendanceDate DATE NOT NULL,
+  IsHostel TINYINT NOT NULL DEFAULT 0,
+  Present INT NOT NULL DEFAULT 0, Absent INT NOT NULL DEFAULT 0, Holiday INT NOT NULL DEFAULT 0,
+  `Leave` INT NOT NULL DEFAULT 0, LeaveResion VARCHAR(500) NULL, GameLeave INT NOT NULL DEFAULT 0,
+  SummerVacation INT NOT NULL DEFAULT 0, Pending INT NOT NULL DEFAULT 0, OneThird INT NOT NULL DEFAULT 0,
+  ThreeFourth INT NOT NULL DEFAULT 0, OneFourth INT NOT NULL DEFAULT 0, HalfDay INT NOT NULL DEFAULT 0,
+  OnDuty INT NOT NULL DEFAULT 0,
+  InTime VARCHAR(20) NULL, InTimeRemarks VARCHAR(500) NULL, OutTime VARCHAR(20) NULL, OutTimeRemarks VARCHAR(500) NULL,
+  InTimeCreateOn DATETIME NULL, InAttendanceMode VARCHAR(20) NULL, IsBiometricStatus INT NOT NULL DEFAULT 0,
+  LeaveDayType VARCHAR(50) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
+);
+
+-- One attendance mark of a student on a day. AttendanceType: Class (daily, by class and
+-- section; also the biometric in/out marks), Period (one period / subject of a day), Bus (one
+-- bus round), Hostel, Mess (one mess slot). The SMS / notification columns hold what was sent
+-- about the mark. AttendanceTime is the time marked (the in-time of a biometric mark).
+CREATE TABLE IF NOT EXISTS ralvinex.StudentAttendance (
+  AttendanceId INT AUTO_INCREMENT PRIMARY KEY,
+  AttendanceType VARCHAR(20) NOT NULL,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  ClassId INT NULL,
+  SectionId INT NULL,
+  AttendanceDate DATE NOT NULL,
+  PeriodId INT NULL,
+  SubjectId INT NULL,
+  RoundId INT NULL,
+  BuildingId INT NULL,
+  BlockId INT NULL,
+  MessId INT NULL,
+  MessSlotId INT NULL,
+  Persent INT NOT NULL DEFAULT 0,
+  Absent INT NOT NULL DEFAULT 0,
+  Holiday INT NOT NULL DEFAULT 0,
+  `Leave` INT NOT NULL DEFAULT 0,
+  LeaveResion VARCHAR(500) NULL,
+  GameLeave INT NOT NULL DEFAULT 0,
+  SummerVacation INT NOT NULL DEFAULT 0,
+  Pending INT NOT NULL DEFAULT 0,
+  LateCommer INT NOT NULL DEFAULT 0,
+  AttendanceTime VARCHAR(20) NULL,
+  OutTime VARCHAR(20) NULL,
+  IsBioMetricAttendance INT NOT NULL DEFAULT 0,
+  Message TEXT NULL,
+  SentMessageTemplate TEXT NULL,
+  Title VARCHAR(500) NULL,
+  SMSResponse TEXT NULL,
+  SentSMS VARCHAR(20) NULL,
+  SentNotification VARCHAR(20) NULL,
+  NotificationResponse TEXT NULL,
+  MobileNo VARCHAR(20) NULL,
+  SentBy VARCHAR(50) NULL,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (StudentId, AttendanceDate)
+);
+
+-- Optional fee heads assigned to a student for a month.
+CREATE TABLE IF NOT EXISTS fee.StudentOptionalFee (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  FeeId INT NOT NULL,
+  MonthValue INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UNIQUE KEY (StudentId, FeeId, MonthValue)
+);
+
+-- The model salary sheet: one row a staff member a month of a session.
+CREATE TABLE IF NOT EXISTS salary.ModelStaffSalary (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  Session VARCHAR(20) NOT NULL,
+  MonthId INT NOT NULL,
+  StaffId INT NOT NULL,
+  PFNo VARCHAR(50) NULL, ESINo VARCHAR(50) NULL, PAN VARCHAR(20) NULL, UAN VARCHAR(50) NULL,
+  NameOfEmployee VARCHAR(200) NULL, EmpId INT NULL, LOP DECIMAL(6,2) NOT NULL DEFAULT 0,
+  Rate DECIMAL(12,2) NOT NULL DEFAULT 0, Period DECIMAL(6,2) NOT NULL DEFAULT 0,
+  BasicPay DECIMAL(12,2) NOT NULL DEFAULT 0, GradePay DECIMAL(12,2) NOT NULL DEFAULT 0,
+  DA DECIMAL(12,2) NOT NULL DEFAULT 0, HRA DECIMAL(12,2) NOT NULL DEFAULT 0,
+  MedicalAll DECIMAL(12,2) NOT NULL DEFAULT 0, GrossSalary DECIMAL(12,2) NOT NULL DEFAULT 0,
+  ProvidentFund DECIMAL(12,2) NOT NULL DEFAULT 0, ESI DECIMAL(12,2) NOT NULL DEFAULT 0,
+  PFRull DECIMAL(12,2) NOT NULL DEFAULT 0, Advance DECIMAL(12,2) NOT NULL DEFAULT 0,
+  IncomeTax DECIMAL(12,2) NOT NULL DEFAULT 0, OtherAllownce DECIMAL(12,2) NOT NULL DEFAULT 0,
+  CoronaFund DECIMAL(12,2) NOT NULL DEFAULT 0, TotalDeduction DECIMAL(12,2) NOT NULL DEFAULT 0,
+  NetSalary DECIMAL(12,2) NOT NULL DEFAULT 0, Remarks VARCHAR(500) NULL,
+  CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
 );
