@@ -21,6 +21,8 @@ class Program
             return 2;
         }
         string cs = Environment.GetEnvironmentVariable("BUSINESSLAYER_DB") ?? "Server=localhost;Database=dbo;User ID=app;Password=app";
+        AppDomain.CurrentDomain.SetData(".appVPath", "/");
+        AppDomain.CurrentDomain.SetData(".appPath", Directory.GetCurrentDirectory());
         HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Directory.GetCurrentDirectory(), "", "", new StringWriter()));
         string services = new WebServices.LocalWebServices().BaseAddress;
         HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", cs },

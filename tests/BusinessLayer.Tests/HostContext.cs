@@ -24,9 +24,25 @@ namespace BusinessLayer.Tests
 
         protected HostContext(HttpWorkerRequest request)
         {
+            // The application's virtual and physical paths, as the ASP.NET host sets them.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", Directory.GetCurrentDirectory());
             HttpContext.Current = new HttpContext(request);
             HttpContext.Current.Application["Setting"] = new Hashtable { { "ConnectionString", ConnectionString },
                 { "WhatsAppApiHost", Services.BaseAddress }, { "NotificationApiHost", Services.BaseAddress }, { "RazorpayApiHost", Services.BaseAddress } };
+        }
+
+        /// <summary>Runs a query and returns the first column of its first row.</summary>
+        protected static object Scalar(string sql, params object[] values)
+        {
+            using (var connection = new MySqlConnection(ConnectionString))
+            {
+                connection.Open();
+                var command = new MySqlCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@" + i, values[i]);
+                return command.ExecuteScalar();
+            }
         }
 
         /// <summary>Runs an INSERT and returns the new row's id.</summary>
