@@ -701,3 +701,535 @@ BEGIN
 END //
 
 DELIMITER ;
+
+DELIMITER //
+-- ============================================================ Circulars
+
+-- Active students of BranchId for a circular: of ClassId / SectionId / SubjectId when given, of the
+-- classes of ClassIdList ([{classId}]) when it has rows. ActionResult is not used.
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistForCircular(IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN BranchId INT,
+  IN ActionResult VARCHAR(50), IN ClassIdList JSON, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StudentId, s.StudentName, s.ImagePath, s.FatherName, s.ClassName, s.ClassId, s.SectionName, s.SectionId, s.MobileNo1,
+         s.MobileNo2, s.usedApp, s.UsedSMS, s.PTCSMS, s.RollNo, s.EnrollmentNo, s.AdmissionNumber
+    FROM ptcsms.CircularStudent s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND (ClassId IS NULL OR s.ClassId = ClassId) AND (SectionId IS NULL OR s.SectionId = SectionId)
+     AND (SubjectId IS NULL OR FIND_IN_SET(SubjectId, REPLACE(IFNULL(s.SubjectIdList, ''), ' ', '')) > 0)
+     AND (IFNULL(JSON_LENGTH(ClassIdList), 0) = 0
+          OR s.ClassId IN (SELECT t.classId FROM JSON_TABLE(ClassIdList, '$[*]' COLUMNS (classId INT PATH '$.classId')) t))
+   ORDER BY s.ClassId, s.SectionId, s.RollNo, s.StudentName;
+END //
+
+-- As getStudentlistForCircular, with the fee group FeeGroupId when given.
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistForScheduleCircular(IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN FeeGroupId INT,
+  IN BranchId INT, IN ActionResult VARCHAR(50), IN ClassIdList JSON, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StudentId, s.StudentName, s.ImagePath, s.FatherName, s.ClassName, s.ClassId, s.SectionName, s.SectionId, s.MobileNo1,
+         s.MobileNo2, s.usedApp, s.UsedSMS, s.PTCSMS, s.RollNo, s.EnrollmentNo, s.AdmissionNumber
+    FROM ptcsms.CircularStudent s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND (ClassId IS NULL OR s.ClassId = ClassId) AND (SectionId IS NULL OR s.SectionId = SectionId)
+     AND (SubjectId IS NULL OR FIND_IN_SET(SubjectId, REPLACE(IFNULL(s.SubjectIdList, ''), ' ', '')) > 0)
+     AND (FeeGroupId IS NULL OR s.FeeGroupId = FeeGroupId)
+     AND (IFNULL(JSON_LENGTH(ClassIdList), 0) = 0
+          OR s.ClassId IN (SELECT t.classId FROM JSON_TABLE(ClassIdList, '$[*]' COLUMNS (classId INT PATH '$.classId')) t))
+   ORDER BY s.ClassId, s.SectionId, s.RollNo, s.StudentName;
+END //
+
+-- Active students of BranchId in the sections StaffId teaches or is class teacher of (filters as
+-- getStudentlistForCircular; Adm: the admission status when given).
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistForCircularBySTaffId(IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN Adm VARCHAR(50),
+  IN BranchId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StudentId, s.StudentName, s.ImagePath, s.FatherName, s.ClassName, s.ClassId, s.SectionName, s.SectionId, s.MobileNo1,
+         s.MobileNo2, s.usedApp, s.UsedSMS, s.PTCSMS, s.RollNo, s.EnrollmentNo, s.AdmissionNumber
+    FROM ptcsms.CircularStudent s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND (ClassId IS NULL OR s.ClassId = ClassId) AND (SectionId IS NULL OR s.SectionId = SectionId)
+     AND (SubjectId IS NULL OR FIND_IN_SET(SubjectId, REPLACE(IFNULL(s.SubjectIdList, ''), ' ', '')) > 0)
+     AND (IFNULL(Adm, '') = '' OR s.AdmissionStatus = Adm)
+     AND (EXISTS (SELECT 1 FROM dbo.StaffSectionAssign a WHERE a.StaffId = StaffId AND a.SectionId = s.SectionId AND a.IsActive = 1)
+          OR EXISTS (SELECT 1 FROM dbo.SectionMaster sec WHERE sec.SectionId = s.SectionId AND sec.ClassTeacherId = StaffId))
+   ORDER BY s.ClassId, s.SectionId, s.RollNo, s.StudentName;
+END //
+
+-- The active students of BranchId whose ids are in studentidList (a comma list).
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentListForNotification(IN BranchId INT, IN studentidList TEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StudentId, s.StudentName, s.ImagePath, s.FatherName, s.ClassName, s.ClassId, s.SectionName, s.SectionId, s.MobileNo1,
+         s.MobileNo2, s.usedApp, s.UsedSMS, s.PTCSMS, s.RollNo, s.EnrollmentNo, s.AdmissionNumber
+    FROM ptcsms.CircularStudent s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1 AND FIND_IN_SET(s.StudentId, REPLACE(IFNULL(studentidList, ''), ' ', '')) > 0
+   ORDER BY s.ClassId, s.SectionId, s.RollNo, s.StudentName;
+END //
+
+-- The students riding the rounds that match: the round TransportShiftRouteRelationId, the rounds
+-- of RouteId, of vehicle BusId, or of the vehicles numbered BusNo / named BusName (the first given).
+CREATE OR REPLACE PROCEDURE ptcsms.TransportStudents(IN BranchId INT, IN RoundId INT, IN RouteId INT, IN BusId INT, IN BusNo VARCHAR(50),
+  IN BusName VARCHAR(200))
+BEGIN
+  SELECT s.StudentId, s.StudentName, s.ImagePath, s.FatherName, s.ClassName, s.ClassId, s.SectionName, s.SectionId, s.MobileNo1,
+         s.MobileNo2, s.usedApp, s.UsedSMS, s.PTCSMS, s.RollNo, s.EnrollmentNo, s.AdmissionNumber, MIN(tm.TransportName) AS BusName
+    FROM ptcsms.CircularStudent s
+    JOIN transport.TransportShiftRouteStudentRelation sr ON sr.StudentId = s.StudentId AND sr.IsActive = 1
+    JOIN transport.TransportRouteShiftRelation r ON r.Id = sr.TransportShiftRouteRelationId AND r.IsActive = 1
+    JOIN transport.TransportMaster tm ON tm.TransportId = r.TransportId
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND ((RoundId IS NOT NULL AND r.Id = RoundId) OR (RouteId IS NOT NULL AND r.RouteId = RouteId)
+          OR (BusId IS NOT NULL AND r.TransportId = BusId) OR (BusNo IS NOT NULL AND tm.TransportNo = BusNo)
+          OR (BusName IS NOT NULL AND tm.TransportName = BusName))
+   GROUP BY s.StudentId
+   ORDER BY s.ClassId, s.SectionId, s.RollNo, s.StudentName;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistForRound(IN BranchId INT, IN TransportShiftRouteRelationId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL ptcsms.TransportStudents(BranchId, IFNULL(TransportShiftRouteRelationId, 0), NULL, NULL, NULL, NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistForRoute(IN BranchId INT, IN RouteId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL ptcsms.TransportStudents(BranchId, NULL, IFNULL(RouteId, 0), NULL, NULL, NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE transport.GetStudentRecordBusWise(IN BranchId INT, IN BusId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL ptcsms.TransportStudents(BranchId, NULL, NULL, IFNULL(BusId, 0), NULL, NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistByBusNo(IN BusNo VARCHAR(50), IN BranchId VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL ptcsms.TransportStudents(CAST(BranchId AS INT), NULL, NULL, NULL, IFNULL(BusNo, ''), NULL);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.getStudentlistByBusName(IN BusName VARCHAR(200), IN BranchId VARCHAR(20), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL ptcsms.TransportStudents(CAST(BranchId AS INT), NULL, NULL, NULL, NULL, IFNULL(BusName, ''));
+END //
+
+-- The numbers (BusNo) / names (BusName) of the active vehicles of BranchId.
+CREATE OR REPLACE PROCEDURE ptcsms.getBusNoListByBranchId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT DISTINCT tm.TransportNo AS BusNo FROM transport.TransportMaster tm
+   WHERE tm.BranchId = BranchId AND tm.IsActive = 1 AND IFNULL(tm.TransportNo, '') <> '' ORDER BY tm.TransportNo;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.getBusNameListByBranchId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT DISTINCT tm.TransportName AS BusName FROM transport.TransportMaster tm
+   WHERE tm.BranchId = BranchId AND tm.IsActive = 1 ORDER BY tm.TransportName;
+END //
+
+-- Saves a circular (RouteId for a route message) and one history row per recipient of
+-- tpCircularSutudentHistory ([{StudentId, MobileNo1, SMSResponse, SentSMS, SentNotification,
+-- NotificationResponse, SentMessageTemplate}]); returns the saved rows. Rcode 0 when there is no
+-- recipient or no message.
+CREATE OR REPLACE PROCEDURE ptcsms.SaveCircularHistory(IN ClassId INT, IN SectionId INT, IN RouteId INT, IN BranchId INT, IN CreatedBy INT,
+  IN ipAddress VARCHAR(50), IN tpCircularSutudentHistory JSON, IN ImagePath VARCHAR(500), IN AudioPath VARCHAR(500),
+  IN VideoPath VARCHAR(500), IN title VARCHAR(500), IN Message TEXT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vId INT DEFAULT 0;
+  IF IFNULL(JSON_LENGTH(tpCircularSutudentHistory), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No recipient';
+  ELSEIF IFNULL(TRIM(Message), '') = '' AND IFNULL(TRIM(title), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Message is required';
+  ELSE
+    INSERT INTO ptcsms.Circular (BranchId, ClassId, SectionId, RouteId, Title, Message, ImagePath, AudioPath, VideoPath, CreatedBy, IpAddress)
+    VALUES (BranchId, ClassId, SectionId, RouteId, title, Message, ImagePath, AudioPath, VideoPath, CreatedBy, ipAddress);
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO ptcsms.CircularStudentHistory (CircularId, StudentId, MobileNo1, SMSResponse, SentSMS, SentNotification, NotificationResponse, SentMessageTemplate)
+    SELECT vId, IFNULL(CAST(NULLIF(t.StudentId, '') AS INT), 0), t.MobileNo1, t.SMSResponse, t.SentSMS, t.SentNotification, t.NotificationResponse, t.SentMessageTemplate
+      FROM JSON_TABLE(tpCircularSutudentHistory, '$[*]' COLUMNS (
+             StudentId VARCHAR(20) PATH '$.StudentId', MobileNo1 VARCHAR(20) PATH '$.MobileNo1', SMSResponse VARCHAR(1000) PATH '$.SMSResponse',
+             SentSMS VARCHAR(10) PATH '$.SentSMS', SentNotification VARCHAR(10) PATH '$.SentNotification',
+             NotificationResponse VARCHAR(1000) PATH '$.NotificationResponse', SentMessageTemplate TEXT PATH '$.SentMessageTemplate')) t;
+    SET Rcode = 1, Rmessage = 'Circular sent successfully';
+  END IF;
+  SELECT c.CircularId, h.StudentId, IFNULL(s.RollNo, 0) AS RollNo, s.StudentName, s.FatherName, h.MobileNo1, s.EnrollmentNo, s.ImagePath,
+         s.ClassName, s.SectionName, c.Message, c.ImagePath AS CircularImagePath, c.AudioPath, c.VideoPath, c.Title, h.SentMessageTemplate,
+         h.SentSMS, h.SMSResponse, h.SentNotification, h.NotificationResponse, DATE_FORMAT(c.UploadDate, '%d-%m-%Y %H:%i') AS UploadDate
+    FROM ptcsms.Circular c
+    JOIN ptcsms.CircularStudentHistory h ON h.CircularId = c.CircularId
+    LEFT JOIN ptcsms.CircularStudent s ON s.StudentId = h.StudentId
+   WHERE c.CircularId = vId ORDER BY h.Id;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.AddCircular(IN ClassId INT, IN SectionId INT, IN BranchId INT, IN CreatedBy INT, IN ipAddress VARCHAR(50),
+  IN tpCircularSutudentHistory JSON, IN ImagePath VARCHAR(500), IN AudioPath VARCHAR(500), IN VideoPath VARCHAR(500), IN title VARCHAR(500),
+  IN Message TEXT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL ptcsms.SaveCircularHistory(ClassId, SectionId, NULL, BranchId, CreatedBy, ipAddress, tpCircularSutudentHistory, ImagePath, AudioPath,
+                                  VideoPath, title, Message, Rmessage, Rcode);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.AddRouteSMS(IN BranchId INT, IN RouteId INT, IN CreatedBy INT, IN ipAddress VARCHAR(50),
+  IN tpCircularSutudentHistory JSON, IN title VARCHAR(500), IN Message TEXT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  CALL ptcsms.SaveCircularHistory(NULL, NULL, RouteId, BranchId, CreatedBy, ipAddress, tpCircularSutudentHistory, NULL, NULL, NULL,
+                                  title, Message, Rmessage, Rcode);
+END //
+
+-- The circulars of BranchId with one row per recipient. Action: date (sent from FromDate to ToDate),
+-- anything else all.
+CREATE OR REPLACE PROCEDURE ptcsms.GetCircularReport(IN Action VARCHAR(20), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN BranchId VARCHAR(20),
+  OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  DECLARE vFrom DATE DEFAULT ralvinex.LcDate(FromDate);
+  DECLARE vTo DATE DEFAULT ralvinex.LcDate(ToDate);
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.CircularId, h.StudentId, IFNULL(s.RollNo, 0) AS RollNo, s.StudentName, s.FatherName, h.MobileNo1, s.EnrollmentNo, s.ImagePath,
+         s.ClassName, s.SectionName, c.Message, c.ImagePath AS CircularImagePath, c.AudioPath, c.VideoPath, c.Title, h.SentMessageTemplate,
+         h.SentSMS, h.SMSResponse, h.SentNotification, h.NotificationResponse, DATE_FORMAT(c.UploadDate, '%d-%m-%Y %H:%i') AS UploadDate
+    FROM ptcsms.Circular c
+    JOIN ptcsms.CircularStudentHistory h ON h.CircularId = c.CircularId
+    LEFT JOIN ptcsms.CircularStudent s ON s.StudentId = h.StudentId
+   WHERE c.BranchId = CAST(BranchId AS INT)
+     AND (Action <> 'date' OR (DATE(c.UploadDate) >= vFrom AND DATE(c.UploadDate) <= vTo))
+   ORDER BY c.CircularId DESC, h.Id;
+END //
+
+-- Transport notifications of BranchId (of the kind Action unless empty or 'All'), sent from
+-- FromDate / to ToDate when given: one row per message sent at one time by one staff member, with
+-- the number of students it went to.
+CREATE OR REPLACE PROCEDURE examptc.TransportNotificationReport(IN Action VARCHAR(50), IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFrom DATE DEFAULT ralvinex.LcDate(FromDate);
+  DECLARE vTo DATE DEFAULT ralvinex.LcDate(ToDate);
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT COUNT(DISTINCT n.StudentId) AS StdCount, DATE_FORMAT(n.CreatedOn, '%d-%m-%Y %H:%i') AS Time, n.Message, MAX(s.StaffName) AS StaffName
+    FROM dbo.TransportNotificationLog n
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = n.CreatedBy
+   WHERE n.BranchId = BranchId AND (IFNULL(Action, '') IN ('', 'All') OR n.Action = Action)
+     AND (vFrom IS NULL OR DATE(n.CreatedOn) >= vFrom) AND (vTo IS NULL OR DATE(n.CreatedOn) <= vTo)
+   GROUP BY DATE_FORMAT(n.CreatedOn, '%d-%m-%Y %H:%i'), n.Message, n.CreatedBy
+   ORDER BY MIN(n.CreatedOn) DESC;
+END //
+
+-- ============================================================ Class in-charge
+
+-- The class teachers of BranchId's sections.
+CREATE OR REPLACE PROCEDURE dbo.GetClassIncharge(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT t.ClassTeacherAssignId AS ClassInchargeId, t.StaffId, s.StaffName, s.FatherName, s.StaffCode, s.ImagePath, c.ClassName, sec.SectionName
+    FROM dbo.ClassTeacherAssign t
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = t.StaffId
+    JOIN dbo.ClassMaster c ON c.ClassId = t.ClassId
+    JOIN dbo.SectionMaster sec ON sec.SectionId = t.SectionId
+   WHERE t.BranchId = BranchId AND t.StaffType = 'Class Teacher' AND t.IsActive = 1
+   ORDER BY c.ClassId, sec.SectionName;
+END //
+
+-- Makes StaffId class teacher of SectionId (of ClassId): the section's class teacher is replaced
+-- when it has one, else added. Rcode 0 when the section is not of the class or the staff member is
+-- not of the branch.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateClassIncharge(IN ClassId INT, IN BranchId INT, IN SectionId INT, IN StaffId INT, IN Createdby INT,
+  IN ipAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.SectionMaster sec JOIN dbo.ClassMaster c ON c.ClassId = sec.ClassId
+                  WHERE sec.SectionId = SectionId AND c.ClassId = ClassId AND c.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Class or section not found';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId AND s.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Staff not found';
+  ELSE
+    UPDATE dbo.ClassTeacherAssign t SET t.StaffId = StaffId
+     WHERE t.SectionId = SectionId AND t.StaffType = 'Class Teacher' AND t.IsActive = 1;
+    IF ROW_COUNT() > 0 OR EXISTS (SELECT 1 FROM dbo.ClassTeacherAssign t WHERE t.SectionId = SectionId AND t.StaffType = 'Class Teacher' AND t.IsActive = 1) THEN
+      SET Rcode = 1, Rmessage = 'Class incharge updated successfully';
+    ELSE
+      INSERT INTO dbo.ClassTeacherAssign (BranchId, ClassId, SectionId, StaffId, StaffType) VALUES (BranchId, ClassId, SectionId, StaffId, 'Class Teacher');
+      SET Rcode = 1, Rmessage = 'Class incharge saved successfully';
+    END IF;
+    UPDATE dbo.SectionMaster sec SET sec.ClassTeacherId = StaffId WHERE sec.SectionId = SectionId;
+  END IF;
+END //
+
+-- ============================================================ Mail master
+
+-- Sends a mail of BranchId from MailFrom to each id of MailToIds (a comma list) with the files of
+-- FilePaths (a comma list, all of FileType). SendBy: Teacher (or Staff) or Student, the sender's
+-- side. Rcode 0 without a title, a sender or a recipient.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetMailMaster(IN MailId INT, IN FileId INT, IN SenderId INT, IN BranchId INT, IN Title VARCHAR(500),
+  IN AppAccessId VARCHAR(50), IN Description TEXT, IN FilePath VARCHAR(500), IN FilePaths TEXT, IN FileType VARCHAR(50), IN MailFrom INT,
+  IN MailTo INT, IN MailToIds TEXT, IN SendBy VARCHAR(20), IN IsActive INT, IN CreatedBy VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT;
+  DECLARE vTo JSON DEFAULT CONCAT('["', REPLACE(REPLACE(IFNULL(MailToIds, ''), ' ', ''), ',', '","'), '"]');
+  DECLARE vFiles JSON DEFAULT JSON_ARRAY();
+  IF IFNULL(TRIM(FilePaths), '') <> '' THEN
+    SET vFiles = CONCAT('["', REPLACE(REPLACE(FilePaths, '"', ''), ',', '","'), '"]');
+  END IF;
+  IF IFNULL(TRIM(Title), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Title is required';
+  ELSEIF IFNULL(MailFrom, 0) = 0 OR IFNULL(TRIM(MailToIds), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Sender and recipient are required';
+  ELSE
+    INSERT INTO dbo.MailMaster (BranchId, Title, AppAccessId, Description, IsActive, CreatedBy)
+    VALUES (BranchId, Title, AppAccessId, Description, IFNULL(IsActive, 1), CreatedBy);
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO dbo.MailSender (MailId, MailFrom, MailTo, SendBy)
+    SELECT vId, MailFrom, CAST(t.Id AS INT), SendBy FROM JSON_TABLE(vTo, '$[*]' COLUMNS (Id VARCHAR(20) PATH '$')) t WHERE t.Id <> '';
+    INSERT INTO dbo.MailAttachment (MailId, FilePath, FileType)
+    SELECT vId, TRIM(f.Path), FileType FROM JSON_TABLE(vFiles, '$[*]' COLUMNS (Path VARCHAR(500) PATH '$')) f WHERE TRIM(f.Path) <> '';
+    SET Rcode = 1, Rmessage = 'Mail sent successfully';
+  END IF;
+END //
+
+-- The mails of a mail box, one row per recipient, with the teacher and the student of each.
+-- Action: inboxteacher (to staff MailTo from students), inboxstudent (to student MailTo from staff),
+-- sentboxteacher (from staff MailFrom), sentboxstudent (from student MailFrom),
+-- getmaildeatilbybranchid (the mails of BranchId, from MailFrom / to MailTo when not 0). Then the
+-- files of the listed mails.
+CREATE OR REPLACE PROCEDURE dbo.GetMailMaster(IN Action VARCHAR(50), IN BranchId INT, IN MailTo INT, IN MailFrom INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CREATE OR REPLACE TEMPORARY TABLE tMail AS
+  SELECT m.MailId, m.Title, m.AppAccessId, m.Description, DATE_FORMAT(m.CreatedOn, '%h:%i %p') AS MailSentTime, ms.IsActive, m.CreatedBy,
+         m.BranchId, DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS CreatedOn, ms.SenderId, ms.MailFrom, ms.MailTo, ms.SendBy,
+         sf.StaffName, sf.MobileNo1, sf.AddressLine1, st.StudentName, st.ClassId AS CurrentClassId, c.ClassName AS ClassMasterName,
+         st.SectionId, sec.SectionName, IF(ms.SendBy = 'Student', st.ImagePath, sf.ImagePath) AS ImagePath
+    FROM dbo.MailMaster m
+    JOIN dbo.MailSender ms ON ms.MailId = m.MailId
+    LEFT JOIN dbo.StaffMaster sf ON sf.StaffMasterId = IF(ms.SendBy = 'Student', ms.MailTo, ms.MailFrom)
+    LEFT JOIN dbo.StudentMaster st ON st.StudentMasterId = IF(ms.SendBy = 'Student', ms.MailFrom, ms.MailTo)
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = st.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = st.SectionId
+   WHERE m.BranchId = BranchId AND m.IsActive = 1 AND ms.IsActive = 1
+     AND CASE Action
+           WHEN 'inboxteacher' THEN ms.SendBy = 'Student' AND ms.MailTo = MailTo
+           WHEN 'inboxstudent' THEN ms.SendBy <> 'Student' AND ms.MailTo = MailTo
+           WHEN 'sentboxteacher' THEN ms.SendBy <> 'Student' AND ms.MailFrom = MailFrom
+           WHEN 'sentboxstudent' THEN ms.SendBy = 'Student' AND ms.MailFrom = MailFrom
+           WHEN 'getmaildeatilbybranchid' THEN (IFNULL(MailTo, 0) = 0 OR ms.MailTo = MailTo) AND (IFNULL(MailFrom, 0) = 0 OR ms.MailFrom = MailFrom)
+           ELSE FALSE END;
+  SELECT * FROM tMail ORDER BY MailId DESC, SenderId;
+  SELECT a.FileId, a.FilePath, a.FileType FROM dbo.MailAttachment a WHERE a.MailId IN (SELECT t.MailId FROM tMail t) ORDER BY a.FileId;
+  DROP TEMPORARY TABLE tMail;
+END //
+
+-- ============================================================ Mail box
+
+-- Sends a mail from UserId (staff) or StudentId (student) to each (UserId, StudentId) of
+-- mailSentUserId with the files of MailBoxAttachmentFile ([{FilePath}]): a new mail when
+-- MailBoxMasterId is 0, else a further message of that mail. Rcode 0 without a recipient or a
+-- text, or for an unknown MailBoxMasterId.
+CREATE OR REPLACE PROCEDURE dbo.SaveMailInbox(IN mailSentUserId JSON, IN MailBoxAttachmentFile JSON, IN MailBoxMasterId INT, IN Title VARCHAR(500),
+  IN UserId INT, IN StudentId INT, IN MailDetails TEXT, IN PriorityNo INT, IN MailType VARCHAR(50), IN AppAccessType INT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(MailBoxMasterId, 0);
+  IF IFNULL(JSON_LENGTH(mailSentUserId), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Recipient is required';
+  ELSEIF IFNULL(TRIM(MailDetails), '') = '' AND IFNULL(TRIM(Title), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Mail text is required';
+  ELSEIF vId > 0 AND NOT EXISTS (SELECT 1 FROM dbo.MailBoxMaster m WHERE m.MailBoxMasterId = vId) THEN
+    SET Rcode = 0, Rmessage = 'Mail not found';
+  ELSE
+    IF vId = 0 THEN
+      INSERT INTO dbo.MailBoxMaster (Title, UserId, StudentId, PriorityNo, MailType, AppAccessType, IpAddress)
+      VALUES (Title, IFNULL(UserId, 0), IFNULL(StudentId, 0), IFNULL(PriorityNo, 0), MailType, IFNULL(AppAccessType, 0), IpAddress);
+      SET vId = LAST_INSERT_ID();
+    END IF;
+    INSERT INTO dbo.MailBoxDetail (MailBoxMasterId, MailDetails, FromUserId, FromStudentId, UserId, StudentId)
+    SELECT vId, MailDetails, IFNULL(UserId, 0), IFNULL(StudentId, 0), IFNULL(CAST(NULLIF(t.UserId, '') AS INT), 0), IFNULL(CAST(NULLIF(t.StudentId, '') AS INT), 0)
+      FROM JSON_TABLE(mailSentUserId, '$[*]' COLUMNS (UserId VARCHAR(20) PATH '$.UserId', StudentId VARCHAR(20) PATH '$.StudentId')) t;
+    INSERT INTO dbo.MailBoxAttachment (MailBoxMasterId, FilePath)
+    SELECT vId, f.FilePath FROM JSON_TABLE(MailBoxAttachmentFile, '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath')) f
+     WHERE IFNULL(f.FilePath, '') <> '';
+    SET Rcode = 1, Rmessage = 'Mail sent successfully';
+  END IF;
+END //
+
+-- The mails sent by (UserId, StudentId), with whom each went to, then the mails received by them,
+-- with who sent each; the files of a mail as a comma list.
+CREATE OR REPLACE PROCEDURE dbo.GetMail(IN UserId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT m.MailBoxMasterId, m.Title, m.AppAccessType, DATE_FORMAT(d.CreateOn, '%d-%m-%Y %H:%i') AS CreateOn, d.MailDetailId, d.MailDetails,
+         m.PriorityNo, d.StudentId, d.UserId, d.IsActive,
+         (SELECT GROUP_CONCAT(a.FilePath ORDER BY a.Id) FROM dbo.MailBoxAttachment a WHERE a.MailBoxMasterId = m.MailBoxMasterId) AS FilePath,
+         IF(d.StudentId > 0, (SELECT st.StudentName FROM dbo.StudentMaster st WHERE st.StudentMasterId = d.StudentId),
+                             (SELECT s.StaffName FROM dbo.StaffMaster s WHERE s.StaffMasterId = d.UserId)) AS MailSentTo
+    FROM dbo.MailBoxDetail d JOIN dbo.MailBoxMaster m ON m.MailBoxMasterId = d.MailBoxMasterId
+   WHERE d.FromUserId = IFNULL(UserId, 0) AND d.FromStudentId = IFNULL(StudentId, 0) AND d.IsActive = 1
+   ORDER BY d.MailDetailId DESC;
+  SELECT m.MailBoxMasterId, m.Title, m.AppAccessType, DATE_FORMAT(d.CreateOn, '%d-%m-%Y %H:%i') AS CreateOn, d.MailDetailId, d.MailDetails,
+         m.PriorityNo, d.FromStudentId AS StudentId, d.FromUserId AS UserId, d.IsActive,
+         (SELECT GROUP_CONCAT(a.FilePath ORDER BY a.Id) FROM dbo.MailBoxAttachment a WHERE a.MailBoxMasterId = m.MailBoxMasterId) AS FilePath,
+         IF(d.FromStudentId > 0, (SELECT st.StudentName FROM dbo.StudentMaster st WHERE st.StudentMasterId = d.FromStudentId),
+                                 (SELECT s.StaffName FROM dbo.StaffMaster s WHERE s.StaffMasterId = d.FromUserId)) AS SendBy
+    FROM dbo.MailBoxDetail d JOIN dbo.MailBoxMaster m ON m.MailBoxMasterId = d.MailBoxMasterId
+   WHERE d.UserId = IFNULL(UserId, 0) AND d.StudentId = IFNULL(StudentId, 0) AND d.IsActive = 1
+   ORDER BY d.MailDetailId DESC;
+END //
+
+-- The active staff of BranchId who teach ClassId (a subject of it, a section of it, or class teacher).
+CREATE OR REPLACE PROCEDURE dbo.TeacherList(IN ClassId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StaffMasterId AS StaffId, s.StaffName,
+         IFNULL((SELECT MIN(a.AppAccessID) FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1), 0) AS AppAccessId
+    FROM dbo.StaffMaster s
+   WHERE s.BranchId = BranchId AND s.IsActive = 1
+     AND (EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment x WHERE x.StaffId = s.StaffMasterId AND x.ClassId = ClassId AND x.IsActive = 1)
+          OR EXISTS (SELECT 1 FROM dbo.StaffSectionAssign x WHERE x.StaffId = s.StaffMasterId AND x.ClassId = ClassId AND x.IsActive = 1)
+          OR EXISTS (SELECT 1 FROM dbo.ClassTeacherAssign x WHERE x.StaffId = s.StaffMasterId AND x.ClassId = ClassId AND x.IsActive = 1))
+   ORDER BY s.StaffName;
+END //
+
+-- The active staff who teach StudentId: a subject of the student's class, the student's section,
+-- or class teacher of it.
+CREATE OR REPLACE PROCEDURE dbo.TeacherListNew(IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.ImagePath, s.StaffMasterId AS StaffId, s.StaffName,
+         IFNULL((SELECT MIN(a.AppAccessID) FROM dbo.StaffAppAccess a WHERE a.StaffMasterId = s.StaffMasterId AND a.IsActive = 1), 0) AS AppAccessId
+    FROM dbo.StaffMaster s
+    JOIN dbo.StudentMaster st ON st.StudentMasterId = StudentId
+   WHERE s.IsActive = 1
+     AND (EXISTS (SELECT 1 FROM dbo.StaffClassSubjectAssignment x WHERE x.StaffId = s.StaffMasterId AND x.ClassId = st.ClassId AND x.IsActive = 1)
+          OR EXISTS (SELECT 1 FROM dbo.StaffSectionAssign x WHERE x.StaffId = s.StaffMasterId AND x.SectionId = st.SectionId AND x.IsActive = 1)
+          OR EXISTS (SELECT 1 FROM dbo.ClassTeacherAssign x WHERE x.StaffId = s.StaffMasterId AND x.SectionId = st.SectionId AND x.IsActive = 1))
+   ORDER BY s.StaffName;
+END //
+
+-- ============================================================ Reminders
+
+-- Saves a reminder of BranchId (Id 0) or changes reminder Id. Rcode 0 without a message or a valid
+-- date, or for an unknown Id.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateReminder(IN Id INT, IN IsActive VARCHAR(10), IN ReminderMessage VARCHAR(2000), IN ReminderDate VARCHAR(30),
+  IN AlretBeforeday INT, IN BranchId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDate DATE DEFAULT ralvinex.LcDate(ReminderDate);
+  IF IFNULL(TRIM(ReminderMessage), '') = '' OR vDate IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Reminder message and date are required';
+  ELSEIF IFNULL(Id, 0) = 0 THEN
+    INSERT INTO dbo.Reminder (BranchId, ReminderMessage, ReminderDate, AlretBeforeday, IsActive, CreatedBy, IpAddress)
+    VALUES (BranchId, ReminderMessage, vDate, IFNULL(AlretBeforeday, 0), IFNULL(CAST(NULLIF(IsActive, '') AS INT), 1), CreatedBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Reminder saved successfully';
+  ELSE
+    UPDATE dbo.Reminder r
+       SET r.ReminderMessage = ReminderMessage, r.ReminderDate = vDate, r.AlretBeforeday = IFNULL(AlretBeforeday, 0),
+           r.IsActive = IFNULL(CAST(NULLIF(IsActive, '') AS INT), r.IsActive), r.UpdatedOn = NOW(), r.IpAddress = IpAddress
+     WHERE r.Id = Id;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(ROW_COUNT() > 0, 'Reminder updated successfully', 'Reminder not found');
+  END IF;
+END //
+
+-- The reminders of BranchId (IsActive when not NULL). Action: alert (those whose alert window,
+-- AlretBeforeday days before the date up to the date, holds today), anything else all.
+CREATE OR REPLACE PROCEDURE dbo.GetReminder(IN Action VARCHAR(20), IN BranchId INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT r.Id, r.BranchId, r.IsActive, r.ReminderMessage, DATE_FORMAT(r.ReminderDate, '%d-%m-%Y') AS ReminderDate,
+         DATE_FORMAT(r.Uploaddate, '%d-%m-%Y') AS Uploaddate, r.AlretBeforeday
+    FROM dbo.Reminder r
+   WHERE r.BranchId = BranchId AND (IsActive IS NULL OR r.IsActive = IsActive)
+     AND (IFNULL(Action, '') <> 'alert' OR CURDATE() BETWEEN DATE_SUB(r.ReminderDate, INTERVAL r.AlretBeforeday DAY) AND r.ReminderDate)
+   ORDER BY r.ReminderDate, r.Id;
+END //
+
+-- ============================================================ Staff complaints
+
+-- Files a complaint of StaffId to AuthorizeUserId. Rcode 0 without a title, or when
+-- AuthorizeUserId is not one who takes staff complaints in BranchId.
+CREATE OR REPLACE PROCEDURE dbo.AddStaffComplaints(IN FilePath VARCHAR(500), IN Title VARCHAR(500), IN AuthorizeUserId INT, IN ActionFrom VARCHAR(50),
+  IN StaffId INT, IN Description TEXT, IN BranchId INT, IN CreateBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(Title), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Title is required';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.StaffComplaintAuthorizeUser a WHERE a.BranchId = BranchId AND a.StaffId = AuthorizeUserId AND a.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Authorized user not found';
+  ELSE
+    INSERT INTO dbo.StaffComplaint (BranchId, StaffId, AuthorizeUserId, ActionFrom, Title, Description, FilePath, CreateBy, IpAddress)
+    VALUES (BranchId, StaffId, AuthorizeUserId, ActionFrom, Title, Description, FilePath, CreateBy, IpAddress);
+    SET Rcode = 1, Rmessage = 'Complaint saved successfully';
+  END IF;
+END //
+
+-- The reply of AuthorizeUserId to complaint ComplaintId of StaffId: its text, and one row for each
+-- file of FilePathList ([{Description, FilePath, FileType}]). Rcode 0 for an unknown complaint or
+-- an empty reply.
+CREATE OR REPLACE PROCEDURE dbo.SaveStaffComplaintsReply(IN ComplaintId INT, IN FilePathList JSON, IN AuthorizeUserId INT, IN StaffId INT,
+  IN Description TEXT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StaffComplaint c WHERE c.ComplaintId = ComplaintId) THEN
+    SET Rcode = 0, Rmessage = 'Complaint not found';
+  ELSEIF IFNULL(TRIM(Description), '') = '' AND IFNULL(JSON_LENGTH(FilePathList), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Reply is required';
+  ELSE
+    IF IFNULL(TRIM(Description), '') <> '' THEN
+      INSERT INTO dbo.StaffComplaintReply (ComplaintId, AuthorizeUserId, StaffId, Description, IpAddress)
+      VALUES (ComplaintId, AuthorizeUserId, StaffId, Description, IpAddress);
+    END IF;
+    INSERT INTO dbo.StaffComplaintReply (ComplaintId, AuthorizeUserId, StaffId, Description, FilePath, FileType, IpAddress)
+    SELECT ComplaintId, AuthorizeUserId, StaffId, f.Description, f.FilePath, f.FileType, IpAddress
+      FROM JSON_TABLE(FilePathList, '$[*]' COLUMNS (Description TEXT PATH '$.Description', FilePath VARCHAR(500) PATH '$.FilePath',
+                                                     FileType VARCHAR(50) PATH '$.FileType')) f;
+    SET Rcode = 1, Rmessage = 'Reply saved successfully';
+  END IF;
+END //
+
+-- The complaints of BranchId sent to AuthorizeUserId / by StaffId (each when not 0), filed from
+-- FromDate to ToDate when given; latest first.
+CREATE OR REPLACE PROCEDURE dbo.GetComplaintsListByStaff(IN AuthorizeUserId INT, IN StaffId INT, IN BranchId INT, IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFrom DATE DEFAULT ralvinex.LcDate(FromDate);
+  DECLARE vTo DATE DEFAULT ralvinex.LcDate(ToDate);
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT c.ComplaintId, c.Title, c.Description, c.FilePath, c.BranchId, s.StaffName AS SentBy, s.ImagePath AS StaffImage, a.StaffName AS SentTo,
+         DATE_FORMAT(c.UploadDate, '%d-%m-%Y %H:%i') AS UploadDate
+    FROM dbo.StaffComplaint c
+    LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = c.StaffId
+    LEFT JOIN dbo.StaffMaster a ON a.StaffMasterId = c.AuthorizeUserId
+   WHERE c.BranchId = BranchId AND (IFNULL(AuthorizeUserId, 0) = 0 OR c.AuthorizeUserId = AuthorizeUserId)
+     AND (IFNULL(StaffId, 0) = 0 OR c.StaffId = StaffId)
+     AND (vFrom IS NULL OR DATE(c.UploadDate) >= vFrom) AND (vTo IS NULL OR DATE(c.UploadDate) <= vTo)
+   ORDER BY c.ComplaintId DESC;
+END //
+
+-- The complaint ComplaintId as the first row (Ask, by the staff member who filed it), then its
+-- replies (Reply, by the authorized user).
+CREATE OR REPLACE PROCEDURE dbo.GetStaffComplaintsReplyByComplaintId(IN ComplaintId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT 0 AS Id, c.ComplaintId, c.Description, c.FilePath, s.StaffName AS ReplyBy, s.ImagePath AS replyerImage, NULL AS FileType,
+         DATE_FORMAT(c.UploadDate, '%d-%m-%Y %H:%i') AS UploadDate, 'Ask' AS AskOrReply
+    FROM dbo.StaffComplaint c LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = c.StaffId
+   WHERE c.ComplaintId = ComplaintId
+  UNION ALL
+  SELECT r.Id, r.ComplaintId, r.Description, r.FilePath, s.StaffName, s.ImagePath, r.FileType,
+         DATE_FORMAT(r.UploadDate, '%d-%m-%Y %H:%i'), 'Reply'
+    FROM dbo.StaffComplaintReply r LEFT JOIN dbo.StaffMaster s ON s.StaffMasterId = r.AuthorizeUserId
+   WHERE r.ComplaintId = ComplaintId
+  ORDER BY Id;
+END //
+
+-- The staff of BranchId who take staff complaints.
+CREATE OR REPLACE PROCEDURE dbo.GetAuthorizeUserForStaffComplaint(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, d.DesignationName
+    FROM dbo.StaffComplaintAuthorizeUser a
+    JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+    LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+   WHERE a.BranchId = BranchId AND a.IsActive = 1
+   ORDER BY s.StaffName;
+END //
+
+DELIMITER ;
