@@ -161,8 +161,9 @@ namespace BusinessLayer.RALVINEX.API
 
                             });
                         }
+                    }
 
-                        //to bind Detail in Inbox Mail
+                        // The inbox is read whether or not the user has sent mail.
 
 
                         if (objResultDataSet.Tables[1].Rows.Count > 0)
@@ -191,15 +192,8 @@ namespace BusinessLayer.RALVINEX.API
                         else
                         {
                             objresponse.responseCode = "0";
-                            objresponse.responseMessage = "Sent Mail Not Found";
+                            objresponse.responseMessage = "Inbox Mail Not Found";
                         }
-                    }
-                    else
-                    {
-                        objresponse.responseCode = "0";
-                        objresponse.responseMessage = "Inbox Mail Not Found";
-
-                    }
 
                 }
 
