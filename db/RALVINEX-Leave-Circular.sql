@@ -4,6 +4,42 @@
 -- their delivery history; class in-charges (dbo.ClassTeacherAssign of VALRIVEX-Staff-2.sql);
 -- mails between staff and students (mail master and mail box); reminders; staff complaints.
 
+-- The leave types and staff leaves of Small-modules-Leave.sql (the same definitions: this file loads
+-- before that one), with the columns this part adds.
+CREATE TABLE IF NOT EXISTS quaretia.LeaveType (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  LeaveTypeName VARCHAR(100) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS schoolapp.StaffLeave (
+  LeaveId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  BranchId INT NOT NULL,
+  LeaveTypeId INT NOT NULL DEFAULT 0,
+  Session VARCHAR(50) NULL,
+  FromDate DATE NOT NULL,
+  Todate DATE NOT NULL,
+  Daytype VARCHAR(50) NULL,
+  FromDateStatus VARCHAR(50) NULL,
+  ToDateStatus VARCHAR(50) NULL,
+  Attachment VARCHAR(500) NULL,
+  AttachmentType VARCHAR(50) NULL,
+  LeaveDuration DECIMAL(6,1) NOT NULL DEFAULT 0,
+  Remarks VARCHAR(1000) NULL,
+  LeaveStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  AdminId INT NOT NULL DEFAULT 0,
+  ApprovedBy INT NULL,
+  ApprovedRemarks VARCHAR(1000) NULL,
+  ApprovedDate DATETIME NULL,
+  CancelDate DATETIME NULL,
+  CancelBy INT NULL,
+  ApplyDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  CreatedBy INT NOT NULL DEFAULT 0,
+  IpAddress VARCHAR(50) NULL
+);
+
 ALTER TABLE schoolapp.StaffLeave ADD COLUMN IF NOT EXISTS LeaveAddress VARCHAR(500) NULL;
 -- CL, EL, LWP, ...: the short name that the entitlement report and the CL/EL summaries go by.
 ALTER TABLE quaretia.LeaveType ADD COLUMN IF NOT EXISTS ShortLeaveName VARCHAR(20) NULL;
@@ -552,7 +588,7 @@ BEGIN
   SELECT d.Id, d.StaffId, d.StaffName, d.StaffCode, d.MobileNo1, d.LeaveAddress, d.LeaveDayType, d.LeaveSession, d.LeaveStatusRemarks,
          d.FromDate, d.ToDate, d.UploadDate, d.ApprovedDate, d.LeaveStatus, d.Remarks, d.LeaveTypeName, d.StaffType, d.StaffCategory,
          d.DesignationName, d.ApprovedBy, d.LeaveDuration,
-         IF(WithTotals = 1, IFNULL(ralvinex.LeaveEntitled(d.StaffId, d.LeaveTypeId), 0), NULL) AS TotalLeave,
+         IF(WithTotals = 1, FLOOR(IFNULL(ralvinex.LeaveEntitled(d.StaffId, d.LeaveTypeId), 0)), NULL) AS TotalLeave,
          IF(WithTotals = 1, ralvinex.LeaveTaken(d.StaffId, d.LeaveTypeId, NULL, NULL), NULL) AS TotalTakenLeave
     FROM ralvinex.StaffLeaveDetail d
    WHERE d.BranchId = BranchId

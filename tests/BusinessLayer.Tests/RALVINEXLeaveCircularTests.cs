@@ -53,6 +53,8 @@ namespace BusinessLayer.Tests
             StaffLeaveList row = list.responseObject[0].StaffLeaveList.Single();
             Assert.Equal("Vikram Sen", row.ApprovedBy);
             Assert.Equal("OK", row.LeaveStatusRemarks);
+            var report = LeaveMaster._getInstance.GetStaffLeaveReport_AdminUserPanel(new LeaveMasterBO { Action = "bystaff", StaffId = staffId, BranchId = branchId, LeaveStatus = "" });
+            Assert.Equal(4, report.responseObject[0].StaffLeaveList.Single().TotalLeave);
         }
 
         [Fact]
