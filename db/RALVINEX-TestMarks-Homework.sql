@@ -716,3 +716,823 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 DELIMITER ;
+
+DELIMITER //
+-- ======================================================================
+-- Test marks
+-- ======================================================================
+-- The active students of ClassId / SectionId (SectionId 0: all) of BranchId, in the columns the
+-- marks screens read; pSubjectId > 0: only those who take it (everybody when no subject was
+-- assigned to them); pOrder 'StudentName' sorts by name, else by roll number.
+CREATE OR REPLACE PROCEDURE ptcsms.TMStudents(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pSubjectId INT, IN pOrder VARCHAR(50))
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.ImagePath, s.FatherName, c.ClassName, s.ClassId AS classId, sec.SectionName,
+         s.SectionId, s.MobileNo1, s.MobileNo2, s.UsedApp, s.UsedSMS, s.UsedApp AS PTCSMS, IFNULL(s.RollNo, 0) AS RollNo,
+         s.EnrollmentNo, s.AdmissionNumber
+    FROM dbo.StudentMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+   WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId) AND s.IsActive = 1
+     AND (IFNULL(pSubjectId, 0) = 0 OR NOT EXISTS (SELECT 1 FROM dbo.StudentSubjectAssignment x WHERE x.StudentId = s.StudentMasterId)
+          OR EXISTS (SELECT 1 FROM dbo.StudentSubjectAssignment x WHERE x.StudentId = s.StudentMasterId AND x.SubjectId = pSubjectId))
+   ORDER BY IF(pOrder = 'StudentName', s.StudentName, ''), CAST(IFNULL(s.RollNo, 0) AS UNSIGNED), s.StudentMasterId;
+END //
+
+-- Subjects of the class (dbo.ClassSubjectMaster), only pSubjectId when > 0.
+CREATE OR REPLACE PROCEDURE ptcsms.TMSubjects(IN pClassId INT, IN pSubjectId INT)
+BEGIN
+  SELECT sub.SubjectId, sub.SubjectName
+    FROM dbo.ClassSubjectMaster cs JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
+   WHERE cs.ClassId = pClassId AND cs.IsActive = 1 AND sub.IsActive = 1 AND (IFNULL(pSubjectId, 0) = 0 OR sub.SubjectId = pSubjectId)
+   ORDER BY sub.SubjectName;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentForSendTestMarks(IN ClassId INT, IN SectionId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMStudents(BranchId, ClassId, SectionId, 0, NULL);
+  CALL ptcsms.TMSubjects(ClassId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- OrderBy: StudentName or RollNo.
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentForSendTestMarks2(IN ClassId INT, IN SectionId INT, IN BranchId INT, IN OrderBy VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMStudents(BranchId, ClassId, SectionId, 0, OrderBy);
+  CALL ptcsms.TMSubjects(ClassId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentForSendTestMarkswithSingleSubject(IN ClassId INT, IN SectionId INT, IN BranchId INT, IN SubjectId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMStudents(BranchId, ClassId, SectionId, SubjectId, NULL);
+  CALL ptcsms.TMSubjects(ClassId, SubjectId);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Saves the marks of pMarks (StudentId, TestType, Subject, Title, TestDate, MaxMarks, MarksObtain,
+-- remarks; a student's marks of the same test are replaced) and what was sent of them (pSMS:
+-- studentId, SMSTemplate, sentSMS, smsResponse, sentNotification, NotificationResponse, MobileNo).
+CREATE OR REPLACE PROCEDURE ptcsms.TMSave(IN pBranchId INT, IN pIsDisplayOnApp INT, IN pCreatedBy INT, IN pIp VARCHAR(50),
+  IN pSMS LONGTEXT, IN pMarks LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFirst INT;
+  DECLARE vCount INT DEFAULT 0;
+  SET vFirst = (SELECT IFNULL(MAX(t.Id), 0) FROM ptcsms.TestMarks t);
+  CREATE OR REPLACE TEMPORARY TABLE ptcsms.tmpMarks AS
+    SELECT ptcsms.TMInt(j.StudentId) AS StudentId, j.TestType, j.Subject, j.Title, ptcsms.TMDate(j.TestDate) AS TestDate,
+           ptcsms.TMInt(j.MaxMarks) AS MaxMarks, j.MarksObtain, j.remarks
+      FROM JSON_TABLE(IFNULL(pMarks, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', TestType VARCHAR(200) PATH '$.TestType',
+           Subject VARCHAR(200) PATH '$.Subject', Title VARCHAR(500) PATH '$.Title', TestDate VARCHAR(40) PATH '$.TestDate',
+           MaxMarks VARCHAR(20) PATH '$.MaxMarks', MarksObtain VARCHAR(20) PATH '$.MarksObtain', remarks VARCHAR(1000) PATH '$.remarks')) j;
+  IF EXISTS (SELECT 1 FROM ptcsms.tmpMarks t WHERE t.StudentId = 0 OR t.TestDate IS NULL OR IFNULL(t.Subject, '') = '' OR IFNULL(t.TestType, '') = '') THEN
+    SET Rcode = 0, Rmessage = 'Student, test type, subject and test date are required';
+  ELSEIF EXISTS (SELECT 1 FROM ptcsms.tmpMarks t WHERE ptcsms.TMInt(t.MarksObtain) > t.MaxMarks) THEN
+    SET Rcode = 0, Rmessage = 'Marks obtained cannot be more than maximum marks';
+  ELSE
+    DELETE tm FROM ptcsms.TestMarks tm JOIN ptcsms.tmpMarks t ON t.StudentId = tm.StudentId AND t.TestType = tm.TestType
+           AND t.Subject = tm.Subject AND t.Title <=> tm.Title AND t.TestDate = tm.TestDate
+     WHERE tm.BranchId = pBranchId;
+    INSERT INTO ptcsms.TestMarks (BranchId, StudentId, ClassId, SectionId, TestType, Subject, Title, TestDate, MaxMarks, MarksObtain, remarks,
+                                  IsDisplayOnApp, CreatedBy, IPAddress)
+    SELECT pBranchId, t.StudentId, s.ClassId, s.SectionId, t.TestType, t.Subject, t.Title, t.TestDate, t.MaxMarks, t.MarksObtain, t.remarks,
+           IFNULL(pIsDisplayOnApp, 0), pCreatedBy, pIp
+      FROM ptcsms.tmpMarks t JOIN dbo.StudentMaster s ON s.StudentMasterId = t.StudentId AND s.BranchId = pBranchId;
+    SET vCount = ROW_COUNT();
+    UPDATE ptcsms.TestMarks tm
+      JOIN JSON_TABLE(IFNULL(pSMS, '[]'), '$[*]' COLUMNS (studentId VARCHAR(20) PATH '$.studentId', SMSTemplate TEXT PATH '$.SMSTemplate',
+           sentSMS VARCHAR(20) PATH '$.sentSMS', smsResponse TEXT PATH '$.smsResponse', sentNotification VARCHAR(20) PATH '$.sentNotification',
+           NotificationResponse TEXT PATH '$.NotificationResponse', MobileNo VARCHAR(20) PATH '$.MobileNo')) j ON ptcsms.TMInt(j.studentId) = tm.StudentId
+       SET tm.SMSTemplate = j.SMSTemplate, tm.SentSMS = j.sentSMS, tm.SMSResponse = j.smsResponse, tm.SentNotification = j.sentNotification,
+           tm.NotificationResponse = j.NotificationResponse, tm.MobileNo = j.MobileNo
+     WHERE tm.Id > vFirst;
+    IF vCount > 0 THEN SET Rcode = 1, Rmessage = 'Test marks saved successfully';
+    ELSE SET Rcode = 0, Rmessage = 'No test marks to save'; END IF;
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS ptcsms.tmpMarks;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.SaveTestMarks(IN BranchId INT, IN IsDisplayOnApp INT, IN CreatedBy INT, IN ipAddress VARCHAR(50),
+  IN tpTestMarksSMS LONGTEXT, IN tpTestMarks LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMSave(BranchId, IsDisplayOnApp, CreatedBy, ipAddress, tpTestMarksSMS, tpTestMarks, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.SaveTestMarksByAPP(IN BranchId INT, IN CreatedBy INT, IN IsDisplayOnApp INT, IN ipAddress VARCHAR(50),
+  IN tpTestMarksSMS LONGTEXT, IN tpTestMarks LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMSave(BranchId, IsDisplayOnApp, CreatedBy, ipAddress, tpTestMarksSMS, tpTestMarks, Rcode, Rmessage);
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.SaveTestMarksByApp1(IN CreatedBy INT, IN BranchId INT, IN IsDisplayOnApp INT, IN ipAddress VARCHAR(50),
+  IN tpTestMarks LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMSave(BranchId, IsDisplayOnApp, CreatedBy, ipAddress, NULL, tpTestMarks, Rcode, Rmessage);
+END //
+
+-- Writes what was sent (tpTestMarksSMS) onto the latest marks of each student entered by CreatedBy.
+CREATE OR REPLACE PROCEDURE ptcsms.SaveTestMarksSMSandNotificationResponse(IN CreatedBy INT, IN ipAddress VARCHAR(50), IN tpTestMarksSMS LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE ptcsms.TestMarks tm
+    JOIN JSON_TABLE(IFNULL(tpTestMarksSMS, '[]'), '$[*]' COLUMNS (studentId VARCHAR(20) PATH '$.studentId', SMSTemplate TEXT PATH '$.SMSTemplate',
+         sentSMS VARCHAR(20) PATH '$.sentSMS', smsResponse TEXT PATH '$.smsResponse', sentNotification VARCHAR(20) PATH '$.sentNotification',
+         NotificationResponse TEXT PATH '$.NotificationResponse', MobileNo VARCHAR(20) PATH '$.MobileNo')) j ON ptcsms.TMInt(j.studentId) = tm.StudentId
+     SET tm.SMSTemplate = j.SMSTemplate, tm.SentSMS = j.sentSMS, tm.SMSResponse = j.smsResponse, tm.SentNotification = j.sentNotification,
+         tm.NotificationResponse = j.NotificationResponse, tm.MobileNo = j.MobileNo, tm.UpdatedBy = CreatedBy, tm.UpdatedOn = NOW()
+   WHERE tm.Id = (SELECT MAX(x.Id) FROM ptcsms.TestMarks x WHERE x.StudentId = tm.StudentId AND (IFNULL(CreatedBy, 0) = 0 OR x.CreatedBy = CreatedBy));
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test marks sent successfully';
+  ELSE SET Rcode = 0, Rmessage = 'No test marks found for these students'; END IF;
+END //
+
+-- The marks rows of a branch in the columns every marks list reads.
+-- Action pageload / datewise: the sent marks (SMS columns) uploaded today / in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksSMSList(IN Action VARCHAR(30), IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20),
+  IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFrom DATE DEFAULT IF(Action = 'pageload', CURDATE(), IFNULL(ptcsms.TMDate(FromDate), '2000-01-01'));
+  DECLARE vTo DATE DEFAULT IF(Action = 'pageload', CURDATE(), IFNULL(ptcsms.TMDate(ToDate), CURDATE()));
+  SELECT tm.StudentId AS Studentid, s.StudentName, s.FatherName, IFNULL(s.RollNo, 0) AS RollNo, s.EnrollmentNo, c.ClassName, s.MobileNo1,
+         s.ImagePath, sec.SectionName, DATE_FORMAT(tm.CreatedOn, '%d-%m-%Y') AS UploadDate, tm.SentSMS, tm.SentNotification, tm.SMSResponse,
+         tm.NotificationResponse, tm.SMSTemplate
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR tm.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR tm.SectionId = ptcsms.TMInt(SectionId))
+     AND DATE(tm.CreatedOn) BETWEEN vFrom AND vTo AND IFNULL(tm.SMSTemplate, '') <> ''
+   ORDER BY tm.CreatedOn DESC, IFNULL(s.RollNo, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action studentpageload / studentdatewise: the marks uploaded today / with TestDate in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksStudentList(IN Action VARCHAR(30), IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20),
+  IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.StudentId AS Studentid, s.StudentName, s.FatherName, IFNULL(s.RollNo, 0) AS RollNo, s.EnrollmentNo, s.AdmissionNumber, c.ClassName,
+         s.MobileNo1, s.ImagePath, sec.SectionName, DATE_FORMAT(tm.CreatedOn, '%d-%m-%Y') AS UploadDate, tm.TestType, tm.Subject, tm.Title,
+         DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.MaxMarks, tm.MarksObtain, tm.remarks, tm.IsDisplayOnApp
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR tm.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR tm.SectionId = ptcsms.TMInt(SectionId))
+     AND IF(Action = 'studentpageload', DATE(tm.CreatedOn) = CURDATE(),
+            tm.TestDate BETWEEN IFNULL(ptcsms.TMDate(FromDate), '2000-01-01') AND IFNULL(ptcsms.TMDate(ToDate), '2999-12-31'))
+   ORDER BY tm.TestDate DESC, tm.Subject, IFNULL(s.RollNo, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The marks of ClassId / SectionId with TestDate in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksDateWise(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20),
+  IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.Id, tm.StudentId, s.StudentName, IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber, c.ClassName, sec.SectionName,
+         DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.TestType, tm.Subject, tm.Title, tm.MaxMarks, tm.MarksObtain, tm.remarks
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR tm.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR tm.SectionId = ptcsms.TMInt(SectionId))
+     AND tm.TestDate BETWEEN IFNULL(ptcsms.TMDate(FromDate), '2000-01-01') AND IFNULL(ptcsms.TMDate(ToDate), '2999-12-31')
+   ORDER BY tm.TestDate, tm.Subject, IFNULL(s.RollNo, 0);
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No Record exist');
+END //
+
+-- The marks rows of one test (Id first) for the app lists.
+CREATE OR REPLACE PROCEDURE ptcsms.TMRows(IN pBranchId INT, IN pClassName VARCHAR(100), IN pSectionName VARCHAR(100), IN pTestType VARCHAR(200),
+  IN pTitle VARCHAR(500), IN pSubject VARCHAR(200), IN pTestDate DATE)
+BEGIN
+  SELECT tm.Id, s.StudentName, s.FatherName, IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber, tm.IsDisplayOnApp AS IsdisplayonApp,
+         tm.TestType, tm.Subject, tm.Title, DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.MaxMarks, tm.MarksObtain, tm.remarks
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = pBranchId AND (IFNULL(pClassName, '') = '' OR c.ClassName = pClassName)
+     AND (IFNULL(pSectionName, '') = '' OR sec.SectionName = pSectionName) AND (IFNULL(pTestType, '') = '' OR tm.TestType = pTestType)
+     AND (IFNULL(pTitle, '') = '' OR tm.Title = pTitle) AND (IFNULL(pSubject, '') = '' OR tm.Subject = pSubject)
+     AND (pTestDate IS NULL OR tm.TestDate = pTestDate)
+   ORDER BY CAST(IFNULL(s.RollNo, 0) AS UNSIGNED), s.StudentName;
+END //
+
+-- Action pageload: the marks CreatedBy entered in BranchId today; else those of ClassId /
+-- SectionId / TestType / Subject (when given) with TestDate in FromDate..ToDate.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksOnApp(IN Action VARCHAR(30), IN BranchId INT, IN ClassId INT, IN SectionId INT, IN CreatedBy VARCHAR(20),
+  IN TestType VARCHAR(200), IN Subject VARCHAR(200), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.Id, s.StudentName, s.FatherName, IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber, tm.IsDisplayOnApp AS IsdisplayonApp,
+         tm.TestType, tm.Subject, tm.Title, DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.MaxMarks, tm.MarksObtain, tm.remarks
+    FROM ptcsms.TestMarks tm JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+   WHERE tm.BranchId = BranchId
+     AND IF(Action = 'pageload', tm.CreatedBy = ptcsms.TMInt(CreatedBy) AND DATE(tm.CreatedOn) = CURDATE(),
+            (IFNULL(ClassId, 0) = 0 OR tm.ClassId = ClassId) AND (IFNULL(SectionId, 0) = 0 OR tm.SectionId = SectionId)
+            AND (IFNULL(TestType, '') = '' OR tm.TestType = TestType) AND (IFNULL(Subject, '') = '' OR tm.Subject = Subject)
+            AND tm.TestDate BETWEEN IFNULL(ptcsms.TMDate(FromDate), '2000-01-01') AND IFNULL(ptcsms.TMDate(ToDate), '2999-12-31'))
+   ORDER BY tm.TestDate DESC, tm.Subject, CAST(IFNULL(s.RollNo, 0) AS UNSIGNED);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Changes the marks of the rows of tpMarksUpdateDetail (Id, MarksObtain), and their MaxMarks,
+-- Subject and TestType when given.
+CREATE OR REPLACE PROCEDURE ptcsms.UpdateTestMarks(IN UpdatedBy INT, IN MaxMarks INT, IN Subject VARCHAR(200), IN TestType VARCHAR(200),
+  IN IpAddress VARCHAR(50), IN tpMarksUpdateDetail LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF EXISTS (SELECT 1 FROM ptcsms.TestMarks tm JOIN JSON_TABLE(IFNULL(tpMarksUpdateDetail, '[]'), '$[*]' COLUMNS (Id VARCHAR(20) PATH '$.Id',
+             MarksObtain VARCHAR(20) PATH '$.MarksObtain')) j ON ptcsms.TMInt(j.Id) = tm.Id
+              WHERE ptcsms.TMInt(j.MarksObtain) > IF(IFNULL(MaxMarks, 0) > 0, MaxMarks, tm.MaxMarks)) THEN
+    SET Rcode = 0, Rmessage = 'Marks obtained cannot be more than maximum marks';
+  ELSE
+    UPDATE ptcsms.TestMarks tm
+      JOIN JSON_TABLE(IFNULL(tpMarksUpdateDetail, '[]'), '$[*]' COLUMNS (Id VARCHAR(20) PATH '$.Id', MarksObtain VARCHAR(20) PATH '$.MarksObtain')) j
+        ON ptcsms.TMInt(j.Id) = tm.Id
+       SET tm.MarksObtain = j.MarksObtain, tm.MaxMarks = IF(IFNULL(MaxMarks, 0) > 0, MaxMarks, tm.MaxMarks),
+           tm.Subject = IFNULL(NULLIF(Subject, ''), tm.Subject), tm.TestType = IFNULL(NULLIF(TestType, ''), tm.TestType),
+           tm.UpdatedBy = UpdatedBy, tm.UpdatedOn = NOW(), tm.IPAddress = IpAddress;
+    IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test marks updated successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Test marks not found'; END IF;
+  END IF;
+END //
+
+-- Shows (1) or hides (0) on the app the marks of the test of ClassName / Section, Subject,
+-- TestType, MaxMarks and TestDate.
+CREATE OR REPLACE PROCEDURE ptcsms.UpdateTestMarksIsDisplayOnApp(IN MaxMarks INT, IN IsDisplayOnApp INT, IN Subject VARCHAR(200), IN TestType VARCHAR(200),
+  IN ClassName VARCHAR(100), IN Section VARCHAR(100), IN TestDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE ptcsms.TestMarks tm
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+     SET tm.IsDisplayOnApp = IsDisplayOnApp, tm.UpdatedOn = NOW()
+   WHERE c.ClassName = ClassName AND sec.SectionName = Section AND tm.Subject = Subject AND tm.TestType = TestType
+     AND (IFNULL(MaxMarks, 0) = 0 OR tm.MaxMarks = MaxMarks) AND (ptcsms.TMDate(TestDate) IS NULL OR tm.TestDate = ptcsms.TMDate(TestDate));
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = IF(IsDisplayOnApp = 1, 'Test marks shown on app', 'Test marks hidden from app');
+  ELSE SET Rcode = 0, Rmessage = 'Test marks not found'; END IF;
+END //
+
+-- The tests (one row a test) of BranchId: Action pageload those CreatedBy entered; else those
+-- of ClassName / SectionName / TestType / Title / Subject (when given), TestDate..TestDateTo.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestInGroup(IN Action VARCHAR(30), IN BranchId INT, IN CreatedBy INT, IN ClassName VARCHAR(100), IN SectionName VARCHAR(100),
+  IN TestType VARCHAR(200), IN Title VARCHAR(500), IN Subject VARCHAR(200), IN TestDate VARCHAR(30), IN TestDateTo VARCHAR(30),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.TestType, tm.Subject, tm.Title AS title, tm.TestDate, tm.MaxMarks, MAX(tm.remarks) AS remarks, MIN(tm.Id) AS Id,
+         c.ClassName AS ClassMasterName, sec.SectionName, MAX(st.StaffName) AS CreateBy, MAX(tm.CreatedBy) AS CreatedBy,
+         DATE_FORMAT(MAX(tm.CreatedOn), '%d-%m-%Y') AS uploaddate, COUNT(*) AS MarkStudents, tm.BranchId,
+         (SELECT COUNT(*) FROM dbo.StudentMaster x WHERE x.ClassId = tm.ClassId AND x.SectionId = tm.SectionId AND x.IsActive = 1) AS TotalStudent,
+         MAX(tm.IsDisplayOnApp) AS IsDisplayOnApp
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+    LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = tm.CreatedBy
+   WHERE tm.BranchId = BranchId
+     AND IF(Action = 'pageload', IFNULL(CreatedBy, 0) = 0 OR tm.CreatedBy = CreatedBy,
+            (IFNULL(ClassName, '') = '' OR c.ClassName = ClassName) AND (IFNULL(SectionName, '') = '' OR sec.SectionName = SectionName)
+            AND (IFNULL(TestType, '') = '' OR tm.TestType = TestType) AND (IFNULL(Title, '') = '' OR tm.Title = Title)
+            AND (IFNULL(Subject, '') = '' OR tm.Subject = Subject)
+            AND tm.TestDate BETWEEN IFNULL(ptcsms.TMDate(TestDate), '2000-01-01') AND IFNULL(ptcsms.TMDate(TestDateTo), '2999-12-31'))
+   GROUP BY tm.BranchId, tm.ClassId, tm.SectionId, tm.TestType, tm.Subject, tm.Title, tm.TestDate, tm.MaxMarks
+   ORDER BY tm.TestDate DESC, MIN(tm.Id) DESC;
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksSearching(IN BranchId INT, IN ClassName VARCHAR(100), IN SectionName VARCHAR(100), IN TestType VARCHAR(200),
+  IN Title VARCHAR(500), IN Subject VARCHAR(200), IN TestDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMRows(BranchId, ClassName, SectionName, TestType, Title, Subject, ptcsms.TMDate(TestDate));
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Deletes the marks of a whole test.
+CREATE OR REPLACE PROCEDURE ptcsms.DeleteTestMarks(IN BranchId INT, IN ClassName VARCHAR(100), IN SectionName VARCHAR(100), IN MaxMarks INT,
+  IN TestType VARCHAR(200), IN Title VARCHAR(500), IN Subject VARCHAR(200), IN TestDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DELETE tm FROM ptcsms.TestMarks tm
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = BranchId AND c.ClassName = ClassName AND sec.SectionName <=> SectionName AND tm.TestType = TestType
+     AND tm.Title <=> Title AND tm.Subject = Subject AND (IFNULL(MaxMarks, 0) = 0 OR tm.MaxMarks = MaxMarks)
+     AND tm.TestDate = ptcsms.TMDate(TestDate);
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test marks deleted successfully';
+  ELSE SET Rcode = 0, Rmessage = 'Test marks not found'; END IF;
+END //
+
+-- Deletes the marks row Id and lists the rest of its test.
+CREATE OR REPLACE PROCEDURE ptcsms.DeleteStudentMarks(IN Id INT, IN BranchId INT, IN ClassName VARCHAR(100), IN SectionName VARCHAR(100),
+  IN TestType VARCHAR(200), IN Title VARCHAR(500), IN Subject VARCHAR(200), IN TestDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DELETE tm FROM ptcsms.TestMarks tm WHERE tm.Id = Id AND tm.BranchId = BranchId;
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Student marks deleted successfully';
+  ELSE SET Rcode = 0, Rmessage = 'Student marks not found'; END IF;
+  CALL ptcsms.TMRows(BranchId, ClassName, SectionName, TestType, Title, Subject, ptcsms.TMDate(TestDate));
+END //
+
+-- Gives the whole test of marks row Id the title Title and the date TestDate.
+CREATE OR REPLACE PROCEDURE ptcsms.UpdateTestDateAndTitle(IN Id INT, IN Title VARCHAR(500), IN TestDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranch, vClass, vSection INT;
+  DECLARE vType, vSubject VARCHAR(200);
+  DECLARE vTitle VARCHAR(500);
+  DECLARE vDate DATE;
+  SELECT o.BranchId, o.ClassId, o.SectionId, o.TestType, o.Subject, o.Title, o.TestDate INTO vBranch, vClass, vSection, vType, vSubject, vTitle, vDate
+    FROM ptcsms.TestMarks o WHERE o.Id = Id;
+  UPDATE ptcsms.TestMarks tm
+     SET tm.Title = IFNULL(NULLIF(Title, ''), tm.Title), tm.TestDate = IFNULL(ptcsms.TMDate(TestDate), tm.TestDate), tm.UpdatedOn = NOW()
+   WHERE tm.BranchId = vBranch AND tm.ClassId <=> vClass AND tm.SectionId <=> vSection AND tm.TestType <=> vType
+     AND tm.Subject <=> vSubject AND tm.Title <=> vTitle AND tm.TestDate <=> vDate;
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test updated successfully';
+  ELSE SET Rcode = 0, Rmessage = 'Test not found'; END IF;
+END //
+DELIMITER ;
+
+DELIMITER //
+-- ======================================================================
+-- Marks reports, subject attendance and the monthly appraisal sheets
+-- (MonthId: 1-12, the latest such month up to now; studentId: JSON rows of studentId, an
+-- empty list takes every student of BranchId / ClassId / SectionId).
+-- ======================================================================
+-- The school header of the printed sheets.
+CREATE OR REPLACE PROCEDURE ptcsms.TMSchool(IN pBranchId INT)
+BEGIN
+  SELECT b.BranchId, b.DisplayBranchName, b.BranchCode, b.MobileNo1, b.MobileNo2, b.AddressLine1, b.AddressLine2, b.SocityName,
+         b.AffilatedBy, b.AffiliationNo, b.SchoolCode, b.EmailId, b.WebsiteUrl, b.BranchLogo, b.Palace, b.Releasingdate, b.TeacherSignaturePath
+    FROM dbo.BranchMaster b WHERE b.BranchId = pBranchId;
+END //
+
+-- The marks rows of the students (of month pMonthId when > 0).
+CREATE OR REPLACE PROCEDURE ptcsms.TMRecord(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudents LONGTEXT, IN pMonthId INT)
+BEGIN
+  SELECT DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS `Date`, tm.StudentId AS Studentid, s.StudentName, s.FatherName, s.ImagePath,
+         IFNULL(s.RollNo, 0) AS RollNo, s.AdmissionNumber, c.ClassName, s.MobileNo1, sec.SectionName, tm.Subject, tm.Title,
+         tm.MarksObtain, tm.MaxMarks AS maxmarks, tm.remarks, MONTH(tm.TestDate) AS Month, MONTHNAME(tm.TestDate) AS MonthName,
+         DAYNAME(tm.TestDate) AS DayName,
+         IF(EXISTS (SELECT 1 FROM ptcsms.ShiftStudentRecord sh WHERE sh.StudentId = tm.StudentId AND sh.MonthId = MONTH(tm.TestDate)), 1, 0) AS ShiftDiifer
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR tm.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR tm.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, tm.StudentId)
+     AND (IFNULL(pMonthId, 0) = 0 OR tm.TestDate >= ptcsms.MonthStart(pMonthId) AND tm.TestDate < ptcsms.MonthStart(pMonthId) + INTERVAL 1 MONTH)
+   ORDER BY tm.StudentId, tm.TestDate, tm.Subject;
+END //
+
+-- The marks rows of the students in the shape of the weak / mock lists; pKind weak: below 40 %,
+-- mock: test types with Mock in their name, all: every row.
+CREATE OR REPLACE PROCEDURE ptcsms.TMScoreRows(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudents LONGTEXT, IN pMonthId INT, IN pKind VARCHAR(10))
+BEGIN
+  SELECT tm.StudentId AS Studentid, s.StudentName, IFNULL(s.RollNo, 0) AS RollNo, c.ClassName, tm.ClassId,
+         tm.Subject, IFNULL((SELECT MIN(sub.SubjectId) FROM dbo.SubjectMaster sub WHERE sub.BranchId = tm.BranchId AND sub.SubjectName = tm.Subject), 0) AS Subjectid,
+         tm.Title AS Topic, DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.TestType, tm.MarksObtain, MONTHNAME(tm.TestDate) AS MonthName,
+         tm.MaxMarks, YEAR(tm.TestDate) AS TestYear, MONTH(tm.TestDate) AS MonthId
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+   WHERE tm.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR tm.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR tm.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, tm.StudentId)
+     AND (IFNULL(pMonthId, 0) = 0 OR tm.TestDate >= ptcsms.MonthStart(pMonthId) AND tm.TestDate < ptcsms.MonthStart(pMonthId) + INTERVAL 1 MONTH)
+     AND (pKind = 'all' OR pKind = 'weak' AND tm.MaxMarks > 0 AND ptcsms.TMInt(tm.MarksObtain) * 100 < 40 * tm.MaxMarks
+          OR pKind = 'mock' AND tm.TestType LIKE '%Mock%')
+   ORDER BY tm.StudentId, tm.TestDate, tm.Subject;
+END //
+
+-- One row a student a day of month pMonthId (or of every marked day when pMonthId is 0): the
+-- class attendance as Morning, the period attendance as Afteroon, the hostel attendance as
+-- evening (P / A / L), the working state of the day and the month's attendance remark.
+CREATE OR REPLACE PROCEDURE ptcsms.TMAttendanceDays(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudents LONGTEXT, IN pMonthId INT)
+BEGIN
+  DECLARE vFrom DATE DEFAULT IF(IFNULL(pMonthId, 0) = 0, '2000-01-01', ptcsms.MonthStart(pMonthId));
+  DECLARE vTo DATE DEFAULT IF(IFNULL(pMonthId, 0) = 0, CURDATE(), ptcsms.MonthStart(pMonthId) + INTERVAL 1 MONTH - INTERVAL 1 DAY);
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, IFNULL(s.RollNo, 0) AS RollNo,
+         MAX(IF(a.AttendanceType = 'Class', CASE WHEN a.Persent = 1 THEN 'P' WHEN a.Absent = 1 THEN 'A' WHEN a.`Leave` = 1 THEN 'L' END, NULL)) AS Morning,
+         MAX(IF(a.AttendanceType = 'Period', CASE WHEN a.Absent = 1 THEN 'A' WHEN a.`Leave` = 1 THEN 'L' WHEN a.Persent = 1 THEN 'P' END, NULL)) AS Afteroon,
+         MAX(IF(a.AttendanceType = 'Hostel', CASE WHEN a.Persent = 1 THEN 'P' WHEN a.Absent = 1 THEN 'A' WHEN a.`Leave` = 1 THEN 'L' END, NULL)) AS evening,
+         IF(MAX(a.Holiday) = 1, 'Holiday', 'Working') AS WorkingStatus,
+         MAX(a.AttendanceType = 'Class' AND a.Persent = 1) AS PresentStatus, MAX(a.AttendanceType = 'Class' AND a.Absent = 1) AS AbsentStatus,
+         MAX(a.AttendanceType = 'Class' AND a.`Leave` = 1) AS LeaveStatus,
+         SUM(a.Persent = 1) AS GreenEntries, SUM(a.Absent = 1) AS RedEntries, c.ClassName, sec.SectionName,
+         MONTH(a.AttendanceDate) AS Month, MONTHNAME(a.AttendanceDate) AS MonthName, DAYNAME(a.AttendanceDate) AS DayName,
+         DATE_FORMAT(a.AttendanceDate, '%d-%m-%Y') AS `Date`,
+         (SELECT ar.AttendanceRemarks FROM ptcsms.AppraisalRemarks ar WHERE ar.StudentId = s.StudentMasterId AND ar.MonthId = MONTH(a.AttendanceDate)) AS Remarks,
+         (SELECT COUNT(DISTINCT x.AttendanceDate) FROM ralvinex.StudentAttendance x WHERE x.StudentId = s.StudentMasterId AND x.LateCommer = 1
+             AND x.AttendanceDate BETWEEN vFrom AND vTo) AS TotalLateDay,
+         MONTH(a.AttendanceDate) AS inWhichMonth, IF(a.AttendanceDate < MAKEDATE(YEAR(CURDATE()), 1) + INTERVAL (MONTH(CURDATE()) - 1) MONTH, 1, 0) AS isold
+    FROM dbo.StudentMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    JOIN ralvinex.StudentAttendance a ON a.StudentId = s.StudentMasterId AND a.AttendanceDate BETWEEN vFrom AND vTo
+   WHERE s.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR s.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, s.StudentMasterId)
+   GROUP BY s.StudentMasterId, a.AttendanceDate
+   ORDER BY s.StudentMasterId, a.AttendanceDate;
+END //
+
+-- Per student and month: days present, absent, on leave, holidays, late days and the late fine
+-- (late days x the branch's ptcsms.LateFineSetting.Fine) of the class attendance.
+CREATE OR REPLACE PROCEDURE ptcsms.TMAttendanceTotals(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudents LONGTEXT, IN pMonthId INT)
+BEGIN
+  DECLARE vFrom DATE DEFAULT IF(IFNULL(pMonthId, 0) = 0, '2000-01-01', ptcsms.MonthStart(pMonthId));
+  DECLARE vTo DATE DEFAULT IF(IFNULL(pMonthId, 0) = 0, CURDATE(), ptcsms.MonthStart(pMonthId) + INTERVAL 1 MONTH - INTERVAL 1 DAY);
+  SELECT a.StudentId AS Studentid, MONTHNAME(MIN(a.AttendanceDate)) AS Month, MONTH(MIN(a.AttendanceDate)) AS MonthId,
+         SUM(a.Persent) AS Present, SUM(a.Absent) AS Absent, SUM(a.`Leave`) AS `leave`, SUM(a.Holiday) AS holiday,
+         SUM(a.LateCommer) AS LateDays, SUM(a.LateCommer) * IFNULL(MAX(f.Fine), 0) AS LateFine
+    FROM ralvinex.StudentAttendance a
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = a.StudentId
+    LEFT JOIN ptcsms.LateFineSetting f ON f.BranchId = s.BranchId
+   WHERE a.AttendanceType = 'Class' AND s.BranchId = pBranchId AND a.AttendanceDate BETWEEN vFrom AND vTo
+     AND (IFNULL(pClassId, 0) = 0 OR s.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, s.StudentMasterId)
+   GROUP BY a.StudentId, YEAR(a.AttendanceDate), MONTH(a.AttendanceDate)
+   ORDER BY a.StudentId, MIN(a.AttendanceDate);
+END //
+
+-- The appraisal remarks of the students for pMonthId.
+CREATE OR REPLACE PROCEDURE ptcsms.TMRemarks(IN pBranchId INT, IN pStudents LONGTEXT, IN pMonthId INT)
+BEGIN
+  SELECT ar.Id, ar.MonthId AS Monthid, DATE_FORMAT(ar.CreatedOn, '%d-%m-%Y') AS uploaddate, ar.CreatedBy AS createdby, ar.Appraisal,
+         ar.BehaviourRemarks, ar.SelfAssessmentBasedRemarks, ar.NextMonthTargetRemarks, ar.NextMonthTarget, ar.Punishment,
+         ar.AttendanceRemarks, ar.StudentId AS Studentid, ar.BranchId
+    FROM ptcsms.AppraisalRemarks ar
+   WHERE ar.BranchId = pBranchId AND ar.MonthId = pMonthId AND ptcsms.InStudentList(pStudents, ar.StudentId)
+   ORDER BY ar.StudentId;
+END //
+
+-- Per student, subject and month: the tests taken, their titles and the average marks; then the
+-- school; then the class attendance of each month.
+CREATE OR REPLACE PROCEDURE ptcsms.GetTestMarksStudentList3(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.StudentId AS Studentid, s.StudentName, s.FatherName, s.ImagePath, IFNULL(s.RollNo, 0) AS RollNo, s.EnrollmentNo, s.AdmissionNumber,
+         c.ClassName, s.MobileNo1, sec.SectionName, tm.Subject, GROUP_CONCAT(DISTINCT tm.Title ORDER BY tm.TestDate SEPARATOR ', ') AS Title,
+         COUNT(*) AS TestCount, ROUND(AVG(ptcsms.TMInt(tm.MarksObtain))) AS AvgMarks,
+         GROUP_CONCAT(DISTINCT NULLIF(tm.remarks, '') SEPARATOR ', ') AS remarks, MONTH(tm.TestDate) AS Month, MONTHNAME(MIN(tm.TestDate)) AS MonthName
+    FROM ptcsms.TestMarks tm
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+    JOIN dbo.ClassMaster c ON c.ClassId = tm.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = tm.SectionId
+   WHERE tm.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR tm.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR tm.SectionId = ptcsms.TMInt(SectionId)) AND ptcsms.InStudentList(studentId, tm.StudentId)
+   GROUP BY tm.StudentId, tm.Subject, YEAR(tm.TestDate), MONTH(tm.TestDate)
+   ORDER BY tm.StudentId, MIN(tm.TestDate), tm.Subject;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No Record exist');
+  CALL ptcsms.TMSchool(ptcsms.TMInt(BranchId));
+  CALL ptcsms.TMAttendanceTotals(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, 0);
+END //
+
+-- The marks of month MonthId, the school, and per student and subject the tests and average.
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentsTestRecord(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  IN MonthId VARCHAR(10), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMRecord(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, ptcsms.TMInt(MonthId));
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No Record exist');
+  CALL ptcsms.TMSchool(ptcsms.TMInt(BranchId));
+  SELECT tm.StudentId AS Studentid, tm.Subject, COUNT(*) AS TestCount, ROUND(AVG(ptcsms.TMInt(tm.MarksObtain)), 2) AS AvgMarks,
+         MONTHNAME(MIN(tm.TestDate)) AS MonthName, MONTH(MIN(tm.TestDate)) AS Month
+    FROM ptcsms.TestMarks tm
+   WHERE tm.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR tm.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR tm.SectionId = ptcsms.TMInt(SectionId)) AND ptcsms.InStudentList(studentId, tm.StudentId)
+     AND (ptcsms.TMInt(MonthId) = 0 OR tm.TestDate >= ptcsms.MonthStart(ptcsms.TMInt(MonthId))
+          AND tm.TestDate < ptcsms.MonthStart(ptcsms.TMInt(MonthId)) + INTERVAL 1 MONTH)
+   GROUP BY tm.StudentId, tm.Subject
+   ORDER BY tm.StudentId, tm.Subject;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetMonthlyAttendance9feb2023(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  IN MonthId VARCHAR(10), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMAttendanceDays(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, ptcsms.TMInt(MonthId));
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No Record exist');
+  CALL ptcsms.TMSchool(ptcsms.TMInt(BranchId));
+  CALL ptcsms.TMAttendanceTotals(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, ptcsms.TMInt(MonthId));
+END //
+
+-- Sets the late fine (a late day) of BranchId.
+CREATE OR REPLACE PROCEDURE dbo.UpdateLateFine(IN BranchId INT, IN Fine INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(BranchId, 0) = 0 OR Fine IS NULL OR Fine < 0 THEN
+    SET Rcode = 0, Rmessage = 'Branch and a fine of 0 or more are required';
+  ELSE
+    INSERT INTO ptcsms.LateFineSetting (BranchId, Fine) VALUES (BranchId, Fine)
+      ON DUPLICATE KEY UPDATE Fine = VALUES(Fine), UpdatedOn = NOW();
+    SET Rcode = 1, Rmessage = 'Late fine updated successfully';
+  END IF;
+  SELECT f.BranchId, f.Fine FROM ptcsms.LateFineSetting f WHERE f.BranchId = BranchId;
+END //
+
+-- The subject attendance entries of a class / section.
+CREATE OR REPLACE PROCEDURE ptcsms.TMSubjectAttendance(IN pBranchId INT, IN pClassId INT, IN pSectionId INT)
+BEGIN
+  SELECT sa.Id, sa.StudentId, sa.Subject, sa.MonthName, DATE_FORMAT(sa.SentDate, '%d-%m-%Y') AS SentDate, sa.TotalDays, sa.AttendanceTheory,
+         sa.AttendancePractical, DATE_FORMAT(sa.CreatedOn, '%d-%m-%Y') AS uploaddate, sa.BranchId, sa.IsDisplayOnApp, sa.ClassId, sa.SectionId, sa.SubjectId
+    FROM ptcsms.SubjectAttendance sa
+   WHERE sa.BranchId = pBranchId AND sa.ClassId = pClassId AND (IFNULL(pSectionId, 0) = 0 OR sa.SectionId = pSectionId)
+   ORDER BY sa.StudentId, sa.SentDate, sa.Subject;
+END //
+
+-- Saves the subject attendance of tpAttendance (StudentId, MonthName, Subject, SubjectId, SentDate,
+-- TotalDays, AttendancePractical, AttendanceTheory; a student's entry of the same subject and month
+-- is replaced) and lists the class / section's entries.
+CREATE OR REPLACE PROCEDURE ptcsms.SaveAttendance(IN BranchId INT, IN IsDisplayOnApp INT, IN SectionId INT, IN ClassId INT, IN CreatedBy INT,
+  IN ipAddress VARCHAR(50), IN tpAttendance LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT DEFAULT 0;
+  CREATE OR REPLACE TEMPORARY TABLE ptcsms.tmpSa AS
+    SELECT ptcsms.TMInt(j.StudentId) AS StudentId, j.MonthName, j.Subject, ptcsms.TMInt(j.SubjectId) AS SubjectId, ptcsms.TMDate(j.SentDate) AS SentDate,
+           j.TotalDays, j.AttendancePractical, j.AttendanceTheory
+      FROM JSON_TABLE(IFNULL(tpAttendance, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', MonthName VARCHAR(20) PATH '$.MonthName',
+           Subject VARCHAR(200) PATH '$.Subject', SubjectId VARCHAR(20) PATH '$.SubjectId', SentDate VARCHAR(40) PATH '$.SentDate',
+           TotalDays VARCHAR(20) PATH '$.TotalDays', AttendancePractical VARCHAR(20) PATH '$.AttendancePractical',
+           AttendanceTheory VARCHAR(20) PATH '$.AttendanceTheory')) j;
+  IF EXISTS (SELECT 1 FROM ptcsms.tmpSa t WHERE ptcsms.TMInt(t.AttendanceTheory) + ptcsms.TMInt(t.AttendancePractical) > ptcsms.TMInt(t.TotalDays)) THEN
+    SET Rcode = 0, Rmessage = 'Attendance cannot be more than total days';
+  ELSE
+    DELETE sa FROM ptcsms.SubjectAttendance sa JOIN ptcsms.tmpSa t ON t.StudentId = sa.StudentId AND t.SubjectId = sa.SubjectId AND t.MonthName = sa.MonthName
+     WHERE sa.BranchId = BranchId;
+    INSERT INTO ptcsms.SubjectAttendance (BranchId, ClassId, SectionId, StudentId, SubjectId, Subject, MonthName, SentDate, TotalDays,
+                                          AttendanceTheory, AttendancePractical, IsDisplayOnApp, CreatedBy, IPAddress)
+    SELECT BranchId, s.ClassId, s.SectionId, t.StudentId, t.SubjectId, t.Subject, t.MonthName, t.SentDate, t.TotalDays, t.AttendanceTheory,
+           t.AttendancePractical, IFNULL(IsDisplayOnApp, 0), CreatedBy, ipAddress
+      FROM ptcsms.tmpSa t JOIN dbo.StudentMaster s ON s.StudentMasterId = t.StudentId AND s.BranchId = BranchId;
+    SET vCount = ROW_COUNT();
+    IF vCount > 0 THEN SET Rcode = 1, Rmessage = 'Attendance saved successfully';
+    ELSE SET Rcode = 0, Rmessage = 'No attendance to save'; END IF;
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS ptcsms.tmpSa;
+  CALL ptcsms.TMSubjectAttendance(BranchId, ClassId, SectionId);
+END //
+
+-- The students with each subject attendance entry they have (none: one row with empty entry
+-- columns), the class subjects, and the entries.
+CREATE OR REPLACE PROCEDURE ptcsms.GetStudentForAttendanceEntry(IN ClassId INT, IN SectionId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.ImagePath, s.FatherName, c.ClassName, s.ClassId AS classId, sec.SectionName, s.SectionId,
+         s.MobileNo1, s.MobileNo2, s.UsedApp, s.UsedSMS, s.UsedApp AS PTCSMS, IFNULL(s.RollNo, 0) AS RollNo, s.EnrollmentNo,
+         sa.Subject, sa.MonthName, DATE_FORMAT(sa.SentDate, '%d-%m-%Y') AS SentDate, sa.TotalDays, sa.AttendanceTheory, sa.AttendancePractical,
+         sa.IsDisplayOnApp, sa.SubjectId
+    FROM dbo.StudentMaster s
+    JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+    LEFT JOIN ptcsms.SubjectAttendance sa ON sa.StudentId = s.StudentMasterId
+   WHERE s.BranchId = BranchId AND s.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId) AND s.IsActive = 1
+   ORDER BY CAST(IFNULL(s.RollNo, 0) AS UNSIGNED), s.StudentMasterId, sa.SentDate;
+  CALL ptcsms.TMSubjects(ClassId, 0);
+  CALL ptcsms.TMSubjectAttendance(BranchId, ClassId, SectionId);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- The weak marks (below 40 %) and the mock test marks of the students in month MonthId.
+CREATE OR REPLACE PROCEDURE ptcsms.GetScoreTestRecord(IN BranchId VARCHAR(20), IN studentId LONGTEXT, IN MonthId VARCHAR(10), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMScoreRows(ptcsms.TMInt(BranchId), 0, 0, studentId, ptcsms.TMInt(MonthId), 'weak');
+  CALL ptcsms.TMScoreRows(ptcsms.TMInt(BranchId), 0, 0, studentId, ptcsms.TMInt(MonthId), 'mock');
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- Action: save (the appraisal of studentId for MonthId; saved again it is replaced), get.
+-- Both list the student's appraisal of the month.
+CREATE OR REPLACE PROCEDURE ptcsms.SaveRentatiaAppraisalRemarks(IN BranchId INT, IN studentId INT, IN Action VARCHAR(20), IN Punishment TEXT,
+  IN NextMonthTarget TEXT, IN NextMonthTargetRemarks TEXT, IN SelfAssessmentBasedRemarks TEXT, IN BehaviourRemarks TEXT, IN Appraisal TEXT,
+  IN createdby INT, IN MonthId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'save' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = studentId AND s.BranchId = BranchId) OR IFNULL(MonthId, 0) NOT BETWEEN 1 AND 12 THEN
+      SET Rcode = 0, Rmessage = 'Student and month are required';
+    ELSE
+      INSERT INTO ptcsms.AppraisalRemarks (BranchId, StudentId, MonthId, Punishment, NextMonthTarget, NextMonthTargetRemarks,
+                                           SelfAssessmentBasedRemarks, BehaviourRemarks, Appraisal, CreatedBy)
+      VALUES (BranchId, studentId, MonthId, Punishment, NextMonthTarget, NextMonthTargetRemarks, SelfAssessmentBasedRemarks, BehaviourRemarks, Appraisal, createdby)
+      ON DUPLICATE KEY UPDATE Punishment = VALUES(Punishment), NextMonthTarget = VALUES(NextMonthTarget),
+         NextMonthTargetRemarks = VALUES(NextMonthTargetRemarks), SelfAssessmentBasedRemarks = VALUES(SelfAssessmentBasedRemarks),
+         BehaviourRemarks = VALUES(BehaviourRemarks), Appraisal = VALUES(Appraisal), CreatedBy = VALUES(CreatedBy);
+      SET Rcode = 1, Rmessage = 'Appraisal saved successfully';
+    END IF;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  CALL ptcsms.TMRemarks(BranchId, JSON_ARRAY(JSON_OBJECT('studentId', studentId)), MonthId);
+END //
+
+-- The attendance remark of Studentid for MonthId (saved again it is replaced).
+CREATE OR REPLACE PROCEDURE ptcsms.SaveRentatiaAttendenceRemarks(IN BranchId INT, IN Studentid INT, IN Remarks TEXT, IN createdby INT, IN MonthId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = Studentid AND s.BranchId = BranchId) OR IFNULL(MonthId, 0) NOT BETWEEN 1 AND 12 THEN
+    SET Rcode = 0, Rmessage = 'Student and month are required';
+  ELSE
+    INSERT INTO ptcsms.AppraisalRemarks (BranchId, StudentId, MonthId, AttendanceRemarks, CreatedBy)
+    VALUES (BranchId, Studentid, MonthId, Remarks, createdby)
+    ON DUPLICATE KEY UPDATE AttendanceRemarks = VALUES(AttendanceRemarks);
+    SET Rcode = 1, Rmessage = 'Remarks saved successfully';
+  END IF;
+END //
+
+-- Action: save (a target of StudentId for MonthId: SubjectId, Topic, Marks, Remarks, Date),
+-- get (the student's targets of the month), delete (target AppraisalID).
+CREATE OR REPLACE PROCEDURE dbo.AppraisalTargetofMonthProc(IN StudentId INT, IN Action VARCHAR(20), IN MonthId INT, IN SubjectId INT, IN Topic VARCHAR(500),
+  IN Marks VARCHAR(20), IN Remarks TEXT, IN `Date` VARCHAR(30), IN AppraisalID INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'delete' THEN
+    DELETE t FROM dbo.AppraisalTargetofMonth t WHERE t.AppraisalID = AppraisalID;
+    IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Target deleted successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Target not found'; END IF;
+  ELSE
+    IF Action = 'save' THEN
+      IF IFNULL(StudentId, 0) = 0 OR IFNULL(MonthId, 0) NOT BETWEEN 1 AND 12 OR IFNULL(Topic, '') = '' THEN
+        SET Rcode = 0, Rmessage = 'Student, month and topic are required';
+      ELSE
+        INSERT INTO dbo.AppraisalTargetofMonth (StudentId, MonthId, SubjectId, Topic, Marks, Remarks, `Date`)
+        VALUES (StudentId, MonthId, SubjectId, Topic, Marks, Remarks, IFNULL(ptcsms.TMDate(`Date`), CURDATE()));
+        SET Rcode = 1, Rmessage = 'Target saved successfully';
+      END IF;
+    ELSE
+      SET Rcode = 1, Rmessage = 'Success';
+    END IF;
+    SELECT t.AppraisalID, t.StudentId, t.MonthId, t.SubjectId, sub.SubjectName, t.Topic, t.Marks, t.Remarks, DATE_FORMAT(t.`Date`, '%d-%m-%Y') AS `Date`
+      FROM dbo.AppraisalTargetofMonth t LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = t.SubjectId
+     WHERE t.StudentId = StudentId AND t.MonthId = MonthId
+     ORDER BY t.AppraisalID;
+  END IF;
+END //
+
+-- Action: save (the self assessment of StudentId for MonthId; saved again it is replaced), get.
+CREATE OR REPLACE PROCEDURE dbo.SelfAssessmentAndBehaviourProc(IN StudentId INT, IN Action VARCHAR(20), IN MonthId INT, IN SelfSatisfaction INT,
+  IN UnSatisfaction TEXT, IN StudyHours VARCHAR(20), IN TotalDays VARCHAR(20), IN Behaviour TEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'save' THEN
+    IF IFNULL(StudentId, 0) = 0 OR IFNULL(MonthId, 0) NOT BETWEEN 1 AND 12 THEN
+      SET Rcode = 0, Rmessage = 'Student and month are required';
+    ELSE
+      INSERT INTO dbo.SelfAssessmentAndBehaviour (StudentId, MonthId, SelfSatisfaction, UnSatisfaction, StudyHours, TotalDays, Behaviour)
+      VALUES (StudentId, MonthId, SelfSatisfaction, UnSatisfaction, StudyHours, TotalDays, Behaviour)
+      ON DUPLICATE KEY UPDATE SelfSatisfaction = VALUES(SelfSatisfaction), UnSatisfaction = VALUES(UnSatisfaction), StudyHours = VALUES(StudyHours),
+         TotalDays = VALUES(TotalDays), Behaviour = VALUES(Behaviour);
+      SET Rcode = 1, Rmessage = 'Saved successfully';
+    END IF;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  SELECT b.Id, b.StudentId, b.MonthId, b.SelfSatisfaction, b.UnSatisfaction, b.StudyHours, b.TotalDays, b.Behaviour
+    FROM dbo.SelfAssessmentAndBehaviour b WHERE b.StudentId = StudentId AND b.MonthId = MonthId;
+END //
+
+-- Records that Studentid was shifted in MonthId (Remarks: why); the monthly marks sheet marks
+-- the month's marks as after a shift (ShiftDiifer).
+CREATE OR REPLACE PROCEDURE ptcsms.SaveGetShiftStudentRentatiaRecord(IN Branchid INT, IN Studentid INT, IN Remarks TEXT, IN MonthId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = Studentid AND s.BranchId = Branchid) THEN
+    SET Rcode = 0, Rmessage = 'Student not found';
+  ELSE
+    DELETE sh FROM ptcsms.ShiftStudentRecord sh WHERE sh.StudentId = Studentid AND sh.MonthId = MonthId;
+    INSERT INTO ptcsms.ShiftStudentRecord (BranchId, StudentId, MonthId, Remarks) VALUES (Branchid, Studentid, MonthId, Remarks);
+    SET Rcode = 1, Rmessage = 'Saved successfully';
+  END IF;
+END //
+
+-- The school, every marks row, the daily attendance, the monthly attendance totals and the self
+-- assessments of the students.
+CREATE OR REPLACE PROCEDURE ptcsms.GetGrowthReport(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMSchool(ptcsms.TMInt(BranchId));
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'Branch not found');
+  CALL ptcsms.TMRecord(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, 0);
+  CALL ptcsms.TMAttendanceDays(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, 0);
+  CALL ptcsms.TMAttendanceTotals(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, 0);
+  SELECT b.StudentId, b.MonthId, b.SelfSatisfaction, b.UnSatisfaction, b.StudyHours, b.TotalDays, b.Behaviour
+    FROM dbo.SelfAssessmentAndBehaviour b JOIN dbo.StudentMaster s ON s.StudentMasterId = b.StudentId
+   WHERE s.BranchId = ptcsms.TMInt(BranchId) AND (ptcsms.TMInt(ClassId) = 0 OR s.ClassId = ptcsms.TMInt(ClassId))
+     AND (ptcsms.TMInt(SectionId) = 0 OR s.SectionId = ptcsms.TMInt(SectionId)) AND ptcsms.InStudentList(studentId, b.StudentId)
+   ORDER BY b.StudentId, b.MonthId;
+END //
+
+-- The monthly appraisal sheet of the students for MonthId: daily attendance, marks rows, appraisal
+-- remarks, attendance totals (a), targets (b) and self assessments (c).
+CREATE OR REPLACE PROCEDURE ptcsms.TMAppraisalSheet(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudents LONGTEXT, IN pMonthId INT, IN pClass INT)
+BEGIN
+  CALL ptcsms.TMAttendanceDays(pBranchId, pClassId, pSectionId, pStudents, pMonthId);
+  IF pClass = 1 THEN
+    CALL ptcsms.TMScoreRows(pBranchId, pClassId, pSectionId, pStudents, pMonthId, 'all');
+  ELSE
+    CALL ptcsms.TMRecord(pBranchId, pClassId, pSectionId, pStudents, pMonthId);
+  END IF;
+  CALL ptcsms.TMRemarks(pBranchId, pStudents, pMonthId);
+  CALL ptcsms.TMAttendanceTotals(pBranchId, pClassId, pSectionId, pStudents, pMonthId);
+  SELECT t.AppraisalID, t.StudentId, t.MonthId, t.SubjectId, sub.SubjectName, t.Topic, t.Marks, t.Remarks, DATE_FORMAT(t.`Date`, '%d-%m-%Y') AS `Date`
+    FROM dbo.AppraisalTargetofMonth t JOIN dbo.StudentMaster s ON s.StudentMasterId = t.StudentId
+    LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = t.SubjectId
+   WHERE s.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR s.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, t.StudentId) AND t.MonthId = pMonthId
+   ORDER BY t.StudentId, t.AppraisalID;
+  SELECT b.StudentId, b.MonthId, b.SelfSatisfaction, b.UnSatisfaction, b.StudyHours, b.TotalDays, b.Behaviour
+    FROM dbo.SelfAssessmentAndBehaviour b JOIN dbo.StudentMaster s ON s.StudentMasterId = b.StudentId
+   WHERE s.BranchId = pBranchId AND (IFNULL(pClassId, 0) = 0 OR s.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+     AND ptcsms.InStudentList(pStudents, b.StudentId) AND b.MonthId = pMonthId
+   ORDER BY b.StudentId;
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetMonthlyAppraisalSheet2(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  IN MonthId VARCHAR(10), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMAppraisalSheet(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, ptcsms.TMInt(MonthId), 0);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+CREATE OR REPLACE PROCEDURE ptcsms.GetMonthlyAppraisalSheetclass(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN studentId LONGTEXT,
+  IN MonthId VARCHAR(10), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMAppraisalSheet(ptcsms.TMInt(BranchId), ptcsms.TMInt(ClassId), ptcsms.TMInt(SectionId), studentId, ptcsms.TMInt(MonthId), 1);
+  SET Rcode = 1, Rmessage = 'Success';
+END //
+
+-- ======================================================================
+-- Subject-wise result analysis
+-- ======================================================================
+-- Saves the rows of tpSubResultAnalysis (StudentId, SubjectId, Exam, GrandTotal, Percentage,
+-- BranchId, CreatedBy, ClassId, SectionId); a student's result of the same subject and exam is replaced.
+CREATE OR REPLACE PROCEDURE reportcard.SaveSubjectWiseResultAnalysis(IN tpSubResultAnalysis LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  INSERT INTO reportcard.SubjectWiseResultAnalysis (BranchId, ClassId, SectionId, StudentId, SubjectId, Exam, GrandTotal, Percentage, CreatedBy)
+  SELECT ptcsms.TMInt(j.BranchId), ptcsms.TMInt(j.ClassId), ptcsms.TMInt(j.SectionId), ptcsms.TMInt(j.StudentId), ptcsms.TMInt(j.SubjectId),
+         j.Exam, j.GrandTotal, j.Percentage, ptcsms.TMInt(j.CreatedBy)
+    FROM JSON_TABLE(IFNULL(tpSubResultAnalysis, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', SubjectId VARCHAR(20) PATH '$.SubjectId',
+         Exam VARCHAR(200) PATH '$.Exam', GrandTotal VARCHAR(20) PATH '$.GrandTotal', Percentage VARCHAR(20) PATH '$.Percentage',
+         BranchId VARCHAR(20) PATH '$.BranchId', CreatedBy VARCHAR(20) PATH '$.CreatedBy', ClassId VARCHAR(20) PATH '$.ClassId',
+         SectionId VARCHAR(20) PATH '$.SectionId')) j
+   WHERE ptcsms.TMInt(j.StudentId) > 0 AND ptcsms.TMInt(j.SubjectId) > 0 AND IFNULL(j.Exam, '') <> ''
+  ON DUPLICATE KEY UPDATE GrandTotal = VALUES(GrandTotal), Percentage = VALUES(Percentage), BranchId = VALUES(BranchId),
+     ClassId = VALUES(ClassId), SectionId = VALUES(SectionId), CreatedBy = VALUES(CreatedBy);
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Result analysis saved successfully';
+  ELSE SET Rcode = 0, Rmessage = 'No result to save'; END IF;
+END //
+
+-- The school; each student's results of SubjectId by exam (A); per exam the students, the
+-- average, highest and lowest percentage and those at 33 % or more (B).
+CREATE OR REPLACE PROCEDURE reportcard.GetSubjectWiseResultAnalysis(IN BranchId INT, IN SectionId INT, IN ClassId INT, IN SubjectId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL ptcsms.TMSchool(BranchId);
+  SELECT r.StudentId, s.StudentName, IFNULL(s.RollNo, 0) AS RollNo, c.ClassName, sec.SectionName, sub.SubjectName, r.Exam, r.GrandTotal, r.Percentage
+    FROM reportcard.SubjectWiseResultAnalysis r
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = r.ClassId
+    LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = r.SectionId
+    LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = r.SubjectId
+   WHERE r.BranchId = BranchId AND r.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR r.SectionId = SectionId) AND r.SubjectId = SubjectId
+   ORDER BY CAST(IFNULL(s.RollNo, 0) AS UNSIGNED), r.StudentId, r.Exam;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No Record exist');
+  SELECT r.Exam, COUNT(*) AS Students, ROUND(AVG(ptcsms.TMInt(r.Percentage)), 2) AS AveragePercentage,
+         MAX(ptcsms.TMInt(r.Percentage)) AS HighestPercentage, MIN(ptcsms.TMInt(r.Percentage)) AS LowestPercentage,
+         SUM(ptcsms.TMInt(r.Percentage) >= 33) AS Passed
+    FROM reportcard.SubjectWiseResultAnalysis r
+   WHERE r.BranchId = BranchId AND r.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR r.SectionId = SectionId) AND r.SubjectId = SubjectId
+   GROUP BY r.Exam ORDER BY r.Exam;
+END //
+
+-- ======================================================================
+-- Test types of schools
+-- ======================================================================
+-- Action: get (the active test types with whether SchoolId has them, AssignId), save (assigns
+-- the test types of TestTypeTVP rows SchoolId, TestTypeId; one already assigned stays as it is),
+-- deactivate (ends the assignments AssignIds, a comma list, of SchoolId).
+CREATE OR REPLACE PROCEDURE fee.AssignTestTypeToBranch(IN Action VARCHAR(20), IN AssignIds VARCHAR(4000), IN SchoolId INT, IN TestTypeTVP LONGTEXT,
+  IN CreatedBy BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vSchool INT DEFAULT SchoolId;
+  IF Action = 'save' THEN
+    INSERT INTO fee.AssignTestType (SchoolId, TestTypeId, CreatedBy)
+    SELECT DISTINCT ptcsms.TMInt(j.SchoolId), ptcsms.TMInt(j.TestTypeId), CreatedBy
+      FROM JSON_TABLE(IFNULL(TestTypeTVP, '[]'), '$[*]' COLUMNS (SchoolId VARCHAR(20) PATH '$.SchoolId', TestTypeId VARCHAR(20) PATH '$.TestTypeId')) j
+      JOIN fee.TestTypeMaster tt ON tt.TestTypeId = ptcsms.TMInt(j.TestTypeId) AND tt.IsActive = 1
+     WHERE NOT EXISTS (SELECT 1 FROM fee.AssignTestType a WHERE a.SchoolId = ptcsms.TMInt(j.SchoolId) AND a.TestTypeId = tt.TestTypeId AND a.IsActive = 1);
+    IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test type assigned successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Test type already assigned'; END IF;
+    SET vSchool = (SELECT ptcsms.TMInt(JSON_UNQUOTE(JSON_EXTRACT(TestTypeTVP, '$[0].SchoolId'))));
+  ELSEIF Action = 'deactivate' THEN
+    UPDATE fee.AssignTestType a SET a.IsActive = 0
+     WHERE a.SchoolId = SchoolId AND FIND_IN_SET(a.AssignId, REPLACE(IFNULL(AssignIds, ''), ' ', '')) > 0 AND a.IsActive = 1;
+    IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Test type deactivated successfully';
+    ELSE SET Rcode = 0, Rmessage = 'Assigned test type not found'; END IF;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+  END IF;
+  SELECT tt.TestTypeId, tt.TestTypeName, vSchool AS SchoolId, a.AssignId, IF(a.AssignId IS NULL, 0, 1) AS IsAssigned
+    FROM fee.TestTypeMaster tt
+    LEFT JOIN fee.AssignTestType a ON a.TestTypeId = tt.TestTypeId AND a.SchoolId = vSchool AND a.IsActive = 1
+   WHERE tt.IsActive = 1
+   ORDER BY tt.TestTypeName;
+END //
+
+-- Action: get (every active test type and how many schools use it).
+CREATE OR REPLACE PROCEDURE fee.TotalTestType(IN Action VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tt.TestTypeId, tt.TestTypeName, COUNT(DISTINCT a.SchoolId) AS Schools
+    FROM fee.TestTypeMaster tt LEFT JOIN fee.AssignTestType a ON a.TestTypeId = tt.TestTypeId AND a.IsActive = 1
+   WHERE tt.IsActive = 1
+   GROUP BY tt.TestTypeId ORDER BY tt.TestTypeName;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No test type found');
+END //
+DELIMITER ;
