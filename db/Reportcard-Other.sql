@@ -758,7 +758,8 @@ BEGIN
                                WHERE c.BranchId = BranchId AND (CAST(c.ClassId AS CHAR) = TRIM(Class) OR c.ClassName = TRIM(Class)));
   DECLARE vSubject INT DEFAULT (SELECT MIN(s.SubjectId) FROM dbo.SubjectMaster s
                                  WHERE s.BranchId = BranchId AND (CAST(s.SubjectId AS CHAR) = TRIM(Subject) OR s.SubjectName = TRIM(Subject)));
-  DECLARE vDate DATE DEFAULT COALESCE(STR_TO_DATE(`Date`, '%d-%m-%Y'), STR_TO_DATE(`Date`, '%Y-%m-%d'));
+  DECLARE vDate DATE DEFAULT CASE WHEN `Date` REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}$' THEN STR_TO_DATE(`Date`, '%d-%m-%Y')
+                                  WHEN `Date` REGEXP '^[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}' THEN STR_TO_DATE(LEFT(`Date`, 10), '%Y-%m-%d') END;
   DECLARE vExam INT DEFAULT ExamId;
   DECLARE vId INT DEFAULT IFNULL(Id, 0);
   IF Action IN ('UPDATE', 'DELETE') THEN
