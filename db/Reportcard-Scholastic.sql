@@ -1,0 +1,507 @@
+-- Reportcard-Scholastic: report-card marks entry (term-wise test marks and exam-tool marks),
+-- locks, ranks and the report cards built from them.
+
+-- Branch header columns the report cards print (other files add the same ones alike).
+ALTER TABLE dbo.BranchMaster
+  ADD COLUMN IF NOT EXISTS LandlineNo VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL,
+  ADD COLUMN IF NOT EXISTS SocityName VARCHAR(300) NULL,
+  ADD COLUMN IF NOT EXISTS AffilatedBy VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS Palace VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS Releasingdate VARCHAR(30) NULL,
+  ADD COLUMN IF NOT EXISTS TeacherSignaturePath VARCHAR(500) NULL;
+-- The CBSE code of a subject.
+ALTER TABLE dbo.SubjectMaster ADD COLUMN IF NOT EXISTS SubjectCode VARCHAR(50) NULL;
+
+-- Tables of RALVINEX-ReportCardTestType (test types, exams, tools and their assignment), as that
+-- part defines them; here so that this part loads alone. The lead keeps one copy.
+CREATE TABLE IF NOT EXISTS dbo.ReportCardTestType (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  ClassId INT NOT NULL,
+  TermName VARCHAR(100) NOT NULL,
+  CommonMasterValueCode INT NOT NULL,
+  TestType VARCHAR(200) NOT NULL,
+  AssignedMaximumMarks VARCHAR(20) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS reportcard.Examination (
+  ExamId INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolId INT NULL,
+  BranchId INT NOT NULL,
+  ClassId INT NOT NULL,
+  Session VARCHAR(50) NULL,
+  ExamName VARCHAR(200) NOT NULL,
+  ExamCode VARCHAR(50) NULL,
+  ExamCategory VARCHAR(100) NULL,
+  ExamMonth VARCHAR(50) NULL,
+  ExamStatus VARCHAR(50) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS reportcard.ExamTool (
+  ExamToolId INT AUTO_INCREMENT PRIMARY KEY,
+  ToolType VARCHAR(20) NOT NULL,
+  SchoolId INT NULL,
+  BranchId INT NOT NULL,
+  Session VARCHAR(50) NULL,
+  ExamToolName VARCHAR(200) NOT NULL,
+  ExamToolStatus VARCHAR(20) NOT NULL DEFAULT 'Active',
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS reportcard.AssignExamTool (
+  AssignExamToolId INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolId INT NULL,
+  BranchId INT NOT NULL,
+  Session VARCHAR(50) NULL,
+  ClassId INT NOT NULL,
+  ExamId INT NOT NULL,
+  SubjectId INT NULL,
+  ExamToolId INT NOT NULL,
+  ExamSemiToolId INT NULL,
+  AssignedMaxMarks VARCHAR(20) NULL,
+  ConvertNoInto VARCHAR(20) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Term-wise marks: a student's marks in a subject for a test type (CommonMasterValueCode, TestType)
+-- of a term.
+CREATE TABLE IF NOT EXISTS reportcard.ScholasticStudentMarks (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  SubjectId INT NOT NULL,
+  SubjectName VARCHAR(200) NULL,
+  TermName VARCHAR(100) NOT NULL,
+  CommonMasterValueCode INT NOT NULL,
+  TestType VARCHAR(200) NULL,
+  MaxMarks VARCHAR(20) NULL,
+  MarksObtain VARCHAR(20) NULL,
+  IsDisplayOnApp VARCHAR(10) NULL,
+  CreatedBy INT NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL,
+  KEY (StudentId, TermName)
+);
+
+-- Term-wise co-scholastic grades (AreaType 'CoScholastic') and discipline grades ('Discipline')
+-- of a student: one row an area (CommonMasterValueCode, CommonMasterValueName) and term.
+CREATE TABLE IF NOT EXISTS reportcard.CoScholasticStudentMarks (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  AreaType VARCHAR(20) NOT NULL,
+  TermName VARCHAR(100) NOT NULL,
+  CommonMasterValueCode INT NOT NULL,
+  CommonMasterValueName VARCHAR(200) NOT NULL,
+  Marks VARCHAR(20) NULL,
+  CreatedBy INT NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Marks against exam tools. ToolType is the ToolType of the tool (reportcard.ExamTool): 'Exam'
+-- (scholastic, with SubjectId), 'CoScholastic', 'Discipline', 'OtherDetails', 'GradeSubject',
+-- 'SemiTool' (with SubjectId and ExamSemiToolId under ExamToolId), 'Remarks', 'Result'.
+CREATE TABLE IF NOT EXISTS reportcard.ToolMarks (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  ToolType VARCHAR(20) NOT NULL,
+  BranchId INT NOT NULL,
+  Session VARCHAR(50) NULL,
+  StudentId INT NOT NULL,
+  ClassId INT NULL,
+  SubjectId INT NULL,
+  ExamId INT NOT NULL,
+  ExamToolId INT NULL,
+  AssignExamToolId INT NULL,
+  ExamSemiToolId INT NULL,
+  AssignExamSemiToolId INT NULL,
+  MarksObtain VARCHAR(500) NULL,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  UpdatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (ExamId, StudentId)
+);
+
+-- Descriptive attribute marks: the descriptive (DescriptiveId) chosen for a semi attribute.
+CREATE TABLE IF NOT EXISTS reportcard.AttributeMarks (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  ExamId INT NOT NULL,
+  ClassId INT NULL,
+  SectionId INT NULL,
+  SemiAttributeId INT NOT NULL,
+  DescriptiveId INT NULL,
+  CreatedBy INT NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Marks-entry lock of an exam for a class and section.
+CREATE TABLE IF NOT EXISTS reportcard.LockUnLockRecord (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  Session VARCHAR(50) NULL,
+  ClassId INT NOT NULL,
+  SectionId INT NOT NULL,
+  ExamId INT NOT NULL,
+  IsLocked VARCHAR(10) NOT NULL,
+  CreatedBy INT NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Term-wise evaluation lock of a class and section (TestTypeCode '' for the plain lock).
+CREATE TABLE IF NOT EXISTS reportcard.ScholasticEvaluationLocking (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  ClassId INT NOT NULL,
+  SectionId INT NOT NULL,
+  TermName VARCHAR(100) NULL,
+  SubTermName VARCHAR(100) NULL,
+  TestTypeCode VARCHAR(50) NOT NULL DEFAULT '',
+  IsLockecd VARCHAR(10) NOT NULL,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- A student's total and percentage of a term, from which ranks are taken.
+CREATE TABLE IF NOT EXISTS reportcard.StudentRank (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  ClassId INT NOT NULL,
+  SectionId INT NOT NULL,
+  Term VARCHAR(50) NOT NULL,
+  Total DECIMAL(10,2) NULL,
+  Percentage DECIMAL(6,2) NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+-- ===================================================================== shared pieces
+-- The branch header of the report cards.
+CREATE OR REPLACE PROCEDURE reportcard.rcBranch(IN pBranchId INT)
+  SELECT b.BranchId, b.BranchName, IFNULL(b.DisplayBranchName, b.BranchName) AS DisplayBranchName, b.BranchCode,
+         b.MobileNo1, b.MobileNo2, b.LandlineNo, b.Pincode, b.AddressLine1, b.AddressLine2, b.AddressLine3, b.AddressLine4,
+         b.SocityName, b.AffilatedBy, b.AffiliationNo, b.SchoolCode, b.EmailId, b.WebsiteUrl, b.BranchLogo,
+         b.Palace, b.Releasingdate, b.TeacherSignaturePath
+  FROM dbo.BranchMaster b WHERE b.BranchId = pBranchId //
+
+-- Term-wise marks of the active students of a class and section (one student when pStudentId > 0;
+-- one subject when pSubjectId > 0; one test type when pCode > 0), with each student's section
+-- and class rank by the total of the term.
+CREATE OR REPLACE PROCEDURE reportcard.rcTermMarks(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudentId INT,
+  IN pTermName VARCHAR(100), IN pSubjectId INT, IN pCode INT)
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.ClassId, s.SectionId, m.SubjectId AS SubjectMasterID, IFNULL(tt.Id, 0) AS CommonMasterCode,
+         m.CommonMasterValueCode, IFNULL(sub.SubjectName, m.SubjectName) AS SubjectName, IFNULL(sub.SubjectName, m.SubjectName) AS Subject,
+         m.SubjectId AS SubjectID, 0 AS SubSubjectId, '' AS SubSubject,
+         s.StudentName, s.FatherName, s.MotherName, s.AdmissionNumber, s.RollNo, s.MobileNo1, s.ImagePath, sec.SectionName,
+         IFNULL(tt.TestType, m.TestType) AS CommonMasterValueName, c.ClassName, m.TermName, m.MaxMarks, m.MarksObtain,
+         m.MarksObtain AS MarksGrade, DATE_FORMAT(m.UploadDate, '%d-%m-%Y') AS UploadDate,
+         IFNULL(tt.AssignedMaximumMarks, '') AS AssignedMaximumMarks, s.AadharNumber, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
+         s.BloodGroup, s.Height, s.Weight, s.RemarksTerm1, sub.SubjectCode AS CBSESubjectCode,
+         IF(cs.ClassSubjectId IS NULL, 'Yes', 'No') AS Additional, IF(cs.ClassSubjectId IS NULL, 1, 0) AS IsAdditional,
+         0 AS IsOptional, IF(cs.ClassSubjectId IS NULL, 0, 1) AS IsCompulsory,
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ScholasticStudentMarks x
+             WHERE x.TermName = pTermName GROUP BY x.StudentId) o JOIN dbo.StudentMaster os ON os.StudentMasterId = o.StudentId
+           WHERE os.ClassId = s.ClassId AND os.SectionId = s.SectionId AND o.Total > IFNULL(st.Total, 0)) AS SectionRank,
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ScholasticStudentMarks x
+             WHERE x.TermName = pTermName GROUP BY x.StudentId) o JOIN dbo.StudentMaster os ON os.StudentMasterId = o.StudentId
+           WHERE os.ClassId = s.ClassId AND o.Total > IFNULL(st.Total, 0)) AS ClassRank
+  FROM dbo.StudentMaster s
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  JOIN reportcard.ScholasticStudentMarks m ON m.StudentId = s.StudentMasterId AND m.TermName = pTermName
+  LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = m.SubjectId
+  LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = s.ClassId AND cs.SubjectId = m.SubjectId AND cs.IsActive = 1
+  LEFT JOIN dbo.ReportCardTestType tt ON tt.ClassId = s.ClassId AND tt.TermName = m.TermName AND tt.CommonMasterValueCode = m.CommonMasterValueCode
+  LEFT JOIN (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ScholasticStudentMarks x
+              WHERE x.TermName = pTermName GROUP BY x.StudentId) st ON st.StudentId = s.StudentMasterId
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pStudentId, 0) = 0 OR s.StudentMasterId = pStudentId)
+    AND (IFNULL(pSubjectId, 0) = 0 OR m.SubjectId = pSubjectId)
+    AND (IFNULL(pCode, 0) = 0 OR m.CommonMasterValueCode = pCode)
+  ORDER BY s.RollNo + 0, s.StudentName, m.SubjectId, m.CommonMasterValueCode;
+END //
+
+-- Term-wise co-scholastic or discipline grades (pArea) of the students of a class and section.
+-- GradeTerm1/GradeTerm2 are the grades of the area in 'Term1'/'Term2' when pTermName is empty.
+CREATE OR REPLACE PROCEDURE reportcard.rcTermArea(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pStudentId INT,
+  IN pTermName VARCHAR(100), IN pArea VARCHAR(20))
+  SELECT s.StudentMasterId AS StudentId, s.ClassId, s.SectionId, 0 AS CommonMasterCode, a.CommonMasterValueCode,
+         s.StudentName, s.FatherName, s.AdmissionNumber, s.RollNo, s.MobileNo1, s.ImagePath, sec.SectionName,
+         a.CommonMasterValueName, c.ClassName, a.TermName, a.Marks, DATE_FORMAT(a.UploadDate, '%d-%m-%Y') AS UploadDate,
+         (SELECT g.Marks FROM reportcard.CoScholasticStudentMarks g WHERE g.StudentId = a.StudentId AND g.AreaType = a.AreaType
+            AND g.CommonMasterValueCode = a.CommonMasterValueCode AND g.TermName = 'Term1' ORDER BY g.Id DESC LIMIT 1) AS GradeTerm1,
+         (SELECT g.Marks FROM reportcard.CoScholasticStudentMarks g WHERE g.StudentId = a.StudentId AND g.AreaType = a.AreaType
+            AND g.CommonMasterValueCode = a.CommonMasterValueCode AND g.TermName = 'Term2' ORDER BY g.Id DESC LIMIT 1) AS GradeTerm2
+  FROM reportcard.CoScholasticStudentMarks a
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = a.StudentId
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  WHERE a.BranchId = pBranchId AND a.AreaType = pArea AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pStudentId, 0) = 0 OR s.StudentMasterId = pStudentId)
+    AND (IFNULL(pTermName, '') = '' OR a.TermName = pTermName)
+  ORDER BY s.RollNo + 0, s.StudentName, a.CommonMasterValueCode //
+
+-- Students of a class (and section) by the total of their term-wise marks, best first (pDesc 1)
+-- or last first (pDesc 0), at most pLimit rows.
+CREATE OR REPLACE PROCEDURE reportcard.rcTermTotals(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pTermName VARCHAR(100),
+  IN pDesc INT, IN pLimit INT)
+  SELECT s.BranchId, s.StudentMasterId, s.StudentName, s.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName,
+         s.SectionId AS Section, sec.SectionName, SUM(m.MarksObtain + 0) AS Total,
+         ROUND(100 * SUM(m.MarksObtain + 0) / NULLIF(SUM(m.MaxMarks + 0), 0), 2) AS Percentage
+  FROM reportcard.ScholasticStudentMarks m
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1 AND m.TermName = pTermName
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+  GROUP BY s.BranchId, s.StudentMasterId, s.StudentName, s.ClassId, c.ClassName, s.SectionId, sec.SectionName
+  ORDER BY IF(pDesc = 1, -SUM(m.MarksObtain + 0), SUM(m.MarksObtain + 0)), s.StudentName
+  LIMIT pLimit //
+
+-- ===================================================================== term-wise marks
+-- Students of ClassId/SectionId with their marks in SubjectId for the test type
+-- CommonMasterValueCode of TermName (empty marks for a student who has none yet).
+CREATE OR REPLACE PROCEDURE reportcard.GetScholasticStudentWithMarksCommon(IN ClassId INT, IN SectionId INT, IN SubjectId INT,
+  IN CommonMasterValueCode INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.ClassId, s.SectionId, sub.SubjectId AS SubjectMasterID, IFNULL(tt.Id, 0) AS CommonMasterCode,
+         CommonMasterValueCode AS CommonMasterValueCode, sub.SubjectName, s.StudentName, s.FatherName, s.AdmissionNumber, s.RollNo,
+         s.MobileNo1, s.ImagePath, sec.SectionName, IFNULL(tt.TestType, m.TestType) AS CommonMasterValueName, c.ClassName,
+         TermName AS TermName, m.MaxMarks, m.MarksObtain, DATE_FORMAT(m.UploadDate, '%d-%m-%Y') AS UploadDate,
+         IFNULL(tt.AssignedMaximumMarks, '') AS AssignedMaximumMarks
+  FROM dbo.StudentMaster s
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  JOIN dbo.SubjectMaster sub ON sub.SubjectId = SubjectId
+  LEFT JOIN dbo.ReportCardTestType tt ON tt.ClassId = s.ClassId AND tt.TermName = TermName AND tt.CommonMasterValueCode = CommonMasterValueCode
+  LEFT JOIN reportcard.ScholasticStudentMarks m ON m.StudentId = s.StudentMasterId AND m.SubjectId = SubjectId
+       AND m.TermName = TermName AND m.CommonMasterValueCode = CommonMasterValueCode
+  WHERE s.ClassId = ClassId AND s.SectionId = SectionId AND s.IsActive = 1
+  ORDER BY s.RollNo + 0, s.StudentName;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Saves term-wise marks of pList (RowNo, StudentId, SubjectName, SubjectId, MaxMarks, MarksObtain
+-- and, for SaveScholasticStudentMarks1, TestType and CommonMasterValueCode a row); a row without
+-- its own test type takes pCode/pTestType. A student's earlier marks for the same subject, term
+-- and test type are replaced.
+CREATE OR REPLACE PROCEDURE reportcard.rcSaveTermMarks(IN pBranchId INT, IN pCreatedBy INT, IN pTermName VARCHAR(100),
+  IN pCode INT, IN pTestType VARCHAR(200), IN pIsDisplayOnApp VARCHAR(10), IN pList LONGTEXT, IN pIp VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpTermMarks;
+  CREATE TEMPORARY TABLE tmpTermMarks AS
+  SELECT r.StudentId + 0 AS StudentId, r.SubjectId + 0 AS SubjectId, r.SubjectName, r.MaxMarks, r.MarksObtain,
+         IFNULL(NULLIF(r.CommonMasterValueCode, '') + 0, pCode) AS Code, IFNULL(NULLIF(r.TestType, ''), pTestType) AS TestType
+  FROM JSON_TABLE(IFNULL(pList, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', SubjectId VARCHAR(20) PATH '$.SubjectId',
+         SubjectName VARCHAR(200) PATH '$.SubjectName', MaxMarks VARCHAR(20) PATH '$.MaxMarks', MarksObtain VARCHAR(20) PATH '$.MarksObtain',
+         CommonMasterValueCode VARCHAR(20) PATH '$.CommonMasterValueCode', TestType VARCHAR(200) PATH '$.TestType')) r
+  WHERE IFNULL(r.StudentId, '') <> '';
+  IF IFNULL(pTermName, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Term is required';
+  ELSEIF NOT EXISTS (SELECT 1 FROM tmpTermMarks) THEN
+    SET Rcode = 0, Rmessage = 'No marks to save';
+  ELSEIF EXISTS (SELECT 1 FROM tmpTermMarks t WHERE IFNULL(t.Code, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'Test type is required';
+  ELSE
+    DELETE m FROM reportcard.ScholasticStudentMarks m JOIN tmpTermMarks t
+      ON t.StudentId = m.StudentId AND t.SubjectId = m.SubjectId AND t.Code = m.CommonMasterValueCode
+    WHERE m.TermName = pTermName;
+    INSERT INTO reportcard.ScholasticStudentMarks (BranchId, StudentId, SubjectId, SubjectName, TermName, CommonMasterValueCode,
+      TestType, MaxMarks, MarksObtain, IsDisplayOnApp, CreatedBy, IpAddress)
+    SELECT pBranchId, t.StudentId, t.SubjectId, t.SubjectName, pTermName, t.Code, t.TestType, t.MaxMarks, t.MarksObtain,
+           pIsDisplayOnApp, pCreatedBy, pIp
+    FROM tmpTermMarks t;
+    SET Rcode = 1, Rmessage = 'Marks saved successfully';
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS tmpTermMarks;
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveScholasticStudentMarks(IN BranchId INT, IN CreatedBy INT, IN CommonMasterValueCode INT,
+  IN TermName VARCHAR(100), IN TestType VARCHAR(200), IN IsDisplayOnApp VARCHAR(10), IN ScholasticMarksList LONGTEXT,
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveTermMarks(BranchId, CreatedBy, TermName, CommonMasterValueCode, TestType, IsDisplayOnApp,
+                                  ScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveScholasticStudentMarks1(IN BranchId INT, IN CreatedBy INT, IN TermName VARCHAR(100),
+  IN IsDisplayOnApp VARCHAR(10), IN ScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveTermMarks(BranchId, CreatedBy, TermName, NULL, NULL, IsDisplayOnApp,
+                                  ScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+-- Award list of a subject in a term: the branch header, then the subject's marks of each test type.
+CREATE OR REPLACE PROCEDURE reportcard.GetAwardList(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN SubjectId INT,
+  IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcTermMarks(BranchId, ClassId, SectionId, 0, TermName, IFNULL(SubjectId, -1), 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- The award list of all subjects: the branch header, then one row a student with a column a
+-- subject and test type ("<Subject>_<TestType>") holding the marks.
+CREATE OR REPLACE PROCEDURE reportcard.GetAwardListCommon(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN SubjectId INT,
+  IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcPivotTermMarks(BranchId, ClassId, SectionId, SubjectId, TermName);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- One row a student of a class and section with a column a subject and test type holding the
+-- term's marks (of one subject when pSubjectId > 0).
+CREATE OR REPLACE PROCEDURE reportcard.rcPivotTermMarks(IN pBranchId INT, IN pClassId INT, IN pSectionId INT, IN pSubjectId INT,
+  IN pTermName VARCHAR(100))
+BEGIN
+  DECLARE vCols LONGTEXT;
+  SET SESSION group_concat_max_len = 1000000;
+  SELECT GROUP_CONCAT(DISTINCT CONCAT('MAX(IF(m.SubjectId = ', m.SubjectId, ' AND m.CommonMasterValueCode = ', m.CommonMasterValueCode,
+           ', m.MarksObtain, NULL)) AS `', REPLACE(CONCAT(IFNULL(sub.SubjectName, m.SubjectName), '_', IFNULL(m.TestType, m.CommonMasterValueCode)), '`', ''), '`')
+           ORDER BY m.SubjectId, m.CommonMasterValueCode)
+    INTO vCols
+  FROM reportcard.ScholasticStudentMarks m JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+  LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = m.SubjectId
+  WHERE s.ClassId = pClassId AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId) AND m.TermName = pTermName
+    AND (IFNULL(pBranchId, 0) = 0 OR s.BranchId = pBranchId) AND (IFNULL(pSubjectId, 0) = 0 OR m.SubjectId = pSubjectId);
+  SET @rcSql = CONCAT('SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.RollNo, s.FatherName',
+    IF(vCols IS NULL, '', CONCAT(', ', vCols)),
+    ' FROM dbo.StudentMaster s LEFT JOIN reportcard.ScholasticStudentMarks m ON m.StudentId = s.StudentMasterId AND m.TermName = ?',
+    ' AND (? = 0 OR m.SubjectId = ?)',
+    ' WHERE s.ClassId = ? AND (? = 0 OR s.SectionId = ?) AND (? = 0 OR s.BranchId = ?) AND s.IsActive = 1',
+    ' GROUP BY s.StudentMasterId, s.StudentName, s.AdmissionNumber, s.RollNo, s.FatherName ORDER BY s.RollNo + 0, s.StudentName');
+  SET @p1 = pTermName, @p2 = IFNULL(pSubjectId, 0), @p3 = pClassId, @p4 = IFNULL(pSectionId, 0), @p5 = IFNULL(pBranchId, 0);
+  PREPARE rcStmt FROM @rcSql;
+  EXECUTE rcStmt USING @p1, @p2, @p2, @p3, @p4, @p4, @p5, @p5;
+  DEALLOCATE PREPARE rcStmt;
+END //
+
+-- Students of ClassId/SectionId with a column a subject and test type of TermName holding the
+-- marks (of one subject when SubjectId > 0).
+CREATE OR REPLACE PROCEDURE reportcard.GetScholasticStudentWithPivotMarks(IN ClassId INT, IN SectionId INT, IN SubjectId INT,
+  IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcPivotTermMarks(0, ClassId, SectionId, SubjectId, TermName);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- The term report card: branch header, term-wise marks, co-scholastic grades, discipline grades.
+CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReport(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN StudentId INT,
+  IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcTermMarks(BranchId, ClassId, SectionId, StudentId, TermName, 0, 0);
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'CoScholastic');
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Discipline');
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- As GetFinalReportCardReport (the model of sector 4 prints the same sets).
+CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReportModelSector4(IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.GetFinalReportCardReport(BranchId, ClassId, SectionId, StudentId, TermName, Rcode, Rmessage) //
+
+-- The dynamic report card: branch header, term marks, co-scholastic grades of both terms,
+-- discipline grades of both terms, and the term's other grades ('Other').
+CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReportDynamic(IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcTermMarks(BranchId, ClassId, SectionId, StudentId, TermName, 0, 0);
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'CoScholastic');
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Discipline');
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Other');
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- The primary report card: branch header, term marks (as grades), co-scholastic and discipline grades.
+CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardPrimary(IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcTermMarks(BranchId, ClassId, SectionId, StudentId, TermName, 0, 0);
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'CoScholastic');
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Discipline');
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- The class XI report card: as the term report card, then the section's top 5 and last 5 by
+-- total, and the number of students and of those at 75 % or above.
+CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReportXI(IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.GetFinalReportCardReport(BranchId, ClassId, SectionId, StudentId, TermName, Rcode, Rmessage);
+  CALL reportcard.rcTermTotals(BranchId, ClassId, SectionId, TermName, 1, 5);
+  CALL reportcard.rcTermTotals(BranchId, ClassId, SectionId, TermName, 0, 5);
+  SELECT COUNT(*) AS TotalStudent, SUM(t.Pct >= 75) AS percentageBetween
+  FROM (SELECT m.StudentId, 100 * SUM(m.MarksObtain + 0) / NULLIF(SUM(m.MaxMarks + 0), 0) AS Pct
+        FROM reportcard.ScholasticStudentMarks m JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+        WHERE s.BranchId = BranchId AND s.ClassId = ClassId AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId)
+          AND m.TermName = TermName GROUP BY m.StudentId) t;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- The evaluation lock of classes and sections for a term (and sub term). Action: SAVE stores the
+-- IsLockecd of each row of ClassIdSectionIdLockStatus (RowNo, ClassId, SectionId, IsLockecd),
+-- replacing the earlier state; GET lists the locks of the branch (of ClassId/SectionId when > 0).
+CREATE OR REPLACE PROCEDURE reportcard.rcEvaluationLocking(IN pBranchId INT, IN pClassId INT, IN pSectionId INT,
+  IN pSubTermName VARCHAR(100), IN pCode VARCHAR(50), IN pTermName VARCHAR(100), IN pAction VARCHAR(20), IN pList LONGTEXT,
+  IN pCreatedBy INT, IN pIp VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF pAction = 'SAVE' THEN
+    DROP TEMPORARY TABLE IF EXISTS tmpLock;
+    CREATE TEMPORARY TABLE tmpLock AS
+    SELECT r.ClassId + 0 AS ClassId, r.SectionId + 0 AS SectionId, r.IsLockecd
+    FROM JSON_TABLE(IFNULL(pList, '[]'), '$[*]' COLUMNS (ClassId VARCHAR(20) PATH '$.ClassId', SectionId VARCHAR(20) PATH '$.SectionId',
+           IsLockecd VARCHAR(10) PATH '$.IsLockecd')) r
+    WHERE IFNULL(r.ClassId, '') <> '';
+    IF NOT EXISTS (SELECT 1 FROM tmpLock) THEN
+      SET Rcode = 0, Rmessage = 'No class selected';
+    ELSE
+      DELETE l FROM reportcard.ScholasticEvaluationLocking l JOIN tmpLock t ON t.ClassId = l.ClassId AND t.SectionId = l.SectionId
+      WHERE l.BranchId = pBranchId AND l.TermName <=> pTermName AND l.SubTermName <=> pSubTermName AND l.TestTypeCode = IFNULL(pCode, '');
+      INSERT INTO reportcard.ScholasticEvaluationLocking (BranchId, ClassId, SectionId, TermName, SubTermName, TestTypeCode, IsLockecd, CreatedBy, IpAddress)
+      SELECT pBranchId, t.ClassId, t.SectionId, pTermName, pSubTermName, IFNULL(pCode, ''), IFNULL(t.IsLockecd, '0'), pCreatedBy, pIp FROM tmpLock t;
+      SET Rcode = 1, Rmessage = 'Lock status saved successfully';
+    END IF;
+    DROP TEMPORARY TABLE IF EXISTS tmpLock;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Show Record';
+  END IF;
+  SELECT l.ClassId, c.ClassName, l.SectionId, sec.SectionName, l.TermName, l.SubTermName, l.IsLockecd,
+         DATE_FORMAT(l.UploadDate, '%d-%m-%Y') AS UploadDate
+  FROM reportcard.ScholasticEvaluationLocking l
+  JOIN dbo.ClassMaster c ON c.ClassId = l.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = l.SectionId
+  WHERE l.BranchId = pBranchId AND l.TestTypeCode = IFNULL(pCode, '')
+    AND (IFNULL(pClassId, 0) = 0 OR l.ClassId = pClassId) AND (IFNULL(pSectionId, 0) = 0 OR l.SectionId = pSectionId)
+    AND (IFNULL(pTermName, '') = '' OR l.TermName = pTermName)
+    AND (IFNULL(pSubTermName, '') = '' OR l.SubTermName = pSubTermName)
+  ORDER BY c.ClassName, sec.SectionName;
+END //
+
+-- Action: SAVE, GET (see rcEvaluationLocking). Branchd is the caller's name for the branch.
+CREATE OR REPLACE PROCEDURE reportcard.SaveGetScholasticEvaluationLockingRecord(IN Branchd INT, IN ClassId INT, IN SectionId INT,
+  IN SubTermName VARCHAR(100), IN TermName VARCHAR(100), IN Action VARCHAR(20), IN ClassIdSectionIdLockStatus LONGTEXT,
+  IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcEvaluationLocking(Branchd, ClassId, SectionId, SubTermName, '', TermName, Action, ClassIdSectionIdLockStatus,
+                                      CreatedBy, IpAddress, Rcode, Rmessage) //
+
+-- Action: SAVE, GET, as above for one test type (TestTypeCode).
+CREATE OR REPLACE PROCEDURE reportcard.SaveGetScholasticEvaluationLockingRecordCommon(IN Branchd INT, IN ClassId INT, IN SectionId INT,
+  IN SubTermName VARCHAR(100), IN TestTypeCode VARCHAR(50), IN TermName VARCHAR(100), IN Action VARCHAR(20),
+  IN ClassIdSectionIdLockStatus LONGTEXT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcEvaluationLocking(Branchd, ClassId, SectionId, SubTermName, TestTypeCode, TermName, Action, ClassIdSectionIdLockStatus,
+                                      CreatedBy, IpAddress, Rcode, Rmessage) //
+DELIMITER ;
