@@ -505,3 +505,450 @@ CREATE OR REPLACE PROCEDURE reportcard.SaveGetScholasticEvaluationLockingRecordC
   CALL reportcard.rcEvaluationLocking(Branchd, ClassId, SectionId, SubTermName, TestTypeCode, TermName, Action, ClassIdSectionIdLockStatus,
                                       CreatedBy, IpAddress, Rcode, Rmessage) //
 DELIMITER ;
+
+-- Test marks of RALVINEX-TestMarks-Homework (one row a student a test), as that part defines
+-- them; here so that this part loads alone. The lead keeps one copy.
+CREATE TABLE IF NOT EXISTS ptcsms.TestMarks (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  ClassId INT NULL,
+  SectionId INT NULL,
+  TestType VARCHAR(200) NULL,
+  Subject VARCHAR(200) NULL,
+  Title VARCHAR(500) NULL,
+  TestDate DATE NULL,
+  MaxMarks INT NOT NULL DEFAULT 0,
+  MarksObtain VARCHAR(20) NULL,
+  remarks VARCHAR(1000) NULL,
+  IsDisplayOnApp INT NOT NULL DEFAULT 0,
+  SMSTemplate TEXT NULL,
+  SentSMS VARCHAR(20) NULL,
+  SMSResponse TEXT NULL,
+  SentNotification VARCHAR(20) NULL,
+  NotificationResponse TEXT NULL,
+  MobileNo VARCHAR(20) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IPAddress VARCHAR(50) NULL,
+  KEY (StudentId, TestDate)
+);
+
+DELIMITER //
+-- ===================================================================== exam-tool marks
+-- Whether pStudentId is in pStudents (a JSON array [{studentId}]); every student when pStudents is NULL.
+CREATE OR REPLACE FUNCTION reportcard.rcInList(pStudents LONGTEXT, pStudentId INT) RETURNS INT
+  RETURN pStudents IS NULL OR EXISTS (SELECT 1 FROM JSON_TABLE(pStudents, '$[*]' COLUMNS (Id VARCHAR(20) PATH '$.studentId')) j
+                                       WHERE j.Id + 0 = pStudentId) //
+
+-- A single student as a list for rcInList (NULL, every student, when pStudentId is 0).
+CREATE OR REPLACE FUNCTION reportcard.rcOne(pStudentId BIGINT) RETURNS LONGTEXT
+  RETURN IF(IFNULL(pStudentId, 0) = 0, NULL, CONCAT('[{"studentId":"', pStudentId, '"}]')) //
+
+-- Students of a class (and section) against the tools of pType assigned to their exams (of
+-- pExamId, pSubjectId, pExamToolId when > 0), with the marks entered. pPending 1 keeps only the
+-- rows without marks. Ranks are by the total of the scholastic marks of the session's exams.
+CREATE OR REPLACE PROCEDURE reportcard.rcToolEntry(IN pType VARCHAR(20), IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT,
+  IN pSectionId INT, IN pSubjectId INT, IN pExamId BIGINT, IN pExamToolId BIGINT, IN pStudents LONGTEXT, IN pPending INT)
+  SELECT s.BranchId, s.StudentMasterId AS StudentId, s.StudentMasterId, s.StudentName, s.AdmissionNumber, s.FatherName, s.MotherName,
+         s.RollNo, s.ClassId, c.ClassName, s.SectionId, sec.SectionName, s.MobileNo1, s.ImagePath, s.AadharNumber,
+         DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.BloodGroup, s.Height, s.Weight, s.AddressLine1,
+         CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS Gender, s.HouseName,
+         s.RegistrationNox, s.RegistrationNoix, s.SRNNo,
+         IFNULL(a.SubjectId, 0) AS SubjectMasterID, IFNULL(a.SubjectId, 0) AS SubjectId, IFNULL(sub.SubjectName, '') AS SubjectName,
+         sub.SubjectCode AS CBSESubjectCode, IF(cs.ClassSubjectId IS NULL AND a.SubjectId IS NOT NULL, 1, 0) AS IsAdditional,
+         0 AS IsOptional, IF(cs.ClassSubjectId IS NULL, 0, 1) AS IsCompulsory,
+         (SELECT COUNT(DISTINCT a2.SubjectId) FROM reportcard.AssignExamTool a2 JOIN reportcard.ExamTool t2 ON t2.ExamToolId = a2.ExamToolId
+           WHERE a2.ExamId = a.ExamId AND a2.ClassId = s.ClassId AND t2.ToolType = 'Exam' AND a2.ExamSemiToolId IS NULL) AS assignedSubjects,
+         e.ExamId, e.ExamName, e.ExamMonth, e.ExamCategory, t.ExamToolId, t.ExamToolName, a.AssignExamToolId,
+         m.MarksObtain, m.MarksObtain AS Marks, IFNULL(a.AssignedMaxMarks, '') AS AssignedMaxMarks, IFNULL(m.CreatedBy, 0) AS CreatedBy,
+         IFNULL(st.StaffName, '') AS StaffName, DATE_FORMAT(m.UpdatedOn, '%d-%m-%Y %H:%i') AS UpdatedOn, a.Session,
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId AND x.Session <=> a.Session GROUP BY x.StudentId) o
+           JOIN dbo.StudentMaster os ON os.StudentMasterId = o.StudentId
+           WHERE os.SectionId = s.SectionId AND o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.StudentId = s.StudentMasterId AND x.Session <=> a.Session), 0)) AS SectionRank,
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId AND x.Session <=> a.Session GROUP BY x.StudentId) o
+           WHERE o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.StudentId = s.StudentMasterId AND x.Session <=> a.Session), 0)) AS ClassRank
+  FROM dbo.StudentMaster s
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  JOIN reportcard.AssignExamTool a ON a.ClassId = s.ClassId AND a.BranchId = s.BranchId AND a.ExamSemiToolId IS NULL
+  JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = pType
+  JOIN reportcard.Examination e ON e.ExamId = a.ExamId
+  LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+  LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = s.ClassId AND cs.SubjectId = a.SubjectId AND cs.IsActive = 1
+  LEFT JOIN reportcard.ToolMarks m ON m.ToolType = pType AND m.StudentId = s.StudentMasterId AND m.ExamId = a.ExamId
+       AND m.ExamToolId = a.ExamToolId AND m.SubjectId <=> a.SubjectId AND m.ExamSemiToolId IS NULL
+  LEFT JOIN dbo.StaffMaster st ON st.StaffMasterId = m.CreatedBy
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pSession, '') = '' OR a.Session = pSession)
+    AND (IFNULL(pExamId, 0) = 0 OR a.ExamId = pExamId)
+    AND (IFNULL(pSubjectId, 0) = 0 OR a.SubjectId = pSubjectId)
+    AND (IFNULL(pExamToolId, 0) = 0 OR a.ExamToolId = pExamToolId)
+    AND reportcard.rcInList(pStudents, s.StudentMasterId)
+    AND (IFNULL(pPending, 0) = 0 OR IFNULL(m.MarksObtain, '') = '')
+  ORDER BY s.RollNo + 0, s.StudentName, e.ExamId, sub.SubjectName, t.ExamToolId //
+
+-- The tools of pType assigned to the exams of a class (of pExamId, pSubjectId, pExamToolId when > 0).
+CREATE OR REPLACE PROCEDURE reportcard.rcToolList(IN pType VARCHAR(20), IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT,
+  IN pSubjectId INT, IN pExamId BIGINT, IN pExamToolId BIGINT)
+  SELECT a.ClassId, IFNULL(sub.SubjectName, '') AS SubjectName, IFNULL(a.SubjectId, 0) AS SubjectId, e.ExamName, e.ExamId,
+         e.ExamCategory, t.ExamToolName, t.ExamToolId, a.AssignExamToolId, IFNULL(a.AssignedMaxMarks, '') AS AssignedMaxMarks
+  FROM reportcard.AssignExamTool a
+  JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = pType
+  JOIN reportcard.Examination e ON e.ExamId = a.ExamId
+  LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+  WHERE a.BranchId = pBranchId AND a.ClassId = pClassId AND a.ExamSemiToolId IS NULL
+    AND (IFNULL(pSession, '') = '' OR a.Session = pSession)
+    AND (IFNULL(pExamId, 0) = 0 OR a.ExamId = pExamId)
+    AND (IFNULL(pSubjectId, 0) = 0 OR a.SubjectId = pSubjectId)
+    AND (IFNULL(pExamToolId, 0) = 0 OR a.ExamToolId = pExamToolId)
+  ORDER BY e.ExamId, sub.SubjectName, t.ExamToolId //
+
+-- The distinct tools of pType assigned to an exam of a class, for a drop-down.
+CREATE OR REPLACE PROCEDURE reportcard.rcToolDropDown(IN pType VARCHAR(20), IN pBranchId INT, IN pClassId INT, IN pExamId BIGINT)
+  SELECT DISTINCT t.ExamToolId, e.ExamId, t.ExamToolName, e.ExamName
+  FROM reportcard.AssignExamTool a
+  JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = pType
+  JOIN reportcard.Examination e ON e.ExamId = a.ExamId
+  WHERE a.BranchId = pBranchId AND a.ClassId = pClassId AND a.ExamSemiToolId IS NULL
+    AND (IFNULL(pExamId, 0) = 0 OR a.ExamId = pExamId)
+  ORDER BY t.ExamToolId //
+
+-- Marks of the tools of pType of the students of a class (and section), one row a mark: for the
+-- report cards' co-scholastic, discipline, other, grade, remarks and result sets.
+CREATE OR REPLACE PROCEDURE reportcard.rcToolMarks(IN pType VARCHAR(20), IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT,
+  IN pSectionId INT, IN pExamId BIGINT, IN pStudents LONGTEXT)
+  SELECT m.BranchId, m.StudentId, s.ClassId, s.SectionId, m.ExamId, e.ExamName, e.ExamCategory, IFNULL(t.ExamToolName, '') AS ExamToolName,
+         IFNULL(m.ExamToolId, 0) AS ExamToolId, IFNULL(m.AssignExamToolId, 0) AS AssignExamToolId, m.MarksObtain, m.MarksObtain AS Marks, m.Session
+  FROM reportcard.ToolMarks m
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+  JOIN reportcard.Examination e ON e.ExamId = m.ExamId
+  LEFT JOIN reportcard.ExamTool t ON t.ExamToolId = m.ExamToolId
+  WHERE m.ToolType = pType AND m.BranchId = pBranchId AND s.ClassId = pClassId
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pSession, '') = '' OR m.Session = pSession)
+    AND (IFNULL(pExamId, 0) = 0 OR m.ExamId = pExamId)
+    AND reportcard.rcInList(pStudents, m.StudentId)
+  ORDER BY m.StudentId, m.ExamId, t.ExamToolId //
+
+-- Saves the marks of pList (RowNo, StudentId, ClassId, [SubjectId], ExamId, [ExamToolId,
+-- AssignExamToolId, ExamSemiToolId, AssignExamSemiToolId], Session, BranchId, CreatedBy,
+-- MarksObtain) as marks of pType; a student's earlier mark for the same exam, tool (and subject,
+-- semi tool) is replaced. Nothing is saved when the list is empty or the marks entry of a row's
+-- exam is locked for the student's section (reportcard.LockUnLockRecord).
+CREATE OR REPLACE PROCEDURE reportcard.rcSaveToolMarks(IN pType VARCHAR(20), IN pList LONGTEXT, IN pIp VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpToolMarks;
+  CREATE TEMPORARY TABLE tmpToolMarks AS
+  SELECT r.StudentId + 0 AS StudentId, NULLIF(r.ClassId, '') + 0 AS ClassId, NULLIF(NULLIF(r.SubjectId, ''), '0') + 0 AS SubjectId,
+         r.ExamId + 0 AS ExamId, NULLIF(NULLIF(r.ExamToolId, ''), '0') + 0 AS ExamToolId, NULLIF(r.AssignExamToolId, '') + 0 AS AssignExamToolId,
+         NULLIF(NULLIF(r.ExamSemiToolId, ''), '0') + 0 AS ExamSemiToolId, NULLIF(r.AssignExamSemiToolId, '') + 0 AS AssignExamSemiToolId,
+         r.Session, r.BranchId + 0 AS BranchId, NULLIF(r.CreatedBy, '') + 0 AS CreatedBy, r.MarksObtain
+  FROM JSON_TABLE(IFNULL(pList, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', ClassId VARCHAR(20) PATH '$.ClassId',
+         SubjectId VARCHAR(20) PATH '$.SubjectId', ExamId VARCHAR(20) PATH '$.ExamId', ExamToolId VARCHAR(20) PATH '$.ExamToolId',
+         AssignExamToolId VARCHAR(20) PATH '$.AssignExamToolId', ExamSemiToolId VARCHAR(20) PATH '$.ExamSemiToolId',
+         AssignExamSemiToolId VARCHAR(20) PATH '$.AssignExamSemiToolId', Session VARCHAR(50) PATH '$.Session',
+         BranchId VARCHAR(20) PATH '$.BranchId', CreatedBy VARCHAR(20) PATH '$.CreatedBy', MarksObtain VARCHAR(500) PATH '$.MarksObtain')) r
+  WHERE IFNULL(r.StudentId, '') <> '' AND IFNULL(r.ExamId, '') <> '';
+  IF NOT EXISTS (SELECT 1 FROM tmpToolMarks) THEN
+    SET Rcode = 0, Rmessage = 'No marks to save';
+  ELSEIF EXISTS (SELECT 1 FROM tmpToolMarks t JOIN dbo.StudentMaster s ON s.StudentMasterId = t.StudentId
+                 JOIN reportcard.LockUnLockRecord l ON l.ExamId = t.ExamId AND l.ClassId = s.ClassId AND l.SectionId = s.SectionId
+                 WHERE l.IsLocked IN ('1', 'true', 'True', 'Locked')) THEN
+    SET Rcode = 0, Rmessage = 'Marks entry is locked';
+  ELSE
+    DELETE m FROM reportcard.ToolMarks m JOIN tmpToolMarks t ON t.StudentId = m.StudentId AND t.ExamId = m.ExamId
+       AND t.ExamToolId <=> m.ExamToolId AND t.SubjectId <=> m.SubjectId AND t.ExamSemiToolId <=> m.ExamSemiToolId
+    WHERE m.ToolType = pType;
+    INSERT INTO reportcard.ToolMarks (ToolType, BranchId, Session, StudentId, ClassId, SubjectId, ExamId, ExamToolId, AssignExamToolId,
+      ExamSemiToolId, AssignExamSemiToolId, MarksObtain, CreatedBy, IpAddress)
+    SELECT pType, t.BranchId, t.Session, t.StudentId, t.ClassId, t.SubjectId, t.ExamId, t.ExamToolId, t.AssignExamToolId,
+           t.ExamSemiToolId, t.AssignExamSemiToolId, t.MarksObtain, t.CreatedBy, pIp
+    FROM tmpToolMarks t;
+    SET Rcode = 1, Rmessage = 'Marks saved successfully';
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS tmpToolMarks;
+END //
+
+-- ---- scholastic (exam) tools. Action: any value lists (GET).
+CREATE OR REPLACE PROCEDURE reportcard.GetScholasticMarksEntryDetails(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN ExamId BIGINT, IN StudentId BIGINT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, IFNULL(SubjectId, 0), ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, IFNULL(SubjectId, 0), ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveScholasticMarksDetails(IN ScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('Exam', ScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+-- Action: any value lists (GET). The scholastic tools of an exam and subject of a class.
+CREATE OR REPLACE PROCEDURE reportcard.GetExamAndSubjectWiseScholasticTools(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN SubjectId INT, IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolList('Exam', BranchId, NULL, ClassId, IFNULL(SubjectId, 0), ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). The scholastic marks still to be entered for an exam.
+CREATE OR REPLACE PROCEDURE reportcard.ViewPendingMarksEntry(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, NULL, 1);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). Award list of a subject in an exam: branch header, marks, tools.
+CREATE OR REPLACE PROCEDURE reportcard.GetAwardListSubjectwise(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN ExamId BIGINT, IN StudentId BIGINT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, IFNULL(SubjectId, 0), ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, IFNULL(SubjectId, 0), ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- ---- co-scholastic, discipline, other-details and grade-subject tools. Action: any value lists (GET).
+CREATE OR REPLACE PROCEDURE reportcard.GetCoScholasticDetailsForMarksEntry(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('CoScholastic', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('CoScholastic', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetCoScholasticDetailsForMarksEntryToolWise(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN SectionId INT, IN ExamId BIGINT, IN ExamToolId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('CoScholastic', BranchId, NULL, ClassId, SectionId, 0, ExamId, ExamToolId, NULL, 0);
+  CALL reportcard.rcToolList('CoScholastic', BranchId, NULL, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveCoScholasticMarksDetails(IN CoScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('CoScholastic', CoScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetDisciplineMarksEntryDetails(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Discipline', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('Discipline', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetDisciplineMarksEntryDetailsToolWise(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN ExamToolId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Discipline', BranchId, Session, ClassId, SectionId, 0, ExamId, ExamToolId, NULL, 0);
+  CALL reportcard.rcToolList('Discipline', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetDisciplaneToolsForDropDown(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolDropDown('Discipline', BranchId, ClassId, ExamId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveDisciplineMarksDetails(IN CoScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('Discipline', CoScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetOtherMarksEntryDetails(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('OtherDetails', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('OtherDetails', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetOtherMarksEntryDetailsToolWise(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN ExamToolId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('OtherDetails', BranchId, Session, ClassId, SectionId, 0, ExamId, ExamToolId, NULL, 0);
+  CALL reportcard.rcToolList('OtherDetails', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetOtherMarksEntryToolsForDropDown(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolDropDown('OtherDetails', BranchId, ClassId, ExamId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveOtherMarksDetails(IN CoScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('OtherDetails', CoScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetGradeSubjectsForMarksEntry(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('GradeSubject', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, reportcard.rcOne(StudentId), 0);
+  CALL reportcard.rcToolList('GradeSubject', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetGradeSubjectsForMarksEntryToolWise(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN ExamToolId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('GradeSubject', BranchId, Session, ClassId, SectionId, 0, ExamId, ExamToolId, NULL, 0);
+  CALL reportcard.rcToolList('GradeSubject', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetGradeSubjectsToolsForDropDown(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolDropDown('GradeSubject', BranchId, ClassId, ExamId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveGradeSubjectDetails(IN CoScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('GradeSubject', CoScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+-- ---- remarks and result (one text an exam and student, under the exam's Remarks/Result tools).
+-- Action: any value lists (GET): the students with their text, then the tools of the exam.
+CREATE OR REPLACE PROCEDURE reportcard.rcTextEntry(IN pType VARCHAR(20), IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT,
+  IN pSectionId INT, IN pExamId BIGINT, IN pStudentId BIGINT)
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.FatherName, s.RollNo, s.ClassId, c.ClassName,
+         s.SectionId, sec.SectionName, e.ExamName, e.ExamId, m.MarksObtain, IFNULL(m.CreatedBy, 0) AS CreatedBy,
+         DATE_FORMAT(m.UpdatedOn, '%d-%m-%Y %H:%i') AS UpdatedOn
+  FROM dbo.StudentMaster s
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  JOIN reportcard.Examination e ON e.ExamId = pExamId AND e.ClassId = s.ClassId
+  LEFT JOIN reportcard.ToolMarks m ON m.ToolType = pType AND m.StudentId = s.StudentMasterId AND m.ExamId = e.ExamId
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pStudentId, 0) = 0 OR s.StudentMasterId = pStudentId)
+  ORDER BY s.RollNo + 0, s.StudentName;
+  SELECT DISTINCT t.ExamToolName, t.ExamToolId
+  FROM reportcard.AssignExamTool a JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = pType
+  WHERE a.BranchId = pBranchId AND a.ClassId = pClassId AND a.ExamId = pExamId
+    AND (IFNULL(pSession, '') = '' OR a.Session = pSession)
+  ORDER BY t.ExamToolId;
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetRemarksForMarksEntry(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcTextEntry('Remarks', BranchId, Session, ClassId, SectionId, ExamId, StudentId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.GetResultForMarksEntry(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, IN StudentId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcTextEntry('Result', BranchId, Session, ClassId, SectionId, ExamId, StudentId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveRemarksMarksDetails(IN ReMarksTableList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('Remarks', ReMarksTableList, IpAddress, Rcode, Rmessage) //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveResultMarksDetails(IN ReMarksTableList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('Result', ReMarksTableList, IpAddress, Rcode, Rmessage) //
+
+-- ---- semi tools (parts of a scholastic tool of a subject)
+-- Students against the semi tools assigned under the scholastic tools of their exams, with marks.
+CREATE OR REPLACE PROCEDURE reportcard.rcSemiEntry(IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT, IN pSectionId INT,
+  IN pSubjectId INT, IN pExamId BIGINT, IN pExamToolId BIGINT, IN pStudents LONGTEXT)
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.RollNo, s.ClassId, c.ClassName, s.SectionId, sec.SectionName,
+         IFNULL(sub.SubjectName, '') AS SubjectName, IFNULL(a.SubjectId, 0) AS SubjectId, e.ExamName, e.ExamId, t.ExamToolName, t.ExamToolId,
+         st.ExamToolName AS ExamSemiToolName, st.ExamToolId AS ExamSemiToolId, a.AssignExamToolId, m.MarksObtain AS Marks,
+         s.BranchId, s.FatherName, s.MotherName, s.MobileNo1, s.ImagePath, s.AadharNumber, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
+         CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS Gender, sub.SubjectCode AS CBSESubjectCode,
+         s.RegistrationNox, s.RegistrationNoix, s.SRNNo, s.AddressLine1, s.HouseName
+  FROM dbo.StudentMaster s
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  JOIN reportcard.AssignExamTool a ON a.ClassId = s.ClassId AND a.BranchId = s.BranchId AND a.ExamSemiToolId IS NOT NULL
+  JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId
+  JOIN reportcard.ExamTool st ON st.ExamToolId = a.ExamSemiToolId
+  JOIN reportcard.Examination e ON e.ExamId = a.ExamId
+  LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+  LEFT JOIN reportcard.ToolMarks m ON m.ToolType = 'SemiTool' AND m.StudentId = s.StudentMasterId AND m.ExamId = a.ExamId
+       AND m.ExamToolId = a.ExamToolId AND m.ExamSemiToolId = a.ExamSemiToolId AND m.SubjectId <=> a.SubjectId
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+    AND (IFNULL(pSession, '') = '' OR a.Session = pSession)
+    AND (IFNULL(pExamId, 0) = 0 OR a.ExamId = pExamId)
+    AND (IFNULL(pSubjectId, 0) = 0 OR a.SubjectId = pSubjectId)
+    AND (IFNULL(pExamToolId, 0) = 0 OR a.ExamToolId = pExamToolId)
+    AND reportcard.rcInList(pStudents, s.StudentMasterId)
+  ORDER BY s.RollNo + 0, s.StudentName, e.ExamId, sub.SubjectName, t.ExamToolId, st.ExamToolId //
+
+-- Action: any value lists (GET). Students with their semi-tool marks, then the semi tools.
+CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForMarksEntry(IN Action VARCHAR(50), IN SchoolId INT, IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN ExamId BIGINT, IN StudentId BIGINT,
+  IN ExamToolId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, SubjectId, ExamId, ExamToolId, reportcard.rcOne(StudentId));
+  SELECT a.ExamId, t.ExamToolName, st.ExamToolName AS ExamSemiToolName, st.ExamToolId AS ExamSemiToolId, a.AssignExamToolId
+  FROM reportcard.AssignExamTool a
+  JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId
+  JOIN reportcard.ExamTool st ON st.ExamToolId = a.ExamSemiToolId
+  WHERE a.BranchId = BranchId AND a.ClassId = ClassId AND a.ExamSemiToolId IS NOT NULL
+    AND (IFNULL(ExamId, 0) = 0 OR a.ExamId = ExamId) AND (IFNULL(SubjectId, 0) = 0 OR a.SubjectId = SubjectId)
+    AND (IFNULL(ExamToolId, 0) = 0 OR a.ExamToolId = ExamToolId)
+  ORDER BY a.ExamId, t.ExamToolId, st.ExamToolId;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+CREATE OR REPLACE PROCEDURE reportcard.SaveSemiToolMarksDetails(IN ScholasticMarksList LONGTEXT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.rcSaveToolMarks('SemiTool', ScholasticMarksList, IpAddress, Rcode, Rmessage) //
+
+-- Action: any value lists (GET). Semi-tool report card: semi-tool marks, co-scholastic marks,
+-- branch header, remarks.
+CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCard(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, NULL);
+  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, NULL);
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcToolMarks('Remarks', BranchId, Session, ClassId, SectionId, 0, NULL);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). As GetSemiToolsForReportCard without the remarks.
+CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCardwithCoscholastic(IN Action VARCHAR(50), IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, NULL);
+  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, NULL);
+  CALL reportcard.rcBranch(BranchId);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). As GetSemiToolsForReportCard for the students of studentId
+-- ([{studentId}]).
+CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCardForParticularStudent(IN Action VARCHAR(50), IN BranchId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN studentId LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, IFNULL(studentId, '[]'));
+  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, IFNULL(studentId, '[]'));
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcToolMarks('Remarks', BranchId, Session, ClassId, SectionId, 0, IFNULL(studentId, '[]'));
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+DELIMITER ;
