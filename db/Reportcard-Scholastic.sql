@@ -918,25 +918,27 @@ CREATE OR REPLACE PROCEDURE reportcard.SaveSemiToolMarksDetails(IN ScholasticMar
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
   CALL reportcard.rcSaveToolMarks('SemiTool', ScholasticMarksList, IpAddress, Rcode, Rmessage) //
 
--- Action: any value lists (GET). Semi-tool report card: semi-tool marks, co-scholastic marks,
+-- Action: any value lists (GET). Semi-tool report card: semi-tool marks, other-details marks,
 -- branch header, remarks.
 CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCard(IN Action VARCHAR(50), IN BranchId INT, IN Session VARCHAR(50),
   IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, NULL);
-  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, NULL);
+  CALL reportcard.rcToolMarks('OtherDetails', BranchId, Session, ClassId, SectionId, 0, NULL);
   CALL reportcard.rcBranch(BranchId);
   CALL reportcard.rcToolMarks('Remarks', BranchId, Session, ClassId, SectionId, 0, NULL);
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 
--- Action: any value lists (GET). As GetSemiToolsForReportCard without the remarks.
+-- Action: any value lists (GET). As GetSemiToolsForReportCard with the co-scholastic marks in place
+-- of the remarks.
 CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCardwithCoscholastic(IN Action VARCHAR(50), IN BranchId INT,
   IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, NULL);
-  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, NULL);
+  CALL reportcard.rcToolMarks('OtherDetails', BranchId, Session, ClassId, SectionId, 0, NULL);
   CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, NULL);
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 
@@ -946,9 +948,404 @@ CREATE OR REPLACE PROCEDURE reportcard.GetSemiToolsForReportCardForParticularStu
   IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN studentId LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   CALL reportcard.rcSemiEntry(BranchId, Session, ClassId, SectionId, 0, 0, 0, IFNULL(studentId, '[]'));
-  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, IFNULL(studentId, '[]'));
+  CALL reportcard.rcToolMarks('OtherDetails', BranchId, Session, ClassId, SectionId, 0, IFNULL(studentId, '[]'));
   CALL reportcard.rcBranch(BranchId);
   CALL reportcard.rcToolMarks('Remarks', BranchId, Session, ClassId, SectionId, 0, IFNULL(studentId, '[]'));
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+DELIMITER ;
+
+DELIMITER //
+-- ===================================================================== exam-tool report cards
+-- Students of a class (and section) by the total of their scholastic tool marks of the session,
+-- best first (pDesc 1) or last first (pDesc 0), at most pLimit rows.
+CREATE OR REPLACE PROCEDURE reportcard.rcToolTotals(IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT, IN pSectionId INT,
+  IN pDesc INT, IN pLimit INT)
+  SELECT s.BranchId, s.StudentMasterId, s.StudentName, s.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName,
+         s.SectionId AS Section, sec.SectionName, SUM(m.MarksObtain + 0) AS Total,
+         ROUND(100 * SUM(m.MarksObtain + 0) / NULLIF(SUM(a.AssignedMaxMarks + 0), 0), 2) AS Percentage
+  FROM reportcard.ToolMarks m
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  LEFT JOIN reportcard.AssignExamTool a ON a.AssignExamToolId = m.AssignExamToolId
+  WHERE m.ToolType = 'Exam' AND s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1
+    AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId) AND (IFNULL(pSession, '') = '' OR m.Session = pSession)
+  GROUP BY s.BranchId, s.StudentMasterId, s.StudentName, s.ClassId, c.ClassName, s.SectionId, sec.SectionName
+  ORDER BY IF(pDesc = 1, -SUM(m.MarksObtain + 0), SUM(m.MarksObtain + 0)), s.StudentName
+  LIMIT pLimit //
+
+-- Girls, boys and students of a class (and section), and how many are at 75 % or above.
+CREATE OR REPLACE PROCEDURE reportcard.rcToolStats(IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT, IN pSectionId INT)
+  SELECT SUM(s.GenderId = 2) AS Girls, COUNT(*) AS TotalStudent, SUM(IFNULL(p.Pct, 0) >= 75) AS percentageBetween, SUM(s.GenderId = 1) AS Boys
+  FROM dbo.StudentMaster s
+  LEFT JOIN (SELECT m.StudentId, 100 * SUM(m.MarksObtain + 0) / NULLIF(SUM(a.AssignedMaxMarks + 0), 0) AS Pct
+             FROM reportcard.ToolMarks m LEFT JOIN reportcard.AssignExamTool a ON a.AssignExamToolId = m.AssignExamToolId
+             WHERE m.ToolType = 'Exam' AND (IFNULL(pSession, '') = '' OR m.Session = pSession) GROUP BY m.StudentId) p
+    ON p.StudentId = s.StudentMasterId
+  WHERE s.BranchId = pBranchId AND s.ClassId = pClassId AND s.IsActive = 1 AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId) //
+
+-- The report card of the session's exams: branch header, scholastic marks, scholastic tools,
+-- co-scholastic, discipline, other-details and grade-subject marks, top 5, last 5, class figures,
+-- remarks, result (and, with pAttributes 1, the descriptive attributes).
+CREATE OR REPLACE PROCEDURE reportcard.rcReportCard(IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT, IN pSectionId INT,
+  IN pStudents LONGTEXT, IN pAttributes INT)
+BEGIN
+  CALL reportcard.rcBranch(pBranchId);
+  CALL reportcard.rcToolEntry('Exam', pBranchId, pSession, pClassId, pSectionId, 0, 0, 0, pStudents, 0);
+  CALL reportcard.rcToolList('Exam', pBranchId, pSession, pClassId, 0, 0, 0);
+  CALL reportcard.rcToolMarks('CoScholastic', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  CALL reportcard.rcToolMarks('Discipline', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  CALL reportcard.rcToolMarks('OtherDetails', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  CALL reportcard.rcToolMarks('GradeSubject', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  CALL reportcard.rcToolTotals(pBranchId, pSession, pClassId, pSectionId, 1, 5);
+  CALL reportcard.rcToolTotals(pBranchId, pSession, pClassId, pSectionId, 0, 5);
+  CALL reportcard.rcToolStats(pBranchId, pSession, pClassId, pSectionId);
+  CALL reportcard.rcToolMarks('Remarks', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  CALL reportcard.rcToolMarks('Result', pBranchId, pSession, pClassId, pSectionId, 0, pStudents);
+  IF pAttributes = 1 THEN
+    SELECT am.StudentId, am.ExamId, am.SemiAttributeId, am.DescriptiveId
+    FROM reportcard.AttributeMarks am JOIN dbo.StudentMaster s ON s.StudentMasterId = am.StudentId
+    WHERE am.BranchId = pBranchId AND s.ClassId = pClassId AND (IFNULL(pSectionId, 0) = 0 OR s.SectionId = pSectionId)
+      AND reportcard.rcInList(pStudents, am.StudentId)
+    ORDER BY am.StudentId, am.ExamId, am.SemiAttributeId;
+  END IF;
+END //
+
+-- Action: any value lists (GET). Of one student when StudentId > 0.
+CREATE OR REPLACE PROCEDURE reportcard.GetReportCard2022Backup(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcReportCard(BranchId, Session, ClassId, SectionId, reportcard.rcOne(StudentId), 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). As GetReportCard2022Backup, with the attribute list last.
+CREATE OR REPLACE PROCEDURE reportcard.GetReportCard2024ZENRATIA(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcReportCard(BranchId, Session, ClassId, SectionId, reportcard.rcOne(StudentId), 1);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). The report card of the students of studentId ([{studentId}]):
+-- branch header, scholastic marks, tools, co-scholastic, discipline, other, grade marks, remarks.
+CREATE OR REPLACE PROCEDURE reportcard.GetReportCard2022ForParticularStudents(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN studentId LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vList LONGTEXT DEFAULT IFNULL(studentId, '[]');
+  CALL reportcard.rcBranch(BranchId);
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, 0, 0, 0, vList, 0);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, 0, 0, 0);
+  CALL reportcard.rcToolMarks('CoScholastic', BranchId, Session, ClassId, SectionId, 0, vList);
+  CALL reportcard.rcToolMarks('Discipline', BranchId, Session, ClassId, SectionId, 0, vList);
+  CALL reportcard.rcToolMarks('OtherDetails', BranchId, Session, ClassId, SectionId, 0, vList);
+  CALL reportcard.rcToolMarks('GradeSubject', BranchId, Session, ClassId, SectionId, 0, vList);
+  CALL reportcard.rcToolMarks('Remarks', BranchId, Session, ClassId, SectionId, 0, vList);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- ===================================================================== compile sheets
+-- Action: any value lists (GET). Scholastic marks of an exam (every exam when ExamId is 0), the
+-- scholastic tools, and the co-scholastic tools.
+CREATE OR REPLACE PROCEDURE reportcard.CompilelistForReportcard(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, 0, ExamId, 0, NULL, 0);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, 0, ExamId, 0);
+  CALL reportcard.rcToolList('CoScholastic', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). As CompilelistForReportcard over every exam of the session.
+CREATE OR REPLACE PROCEDURE reportcard.CompilelistForReportcardToolWise(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  CALL reportcard.CompilelistForReportcard(Action, BranchId, SchoolId, Session, ClassId, SectionId, 0, Rcode, Rmessage) //
+
+-- Action: any value lists (GET). Scholastic marks of every exam of a class and section, the
+-- scholastic tools, and the number of tools a subject has.
+CREATE OR REPLACE PROCEDURE reportcard.CompilesheetForZENRATIA(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Exam', BranchId, NULL, ClassId, SectionId, 0, 0, 0, NULL, 0);
+  CALL reportcard.rcToolList('Exam', BranchId, NULL, ClassId, 0, 0, 0);
+  SELECT a.SubjectId, sub.SubjectName, a.ExamId, COUNT(*) AS ToolCount
+  FROM reportcard.AssignExamTool a JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = 'Exam'
+  JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+  WHERE a.BranchId = BranchId AND a.ClassId = ClassId AND a.ExamSemiToolId IS NULL
+  GROUP BY a.SubjectId, sub.SubjectName, a.ExamId ORDER BY a.ExamId, sub.SubjectName;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: any value lists (GET). Four sets: each student's total a subject in the exam
+-- (ListData), the students, the subjects, the scholastic tools.
+CREATE OR REPLACE PROCEDURE reportcard.GetCompileListforSubjectTotal(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT,
+  IN SectionId INT, IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT m.StudentId, s.StudentName, m.SubjectId, sub.SubjectName, SUM(m.MarksObtain + 0) AS Total,
+         SUM(a.AssignedMaxMarks + 0) AS MaxMarks
+  FROM reportcard.ToolMarks m
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = m.StudentId
+  JOIN dbo.SubjectMaster sub ON sub.SubjectId = m.SubjectId
+  LEFT JOIN reportcard.AssignExamTool a ON a.AssignExamToolId = m.AssignExamToolId
+  WHERE m.ToolType = 'Exam' AND m.ExamId = ExamId AND s.BranchId = BranchId AND s.ClassId = ClassId
+    AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId)
+  GROUP BY m.StudentId, s.StudentName, m.SubjectId, sub.SubjectName
+  ORDER BY s.StudentName, sub.SubjectName;
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.RollNo, s.FatherName
+  FROM dbo.StudentMaster s
+  WHERE s.BranchId = BranchId AND s.ClassId = ClassId AND s.IsActive = 1 AND (IFNULL(SectionId, 0) = 0 OR s.SectionId = SectionId)
+  ORDER BY s.RollNo + 0, s.StudentName;
+  SELECT DISTINCT a.SubjectId, sub.SubjectName
+  FROM reportcard.AssignExamTool a JOIN reportcard.ExamTool t ON t.ExamToolId = a.ExamToolId AND t.ToolType = 'Exam'
+  JOIN dbo.SubjectMaster sub ON sub.SubjectId = a.SubjectId
+  WHERE a.BranchId = BranchId AND a.ClassId = ClassId AND a.ExamId = ExamId AND a.ExamSemiToolId IS NULL
+  ORDER BY sub.SubjectName;
+  CALL reportcard.rcToolList('Exam', BranchId, NULL, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Action: eval6 compiles every exam of the class; any other value (GET) the exam ExamId.
+-- Scholastic marks, then the scholastic tools.
+CREATE OR REPLACE PROCEDURE examptc.AllCompileRecord(IN Action VARCHAR(50), IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vExamId BIGINT DEFAULT IF(Action = 'eval6', 0, IFNULL(ExamId, 0));
+  CALL reportcard.rcToolEntry('Exam', BranchId, NULL, ClassId, SectionId, 0, vExamId, 0, NULL, 0);
+  CALL reportcard.rcToolList('Exam', BranchId, NULL, ClassId, 0, vExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- ===================================================================== attributes
+-- The students of a class and section, then the attribute marks saved for ExamId.
+CREATE OR REPLACE PROCEDURE reportcard.GetAttributesMarksEntry(IN SchoolId INT, IN BranchId INT, IN ClassId INT, IN SectionId INT,
+  IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.StudentMasterId AS StudentId, s.StudentName, s.AdmissionNumber, s.RollNo, s.FatherName, s.ClassId, s.SectionId
+  FROM dbo.StudentMaster s
+  WHERE s.BranchId = BranchId AND s.ClassId = ClassId AND s.SectionId = SectionId AND s.IsActive = 1
+  ORDER BY s.RollNo + 0, s.StudentName;
+  SELECT am.StudentId, am.ExamId, am.SemiAttributeId, am.DescriptiveId, am.CreatedBy
+  FROM reportcard.AttributeMarks am
+  WHERE am.BranchId = BranchId AND am.ClassId = ClassId AND am.SectionId = SectionId AND am.ExamId = ExamId
+  ORDER BY am.StudentId, am.SemiAttributeId;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Saves the rows of AttributeMarks (RowNo, StudentId, BranchId, ExamId, ClassId, SectionId,
+-- SemiAttributeId, DescriptiveId, CreatedBy); a student's earlier choice for the same exam and
+-- attribute is replaced.
+CREATE OR REPLACE PROCEDURE reportcard.SaveAttributeMarksEntry(IN AttributeMarks LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpAttr;
+  CREATE TEMPORARY TABLE tmpAttr AS
+  SELECT r.StudentId + 0 AS StudentId, r.BranchId + 0 AS BranchId, r.ExamId + 0 AS ExamId, NULLIF(r.ClassId, '') + 0 AS ClassId,
+         NULLIF(r.SectionId, '') + 0 AS SectionId, r.SemiAttributeId + 0 AS SemiAttributeId, NULLIF(r.DescriptiveId, '') + 0 AS DescriptiveId,
+         NULLIF(r.CreatedBy, '') + 0 AS CreatedBy
+  FROM JSON_TABLE(IFNULL(AttributeMarks, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', BranchId VARCHAR(20) PATH '$.BranchId',
+         ExamId VARCHAR(20) PATH '$.ExamId', ClassId VARCHAR(20) PATH '$.ClassId', SectionId VARCHAR(20) PATH '$.SectionId',
+         SemiAttributeId VARCHAR(20) PATH '$.SemiAttributeId', DescriptiveId VARCHAR(20) PATH '$.DescriptiveId',
+         CreatedBy VARCHAR(20) PATH '$.CreatedBy')) r
+  WHERE IFNULL(r.StudentId, '') <> '' AND IFNULL(r.SemiAttributeId, '') <> '';
+  IF NOT EXISTS (SELECT 1 FROM tmpAttr) THEN
+    SET Rcode = 0, Rmessage = 'No marks to save';
+  ELSE
+    DELETE am FROM reportcard.AttributeMarks am JOIN tmpAttr t
+      ON t.StudentId = am.StudentId AND t.ExamId = am.ExamId AND t.SemiAttributeId = am.SemiAttributeId;
+    INSERT INTO reportcard.AttributeMarks (BranchId, StudentId, ExamId, ClassId, SectionId, SemiAttributeId, DescriptiveId, CreatedBy)
+    SELECT t.BranchId, t.StudentId, t.ExamId, t.ClassId, t.SectionId, t.SemiAttributeId, t.DescriptiveId, t.CreatedBy FROM tmpAttr t;
+    SET Rcode = 1, Rmessage = 'Marks saved successfully';
+  END IF;
+  DROP TEMPORARY TABLE IF EXISTS tmpAttr;
+END //
+
+-- ===================================================================== locks, ranks, tools, students
+-- Action: SAVE stores IsLocked of each row of LockUnLockStatusList (RowNo, BranchId, Session,
+-- ClassId, SectionId, ExamId, CreatedBy, IsLocked), replacing the earlier state; GET lists the
+-- locks of the branch (of ClassId, SectionId, ExamId when given). Either way the locks are listed.
+CREATE OR REPLACE PROCEDURE reportcard.SaveGetLockUnLockRecord(IN Action VARCHAR(20), IN BranchId INT, IN Session VARCHAR(50),
+  IN ClassId VARCHAR(20), IN SectionId VARCHAR(20), IN ExamId VARCHAR(20), IN ExamName VARCHAR(200), IN LockUnLockStatusList LONGTEXT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'SAVE' THEN
+    DROP TEMPORARY TABLE IF EXISTS tmpLockRows;
+    CREATE TEMPORARY TABLE tmpLockRows AS
+    SELECT IFNULL(NULLIF(r.BranchId, '') + 0, BranchId) AS BranchId, IFNULL(NULLIF(r.Session, ''), Session) AS Session,
+           r.ClassId + 0 AS ClassId, r.SectionId + 0 AS SectionId, r.ExamId + 0 AS ExamId, NULLIF(r.CreatedBy, '') + 0 AS CreatedBy,
+           IFNULL(r.IsLocked, '0') AS IsLocked
+    FROM JSON_TABLE(IFNULL(LockUnLockStatusList, '[]'), '$[*]' COLUMNS (BranchId VARCHAR(20) PATH '$.BranchId', Session VARCHAR(50) PATH '$.Session',
+           ClassId VARCHAR(20) PATH '$.ClassId', SectionId VARCHAR(20) PATH '$.SectionId', ExamId VARCHAR(20) PATH '$.ExamId',
+           CreatedBy VARCHAR(20) PATH '$.CreatedBy', IsLocked VARCHAR(10) PATH '$.IsLocked')) r
+    WHERE IFNULL(r.ClassId, '') <> '' AND IFNULL(r.SectionId, '') <> '' AND IFNULL(r.ExamId, '') <> '';
+    IF NOT EXISTS (SELECT 1 FROM tmpLockRows) THEN
+      SET Rcode = 0, Rmessage = 'No class selected';
+    ELSE
+      DELETE l FROM reportcard.LockUnLockRecord l JOIN tmpLockRows t
+        ON t.ClassId = l.ClassId AND t.SectionId = l.SectionId AND t.ExamId = l.ExamId AND t.BranchId = l.BranchId;
+      INSERT INTO reportcard.LockUnLockRecord (BranchId, Session, ClassId, SectionId, ExamId, IsLocked, CreatedBy)
+      SELECT t.BranchId, t.Session, t.ClassId, t.SectionId, t.ExamId, t.IsLocked, t.CreatedBy FROM tmpLockRows t;
+      SET Rcode = 1, Rmessage = 'Lock status saved successfully';
+    END IF;
+    DROP TEMPORARY TABLE IF EXISTS tmpLockRows;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Show Record';
+  END IF;
+  SELECT l.BranchId, l.Session, l.ClassId, c.ClassName, l.SectionId, sec.SectionName, l.ExamId, e.ExamName, l.IsLocked,
+         DATE_FORMAT(l.UploadDate, '%d-%m-%Y') AS UploadDate
+  FROM reportcard.LockUnLockRecord l
+  JOIN dbo.ClassMaster c ON c.ClassId = l.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = l.SectionId
+  JOIN reportcard.Examination e ON e.ExamId = l.ExamId
+  WHERE l.BranchId = BranchId AND (IFNULL(Session, '') = '' OR l.Session = Session)
+    AND (IFNULL(ClassId, '') IN ('', '0') OR l.ClassId = ClassId + 0)
+    AND (IFNULL(SectionId, '') IN ('', '0') OR l.SectionId = SectionId + 0)
+    AND (IFNULL(ExamId, '') IN ('', '0') OR l.ExamId = ExamId + 0)
+  ORDER BY c.ClassName, sec.SectionName, e.ExamName;
+END //
+
+-- Action: SAVE stores the Total and Percentage of each row of RankList (StudentId, ClassId,
+-- SectionId, Term, BranchId, Total, Percentage) for Term, replacing the earlier figures; GET only
+-- lists. Either way the students of ClassId (and SectionId) with figures for Term are listed
+-- with their section and class rank by Percentage.
+CREATE OR REPLACE PROCEDURE reportcard.StudentRankForReportcardproc(IN Action VARCHAR(20), IN BranchId INT, IN ClassId INT,
+  IN SectionId INT, IN Term VARCHAR(50), IN RankList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'SAVE' THEN
+    DROP TEMPORARY TABLE IF EXISTS tmpRank;
+    CREATE TEMPORARY TABLE tmpRank AS
+    SELECT r.StudentId + 0 AS StudentId, IFNULL(NULLIF(r.ClassId, '') + 0, ClassId) AS ClassId, IFNULL(NULLIF(r.SectionId, '') + 0, SectionId) AS SectionId,
+           IFNULL(NULLIF(r.Term, ''), Term) AS Term, IFNULL(NULLIF(r.BranchId, '') + 0, BranchId) AS BranchId,
+           NULLIF(r.Total, '') + 0 AS Total, NULLIF(r.Percentage, '') + 0 AS Percentage
+    FROM JSON_TABLE(IFNULL(RankList, '[]'), '$[*]' COLUMNS (StudentId VARCHAR(20) PATH '$.StudentId', ClassId VARCHAR(20) PATH '$.ClassId',
+           SectionId VARCHAR(20) PATH '$.SectionId', Term VARCHAR(50) PATH '$.Term', BranchId VARCHAR(20) PATH '$.BranchId',
+           Total VARCHAR(20) PATH '$.Total', Percentage VARCHAR(20) PATH '$.Percentage')) r
+    WHERE IFNULL(r.StudentId, '') NOT IN ('', '0');
+    IF NOT EXISTS (SELECT 1 FROM tmpRank) THEN
+      SET Rcode = 0, Rmessage = 'No student to rank';
+    ELSE
+      DELETE k FROM reportcard.StudentRank k JOIN tmpRank t ON t.StudentId = k.StudentId AND t.Term = k.Term;
+      INSERT INTO reportcard.StudentRank (BranchId, StudentId, ClassId, SectionId, Term, Total, Percentage)
+      SELECT t.BranchId, t.StudentId, t.ClassId, t.SectionId, t.Term, t.Total, t.Percentage FROM tmpRank t;
+      SET Rcode = 1, Rmessage = 'Rank saved successfully';
+    END IF;
+    DROP TEMPORARY TABLE IF EXISTS tmpRank;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Show Record';
+  END IF;
+  SELECT k.StudentId, s.StudentName, k.ClassId, k.SectionId, k.Term, k.Total, k.Percentage,
+         (SELECT COUNT(*) + 1 FROM reportcard.StudentRank o WHERE o.Term = k.Term AND o.ClassId = k.ClassId AND o.SectionId = k.SectionId
+            AND o.BranchId = k.BranchId AND o.Percentage > k.Percentage) AS SectionRank,
+         (SELECT COUNT(*) + 1 FROM reportcard.StudentRank o WHERE o.Term = k.Term AND o.ClassId = k.ClassId
+            AND o.BranchId = k.BranchId AND o.Percentage > k.Percentage) AS ClassRank
+  FROM reportcard.StudentRank k JOIN dbo.StudentMaster s ON s.StudentMasterId = k.StudentId
+  WHERE k.BranchId = BranchId AND k.ClassId = ClassId AND k.Term = Term AND (IFNULL(SectionId, 0) = 0 OR k.SectionId = SectionId)
+  ORDER BY k.Percentage DESC, s.StudentName;
+END //
+
+-- The last page of the consolidated report: the top 5 and last 5 of a class (and section) by
+-- the Percentage saved for Term, then all its ranked students.
+CREATE OR REPLACE PROCEDURE reportcard.ConsolidateReportLastPage(IN BranchId INT, IN ClassId INT, IN SectionId INT, IN Term INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpConsolidate;
+  CREATE TEMPORARY TABLE tmpConsolidate AS
+  SELECT k.BranchId, k.StudentId AS StudentMasterId, s.StudentName, k.ClassId AS ClassMasterId, c.ClassName AS ClassMasterName,
+         k.SectionId AS Section, sec.SectionName, k.Total, k.Percentage
+  FROM reportcard.StudentRank k
+  JOIN dbo.StudentMaster s ON s.StudentMasterId = k.StudentId
+  JOIN dbo.ClassMaster c ON c.ClassId = k.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = k.SectionId
+  WHERE k.BranchId = BranchId AND k.ClassId = ClassId AND k.Term = CAST(Term AS CHAR) AND (IFNULL(SectionId, 0) = 0 OR k.SectionId = SectionId);
+  SELECT * FROM tmpConsolidate ORDER BY Percentage DESC, StudentName LIMIT 5;
+  SELECT * FROM tmpConsolidate ORDER BY Percentage, StudentName LIMIT 5;
+  SELECT * FROM tmpConsolidate ORDER BY Percentage DESC, StudentName;
+  DROP TEMPORARY TABLE IF EXISTS tmpConsolidate;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- Copies the tools named in Transfer ([{ExamToolName}]) from the other branches of SchoolId into
+-- BranchId for Session (a tool the branch already has in the session is kept), then lists the
+-- branch's tools of those names.
+CREATE OR REPLACE PROCEDURE reportcard.TransferTooltoCurrentBranch(IN BranchId VARCHAR(20), IN Session VARCHAR(50), IN SchoolId VARCHAR(20),
+  IN Transfer LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS tmpTransfer;
+  CREATE TEMPORARY TABLE tmpTransfer AS
+  SELECT DISTINCT TRIM(r.ExamToolName) AS ExamToolName
+  FROM JSON_TABLE(IFNULL(Transfer, '[]'), '$[*]' COLUMNS (ExamToolName VARCHAR(200) PATH '$.ExamToolName')) r
+  WHERE IFNULL(TRIM(r.ExamToolName), '') <> '';
+  IF NOT EXISTS (SELECT 1 FROM tmpTransfer) THEN
+    SET Rcode = 0, Rmessage = 'No tool selected';
+  ELSE
+    INSERT INTO reportcard.ExamTool (ToolType, SchoolId, BranchId, Session, ExamToolName)
+    SELECT IFNULL((SELECT t.ToolType FROM reportcard.ExamTool t JOIN dbo.BranchMaster b ON b.BranchId = t.BranchId
+                    WHERE t.ExamToolName = x.ExamToolName AND t.BranchId <> BranchId + 0
+                      AND (IFNULL(SchoolId, '') IN ('', '0') OR b.SchoolId = SchoolId + 0) ORDER BY t.ExamToolId DESC LIMIT 1), 'Exam'),
+           NULLIF(SchoolId, '') + 0, BranchId + 0, Session, x.ExamToolName
+    FROM tmpTransfer x
+    WHERE NOT EXISTS (SELECT 1 FROM reportcard.ExamTool t WHERE t.BranchId = BranchId + 0 AND t.Session <=> Session
+                        AND t.ExamToolName = x.ExamToolName);
+    SET Rcode = 1, Rmessage = 'Tools transferred successfully';
+  END IF;
+  SELECT t.BranchId AS Branchid, t.ExamToolName, t.ExamToolId
+  FROM reportcard.ExamTool t JOIN tmpTransfer x ON x.ExamToolName = t.ExamToolName
+  WHERE t.BranchId = BranchId + 0 AND t.Session <=> Session
+  ORDER BY t.ExamToolId;
+  DROP TEMPORARY TABLE IF EXISTS tmpTransfer;
+END //
+
+-- A student's branch, class, section and the branch's active session.
+CREATE OR REPLACE PROCEDURE reportcard.GetStudentDetails(IN StudentId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT s.BranchId, b.BranchName, s.StudentMasterId AS StudentId,
+         (SELECT se.SessionName FROM dbo.SessionMaster se WHERE se.BranchId = s.BranchId AND se.IsActive = 1
+           ORDER BY se.SessionId DESC LIMIT 1) AS Session,
+         c.ClassName, s.ClassId, sec.SectionName, s.SectionId
+  FROM dbo.StudentMaster s
+  JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+  JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+  JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
+  WHERE s.StudentMasterId = StudentId + 0;
+  SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Show Record', 'Record not found');
+END //
+
+-- ===================================================================== class test marks (ptcsms.TestMarks)
+-- The marks of the tests of TestType held on Testdate in a class and section.
+CREATE OR REPLACE PROCEDURE examptc.TestRecordDatewise(IN BranchId VARCHAR(20), IN ClassId VARCHAR(20), IN SectionId INT,
+  IN TestType VARCHAR(200), IN Testdate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SELECT tm.Id, tm.StudentId, s.StudentName, s.RollNo, s.AdmissionNumber, tm.TestType, tm.Subject, tm.Title,
+         DATE_FORMAT(tm.TestDate, '%d-%m-%Y') AS TestDate, tm.MaxMarks, tm.MarksObtain
+  FROM ptcsms.TestMarks tm JOIN dbo.StudentMaster s ON s.StudentMasterId = tm.StudentId
+  WHERE tm.BranchId = BranchId + 0 AND tm.ClassId = ClassId + 0 AND tm.SectionId = SectionId
+    AND tm.TestType = TestType AND tm.TestDate = Testdate
+  ORDER BY s.RollNo + 0, s.StudentName, tm.Subject;
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
+
+-- One row a student of a class and section with a column a subject holding the marks of the
+-- latest test of TestType in that subject.
+CREATE OR REPLACE PROCEDURE dbo.GetTestmarksreportWithPivot(IN ClassId VARCHAR(20), IN SectionId INT, IN TestType VARCHAR(200),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCols LONGTEXT;
+  SET SESSION group_concat_max_len = 1000000;
+  SELECT GROUP_CONCAT(DISTINCT CONCAT('MAX(IF(tm.Subject = ', QUOTE(tm.Subject), ', tm.MarksObtain, NULL)) AS `',
+           REPLACE(tm.Subject, '`', ''), '`') ORDER BY tm.Subject)
+    INTO vCols
+  FROM ptcsms.TestMarks tm
+  WHERE tm.ClassId = ClassId + 0 AND tm.SectionId = SectionId AND tm.TestType = TestType;
+  SET @rcSql = CONCAT('SELECT s.StudentMasterId AS StudentId, s.StudentName, s.RollNo, s.AdmissionNumber',
+    IF(vCols IS NULL, '', CONCAT(', ', vCols)),
+    ' FROM dbo.StudentMaster s JOIN ptcsms.TestMarks tm ON tm.StudentId = s.StudentMasterId AND tm.TestType = ?',
+    ' AND NOT EXISTS (SELECT 1 FROM ptcsms.TestMarks n WHERE n.StudentId = tm.StudentId AND n.TestType = tm.TestType',
+    ' AND n.Subject <=> tm.Subject AND (n.TestDate > tm.TestDate OR (n.TestDate <=> tm.TestDate AND n.Id > tm.Id)))',
+    ' WHERE s.ClassId = ? AND s.SectionId = ? AND s.IsActive = 1',
+    ' GROUP BY s.StudentMasterId, s.StudentName, s.RollNo, s.AdmissionNumber ORDER BY s.RollNo + 0, s.StudentName');
+  SET @p1 = TestType, @p2 = ClassId + 0, @p3 = SectionId;
+  PREPARE rcStmt FROM @rcSql;
+  EXECUTE rcStmt USING @p1, @p2, @p3;
+  DEALLOCATE PREPARE rcStmt;
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 DELIMITER ;
