@@ -91,8 +91,8 @@ CREATE TABLE IF NOT EXISTS reportcard.ScholasticStudentMarks (
   KEY (StudentId, TermName)
 );
 
--- Term-wise co-scholastic grades (AreaType 'CoScholastic') and discipline grades ('Discipline')
--- of a student: one row an area (CommonMasterValueCode, CommonMasterValueName) and term.
+-- Term-wise co-scholastic grades (AreaType 'CoScholastic'), discipline grades ('Discipline') and
+-- grades of grade subjects ('GradeSubject') of a student: one row an area (CommonMasterValueCode, CommonMasterValueName) and term.
 CREATE TABLE IF NOT EXISTS reportcard.CoScholasticStudentMarks (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -412,16 +412,16 @@ CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReportModelSector4(IN B
   IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
   CALL reportcard.GetFinalReportCardReport(BranchId, ClassId, SectionId, StudentId, TermName, Rcode, Rmessage) //
 
--- The dynamic report card: branch header, term marks, co-scholastic grades of both terms,
--- discipline grades of both terms, and the term's other grades ('Other').
+-- The dynamic report card: branch header, term marks, co-scholastic grades, grade-subject grades
+-- (AreaType 'GradeSubject'), discipline grades; GradeTerm1/GradeTerm2 give both terms' grades.
 CREATE OR REPLACE PROCEDURE reportcard.GetFinalReportCardReportDynamic(IN BranchId INT, IN ClassId INT, IN SectionId INT,
   IN StudentId INT, IN TermName VARCHAR(100), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   CALL reportcard.rcBranch(BranchId);
   CALL reportcard.rcTermMarks(BranchId, ClassId, SectionId, StudentId, TermName, 0, 0);
   CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'CoScholastic');
+  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'GradeSubject');
   CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Discipline');
-  CALL reportcard.rcTermArea(BranchId, ClassId, SectionId, StudentId, TermName, 'Other');
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 
@@ -555,7 +555,7 @@ CREATE OR REPLACE PROCEDURE reportcard.rcToolEntry(IN pType VARCHAR(20), IN pBra
   SELECT s.BranchId, s.StudentMasterId AS StudentId, s.StudentMasterId, s.StudentName, s.AdmissionNumber, s.FatherName, s.MotherName,
          s.RollNo, s.ClassId, c.ClassName, s.SectionId, sec.SectionName, s.MobileNo1, s.ImagePath, s.AadharNumber,
          DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.BloodGroup, s.Height, s.Weight, s.AddressLine1,
-         CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS Gender, s.HouseName,
+         s.GenderId AS Gender, s.HouseName,
          s.RegistrationNox, s.RegistrationNoix, s.SRNNo,
          IFNULL(a.SubjectId, 0) AS SubjectMasterID, IFNULL(a.SubjectId, 0) AS SubjectId, IFNULL(sub.SubjectName, '') AS SubjectName,
          sub.SubjectCode AS CBSESubjectCode, IF(cs.ClassSubjectId IS NULL AND a.SubjectId IS NOT NULL, 1, 0) AS IsAdditional,
@@ -565,14 +565,14 @@ CREATE OR REPLACE PROCEDURE reportcard.rcToolEntry(IN pType VARCHAR(20), IN pBra
          e.ExamId, e.ExamName, e.ExamMonth, e.ExamCategory, t.ExamToolId, t.ExamToolName, a.AssignExamToolId,
          m.MarksObtain, m.MarksObtain AS Marks, IFNULL(a.AssignedMaxMarks, '') AS AssignedMaxMarks, IFNULL(m.CreatedBy, 0) AS CreatedBy,
          IFNULL(st.StaffName, '') AS StaffName, DATE_FORMAT(m.UpdatedOn, '%d-%m-%Y %H:%i') AS UpdatedOn, a.Session,
-         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
-             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId AND x.Session <=> a.Session GROUP BY x.StudentId) o
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, x.Session, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId GROUP BY x.StudentId, x.Session) o
            JOIN dbo.StudentMaster os ON os.StudentMasterId = o.StudentId
-           WHERE os.SectionId = s.SectionId AND o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
+           WHERE o.Session <=> a.Session AND os.SectionId = s.SectionId AND o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
              WHERE x.ToolType = 'Exam' AND x.StudentId = s.StudentMasterId AND x.Session <=> a.Session), 0)) AS SectionRank,
-         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
-             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId AND x.Session <=> a.Session GROUP BY x.StudentId) o
-           WHERE o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
+         (SELECT COUNT(*) + 1 FROM (SELECT x.StudentId, x.Session, SUM(x.MarksObtain + 0) AS Total FROM reportcard.ToolMarks x
+             WHERE x.ToolType = 'Exam' AND x.ClassId = pClassId GROUP BY x.StudentId, x.Session) o
+           WHERE o.Session <=> a.Session AND o.Total > IFNULL((SELECT SUM(x.MarksObtain + 0) FROM reportcard.ToolMarks x
              WHERE x.ToolType = 'Exam' AND x.StudentId = s.StudentMasterId AND x.Session <=> a.Session), 0)) AS ClassRank
   FROM dbo.StudentMaster s
   JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
@@ -876,7 +876,7 @@ CREATE OR REPLACE PROCEDURE reportcard.rcSemiEntry(IN pBranchId INT, IN pSession
          IFNULL(sub.SubjectName, '') AS SubjectName, IFNULL(a.SubjectId, 0) AS SubjectId, e.ExamName, e.ExamId, t.ExamToolName, t.ExamToolId,
          st.ExamToolName AS ExamSemiToolName, st.ExamToolId AS ExamSemiToolId, a.AssignExamToolId, m.MarksObtain AS Marks,
          s.BranchId, s.FatherName, s.MotherName, s.MobileNo1, s.ImagePath, s.AadharNumber, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
-         CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' ELSE '' END AS Gender, sub.SubjectCode AS CBSESubjectCode,
+         s.GenderId AS Gender, sub.SubjectCode AS CBSESubjectCode,
          s.RegistrationNox, s.RegistrationNoix, s.SRNNo, s.AddressLine1, s.HouseName
   FROM dbo.StudentMaster s
   JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
@@ -977,7 +977,8 @@ CREATE OR REPLACE PROCEDURE reportcard.rcToolTotals(IN pBranchId INT, IN pSessio
 
 -- Girls, boys and students of a class (and section), and how many are at 75 % or above.
 CREATE OR REPLACE PROCEDURE reportcard.rcToolStats(IN pBranchId INT, IN pSession VARCHAR(50), IN pClassId INT, IN pSectionId INT)
-  SELECT SUM(s.GenderId = 2) AS Girls, COUNT(*) AS TotalStudent, SUM(IFNULL(p.Pct, 0) >= 75) AS percentageBetween, SUM(s.GenderId = 1) AS Boys
+  SELECT IFNULL(SUM(s.GenderId = 2), 0) AS Girls, COUNT(*) AS TotalStudent, IFNULL(SUM(IFNULL(p.Pct, 0) >= 75), 0) AS percentageBetween,
+         IFNULL(SUM(s.GenderId = 1), 0) AS Boys
   FROM dbo.StudentMaster s
   LEFT JOIN (SELECT m.StudentId, 100 * SUM(m.MarksObtain + 0) / NULLIF(SUM(a.AssignedMaxMarks + 0), 0) AS Pct
              FROM reportcard.ToolMarks m LEFT JOIN reportcard.AssignExamTool a ON a.AssignExamToolId = m.AssignExamToolId
@@ -1057,10 +1058,16 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Show Record';
 END //
 
--- Action: any value lists (GET). As CompilelistForReportcard over every exam of the session.
+-- Action: any value lists (GET). As CompilelistForReportcard for one scholastic tool (ExamtoolId,
+-- every tool when 0) of ExamId (every exam of the session when 0).
 CREATE OR REPLACE PROCEDURE reportcard.CompilelistForReportcardToolWise(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
-  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
-  CALL reportcard.CompilelistForReportcard(Action, BranchId, SchoolId, Session, ClassId, SectionId, 0, Rcode, Rmessage) //
+  IN Session VARCHAR(50), IN ClassId INT, IN SectionId INT, IN ExamtoolId INT, IN ExamId BIGINT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL reportcard.rcToolEntry('Exam', BranchId, Session, ClassId, SectionId, 0, ExamId, ExamtoolId, NULL, 0);
+  CALL reportcard.rcToolList('Exam', BranchId, Session, ClassId, 0, ExamId, ExamtoolId);
+  CALL reportcard.rcToolList('CoScholastic', BranchId, Session, ClassId, 0, ExamId, 0);
+  SET Rcode = 1, Rmessage = 'Show Record';
+END //
 
 -- Action: any value lists (GET). Scholastic marks of every exam of a class and section, the
 -- scholastic tools, and the number of tools a subject has.
@@ -1172,7 +1179,7 @@ BEGIN
     CREATE TEMPORARY TABLE tmpLockRows AS
     SELECT IFNULL(NULLIF(r.BranchId, '') + 0, BranchId) AS BranchId, IFNULL(NULLIF(r.Session, ''), Session) AS Session,
            r.ClassId + 0 AS ClassId, r.SectionId + 0 AS SectionId, r.ExamId + 0 AS ExamId, NULLIF(r.CreatedBy, '') + 0 AS CreatedBy,
-           IFNULL(r.IsLocked, '0') AS IsLocked
+           IFNULL(r.IsLocked, 'False') AS IsLocked
     FROM JSON_TABLE(IFNULL(LockUnLockStatusList, '[]'), '$[*]' COLUMNS (BranchId VARCHAR(20) PATH '$.BranchId', Session VARCHAR(50) PATH '$.Session',
            ClassId VARCHAR(20) PATH '$.ClassId', SectionId VARCHAR(20) PATH '$.SectionId', ExamId VARCHAR(20) PATH '$.ExamId',
            CreatedBy VARCHAR(20) PATH '$.CreatedBy', IsLocked VARCHAR(10) PATH '$.IsLocked')) r
