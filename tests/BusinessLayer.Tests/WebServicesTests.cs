@@ -42,6 +42,22 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void SavedDoubtAnswersOneAndItsNotificationIsPosted()
+        {
+            int staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Ravi Kumar')", branchId);
+
+            var saved = DoutesMaster._getInstance.SaveDoutes(new DoutesMasterBO
+            {
+                Title = "Fractions", Description = "Chapter 3", StudentId = studentId, TeacherId = staffId, BranchId = branchId, CreateBy = studentId
+            });
+
+            Assert.Equal("1", saved.responseCode);
+            var post = Services.Requests.Single(r => r.Value.Contains("\"BranchId\":" + branchId + ","));
+            Assert.Equal("/Examinsider/EIService.svc/SendStaffNotification", post.Key);
+            Assert.Contains("\"StudentId\":" + staffId + ",", post.Value);
+        }
+
+        [Fact]
         public void GatewayPaidOrderMarksItsReceiptPaidAndAnUnpaidOrderLeavesItsReceiptUnpaid()
         {
             Insert("INSERT INTO fee.PaymentGatewaySetting (BranchId, keyValue, secretkey) VALUES (@0, 'key', 'secret')", branchId);
