@@ -12,6 +12,17 @@ ALTER TABLE dbo.StudentMaster
   ADD COLUMN IF NOT EXISTS PTCSMS VARCHAR(10) NULL,
   ADD COLUMN IF NOT EXISTS TransportSMS VARCHAR(10) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
+-- The app logins (dbo.AppAccess of Bizz.sql) with the columns VALRIVEX-School gives them, which
+-- the views below read (this file loads before VALRIVEX-School.sql).
+ALTER TABLE dbo.AppAccess
+  ADD COLUMN IF NOT EXISTS UserName VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS Password VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS AppAccessTypeId INT NULL,
+  ADD COLUMN IF NOT EXISTS BrId INT NULL,
+  ADD COLUMN IF NOT EXISTS StudentId INT NULL,
+  ADD COLUMN IF NOT EXISTS StaffId INT NULL,
+  ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
 
 -- The bus-at-terminal notifications keep the vehicle, route and terminal they were sent for.
 ALTER TABLE transport.TransportNotification
@@ -19,6 +30,12 @@ ALTER TABLE transport.TransportNotification
   ADD COLUMN IF NOT EXISTS RouteId INT NULL,
   ADD COLUMN IF NOT EXISTS TerminalId INT NULL,
   ADD COLUMN IF NOT EXISTS IsRead INT NOT NULL DEFAULT 0;
+
+-- The position of a terminal, as Transport.sql defines it (RALVINEX-Attendance.sql may create the
+-- table first, without it).
+ALTER TABLE transport.TerminalMaster
+  ADD COLUMN IF NOT EXISTS Latitude VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS LongLatitude VARCHAR(50) NULL;
 
 -- The app / SMS settings of a hostel student (the hostel's own, apart from the school's).
 CREATE TABLE IF NOT EXISTS ptcsms.HostelAppSMSSetting (

@@ -72,6 +72,8 @@ namespace BusinessLayer.RALVINEX.API
                 String[] strTbl = { "Student Master" };
                 SpParameters objSpPara = new SpParameters(RdbmsType.SqlSever);
                 objSpPara.Add("@ActionResult", DbType.String, objBdSMS.ActionResult, ParameterDirection.Input);
+                // The branch whose parents are listed and recorded (every branch when 0).
+                objSpPara.Add("@BranchId", DbType.Int32, objBdSMS.BranchId, ParameterDirection.Input);
                 // Each branch adds the same five parameters, so the procedure always gets a full
                 // set. Only post and betweendate put real values in place of DBNull. An
                 // unrecognised action adds none of them and sends only @ActionResult and the
