@@ -1,0 +1,1349 @@
+-- SuperAdmin-1: file categories, app access types, app settings, branches, homework blocking,
+-- common masters, compulsory fields, menu modules, advertisements, the greeting app (categories,
+-- festivals, images, frames, custom cards, condolences, wishes groups, referral codes, dashboard)
+-- and the quiz / refer prize tables and their distribution.
+
+-- Columns the branch master jobs read and write on the shared branch table.
+ALTER TABLE dbo.BranchMaster
+  ADD COLUMN IF NOT EXISTS CityId INT NULL,
+  ADD COLUMN IF NOT EXISTS LandlineNo VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL,
+  ADD COLUMN IF NOT EXISTS SocityName VARCHAR(300) NULL,
+  ADD COLUMN IF NOT EXISTS AffilatedBy VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS RegistrationNumber VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS ReceiptNumberSequence VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS AdmissionNumberSequence VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS RegistrationNumberSequence VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS SameTimeExamResult TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS WebURL VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS DirectorName VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS DirectorContact VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS PrincipalName VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS PrincipalContact VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS ReferredBy VARCHAR(200) NULL,
+  ADD COLUMN IF NOT EXISTS ProjectStartdate DATE NULL,
+  ADD COLUMN IF NOT EXISTS ClientType VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS PlanName VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS MobileAppStatus TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS MobileAppSMSStatus TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS ERPSMSStatus TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS MobileAppStartDate DATE NULL,
+  ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1,
+  ADD COLUMN IF NOT EXISTS IsDefaultBranch TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL,
+  ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
+
+-- The order of a common master value in its list (dbo.CommonMasterValue of GATEPASS.sql).
+ALTER TABLE dbo.CommonMasterValue ADD COLUMN IF NOT EXISTS PriorityNo INT NOT NULL DEFAULT 0;
+-- The code and order of an inventory common master value (StockInventory.sql).
+ALTER TABLE stockinventory.InventoryCommonMaster
+  ADD COLUMN IF NOT EXISTS CommonMasterValueCode INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS PriorityNo INT NOT NULL DEFAULT 0;
+-- The one-time password a prize winner shows the distributor, and the hand-over (Bizz.sql).
+ALTER TABLE quiz.PrizeDistribution
+  ADD COLUMN IF NOT EXISTS PrizeOTP INT NULL,
+  ADD COLUMN IF NOT EXISTS PrizeTakenStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  ADD COLUMN IF NOT EXISTS P_Taken_Date DATE NULL,
+  ADD COLUMN IF NOT EXISTS P_Taken_Time TIME NULL,
+  ADD COLUMN IF NOT EXISTS P_TakenPhoto VARCHAR(500) NULL;
+
+-- ===== Tables =====
+-- File categories (codes) and the categories each branch uses.
+CREATE TABLE IF NOT EXISTS superadmin.FileCategory (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryName VARCHAR(200) NOT NULL,
+  FileCategoryCode VARCHAR(50) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreateBy INT NULL,
+  CreateOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS ptcsms.FileCategoryBranch (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  FileCategoryCode VARCHAR(50) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+-- The dashboard page of an app access type (dbo.AppAccessTypeMaster of VALRIVEX-Staff-1.sql).
+CREATE TABLE IF NOT EXISTS superadmin.AppAccessTypeDashboard (
+  AppAccessTypeId INT PRIMARY KEY,
+  DashboardURL VARCHAR(200) NULL
+);
+
+-- An app (dbo.AppSetting of VALRIVEX-School.sql) for a branch, with that branch's version and
+-- update flags when they differ from the app's.
+CREATE TABLE IF NOT EXISTS superadmin.AppSettingBranch (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  AppSettingId INT NOT NULL,
+  BranchId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  AppVersion VARCHAR(50) NULL,
+  NormalUpdate VARCHAR(50) NULL,
+  DashboardUpdate VARCHAR(50) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Common master headings (the values are dbo.CommonMasterValue) and the inventory ones (values:
+-- stockinventory.InventoryCommonMaster).
+CREATE TABLE IF NOT EXISTS dbo.CommonMaster (
+  CommonMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CommonMasterCode INT NOT NULL,
+  CommonMasterName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS stockinventory.InventoryCommonMasterHead (
+  CommonMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  CommonMasterCode INT NOT NULL,
+  CommonMasterName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Greeting app: the fields a profile form can ask for, and those a branch makes compulsory.
+CREATE TABLE IF NOT EXISTS greeting.CompulsoryField (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  CompulsoryColumnName VARCHAR(200) NOT NULL,
+  ColumnType VARCHAR(50) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS greeting.AssignCompulsoryField (
+  AssignId INT AUTO_INCREMENT PRIMARY KEY,
+  Id INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL,
+  ColumnType VARCHAR(50) NOT NULL,
+  IsRequired VARCHAR(10) NOT NULL DEFAULT '0',
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+-- The branch, place and state of a menu category (dbo.MenuCategory of VALRIVEX-School.sql).
+CREATE TABLE IF NOT EXISTS superadmin.MenuCategoryBranch (
+  CategoryId INT PRIMARY KEY,
+  BranchId INT NOT NULL DEFAULT 0,
+  Priority INT NOT NULL DEFAULT 0,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- A message that asks the users of a school's app to move to another app.
+CREATE TABLE IF NOT EXISTS examptc.AppPromote (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL,
+  Title VARCHAR(200) NOT NULL,
+  Message VARCHAR(1000) NULL,
+  AndroidLink VARCHAR(500) NULL,
+  AppleLink VARCHAR(500) NULL,
+  IsForcfully TINYINT NOT NULL DEFAULT 0,
+  IsLogout TINYINT NOT NULL DEFAULT 0,
+  IsClosed TINYINT NOT NULL DEFAULT 0,
+  FromApp VARCHAR(100) NULL,
+  ToApp VARCHAR(100) NULL,
+  AppId VARCHAR(100) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+
+-- Advertisements of the apps, their clicks and the schools / branches they are shown in.
+CREATE TABLE IF NOT EXISTS dbo.AdvertisementMaster (
+  AdvId INT AUTO_INCREMENT PRIMARY KEY,
+  AppAccessId VARCHAR(50) NULL,
+  AdvImage VARCHAR(500) NULL,
+  AdvWebUrl VARCHAR(500) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.AdvClick (
+  ClickId INT AUTO_INCREMENT PRIMARY KEY,
+  AdvId INT NOT NULL,
+  AppAccessId VARCHAR(50) NULL,
+  BranchId VARCHAR(50) NULL,
+  ClickTime VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.AdvertisementAssign (
+  AdvAssignId INT AUTO_INCREMENT PRIMARY KEY,
+  AdvId INT NOT NULL,
+  SchoolId INT NOT NULL,
+  BranchId INT NULL,
+  AppAccessId VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+-- Greeting app content: categories (and sub-categories) of thoughts, images and frames;
+-- thought images; festivals and their images; frames of a category; the frames a branch uses.
+CREATE TABLE IF NOT EXISTS dbo.ThoughtCategory (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryName VARCHAR(200) NOT NULL,
+  CategoryLogo VARCHAR(500) NULL,
+  AppAccessId VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.SubCategoryMaster (
+  SubCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NOT NULL,
+  SubCategoryName VARCHAR(200) NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS dbo.ThoughtImage (
+  ThoughtId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NULL,
+  ThoughtImage VARCHAR(500) NOT NULL,
+  FileType VARCHAR(50) NULL,
+  ImgLanguage VARCHAR(50) NULL,
+  AppAccessId VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS dbo.FestivalMaster (
+  FestivalId INT AUTO_INCREMENT PRIMARY KEY,
+  FestivalName VARCHAR(200) NOT NULL,
+  FestivalDate DATE NULL,
+  MonthName VARCHAR(20) NULL,
+  AppAccessId VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS dbo.FestivalImage (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  FestivalId INT NOT NULL DEFAULT 0,
+  CategoryId INT NULL,
+  SubCategoryId INT NULL,
+  FestivalImage VARCHAR(500) NOT NULL,
+  ImgLanguage VARCHAR(50) NULL,
+  FileType VARCHAR(50) NULL,
+  UploadType VARCHAR(50) NULL,
+  AppAccessId VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.CategoryFrame (
+  FrameId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NOT NULL,
+  FrameImage VARCHAR(500) NOT NULL,
+  ImageSpace VARCHAR(100) NULL,
+  UploadType VARCHAR(50) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.AssignCategoryFrame (
+  AssignFrameId INT AUTO_INCREMENT PRIMARY KEY,
+  FrameId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL,
+  Title VARCHAR(200) NULL,
+  SectionImage VARCHAR(500) NULL,
+  ThanksCategoryId INT NULL,
+  FrameCategoryId INT NULL,
+  CategoryId INT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+-- The images a user framed with a branch's frame.
+CREATE TABLE IF NOT EXISTS examptc.FramedImageHistory (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  AssignFrameId INT NOT NULL,
+  ImagePath VARCHAR(500) NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NOT NULL DEFAULT 0,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+-- The categories a branch shows among its trending thoughts, and on its dashboard.
+CREATE TABLE IF NOT EXISTS dbo.AssignTrendingThoughtCategory (
+  AssignCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  CategoryId INT NOT NULL,
+  OrderNo INT NOT NULL DEFAULT 0,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.AssignDashboardTrendingCategory (
+  AssignTrendingCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  CategoryId INT NOT NULL,
+  OrderNo INT NOT NULL DEFAULT 0,
+  IsShow VARCHAR(10) NOT NULL DEFAULT '1',
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+-- Custom greeting cards, their designs, and the condolence cards made from a design.
+CREATE TABLE IF NOT EXISTS greeting.CustomCard (
+  CustomCardId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL DEFAULT 0,
+  SchoolId INT NOT NULL DEFAULT 0,
+  CustomCardName VARCHAR(200) NOT NULL,
+  CustomCardImage VARCHAR(500) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS greeting.CustomCardImage (
+  DesignId INT AUTO_INCREMENT PRIMARY KEY,
+  CustomCardId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL DEFAULT 0,
+  DesignImage VARCHAR(500) NOT NULL,
+  BackgroundDesignImage VARCHAR(500) NULL,
+  CardDesignLanguge VARCHAR(50) NULL,
+  FormIndex VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS dbo.CondolenceCategory (
+  CondolenceId INT AUTO_INCREMENT PRIMARY KEY,
+  CustomCardId INT NOT NULL,
+  DesignId INT NOT NULL,
+  FormIndex VARCHAR(20) NULL,
+  PersonName VARCHAR(200) NULL,
+  PersonImage VARCHAR(500) NULL,
+  DateOfBirth VARCHAR(30) NULL,
+  DateOfDeath VARCHAR(30) NULL,
+  CondolenceMessage VARCHAR(2000) NULL,
+  DateOfCeremony VARCHAR(30) NULL,
+  PrashadTime VARCHAR(30) NULL,
+  PrayerTimeFrom VARCHAR(30) NULL,
+  PrayerTimeTo VARCHAR(30) NULL,
+  Place VARCHAR(300) NULL,
+  Member1 VARCHAR(200) NULL,
+  Member2 VARCHAR(200) NULL,
+  Member3 VARCHAR(200) NULL,
+  Member4 VARCHAR(200) NULL,
+  Family1 VARCHAR(200) NULL,
+  Family2 VARCHAR(200) NULL,
+  Family3 VARCHAR(200) NULL,
+  Family4 VARCHAR(200) NULL,
+  Message VARCHAR(2000) NULL,
+  Relation VARCHAR(100) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+-- Wishes groups of a branch and their members (name, date, photo) by category.
+CREATE TABLE IF NOT EXISTS examptc.WishesGroup (
+  GroupId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  GroupName VARCHAR(200) NOT NULL,
+  GroupImage VARCHAR(500) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NOT NULL DEFAULT 0,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IPAddress VARCHAR(50) NULL
+);
+CREATE TABLE IF NOT EXISTS examptc.WishesMember (
+  MemberId INT AUTO_INCREMENT PRIMARY KEY,
+  GroupId INT NOT NULL,
+  CategoryId INT NULL,
+  BranchId INT NOT NULL,
+  SchoolId INT NOT NULL DEFAULT 0,
+  SrNo INT NOT NULL DEFAULT 0,
+  MemberName VARCHAR(200) NOT NULL,
+  MemberDate VARCHAR(30) NULL,
+  MemberImage VARCHAR(500) NULL,
+  FramedImage VARCHAR(500) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IPAddress VARCHAR(50) NULL
+);
+-- Referral codes of a branch for the greeting app.
+CREATE TABLE IF NOT EXISTS greeting.TbReffer (
+  RefferId INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolId INT NOT NULL DEFAULT 0,
+  RefferBranchId INT NOT NULL,
+  RefferCode VARCHAR(50) NOT NULL,
+  HashTag VARCHAR(200) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy VARCHAR(50) NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+-- Prizes of the quiz (PrizeFor 'Quiz') and of referring (PrizeFor 'Refer') by type and position.
+CREATE TABLE IF NOT EXISTS examptc.PriceTbl (
+  PrizeId INT AUTO_INCREMENT PRIMARY KEY,
+  PrizeFor VARCHAR(10) NOT NULL DEFAULT 'Quiz',
+  ItemId INT NULL,
+  ReferCount INT NOT NULL DEFAULT 0,
+  PrizeName VARCHAR(200) NOT NULL,
+  PrizeType VARCHAR(100) NOT NULL,
+  PrizePhoto VARCHAR(500) NULL,
+  PrizeDate DATE NULL,
+  PrizePosition VARCHAR(50) NULL,
+  PrizeDescription VARCHAR(1000) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+-- A refer winner's prize (refer.ReferWinner of VALRIVEX-Exam.sql) given to a distributor
+-- (refer.ReferPrizeDistributor of Bizz.sql) and its hand-over.
+CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
+  AssignId INT AUTO_INCREMENT PRIMARY KEY,
+  ReferWinnerId INT NOT NULL,
+  StudentId INT NOT NULL,
+  DistributorId INT NOT NULL,
+  DistributionDate DATE NULL,
+  Remarks VARCHAR(500) NULL,
+  PrizeOTP INT NULL,
+  PrizeTakenStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  P_Taken_Date DATE NULL,
+  P_Taken_Time TIME NULL,
+  P_TakenPhoto VARCHAR(500) NULL,
+  WinnerImage VARCHAR(500) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- A date given as yyyy-MM-dd, dd-MM-yyyy or dd/MM/yyyy (with or without a time).
+CREATE OR REPLACE FUNCTION superadmin.ToDate(s VARCHAR(40)) RETURNS DATE DETERMINISTIC
+  RETURN CASE
+    WHEN s REGEXP '^[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}' THEN STR_TO_DATE(LEFT(s, 10), '%Y-%m-%d')
+    WHEN s REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}' THEN STR_TO_DATE(SUBSTRING_INDEX(s, ' ', 1), '%d-%m-%Y')
+    WHEN s REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN STR_TO_DATE(SUBSTRING_INDEX(s, ' ', 1), '%d/%m/%Y')
+    ELSE NULL END;
+
+-- A status sent as text: 1 for 1 / active / true / yes, 0 for any other text, NULL for none.
+CREATE OR REPLACE FUNCTION superadmin.Flag(s VARCHAR(20)) RETURNS TINYINT DETERMINISTIC
+  RETURN IF(s IS NULL OR TRIM(s) = '', NULL, IF(LOWER(TRIM(s)) IN ('1', 'active', 'true', 'yes'), 1, 0));
+
+-- The id of a row sent as text ('' or NULL is none).
+CREATE OR REPLACE FUNCTION superadmin.ToId(s VARCHAR(50)) RETURNS INT DETERMINISTIC
+  RETURN IF(s IS NULL OR TRIM(s) = '' OR TRIM(s) NOT REGEXP '^[0-9]+$', NULL, CAST(TRIM(s) AS UNSIGNED));
+
+DELIMITER //
+
+-- ===== File categories =====
+-- Action: SAVE adds a category (code and name required, the code unique), UPDATE changes
+-- category Id, CHANGESTATUS sets its state, GET (and every action) lists the categories.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetFileCategory(
+  IN Action VARCHAR(20), IN ipAddress VARCHAR(50), IN Id INT, IN FileCategoryCode VARCHAR(50), IN CategoryName VARCHAR(200),
+  IN CreateBy INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(FileCategoryCode), '') = '' OR IFNULL(TRIM(CategoryName), '') = '') THEN
+    SET Rcode = 0, Rmessage = 'Category name and code are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM superadmin.FileCategory f
+          WHERE f.FileCategoryCode = TRIM(FileCategoryCode) AND f.Id <> IFNULL(Id, 0)) THEN
+    SET Rcode = 0, Rmessage = 'File category code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO superadmin.FileCategory (CategoryName, FileCategoryCode, IsActive, CreateBy, IpAddress)
+    VALUES (TRIM(CategoryName), TRIM(FileCategoryCode), IFNULL(IsActive, 1), CreateBy, ipAddress);
+    SET Rmessage = 'File category saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM superadmin.FileCategory f WHERE f.Id = Id) THEN
+      SET Rcode = 0, Rmessage = 'File category not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE superadmin.FileCategory f SET f.CategoryName = TRIM(CategoryName), f.FileCategoryCode = TRIM(FileCategoryCode),
+             f.IsActive = IFNULL(IsActive, f.IsActive), f.IpAddress = ipAddress WHERE f.Id = Id;
+      SET Rmessage = 'File category updated successfully';
+    ELSE
+      UPDATE superadmin.FileCategory f SET f.IsActive = IFNULL(IsActive, 0) WHERE f.Id = Id;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT f.Id, f.CategoryName, f.FileCategoryCode, IF(f.IsActive = 1, 'Active', 'Inactive') AS IsActive, f.CreateOn
+    FROM superadmin.FileCategory f ORDER BY f.CategoryName, f.Id;
+END //
+
+-- Action: GET lists, SAVE gives branch BranchId the categories of the codes in FileCategoryCode
+-- ([{FileCategoryCode}]) in state IsActive, ASSIGNUNASSIGN sets the state of the branch's
+-- assignments Id ([{Id}]). Each returns the branch's assignments, then the active categories
+-- it has none of.
+CREATE OR REPLACE PROCEDURE ptcsms.AssignUnAssignFileCategoryToBranch(
+  IN Action VARCHAR(20), IN Id LONGTEXT, IN FileCategoryCode LONGTEXT, IN IsActive VARCHAR(10), IN CreatedBy INT,
+  IN BranchId INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF IFNULL(BranchId, 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Branch is required';
+  ELSEIF Action = 'SAVE' THEN
+    UPDATE ptcsms.FileCategoryBranch a
+      JOIN JSON_TABLE(IFNULL(FileCategoryCode, '[]'), '$[*]' COLUMNS (Code VARCHAR(50) PATH '$.FileCategoryCode')) t ON t.Code = a.FileCategoryCode
+       SET a.IsActive = IFNULL(superadmin.Flag(IsActive), 1)
+     WHERE a.BranchId = BranchId;
+    INSERT INTO ptcsms.FileCategoryBranch (BranchId, FileCategoryCode, IsActive, CreatedBy, IpAddress)
+    SELECT BranchId, f.FileCategoryCode, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, IpAddress
+      FROM JSON_TABLE(IFNULL(FileCategoryCode, '[]'), '$[*]' COLUMNS (Code VARCHAR(50) PATH '$.FileCategoryCode')) t
+      JOIN superadmin.FileCategory f ON f.FileCategoryCode = t.Code
+     WHERE NOT EXISTS (SELECT 1 FROM ptcsms.FileCategoryBranch a WHERE a.BranchId = BranchId AND a.FileCategoryCode = f.FileCategoryCode);
+    SET Rmessage = 'File categories assigned successfully';
+  ELSEIF Action = 'ASSIGNUNASSIGN' THEN
+    UPDATE ptcsms.FileCategoryBranch a
+      JOIN JSON_TABLE(IFNULL(Id, '[]'), '$[*]' COLUMNS (AssignId VARCHAR(20) PATH '$.Id')) t ON superadmin.ToId(t.AssignId) = a.Id
+       SET a.IsActive = IFNULL(superadmin.Flag(IsActive), 0)
+     WHERE a.BranchId = BranchId;
+    SET Rmessage = 'Status changed successfully';
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.Id, f.CategoryName, IF(a.IsActive = 1, 'Active', 'Inactive') AS IsActive, a.FileCategoryCode, a.BranchId
+    FROM ptcsms.FileCategoryBranch a JOIN superadmin.FileCategory f ON f.FileCategoryCode = a.FileCategoryCode
+   WHERE a.BranchId = IFNULL(BranchId, 0) ORDER BY f.CategoryName;
+  SELECT f.Id, f.CategoryName, IF(f.IsActive = 1, 'Active', 'Inactive') AS IsActive, f.FileCategoryCode
+    FROM superadmin.FileCategory f
+   WHERE f.IsActive = 1
+     AND NOT EXISTS (SELECT 1 FROM ptcsms.FileCategoryBranch a WHERE a.BranchId = IFNULL(BranchId, 0) AND a.FileCategoryCode = f.FileCategoryCode)
+   ORDER BY f.CategoryName;
+END //
+
+-- ===== App access types (dbo.AppAccessTypeMaster; its dashboard in superadmin.AppAccessTypeDashboard) =====
+-- Action: SAVE adds a type (name required and unique), UPDATE changes type AppAccessTypeId,
+-- GET (and every action) lists the types.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetAppAccessType(
+  IN Action VARCHAR(20), IN AppAccessTypeId INT, IN AppAccess VARCHAR(100), IN DashboardURL VARCHAR(200),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT AppAccessTypeId;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TRIM(AppAccess), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'App access is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.AppAccessTypeMaster t
+          WHERE t.UserType = TRIM(AppAccess) AND t.AppAccessTypeId <> IFNULL(vId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'App access already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AppAccessTypeMaster (UserType) VALUES (TRIM(AppAccess));
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO superadmin.AppAccessTypeDashboard (AppAccessTypeId, DashboardURL) VALUES (vId, DashboardURL);
+    SET Rmessage = 'App access saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.AppAccessTypeMaster t WHERE t.AppAccessTypeId = vId) THEN
+      SET Rcode = 0, Rmessage = 'App access not found';
+    ELSE
+      UPDATE dbo.AppAccessTypeMaster t SET t.UserType = TRIM(AppAccess) WHERE t.AppAccessTypeId = vId;
+      INSERT INTO superadmin.AppAccessTypeDashboard (AppAccessTypeId, DashboardURL) VALUES (vId, DashboardURL)
+        ON DUPLICATE KEY UPDATE DashboardURL = VALUES(DashboardURL);
+      SET Rmessage = 'App access updated successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT t.AppAccessTypeId, t.UserType AS AppAccess, d.DashboardURL
+    FROM dbo.AppAccessTypeMaster t LEFT JOIN superadmin.AppAccessTypeDashboard d ON d.AppAccessTypeId = t.AppAccessTypeId
+   ORDER BY t.AppAccessTypeId;
+END //
+
+-- ===== App settings (dbo.AppSetting, per branch in superadmin.AppSettingBranch) =====
+-- Action: SAVE adds an app for branch BranchId of school schoolId (name required), UPDATE
+-- changes app Id and moves it to that branch, CHANGESTATUS sets its state, GET lists the apps
+-- of the school / branch (0: all). Each returns that list.
+CREATE OR REPLACE PROCEDURE superadmin.SaveGetAppSetting(
+  IN Action VARCHAR(20), IN Id INT, IN AppSenderId VARCHAR(200), IN AppName VARCHAR(200), IN AppVersion VARCHAR(50),
+  IN AppSenderAuthKey VARCHAR(500), IN schoolId INT, IN BranchId INT, IN createdBy INT, IN IsActive INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT Id;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(AppName), '') = '' OR IFNULL(BranchId, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'App name and branch are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey, AppVersion, IsActive, CreatedBy)
+    VALUES (TRIM(AppName), AppSenderId, AppSenderAuthKey, AppVersion, IFNULL(IsActive, 1), createdBy);
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO superadmin.AppSettingBranch (AppSettingId, BranchId, SchoolId, CreatedBy) VALUES (vId, BranchId, IFNULL(schoolId, 0), createdBy);
+    SET Rmessage = 'App setting saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.Id = vId) THEN
+      SET Rcode = 0, Rmessage = 'App setting not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.AppSetting a SET a.AppName = TRIM(AppName), a.AppSenderId = AppSenderId, a.AppSenderAuthKey = AppSenderAuthKey,
+             a.AppVersion = AppVersion, a.IsActive = IFNULL(IsActive, a.IsActive) WHERE a.Id = vId;
+      IF NOT EXISTS (SELECT 1 FROM superadmin.AppSettingBranch s WHERE s.AppSettingId = vId AND s.BranchId = BranchId) THEN
+        INSERT INTO superadmin.AppSettingBranch (AppSettingId, BranchId, SchoolId, CreatedBy) VALUES (vId, BranchId, IFNULL(schoolId, 0), createdBy);
+      END IF;
+      SET Rmessage = 'App setting updated successfully';
+    ELSE
+      UPDATE dbo.AppSetting a SET a.IsActive = IFNULL(IsActive, 0) WHERE a.Id = vId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.Id, a.AppName, a.AppSenderId, a.AppSenderAuthKey, IFNULL(s.AppVersion, a.AppVersion) AS AppVersion,
+         IF(a.IsActive = 1, 'Active', 'Inactive') AS IsActive, s.BranchId, b.BranchName, s.SchoolId AS schoolId, sc.SchoolName
+    FROM superadmin.AppSettingBranch s
+    JOIN dbo.AppSetting a ON a.Id = s.AppSettingId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = s.SchoolId
+   WHERE (IFNULL(schoolId, 0) = 0 OR s.SchoolId = schoolId) AND (IFNULL(BranchId, 0) = 0 OR s.BranchId = BranchId)
+   ORDER BY a.Id, s.BranchId;
+END //
+
+-- The users ([{AppAccessId, CompanyCode, UserName}]) get their login name, and the branches
+-- they log in to the school code.
+CREATE OR REPLACE PROCEDURE dbo.SP_UpdateAppAccessUserNameandSchoolCode(
+  IN tpAppAccessUserNameandSchoolCode LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT DEFAULT 0;
+  UPDATE dbo.AppAccess a
+    JOIN JSON_TABLE(IFNULL(tpAppAccessUserNameandSchoolCode, '[]'), '$[*]' COLUMNS (
+           AppAccessId VARCHAR(20) PATH '$.AppAccessId', UserName VARCHAR(200) PATH '$.UserName')) t
+      ON superadmin.ToId(t.AppAccessId) = a.AppAccessId
+     SET a.UserName = IFNULL(NULLIF(TRIM(t.UserName), ''), a.UserName);
+  SET vCount = ROW_COUNT();
+  UPDATE dbo.BranchMaster b
+    JOIN dbo.AppAccess a ON a.BrId = b.BranchId
+    JOIN JSON_TABLE(IFNULL(tpAppAccessUserNameandSchoolCode, '[]'), '$[*]' COLUMNS (
+           AppAccessId VARCHAR(20) PATH '$.AppAccessId', CompanyCode VARCHAR(50) PATH '$.CompanyCode')) t
+      ON superadmin.ToId(t.AppAccessId) = a.AppAccessId
+     SET b.CompanyCode = IFNULL(NULLIF(TRIM(t.CompanyCode), ''), b.CompanyCode);
+  IF (SELECT COUNT(*) FROM dbo.AppAccess a JOIN JSON_TABLE(IFNULL(tpAppAccessUserNameandSchoolCode, '[]'), '$[*]'
+        COLUMNS (AppAccessId VARCHAR(20) PATH '$.AppAccessId')) t ON superadmin.ToId(t.AppAccessId) = a.AppAccessId) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No user found';
+  ELSE
+    SET Rcode = 1, Rmessage = 'User name and school code updated successfully';
+  END IF;
+END //
+
+-- The app AppName with its version and update flags.
+CREATE OR REPLACE PROCEDURE superadmin.GetAdminAppVersion(IN AppName VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT a.Id, a.AppName, a.AppSenderAuthKey, a.AppSenderId, a.AppVersion, a.IsActive, a.NormalUpdate, a.NormalUpdateCode
+    FROM dbo.AppSetting a WHERE a.AppName = AppName AND a.IsActive = 1;
+END //
+
+-- The app AppName with the version and update flags of branch branchId where the branch has its
+-- own, else the app's.
+CREATE OR REPLACE PROCEDURE superadmin.GetAdminAppVersionBranchWise(
+  IN AppName VARCHAR(200), IN branchId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT a.Id, a.AppName, a.AppSenderAuthKey, a.AppSenderId, IFNULL(s.AppVersion, a.AppVersion) AS AppVersion, a.IsActive,
+         IFNULL(s.NormalUpdate, a.NormalUpdate) AS NormalUpdate, a.NormalUpdateCode, IFNULL(s.DashboardUpdate, '0') AS DashboardUpdate
+    FROM dbo.AppSetting a
+    LEFT JOIN superadmin.AppSettingBranch s ON s.AppSettingId = a.Id AND s.BranchId = superadmin.ToId(branchId)
+   WHERE a.AppName = AppName AND a.IsActive = 1;
+END //
+
+-- Action: UPDATE gives the branches of BranchList ([{BranchId}]) app AppId's Version and update
+-- flags, DELETE takes those branches' own values away (they follow the app again).
+CREATE OR REPLACE PROCEDURE superadmin.UpdateAppSettingBranchwise(
+  IN Action VARCHAR(20), IN BranchList LONGTEXT, IN AppId INT, IN Version VARCHAR(50), IN NormalUpdate VARCHAR(50),
+  IN DashboardUpdate VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.Id = AppId) THEN
+    SET Rcode = 0, Rmessage = 'App not found';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE superadmin.AppSettingBranch s
+      JOIN JSON_TABLE(IFNULL(BranchList, '[]'), '$[*]' COLUMNS (BranchId VARCHAR(20) PATH '$.BranchId')) t ON superadmin.ToId(t.BranchId) = s.BranchId
+       SET s.AppVersion = Version, s.NormalUpdate = NormalUpdate, s.DashboardUpdate = DashboardUpdate
+     WHERE s.AppSettingId = AppId;
+    INSERT INTO superadmin.AppSettingBranch (AppSettingId, BranchId, SchoolId, AppVersion, NormalUpdate, DashboardUpdate)
+    SELECT DISTINCT AppId, b.BranchId, IFNULL(b.SchoolId, 0), Version, NormalUpdate, DashboardUpdate
+      FROM JSON_TABLE(IFNULL(BranchList, '[]'), '$[*]' COLUMNS (BranchId VARCHAR(20) PATH '$.BranchId')) t
+      JOIN dbo.BranchMaster b ON b.BranchId = superadmin.ToId(t.BranchId)
+     WHERE NOT EXISTS (SELECT 1 FROM superadmin.AppSettingBranch s WHERE s.AppSettingId = AppId AND s.BranchId = b.BranchId);
+    SET Rcode = 1, Rmessage = 'App setting updated for the branches';
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE superadmin.AppSettingBranch s
+      JOIN JSON_TABLE(IFNULL(BranchList, '[]'), '$[*]' COLUMNS (BranchId VARCHAR(20) PATH '$.BranchId')) t ON superadmin.ToId(t.BranchId) = s.BranchId
+       SET s.AppVersion = NULL, s.NormalUpdate = NULL, s.DashboardUpdate = NULL
+     WHERE s.AppSettingId = AppId;
+    SET Rcode = 1, Rmessage = 'Branch app setting removed';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- Action GET: the branches that have their own version or update flags for app AppId.
+CREATE OR REPLACE PROCEDURE superadmin.GetAssignedAsUrgentBranchesforAppUpdate(
+  IN Action VARCHAR(20), IN AppId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT b.BranchId, b.BranchName AS Branchname, b.DisplayBranchName,
+         (SELECT MAX(se.SessionName) FROM dbo.SessionMaster se WHERE se.BranchId = b.BranchId AND se.IsActive = 1) AS Session,
+         b.AddressLine1
+    FROM superadmin.AppSettingBranch s JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+   WHERE s.AppSettingId = superadmin.ToId(AppId)
+     AND (s.AppVersion IS NOT NULL OR s.NormalUpdate IS NOT NULL OR s.DashboardUpdate IS NOT NULL)
+   ORDER BY b.BranchName;
+END //
+
+-- ===== Branches (dbo.BranchMaster) =====
+-- A branch with its place, settings and the login of its first app user.
+CREATE OR REPLACE PROCEDURE superadmin.BranchRows(IN pSchoolId INT, IN pBranchId INT, IN pSession VARCHAR(50))
+BEGIN
+  SELECT b.BranchId AS BranchMasterId, b.BranchName, b.BranchCode, IFNULL(b.CityId, 0) AS CityId, ci.CityName,
+         IFNULL(ci.StateMasterId, 0) AS StateMasterId, st.StateName, IFNULL(st.CountryMasterId, 0) AS CountryMasterId, co.CountryName,
+         b.SocityName, b.AffilatedBy, IF(b.AffilatedBy REGEXP '^[0-9]+$', CAST(b.AffilatedBy AS UNSIGNED), 0) AS AffilatedById,
+         b.EmailId, b.WebsiteUrl, b.BranchLogo, b.MobileNo1, b.MobileNo2, b.LandlineNo, b.Pincode, b.AddressLine1, b.AddressLine2,
+         b.IsActive, b.IsDefaultBranch, b.RegistrationNumber, b.ReceiptNumberSequence, b.AdmissionNumberSequence,
+         b.SameTimeExamResult, b.WebURL, b.RegistrationNumberSequence, b.DirectorName, b.DirectorContact, b.PrincipalName,
+         b.PrincipalContact, b.ReferredBy, IFNULL(b.ProjectStartdate, DATE(b.CreatedOn)) AS ProjectStartdate,
+         b.ClientType, b.ClientType AS ClientTypeName, 0 AS PlanId, b.PlanName, b.MobileAppStatus, b.MobileAppSMSStatus,
+         b.ERPSMSStatus, IFNULL(b.MobileAppStartDate, DATE(b.CreatedOn)) AS MobileAppStartDate, IFNULL(b.SchoolId, 0) AS SchoolId,
+         pSession AS Session, u.UserName AS Username, u.Password
+    FROM dbo.BranchMaster b
+    LEFT JOIN dbo.CityMaster ci ON ci.CityId = b.CityId
+    LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
+    LEFT JOIN dbo.CountryMaster co ON co.CountryMasterId = st.CountryMasterId
+    LEFT JOIN dbo.AppAccess u ON u.AppAccessId = (SELECT MIN(a.AppAccessId) FROM dbo.AppAccess a WHERE a.BrId = b.BranchId)
+   WHERE (IFNULL(pSchoolId, 0) = 0 OR b.SchoolId = pSchoolId)
+     AND (IFNULL(pBranchId, 0) = 0 OR b.BranchId = pBranchId)
+     AND (pSession IS NULL OR EXISTS (SELECT 1 FROM dbo.SessionMaster se WHERE se.BranchId = b.BranchId AND se.SessionName = pSession))
+   ORDER BY b.BranchName, b.BranchId;
+END //
+
+-- Action: GET lists the branches of school SchoolId (0: all; BranchId: that one), DELETE
+-- deactivates branch BranchId and lists the school's branches.
+CREATE OR REPLACE PROCEDURE superadmin.SP_GETDelBranchList(
+  IN Action VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN InsertedUserID INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'DELETE' THEN
+    UPDATE dbo.BranchMaster b SET b.IsActive = 0, b.InsertedUserID = InsertedUserID WHERE b.BranchId = BranchId AND b.IsActive = 1;
+    IF ROW_COUNT() = 0 THEN
+      SET Rcode = 0, Rmessage = 'Branch not found';
+    ELSE
+      SET Rmessage = 'Branch deleted successfully';
+    END IF;
+    CALL superadmin.BranchRows(SchoolId, 0, NULL);
+  ELSE
+    IF Action <> 'GET' THEN SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+    CALL superadmin.BranchRows(SchoolId, BranchId, NULL);
+  END IF;
+END //
+
+-- Adds a branch (BranchId 0 / NULL; the new id comes back in BranchId) or changes branch
+-- BranchId. The name is required and the code unique within the school.
+CREATE OR REPLACE PROCEDURE superadmin.SP_AddUpdateBranch(
+  IN SchoolId INT, INOUT BranchId INT, IN BranchName VARCHAR(200), IN BranchCode VARCHAR(50), IN CityId INT,
+  IN MobileNo1 VARCHAR(20), IN MobileNo2 VARCHAR(20), IN LandlineNo VARCHAR(20), IN Pincode VARCHAR(10),
+  IN AddressLine1 VARCHAR(500), IN AddressLine2 VARCHAR(500), IN SocityName VARCHAR(300), IN AffilatedBy VARCHAR(200),
+  IN Email VARCHAR(200), IN WebsiteUrl VARCHAR(300), IN BranchLogo VARCHAR(500), IN RegistrationNumber VARCHAR(100),
+  IN ReceiptNumberSequence VARCHAR(50), IN AdmissionNumberSequence VARCHAR(50), IN SameTimeExamResult TINYINT,
+  IN WebURL VARCHAR(200), IN RegistrationNumberSequence VARCHAR(50), IN DirectorName VARCHAR(200), IN DirectorContact VARCHAR(20),
+  IN PrincipalName VARCHAR(200), IN PrincipalContact VARCHAR(20), IN ReferredBy VARCHAR(200), IN ProjectStartdate VARCHAR(30),
+  IN ClientType VARCHAR(100), IN PlanName VARCHAR(100), IN MobileAppStatus TINYINT, IN MobileAppSMSStatus TINYINT,
+  IN ERPSMSStatus TINYINT, IN MobileAppStartDate VARCHAR(30), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(BranchName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Branch name is required';
+  ELSEIF IFNULL(TRIM(BranchCode), '') <> '' AND EXISTS (SELECT 1 FROM dbo.BranchMaster b
+          WHERE b.BranchCode = TRIM(BranchCode) AND IFNULL(b.SchoolId, 0) = IFNULL(SchoolId, 0) AND b.BranchId <> IFNULL(BranchId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Branch code already exists';
+  ELSEIF IFNULL(BranchId, 0) = 0 THEN
+    INSERT INTO dbo.BranchMaster (SchoolId, BranchName, BranchCode, CityId, MobileNo1, MobileNo2, LandlineNo, Pincode, AddressLine1,
+           AddressLine2, SocityName, AffilatedBy, EmailId, WebsiteUrl, BranchLogo, RegistrationNumber, ReceiptNumberSequence,
+           AdmissionNumberSequence, SameTimeExamResult, WebURL, RegistrationNumberSequence, DirectorName, DirectorContact,
+           PrincipalName, PrincipalContact, ReferredBy, ProjectStartdate, ClientType, PlanName, MobileAppStatus, MobileAppSMSStatus,
+           ERPSMSStatus, MobileAppStartDate, InsertedUserID)
+    VALUES (SchoolId, TRIM(BranchName), BranchCode, CityId, MobileNo1, MobileNo2, LandlineNo, Pincode, AddressLine1, AddressLine2,
+           SocityName, AffilatedBy, Email, WebsiteUrl, BranchLogo, RegistrationNumber, ReceiptNumberSequence, AdmissionNumberSequence,
+           IFNULL(SameTimeExamResult, 0), WebURL, RegistrationNumberSequence, DirectorName, DirectorContact, PrincipalName,
+           PrincipalContact, ReferredBy, superadmin.ToDate(ProjectStartdate), ClientType, PlanName, IFNULL(MobileAppStatus, 0),
+           IFNULL(MobileAppSMSStatus, 0), IFNULL(ERPSMSStatus, 0), superadmin.ToDate(MobileAppStartDate), superadmin.ToId(InsertedUserID));
+    SET BranchId = LAST_INSERT_ID();
+    SET Rcode = 1, Rmessage = 'Branch saved successfully';
+  ELSEIF NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Branch not found';
+  ELSE
+    UPDATE dbo.BranchMaster b SET b.SchoolId = SchoolId, b.BranchName = TRIM(BranchName), b.BranchCode = BranchCode, b.CityId = CityId,
+           b.MobileNo1 = MobileNo1, b.MobileNo2 = MobileNo2, b.LandlineNo = LandlineNo, b.Pincode = Pincode,
+           b.AddressLine1 = AddressLine1, b.AddressLine2 = AddressLine2, b.SocityName = SocityName, b.AffilatedBy = AffilatedBy,
+           b.EmailId = Email, b.WebsiteUrl = WebsiteUrl, b.BranchLogo = BranchLogo, b.RegistrationNumber = RegistrationNumber,
+           b.ReceiptNumberSequence = ReceiptNumberSequence, b.AdmissionNumberSequence = AdmissionNumberSequence,
+           b.SameTimeExamResult = IFNULL(SameTimeExamResult, 0), b.WebURL = WebURL, b.RegistrationNumberSequence = RegistrationNumberSequence,
+           b.DirectorName = DirectorName, b.DirectorContact = DirectorContact, b.PrincipalName = PrincipalName,
+           b.PrincipalContact = PrincipalContact, b.ReferredBy = ReferredBy,
+           b.ProjectStartdate = IFNULL(superadmin.ToDate(ProjectStartdate), b.ProjectStartdate), b.ClientType = ClientType,
+           b.PlanName = PlanName, b.MobileAppStatus = IFNULL(MobileAppStatus, 0), b.MobileAppSMSStatus = IFNULL(MobileAppSMSStatus, 0),
+           b.ERPSMSStatus = IFNULL(ERPSMSStatus, 0), b.MobileAppStartDate = IFNULL(superadmin.ToDate(MobileAppStartDate), b.MobileAppStartDate),
+           b.InsertedUserID = superadmin.ToId(InsertedUserID)
+     WHERE b.BranchId = BranchId;
+    SET Rcode = 1, Rmessage = 'Branch updated successfully';
+  END IF;
+END //
+
+-- Action: SESSION lists the sessions of the branches of school SchoolId (0: all), GETBRANCH the
+-- branches of the school that have session Session.
+CREATE OR REPLACE PROCEDURE superadmin.GETBranchListSessionWise(
+  IN Action VARCHAR(20), IN Session VARCHAR(50), IN SchoolId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SESSION' THEN
+    SELECT DISTINCT se.SessionName AS session
+      FROM dbo.SessionMaster se JOIN dbo.BranchMaster b ON b.BranchId = se.BranchId
+     WHERE IFNULL(SchoolId, 0) = 0 OR b.SchoolId = SchoolId
+     ORDER BY se.SessionName;
+  ELSEIF Action = 'GETBRANCH' THEN
+    CALL superadmin.BranchRows(SchoolId, 0, IFNULL(Session, ''));
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+    SELECT NULL AS session FROM DUAL WHERE FALSE;
+  END IF;
+END //
+
+-- The branches that have session Session.
+CREATE OR REPLACE PROCEDURE superadmin.GetBranchBySession(IN Session VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT b.BranchId, b.BranchName AS Branchname, b.DisplayBranchName, se.SessionName AS Session, b.AddressLine1
+    FROM dbo.BranchMaster b JOIN dbo.SessionMaster se ON se.BranchId = b.BranchId AND se.SessionName = Session
+   WHERE b.IsActive = 1
+   ORDER BY b.BranchName, b.BranchId;
+END //
+
+-- ===== Homework of a class (ralvinex.Homework): blocked homework is inactive =====
+CREATE OR REPLACE PROCEDURE superadmin.HomeworkRows(IN pHomeworkDate VARCHAR(40), IN pClassId INT)
+BEGIN
+  SELECT h.HomeWorkId AS HomeworkId, h.Description AS HomeworkMessage,
+         CONCAT(IFNULL(c.ClassName, ''), IFNULL(CONCAT('-', se.SectionName), ''), IFNULL(CONCAT(' ', su.SubjectName), ''), ': ', IFNULL(h.Description, '')) AS SentMessageTemplate,
+         IF(h.IsActive = 1, 'Unblock', 'Block') AS Status, DATE_FORMAT(h.HomeWorkDate, '%d-%m-%Y') AS UploadDate
+    FROM ralvinex.Homework h
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = h.ClassId
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = h.SectionId
+    LEFT JOIN dbo.SubjectMaster su ON su.SubjectId = h.SubjectId
+   WHERE h.ClassId = pClassId AND h.HomeWorkDate = superadmin.ToDate(pHomeworkDate)
+   ORDER BY h.HomeWorkId;
+END //
+
+-- The homework of class ClassId given on HomeworkDate.
+CREATE OR REPLACE PROCEDURE superadmin.GetHomeworkDetails(IN HomeworkDate VARCHAR(40), IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL superadmin.HomeworkRows(HomeworkDate, ClassId);
+END //
+
+-- Blocks (status 'Block') or unblocks each homework of HomeworkIdList ([{HomeworkId, status}])
+-- of class ClassId, then lists the class's homework of HomeworkDate.
+CREATE OR REPLACE PROCEDURE superadmin.BlockUnBlockHomewok(
+  IN HomeworkDate VARCHAR(40), IN ClassId INT, IN HomeworkIdList LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE ralvinex.Homework h
+    JOIN JSON_TABLE(IFNULL(HomeworkIdList, '[]'), '$[*]' COLUMNS (HomeworkId VARCHAR(20) PATH '$.HomeworkId', status VARCHAR(20) PATH '$.status')) t
+      ON superadmin.ToId(t.HomeworkId) = h.HomeWorkId
+     SET h.IsActive = IF(LOWER(TRIM(t.status)) IN ('block', 'blocked', '0'), 0, 1)
+   WHERE h.ClassId = ClassId;
+  IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM ralvinex.Homework h JOIN JSON_TABLE(IFNULL(HomeworkIdList, '[]'), '$[*]'
+       COLUMNS (HomeworkId VARCHAR(20) PATH '$.HomeworkId')) t ON superadmin.ToId(t.HomeworkId) = h.HomeWorkId WHERE h.ClassId = ClassId) THEN
+    SET Rcode = 0, Rmessage = 'Homework not found';
+  ELSE
+    SET Rcode = 1, Rmessage = 'Homework status changed successfully';
+  END IF;
+  CALL superadmin.HomeworkRows(HomeworkDate, ClassId);
+END //
+
+-- ===== Common masters (dbo.CommonMaster / dbo.CommonMasterValue) =====
+-- Action: SAVE adds a master (name required, code unique), UPDATE changes the name and code of
+-- master CommonMasterId, CHANGESTATUS sets its state, GET lists the masters.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdategetCommonMaster(
+  IN Action VARCHAR(20), IN CommonMasterId INT, IN CommonMasterCode INT, IN CommonMasterName VARCHAR(200), IN IsActive INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TRIM(CommonMasterName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Common master name is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.CommonMaster m
+          WHERE m.CommonMasterCode = CommonMasterCode AND m.CommonMasterId <> IFNULL(CommonMasterId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Common master code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.CommonMaster (CommonMasterCode, CommonMasterName, IsActive) VALUES (CommonMasterCode, TRIM(CommonMasterName), IFNULL(IsActive, 1));
+    SET Rmessage = 'Common master saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.CommonMaster m WHERE m.CommonMasterId = CommonMasterId) THEN
+      SET Rcode = 0, Rmessage = 'Common master not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.CommonMaster m SET m.CommonMasterCode = CommonMasterCode, m.CommonMasterName = TRIM(CommonMasterName)
+       WHERE m.CommonMasterId = CommonMasterId;
+      SET Rmessage = 'Common master updated successfully';
+    ELSE
+      UPDATE dbo.CommonMaster m SET m.IsActive = IFNULL(IsActive, 0) WHERE m.CommonMasterId = CommonMasterId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT m.CommonMasterId, m.CommonMasterCode, m.CommonMasterName, IF(m.IsActive = 1, 'Active', 'Inactive') AS IsActive
+    FROM dbo.CommonMaster m ORDER BY m.CommonMasterName, m.CommonMasterId;
+END //
+
+-- Action: SAVE adds a value of master CommonMasterCode for branch BranchId (name required and
+-- unique in the master and branch), UPDATE changes value CommonMasterValueId, CHANGESTATUS sets
+-- its state, GET lists the values of the master (0: all) for the branch (0: all).
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetCommonMasterValue(
+  IN Action VARCHAR(20), IN CommonMasterValueId INT, IN CommonMasterCode INT, IN CommonMasterValueName VARCHAR(200),
+  IN CommonMasterValueCode INT, IN PriorityNo INT, IN BranchId INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TRIM(CommonMasterValueName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Value name is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.CommonMasterValue v
+          WHERE v.CommonMasterCode = CommonMasterCode AND IFNULL(v.BranchId, 0) = IFNULL(BranchId, 0)
+            AND v.CommonMasterValueName = TRIM(CommonMasterValueName) AND v.CommonMasterValueId <> IFNULL(CommonMasterValueId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Value already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.CommonMasterValue (CommonMasterCode, CommonMasterValueCode, CommonMasterValueName, BranchId, IsActive, PriorityNo)
+    VALUES (CommonMasterCode, IFNULL(CommonMasterValueCode, 0), TRIM(CommonMasterValueName), BranchId, IFNULL(IsActive, 1), IFNULL(PriorityNo, 0));
+    SET Rmessage = 'Value saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.CommonMasterValue v WHERE v.CommonMasterValueId = CommonMasterValueId) THEN
+      SET Rcode = 0, Rmessage = 'Value not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.CommonMasterValue v SET v.CommonMasterCode = CommonMasterCode, v.CommonMasterValueCode = IFNULL(CommonMasterValueCode, 0),
+             v.CommonMasterValueName = TRIM(CommonMasterValueName), v.BranchId = BranchId, v.IsActive = IFNULL(IsActive, v.IsActive),
+             v.PriorityNo = IFNULL(PriorityNo, 0)
+       WHERE v.CommonMasterValueId = CommonMasterValueId;
+      SET Rmessage = 'Value updated successfully';
+    ELSE
+      UPDATE dbo.CommonMasterValue v SET v.IsActive = IFNULL(IsActive, 0) WHERE v.CommonMasterValueId = CommonMasterValueId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT v.CommonMasterValueId, CAST(v.CommonMasterCode AS SIGNED) AS CommonMasterCode,
+         CAST(IF(v.CommonMasterValueCode REGEXP '^-?[0-9]+$', v.CommonMasterValueCode, 0) AS SIGNED) AS CommonMasterValueCode,
+         v.CommonMasterValueName, b.BranchName, m.CommonMasterName, v.PriorityNo, IFNULL(v.BranchId, 0) AS BranchId,
+         IF(v.IsActive = 1, 'Active', 'Inactive') AS IsActive
+    FROM dbo.CommonMasterValue v
+    JOIN dbo.CommonMaster m ON m.CommonMasterCode = v.CommonMasterCode
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = v.BranchId
+   WHERE (IFNULL(CommonMasterCode, 0) = 0 OR v.CommonMasterCode = CommonMasterCode)
+     AND (IFNULL(BranchId, 0) = 0 OR v.BranchId = BranchId)
+   ORDER BY m.CommonMasterName, v.PriorityNo, v.CommonMasterValueName;
+END //
+
+-- Inventory common masters of branch BranchId (school SchoolId). Action: SAVE adds one (name
+-- required, code unique in the branch), UPDATE changes master CommonMasterId, CHANGESTATUS sets
+-- its state, GET lists the branch's masters (0: all).
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdategetInventoryCommonMaster(
+  IN Action VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN CommonMasterId INT, IN CommonMasterCode INT,
+  IN CommonMasterName VARCHAR(200), IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(CommonMasterName), '') = '' OR IFNULL(BranchId, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'Name and branch are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM stockinventory.InventoryCommonMasterHead m
+          WHERE m.BranchId = BranchId AND m.CommonMasterCode = CommonMasterCode AND m.CommonMasterId <> IFNULL(CommonMasterId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Common master code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO stockinventory.InventoryCommonMasterHead (BranchId, SchoolId, CommonMasterCode, CommonMasterName, IsActive)
+    VALUES (BranchId, IFNULL(SchoolId, 0), CommonMasterCode, TRIM(CommonMasterName), IFNULL(IsActive, 1));
+    SET Rmessage = 'Common master saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM stockinventory.InventoryCommonMasterHead m WHERE m.CommonMasterId = CommonMasterId) THEN
+      SET Rcode = 0, Rmessage = 'Common master not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE stockinventory.InventoryCommonMasterHead m SET m.CommonMasterCode = CommonMasterCode, m.CommonMasterName = TRIM(CommonMasterName)
+       WHERE m.CommonMasterId = CommonMasterId;
+      SET Rmessage = 'Common master updated successfully';
+    ELSE
+      UPDATE stockinventory.InventoryCommonMasterHead m SET m.IsActive = IFNULL(IsActive, 0) WHERE m.CommonMasterId = CommonMasterId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT m.BranchId, b.BranchName, m.CommonMasterId, m.CommonMasterCode, m.CommonMasterName, IF(m.IsActive = 1, 'Active', 'Inactive') AS IsActive
+    FROM stockinventory.InventoryCommonMasterHead m LEFT JOIN dbo.BranchMaster b ON b.BranchId = m.BranchId
+   WHERE IFNULL(BranchId, 0) = 0 OR m.BranchId = BranchId
+   ORDER BY m.CommonMasterName, m.CommonMasterId;
+END //
+
+-- Values of the inventory common masters (stockinventory.InventoryCommonMaster), as
+-- superadmin.SaveUpdateGetCommonMasterValue does for the common masters.
+CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetInventoryCommonMasterValue(
+  IN Action VARCHAR(20), IN CommonMasterValueId INT, IN CommonMasterCode INT, IN CommonMasterValueName VARCHAR(200),
+  IN CommonMasterValueCode INT, IN PriorityNo INT, IN BranchId INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(CommonMasterValueName), '') = '' OR IFNULL(BranchId, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'Value name and branch are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM stockinventory.InventoryCommonMaster v
+          WHERE v.CommonMasterCode = CommonMasterCode AND v.BranchId = BranchId
+            AND v.CommonMasterValueName = TRIM(CommonMasterValueName) AND v.CommonMasterValueId <> IFNULL(CommonMasterValueId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Value already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO stockinventory.InventoryCommonMaster (BranchId, CommonMasterCode, CommonMasterValueName, IsActive, CommonMasterValueCode, PriorityNo)
+    VALUES (BranchId, CommonMasterCode, TRIM(CommonMasterValueName), IFNULL(IsActive, 1), IFNULL(CommonMasterValueCode, 0), IFNULL(PriorityNo, 0));
+    SET Rmessage = 'Value saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM stockinventory.InventoryCommonMaster v WHERE v.CommonMasterValueId = CommonMasterValueId) THEN
+      SET Rcode = 0, Rmessage = 'Value not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE stockinventory.InventoryCommonMaster v SET v.CommonMasterCode = CommonMasterCode, v.CommonMasterValueCode = IFNULL(CommonMasterValueCode, 0),
+             v.CommonMasterValueName = TRIM(CommonMasterValueName), v.BranchId = BranchId, v.IsActive = IFNULL(IsActive, v.IsActive),
+             v.PriorityNo = IFNULL(PriorityNo, 0)
+       WHERE v.CommonMasterValueId = CommonMasterValueId;
+      SET Rmessage = 'Value updated successfully';
+    ELSE
+      UPDATE stockinventory.InventoryCommonMaster v SET v.IsActive = IFNULL(IsActive, 0) WHERE v.CommonMasterValueId = CommonMasterValueId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT v.CommonMasterValueId, CAST(IF(v.CommonMasterCode REGEXP '^-?[0-9]+$', v.CommonMasterCode, 0) AS SIGNED) AS CommonMasterCode,
+         v.CommonMasterValueCode, v.CommonMasterValueName, b.BranchName, m.CommonMasterName, v.PriorityNo, v.BranchId,
+         IF(v.IsActive = 1, 'Active', 'Inactive') AS IsActive
+    FROM stockinventory.InventoryCommonMaster v
+    LEFT JOIN stockinventory.InventoryCommonMasterHead m ON m.BranchId = v.BranchId AND m.CommonMasterCode = v.CommonMasterCode
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = v.BranchId
+   WHERE (IFNULL(CommonMasterCode, 0) = 0 OR v.CommonMasterCode = CommonMasterCode)
+     AND (IFNULL(BranchId, 0) = 0 OR v.BranchId = BranchId)
+   ORDER BY v.PriorityNo, v.CommonMasterValueName;
+END //
+
+-- ===== Greeting app: compulsory fields =====
+-- Action GET: the active fields of ColumnType (all types when empty).
+CREATE OR REPLACE PROCEDURE greeting.GetCompulsoryField(IN Action VARCHAR(20), IN ColumnType VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT f.Id, f.CompulsoryColumnName, f.ColumnType
+    FROM greeting.CompulsoryField f
+   WHERE f.IsActive = 1 AND (IFNULL(ColumnType, '') = '' OR f.ColumnType = ColumnType)
+   ORDER BY f.ColumnType, f.Id;
+END //
+
+CREATE OR REPLACE PROCEDURE greeting.AssignedCompulsoryFieldRows(IN pBranchId INT, IN pColumnType VARCHAR(50))
+BEGIN
+  SELECT a.AssignId, a.Id, f.CompulsoryColumnName, a.ColumnType, a.SchoolId, a.BranchId, a.IsRequired, b.BranchName,
+         sc.SchoolName AS CompanyName, a.IsActive, a.CreatedBy, a.CreatedOn, a.IpAddress
+    FROM greeting.AssignCompulsoryField a
+    JOIN greeting.CompulsoryField f ON f.Id = a.Id
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BranchId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = a.SchoolId
+   WHERE a.IsActive = 1 AND a.BranchId = pBranchId AND (IFNULL(pColumnType, '') = '' OR a.ColumnType = pColumnType)
+   ORDER BY a.ColumnType, a.Id;
+END //
+
+-- Action: SAVE / UPDATE make the fields Ids ('1,2,3') the compulsory fields of ColumnType for
+-- branch BranchId (the others of that type are dropped), GET lists the branch's fields.
+CREATE OR REPLACE PROCEDURE greeting.AddUpdateGetAssignCompulsoryField(
+  IN Action VARCHAR(20), IN AssignId INT, IN Id INT, IN SchoolId INT, IN BranchId INT, IN ColumnType VARCHAR(50), IN Ids VARCHAR(2000),
+  IN IsActive INT, IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') THEN
+    IF IFNULL(BranchId, 0) = 0 OR IFNULL(TRIM(ColumnType), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Branch and column type are required';
+    ELSE
+      UPDATE greeting.AssignCompulsoryField a SET a.IsActive = 0
+       WHERE a.BranchId = BranchId AND a.ColumnType = ColumnType AND a.IsActive = 1
+         AND FIND_IN_SET(a.Id, REPLACE(IFNULL(Ids, ''), ' ', '')) = 0;
+      INSERT INTO greeting.AssignCompulsoryField (Id, SchoolId, BranchId, ColumnType, CreatedBy, IpAddress)
+      SELECT f.Id, IFNULL(SchoolId, 0), BranchId, ColumnType, CreatedBy, ipAddress
+        FROM greeting.CompulsoryField f
+       WHERE FIND_IN_SET(f.Id, REPLACE(IFNULL(Ids, ''), ' ', '')) > 0
+         AND NOT EXISTS (SELECT 1 FROM greeting.AssignCompulsoryField a WHERE a.BranchId = BranchId AND a.ColumnType = ColumnType
+                          AND a.Id = f.Id AND a.IsActive = 1);
+      SET Rmessage = 'Compulsory fields assigned successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL greeting.AssignedCompulsoryFieldRows(BranchId, ColumnType);
+END //
+
+-- Action: SAVE sets, for branch BranchId and ColumnType, whether each field of CompulsoryList
+-- ([{itemNo, Id, IsRequired}]) is required (assigning it when it is not yet), GET lists.
+CREATE OR REPLACE PROCEDURE greeting.AddUpdateGetAssignRequiredCompulsoryField(
+  IN Action VARCHAR(20), IN CompulsoryList LONGTEXT, IN AssignId INT, IN Id INT, IN IsRequired VARCHAR(10), IN SchoolId INT,
+  IN BranchId INT, IN ColumnType VARCHAR(50), IN IsActive INT, IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30),
+  IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') THEN
+    IF IFNULL(BranchId, 0) = 0 OR IFNULL(TRIM(ColumnType), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Branch and column type are required';
+    ELSE
+      INSERT INTO greeting.AssignCompulsoryField (Id, SchoolId, BranchId, ColumnType, CreatedBy, IpAddress)
+      SELECT f.Id, IFNULL(SchoolId, 0), BranchId, ColumnType, CreatedBy, ipAddress
+        FROM JSON_TABLE(IFNULL(CompulsoryList, '[]'), '$[*]' COLUMNS (FieldId VARCHAR(20) PATH '$.Id')) t
+        JOIN greeting.CompulsoryField f ON f.Id = superadmin.ToId(t.FieldId)
+       WHERE NOT EXISTS (SELECT 1 FROM greeting.AssignCompulsoryField a WHERE a.BranchId = BranchId AND a.ColumnType = ColumnType
+                          AND a.Id = f.Id AND a.IsActive = 1);
+      UPDATE greeting.AssignCompulsoryField a
+        JOIN JSON_TABLE(IFNULL(CompulsoryList, '[]'), '$[*]' COLUMNS (FieldId VARCHAR(20) PATH '$.Id', Req VARCHAR(10) PATH '$.IsRequired')) t
+          ON superadmin.ToId(t.FieldId) = a.Id
+         SET a.IsRequired = IFNULL(superadmin.Flag(t.Req), 0)
+       WHERE a.BranchId = BranchId AND a.ColumnType = ColumnType AND a.IsActive = 1;
+      SET Rmessage = 'Required fields saved successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL greeting.AssignedCompulsoryFieldRows(BranchId, ColumnType);
+END //
+
+-- ===== Menu modules (dbo.MenuCategory; branch, place and state in superadmin.MenuCategoryBranch) =====
+-- Action: NEW adds a module (name required and unique in the branch), UPDATE changes module
+-- MenuCategoryMasterId, DEACTIVATE sets its state (IsActive, else 0), GET lists the active
+-- modules (MenuCategoryMasterId: that one).
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateCreateNewModule(
+  IN Action VARCHAR(20), IN MenuCategoryName VARCHAR(200), IN BranchId INT, IN MenuCategoryMasterId INT, IN IsActive INT,
+  IN Icon VARCHAR(200), IN Priority INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT MenuCategoryMasterId;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('NEW', 'UPDATE') AND IFNULL(TRIM(MenuCategoryName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Module name is required';
+  ELSEIF Action IN ('NEW', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.MenuCategory c LEFT JOIN superadmin.MenuCategoryBranch x ON x.CategoryId = c.CategoryId
+          WHERE c.CategoryName = TRIM(MenuCategoryName) AND IFNULL(x.BranchId, 0) = IFNULL(BranchId, 0) AND c.CategoryId <> IFNULL(vId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Module already exists';
+  ELSEIF Action = 'NEW' THEN
+    INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon) VALUES (TRIM(MenuCategoryName), Icon);
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO superadmin.MenuCategoryBranch (CategoryId, BranchId, Priority) VALUES (vId, IFNULL(BranchId, 0), IFNULL(Priority, 0));
+    SET Rmessage = 'Module created successfully';
+  ELSEIF Action IN ('UPDATE', 'DEACTIVATE') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.MenuCategory c WHERE c.CategoryId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Module not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.MenuCategory c SET c.CategoryName = TRIM(MenuCategoryName), c.CategoryIcon = Icon WHERE c.CategoryId = vId;
+      INSERT INTO superadmin.MenuCategoryBranch (CategoryId, BranchId, Priority) VALUES (vId, IFNULL(BranchId, 0), IFNULL(Priority, 0))
+        ON DUPLICATE KEY UPDATE BranchId = VALUES(BranchId), Priority = VALUES(Priority);
+      SET Rmessage = 'Module updated successfully';
+    ELSE
+      INSERT INTO superadmin.MenuCategoryBranch (CategoryId, IsActive) VALUES (vId, IFNULL(IsActive, 0))
+        ON DUPLICATE KEY UPDATE IsActive = VALUES(IsActive);
+      SET Rmessage = 'Module status changed successfully';
+    END IF;
+    SET vId = NULL;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT c.CategoryId AS MenuCategoryMasterId, IFNULL(x.BranchId, 0) AS Branchid, c.CategoryName AS MenuCategoryName,
+         IFNULL(x.Priority, 0) AS Priority, c.CategoryIcon AS Icon
+    FROM dbo.MenuCategory c LEFT JOIN superadmin.MenuCategoryBranch x ON x.CategoryId = c.CategoryId
+   WHERE IFNULL(x.IsActive, 1) = 1 AND (IFNULL(vId, 0) = 0 OR c.CategoryId = vId)
+   ORDER BY IFNULL(x.Priority, 0), c.CategoryName;
+END //
+
+-- Action GET: the active top (dashboard) menus in their order.
+CREATE OR REPLACE PROCEDURE dbo.DashboardMenu(IN Action VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT m.MenuId, m.MenuName, m.MenuUrl, m.Priority AS OrderNo, m.IsActive
+    FROM dbo.MenuMaster m WHERE m.IsActive = 1 AND m.IsTopMenu = 1
+   ORDER BY m.Priority, m.MenuId;
+END //
+
+-- Action GET: the open app-promotion messages of branch BranchId (or of school SchoolId) with
+-- the login of user AppaccessId for the other app.
+CREATE OR REPLACE PROCEDURE examptc.GetAppPromoteStatus(
+  IN Action VARCHAR(20), IN SchoolId INT, IN BranchId INT, IN StaffId INT, IN ParentId INT, IN AppaccessId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  SELECT p.SchoolId, p.BranchId, p.Title, p.Message, p.AndroidLink, p.AppleLink, p.IsForcfully, p.IsLogout, p.IsClosed, p.FromApp,
+         p.ToApp, b.CompanyCode, u.UserName, u.Password, p.IsActive, u.AppAccessDisplayName AS Name, p.AppId
+    FROM examptc.AppPromote p
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId
+    LEFT JOIN dbo.AppAccess u ON u.AppAccessId = AppaccessId
+   WHERE p.IsActive = 1 AND p.IsClosed = 0
+     AND (p.BranchId = IFNULL(BranchId, 0) OR (IFNULL(BranchId, 0) = 0 AND p.SchoolId = IFNULL(SchoolId, 0)));
+END //
+
+-- Action GET: the staff whose mobile number holds MobileNo, with their app login.
+CREATE OR REPLACE PROCEDURE dbo.SearchGreetingAppUsers(IN Action VARCHAR(20), IN MobileNo VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(TRIM(MobileNo), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Mobile number is required';
+    SELECT NULL AS StaffMasterId FROM DUAL WHERE FALSE;
+  ELSE
+    SET Rcode = 1, Rmessage = 'Success';
+    SELECT s.StaffMasterId, s.StaffName, b.CompanyCode, s.MobileNo1 AS MobileNo, a.AppAccessId
+      FROM dbo.StaffMaster s
+      LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+      LEFT JOIN dbo.AppAccess a ON a.StaffId = s.StaffMasterId
+     WHERE s.MobileNo1 LIKE CONCAT('%', TRIM(MobileNo), '%')
+     ORDER BY s.StaffName;
+  END IF;
+END //
+
+-- ===== Advertisements =====
+CREATE OR REPLACE PROCEDURE dbo.AdvertisementRows(IN pAdvId INT, IN pAppAccessId VARCHAR(50))
+BEGIN
+  SELECT a.AdvId, a.AppAccessId, a.AdvImage, a.AdvWebUrl, a.IsActive, IFNULL(a.CreatedBy, 0) AS CreatedBy, a.IpAddress,
+         a.CreatedOn, a.UpdatedOn, a.UpdatedBy
+    FROM dbo.AdvertisementMaster a
+   WHERE a.IsActive = 1 AND (IFNULL(pAdvId, 0) = 0 OR a.AdvId = pAdvId)
+     AND (IFNULL(pAppAccessId, '') = '' OR a.AppAccessId = pAppAccessId)
+   ORDER BY a.AdvId DESC;
+END //
+
+-- Action: SAVE adds an advertisement (image required), UPDATE changes advertisement AdvId,
+-- DELETE deactivates those of IdList ('1,2'), GET lists the active ones of AppAccessId (all
+-- when empty). SAVE and UPDATE return the advertisement.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateAdvertisementMaster(
+  IN Action VARCHAR(20), IN AdvId INT, IN AppAccessId VARCHAR(50), IN AdvImage VARCHAR(500), IN AdvWebUrl VARCHAR(500), IN CreatedBy INT,
+  IN IsActive VARCHAR(10), IN UpdatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50), IN IdList VARCHAR(2000), IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT AdvId;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TRIM(AdvImage), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Advertisement image is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AdvertisementMaster (AppAccessId, AdvImage, AdvWebUrl, IsActive, CreatedBy, IpAddress)
+    VALUES (AppAccessId, AdvImage, AdvWebUrl, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress);
+    SET vId = LAST_INSERT_ID(), Rmessage = 'Advertisement saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AdvertisementMaster a SET a.AppAccessId = AppAccessId, a.AdvImage = AdvImage, a.AdvWebUrl = AdvWebUrl,
+           a.IsActive = IFNULL(superadmin.Flag(IsActive), a.IsActive), a.UpdatedBy = UpdatedBy, a.UpdatedOn = NOW()
+     WHERE a.AdvId = vId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.AdvertisementMaster a WHERE a.AdvId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Advertisement not found';
+    ELSE
+      SET Rmessage = 'Advertisement updated successfully';
+    END IF;
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE dbo.AdvertisementMaster a SET a.IsActive = 0, a.UpdatedOn = NOW()
+     WHERE FIND_IN_SET(a.AdvId, REPLACE(IFNULL(IdList, ''), ' ', '')) > 0;
+    SET Rmessage = CONCAT(ROW_COUNT(), ' advertisement(s) deleted');
+    SET vId = NULL;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  IF Action IN ('SAVE', 'UPDATE') THEN
+    CALL dbo.AdvertisementRows(IF(Rcode = 1, vId, -1), NULL);
+  ELSE
+    CALL dbo.AdvertisementRows(0, AppAccessId);
+  END IF;
+END //
+
+-- Action: SAVE records a click of user AppAccessId (branch BranchId) on advertisement AdvId,
+-- UPDATE changes click ClickId, GET lists the clicks of the user and / or branch.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetAdvClick(
+  IN Action VARCHAR(20), IN ClickId INT, IN ClickTime VARCHAR(50), IN AppAccessId VARCHAR(50), IN BranchId VARCHAR(50), IN AdvId INT,
+  IN IsActive VARCHAR(10), IN CreatedBy INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM dbo.AdvertisementMaster a WHERE a.AdvId = AdvId) THEN
+    SET Rcode = 0, Rmessage = 'Advertisement not found';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AdvClick (AdvId, AppAccessId, BranchId, ClickTime, IsActive, CreatedBy, IpAddress)
+    VALUES (AdvId, AppAccessId, BranchId, IFNULL(NULLIF(ClickTime, ''), DATE_FORMAT(NOW(), '%Y-%m-%d %H:%i:%s')), IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress);
+    SET Rmessage = 'Click saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AdvClick c SET c.AdvId = AdvId, c.AppAccessId = AppAccessId, c.BranchId = BranchId, c.ClickTime = IFNULL(ClickTime, c.ClickTime),
+           c.IsActive = IFNULL(superadmin.Flag(IsActive), c.IsActive)
+     WHERE c.ClickId = ClickId;
+    SET Rmessage = 'Click updated successfully';
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT c.ClickId, c.AdvId, c.AppAccessId, c.BranchId, a.AdvImage, c.ClickTime, c.IsActive, IFNULL(c.CreatedBy, 0) AS CreatedBy,
+         c.IpAddress, c.CreatedOn
+    FROM dbo.AdvClick c JOIN dbo.AdvertisementMaster a ON a.AdvId = c.AdvId
+   WHERE c.IsActive = 1 AND (IFNULL(AppAccessId, '') = '' OR c.AppAccessId = AppAccessId)
+     AND (IFNULL(BranchId, '') = '' OR c.BranchId = BranchId)
+   ORDER BY c.ClickId DESC;
+END //
+
+-- Action: SAVE shows advertisement AdvId in the schools SchoolIds ('1,2'; branch BranchId when
+-- given), UPDATE changes assignment AdvAssignId (state IsActive), GET lists the active
+-- assignments of school SchoolId (all when empty).
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateAdvertisementAssignMaster(
+  IN Action VARCHAR(20), IN AdvAssignId INT, IN SchoolId VARCHAR(20), IN SchoolIds VARCHAR(2000), IN AdvId VARCHAR(20),
+  IN BranchId VARCHAR(20), IN AppAccessId VARCHAR(50), IN IsActive VARCHAR(10), IN CreatedBy INT, IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM dbo.AdvertisementMaster a WHERE a.AdvId = superadmin.ToId(AdvId)) THEN
+    SET Rcode = 0, Rmessage = 'Advertisement not found';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AdvertisementAssign (AdvId, SchoolId, BranchId, AppAccessId, IsActive, CreatedBy, IpAddress)
+    SELECT superadmin.ToId(AdvId), s.SchoolId, superadmin.ToId(BranchId), AppAccessId, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress
+      FROM dbo.SchoolMaster s
+     WHERE FIND_IN_SET(s.SchoolId, REPLACE(IFNULL(SchoolIds, ''), ' ', '')) > 0
+       AND NOT EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.AdvId = superadmin.ToId(AdvId) AND x.SchoolId = s.SchoolId
+                        AND IFNULL(x.BranchId, 0) = IFNULL(superadmin.ToId(BranchId), 0) AND x.IsActive = 1);
+    SET Rmessage = CONCAT(ROW_COUNT(), ' school(s) assigned');
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AdvertisementAssign x SET x.AdvId = superadmin.ToId(AdvId), x.BranchId = superadmin.ToId(BranchId),
+           x.AppAccessId = AppAccessId, x.IsActive = IFNULL(superadmin.Flag(IsActive), x.IsActive)
+     WHERE x.AdvAssignId = AdvAssignId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.AdvAssignId = AdvAssignId) THEN
+      SET Rcode = 0, Rmessage = 'Assignment not found';
+    ELSE
+      SET Rmessage = 'Assignment updated successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT x.AdvAssignId, x.SchoolId, x.AdvId, x.BranchId, b.BranchName, x.AppAccessId, s.SchoolName AS CompanyName, a.AdvImage,
+         x.IsActive, IFNULL(x.CreatedBy, 0) AS CreatedBy, x.IpAddress, x.CreatedOn, a.AdvWebUrl
+    FROM dbo.AdvertisementAssign x
+    JOIN dbo.AdvertisementMaster a ON a.AdvId = x.AdvId
+    LEFT JOIN dbo.SchoolMaster s ON s.SchoolId = x.SchoolId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = x.BranchId
+   WHERE x.IsActive = 1
+     AND (IF(Action IN ('SAVE', 'UPDATE'), x.AdvId = superadmin.ToId(AdvId), superadmin.ToId(SchoolId) IS NULL OR x.SchoolId = superadmin.ToId(SchoolId)))
+   ORDER BY x.AdvAssignId;
+END //
+
+-- Action: GETASSIGNED lists the schools, each marked whether advertisement AdvId is shown there;
+-- GET lists the schools.
+CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
+  IN Action VARCHAR(20), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200), IN MobileNo VARCHAR(20),
+  IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500), IN SchoolImg VARCHAR(500), IN Description VARCHAR(1000),
+  IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500), IN loginStatus INT, IN Password VARCHAR(200), IN UserName VARCHAR(200),
+  IN IsActive INT, IN AdvId VARCHAR(20), IN AppAccessDisplayName VARCHAR(200), IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action IN ('GETASSIGNED', 'GET') THEN
+    SET Rcode = 1, Rmessage = 'Success';
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT s.SchoolId AS CompanyMasterId, s.SchoolName AS CompanyName, NULL AS CreatedOn, 0 AS CreatedBy,
+         IF(EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.SchoolId = s.SchoolId AND x.IsActive = 1
+                     AND x.AdvId = superadmin.ToId(AdvId)), 1, 0) AS IsAssigned
+    FROM dbo.SchoolMaster s
+   WHERE Action IN ('GETASSIGNED', 'GET')
+   ORDER BY s.SchoolName;
+END //
