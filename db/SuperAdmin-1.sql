@@ -1347,3 +1347,313 @@ BEGIN
    WHERE Action IN ('GETASSIGNED', 'GET')
    ORDER BY s.SchoolName;
 END //
+
+-- ===== Greeting app: festivals and their images =====
+-- The profile (examptc.ProfileTable) that user pAppAccessId puts on the images.
+CREATE OR REPLACE FUNCTION greeting.ProfileOf(pAppAccessId VARCHAR(50)) RETURNS INT
+  RETURN (SELECT MIN(p.ProfileId) FROM examptc.ProfileTable p WHERE p.AppAccessId = superadmin.ToId(pAppAccessId)) //
+
+-- The active images of festival pFestivalId (0: of every festival that has a date; -1: none)
+-- with the profile of user pAppAccessId.
+CREATE OR REPLACE PROCEDURE greeting.FestivalImageRows(IN pFestivalId INT, IN pAppAccessId VARCHAR(50))
+BEGIN
+  SELECT i.Id, i.FestivalId, i.FestivalImage, i.FileType, IFNULL(i.CreatedBy, 0) AS CreatedBy, IFNULL(p.ProfileId, 0) AS ProfileId,
+         pAppAccessId AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo
+    FROM dbo.FestivalImage i
+    JOIN dbo.FestivalMaster f ON f.FestivalId = i.FestivalId AND f.IsActive = 1
+    LEFT JOIN examptc.ProfileTable p ON p.ProfileId = greeting.ProfileOf(pAppAccessId)
+   WHERE i.IsActive = 1 AND (i.FestivalId = pFestivalId OR (pFestivalId = 0 AND i.FestivalId > 0))
+   ORDER BY i.FestivalId, i.Id;
+END //
+
+-- Action: SAVE adds a festival (name and date required), UPDATE changes festival FestivalId,
+-- GET lists the festivals (FestivalId: that one; inactive ones too) with their images.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetFestivaMaster(
+  IN Action VARCHAR(20), IN FestivalId INT, IN FestivalName VARCHAR(200), IN FestivalDate VARCHAR(40), IN IsActive VARCHAR(10),
+  IN CreatedBy INT, IN MonthName VARCHAR(20), IN AppAccessId VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(FestivalId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(FestivalName), '') = '' OR superadmin.ToDate(FestivalDate) IS NULL) THEN
+    SET Rcode = 0, Rmessage = 'Festival name and date are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.FestivalMaster (FestivalName, FestivalDate, MonthName, AppAccessId, IsActive, CreatedBy)
+    VALUES (TRIM(FestivalName), superadmin.ToDate(FestivalDate), IFNULL(NULLIF(MonthName, ''), MONTHNAME(superadmin.ToDate(FestivalDate))),
+            AppAccessId, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy);
+    SET vId = LAST_INSERT_ID(), Rmessage = 'Festival saved successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.FestivalMaster f WHERE f.FestivalId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Festival not found';
+    ELSE
+      UPDATE dbo.FestivalMaster f SET f.FestivalName = TRIM(FestivalName), f.FestivalDate = superadmin.ToDate(FestivalDate),
+             f.MonthName = IFNULL(NULLIF(MonthName, ''), MONTHNAME(superadmin.ToDate(FestivalDate))),
+             f.IsActive = IFNULL(superadmin.Flag(IsActive), f.IsActive)
+       WHERE f.FestivalId = vId;
+      SET Rmessage = 'Festival updated successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT f.FestivalId, f.FestivalName, DATE_FORMAT(f.FestivalDate, '%d-%m-%Y') AS FestivalDate, f.IsActive,
+         IFNULL(f.MonthName, MONTHNAME(f.FestivalDate)) AS MName
+    FROM dbo.FestivalMaster f
+   WHERE (vId = 0 AND f.IsActive = 1) OR f.FestivalId = vId
+   ORDER BY f.FestivalDate, f.FestivalId;
+  CALL greeting.FestivalImageRows(vId, AppAccessId);
+END //
+
+-- Action: SAVE adds the images of FileList ([{itemNo, FilePath, FileType}]; FestivalImage when
+-- the list is empty) to festival FestivalId / category CategoryId, UPDATE changes image Id,
+-- DEACTIVE deactivates the images of IdList ('1,2'), GET lists the active images of the festival
+-- (0: all) and category (empty: all). Each returns that list.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetFestivaImageMaster(
+  IN Action VARCHAR(20), IN AppAccessId VARCHAR(50), IN FestivalId INT, IN CategoryId VARCHAR(20), IN Id INT, IN FileList LONGTEXT,
+  IN FestivalImage VARCHAR(500), IN ImgLanguage VARCHAR(50), IN FileType VARCHAR(50), IN CreatedBy INT, IN IsActive VARCHAR(10),
+  IN UploadType VARCHAR(50), IN IdList VARCHAR(2000), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vCount INT DEFAULT 0;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    INSERT INTO dbo.FestivalImage (FestivalId, CategoryId, FestivalImage, ImgLanguage, FileType, UploadType, AppAccessId, IsActive, CreatedBy, IpAddress)
+    SELECT IFNULL(FestivalId, 0), superadmin.ToId(CategoryId), TRIM(t.FilePath), ImgLanguage, IFNULL(NULLIF(t.FileType, ''), FileType), UploadType,
+           AppAccessId, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress
+      FROM JSON_TABLE(IFNULL(FileList, '[]'), '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath', FileType VARCHAR(50) PATH '$.FileType')) t
+     WHERE IFNULL(TRIM(t.FilePath), '') <> '';
+    SET vCount = ROW_COUNT();
+    IF vCount <= 0 AND IFNULL(TRIM(FestivalImage), '') <> '' THEN
+      INSERT INTO dbo.FestivalImage (FestivalId, CategoryId, FestivalImage, ImgLanguage, FileType, UploadType, AppAccessId, IsActive, CreatedBy, IpAddress)
+      VALUES (IFNULL(FestivalId, 0), superadmin.ToId(CategoryId), TRIM(FestivalImage), ImgLanguage, FileType, UploadType, AppAccessId,
+              IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress);
+      SET vCount = 1;
+    END IF;
+    IF vCount <= 0 THEN
+      SET Rcode = 0, Rmessage = 'No image to save';
+    ELSE
+      SET Rmessage = CONCAT(vCount, ' image(s) saved');
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.FestivalImage i WHERE i.Id = Id) THEN
+      SET Rcode = 0, Rmessage = 'Image not found';
+    ELSE
+      UPDATE dbo.FestivalImage i SET i.FestivalId = IFNULL(FestivalId, i.FestivalId), i.CategoryId = IFNULL(superadmin.ToId(CategoryId), i.CategoryId),
+             i.FestivalImage = IFNULL(NULLIF(TRIM(FestivalImage), ''), i.FestivalImage), i.ImgLanguage = IFNULL(ImgLanguage, i.ImgLanguage),
+             i.FileType = IFNULL(FileType, i.FileType), i.UploadType = IFNULL(UploadType, i.UploadType),
+             i.IsActive = IFNULL(superadmin.Flag(IsActive), i.IsActive)
+       WHERE i.Id = Id;
+      SET Rmessage = 'Image updated successfully';
+    END IF;
+  ELSEIF Action = 'DEACTIVE' THEN
+    UPDATE dbo.FestivalImage i SET i.IsActive = 0 WHERE FIND_IN_SET(i.Id, REPLACE(IFNULL(IdList, ''), ' ', '')) > 0;
+    SET Rmessage = CONCAT(ROW_COUNT(), ' image(s) deactivated');
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT i.Id, i.FestivalId, f.FestivalName, i.FestivalImage, DATE_FORMAT(f.FestivalDate, '%d-%m-%Y') AS FestivalDate, i.FileType, i.IsActive,
+         IFNULL(i.CreatedBy, 0) AS CreatedBy, i.CategoryId, c.CategoryName, i.ImgLanguage, p.Name, p.Designation, p.Institution, p.Photo,
+         IFNULL(p.ProfileId, 0) AS ProfileId, AppAccessId AS AppAccessId, i.UploadType, DATE_FORMAT(i.CreatedOn, '%d-%m-%Y') AS UploadDate
+    FROM dbo.FestivalImage i
+    LEFT JOIN dbo.FestivalMaster f ON f.FestivalId = i.FestivalId
+    LEFT JOIN dbo.ThoughtCategory c ON c.CategoryId = i.CategoryId
+    LEFT JOIN examptc.ProfileTable p ON p.ProfileId = greeting.ProfileOf(AppAccessId)
+   WHERE i.IsActive = 1 AND (IFNULL(FestivalId, 0) = 0 OR i.FestivalId = FestivalId)
+     AND (superadmin.ToId(CategoryId) IS NULL OR i.CategoryId = superadmin.ToId(CategoryId))
+   ORDER BY i.Id;
+END //
+
+-- ===== Greeting app: frames of a category (dbo.CategoryFrame) =====
+CREATE OR REPLACE PROCEDURE greeting.FrameRows(IN pCategoryId INT, IN pUploadType VARCHAR(50), IN pCreatedBy VARCHAR(50), IN pIsActive INT)
+BEGIN
+  SELECT fr.FrameId, fr.FrameImage, fr.ImageSpace, fr.CategoryId, c.CategoryName, fr.IsActive, fr.CreatedBy, fr.CreatedOn, fr.IpAddress, fr.UploadType
+    FROM dbo.CategoryFrame fr LEFT JOIN dbo.ThoughtCategory c ON c.CategoryId = fr.CategoryId
+   WHERE fr.IsActive = IFNULL(pIsActive, 1) AND (IFNULL(pCategoryId, 0) = 0 OR fr.CategoryId = pCategoryId)
+     AND (IFNULL(pUploadType, '') = '' OR fr.UploadType = pUploadType)
+     AND (IFNULL(pCreatedBy, '') = '' OR fr.CreatedBy = pCreatedBy)
+   ORDER BY fr.FrameId;
+END //
+
+-- Action: SAVE / SAVEWEBFRAME add the frames FrameImages ('a.png,b.png') to category CategoryId
+-- (SAVEWEBFRAME as web frames), UPDATE changes frame FrameId, DELETE deactivates the frames
+-- FrameIds ('1,2') of the category, REMOVE deactivates frame FrameId, GETCUSTOMFRAME lists the
+-- category's frames that user CreatedBy uploaded, GET (and the others) the category's frames.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdategetCategoryFrame(
+  IN Action VARCHAR(20), IN FrameId INT, IN FrameIds VARCHAR(2000), IN FrameImage VARCHAR(500), IN FrameImages VARCHAR(4000), IN CategoryId INT,
+  IN ImageSpace VARCHAR(100), IN IsActive VARCHAR(10), IN CreatedBy VARCHAR(50), IN UpdatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50),
+  IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'SAVEWEBFRAME') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryId = CategoryId) OR IFNULL(TRIM(FrameImages), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Category and frame images are required';
+    ELSE
+      INSERT INTO dbo.CategoryFrame (CategoryId, FrameImage, ImageSpace, UploadType, IsActive, CreatedBy, IpAddress)
+      SELECT CategoryId, TRIM(t.Img), ImageSpace, IF(Action = 'SAVEWEBFRAME', 'Web', 'App'), IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress
+        FROM JSON_TABLE(CONCAT('["', REPLACE(REPLACE(TRIM(FrameImages), '"', ''), ',', '","'), '"]'), '$[*]' COLUMNS (Img VARCHAR(500) PATH '$')) t
+       WHERE TRIM(t.Img) <> '';
+      SET Rmessage = CONCAT(ROW_COUNT(), ' frame(s) saved');
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.CategoryFrame fr WHERE fr.FrameId = FrameId) THEN
+      SET Rcode = 0, Rmessage = 'Frame not found';
+    ELSE
+      UPDATE dbo.CategoryFrame fr SET fr.FrameImage = IFNULL(NULLIF(TRIM(SUBSTRING_INDEX(FrameImages, ',', 1)), ''), fr.FrameImage),
+             fr.CategoryId = IFNULL(NULLIF(CategoryId, 0), fr.CategoryId), fr.ImageSpace = ImageSpace,
+             fr.IsActive = IFNULL(superadmin.Flag(IsActive), fr.IsActive), fr.UpdatedBy = UpdatedBy, fr.UpdatedOn = NOW()
+       WHERE fr.FrameId = FrameId;
+      SET Rmessage = 'Frame updated successfully';
+    END IF;
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE dbo.CategoryFrame fr SET fr.IsActive = 0, fr.UpdatedOn = NOW()
+     WHERE FIND_IN_SET(fr.FrameId, REPLACE(IFNULL(FrameIds, ''), ' ', '')) > 0 AND (IFNULL(CategoryId, 0) = 0 OR fr.CategoryId = CategoryId);
+    SET Rmessage = CONCAT(ROW_COUNT(), ' frame(s) deleted');
+  ELSEIF Action = 'REMOVE' THEN
+    UPDATE dbo.CategoryFrame fr SET fr.IsActive = 0, fr.UpdatedOn = NOW() WHERE fr.FrameId = FrameId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Frame not found'; ELSE SET Rmessage = 'Frame removed successfully'; END IF;
+  ELSEIF Action NOT IN ('GET', 'GETCUSTOMFRAME') THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL greeting.FrameRows(CategoryId, NULL, IF(Action = 'GETCUSTOMFRAME', IFNULL(CreatedBy, ''), NULL), 1);
+END //
+
+-- Action: CUSTOM adds the frames FrameImages of upload type UploadType to category CategoryId,
+-- UPDATE changes frame FrameId, GET (and the others) lists the frames of the upload type and
+-- category (0: all) in state IsActive (default active).
+CREATE OR REPLACE PROCEDURE dbo.AddUpdategetCustomCategoryFrame(
+  IN Action VARCHAR(20), IN FrameId INT, IN FrameImage VARCHAR(500), IN FrameImages VARCHAR(4000), IN CategoryId INT, IN ImageSpace VARCHAR(100),
+  IN IsActive VARCHAR(10), IN UploadType VARCHAR(50), IN CreatedBy VARCHAR(50), IN UpdatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50),
+  IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'CUSTOM' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryId = CategoryId) OR IFNULL(TRIM(FrameImages), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Category and frame images are required';
+    ELSE
+      INSERT INTO dbo.CategoryFrame (CategoryId, FrameImage, ImageSpace, UploadType, IsActive, CreatedBy, IpAddress)
+      SELECT CategoryId, TRIM(t.Img), ImageSpace, UploadType, IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress
+        FROM JSON_TABLE(CONCAT('["', REPLACE(REPLACE(TRIM(FrameImages), '"', ''), ',', '","'), '"]'), '$[*]' COLUMNS (Img VARCHAR(500) PATH '$')) t
+       WHERE TRIM(t.Img) <> '';
+      SET Rmessage = CONCAT(ROW_COUNT(), ' frame(s) saved');
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.CategoryFrame fr WHERE fr.FrameId = FrameId) THEN
+      SET Rcode = 0, Rmessage = 'Frame not found';
+    ELSE
+      UPDATE dbo.CategoryFrame fr SET fr.FrameImage = IFNULL(NULLIF(TRIM(SUBSTRING_INDEX(FrameImages, ',', 1)), ''), fr.FrameImage),
+             fr.CategoryId = IFNULL(NULLIF(CategoryId, 0), fr.CategoryId), fr.ImageSpace = ImageSpace, fr.UploadType = IFNULL(UploadType, fr.UploadType),
+             fr.IsActive = IFNULL(superadmin.Flag(IsActive), fr.IsActive), fr.UpdatedBy = UpdatedBy, fr.UpdatedOn = NOW()
+       WHERE fr.FrameId = FrameId;
+      SET Rmessage = 'Frame updated successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  IF Action IN ('CUSTOM', 'UPDATE') THEN
+    CALL greeting.FrameRows(CategoryId, UploadType, NULL, 1);
+  ELSE
+    CALL greeting.FrameRows(CategoryId, UploadType, NULL, IFNULL(superadmin.Flag(IsActive), 1));
+  END IF;
+END //
+
+-- Action CUSTOMIMAGE: the images of upload type UploadType in state IsActive; CUSTOMFRAME: the
+-- frames of that upload type and state.
+CREATE OR REPLACE PROCEDURE greeting.CustomImage(IN Action VARCHAR(20), IN UploadType VARCHAR(50), IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'CUSTOMIMAGE' THEN
+    SELECT i.Id, i.FestivalId, i.FestivalImage, IFNULL(i.CategoryId, 0) AS CategoryId, i.ImgLanguage, c.CategoryName, i.FileType, i.CreatedBy,
+           i.IsActive, i.CreatedOn, i.UploadType
+      FROM dbo.FestivalImage i LEFT JOIN dbo.ThoughtCategory c ON c.CategoryId = i.CategoryId
+     WHERE i.UploadType = UploadType AND i.IsActive = IFNULL(IsActive, 1)
+     ORDER BY i.Id;
+  ELSEIF Action = 'CUSTOMFRAME' THEN
+    CALL greeting.FrameRows(0, IFNULL(UploadType, ''), NULL, IFNULL(IsActive, 1));
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+    SELECT NULL AS Id FROM DUAL WHERE FALSE;
+  END IF;
+END //
+
+-- ===== Greeting app: frames a branch uses (dbo.AssignCategoryFrame) =====
+CREATE OR REPLACE PROCEDURE greeting.AssignFrameRows(IN pAssignFrameId INT, IN pBranchId INT)
+BEGIN
+  SELECT a.AssignFrameId, a.FrameCategoryId, a.SchoolId, sc.SchoolName AS CompanyName, a.BranchId, b.BranchName,
+         fc.CategoryName AS FrameCategoryName, c.CategoryName, c.CategoryLogo, a.Title, a.SectionImage, a.ThanksCategoryId,
+         tc.CategoryName AS ThanksCategoryName, tc.CategoryLogo AS ThanksCategoryLogo, a.CategoryId, a.IsActive, a.CreatedBy,
+         a.CreatedOn, a.IpAddress
+    FROM dbo.AssignCategoryFrame a
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = a.SchoolId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BranchId
+    LEFT JOIN dbo.ThoughtCategory fc ON fc.CategoryId = a.FrameCategoryId
+    LEFT JOIN dbo.ThoughtCategory c ON c.CategoryId = a.CategoryId
+    LEFT JOIN dbo.ThoughtCategory tc ON tc.CategoryId = a.ThanksCategoryId
+   WHERE a.IsActive = 1 AND (IFNULL(pAssignFrameId, 0) = 0 OR a.AssignFrameId = pAssignFrameId)
+     AND (IFNULL(pBranchId, 0) = 0 OR a.BranchId = pBranchId)
+   ORDER BY a.AssignFrameId;
+END //
+
+-- Action: SAVE gives branch BranchId frame FrameId (branch and frame required), UPDATE changes
+-- assignment AssignFrameId, REMOVE deactivates it; SAVE / UPDATE list the branch's frames, GET
+-- and REMOVE every branch's.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdategetAssignCategoryFrame(
+  IN Action VARCHAR(20), IN AssignFrameId INT, IN FrameId INT, IN SchoolId VARCHAR(20), IN BranchId VARCHAR(20), IN Title VARCHAR(200),
+  IN SectionImage VARCHAR(500), IN ThanksCategoryId INT, IN FrameCategoryId VARCHAR(20), IN CategoryId VARCHAR(20), IN IsActive VARCHAR(10),
+  IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (superadmin.ToId(BranchId) IS NULL OR NOT EXISTS (SELECT 1 FROM dbo.CategoryFrame fr WHERE fr.FrameId = FrameId)) THEN
+    SET Rcode = 0, Rmessage = 'Branch and frame are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.AssignCategoryFrame (FrameId, SchoolId, BranchId, Title, SectionImage, ThanksCategoryId, FrameCategoryId, CategoryId, IsActive, CreatedBy, IpAddress)
+    VALUES (FrameId, IFNULL(superadmin.ToId(SchoolId), 0), superadmin.ToId(BranchId), Title, SectionImage, ThanksCategoryId,
+            superadmin.ToId(FrameCategoryId), superadmin.ToId(CategoryId), IFNULL(superadmin.Flag(IsActive), 1), CreatedBy, ipAddress);
+    SET Rmessage = 'Frame assigned successfully';
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.AssignCategoryFrame a SET a.FrameId = FrameId, a.SchoolId = IFNULL(superadmin.ToId(SchoolId), 0), a.BranchId = superadmin.ToId(BranchId),
+           a.Title = Title, a.SectionImage = SectionImage, a.ThanksCategoryId = ThanksCategoryId, a.FrameCategoryId = superadmin.ToId(FrameCategoryId),
+           a.CategoryId = superadmin.ToId(CategoryId), a.IsActive = IFNULL(superadmin.Flag(IsActive), a.IsActive)
+     WHERE a.AssignFrameId = AssignFrameId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.AssignCategoryFrame a WHERE a.AssignFrameId = AssignFrameId) THEN
+      SET Rcode = 0, Rmessage = 'Assignment not found';
+    ELSE
+      SET Rmessage = 'Assignment updated successfully';
+    END IF;
+  ELSEIF Action = 'REMOVE' THEN
+    UPDATE dbo.AssignCategoryFrame a SET a.IsActive = 0 WHERE a.AssignFrameId = AssignFrameId AND a.IsActive = 1;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Assignment not found'; ELSE SET Rmessage = 'Frame removed successfully'; END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL greeting.AssignFrameRows(0, IF(Action IN ('SAVE', 'UPDATE'), superadmin.ToId(BranchId), 0));
+END //
+
+-- Action: SAVE keeps image ImagePath that user CreatedBy framed with assigned frame
+-- AssignFrameId, CHANGESTATUS sets the state of image Id, GET lists the active images of the
+-- user (0: all) in the branch, of frames of category CategoryId (0: all).
+CREATE OR REPLACE PROCEDURE examptc.AddGetFramedImageHistory(
+  IN Action VARCHAR(20), IN Id INT, IN CategoryId INT, IN AssignFrameId INT, IN ImagePath VARCHAR(500), IN IsActive INT, IN CreatedBy INT,
+  IN SchoolId INT, IN BranchId INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.AssignCategoryFrame a WHERE a.AssignFrameId = AssignFrameId) OR IFNULL(TRIM(ImagePath), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Frame and image are required';
+    ELSE
+      INSERT INTO examptc.FramedImageHistory (AssignFrameId, ImagePath, SchoolId, BranchId, IsActive, CreatedBy, IpAddress)
+      VALUES (AssignFrameId, TRIM(ImagePath), IFNULL(SchoolId, 0), BranchId, IFNULL(IsActive, 1), IFNULL(CreatedBy, 0), IpAddress);
+      SET Rmessage = 'Framed image saved successfully';
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE examptc.FramedImageHistory h SET h.IsActive = IFNULL(IsActive, 0) WHERE h.Id = Id;
+    IF NOT EXISTS (SELECT 1 FROM examptc.FramedImageHistory h WHERE h.Id = Id) THEN
+      SET Rcode = 0, Rmessage = 'Framed image not found';
+    ELSE
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT h.Id, h.AssignFrameId, a.Title, h.ImagePath, h.IsActive, h.SchoolId, h.BranchId, h.CreatedBy, h.CreatedOn
+    FROM examptc.FramedImageHistory h JOIN dbo.AssignCategoryFrame a ON a.AssignFrameId = h.AssignFrameId
+   WHERE h.IsActive = 1 AND h.BranchId = IFNULL(BranchId, 0) AND (IFNULL(CreatedBy, 0) = 0 OR h.CreatedBy = CreatedBy)
+     AND (IFNULL(CategoryId, 0) = 0 OR a.CategoryId = CategoryId OR a.FrameCategoryId = CategoryId)
+   ORDER BY h.Id DESC;
+END //
