@@ -1657,3 +1657,662 @@ BEGIN
      AND (IFNULL(CategoryId, 0) = 0 OR a.CategoryId = CategoryId OR a.FrameCategoryId = CategoryId)
    ORDER BY h.Id DESC;
 END //
+
+-- ===== Greeting app: the categories a branch shows as trending thoughts / on its dashboard =====
+-- Action: SAVE makes the categories of ThoughtCategoryList ([{itemNo, CategoryId, OrderNo}]) the
+-- trending categories of branch BranchId in that order (UPDATE does the same with a list, and
+-- without one drops assignment AssignCategoryId), GET lists the branch's categories; then the
+-- active images of those categories.
+CREATE OR REPLACE PROCEDURE dbo.AssignTrendingThoughtCategory(
+  IN Action VARCHAR(20), IN ThoughtCategoryList LONGTEXT, IN AssignCategoryId INT, IN BranchId VARCHAR(20), IN CategoryId VARCHAR(20),
+  IN OrderNo INT, IN IsActive INT, IN CreatedBy VARCHAR(50), IN CreatedOn INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranchId INT DEFAULT superadmin.ToId(BranchId);
+  DECLARE vCount INT DEFAULT JSON_LENGTH(IFNULL(ThoughtCategoryList, '[]'));
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND vBranchId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Branch is required';
+  ELSEIF Action = 'UPDATE' AND vCount = 0 THEN
+    UPDATE dbo.AssignTrendingThoughtCategory a SET a.IsActive = 0 WHERE a.AssignCategoryId = AssignCategoryId AND a.BranchId = vBranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Assignment not found'; ELSE SET Rmessage = 'Category removed successfully'; END IF;
+  ELSEIF Action IN ('SAVE', 'UPDATE') THEN
+    UPDATE dbo.AssignTrendingThoughtCategory a SET a.IsActive = 0 WHERE a.BranchId = vBranchId AND a.IsActive = 1;
+    INSERT INTO dbo.AssignTrendingThoughtCategory (BranchId, CategoryId, OrderNo, CreatedBy, IpAddress)
+    SELECT vBranchId, c.CategoryId, IFNULL(superadmin.ToId(t.OrderNo), 0), CreatedBy, IpAddress
+      FROM JSON_TABLE(ThoughtCategoryList, '$[*]' COLUMNS (CatId VARCHAR(20) PATH '$.CategoryId', OrderNo VARCHAR(20) PATH '$.OrderNo')) t
+      JOIN dbo.ThoughtCategory c ON c.CategoryId = superadmin.ToId(t.CatId);
+    SET Rmessage = 'Trending categories saved successfully';
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.AssignCategoryId, a.CategoryId, c.CategoryName, c.CategoryLogo, a.BranchId, a.OrderNo, a.IsActive, a.CreatedBy, a.IpAddress, a.CreatedOn
+    FROM dbo.AssignTrendingThoughtCategory a JOIN dbo.ThoughtCategory c ON c.CategoryId = a.CategoryId
+   WHERE a.BranchId = vBranchId AND a.IsActive = 1 ORDER BY a.OrderNo, a.AssignCategoryId;
+  SELECT i.Id, i.ImgLanguage, i.CategoryId, i.FestivalImage, i.FileType, IFNULL(i.CreatedBy, 0) AS CreatedBy
+    FROM dbo.FestivalImage i
+   WHERE i.IsActive = 1 AND i.CategoryId IN (SELECT a.CategoryId FROM dbo.AssignTrendingThoughtCategory a WHERE a.BranchId = vBranchId AND a.IsActive = 1)
+   ORDER BY i.Id;
+END //
+
+-- Action: SAVE / UPDATE make the categories of ThoughtCategoryList the dashboard trending
+-- categories of branch BranchId (shown when IsShow is 1), DEACTIVATE drops assignment
+-- AssignTrendingCategoryId, GET lists the branch's categories; then their active images.
+CREATE OR REPLACE PROCEDURE dbo.AssignDashboardTrendingThoughtCategory(
+  IN Action VARCHAR(20), IN ThoughtCategoryList LONGTEXT, IN AssignTrendingCategoryId INT, IN BranchId VARCHAR(20), IN CategoryId VARCHAR(20),
+  IN OrderNo INT, IN IsActive VARCHAR(10), IN IsShow VARCHAR(10), IN CreatedBy VARCHAR(50), IN CreatedOn INT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vBranchId INT DEFAULT superadmin.ToId(BranchId);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND vBranchId IS NULL THEN
+    SET Rcode = 0, Rmessage = 'Branch is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') THEN
+    UPDATE dbo.AssignDashboardTrendingCategory a SET a.IsActive = 0 WHERE a.BranchId = vBranchId AND a.IsActive = 1;
+    INSERT INTO dbo.AssignDashboardTrendingCategory (BranchId, CategoryId, OrderNo, IsShow, CreatedBy, IpAddress)
+    SELECT vBranchId, c.CategoryId, IFNULL(superadmin.ToId(t.OrderNo), 0), IFNULL(superadmin.Flag(IsShow), 1), CreatedBy, IpAddress
+      FROM JSON_TABLE(IFNULL(ThoughtCategoryList, '[]'), '$[*]' COLUMNS (CatId VARCHAR(20) PATH '$.CategoryId', OrderNo VARCHAR(20) PATH '$.OrderNo')) t
+      JOIN dbo.ThoughtCategory c ON c.CategoryId = superadmin.ToId(t.CatId);
+    SET Rmessage = 'Dashboard trending categories saved successfully';
+  ELSEIF Action = 'DEACTIVATE' THEN
+    UPDATE dbo.AssignDashboardTrendingCategory a SET a.IsActive = 0
+     WHERE a.AssignTrendingCategoryId = AssignTrendingCategoryId AND a.IsActive = 1;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Assignment not found'; ELSE SET Rmessage = 'Category deactivated successfully'; END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT a.AssignTrendingCategoryId, a.CategoryId, c.CategoryName, c.CategoryLogo, a.BranchId, a.OrderNo, a.IsShow, a.IsActive,
+         a.CreatedBy, a.IpAddress, a.CreatedOn
+    FROM dbo.AssignDashboardTrendingCategory a JOIN dbo.ThoughtCategory c ON c.CategoryId = a.CategoryId
+   WHERE a.BranchId = IFNULL(vBranchId, 0) AND a.IsActive = 1 ORDER BY a.OrderNo, a.AssignTrendingCategoryId;
+  SELECT i.Id, i.ImgLanguage, i.CategoryId, i.FestivalImage, i.FileType, IFNULL(i.CreatedBy, 0) AS CreatedBy
+    FROM dbo.FestivalImage i
+   WHERE i.IsActive = 1 AND i.CategoryId IN (SELECT a.CategoryId FROM dbo.AssignDashboardTrendingCategory a WHERE a.BranchId = IFNULL(vBranchId, 0) AND a.IsActive = 1)
+   ORDER BY i.Id;
+END //
+
+-- ===== Greeting app: custom cards, their designs, condolence cards =====
+-- Action: SAVE adds a card (name required), UPDATE changes card CustomCardId, DELETE
+-- deactivates it, GET lists the active cards (CustomCardId: that one) with their design counts.
+CREATE OR REPLACE PROCEDURE greeting.GreetingsCustomCard(
+  IN Action VARCHAR(20), IN CustomCardId INT, IN BranchId INT, IN SchoolId INT, IN CustomCardName VARCHAR(200), IN CustomCardImage VARCHAR(500),
+  IN IsActive INT, IN CreatedOn VARCHAR(30), IN CreatedBy VARCHAR(50), IN UpdatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50), IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT IFNULL(CustomCardId, 0);
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TRIM(CustomCardName), '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Card name is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO greeting.CustomCard (BranchId, SchoolId, CustomCardName, CustomCardImage, IsActive, CreatedBy, IpAddress)
+    VALUES (IFNULL(BranchId, 0), IFNULL(SchoolId, 0), TRIM(CustomCardName), CustomCardImage, IFNULL(IsActive, 1), CreatedBy, IpAddress);
+    SET vId = 0, Rmessage = 'Custom card saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    IF NOT EXISTS (SELECT 1 FROM greeting.CustomCard c WHERE c.CustomCardId = vId AND c.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Custom card not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE greeting.CustomCard c SET c.BranchId = IFNULL(BranchId, c.BranchId), c.SchoolId = IFNULL(SchoolId, c.SchoolId),
+             c.CustomCardName = TRIM(CustomCardName), c.CustomCardImage = CustomCardImage, c.IsActive = IFNULL(IsActive, c.IsActive),
+             c.UpdatedBy = UpdatedBy, c.UpdatedOn = NOW()
+       WHERE c.CustomCardId = vId;
+      SET Rmessage = 'Custom card updated successfully';
+    ELSE
+      UPDATE greeting.CustomCard c SET c.IsActive = 0, c.UpdatedOn = NOW() WHERE c.CustomCardId = vId;
+      SET Rmessage = 'Custom card deleted successfully';
+    END IF;
+    SET vId = 0;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT c.CustomCardId, c.BranchId, c.SchoolId, c.CustomCardName, c.CustomCardImage, c.IsActive, c.CreatedOn, c.CreatedBy, c.UpdatedOn,
+         c.UpdatedBy, c.IpAddress, (SELECT COUNT(*) FROM greeting.CustomCardImage d WHERE d.CustomCardId = c.CustomCardId AND d.IsActive = 1) AS DesignCount
+    FROM greeting.CustomCard c
+   WHERE c.IsActive = 1 AND (vId = 0 OR c.CustomCardId = vId)
+   ORDER BY c.CustomCardName, c.CustomCardId;
+END //
+
+-- Action: SAVE adds the designs DesignImages ('a.png,b.png') to card CustomCardId (the card must
+-- exist), UPDATE changes design DesignId, DELETE deactivates it, GET lists the card's active
+-- designs (every card's when 0).
+CREATE OR REPLACE PROCEDURE greeting.SaveUpdateGetCustomCardImage(
+  IN Action VARCHAR(20), IN DesignId INT, IN SchoolId INT, IN BranchId INT, IN CustomCardId INT, IN DesignImage INT, IN DesignImages VARCHAR(4000),
+  IN BackgroundDesignImage VARCHAR(500), IN CardDesignLanguge VARCHAR(50), IN FormIndex VARCHAR(20), IN IsActive INT, IN CreatedBy VARCHAR(50),
+  IN CreatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50), IN UpdatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM greeting.CustomCard c WHERE c.CustomCardId = CustomCardId AND c.IsActive = 1) OR IFNULL(TRIM(DesignImages), '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Custom card and design image are required';
+    ELSE
+      INSERT INTO greeting.CustomCardImage (CustomCardId, SchoolId, BranchId, DesignImage, BackgroundDesignImage, CardDesignLanguge, FormIndex, CreatedBy, IpAddress)
+      SELECT CustomCardId, IFNULL(SchoolId, 0), IFNULL(BranchId, 0), TRIM(t.Img), BackgroundDesignImage, CardDesignLanguge, FormIndex, CreatedBy, ipAddress
+        FROM JSON_TABLE(CONCAT('["', REPLACE(REPLACE(TRIM(DesignImages), '"', ''), ',', '","'), '"]'), '$[*]' COLUMNS (Img VARCHAR(500) PATH '$')) t
+       WHERE TRIM(t.Img) <> '';
+      SET Rmessage = CONCAT(ROW_COUNT(), ' design(s) saved');
+    END IF;
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    IF NOT EXISTS (SELECT 1 FROM greeting.CustomCardImage d WHERE d.DesignId = DesignId AND d.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Design not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE greeting.CustomCardImage d SET d.DesignImage = IFNULL(NULLIF(TRIM(SUBSTRING_INDEX(DesignImages, ',', 1)), ''), d.DesignImage),
+             d.BackgroundDesignImage = BackgroundDesignImage, d.CardDesignLanguge = CardDesignLanguge, d.FormIndex = FormIndex,
+             d.CustomCardId = IFNULL(NULLIF(CustomCardId, 0), d.CustomCardId), d.UpdatedBy = UpdatedBy, d.UpdatedOn = NOW()
+       WHERE d.DesignId = DesignId;
+      SET Rmessage = 'Design updated successfully';
+    ELSE
+      UPDATE greeting.CustomCardImage d SET d.IsActive = 0, d.UpdatedOn = NOW() WHERE d.DesignId = DesignId;
+      SET Rmessage = 'Design deleted successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT d.DesignId, d.SchoolId, d.BranchId, d.CustomCardId, d.DesignImage, c.CustomCardImage, c.CustomCardName, d.BackgroundDesignImage,
+         d.CardDesignLanguge, d.FormIndex, d.IsActive, d.CreatedOn, d.IpAddress, d.UpdatedOn, d.UpdatedBy, d.CreatedBy
+    FROM greeting.CustomCardImage d JOIN greeting.CustomCard c ON c.CustomCardId = d.CustomCardId
+   WHERE d.IsActive = 1 AND (IFNULL(CustomCardId, 0) = 0 OR d.CustomCardId = CustomCardId)
+   ORDER BY d.DesignId;
+END //
+
+-- Action: SAVE makes a condolence card of design DesignId (which must be a design of card
+-- CustomCardId) for user CreatedBy, UPDATE changes card CondolenceId, DELETE deactivates it,
+-- GET (and every action) lists the user's active condolence cards.
+CREATE OR REPLACE PROCEDURE dbo.Sp_CondolenceFrameCategory(
+  IN Action VARCHAR(20), IN CondolenceId INT, IN CustomCardId INT, IN DesignId INT, IN PersonName VARCHAR(200), IN PersonImage VARCHAR(500),
+  IN DateOfBirth VARCHAR(30), IN DateOfDeath VARCHAR(30), IN CondolenceMessage VARCHAR(2000), IN FormIndex VARCHAR(20), IN DateOfCeremony VARCHAR(30),
+  IN PrashadTime VARCHAR(30), IN PrayerTimeFrom VARCHAR(30), IN PrayerTimeTo VARCHAR(30), IN Place VARCHAR(300), IN Member1 VARCHAR(200),
+  IN Member2 VARCHAR(200), IN Member3 VARCHAR(200), IN Member4 VARCHAR(200), IN Family1 VARCHAR(200), IN Family2 VARCHAR(200),
+  IN Family3 VARCHAR(200), IN Family4 VARCHAR(200), IN Message VARCHAR(2000), IN Relation VARCHAR(100), IN IsActive INT, IN CreatedOn VARCHAR(30),
+  IN CreatedBy VARCHAR(50), IN UpdatedOn VARCHAR(30), IN UpdatedBy VARCHAR(50), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vUser VARCHAR(50) DEFAULT CreatedBy;
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(PersonName), '') = ''
+       OR NOT EXISTS (SELECT 1 FROM greeting.CustomCardImage d WHERE d.DesignId = DesignId AND d.CustomCardId = CustomCardId)) THEN
+    SET Rcode = 0, Rmessage = 'Person name and a design of the card are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.CondolenceCategory (CustomCardId, DesignId, FormIndex, PersonName, PersonImage, DateOfBirth, DateOfDeath, CondolenceMessage,
+           DateOfCeremony, PrashadTime, PrayerTimeFrom, PrayerTimeTo, Place, Member1, Member2, Member3, Member4, Family1, Family2, Family3,
+           Family4, Message, Relation, CreatedBy, IpAddress)
+    VALUES (CustomCardId, DesignId, FormIndex, TRIM(PersonName), PersonImage, DateOfBirth, DateOfDeath, CondolenceMessage, DateOfCeremony,
+           PrashadTime, PrayerTimeFrom, PrayerTimeTo, Place, Member1, Member2, Member3, Member4, Family1, Family2, Family3, Family4, Message,
+           Relation, CreatedBy, ipAddress);
+    SET Rmessage = 'Condolence saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.CondolenceCategory k WHERE k.CondolenceId = CondolenceId AND k.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Condolence not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.CondolenceCategory k SET k.CustomCardId = CustomCardId, k.DesignId = DesignId, k.FormIndex = FormIndex, k.PersonName = TRIM(PersonName),
+             k.PersonImage = PersonImage, k.DateOfBirth = DateOfBirth, k.DateOfDeath = DateOfDeath, k.CondolenceMessage = CondolenceMessage,
+             k.DateOfCeremony = DateOfCeremony, k.PrashadTime = PrashadTime, k.PrayerTimeFrom = PrayerTimeFrom, k.PrayerTimeTo = PrayerTimeTo,
+             k.Place = Place, k.Member1 = Member1, k.Member2 = Member2, k.Member3 = Member3, k.Member4 = Member4, k.Family1 = Family1,
+             k.Family2 = Family2, k.Family3 = Family3, k.Family4 = Family4, k.Message = Message, k.Relation = Relation,
+             k.UpdatedBy = UpdatedBy, k.UpdatedOn = NOW()
+       WHERE k.CondolenceId = CondolenceId;
+      SET Rmessage = 'Condolence updated successfully';
+    ELSE
+      UPDATE dbo.CondolenceCategory k SET k.IsActive = 0, k.UpdatedOn = NOW() WHERE k.CondolenceId = CondolenceId;
+      SET Rmessage = 'Condolence deleted successfully';
+    END IF;
+    SET vUser = IFNULL(vUser, (SELECT k.CreatedBy FROM dbo.CondolenceCategory k WHERE k.CondolenceId = CondolenceId));
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT k.CondolenceId, k.CustomCardId, k.DesignId, d.BackgroundDesignImage, d.CardDesignLanguge, d.DesignImage, k.FormIndex, k.PersonName,
+         k.PersonImage, k.DateOfBirth, k.DateOfDeath, k.CondolenceMessage, k.DateOfCeremony, k.PrashadTime, k.PrayerTimeFrom, k.PrayerTimeTo,
+         k.Place, k.Member1, k.Member2, k.Member3, k.Member4, k.Family1, k.Family2, k.Family3, k.Family4, k.Message, k.Relation, k.IsActive,
+         k.CreatedOn, k.CreatedBy, k.IpAddress, k.UpdatedOn, k.UpdatedBy
+    FROM dbo.CondolenceCategory k LEFT JOIN greeting.CustomCardImage d ON d.DesignId = k.DesignId
+   WHERE k.IsActive = 1 AND (IFNULL(vUser, '') = '' OR k.CreatedBy = vUser)
+   ORDER BY k.CondolenceId DESC;
+END //
+
+-- ===== Wishes groups and their members =====
+-- Action: SAVE adds a group to branch BranchId (name required, unique in the branch), UPDATE
+-- changes group GroupId, CHANGESTATUS sets its state, GET lists the branch's groups (active and
+-- inactive) with their member and category counts.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetWishesGroup(
+  IN Action VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN GroupName VARCHAR(200), IN GroupImage VARCHAR(500),
+  IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(GroupName), '') = '' OR IFNULL(BranchId, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'Group name and branch are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM examptc.WishesGroup g WHERE g.BranchId = BranchId AND g.GroupName = TRIM(GroupName)
+          AND g.GroupId <> IFNULL(GroupId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Group already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.WishesGroup (BranchId, SchoolId, GroupName, GroupImage, IsActive, CreatedBy, IPAddress)
+    VALUES (BranchId, IFNULL(SchoolId, 0), TRIM(GroupName), GroupImage, IFNULL(IsActive, 1), IFNULL(CreatedBy, 0), IPAddress);
+    SET Rmessage = 'Group saved successfully';
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesGroup g WHERE g.GroupId = GroupId AND g.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Group not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE examptc.WishesGroup g SET g.GroupName = TRIM(GroupName), g.GroupImage = GroupImage WHERE g.GroupId = GroupId;
+      SET Rmessage = 'Group updated successfully';
+    ELSE
+      UPDATE examptc.WishesGroup g SET g.IsActive = IFNULL(IsActive, 0) WHERE g.GroupId = GroupId;
+      SET Rmessage = 'Status changed successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT g.BranchId, g.SchoolId, g.GroupId, g.GroupName, g.GroupImage,
+         (SELECT COUNT(DISTINCT m.CategoryId) FROM examptc.WishesMember m WHERE m.GroupId = g.GroupId AND m.IsActive = 1) AS TotalCategory,
+         (SELECT COUNT(*) FROM examptc.WishesMember m WHERE m.GroupId = g.GroupId AND m.IsActive = 1) AS TotalMember,
+         g.IsActive, g.CreatedOn, g.CreatedBy
+    FROM examptc.WishesGroup g
+   WHERE g.BranchId = IFNULL(BranchId, 0) AND (IFNULL(SchoolId, 0) = 0 OR g.SchoolId = SchoolId)
+   ORDER BY g.GroupName, g.GroupId;
+END //
+
+-- Action: ADD / SAVE add the members of MemberList ([{SrNo, MemberName, MemberDate, MemberImage,
+-- FramedImage}]) to group GroupId under category CategoryId, UPDATE replaces the group's members
+-- of that category with the list, GET counts them.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetWishesMembersMulti(
+  IN Action VARCHAR(20), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN MemberList LONGTEXT, IN IsActive INT,
+  IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM examptc.WishesGroup g WHERE g.GroupId = GroupId AND g.IsActive = 1) THEN
+    SET Rcode = 0, Rmessage = 'Group not found';
+  ELSEIF Action IN ('ADD', 'SAVE', 'UPDATE') THEN
+    IF Action = 'UPDATE' THEN
+      UPDATE examptc.WishesMember m SET m.IsActive = 0
+       WHERE m.GroupId = GroupId AND IFNULL(m.CategoryId, 0) = IFNULL(CategoryId, 0) AND m.IsActive = 1;
+    END IF;
+    INSERT INTO examptc.WishesMember (GroupId, CategoryId, BranchId, SchoolId, SrNo, MemberName, MemberDate, MemberImage, FramedImage, IsActive, CreatedBy, IPAddress)
+    SELECT GroupId, CategoryId, IFNULL(BranchId, 0), IFNULL(SchoolId, 0), IFNULL(superadmin.ToId(t.SrNo), 0), TRIM(t.MemberName), t.MemberDate,
+           t.MemberImage, t.FramedImage, IFNULL(IsActive, 1), CreatedBy, IPAddress
+      FROM JSON_TABLE(IFNULL(MemberList, '[]'), '$[*]' COLUMNS (SrNo VARCHAR(20) PATH '$.SrNo', MemberName VARCHAR(200) PATH '$.MemberName',
+           MemberDate VARCHAR(30) PATH '$.MemberDate', MemberImage VARCHAR(500) PATH '$.MemberImage', FramedImage VARCHAR(500) PATH '$.FramedImage')) t
+     WHERE IFNULL(TRIM(t.MemberName), '') <> '';
+    SET Rcode = 1, Rmessage = CONCAT(ROW_COUNT(), ' member(s) saved');
+  ELSEIF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = CONCAT((SELECT COUNT(*) FROM examptc.WishesMember m WHERE m.GroupId = GroupId AND m.IsActive = 1
+                                       AND (IFNULL(CategoryId, 0) = 0 OR m.CategoryId = CategoryId)), ' member(s)');
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+END //
+
+-- ===== Greeting referral codes (greeting.TbReffer) =====
+CREATE OR REPLACE PROCEDURE greeting.RefferRows(IN pBranchId INT, IN pCreatedBy VARCHAR(50), IN pRefferCode VARCHAR(50))
+BEGIN
+  SELECT r.RefferId, r.SchoolId, r.RefferBranchId, b.BranchName, r.RefferCode, r.HashTag, r.IsActive, r.CreatedBy, r.CreatedOn, r.UpdatedBy, r.UpdatedOn
+    FROM greeting.TbReffer r LEFT JOIN dbo.BranchMaster b ON b.BranchId = r.RefferBranchId
+   WHERE r.IsActive = 1 AND (IFNULL(pBranchId, 0) = 0 OR r.RefferBranchId = pBranchId)
+     AND (IFNULL(pCreatedBy, '') = '' OR r.CreatedBy = pCreatedBy)
+     AND (IFNULL(pRefferCode, '') = '' OR r.RefferCode = pRefferCode)
+   ORDER BY r.RefferId;
+END //
+
+-- Action GET: the active referral codes of branch RefferBranchId (RefferCode given: the branch
+-- of that code).
+CREATE OR REPLACE PROCEDURE greeting.GreetingsTbReffer(
+  IN Action VARCHAR(20), IN SchoolId INT, IN RefferBranchId INT, IN RefferId INT, IN RefferCode VARCHAR(50), IN HashTag VARCHAR(200),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN
+    SET Rcode = 1, Rmessage = 'Success';
+    CALL greeting.RefferRows(IF(IFNULL(RefferCode, '') = '', IFNULL(RefferBranchId, -1), 0), NULL, RefferCode);
+  ELSE
+    SET Rcode = 0, Rmessage = 'Unknown action';
+    CALL greeting.RefferRows(-1, NULL, NULL);
+  END IF;
+END //
+
+-- Action: SAVE adds a referral code to branch RefferBranchId (code required, unique), UPDATE
+-- changes code RefferId, DELETE deactivates it, GET lists the branch's codes, GETBYUSER those
+-- that user CreatedBy made.
+CREATE OR REPLACE PROCEDURE greeting.GreetingsTbReffer_V1(
+  IN Action VARCHAR(20), IN RefferId INT, IN RefferBranchId INT, IN SchoolId INT, IN RefferCode VARCHAR(50), IN HashTag VARCHAR(200),
+  IN IsActive INT, IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(RefferCode), '') = '' OR IFNULL(RefferBranchId, 0) = 0) THEN
+    SET Rcode = 0, Rmessage = 'Referral code and branch are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM greeting.TbReffer r WHERE r.RefferCode = TRIM(RefferCode) AND r.IsActive = 1
+          AND r.RefferId <> IFNULL(RefferId, 0)) THEN
+    SET Rcode = 0, Rmessage = 'Referral code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO greeting.TbReffer (SchoolId, RefferBranchId, RefferCode, HashTag, IsActive, CreatedBy, IpAddress)
+    VALUES (IFNULL(SchoolId, 0), RefferBranchId, TRIM(RefferCode), HashTag, IFNULL(IsActive, 1), CreatedBy, IpAddress);
+    SET Rmessage = 'Referral code saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DELETE') THEN
+    IF NOT EXISTS (SELECT 1 FROM greeting.TbReffer r WHERE r.RefferId = RefferId AND r.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Referral code not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE greeting.TbReffer r SET r.RefferBranchId = RefferBranchId, r.SchoolId = IFNULL(SchoolId, r.SchoolId), r.RefferCode = TRIM(RefferCode),
+             r.HashTag = HashTag, r.IsActive = IFNULL(IsActive, r.IsActive), r.UpdatedBy = CreatedBy, r.UpdatedOn = NOW()
+       WHERE r.RefferId = RefferId;
+      SET Rmessage = 'Referral code updated successfully';
+    ELSE
+      UPDATE greeting.TbReffer r SET r.IsActive = 0, r.UpdatedOn = NOW() WHERE r.RefferId = RefferId;
+      SET Rmessage = 'Referral code deleted successfully';
+    END IF;
+  ELSEIF Action NOT IN ('GET', 'GETBYUSER') THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  CALL greeting.RefferRows(IFNULL(RefferBranchId, -1), IF(Action = 'GETBYUSER', IFNULL(CreatedBy, ''), NULL), NULL);
+END //
+
+-- ===== Greeting app dashboard =====
+-- The first pSets of: thought images in random order, the categories with their sub-category
+-- counts, the festivals from today on, their images, the images of sub-categories, the images
+-- of the "Ram Ram" categories, the images of the dashboard trending categories of the user's
+-- branch; images carry the profile of user pAppAccessId.
+CREATE OR REPLACE PROCEDURE greeting.DashboardSets(IN pSets INT, IN pAppAccessId VARCHAR(50))
+BEGIN
+  DECLARE vProfileId INT DEFAULT greeting.ProfileOf(pAppAccessId);
+  DECLARE vBranchId INT DEFAULT (SELECT a.BrId FROM dbo.AppAccess a WHERE a.AppAccessId = superadmin.ToId(pAppAccessId));
+  SELECT t.ThoughtId, t.ThoughtImage, t.FileType, t.IsActive, IFNULL(t.CreatedBy, 0) AS CreatedBy, IFNULL(p.ProfileId, 0) AS ProfileId,
+         pAppAccessId AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.ImgLanguage
+    FROM dbo.ThoughtImage t LEFT JOIN examptc.ProfileTable p ON p.ProfileId = vProfileId
+   WHERE t.IsActive = 1 ORDER BY RAND();
+  SELECT c.CategoryId, c.CategoryName, c.CategoryLogo, c.AppAccessId, c.IsActive, IFNULL(c.CreatedBy, 0) AS CreatedBy, c.IpAddress, c.CreatedOn,
+         (SELECT COUNT(*) FROM dbo.SubCategoryMaster sc WHERE sc.CategoryId = c.CategoryId AND sc.IsActive = 1) AS SubCategoryCount
+    FROM dbo.ThoughtCategory c WHERE c.IsActive = 1 ORDER BY c.CategoryName;
+  SELECT f.FestivalId, f.FestivalName, DATE_FORMAT(f.FestivalDate, '%d-%m-%Y') AS FestivalDate, f.IsActive,
+         IFNULL(f.MonthName, MONTHNAME(f.FestivalDate)) AS MName
+    FROM dbo.FestivalMaster f WHERE f.IsActive = 1 AND f.FestivalDate >= CURDATE() ORDER BY f.FestivalDate, f.FestivalId;
+  SELECT i.Id, i.FestivalId, i.FestivalImage, i.FileType, IFNULL(i.CreatedBy, 0) AS CreatedBy, IFNULL(p.ProfileId, 0) AS ProfileId,
+         pAppAccessId AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo
+    FROM dbo.FestivalImage i JOIN dbo.FestivalMaster f ON f.FestivalId = i.FestivalId
+    LEFT JOIN examptc.ProfileTable p ON p.ProfileId = vProfileId
+   WHERE i.IsActive = 1 AND f.IsActive = 1 AND f.FestivalDate >= CURDATE() ORDER BY i.FestivalId, i.Id;
+  IF pSets >= 5 THEN
+    SELECT i.CategoryId, c.CategoryName, c.CategoryLogo, i.SubCategoryId, sc.SubCategoryName, i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
+      FROM dbo.FestivalImage i JOIN dbo.SubCategoryMaster sc ON sc.SubCategoryId = i.SubCategoryId AND sc.IsActive = 1
+      JOIN dbo.ThoughtCategory c ON c.CategoryId = sc.CategoryId
+     WHERE i.IsActive = 1 ORDER BY sc.SubCategoryName, i.Id;
+  END IF;
+  IF pSets >= 6 THEN
+    SELECT i.CategoryId, c.CategoryName, c.CategoryLogo, i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
+      FROM dbo.FestivalImage i JOIN dbo.ThoughtCategory c ON c.CategoryId = i.CategoryId AND c.IsActive = 1
+     WHERE i.IsActive = 1 AND REPLACE(c.CategoryName, ' ', '') LIKE 'RamRam%' ORDER BY i.Id;
+  END IF;
+  IF pSets >= 7 THEN
+    SELECT i.CategoryId, c.CategoryName, c.CategoryLogo, i.Id, i.FestivalImage, i.FileType, i.ImgLanguage
+      FROM dbo.AssignDashboardTrendingCategory a
+      JOIN dbo.ThoughtCategory c ON c.CategoryId = a.CategoryId
+      JOIN dbo.FestivalImage i ON i.CategoryId = a.CategoryId AND i.IsActive = 1
+     WHERE a.BranchId = IFNULL(vBranchId, 0) AND a.IsActive = 1 AND a.IsShow = '1'
+     ORDER BY a.OrderNo, i.Id;
+  END IF;
+END //
+
+-- Action GET: the dashboard of user AppAccessId, all seven lists.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetGreetingAppDashBoard(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AppAccessId VARCHAR(50), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+  CALL greeting.DashboardSets(7, AppAccessId);
+END //
+
+-- Action GET: the dashboard of user AppAccessId, the first four lists.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetGreetingAppDashBoard_V3(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AppAccessId VARCHAR(50), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+  CALL greeting.DashboardSets(4, AppAccessId);
+END //
+
+-- Action GET: the dashboard of user AppAccessId, the first five lists.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetGreetingAppDashBoard_V4(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AppAccessId VARCHAR(50), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+  CALL greeting.DashboardSets(5, AppAccessId);
+END //
+
+-- Action GET: the dashboard of user AppAccessId, the first five lists.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetGreetingAppDashBoard_V5(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AppAccessId VARCHAR(50), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+  CALL greeting.DashboardSets(5, AppAccessId);
+END //
+
+-- Action GET: the dashboard of user AppAccessId, the first six lists.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetGreetingAppDashBoard_V6(
+  IN Action VARCHAR(20), IN CreatedBy INT, IN AppAccessId VARCHAR(50), IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF Action = 'GET' THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Unknown action'; END IF;
+  CALL greeting.DashboardSets(6, AppAccessId);
+END //
+
+-- ===== Prizes (examptc.PriceTbl) =====
+-- Action: SAVE adds a prize for pFor (name and type required), UPDATE changes prize PrizeId,
+-- DEACTIVATE deactivates it, GET lists; each returns the active prizes of type PrizeType (all
+-- when empty), and PrizeNote tells how many there are of which types.
+CREATE OR REPLACE PROCEDURE examptc.PrizeTable(
+  IN pFor VARCHAR(10), IN Action VARCHAR(20), IN PrizeId INT, IN ItemId INT, IN ReferCount INT, IN PrizeName VARCHAR(200), IN PrizeType VARCHAR(100),
+  IN PrizePhoto VARCHAR(500), IN PrizeDate VARCHAR(30), IN PrizePosition VARCHAR(50), IN PrizeDescription VARCHAR(1000),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT PrizeNote VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(PrizeName), '') = '' OR IFNULL(TRIM(PrizeType), '') = '') THEN
+    SET Rcode = 0, Rmessage = 'Prize name and type are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.PriceTbl (PrizeFor, ItemId, ReferCount, PrizeName, PrizeType, PrizePhoto, PrizeDate, PrizePosition, PrizeDescription)
+    VALUES (pFor, ItemId, IFNULL(ReferCount, 0), TRIM(PrizeName), TRIM(PrizeType), PrizePhoto, superadmin.ToDate(PrizeDate), PrizePosition, PrizeDescription);
+    SET Rmessage = 'Prize saved successfully';
+  ELSEIF Action IN ('UPDATE', 'DEACTIVATE') THEN
+    IF NOT EXISTS (SELECT 1 FROM examptc.PriceTbl t WHERE t.PrizeId = PrizeId AND t.PrizeFor = pFor AND t.IsActive = 1) THEN
+      SET Rcode = 0, Rmessage = 'Prize not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE examptc.PriceTbl t SET t.ItemId = IFNULL(ItemId, t.ItemId), t.ReferCount = IFNULL(ReferCount, t.ReferCount), t.PrizeName = TRIM(PrizeName),
+             t.PrizeType = TRIM(PrizeType), t.PrizePhoto = PrizePhoto, t.PrizeDate = superadmin.ToDate(PrizeDate), t.PrizePosition = PrizePosition,
+             t.PrizeDescription = PrizeDescription
+       WHERE t.PrizeId = PrizeId;
+      SET Rmessage = 'Prize updated successfully';
+    ELSE
+      UPDATE examptc.PriceTbl t SET t.IsActive = 0 WHERE t.PrizeId = PrizeId;
+      SET Rmessage = 'Prize deactivated successfully';
+    END IF;
+  ELSEIF Action <> 'GET' THEN
+    SET Rcode = 0, Rmessage = 'Unknown action';
+  END IF;
+  SELECT CONCAT(COUNT(*), ' prize(s): ', IFNULL(GROUP_CONCAT(DISTINCT t.PrizeType ORDER BY t.PrizeType SEPARATOR ', '), '')) INTO PrizeNote
+    FROM examptc.PriceTbl t WHERE t.PrizeFor = pFor AND t.IsActive = 1 AND (IFNULL(PrizeType, '') = '' OR t.PrizeType = PrizeType);
+  SELECT t.PrizeId, t.PrizeName, t.PrizeType, t.PrizePhoto, IFNULL(t.ItemId, 0) AS ItemId, it.ItemName, t.ReferCount,
+         IFNULL(DATE_FORMAT(t.PrizeDate, '%Y-%m-%d'), '') AS PrizeDate, t.PrizePosition, t.PrizeDescription
+    FROM examptc.PriceTbl t LEFT JOIN quiz.PrizeItem it ON it.ItemId = t.ItemId
+   WHERE t.PrizeFor = pFor AND t.IsActive = 1 AND (IFNULL(PrizeType, '') = '' OR Action <> 'GET' OR t.PrizeType = PrizeType)
+   ORDER BY t.PrizeType, t.PrizePosition, t.PrizeId;
+END //
+
+-- Quiz prizes (see examptc.PrizeTable). Action: SAVE, UPDATE, DEACTIVATE, GET.
+CREATE OR REPLACE PROCEDURE examptc.GetPriceTblDetails(
+  IN Action VARCHAR(20), IN PrizeId INT, IN PrizeName VARCHAR(200), IN PrizeType VARCHAR(100), IN PrizePhoto VARCHAR(500), IN PrizeDate VARCHAR(30),
+  IN PrizePosition VARCHAR(50), IN PrizeDescription VARCHAR(1000), OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT PrizeNote VARCHAR(500))
+BEGIN
+  CALL examptc.PrizeTable('Quiz', Action, PrizeId, NULL, NULL, PrizeName, PrizeType, PrizePhoto, PrizeDate, PrizePosition, PrizeDescription, Rcode, Rmessage, PrizeNote);
+END //
+
+-- Quiz prizes with their prize item ItemId (see examptc.PrizeTable). Action: SAVE, UPDATE, DEACTIVATE, GET.
+CREATE OR REPLACE PROCEDURE examptc.GetPriceTblDetails_v2(
+  IN Action VARCHAR(20), IN PrizeId INT, IN ItemId INT, IN PrizeName VARCHAR(200), IN PrizeType VARCHAR(100), IN PrizePhoto VARCHAR(500),
+  IN PrizeDate VARCHAR(30), IN PrizePosition VARCHAR(50), IN PrizeDescription VARCHAR(1000), OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT PrizeNote VARCHAR(500))
+BEGIN
+  CALL examptc.PrizeTable('Quiz', Action, PrizeId, ItemId, NULL, PrizeName, PrizeType, PrizePhoto, PrizeDate, PrizePosition, PrizeDescription, Rcode, Rmessage, PrizeNote);
+END //
+
+-- Refer prizes (see examptc.PrizeTable). Action: GET (SAVE, UPDATE, DEACTIVATE as well).
+CREATE OR REPLACE PROCEDURE refer.GetReferPrizeDetails_V1(
+  IN Action VARCHAR(20), IN PrizeId INT, IN PrizeName VARCHAR(200), IN PrizeType VARCHAR(100), IN PrizePhoto VARCHAR(500), IN PrizePosition VARCHAR(50),
+  IN PrizeDescription VARCHAR(1000), OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT PrizeNote VARCHAR(500))
+BEGIN
+  CALL examptc.PrizeTable('Refer', Action, PrizeId, NULL, NULL, PrizeName, PrizeType, PrizePhoto, NULL, PrizePosition, PrizeDescription, Rcode, Rmessage, PrizeNote);
+END //
+
+-- Refer prizes with their item and the number of referrals they need (see examptc.PrizeTable).
+-- Action: SAVE, GET (UPDATE, DEACTIVATE as well).
+CREATE OR REPLACE PROCEDURE refer.GetReferPrizeDetails_V2(
+  IN Action VARCHAR(20), IN PrizeId INT, IN ItemId INT, IN ReferCount INT, IN PrizeName VARCHAR(200), IN PrizeType VARCHAR(100), IN PrizePhoto VARCHAR(500),
+  IN PrizePosition VARCHAR(50), IN PrizeDescription VARCHAR(1000), OUT Rcode INT, OUT Rmessage VARCHAR(500), OUT PrizeNote VARCHAR(500))
+BEGIN
+  CALL examptc.PrizeTable('Refer', Action, PrizeId, ItemId, ReferCount, PrizeName, PrizeType, PrizePhoto, NULL, PrizePosition, PrizeDescription, Rcode, Rmessage, PrizeNote);
+END //
+
+-- ===== Quiz prize hand-over (quiz.PrizeDistribution) =====
+-- The prizes given to distributors, filtered by: assignment, student, distributor user (and
+-- the student's branch), hand-over state (0 pending, 1 taken), OTP and a date range (the
+-- distribution date while pending, the hand-over date once taken).
+CREATE OR REPLACE PROCEDURE quiz.PrizeRows(IN pAssignId INT, IN pStudentId INT, IN pAppAccessId INT, IN pBranchId INT, IN pTaken INT,
+  IN pOTP INT, IN pFrom VARCHAR(30), IN pTo VARCHAR(30))
+BEGIN
+  SELECT d.AssignId, d.DistributorId, s.StudentName AS studentName, d.StudentId, s.MobileNo1 AS mobileno1, s.FatherName AS fatherName,
+         s.MotherName AS motherName, c.ClassName AS className, IFNULL(s.ClassId, 0) AS classId, se.SectionName AS sectionName,
+         IFNULL(s.SectionId, 0) AS sectionId, r.Position AS position, IFNULL(d.PrizeOTP, 0) AS prizeOTP, e.ExamName AS examName,
+         DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS examDate, it.ItemName AS prizeName, it.PrizePhoto AS prizePhoto, ds.Name AS name,
+         ds.ContactPerson AS contactPerson, ds.ContactNo AS contactNo, ds.Address AS address, ds.Location AS location,
+         DATE_FORMAT(d.DistributionDate, '%d-%m-%Y') AS prizeDistributionDate, d.PrizeTakenStatus AS prizeTakenStatus,
+         DATE_FORMAT(d.P_Taken_Date, '%d-%m-%Y') AS P_Taken_Date, TIME_FORMAT(d.P_Taken_Time, '%H:%i') AS P_Taken_Time,
+         b.DisplayBranchName AS displaybranchname, d.P_TakenPhoto, d.Remarks
+    FROM quiz.PrizeDistribution d
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = d.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+    LEFT JOIN quiz.QuizResult r ON r.ResultId = d.ResultId
+    LEFT JOIN quiz.QuizExam e ON e.ExamId = r.ExamId
+    LEFT JOIN quiz.PrizeItem it ON it.ItemId = d.ItemId
+    LEFT JOIN quiz.PrizeDistributor ds ON ds.Id = d.DistributorId
+   WHERE (pAssignId IS NULL OR d.AssignId = pAssignId)
+     AND (pStudentId IS NULL OR d.StudentId = pStudentId)
+     AND (pAppAccessId IS NULL OR ds.AppAccessId = pAppAccessId)
+     AND (IFNULL(pBranchId, 0) = 0 OR s.BranchId = pBranchId)
+     AND (pTaken IS NULL OR (d.PrizeTakenStatus = 'Taken') = (pTaken = 1))
+     AND (pOTP IS NULL OR d.PrizeOTP = pOTP)
+     AND (superadmin.ToDate(pFrom) IS NULL OR IF(d.PrizeTakenStatus = 'Taken', d.P_Taken_Date, d.DistributionDate) >= superadmin.ToDate(pFrom))
+     AND (superadmin.ToDate(pTo) IS NULL OR IF(d.PrizeTakenStatus = 'Taken', d.P_Taken_Date, d.DistributionDate) <= superadmin.ToDate(pTo))
+   ORDER BY d.AssignId;
+END //
+
+-- The pending prize whose winner showed OTP to distributor user AppAccessId.
+CREATE OR REPLACE PROCEDURE quiz.GetDetailsAfterResultOTPVerify(
+  IN OTP INT, IN SchoolId INT, IN BranchId INT, IN AppAccessId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF EXISTS (SELECT 1 FROM quiz.PrizeDistribution d JOIN quiz.PrizeDistributor ds ON ds.Id = d.DistributorId
+              WHERE d.PrizeOTP = OTP AND ds.AppAccessId = AppAccessId AND d.PrizeTakenStatus <> 'Taken') THEN
+    SET Rcode = 1, Rmessage = 'OTP verified';
+    CALL quiz.PrizeRows(NULL, NULL, AppAccessId, BranchId, 0, OTP, NULL, NULL);
+  ELSE
+    SET Rcode = 0, Rmessage = 'Invalid OTP';
+    CALL quiz.PrizeRows(-1, NULL, NULL, NULL, NULL, NULL, NULL, NULL);
+  END IF;
+END //
+
+-- Distributor user AppAccessId hands over prize AssignId (photo Photo): it is marked taken now.
+CREATE OR REPLACE PROCEDURE quiz.FinalPrizeDistributionStatus(IN AssignId INT, IN Photo VARCHAR(500), IN AppAccessId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE quiz.PrizeDistribution d JOIN quiz.PrizeDistributor ds ON ds.Id = d.DistributorId
+     SET d.PrizeTakenStatus = 'Taken', d.P_Taken_Date = CURDATE(), d.P_Taken_Time = CURTIME(), d.P_TakenPhoto = Photo
+   WHERE d.AssignId = AssignId AND ds.AppAccessId = AppAccessId AND d.PrizeTakenStatus <> 'Taken';
+  IF ROW_COUNT() = 0 THEN
+    SET Rcode = 0, Rmessage = 'Prize not found or already taken';
+  ELSE
+    SET Rcode = 1, Rmessage = 'Prize distributed successfully';
+  END IF;
+  CALL quiz.PrizeRows(IF(Rcode = 1, AssignId, -1), NULL, NULL, NULL, NULL, NULL, NULL, NULL);
+END //
+
+-- The prizes of student StudentId; each pending prize gets the OTP the student shows.
+CREATE OR REPLACE PROCEDURE quiz.GetPrizeDetailsforPrize(IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE quiz.PrizeDistribution d SET d.PrizeOTP = FLOOR(100000 + RAND() * 900000)
+   WHERE d.StudentId = StudentId AND d.PrizeOTP IS NULL AND d.PrizeTakenStatus <> 'Taken';
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL quiz.PrizeRows(NULL, StudentId, NULL, NULL, NULL, NULL, NULL, NULL);
+END //
+
+-- The prizes distributor user AppAccessId handed over between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE quiz.PrizeDistributionHistory(
+  IN BranchId INT, IN AppAccessId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL quiz.PrizeRows(NULL, NULL, AppAccessId, BranchId, 1, NULL, FromDate, ToDate);
+END //
+
+-- The prizes distributor user AppAccessId still has to hand over (distribution date between
+-- FromDate and ToDate).
+CREATE OR REPLACE PROCEDURE quiz.GetListForPrizeDistribution(
+  IN BranchId INT, IN AppAccessId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL quiz.PrizeRows(NULL, NULL, AppAccessId, BranchId, 0, NULL, FromDate, ToDate);
+END //
+
+-- ===== Refer prize hand-over (refer.ReferPrizeDistribution of refer.ReferWinner) =====
+CREATE OR REPLACE PROCEDURE refer.ReferPrizeRows(IN pAssignId INT, IN pStudentId INT, IN pAppAccessId INT, IN pBranchId INT, IN pTaken INT,
+  IN pFrom VARCHAR(30), IN pTo VARCHAR(30))
+BEGIN
+  SELECT d.AssignId, d.DistributorId, s.StudentName AS studentName, d.StudentId, s.MobileNo1 AS mobileno1, s.FatherName AS fatherName,
+         s.MotherName AS motherName, c.ClassName AS className, IFNULL(s.ClassId, 0) AS classId, se.SectionName AS sectionName,
+         IFNULL(s.SectionId, 0) AS sectionId, w.Position AS position, IFNULL(d.PrizeOTP, 0) AS prizeOTP, w.ExamName AS examName,
+         DATE_FORMAT(w.ExamDate, '%d-%m-%Y') AS examDate, w.PrizeName AS prizeName, w.PrizePhoto AS prizePhoto, ds.Name AS name,
+         ds.ContactPerson AS contactPerson, ds.ContactNo AS contactNo, ds.Address AS address, ds.Location AS location,
+         DATE_FORMAT(d.DistributionDate, '%d-%m-%Y') AS prizeDistributionDate, d.PrizeTakenStatus AS prizeTakenStatus,
+         DATE_FORMAT(d.P_Taken_Date, '%d-%m-%Y') AS P_Taken_Date, TIME_FORMAT(d.P_Taken_Time, '%H:%i') AS P_Taken_Time,
+         b.DisplayBranchName AS displaybranchname, d.P_TakenPhoto, d.Remarks
+    FROM refer.ReferPrizeDistribution d
+    JOIN refer.ReferWinner w ON w.ReferWinnerId = d.ReferWinnerId
+    JOIN dbo.StudentMaster s ON s.StudentMasterId = d.StudentId
+    LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
+    LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+    LEFT JOIN refer.ReferPrizeDistributor ds ON ds.Id = d.DistributorId
+   WHERE (pAssignId IS NULL OR d.AssignId = pAssignId)
+     AND (pStudentId IS NULL OR d.StudentId = pStudentId)
+     AND (pAppAccessId IS NULL OR ds.AppAccessId = pAppAccessId)
+     AND (IFNULL(pBranchId, 0) = 0 OR s.BranchId = pBranchId)
+     AND (pTaken IS NULL OR (d.PrizeTakenStatus = 'Taken') = (pTaken = 1))
+     AND (superadmin.ToDate(pFrom) IS NULL OR IF(d.PrizeTakenStatus = 'Taken', d.P_Taken_Date, d.DistributionDate) >= superadmin.ToDate(pFrom))
+     AND (superadmin.ToDate(pTo) IS NULL OR IF(d.PrizeTakenStatus = 'Taken', d.P_Taken_Date, d.DistributionDate) <= superadmin.ToDate(pTo))
+   ORDER BY d.AssignId;
+END //
+
+-- The refer prizes distributor user AppAccessId still has to hand over.
+CREATE OR REPLACE PROCEDURE refer.GetListForReferPrizeDistribution(
+  IN BranchId INT, IN AppAccessId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL refer.ReferPrizeRows(NULL, NULL, AppAccessId, BranchId, 0, FromDate, ToDate);
+END //
+
+-- Distributor user AppAccessId hands over refer prize AssignId (photos Photo and WinnerImage);
+-- the winner's prize is marked distributed.
+CREATE OR REPLACE PROCEDURE refer.FinalReferPrizeDistributionStatus(
+  IN AssignId INT, IN Photo VARCHAR(500), IN WinnerImage VARCHAR(500), IN AppAccessId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE refer.ReferPrizeDistribution d JOIN refer.ReferPrizeDistributor ds ON ds.Id = d.DistributorId
+     SET d.PrizeTakenStatus = 'Taken', d.P_Taken_Date = CURDATE(), d.P_Taken_Time = CURTIME(), d.P_TakenPhoto = Photo, d.WinnerImage = WinnerImage
+   WHERE d.AssignId = AssignId AND ds.AppAccessId = AppAccessId AND d.PrizeTakenStatus <> 'Taken';
+  IF ROW_COUNT() = 0 THEN
+    SET Rcode = 0, Rmessage = 'Prize not found or already taken';
+  ELSE
+    UPDATE refer.ReferWinner w JOIN refer.ReferPrizeDistribution d ON d.ReferWinnerId = w.ReferWinnerId
+       SET w.PrizeDistributed = 1 WHERE d.AssignId = AssignId;
+    SET Rcode = 1, Rmessage = 'Prize distributed successfully';
+  END IF;
+  CALL refer.ReferPrizeRows(IF(Rcode = 1, AssignId, -1), NULL, NULL, NULL, NULL, NULL, NULL);
+END //
+
+-- The refer prizes distributor user AppAccessId handed over between FromDate and ToDate.
+CREATE OR REPLACE PROCEDURE refer.ReferPrizeDistributionHistory(
+  IN BranchId INT, IN AppAccessId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL refer.ReferPrizeRows(NULL, NULL, AppAccessId, BranchId, 1, FromDate, ToDate);
+END //
+
+-- The refer prizes of student StudentId; each pending prize gets the OTP the student shows.
+CREATE OR REPLACE PROCEDURE refer.GetReferPrizeDetailsforPrize(IN StudentId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE refer.ReferPrizeDistribution d SET d.PrizeOTP = FLOOR(100000 + RAND() * 900000)
+   WHERE d.StudentId = StudentId AND d.PrizeOTP IS NULL AND d.PrizeTakenStatus <> 'Taken';
+  SET Rcode = 1, Rmessage = 'Success';
+  CALL refer.ReferPrizeRows(NULL, StudentId, NULL, NULL, NULL, NULL, NULL);
+END //
+
+DELIMITER ;
