@@ -62,11 +62,12 @@ namespace BusinessLayer.SuperAdmin.API
                     objSpParam.Add("@Priority", DbType.Int32, objNewModule.Priority, ParameterDirection.Input);
                     objSpParam.Add("@IsActive", DbType.Int32, DBNull.Value, ParameterDirection.Input);
                 }
-                else if (objNewModule.Action.ToLower() == "get")
+                else if (objNewModule.Action.ToLower() == "get" || objNewModule.Action.ToLower() == "deactivate")
                 {
                     objSpParam.Add("@MenuCategoryName", DbType.String, DBNull.Value, ParameterDirection.Input);
                     objSpParam.Add("@BranchId", DbType.Int32, DBNull.Value, ParameterDirection.Input);
-                    // "get" filters only by MenuCategoryMasterId; every other input is null.
+                    // "get" filters only by MenuCategoryMasterId and "deactivate" turns that module off;
+                    // every other input is null.
                     objSpParam.Add("@MenuCategoryMasterId", DbType.Int32, objNewModule.MenuCategoryMasterId, ParameterDirection.Input);
                     objSpParam.Add("@Icon", DbType.String, DBNull.Value, ParameterDirection.Input);
                     objSpParam.Add("@Priority", DbType.Int32, DBNull.Value, ParameterDirection.Input);
