@@ -1,0 +1,925 @@
+-- SuperAdmin-2: instructions, menus (categories, new menus, staff dashboard menus, menus hidden from
+-- students), app access type, schools (company master), branch-level sections, templates, SMS API
+-- credentials, payment page URL, student strength, staff attendance report, staff birthdays,
+-- staff moved between branches, pop-ups, help queries, thoughts (categories, images, reminders,
+-- shares), sub categories and their images, sliders (images, offers, clicks), wishes (categories,
+-- members, frames, shares), parents' birthday / anniversary screens.
+
+-- The payment page of a branch (fee.PaymentGatewaySetting of GALMEVIO-Collection.sql).
+ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS URL VARCHAR(500) NULL;
+ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS SlipVisible VARCHAR(20) NULL;
+-- Staff wedding anniversary (staff birthday screen).
+ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AnniversaryDate DATE NULL;
+
+-- A date sent as text: yyyy-mm-dd, dd-mm-yyyy or dd/mm/yyyy.
+CREATE OR REPLACE FUNCTION superadmin.ToDate(s VARCHAR(50)) RETURNS DATE DETERMINISTIC
+  RETURN CASE
+    WHEN s REGEXP '^[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}' THEN STR_TO_DATE(LEFT(s, 10), '%Y-%m-%d')
+    WHEN s REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}' THEN STR_TO_DATE(LEFT(s, 10), '%d-%m-%Y')
+    WHEN s REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN STR_TO_DATE(LEFT(s, 10), '%d/%m/%Y')
+    ELSE NULL END;
+
+CREATE TABLE IF NOT EXISTS superadmin.InstructionsMaster (
+  InstructionsMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NULL,
+  MenuId INT NULL,
+  InstructionType VARCHAR(50) NULL,
+  Instructions TEXT NULL,
+  FilePath VARCHAR(500) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  IPAddress VARCHAR(50) NULL,
+  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The videos of an instruction.
+CREATE TABLE IF NOT EXISTS superadmin.InstructionsVideo (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  InstructionsMasterId INT NOT NULL,
+  FilePath VARCHAR(500) NULL,
+  Title VARCHAR(200) NULL,
+  Description VARCHAR(1000) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  IPAddress VARCHAR(50) NULL
+);
+
+-- Descriptions of menus (help text by menu name).
+CREATE TABLE IF NOT EXISTS dbo.tblMenuDescription (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  MenuName VARCHAR(200) NOT NULL,
+  Description TEXT NULL
+);
+
+-- The menus on a staff member's dashboard, in order.
+CREATE TABLE IF NOT EXISTS dbo.StaffDashboardMenu (
+  MenuAssignId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StaffId INT NOT NULL,
+  MenuId INT NOT NULL,
+  OrderNo INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Menus hidden from one student.
+CREATE TABLE IF NOT EXISTS dbo.StudentUnassignedMenu (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  MenuId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The super admin's details of a school (dbo.SchoolMaster: CompanyMasterId = SchoolId,
+-- CompanyName = SchoolName, CompanyCode = SchoolCode) and its admin login.
+CREATE TABLE IF NOT EXISTS superadmin.CompanyMaster (
+  CompanyMasterId INT PRIMARY KEY,
+  MobileNo VARCHAR(20) NULL,
+  AdminImage VARCHAR(500) NULL,
+  CompanyLogo VARCHAR(500) NULL,
+  SchoolImg VARCHAR(500) NULL,
+  Description TEXT NULL,
+  Location VARCHAR(500) NULL,
+  PermanentAddress VARCHAR(500) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  UserName VARCHAR(200) NULL,
+  Password VARCHAR(200) NULL,
+  LoginStatus INT NOT NULL DEFAULT 1,
+  AppAccessDisplayName VARCHAR(200) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+-- The section names (A, B, ...) a branch uses.
+CREATE TABLE IF NOT EXISTS superadmin.SectionMaster (
+  SectionMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  SectionName VARCHAR(100) NOT NULL,
+  SectionCode VARCHAR(50) NULL,
+  BranchId INT NOT NULL,
+  SchoolId INT NULL,
+  IsActive INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS superadmin.TemplateMaster (
+  TemplateMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  TemplateName VARCHAR(200) NOT NULL,
+  BranchId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1
+);
+
+-- A branch's SMS gateway login.
+CREATE TABLE IF NOT EXISTS superadmin.SMSAPICredential (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  TokenKey VARCHAR(500) NULL,
+  SenderId VARCHAR(50) NULL,
+  UserName VARCHAR(200) NULL,
+  Password VARCHAR(200) NULL,
+  SchoolId INT NULL,
+  BranchId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Staff moved from one branch to another.
+CREATE TABLE IF NOT EXISTS dbo.StaffPromoted (
+  PromoteId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  OldBranchId INT NULL,
+  StaffId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+-- Action: SAVE adds an instruction with its videos (VideoList: Id, FilePath, Title, Description),
+-- UPDATE changes it and adds the videos of the list without an Id (those with an Id are updated),
+-- GET lists the instructions of CategoryId / MenuId (either may be null) then their videos,
+-- CHANGESTATUS sets IsActive of InstructionsMasterId, CHANGEVIDEOSTATUS sets IsActive of VideoId.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetInstructionsNew(
+  IN Action VARCHAR(30), IN InstructionsMasterId INT, IN VideoList LONGTEXT, IN VideoId INT,
+  IN Instructions TEXT, IN FilePath VARCHAR(500), IN InstructionType VARCHAR(50), IN CategoryId INT,
+  IN MenuId INT, IN IsActive INT, IN CreatedBy VARCHAR(50), IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT InstructionsMasterId;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' OR Action = 'UPDATE' THEN
+    IF Action = 'SAVE' THEN
+      INSERT INTO superadmin.InstructionsMaster (CategoryId, MenuId, InstructionType, Instructions, FilePath, IsActive, CreatedBy, IPAddress)
+      VALUES (CategoryId, MenuId, InstructionType, Instructions, FilePath, IFNULL(IsActive, 1), CreatedBy, IPAddress);
+      SET vId = LAST_INSERT_ID();
+    ELSEIF NOT EXISTS (SELECT 1 FROM superadmin.InstructionsMaster i WHERE i.InstructionsMasterId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Instruction not found';
+    ELSE
+      UPDATE superadmin.InstructionsMaster i SET i.CategoryId = CategoryId, i.MenuId = MenuId,
+        i.InstructionType = InstructionType, i.Instructions = Instructions, i.FilePath = FilePath,
+        i.IsActive = IFNULL(IsActive, i.IsActive), i.IPAddress = IPAddress
+      WHERE i.InstructionsMasterId = vId;
+      UPDATE superadmin.InstructionsVideo v
+        JOIN JSON_TABLE(IFNULL(VideoList, '[]'), '$[*]' COLUMNS (Id VARCHAR(20) PATH '$.Id', FilePath VARCHAR(500) PATH '$.FilePath',
+          Title VARCHAR(200) PATH '$.Title', Description VARCHAR(1000) PATH '$.Description')) j ON v.Id = CAST(j.Id AS INT)
+      SET v.FilePath = j.FilePath, v.Title = j.Title, v.Description = j.Description
+      WHERE v.InstructionsMasterId = vId;
+    END IF;
+    IF Rcode = 1 THEN
+      INSERT INTO superadmin.InstructionsVideo (InstructionsMasterId, FilePath, Title, Description, CreatedBy, IPAddress)
+      SELECT vId, j.FilePath, j.Title, j.Description, CreatedBy, IPAddress
+      FROM JSON_TABLE(IFNULL(VideoList, '[]'), '$[*]' COLUMNS (Id VARCHAR(20) PATH '$.Id', FilePath VARCHAR(500) PATH '$.FilePath',
+        Title VARCHAR(200) PATH '$.Title', Description VARCHAR(1000) PATH '$.Description')) j
+      WHERE IFNULL(CAST(NULLIF(j.Id, '') AS INT), 0) = 0;
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.InstructionsMaster i SET i.IsActive = IsActive WHERE i.InstructionsMasterId = vId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Instruction not found'; END IF;
+  ELSEIF Action = 'CHANGEVIDEOSTATUS' THEN
+    UPDATE superadmin.InstructionsVideo v SET v.IsActive = IsActive WHERE v.Id = VideoId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Video not found'; END IF;
+    SELECT v.InstructionsMasterId INTO vId FROM superadmin.InstructionsVideo v WHERE v.Id = VideoId;
+  END IF;
+  SELECT i.InstructionsMasterId, i.CategoryId, i.MenuId, m.MenuName, i.InstructionType, i.Instructions,
+    i.FilePath, IF(i.IsActive = 1, 'Active', 'Inactive') AS IsActive, i.UploadDate
+  FROM superadmin.InstructionsMaster i LEFT JOIN dbo.MenuMaster m ON m.MenuId = i.MenuId
+  WHERE (Action = 'GET' AND (CategoryId IS NULL OR CategoryId = 0 OR i.CategoryId = CategoryId)
+                        AND (MenuId IS NULL OR MenuId = 0 OR i.MenuId = MenuId))
+     OR (Action <> 'GET' AND i.InstructionsMasterId = vId)
+  ORDER BY i.InstructionsMasterId;
+  SELECT v.Id, v.FilePath, v.Title, v.Description, v.IsActive
+  FROM superadmin.InstructionsVideo v JOIN superadmin.InstructionsMaster i ON i.InstructionsMasterId = v.InstructionsMasterId
+  WHERE (Action = 'GET' AND (CategoryId IS NULL OR CategoryId = 0 OR i.CategoryId = CategoryId)
+                        AND (MenuId IS NULL OR MenuId = 0 OR i.MenuId = MenuId))
+     OR (Action <> 'GET' AND i.InstructionsMasterId = vId)
+  ORDER BY v.Id;
+END //
+
+-- Action: SAVE, UPDATE, CHANGESTATUS (IsActive of InstructionsMasterId), GET (by CategoryId /
+-- MenuId). The instructions without videos (superadmin.InstructionsMaster).
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetInstructions(
+  IN Action VARCHAR(30), IN InstructionsMasterId INT, IN Instructions TEXT, IN FilePath VARCHAR(500),
+  IN InstructionType VARCHAR(50), IN CategoryId INT, IN MenuId INT, IN IsActive INT,
+  IN CreatedBy VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT InstructionsMasterId;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    INSERT INTO superadmin.InstructionsMaster (CategoryId, MenuId, InstructionType, Instructions, FilePath, IsActive, CreatedBy, IPAddress)
+    VALUES (CategoryId, MenuId, InstructionType, Instructions, FilePath, IFNULL(IsActive, 1), CreatedBy, IPAddress);
+    SET vId = LAST_INSERT_ID();
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE superadmin.InstructionsMaster i SET i.CategoryId = CategoryId, i.MenuId = MenuId,
+      i.InstructionType = InstructionType, i.Instructions = Instructions, i.FilePath = FilePath,
+      i.IsActive = IFNULL(IsActive, i.IsActive), i.IPAddress = IPAddress
+    WHERE i.InstructionsMasterId = vId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM superadmin.InstructionsMaster i WHERE i.InstructionsMasterId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Instruction not found';
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.InstructionsMaster i SET i.IsActive = IsActive WHERE i.InstructionsMasterId = vId;
+  END IF;
+  SELECT i.InstructionsMasterId, i.CategoryId, i.MenuId, m.MenuName, i.InstructionType, i.Instructions,
+    i.FilePath, IF(i.IsActive = 1, 'Active', 'Inactive') AS IsActive, i.UploadDate
+  FROM superadmin.InstructionsMaster i LEFT JOIN dbo.MenuMaster m ON m.MenuId = i.MenuId
+  WHERE (Action = 'GET' AND (CategoryId IS NULL OR CategoryId = 0 OR i.CategoryId = CategoryId)
+                        AND (MenuId IS NULL OR MenuId = 0 OR i.MenuId = MenuId))
+     OR (Action <> 'GET' AND i.InstructionsMasterId = vId)
+  ORDER BY i.InstructionsMasterId;
+END //
+
+-- Action: GET lists the menus of CategoryId (all menus when it is null or 0).
+CREATE OR REPLACE PROCEDURE superadmin.GetMenuForInstructions(
+  IN Action VARCHAR(30), IN CategoryId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT m.MenuId, m.MenuName, m.CategoryId, IF(m.IsActive = 1, 'Active', 'Inactive') AS IsActive
+  FROM dbo.MenuMaster m
+  WHERE Action = 'GET' AND (IFNULL(CategoryId, 0) = 0 OR m.CategoryId = CategoryId)
+  ORDER BY m.MenuName;
+END //
+
+-- Action: UPDATE sets the access type (AppAccessTypeId) of the app logins of BranchId (of staff
+-- member StaffId when given), GET lists the logins of BranchId with their school code.
+CREATE OR REPLACE PROCEDURE valbefen.ManageAppAccessType(
+  IN Action VARCHAR(30), IN AppAccessType INT, IN UpdatedBy INT, IN BranchId INT, IN SchoolId INT,
+  IN IPAddress VARCHAR(50), IN StaffId VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'UPDATE' THEN
+    UPDATE dbo.AppAccess a SET a.AppAccessTypeId = AppAccessType
+    WHERE a.BrId = BranchId AND (IFNULL(StaffId, '') = '' OR a.StaffId = StaffId);
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'No login found'; END IF;
+  END IF;
+  SELECT a.AppAccessId AS AppAccessID, IFNULL(a.AppAccessTypeId, 0) AS AppAccessType, a.AppAccessDisplayName,
+    a.BrId AS BRId, b.SchoolCode AS CompanyCode
+  FROM dbo.AppAccess a JOIN dbo.BranchMaster b ON b.BranchId = a.BrId
+  WHERE a.BrId = BranchId AND (Action <> 'UPDATE' OR IFNULL(StaffId, '') = '' OR a.StaffId = StaffId)
+  ORDER BY a.AppAccessId;
+END //
+
+-- Action: NEW adds a menu, UPDATE changes MenuID, GET lists the menus of CategoryId (all when
+-- empty). dbo.MenuMaster has no MenuAppIconNew / CreatedBy columns (VALRIVEX-School.sql).
+CREATE OR REPLACE PROCEDURE examptc.ManageNewMenu(
+  IN Action VARCHAR(30), IN MenuName VARCHAR(200), IN URL VARCHAR(500), IN CreatedBy INT, IN MenuID INT,
+  IN CategoryId VARCHAR(20), IN MenuIcon VARCHAR(200), IN Priority INT, IN AppURL VARCHAR(500),
+  IN MenuAppIcon VARCHAR(200), IN MenuAppIconNew VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT MenuID;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'NEW' THEN
+    IF IFNULL(MenuName, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Menu name is required';
+    ELSE
+      INSERT INTO dbo.MenuMaster (MenuName, MenuUrl, CategoryId, MenuIcon, Priority, AppURL, MenuAppIcon)
+      VALUES (MenuName, URL, IFNULL(CategoryId, 0), MenuIcon, IFNULL(Priority, 0), AppURL, MenuAppIcon);
+      SET vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.MenuMaster m SET m.MenuName = MenuName, m.MenuUrl = URL, m.CategoryId = IFNULL(CategoryId, m.CategoryId),
+      m.MenuIcon = MenuIcon, m.Priority = IFNULL(Priority, m.Priority), m.AppURL = AppURL,
+      m.MenuAppIcon = IFNULL(MenuAppIconNew, MenuAppIcon)
+    WHERE m.MenuId = vId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.MenuMaster m WHERE m.MenuId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Menu not found';
+    END IF;
+  END IF;
+  SELECT m.MenuId AS MenuID, m.MenuName, m.MenuUrl AS URL, NULL AS CreatedBy, m.MenuIcon, m.Priority,
+    m.AppURL, m.MenuAppIcon, m.MenuAppIcon AS MenuAppIconNew, m.CategoryId
+  FROM dbo.MenuMaster m
+  WHERE (Action = 'GET' AND (IFNULL(CategoryId, '') IN ('', '0') OR m.CategoryId = CategoryId))
+     OR (Action <> 'GET' AND m.MenuId = vId)
+  ORDER BY m.Priority, m.MenuId;
+END //
+
+-- Action: SAVE / UPDATE put the menus of DashBoardmenuList (itemNo, MenuId, OrderNo) on the
+-- dashboard of StaffId in BranchId in place of those it had, DELETE removes them, GET lists them.
+CREATE OR REPLACE PROCEDURE dbo.AssignMenuToStaff(
+  IN Action VARCHAR(30), IN DashBoardmenuList LONGTEXT, IN MenuAssignId INT, IN MenuId INT, IN BranchId INT,
+  IN OrderNo INT, IN StaffId VARCHAR(20), IN IsActive VARCHAR(10), IN CreatedBy INT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') THEN
+    IF IFNULL(StaffId, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
+      SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSE
+      DELETE FROM dbo.StaffDashboardMenu WHERE dbo.StaffDashboardMenu.StaffId = StaffId AND dbo.StaffDashboardMenu.BranchId = BranchId;
+      INSERT INTO dbo.StaffDashboardMenu (BranchId, StaffId, MenuId, OrderNo, CreatedBy, IpAddress)
+      SELECT BranchId, StaffId, CAST(j.MenuId AS INT), IFNULL(CAST(NULLIF(j.OrderNo, '') AS INT), 0), CreatedBy, IpAddress
+      FROM JSON_TABLE(IFNULL(DashBoardmenuList, '[]'), '$[*]' COLUMNS (MenuId VARCHAR(20) PATH '$.MenuId', OrderNo VARCHAR(20) PATH '$.OrderNo')) j;
+      SET Rmessage = 'Saved';
+    END IF;
+  ELSEIF Action = 'DELETE' THEN
+    DELETE FROM dbo.StaffDashboardMenu WHERE dbo.StaffDashboardMenu.StaffId = StaffId AND dbo.StaffDashboardMenu.BranchId = BranchId;
+  END IF;
+  SELECT a.MenuAssignId, a.MenuId, m.MenuUrl, m.MenuName, a.BranchId, a.OrderNo, a.StaffId, s.StaffName,
+    a.IsActive, IFNULL(a.CreatedBy, 0) AS CreatedBy, a.IpAddress, a.CreatedOn
+  FROM dbo.StaffDashboardMenu a JOIN dbo.MenuMaster m ON m.MenuId = a.MenuId
+  JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+  WHERE a.StaffId = StaffId AND a.BranchId = BranchId
+  ORDER BY a.OrderNo, a.MenuAssignId;
+END //
+
+-- Action: GETALL lists every active menu with IsAssigned 1 where it is on the dashboard of StaffId
+-- in BranchId.
+CREATE OR REPLACE PROCEDURE superadmin.GetAllMenusOfStaff(
+  IN Action VARCHAR(30), IN BranchId INT, IN StaffId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT m.MenuId, m.MenuName, m.MenuUrl, IF(m.IsActive = 1, 'Active', 'Inactive') AS IsActive,
+    IF(EXISTS (SELECT 1 FROM dbo.StaffDashboardMenu a WHERE a.MenuId = m.MenuId AND a.StaffId = StaffId
+               AND a.BranchId = BranchId AND a.IsActive = 1), 1, 0) AS IsAssigned
+  FROM dbo.MenuMaster m
+  WHERE Action = 'GETALL' AND m.IsActive = 1
+  ORDER BY m.MenuId;
+END //
+
+-- Lists the active staff of BranchId (any Action; GET).
+CREATE OR REPLACE PROCEDURE dbo.StaffListForMenuAssign(
+  IN Action VARCHAR(30), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.BranchId, s.StaffMasterId AS StaffId, s.StaffCode, s.StaffName, s.ImagePath, s.JoiningDate,
+    s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, IFNULL(s.CreatedBy, 0) AS CreatedBy
+  FROM dbo.StaffMaster s
+  WHERE s.BranchId = BranchId AND s.IsActive = 1
+  ORDER BY s.StaffName;
+END //
+
+-- Action: GET lists the menus hidden from students of BranchId, DELETE gives menu row Id back
+-- (and lists the rest).
+CREATE OR REPLACE PROCEDURE dbo.GetNotAssignedMenuStudentWise(
+  IN Action VARCHAR(30), IN Id INT, IN BranchId VARCHAR(20), IN CreatedBy INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  IF Action = 'DELETE' THEN
+    DELETE FROM dbo.StudentUnassignedMenu WHERE dbo.StudentUnassignedMenu.Id = Id AND dbo.StudentUnassignedMenu.BranchId = BranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Record not found'; ELSE SET Rmessage = 'Deleted'; END IF;
+  END IF;
+  SELECT u.Id, u.StudentId, st.StudentName, st.ClassId AS CurrentClassId, c.ClassName AS ClassMasterName,
+    st.SectionId, sc.SectionName, u.MenuId, m.MenuName
+  FROM dbo.StudentUnassignedMenu u JOIN dbo.StudentMaster st ON st.StudentMasterId = u.StudentId
+  LEFT JOIN dbo.ClassMaster c ON c.ClassId = st.ClassId LEFT JOIN dbo.SectionMaster sc ON sc.SectionId = st.SectionId
+  LEFT JOIN dbo.MenuMaster m ON m.MenuId = u.MenuId
+  WHERE u.BranchId = BranchId
+  ORDER BY u.Id;
+END //
+
+-- Hides the menus of StuMenuList (StudentId, MenuId) from those students of BranchId (a pair
+-- already hidden is kept once).
+CREATE OR REPLACE PROCEDURE dbo.SaveNotAssignedMenuStudentWise(
+  IN BranchId VARCHAR(20), IN StuMenuList LONGTEXT, IN CreatedBy INT, IN IpAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(JSON_LENGTH(StuMenuList), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'No menu selected';
+  ELSE
+    INSERT INTO dbo.StudentUnassignedMenu (BranchId, StudentId, MenuId, CreatedBy, IpAddress)
+    SELECT DISTINCT BranchId, j.StudentId, j.MenuId, CreatedBy, IpAddress
+    FROM JSON_TABLE(StuMenuList, '$[*]' COLUMNS (StudentId INT PATH '$.StudentId', MenuId INT PATH '$.MenuId')) j
+    WHERE NOT EXISTS (SELECT 1 FROM dbo.StudentUnassignedMenu u WHERE u.BranchId = BranchId AND u.StudentId = j.StudentId AND u.MenuId = j.MenuId);
+    SET Rcode = 1, Rmessage = 'Saved';
+  END IF;
+END //
+DELIMITER ;
+
+DELIMITER //
+-- Action: SAVE adds a menu category (dbo.MenuCategory of VALRIVEX-School.sql), UPDATE renames
+-- MenuCategoryMasterId and changes its icon, GET lists them. dbo.MenuCategory has no IsActive
+-- column yet: every category is listed as Active.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetMenuCategoryMaster(
+  IN Action VARCHAR(30), IN MenuCategoryMasterId INT, IN MenuCategoryName VARCHAR(200), IN Icon VARCHAR(200),
+  IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT MenuCategoryMasterId;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(MenuCategoryName, '') = '' THEN
+      SET Rcode = 0, Rmessage = 'Category name is required';
+    ELSE
+      INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon) VALUES (MenuCategoryName, Icon);
+      SET vId = LAST_INSERT_ID();
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.MenuCategory c SET c.CategoryName = MenuCategoryName, c.CategoryIcon = Icon WHERE c.CategoryId = vId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.MenuCategory c WHERE c.CategoryId = vId) THEN
+      SET Rcode = 0, Rmessage = 'Category not found';
+    END IF;
+  END IF;
+  SELECT c.CategoryId AS MenuCategoryMasterId, c.CategoryName AS MenuCategoryName, c.CategoryIcon AS Icon, 'Active' AS IsActive
+  FROM dbo.MenuCategory c
+  WHERE Action = 'GET' OR c.CategoryId = vId
+  ORDER BY c.CategoryId;
+END //
+
+-- The descriptions of the menus named like MenuName (all when empty).
+CREATE OR REPLACE PROCEDURE dbo.GettblMenuDescription(
+  IN MenuName VARCHAR(200), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT d.Id, d.MenuName, d.Description FROM dbo.tblMenuDescription d
+  WHERE IFNULL(MenuName, '') = '' OR d.MenuName LIKE CONCAT('%', MenuName, '%')
+  ORDER BY d.Id;
+END //
+
+-- Action: SAVE adds a school (dbo.SchoolMaster) with its details and admin login, UPDATE changes
+-- CompanyMasterId, CHANGESTATUS sets its IsActive, GETBYSCHOOLID gives one, GET lists all.
+-- A school code is used once.
+CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
+  IN Action VARCHAR(30), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200),
+  IN MobileNo VARCHAR(20), IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500),
+  IN SchoolImg VARCHAR(500), IN Description TEXT, IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500),
+  IN IsActive INT, IN Password VARCHAR(200), IN UserName VARCHAR(200), IN loginStatus INT,
+  IN AppAccessDisplayName VARCHAR(200), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vId INT DEFAULT CompanyMasterId;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(CompanyName, '') = '' OR IFNULL(CompanyCode, '') = '') THEN
+    SET Rcode = 0, Rmessage = 'School name and code are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolCode = CompanyCode
+      AND (Action = 'SAVE' OR s.SchoolId <> vId)) THEN
+    SET Rcode = 0, Rmessage = 'School code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.SchoolMaster (SchoolName, SchoolCode) VALUES (CompanyName, CompanyCode);
+    SET vId = LAST_INSERT_ID();
+    INSERT INTO superadmin.CompanyMaster (CompanyMasterId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location,
+      PermanentAddress, IsActive, UserName, Password, LoginStatus, AppAccessDisplayName, CreatedBy, IpAddress)
+    VALUES (vId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location, PermanentAddress, IFNULL(IsActive, 1),
+      UserName, Password, IFNULL(loginStatus, 1), AppAccessDisplayName, CreatedBy, ipAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolId = vId) THEN
+      SET Rcode = 0, Rmessage = 'School not found';
+    ELSE
+      UPDATE dbo.SchoolMaster s SET s.SchoolName = CompanyName, s.SchoolCode = CompanyCode WHERE s.SchoolId = vId;
+      INSERT INTO superadmin.CompanyMaster (CompanyMasterId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location,
+        PermanentAddress, IsActive, UserName, Password, LoginStatus, AppAccessDisplayName, CreatedBy, IpAddress)
+      VALUES (vId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location, PermanentAddress, IFNULL(IsActive, 1),
+        UserName, Password, IFNULL(loginStatus, 1), AppAccessDisplayName, CreatedBy, ipAddress)
+      ON DUPLICATE KEY UPDATE MobileNo = VALUES(MobileNo), AdminImage = VALUES(AdminImage), CompanyLogo = VALUES(CompanyLogo),
+        SchoolImg = VALUES(SchoolImg), Description = VALUES(Description), Location = VALUES(Location),
+        PermanentAddress = VALUES(PermanentAddress), IsActive = VALUES(IsActive), UserName = VALUES(UserName),
+        Password = VALUES(Password), LoginStatus = VALUES(LoginStatus), AppAccessDisplayName = VALUES(AppAccessDisplayName),
+        IpAddress = VALUES(IpAddress);
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.CompanyMaster c SET c.IsActive = IsActive WHERE c.CompanyMasterId = vId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM superadmin.CompanyMaster c WHERE c.CompanyMasterId = vId) THEN
+      SET Rcode = 0, Rmessage = 'School not found';
+    END IF;
+  END IF;
+  SELECT s.SchoolId AS CompanyMasterId, s.SchoolCode AS CompanyCode, s.SchoolName AS CompanyName, c.MobileNo,
+    IFNULL(c.CreatedBy, 0) AS CreatedBy, c.AdminImage, c.CompanyLogo, c.Location, c.PermanentAddress,
+    IF(IFNULL(c.IsActive, 1) = 1, 'Active', 'Inactive') AS IsActive, c.CreatedOn, c.AppAccessDisplayName,
+    IF(IFNULL(c.LoginStatus, 1) = 1, 'Active', 'Inactive') AS LoginStatus, c.UserName, c.Password, c.SchoolImg, c.Description
+  FROM dbo.SchoolMaster s LEFT JOIN superadmin.CompanyMaster c ON c.CompanyMasterId = s.SchoolId
+  WHERE Action = 'GET' OR (Action <> 'GET' AND s.SchoolId = vId)
+  ORDER BY s.SchoolId;
+END //
+
+-- Action: SAVE adds a section name to BranchId (once a branch), UPDATE changes SectionMasterId,
+-- CHANGESTATUS sets its IsActive, GET lists the sections of BranchId.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetSection(
+  IN Action VARCHAR(30), IN SectionMasterId INT, IN SectionName VARCHAR(100), IN SectionCode VARCHAR(50),
+  IN BranchId INT, IN SchoolId INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(SectionName, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Section name is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM superadmin.SectionMaster s WHERE s.BranchId = BranchId
+      AND s.SectionName = SectionName AND (Action = 'SAVE' OR s.SectionMasterId <> SectionMasterId)) THEN
+    SET Rcode = 0, Rmessage = 'Section already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO superadmin.SectionMaster (SectionName, SectionCode, BranchId, SchoolId, IsActive)
+    VALUES (SectionName, SectionCode, BranchId, SchoolId, IFNULL(IsActive, 1));
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE superadmin.SectionMaster s SET s.SectionName = SectionName, s.SectionCode = SectionCode,
+      s.SchoolId = SchoolId, s.IsActive = IFNULL(IsActive, s.IsActive)
+    WHERE s.SectionMasterId = SectionMasterId AND s.BranchId = BranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Section not found'; END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.SectionMaster s SET s.IsActive = IsActive WHERE s.SectionMasterId = SectionMasterId AND s.BranchId = BranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Section not found'; END IF;
+  END IF;
+  SELECT s.SectionMasterId, s.SectionCode, s.SectionName, IF(s.IsActive = 1, 'Active', 'Inactive') AS IsActive,
+    s.BranchId, b.BranchName, IFNULL(s.SchoolId, 0) AS SchoolId, sc.SchoolName
+  FROM superadmin.SectionMaster s LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
+  LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = s.SchoolId
+  WHERE s.BranchId = BranchId
+  ORDER BY s.SectionName;
+END //
+
+-- Action: SAVE adds a template to BranchId, UPDATE renames TemplateMasterId, CHANGESTATUS sets its
+-- IsActive, GET lists the templates of BranchId.
+CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetTemplate(
+  IN Action VARCHAR(30), IN TemplateMasterId INT, IN TemplateName VARCHAR(200), IN BranchId INT, IN IsActive INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(TemplateName, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Template name is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO superadmin.TemplateMaster (TemplateName, BranchId, IsActive) VALUES (TemplateName, BranchId, IFNULL(IsActive, 1));
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE superadmin.TemplateMaster t SET t.TemplateName = TemplateName, t.IsActive = IFNULL(IsActive, t.IsActive)
+    WHERE t.TemplateMasterId = TemplateMasterId AND t.BranchId = BranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Template not found'; END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.TemplateMaster t SET t.IsActive = IsActive WHERE t.TemplateMasterId = TemplateMasterId AND t.BranchId = BranchId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Template not found'; END IF;
+  END IF;
+  SELECT t.TemplateMasterId, t.TemplateName, IF(t.IsActive = 1, 'Active', 'Inactive') AS IsActive, t.BranchId,
+    IFNULL(b.SchoolId, 0) AS SchoolId, sc.SchoolName, b.BranchName
+  FROM superadmin.TemplateMaster t LEFT JOIN dbo.BranchMaster b ON b.BranchId = t.BranchId
+  LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = b.SchoolId
+  WHERE t.BranchId = BranchId
+  ORDER BY t.TemplateMasterId;
+END //
+
+-- Action: SAVE adds the SMS login of BranchId (one a branch), UPDATE changes Id, CHANGESTATUS sets
+-- its IsActive, GET lists all.
+CREATE OR REPLACE PROCEDURE superadmin.prSaveUpdateGetSMSAPICredential(
+  IN Action VARCHAR(30), IN IpAddress VARCHAR(50), IN Id INT, IN TokenKey VARCHAR(500), IN Password VARCHAR(200),
+  IN SenderId VARCHAR(50), IN UserName VARCHAR(200), IN SchoolId INT, IN BranchId INT, IN CreateBy INT, IN IsActive INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' AND EXISTS (SELECT 1 FROM superadmin.SMSAPICredential c WHERE c.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'SMS credential of this branch already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO superadmin.SMSAPICredential (TokenKey, SenderId, UserName, Password, SchoolId, BranchId, IsActive, CreatedBy, IpAddress)
+    VALUES (TokenKey, SenderId, UserName, Password, SchoolId, BranchId, IFNULL(IsActive, 1), CreateBy, IpAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE superadmin.SMSAPICredential c SET c.TokenKey = TokenKey, c.SenderId = SenderId, c.UserName = UserName,
+      c.Password = Password, c.SchoolId = SchoolId, c.BranchId = BranchId, c.IsActive = IFNULL(IsActive, c.IsActive), c.IpAddress = IpAddress
+    WHERE c.Id = Id;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM superadmin.SMSAPICredential c WHERE c.Id = Id) THEN
+      SET Rcode = 0, Rmessage = 'Credential not found';
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE superadmin.SMSAPICredential c SET c.IsActive = IsActive WHERE c.Id = Id;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM superadmin.SMSAPICredential c WHERE c.Id = Id) THEN
+      SET Rcode = 0, Rmessage = 'Credential not found';
+    END IF;
+  END IF;
+  SELECT c.TokenKey AS tokenKey, c.SenderId AS senderId, c.UserName AS userName, c.Password,
+    IF(c.IsActive = 1, 'Active', 'Inactive') AS IsActive, c.BranchId, IFNULL(c.SchoolId, 0) AS SchoolId, c.Id,
+    b.BranchName, sc.SchoolName
+  FROM superadmin.SMSAPICredential c LEFT JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId
+  LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = c.SchoolId
+  ORDER BY c.Id;
+END //
+
+-- The active payment page URL of BranchId.
+CREATE OR REPLACE PROCEDURE superadmin.GetOnlinePaymentgatewayURLSettingByBranchId(
+  IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT g.BranchId, g.URL, g.SlipVisible FROM fee.PaymentGatewaySetting g
+  WHERE g.BranchId = BranchId AND g.IsActive = 1 AND g.URL IS NOT NULL;
+  IF FOUND_ROWS() = 0 THEN SET Rcode = 0, Rmessage = 'No payment gateway URL'; END IF;
+END //
+
+-- Action: BRANCH counts the active students of each class and section of BranchId, CLASS those of
+-- ClassId only: in all, using the app (HaveAppacces), receiving SMS (not DND), circulars (not DND),
+-- fee SMS (not DND, with a fee group) and transport SMS (not DND, using transport).
+CREATE OR REPLACE PROCEDURE superadmin.GetSMSAndAPPUsedStudentStrength(
+  IN Action VARCHAR(30), IN BranchId INT, IN ClassId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT c.ClassName, sc.SectionName,
+    SUM(s.HaveAppacces > 0) AS AppUsedStrength, SUM(s.IsDND = 0) AS SMSReceivingStrength,
+    SUM(s.IsDND = 0) AS PTCSMSReceivingStrength, SUM(s.IsDND = 0 AND IFNULL(s.FeeGroupId, 0) > 0) AS FeeSMSReceivingStrength,
+    SUM(s.IsDND = 0 AND s.TransportId > 0) AS TransportSMSReceivingStrength, COUNT(*) AS TotalStudent
+  FROM dbo.StudentMaster s JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId JOIN dbo.SectionMaster sc ON sc.SectionId = s.SectionId
+  WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (Action = 'BRANCH' OR (Action = 'CLASS' AND s.ClassId = ClassId))
+  GROUP BY c.ClassId, c.ClassName, sc.SectionId, sc.SectionName
+  ORDER BY c.ClassId, sc.SectionName;
+END //
+
+-- Each active staff member of BranchId with the days of month Month (this year) marked present,
+-- absent, on leave, half day and holiday.
+CREATE OR REPLACE PROCEDURE valbefen.StaffAttendReport(
+  IN BranchId INT, IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, s.StaffCode,
+    IFNULL(SUM(a.Present), 0) AS Present, IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`,
+    IFNULL(SUM(a.HalfDay), 0) AS HalfDay, IFNULL(SUM(a.Holiday), 0) AS Holiday, COUNT(a.StaffAttendanceId) AS TotalMarked
+  FROM dbo.StaffMaster s
+  LEFT JOIN dbo.StaffAttendance a ON a.StaffId = s.StaffMasterId AND a.BranchId = BranchId AND a.IsHostel = 0
+    AND MONTH(a.AttendanceDate) = Month AND YEAR(a.AttendanceDate) = YEAR(CURDATE())
+  WHERE s.BranchId = BranchId AND s.IsActive = 1
+  GROUP BY s.StaffMasterId, s.StaffName, s.StaffCode
+  ORDER BY s.StaffName;
+END //
+
+-- Each attendance mark of month Month (this year) of the staff of BranchId with its in / out time.
+CREATE OR REPLACE PROCEDURE valbefen.StaffAttendReportWith_Time(
+  IN BranchId INT, IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, DATE_FORMAT(a.AttendanceDate, '%Y-%m-%d') AS AttendanceDate,
+    CASE WHEN a.Present = 1 THEN 'P' WHEN a.Absent = 1 THEN 'A' WHEN a.`Leave` = 1 THEN 'L'
+         WHEN a.HalfDay = 1 THEN 'HD' WHEN a.Holiday = 1 THEN 'H' ELSE '' END AS Status,
+    a.InTime, a.OutTime
+  FROM dbo.StaffAttendance a JOIN dbo.StaffMaster s ON s.StaffMasterId = a.StaffId
+  WHERE a.BranchId = BranchId AND a.IsHostel = 0 AND MONTH(a.AttendanceDate) = Month AND YEAR(a.AttendanceDate) = YEAR(CURDATE())
+  ORDER BY s.StaffName, a.AttendanceDate;
+END //
+
+-- The active staff of BranchId (StaffId only, when given) with a birthday today, then those with a
+-- wedding anniversary today, each with the branch's frame of the wishes category named
+-- Birthday / Anniversary (examptc.SchoolFrame).
+CREATE OR REPLACE PROCEDURE dbo.GetStaffBirthday(
+  IN Action VARCHAR(30), IN BranchId INT, IN StaffId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, d.DesignationName, g.Gender, s.ImagePath, s.DOB,
+    (SELECT f.FrameImage FROM examptc.SchoolFrame f JOIN examptc.WishesCategory wc ON wc.CategoryId = f.CategoryId
+     WHERE f.BranchId = BranchId AND f.IsActive = 1 AND wc.CategoryName LIKE '%Birthday%' ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage
+  FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+  LEFT JOIN dbo.GenderMaster g ON g.GenderId = s.GenderId
+  WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(StaffId, 0) = 0 OR s.StaffMasterId = StaffId)
+    AND MONTH(s.DOB) = MONTH(CURDATE()) AND DAY(s.DOB) = DAY(CURDATE());
+  SELECT s.StaffMasterId AS StaffId, s.StaffName, d.DesignationName, g.Gender, s.ImagePath, s.AnniversaryDate,
+    (SELECT f.FrameImage FROM examptc.SchoolFrame f JOIN examptc.WishesCategory wc ON wc.CategoryId = f.CategoryId
+     WHERE f.BranchId = BranchId AND f.IsActive = 1 AND wc.CategoryName LIKE '%Anniversary%' ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage
+  FROM dbo.StaffMaster s LEFT JOIN dbo.DesignationMaster d ON d.DesignationId = s.DesignationId
+  LEFT JOIN dbo.GenderMaster g ON g.GenderId = s.GenderId
+  WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(StaffId, 0) = 0 OR s.StaffMasterId = StaffId)
+    AND MONTH(s.AnniversaryDate) = MONTH(CURDATE()) AND DAY(s.AnniversaryDate) = DAY(CURDATE());
+END //
+
+-- The staff moved into BranchId (IsActive filters when given).
+CREATE OR REPLACE PROCEDURE dbo.StaffPromoted(
+  IN BranchId INT, IN PromoteId INT, IN CreatedBy INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT p.PromoteId, p.BranchId, p.CreatedOn, p.IsActive, p.StaffId, s.StaffName, p.OldBranchId
+  FROM dbo.StaffPromoted p JOIN dbo.StaffMaster s ON s.StaffMasterId = p.StaffId
+  WHERE p.BranchId = BranchId AND (PromoteId IS NULL OR p.PromoteId = PromoteId) AND (IsActive IS NULL OR p.IsActive = IsActive)
+  ORDER BY p.PromoteId;
+END //
+
+-- Action: ADD (any value) moves the staff of StaffIdList (ids separated by commas) that work in
+-- OldBranchId to NewBranchId, records each move and returns the moves made.
+CREATE OR REPLACE PROCEDURE dbo.AddStaffPromoted(
+  IN Action VARCHAR(30), IN OldBranchId INT, IN NewBranchId INT, IN StaffIdList TEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vFirst INT;
+  IF NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = NewBranchId) OR IFNULL(OldBranchId, 0) = IFNULL(NewBranchId, 0) THEN
+    SET Rcode = 0, Rmessage = 'Choose another existing branch';
+    SELECT p.PromoteId, p.StaffId FROM dbo.StaffPromoted p WHERE 1 = 0;
+  ELSE
+    SELECT IFNULL(MAX(p.PromoteId), 0) INTO vFirst FROM dbo.StaffPromoted p;
+    INSERT INTO dbo.StaffPromoted (BranchId, OldBranchId, StaffId)
+    SELECT NewBranchId, OldBranchId, s.StaffMasterId FROM dbo.StaffMaster s
+    WHERE s.BranchId = OldBranchId AND FIND_IN_SET(s.StaffMasterId, REPLACE(IFNULL(StaffIdList, ''), ' ', '')) > 0;
+    UPDATE dbo.StaffMaster s SET s.BranchId = NewBranchId
+    WHERE s.BranchId = OldBranchId AND FIND_IN_SET(s.StaffMasterId, REPLACE(IFNULL(StaffIdList, ''), ' ', '')) > 0;
+    SET Rcode = IF(ROW_COUNT() > 0, 1, 0), Rmessage = IF(Rcode = 1, 'Staff moved', 'No staff of the old branch in the list');
+    SELECT p.PromoteId, p.StaffId, s.StaffName, p.OldBranchId, p.BranchId AS NewBranchId
+    FROM dbo.StaffPromoted p JOIN dbo.StaffMaster s ON s.StaffMasterId = p.StaffId
+    WHERE p.PromoteId > vFirst AND p.BranchId = NewBranchId ORDER BY p.PromoteId;
+  END IF;
+END //
+DELIMITER ;
+
+-- Pop-ups shown in the apps of a branch, and how often each app login has seen one.
+CREATE TABLE IF NOT EXISTS dbo.PopUp (
+  PopUpId INT AUTO_INCREMENT PRIMARY KEY,
+  AppId INT NOT NULL DEFAULT 0,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL,
+  UrlTarget VARCHAR(500) NULL,
+  PopUpScreen VARCHAR(200) NULL,
+  Popuptype VARCHAR(50) NULL,
+  PopUpImage VARCHAR(500) NULL,
+  PopUpTypeUrl VARCHAR(500) NULL,
+  Message TEXT NULL,
+  PopUpTitle VARCHAR(200) NULL,
+  DateFrom DATE NULL,
+  DateTo DATE NULL,
+  PopUpClose VARCHAR(20) NULL,
+  PopUpRemindCount INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NOT NULL DEFAULT 0,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.PopUpView (
+  PopUpId INT NOT NULL,
+  AppAccessId INT NOT NULL,
+  ViewCount INT NOT NULL DEFAULT 0,
+  LastSeenOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (PopUpId, AppAccessId)
+);
+
+-- Questions asked from the apps and the school's replies; help messages sent to app users.
+CREATE TABLE IF NOT EXISTS greeting.GreetingQuery (
+  QueryId INT AUTO_INCREMENT PRIMARY KEY,
+  SchoolId INT NOT NULL DEFAULT 0,
+  BranchId INT NOT NULL DEFAULT 0,
+  StudentId INT NULL,
+  FileType VARCHAR(50) NULL,
+  Query TEXT NULL,
+  AppAccessIdFrom INT NOT NULL DEFAULT 0,
+  AppAccessIdTo INT NOT NULL DEFAULT 0,
+  Module VARCHAR(100) NULL,
+  Reply TEXT NULL,
+  SentMessageTime DATETIME NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
+);
+
+DELIMITER //
+-- One procedure body for the three pop-up procedures. Action: SAVE, UPDATE (PopUpId), DELETE
+-- (sets IsActive of PopUpId, 0 when not given), COUNT (counts one more view of PopUpId by
+-- AppAccessId, then lists the pop-ups of BranchId / AppId / PopUpScreen that are active today and
+-- seen fewer than PopUpRemindCount times by AppAccessId), any other value (GET) lists the pop-ups of
+-- BranchId (and AppId / PopUpScreen when given).
+CREATE OR REPLACE PROCEDURE dbo.PopUpSaveGet(
+  IN Action VARCHAR(30), IN PopUpId INT, IN AppId INT, IN SchoolId INT, IN BranchId INT, IN UrlTarget VARCHAR(500),
+  IN PopUpScreen VARCHAR(200), IN Popuptype VARCHAR(50), IN PopUpImage VARCHAR(500), IN PopUpTypeUrl VARCHAR(500),
+  IN Message TEXT, IN PopUpTitle VARCHAR(200), IN DateFrom VARCHAR(30), IN DateTo VARCHAR(30), IN PopUpClose VARCHAR(20),
+  IN PopUpRemindCount INT, IN IsActive INT, IN CreatedBy INT, IN AppAccessId INT, IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(PopUpTitle, '') = '' AND IFNULL(Message, '') = '' AND IFNULL(PopUpImage, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Title, message or image is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.PopUp (AppId, SchoolId, BranchId, UrlTarget, PopUpScreen, Popuptype, PopUpImage, PopUpTypeUrl, Message, PopUpTitle,
+      DateFrom, DateTo, PopUpClose, PopUpRemindCount, IsActive, CreatedBy, IpAddress)
+    VALUES (IFNULL(AppId, 0), IFNULL(SchoolId, 0), BranchId, UrlTarget, PopUpScreen, Popuptype, PopUpImage, PopUpTypeUrl, Message, PopUpTitle,
+      superadmin.ToDate(DateFrom), superadmin.ToDate(DateTo), PopUpClose, IFNULL(PopUpRemindCount, 0), IFNULL(IsActive, 1), IFNULL(CreatedBy, 0), ipAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.PopUp p SET p.AppId = IFNULL(AppId, p.AppId), p.SchoolId = IFNULL(SchoolId, p.SchoolId), p.UrlTarget = UrlTarget,
+      p.PopUpScreen = IFNULL(PopUpScreen, p.PopUpScreen), p.Popuptype = Popuptype, p.PopUpImage = IFNULL(PopUpImage, p.PopUpImage),
+      p.PopUpTypeUrl = PopUpTypeUrl, p.Message = Message, p.PopUpTitle = PopUpTitle, p.DateFrom = superadmin.ToDate(DateFrom),
+      p.DateTo = superadmin.ToDate(DateTo), p.PopUpClose = PopUpClose, p.PopUpRemindCount = IFNULL(PopUpRemindCount, 0),
+      p.IsActive = IFNULL(IsActive, p.IsActive), p.IpAddress = ipAddress
+    WHERE p.PopUpId = PopUpId AND p.BranchId = BranchId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.PopUp p WHERE p.PopUpId = PopUpId AND p.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Pop-up not found';
+    END IF;
+  ELSEIF Action = 'DELETE' THEN
+    UPDATE dbo.PopUp p SET p.IsActive = IFNULL(IsActive, 0) WHERE p.PopUpId = PopUpId AND p.BranchId = BranchId;
+    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM dbo.PopUp p WHERE p.PopUpId = PopUpId AND p.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Pop-up not found';
+    END IF;
+  ELSEIF Action = 'COUNT' AND IFNULL(PopUpId, 0) > 0 AND IFNULL(AppAccessId, 0) > 0 THEN
+    INSERT INTO dbo.PopUpView (PopUpId, AppAccessId, ViewCount) VALUES (PopUpId, AppAccessId, 1)
+    ON DUPLICATE KEY UPDATE ViewCount = ViewCount + 1, LastSeenOn = NOW();
+  END IF;
+  SELECT p.PopUpId, sc.SchoolName AS CompanyName, p.SchoolId, p.UrlTarget, p.AppId, b.BranchName, p.BranchId, p.PopUpScreen,
+    p.Popuptype, p.PopUpImage, p.PopUpTypeUrl, p.Message, p.PopUpTitle, p.PopUpRemindCount, p.DateFrom, p.DateTo, p.PopUpClose,
+    p.IsActive, p.CreatedBy, p.IpAddress, p.CreatedOn
+  FROM dbo.PopUp p LEFT JOIN dbo.BranchMaster b ON b.BranchId = p.BranchId
+  LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = IF(p.SchoolId > 0, p.SchoolId, b.SchoolId)
+  WHERE p.BranchId = BranchId AND (IFNULL(AppId, 0) = 0 OR p.AppId = AppId)
+    AND (IFNULL(PopUpScreen, '') = '' OR p.PopUpScreen = PopUpScreen)
+    AND (Action <> 'COUNT' OR (p.IsActive = 1 AND CURDATE() BETWEEN IFNULL(p.DateFrom, CURDATE()) AND IFNULL(p.DateTo, CURDATE())
+         AND IFNULL((SELECT v.ViewCount FROM dbo.PopUpView v WHERE v.PopUpId = p.PopUpId AND v.AppAccessId = AppAccessId), 0) < p.PopUpRemindCount))
+  ORDER BY p.PopUpId;
+END //
+
+-- Action: SAVE, UPDATE, COUNT, GET (see dbo.PopUpSaveGet); pop-ups without app, image or screen.
+CREATE OR REPLACE PROCEDURE dbo.AddupdateGetPopUp(
+  IN Action VARCHAR(30), IN PopUpId INT, IN SchoolId INT, IN BranchId INT, IN Popuptype VARCHAR(50), IN PopUpTypeUrl VARCHAR(500),
+  IN Message TEXT, IN PopUpTitle VARCHAR(200), IN DateFrom VARCHAR(30), IN DateTo VARCHAR(30), IN PopUpClose VARCHAR(20),
+  IN PopUpRemindCount INT, IN IsActive INT, IN CreatedBy INT, IN AppAccessId INT, IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.PopUpSaveGet(Action, PopUpId, NULL, SchoolId, BranchId, NULL, NULL, Popuptype, NULL, PopUpTypeUrl, Message, PopUpTitle,
+    DateFrom, DateTo, PopUpClose, PopUpRemindCount, IsActive, CreatedBy, AppAccessId, ipAddress, Rcode, Rmessage);
+END //
+
+-- Action: SAVE, UPDATE, DELETE, COUNT, GET (see dbo.PopUpSaveGet); pop-ups of an app with image.
+CREATE OR REPLACE PROCEDURE dbo.AddupdateGetPopUp_v2(
+  IN Action VARCHAR(30), IN PopUpId INT, IN AppId INT, IN SchoolId INT, IN BranchId INT, IN UrlTarget VARCHAR(500),
+  IN Popuptype VARCHAR(50), IN PopUpImage VARCHAR(500), IN PopUpTypeUrl VARCHAR(500), IN Message TEXT, IN PopUpTitle VARCHAR(200),
+  IN DateFrom VARCHAR(30), IN DateTo VARCHAR(30), IN PopUpClose VARCHAR(20), IN PopUpRemindCount INT, IN IsActive INT,
+  IN CreatedBy INT, IN AppAccessId INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.PopUpSaveGet(Action, PopUpId, AppId, SchoolId, BranchId, UrlTarget, NULL, Popuptype, PopUpImage, PopUpTypeUrl, Message,
+    PopUpTitle, DateFrom, DateTo, PopUpClose, PopUpRemindCount, IsActive, CreatedBy, AppAccessId, ipAddress, Rcode, Rmessage);
+END //
+
+-- Action: SAVE, UPDATE, DELETE, COUNT, GET (see dbo.PopUpSaveGet); pop-ups of one app screen.
+CREATE OR REPLACE PROCEDURE dbo.AddupdateGetPopUpScreenWise(
+  IN Action VARCHAR(30), IN PopUpId INT, IN AppId INT, IN SchoolId INT, IN BranchId INT, IN UrlTarget VARCHAR(500),
+  IN PopUpScreen VARCHAR(200), IN Popuptype VARCHAR(50), IN PopUpImage VARCHAR(500), IN PopUpTypeUrl VARCHAR(500), IN Message TEXT,
+  IN PopUpTitle VARCHAR(200), IN DateFrom VARCHAR(30), IN DateTo VARCHAR(30), IN PopUpClose VARCHAR(20), IN PopUpRemindCount INT,
+  IN IsActive INT, IN CreatedBy INT, IN AppAccessId INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.PopUpSaveGet(Action, PopUpId, AppId, SchoolId, BranchId, UrlTarget, PopUpScreen, Popuptype, PopUpImage, PopUpTypeUrl,
+    Message, PopUpTitle, DateFrom, DateTo, PopUpClose, PopUpRemindCount, IsActive, CreatedBy, AppAccessId, ipAddress, Rcode, Rmessage);
+END //
+
+-- The rows of greeting.GreetingQuery as the query screens read them.
+CREATE OR REPLACE PROCEDURE greeting.QueryRows(IN Action VARCHAR(30), IN QueryId INT, IN SchoolId INT, IN BranchId INT,
+  IN Class INT, IN Section INT, IN CreatedBy VARCHAR(50), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30))
+BEGIN
+  SELECT q.QueryId, q.SchoolId, q.BranchId, DATE_FORMAT(q.CreatedOn, '%H:%i') AS Time, q.FileType, q.Query, q.AppAccessIdFrom,
+    q.AppAccessIdTo, q.SentMessageTime, q.CreatedBy, q.IsActive, q.CreatedOn, q.IpAddress, q.Reply, q.Module AS AppType,
+    b.BranchName, st.StudentName, c.ClassName AS Class, sc.SectionName AS Section
+  FROM greeting.GreetingQuery q LEFT JOIN dbo.BranchMaster b ON b.BranchId = q.BranchId
+  LEFT JOIN dbo.StudentMaster st ON st.StudentMasterId = q.StudentId
+  LEFT JOIN dbo.ClassMaster c ON c.ClassId = st.ClassId LEFT JOIN dbo.SectionMaster sc ON sc.SectionId = st.SectionId
+  WHERE q.IsActive = 1 AND CASE
+    WHEN Action IN ('SAVE', 'SAVEREPLY', 'UPDATE') THEN q.QueryId = QueryId
+    WHEN Action IN ('GETDASHBOARD', 'GETUNREPLIEDQUERYFILTER') THEN
+      (IFNULL(SchoolId, 0) = 0 OR q.SchoolId = SchoolId) AND (IFNULL(BranchId, 0) = 0 OR q.BranchId = BranchId)
+      AND (IFNULL(Class, 0) = 0 OR st.ClassId = Class) AND (IFNULL(Section, 0) = 0 OR st.SectionId = Section)
+      AND (FromDate IS NULL OR DATE(q.CreatedOn) >= FromDate) AND (ToDate IS NULL OR DATE(q.CreatedOn) <= ToDate)
+      AND (Action = 'GETDASHBOARD' OR q.Reply IS NULL)
+    ELSE q.CreatedBy = CreatedBy OR q.AppAccessIdFrom = CreatedBy END
+  ORDER BY q.QueryId DESC;
+END //
+
+-- Action: SAVE adds a question, SAVEREPLY puts the reply (Query) on QueryId, UPDATE changes the
+-- text of QueryId, GETDASHBOARD lists those of SchoolId / BranchId, other values list the questions
+-- of CreatedBy.
+CREATE OR REPLACE PROCEDURE greeting.SaveGreetingQuery(
+  IN Action VARCHAR(30), IN QueryId INT, IN SchoolId INT, IN BranchId INT, IN StudentId INT, IN FileType VARCHAR(50), IN Query TEXT,
+  IN AppAccessIdFrom INT, IN AppAccessIdTo INT, IN SentMessageTime VARCHAR(30), IN IsActive INT, IN CreatedBy VARCHAR(50),
+  IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL greeting.SaveQuery(Action, QueryId, SchoolId, BranchId, StudentId, FileType, Query, AppAccessIdFrom, AppAccessIdTo, CreatedBy, ipAddress, Rcode, Rmessage);
+  CALL greeting.QueryRows(Action, IF(Action = 'SAVE', IF(Rcode = 1, LAST_INSERT_ID(), 0), QueryId), SchoolId, BranchId, NULL, NULL, CreatedBy, NULL, NULL);
+END //
+
+-- Action: SAVEREPLY, GETBYWEB (questions of CreatedBy), GETDASHBOARD (SchoolId, BranchId, Class,
+-- Section, FromDate, ToDate), GETUNREPLIEDQUERYFILTER (the unreplied ones of SchoolId / BranchId).
+CREATE OR REPLACE PROCEDURE greeting.SaveGreetingQueryNew(
+  IN Action VARCHAR(30), IN QueryId INT, IN SchoolId INT, IN BranchId INT, IN Class INT, IN Section INT, IN FileType VARCHAR(50),
+  IN Query TEXT, IN AppAccessIdFrom INT, IN AppAccessIdTo INT, IN SentMessageTime VARCHAR(30), IN IsActive INT,
+  IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL greeting.SaveQuery(Action, QueryId, SchoolId, BranchId, NULL, FileType, Query, AppAccessIdFrom, AppAccessIdTo, CreatedBy, ipAddress, Rcode, Rmessage);
+  CALL greeting.QueryRows(Action, QueryId, SchoolId, BranchId, Class, Section, CreatedBy, FromDate, ToDate);
+END //
+
+-- The writes of the query procedures (SAVE, SAVEREPLY, UPDATE); other actions only read.
+CREATE OR REPLACE PROCEDURE greeting.SaveQuery(
+  IN Action VARCHAR(30), IN QueryId INT, IN SchoolId INT, IN BranchId INT, IN StudentId INT, IN FileType VARCHAR(50), IN Query TEXT,
+  IN AppAccessIdFrom INT, IN AppAccessIdTo INT, IN CreatedBy VARCHAR(50), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'SAVEREPLY', 'UPDATE') AND IFNULL(Query, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Query is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO greeting.GreetingQuery (SchoolId, BranchId, StudentId, FileType, Query, AppAccessIdFrom, AppAccessIdTo, CreatedBy, IpAddress)
+    VALUES (IFNULL(SchoolId, 0), IFNULL(BranchId, 0), StudentId, FileType, Query, IFNULL(AppAccessIdFrom, 0), IFNULL(AppAccessIdTo, 0), CreatedBy, ipAddress);
+  ELSEIF Action IN ('SAVEREPLY', 'UPDATE') THEN
+    IF Action = 'SAVEREPLY' THEN
+      UPDATE greeting.GreetingQuery q SET q.Reply = Query, q.SentMessageTime = NOW() WHERE q.QueryId = QueryId;
+    ELSE
+      UPDATE greeting.GreetingQuery q SET q.Query = Query WHERE q.QueryId = QueryId;
+    END IF;
+    IF NOT EXISTS (SELECT 1 FROM greeting.GreetingQuery q WHERE q.QueryId = QueryId) THEN
+      SET Rcode = 0, Rmessage = 'Query not found';
+    END IF;
+  END IF;
+END //
+
+-- Puts the reply of ReplyList (SrNo, QueryId, Message) on each of its questions.
+CREATE OR REPLACE PROCEDURE dbo.SendCommonReplyOfQuery(
+  IN ReplyList LONGTEXT, IN CreatedBy BIGINT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  UPDATE greeting.GreetingQuery q
+    JOIN JSON_TABLE(IFNULL(ReplyList, '[]'), '$[*]' COLUMNS (QueryId VARCHAR(20) PATH '$.QueryId', Message TEXT PATH '$.Message')) j
+      ON q.QueryId = CAST(j.QueryId AS INT)
+  SET q.Reply = j.Message, q.SentMessageTime = NOW();
+  IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Reply sent'; ELSE SET Rcode = 0, Rmessage = 'No query found'; END IF;
+END //
+
+-- Sends Message (of Module) to each app login of StudentList (SrNo, StuId, AppAccessId) as a
+-- message from CreatedBy.
+CREATE OR REPLACE PROCEDURE dbo.SendCommonMessageForHelp(
+  IN StudentList LONGTEXT, IN SchoolId INT, IN BranchId INT, IN Message TEXT, IN Module VARCHAR(100), IN CreatedBy BIGINT,
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  IF IFNULL(Message, '') = '' OR IFNULL(JSON_LENGTH(StudentList), 0) = 0 THEN
+    SET Rcode = 0, Rmessage = 'Message and receivers are required';
+  ELSE
+    INSERT INTO greeting.GreetingQuery (SchoolId, BranchId, StudentId, Query, AppAccessIdFrom, AppAccessIdTo, Module, SentMessageTime, CreatedBy, IpAddress)
+    SELECT IFNULL(SchoolId, 0), IFNULL(BranchId, 0), CAST(NULLIF(j.StuId, '') AS INT), Message, IFNULL(CreatedBy, 0),
+      IFNULL(CAST(NULLIF(j.AppAccessId, '') AS INT), 0), Module, NOW(), CreatedBy, IpAddress
+    FROM JSON_TABLE(StudentList, '$[*]' COLUMNS (StuId VARCHAR(20) PATH '$.StuId', AppAccessId VARCHAR(20) PATH '$.AppAccessId')) j;
+    SET Rcode = 1, Rmessage = 'Message sent';
+  END IF;
+END //
+DELIMITER ;
