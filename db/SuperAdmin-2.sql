@@ -923,3 +923,877 @@ BEGIN
   END IF;
 END //
 DELIMITER ;
+
+-- Thought categories and their sub categories; thought images and the images of a sub category;
+-- thought shares and reminders.
+CREATE TABLE IF NOT EXISTS dbo.ThoughtCategory (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryName VARCHAR(200) NOT NULL,
+  CategoryLogo VARCHAR(500) NULL,
+  AppAccessId INT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS greeting.SubCategory (
+  SubCategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NULL,
+  CategoryId INT NOT NULL,
+  SubCategoryName VARCHAR(200) NOT NULL,
+  AppAccessId INT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedOn DATETIME NULL,
+  UpdatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS dbo.SubCategoryImage (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  SubCategoryId INT NOT NULL,
+  CategoryId INT NULL,
+  FestivalImage VARCHAR(500) NOT NULL,
+  FileType VARCHAR(50) NULL,
+  ImgLanguage VARCHAR(50) NULL,
+  UploadType VARCHAR(50) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- A thought image, shown on ThoughtDateUser.
+CREATE TABLE IF NOT EXISTS dbo.ThoughtImageMaster (
+  ThoughtId INT AUTO_INCREMENT PRIMARY KEY,
+  ThoughtImage VARCHAR(500) NOT NULL,
+  ThoughtDateUser DATE NULL,
+  ImgLanguage VARCHAR(50) NULL,
+  FileType VARCHAR(50) NULL,
+  BranchId INT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  UpdatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS dbo.ShareThoughtHistory (
+  ShareId INT AUTO_INCREMENT PRIMARY KEY,
+  ThoughtId INT NULL,
+  Id INT NULL,
+  ProfileId INT NULL,
+  AppAccessId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  ShareTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.ThoughtsReminder (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryId INT NULL,
+  AppAccessId INT NOT NULL,
+  PhotoId INT NULL,
+  `Date` DATE NULL,
+  TimeChoosen VARCHAR(20) NULL,
+  Title VARCHAR(200) NULL,
+  BeforeDaysNotification INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+-- Action: SAVE, UPDATE (CategoryId), any other value (GET) lists the categories with the number of
+-- their active sub categories. A category name is used once.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetThoughtCategory(
+  IN Action VARCHAR(30), IN CategoryId INT, IN CategoryName VARCHAR(200), IN CategoryLogo VARCHAR(500), IN AppAccessId VARCHAR(20),
+  IN IsActive VARCHAR(20), IN CreatedBy INT, IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vActive INT DEFAULT IF(IsActive IS NULL, NULL, IF(IsActive IN ('1', 'Active', 'true'), 1, 0));
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(CategoryName, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Category name is required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryName = CategoryName
+      AND (Action = 'SAVE' OR c.CategoryId <> CategoryId)) THEN
+    SET Rcode = 0, Rmessage = 'Category already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.ThoughtCategory (CategoryName, CategoryLogo, AppAccessId, IsActive, CreatedBy, IpAddress)
+    VALUES (CategoryName, CategoryLogo, AppAccessId, IFNULL(vActive, 1), CreatedBy, ipAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.ThoughtCategory c SET c.CategoryName = CategoryName, c.CategoryLogo = IFNULL(CategoryLogo, c.CategoryLogo),
+      c.IsActive = IFNULL(vActive, c.IsActive), c.IpAddress = ipAddress
+    WHERE c.CategoryId = CategoryId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryId = CategoryId) THEN
+      SET Rcode = 0, Rmessage = 'Category not found';
+    END IF;
+  END IF;
+  SELECT c.CategoryId, c.CategoryName, c.CategoryLogo, IFNULL(c.AppAccessId, 0) AS AppAccessId, c.IsActive, IFNULL(c.CreatedBy, 0) AS CreatedBy,
+    c.IpAddress, c.CreatedOn,
+    (SELECT COUNT(*) FROM greeting.SubCategory s WHERE s.CategoryId = c.CategoryId AND s.IsActive = 1) AS SubCategoryCount
+  FROM dbo.ThoughtCategory c
+  ORDER BY c.CategoryId;
+END //
+
+-- Action: SAVE adds one thought image a FileList row (itemNo, FilePath, FileType, FileThumbPath),
+-- or ThoughtImage when the list is empty; UPDATE changes ThoughtId; DEACTIVE sets it inactive;
+-- GETRANDOM / GETTHOUGHTARCHIEVE list the active images, newest first, with the default profile of
+-- AppAccessId; other values (GET) list all.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetThoughtImageMaster(
+  IN Action VARCHAR(30), IN ThoughtId VARCHAR(20), IN FileList LONGTEXT, IN ThoughtImage VARCHAR(500), IN ImgLanguage VARCHAR(50),
+  IN FileType VARCHAR(50), IN CreatedBy INT, IN IsActive VARCHAR(20), IN AppAccessId VARCHAR(20), IN ipAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    INSERT INTO dbo.ThoughtImageMaster (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
+    SELECT j.FilePath, CURDATE(), ImgLanguage, IFNULL(NULLIF(j.FileType, ''), FileType), CreatedBy, ipAddress
+    FROM JSON_TABLE(IFNULL(FileList, '[]'), '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath', FileType VARCHAR(50) PATH '$.FileType')) j
+    WHERE IFNULL(j.FilePath, '') <> '';
+    IF ROW_COUNT() <= 0 THEN
+      IF IFNULL(ThoughtImage, '') = '' THEN
+        SET Rcode = 0, Rmessage = 'Image is required';
+      ELSE
+        INSERT INTO dbo.ThoughtImageMaster (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
+        VALUES (ThoughtImage, CURDATE(), ImgLanguage, FileType, CreatedBy, ipAddress);
+      END IF;
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.ThoughtImageMaster t SET t.ThoughtImage = IFNULL(NULLIF(ThoughtImage, ''), t.ThoughtImage),
+      t.ImgLanguage = IFNULL(ImgLanguage, t.ImgLanguage), t.FileType = IFNULL(FileType, t.FileType), t.UpdatedOn = NOW(), t.UpdatedBy = CreatedBy
+    WHERE t.ThoughtId = ThoughtId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImageMaster t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
+  ELSEIF Action = 'DEACTIVE' THEN
+    UPDATE dbo.ThoughtImageMaster t SET t.IsActive = 0, t.UpdatedOn = NOW(), t.UpdatedBy = CreatedBy WHERE t.ThoughtId = ThoughtId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImageMaster t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
+  END IF;
+  SELECT t.ThoughtId, t.ThoughtImage, t.ThoughtDateUser, t.ImgLanguage, t.FileType, t.IsActive, IFNULL(t.CreatedBy, 0) AS CreatedBy,
+    p.ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
+  FROM dbo.ThoughtImageMaster t
+  LEFT JOIN examptc.ProfileTable p ON p.AppAccessId = AppAccessId AND p.ByDefault = 1
+  WHERE Action NOT IN ('GETRANDOM', 'GETTHOUGHTARCHIEVE') OR t.IsActive = 1
+  ORDER BY t.ThoughtId DESC;
+END //
+
+-- The thought images of ThoughtDate (today when empty), active ones (GET, any Action).
+CREATE OR REPLACE PROCEDURE dbo.GetNotificationThoughtImage(
+  IN Action VARCHAR(30), IN ThoughtDate VARCHAR(30), IN CreatedBy VARCHAR(20), IN BranchId VARCHAR(20), IN SchoolId VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT t.ThoughtId, t.ThoughtImage, t.CreatedOn AS UploadDate, t.ImgLanguage, t.FileType, IFNULL(t.CreatedBy, 0) AS CreatedBy,
+    t.ThoughtDateUser AS ThoughtDate
+  FROM dbo.ThoughtImageMaster t
+  WHERE t.IsActive = 1 AND t.ThoughtDateUser = IFNULL(superadmin.ToDate(ThoughtDate), CURDATE())
+  ORDER BY t.ThoughtId;
+END //
+
+-- As GetNotificationThoughtImage; when no image is set for that day, the latest earlier one.
+CREATE OR REPLACE PROCEDURE dbo.GetNotificationThoughtImageV2(
+  IN Action VARCHAR(30), IN ThoughtDate VARCHAR(30), IN CreatedBy VARCHAR(20), IN BranchId VARCHAR(20), IN SchoolId VARCHAR(20),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDay DATE DEFAULT IFNULL(superadmin.ToDate(ThoughtDate), CURDATE());
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT MAX(t.ThoughtDateUser) INTO vDay FROM dbo.ThoughtImageMaster t WHERE t.IsActive = 1 AND t.ThoughtDateUser <= vDay;
+  SELECT t.ThoughtId, t.ThoughtImage, t.CreatedOn AS UploadDate, t.ImgLanguage, t.FileType, IFNULL(t.CreatedBy, 0) AS CreatedBy,
+    t.ThoughtDateUser AS ThoughtDate
+  FROM dbo.ThoughtImageMaster t
+  WHERE t.IsActive = 1 AND t.ThoughtDateUser = vDay
+  ORDER BY t.ThoughtId;
+END //
+
+-- Action: SAVE records that AppAccessId shared ThoughtId (or image Id) with profile ProfileId,
+-- UPDATE changes ShareId, other values (GET) list the shares of AppAccessId.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetShareThoughtHistory(
+  IN Action VARCHAR(30), IN ShareId INT, IN ThoughtId VARCHAR(20), IN Id VARCHAR(20), IN ProfileId VARCHAR(20), IN IsActive VARCHAR(20),
+  IN CreatedBy INT, IN AppAccessId VARCHAR(20), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(AppAccessId, '') = '' OR (IFNULL(ThoughtId, '') = '' AND IFNULL(Id, '') = '') THEN
+      SET Rcode = 0, Rmessage = 'Login and thought are required';
+    ELSE
+      INSERT INTO dbo.ShareThoughtHistory (ThoughtId, Id, ProfileId, AppAccessId, IsActive, CreatedBy, IpAddress)
+      VALUES (NULLIF(ThoughtId, ''), NULLIF(Id, ''), NULLIF(ProfileId, ''), AppAccessId, IFNULL(NULLIF(IsActive, ''), 1), CreatedBy, ipAddress);
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.ShareThoughtHistory h SET h.ThoughtId = NULLIF(ThoughtId, ''), h.Id = NULLIF(Id, ''), h.ProfileId = NULLIF(ProfileId, ''),
+      h.IsActive = IFNULL(NULLIF(IsActive, ''), h.IsActive)
+    WHERE h.ShareId = ShareId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ShareThoughtHistory h WHERE h.ShareId = ShareId) THEN SET Rcode = 0, Rmessage = 'Share not found'; END IF;
+  END IF;
+  SELECT IFNULL(h.ThoughtId, 0) AS ThoughtId, t.ThoughtImage, h.ShareId, h.ShareTime, h.IsActive, IFNULL(h.CreatedBy, 0) AS CreatedBy,
+    IFNULL(h.Id, 0) AS Id, si.FestivalImage, IFNULL(h.ProfileId, 0) AS ProfileId, h.AppAccessId, h.IpAddress, t.CreatedOn AS UploadDate,
+    p.Name, p.Designation, p.Institution, p.Photo
+  FROM dbo.ShareThoughtHistory h LEFT JOIN dbo.ThoughtImageMaster t ON t.ThoughtId = h.ThoughtId
+  LEFT JOIN dbo.SubCategoryImage si ON si.Id = h.Id LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
+  WHERE h.AppAccessId = AppAccessId
+  ORDER BY h.ShareId DESC;
+END //
+
+-- Action: SAVE, UPDATE (Id), DEACTIVATE (Id), GET lists the active reminders of AppAccessId,
+-- GETUPCOMING those from today on.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateThoughtsReminder(
+  IN Action VARCHAR(30), IN Id INT, IN CategoryId INT, IN AppAccessId INT, IN PhotoId INT, IN `Date` VARCHAR(30), IN TimeChoosen VARCHAR(20),
+  IN Title VARCHAR(200), IN BeforeDaysNotification INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND superadmin.ToDate(`Date`) IS NULL THEN
+    SET Rcode = 0, Rmessage = 'A valid date is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.ThoughtsReminder (CategoryId, AppAccessId, PhotoId, `Date`, TimeChoosen, Title, BeforeDaysNotification, IpAddress)
+    VALUES (CategoryId, AppAccessId, PhotoId, superadmin.ToDate(`Date`), TimeChoosen, Title, IFNULL(BeforeDaysNotification, 0), IpAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE examptc.ThoughtsReminder r SET r.CategoryId = CategoryId, r.PhotoId = PhotoId, r.`Date` = superadmin.ToDate(`Date`),
+      r.TimeChoosen = TimeChoosen, r.Title = Title, r.BeforeDaysNotification = IFNULL(BeforeDaysNotification, 0)
+    WHERE r.Id = Id AND r.AppAccessId = AppAccessId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.ThoughtsReminder r WHERE r.Id = Id AND r.AppAccessId = AppAccessId) THEN SET Rcode = 0, Rmessage = 'Reminder not found'; END IF;
+  ELSEIF Action = 'DEACTIVATE' THEN
+    UPDATE examptc.ThoughtsReminder r SET r.IsActive = 0 WHERE r.Id = Id AND r.AppAccessId = AppAccessId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Reminder not found'; END IF;
+  END IF;
+  SELECT r.Id, IFNULL(r.CategoryId, 0) AS CategoryId, r.AppAccessId, r.`Date`, r.TimeChoosen, r.Title, r.BeforeDaysNotification,
+    IFNULL(r.PhotoId, 0) AS PhotoId, r.CreatedOn
+  FROM examptc.ThoughtsReminder r
+  WHERE r.AppAccessId = AppAccessId AND r.IsActive = 1 AND (Action <> 'GETUPCOMING' OR r.`Date` >= CURDATE())
+  ORDER BY r.`Date`, r.Id;
+END //
+
+-- Action: SAVE adds a sub category to CategoryId, UPDATE renames SubCategoryId, DEACTIVE sets it
+-- inactive, GET lists the sub categories of CategoryId (all when 0).
+CREATE OR REPLACE PROCEDURE greeting.SaveSubCategory(
+  IN Action VARCHAR(30), IN SubCategoryId INT, IN BranchId INT, IN CategoryId INT, IN SubCategoryName VARCHAR(200), IN AppAccessId INT,
+  IN IsActive INT, IN CreatedBy INT, IN CreatedOn VARCHAR(30), IN UpdatedOn VARCHAR(30), IN UpdatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' AND (IFNULL(SubCategoryName, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryId = CategoryId)) THEN
+    SET Rcode = 0, Rmessage = 'Name and an existing category are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO greeting.SubCategory (BranchId, CategoryId, SubCategoryName, AppAccessId, IsActive, CreatedBy, IpAddress)
+    VALUES (BranchId, CategoryId, SubCategoryName, AppAccessId, IFNULL(IsActive, 1), CreatedBy, IPAddress);
+  ELSEIF Action IN ('UPDATE', 'DEACTIVE') THEN
+    UPDATE greeting.SubCategory s SET s.SubCategoryName = IFNULL(NULLIF(SubCategoryName, ''), s.SubCategoryName),
+      s.CategoryId = IFNULL(CategoryId, s.CategoryId), s.IsActive = IF(Action = 'DEACTIVE', 0, IFNULL(IsActive, s.IsActive)),
+      s.UpdatedOn = NOW(), s.UpdatedBy = UpdatedBy
+    WHERE s.SubCategoryId = SubCategoryId;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Sub category not found'; END IF;
+  END IF;
+  SELECT IFNULL(s.BranchId, 0) AS BranchId, s.SubCategoryId, s.CategoryId, s.SubCategoryName, IFNULL(s.AppAccessId, 0) AS AppAccessId,
+    s.IsActive, IFNULL(s.CreatedBy, 0) AS CreatedBy, s.CreatedOn, s.UpdatedOn, IFNULL(s.UpdatedBy, 0) AS UpdatedBy, s.IpAddress,
+    c.CategoryName, c.CategoryLogo
+  FROM greeting.SubCategory s JOIN dbo.ThoughtCategory c ON c.CategoryId = s.CategoryId
+  WHERE (Action = 'GET' AND (IFNULL(CategoryId, 0) = 0 OR s.CategoryId = CategoryId))
+     OR (Action = 'SAVE' AND s.SubCategoryId = LAST_INSERT_ID())
+     OR (Action NOT IN ('GET', 'SAVE') AND s.SubCategoryId = SubCategoryId)
+  ORDER BY s.SubCategoryId;
+END //
+
+-- Action: SAVE adds one image of SubCategoryId a FileList row (itemNo, FilePath, FileType,
+-- FileThumbPath), UPDATE changes image Id, DEACTIVE sets it inactive, RANDOM lists the active images
+-- in random order, other values (GET) list the active images of SubCategoryId.
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetSubCategoryImage(
+  IN Action VARCHAR(30), IN SubCategoryId INT, IN FileList LONGTEXT, IN CategoryId VARCHAR(20), IN ImgLanguage VARCHAR(50),
+  IN FileType VARCHAR(50), IN IsActive INT, IN CreatedBy INT, IN UploadType VARCHAR(50), IN Id INT, IN FestivalImage VARCHAR(500),
+  IN AppAccessId INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    INSERT INTO dbo.SubCategoryImage (SubCategoryId, CategoryId, FestivalImage, FileType, ImgLanguage, UploadType, IsActive, CreatedBy, IpAddress)
+    SELECT SubCategoryId, NULLIF(CategoryId, ''), j.FilePath, j.FileType, ImgLanguage, UploadType, IFNULL(IsActive, 1), CreatedBy, IPAddress
+    FROM JSON_TABLE(IFNULL(FileList, '[]'), '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath', FileType VARCHAR(50) PATH '$.FileType')) j
+    WHERE IFNULL(j.FilePath, '') <> '';
+    IF ROW_COUNT() <= 0 THEN SET Rcode = 0, Rmessage = 'No image given'; END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE dbo.SubCategoryImage i SET i.FestivalImage = IFNULL(NULLIF(FestivalImage, ''), i.FestivalImage),
+      i.FileType = IFNULL(FileType, i.FileType), i.ImgLanguage = IFNULL(ImgLanguage, i.ImgLanguage)
+    WHERE i.Id = Id;
+    IF NOT EXISTS (SELECT 1 FROM dbo.SubCategoryImage i WHERE i.Id = Id) THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
+  ELSEIF Action = 'DEACTIVE' THEN
+    UPDATE dbo.SubCategoryImage i SET i.IsActive = 0 WHERE i.Id = Id;
+    IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
+  END IF;
+  SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
+  FROM dbo.SubCategoryImage i
+  WHERE i.IsActive = 1 AND (Action = 'RANDOM' OR i.SubCategoryId = SubCategoryId)
+  ORDER BY IF(Action = 'RANDOM', RAND(), i.Id);
+END //
+
+-- As AddUpdateGetSubCategoryImage (the app's version, which also names AppAccessId).
+CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetSubCategoryImageV1(
+  IN Action VARCHAR(30), IN SubCategoryId INT, IN FileList LONGTEXT, IN CategoryId VARCHAR(20), IN ImgLanguage VARCHAR(50),
+  IN FileType VARCHAR(50), IN IsActive INT, IN CreatedBy INT, IN UploadType VARCHAR(50), IN Id INT, IN FestivalImage VARCHAR(500),
+  IN AppAccessId INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.AddUpdateGetSubCategoryImage(Action, SubCategoryId, FileList, CategoryId, ImgLanguage, FileType, IsActive, CreatedBy,
+    UploadType, Id, FestivalImage, AppAccessId, IPAddress, Rcode, Rmessage);
+END //
+DELIMITER ;
+
+-- Sliders of a branch, their images and offer images, and the clicks on them.
+CREATE TABLE IF NOT EXISTS examptc.Slider (
+  SliderId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SliderName VARCHAR(200) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.SliderImage (
+  ImageAssignmentId INT AUTO_INCREMENT PRIMARY KEY,
+  SliderId INT NOT NULL,
+  ImagePath VARCHAR(500) NOT NULL,
+  Link VARCHAR(500) NULL,
+  FromDate DATE NULL,
+  ToDate DATE NULL,
+  OrderImage INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.SliderOfferImage (
+  OfferImageId INT AUTO_INCREMENT PRIMARY KEY,
+  SliderId INT NOT NULL,
+  ImageAssignmentId INT NULL,
+  ImagePath VARCHAR(500) NOT NULL,
+  Link VARCHAR(500) NULL,
+  FromDate DATE NULL,
+  ToDate DATE NULL,
+  OrderImage INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.SliderImageClick (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  SliderId INT NOT NULL,
+  ImageId INT NOT NULL,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.SliderOfferImageClick (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  SliderId INT NOT NULL,
+  OfferImageId INT NOT NULL,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Wishes: groups, categories (birthday, anniversary, ...) of a branch, their frames and members,
+-- and the members' wishes shared.
+CREATE TABLE IF NOT EXISTS examptc.WishesGroup (
+  GroupId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NULL,
+  GroupName VARCHAR(200) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.WishesCategory (
+  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NULL,
+  GroupId INT NULL,
+  CategoryName VARCHAR(200) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.SchoolFrame (
+  FrameId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NULL,
+  GroupId INT NULL,
+  CategoryId INT NULL,
+  FrameImage VARCHAR(500) NOT NULL,
+  CountLimit INT NOT NULL DEFAULT 0,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS examptc.WishesMembers (
+  MemberId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  SchoolId INT NULL,
+  GroupId INT NULL,
+  CategoryId INT NULL,
+  FrameId INT NULL,
+  MemberName VARCHAR(200) NOT NULL,
+  MemberDate DATE NULL,
+  MemberImage VARCHAR(500) NULL,
+  FramedImage VARCHAR(500) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS valbefen.ShareWishesHistory (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  MemberId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IPAddress VARCHAR(50) NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Frames (Id of an assigned frame) shared by an app login, and custom card designs shared.
+CREATE TABLE IF NOT EXISTS dbo.FrameShareHistory (
+  AssignFrameShareId INT AUTO_INCREMENT PRIMARY KEY,
+  AssignFrameId INT NOT NULL,
+  AppAccessId INT NOT NULL,
+  ProfileId INT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL,
+  ShareTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS greeting.CustomCardDesignShareHistory (
+  DesignShareId INT AUTO_INCREMENT PRIMARY KEY,
+  CustomCardId INT NULL,
+  DesignId INT NULL,
+  MergedImage VARCHAR(500) NULL,
+  ProfileId INT NULL,
+  ImageType VARCHAR(50) NULL,
+  AppAccessId INT NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy VARCHAR(50) NULL,
+  IpAddress VARCHAR(50) NULL,
+  Sharetime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+DELIMITER //
+-- Action: SAVE adds a slider to BranchId (a name once a branch), GET lists the sliders of BranchId.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetSlider(
+  IN Action VARCHAR(30), IN BranchId INT, IN SliderId INT, IN SliderName VARCHAR(200), IN IsActive INT, IN CreatedBy INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(SliderName, '') = '' OR EXISTS (SELECT 1 FROM examptc.Slider s WHERE s.BranchId = BranchId AND s.SliderName = SliderName) THEN
+      SET Rcode = 0, Rmessage = 'Slider name is empty or already used';
+    ELSE
+      INSERT INTO examptc.Slider (BranchId, SliderName, IsActive, CreatedBy) VALUES (BranchId, SliderName, IFNULL(IsActive, 1), CreatedBy);
+    END IF;
+  END IF;
+  SELECT s.BranchId, s.SliderId, s.SliderName, s.IsActive, s.CreatedOn FROM examptc.Slider s
+  WHERE s.BranchId = BranchId ORDER BY s.SliderId;
+END //
+
+-- Action: SAVE adds an image to SliderId, UPDATE changes ImageAssignmentId, DEACTIVE sets its
+-- IsActive, GET lists the images of the sliders of BranchId (of SliderId when given), GETWITHDATE
+-- only the active ones shown between FromDate and ToDate (today when not given).
+CREATE OR REPLACE PROCEDURE examptc.getAddUpdateSliderImage(
+  IN Action VARCHAR(30), IN ImageAssignmentId INT, IN SliderId INT, IN ImagePath VARCHAR(500), IN Link VARCHAR(500),
+  IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN OrderImage INT, IN IsActive INT, IN CreatedBy VARCHAR(50), IN BranchId INT,
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(ImagePath, '') = '' OR NOT EXISTS (SELECT 1 FROM examptc.Slider s WHERE s.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Image and an existing slider are required';
+    ELSE
+      INSERT INTO examptc.SliderImage (SliderId, ImagePath, Link, FromDate, ToDate, OrderImage, IsActive, CreatedBy)
+      VALUES (SliderId, ImagePath, Link, superadmin.ToDate(FromDate), superadmin.ToDate(ToDate), IFNULL(OrderImage, 0), IFNULL(IsActive, 1), CreatedBy);
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE examptc.SliderImage i SET i.SliderId = IFNULL(SliderId, i.SliderId), i.ImagePath = IFNULL(NULLIF(ImagePath, ''), i.ImagePath),
+      i.Link = Link, i.FromDate = superadmin.ToDate(FromDate), i.ToDate = superadmin.ToDate(ToDate), i.OrderImage = IFNULL(OrderImage, i.OrderImage)
+    WHERE i.ImageAssignmentId = ImageAssignmentId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderImage i WHERE i.ImageAssignmentId = ImageAssignmentId) THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
+  ELSEIF Action = 'DEACTIVE' THEN
+    UPDATE examptc.SliderImage i SET i.IsActive = IFNULL(IsActive, 0) WHERE i.ImageAssignmentId = ImageAssignmentId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderImage i WHERE i.ImageAssignmentId = ImageAssignmentId) THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
+  END IF;
+  SELECT s.BranchId, i.IsActive, i.ImageAssignmentId, i.SliderId, i.OrderImage, i.ImagePath, i.Link, i.FromDate, i.ToDate
+  FROM examptc.SliderImage i JOIN examptc.Slider s ON s.SliderId = i.SliderId
+  WHERE CASE WHEN Action IN ('GET', 'GETWITHDATE') THEN s.BranchId = BranchId AND (IFNULL(SliderId, 0) = 0 OR i.SliderId = SliderId)
+             WHEN Action = 'SAVE' THEN i.SliderId = SliderId
+             ELSE i.ImageAssignmentId = ImageAssignmentId END
+    AND (Action <> 'GETWITHDATE' OR (i.IsActive = 1
+         AND IFNULL(i.FromDate, '1000-01-01') <= IFNULL(superadmin.ToDate(ToDate), CURDATE())
+         AND IFNULL(i.ToDate, '9999-12-31') >= IFNULL(superadmin.ToDate(FromDate), CURDATE())))
+  ORDER BY i.SliderId, i.OrderImage, i.ImageAssignmentId;
+END //
+
+-- Action: SAVE adds an offer image to SliderId, UPDATE changes OfferImageId, CHANGESTATUS sets its
+-- IsActive, GET lists the offer images of SliderId.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetSliderImageOffer(
+  IN Action VARCHAR(30), IN OfferImageId INT, IN SliderId INT, IN ImageAssignmentId INT, IN ImagePath VARCHAR(500), IN Link VARCHAR(500),
+  IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), IN OrderImage INT, IN IsActive INT, IN CreatedBy INT, IN BranchId INT,
+  IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF IFNULL(ImagePath, '') = '' OR NOT EXISTS (SELECT 1 FROM examptc.Slider s WHERE s.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Image and an existing slider are required';
+    ELSE
+      INSERT INTO examptc.SliderOfferImage (SliderId, ImageAssignmentId, ImagePath, Link, FromDate, ToDate, OrderImage, IsActive, CreatedBy, IpAddress)
+      VALUES (SliderId, ImageAssignmentId, ImagePath, Link, superadmin.ToDate(FromDate), superadmin.ToDate(ToDate), IFNULL(OrderImage, 0),
+        IFNULL(IsActive, 1), CreatedBy, IpAddress);
+    END IF;
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE examptc.SliderOfferImage o SET o.ImagePath = IFNULL(NULLIF(ImagePath, ''), o.ImagePath), o.Link = Link,
+      o.OrderImage = IFNULL(OrderImage, o.OrderImage)
+    WHERE o.OfferImageId = OfferImageId AND o.SliderId = SliderId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderOfferImage o WHERE o.OfferImageId = OfferImageId AND o.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Offer image not found';
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE examptc.SliderOfferImage o SET o.IsActive = IFNULL(IsActive, 0) WHERE o.OfferImageId = OfferImageId AND o.SliderId = SliderId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderOfferImage o WHERE o.OfferImageId = OfferImageId AND o.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Offer image not found';
+    END IF;
+  END IF;
+  SELECT o.OfferImageId, o.IsActive, IFNULL(o.ImageAssignmentId, 0) AS ImageAssignmentId, o.SliderId, s.SliderName, o.OrderImage,
+    o.ImagePath, o.Link, o.FromDate, o.ToDate
+  FROM examptc.SliderOfferImage o JOIN examptc.Slider s ON s.SliderId = o.SliderId
+  WHERE o.SliderId = SliderId
+  ORDER BY o.OrderImage, o.OfferImageId;
+END //
+
+-- Action: SAVE records a click of CreatedBy on image ImageId of SliderId, GET gives the clicks of
+-- each image of SliderId (ImageId only, when given).
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateSliderImageClicks(
+  IN Action VARCHAR(30), IN SliderId INT, IN ImageId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderImage i WHERE i.ImageAssignmentId = ImageId AND i.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Image not found';
+    ELSE
+      INSERT INTO examptc.SliderImageClick (SliderId, ImageId, CreatedBy, IpAddress) VALUES (SliderId, ImageId, CreatedBy, IpAddress);
+    END IF;
+  END IF;
+  SELECT MAX(c.Id) AS Id, c.ImageId, c.SliderId, COUNT(*) AS TotalClicks, IFNULL(MAX(c.CreatedBy), 0) AS CreatedBy, MAX(c.CreatedOn) AS CreatedOn
+  FROM examptc.SliderImageClick c
+  WHERE c.SliderId = SliderId AND (IFNULL(ImageId, 0) = 0 OR c.ImageId = ImageId)
+  GROUP BY c.SliderId, c.ImageId ORDER BY c.ImageId;
+END //
+
+-- Action: SAVE records a click on offer image OfferImageId of SliderId, GET gives the clicks of each
+-- offer image of SliderId (OfferImageId only, when given).
+CREATE OR REPLACE PROCEDURE examptc.AddGetSliderOfferImageClicks(
+  IN Action VARCHAR(30), IN SliderId INT, IN OfferImageId INT, IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' THEN
+    IF NOT EXISTS (SELECT 1 FROM examptc.SliderOfferImage o WHERE o.OfferImageId = OfferImageId AND o.SliderId = SliderId) THEN
+      SET Rcode = 0, Rmessage = 'Offer image not found';
+    ELSE
+      INSERT INTO examptc.SliderOfferImageClick (SliderId, OfferImageId, CreatedBy, IpAddress) VALUES (SliderId, OfferImageId, CreatedBy, IpAddress);
+    END IF;
+  END IF;
+  SELECT MAX(c.Id) AS Id, c.OfferImageId, c.SliderId, COUNT(*) AS TotalClicks, IFNULL(MAX(c.CreatedBy), 0) AS CreatedBy, MAX(c.CreatedOn) AS CreatedOn
+  FROM examptc.SliderOfferImageClick c
+  WHERE c.SliderId = SliderId AND (IFNULL(OfferImageId, 0) = 0 OR c.OfferImageId = OfferImageId)
+  GROUP BY c.SliderId, c.OfferImageId ORDER BY c.OfferImageId;
+END //
+
+-- Action: SAVE adds a wishes category to BranchId, UPDATE renames CategoryId, CHANGESTATUS sets its
+-- IsActive, GET lists the categories of BranchId (of GroupId when given) with their latest frame and
+-- number of active members.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetWishesCategory(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN CategoryName VARCHAR(200),
+  IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND IFNULL(CategoryName, '') = '' THEN
+    SET Rcode = 0, Rmessage = 'Category name is required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.WishesCategory (BranchId, SchoolId, GroupId, CategoryName, IsActive, CreatedBy, IPAddress)
+    VALUES (BranchId, SchoolId, GroupId, CategoryName, IFNULL(IsActive, 1), CreatedBy, IPAddress);
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    UPDATE examptc.WishesCategory c SET c.CategoryName = IF(Action = 'UPDATE', CategoryName, c.CategoryName),
+      c.GroupId = IF(Action = 'UPDATE', IFNULL(GroupId, c.GroupId), c.GroupId),
+      c.IsActive = IF(Action = 'CHANGESTATUS', IFNULL(IsActive, 0), IFNULL(IsActive, c.IsActive))
+    WHERE c.CategoryId = CategoryId AND c.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesCategory c WHERE c.CategoryId = CategoryId AND c.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Category not found';
+    END IF;
+  END IF;
+  SELECT c.BranchId, IFNULL(c.SchoolId, 0) AS SchoolId, IFNULL(c.GroupId, 0) AS GroupId, g.GroupName, c.CategoryId, c.CategoryName,
+    (SELECT f.FrameImage FROM examptc.SchoolFrame f WHERE f.CategoryId = c.CategoryId AND f.IsActive = 1 ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage,
+    (SELECT COUNT(*) FROM examptc.WishesMembers m WHERE m.CategoryId = c.CategoryId AND m.IsActive = 1) AS TotalMember,
+    c.IsActive, c.CreatedOn
+  FROM examptc.WishesCategory c LEFT JOIN examptc.WishesGroup g ON g.GroupId = c.GroupId
+  WHERE c.BranchId = BranchId AND (Action <> 'GET' OR IFNULL(GroupId, 0) = 0 OR c.GroupId = GroupId)
+  ORDER BY c.CategoryId;
+END //
+
+-- One body for both frame procedures. Action: SAVE adds a frame to CategoryId of BranchId, UPDATE
+-- changes FrameId, CHANGESTATUS sets its IsActive, GET lists the frames of BranchId (of GroupId /
+-- CategoryId when given).
+CREATE OR REPLACE PROCEDURE examptc.SchoolFrameSaveGet(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN CountLimit INT, IN FrameId INT,
+  IN FrameImage VARCHAR(500), IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action = 'SAVE' AND (IFNULL(FrameImage, '') = '' OR NOT EXISTS (SELECT 1 FROM examptc.WishesCategory c WHERE c.CategoryId = CategoryId)) THEN
+    SET Rcode = 0, Rmessage = 'Frame image and an existing category are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.SchoolFrame (BranchId, SchoolId, GroupId, CategoryId, FrameImage, CountLimit, IsActive, CreatedBy, IPAddress)
+    VALUES (BranchId, SchoolId, GroupId, CategoryId, FrameImage, IFNULL(CountLimit, 0), IFNULL(IsActive, 1), CreatedBy, IPAddress);
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    UPDATE examptc.SchoolFrame f SET f.FrameImage = IF(Action = 'UPDATE', IFNULL(NULLIF(FrameImage, ''), f.FrameImage), f.FrameImage),
+      f.CategoryId = IF(Action = 'UPDATE', IFNULL(CategoryId, f.CategoryId), f.CategoryId),
+      f.GroupId = IF(Action = 'UPDATE', IFNULL(GroupId, f.GroupId), f.GroupId),
+      f.CountLimit = IF(Action = 'UPDATE', IFNULL(CountLimit, f.CountLimit), f.CountLimit),
+      f.IsActive = IF(Action = 'CHANGESTATUS', IFNULL(IsActive, 0), f.IsActive)
+    WHERE f.FrameId = FrameId AND f.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.SchoolFrame f WHERE f.FrameId = FrameId AND f.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Frame not found';
+    END IF;
+  END IF;
+  SELECT f.FrameId, f.BranchId, IFNULL(f.SchoolId, 0) AS SchoolId, IFNULL(f.GroupId, 0) AS GroupId, g.GroupName,
+    IFNULL(f.CategoryId, 0) AS CategoryId, c.CategoryName, f.CountLimit, f.FrameImage, f.IsActive, f.CreatedOn
+  FROM examptc.SchoolFrame f LEFT JOIN examptc.WishesGroup g ON g.GroupId = f.GroupId
+  LEFT JOIN examptc.WishesCategory c ON c.CategoryId = f.CategoryId
+  WHERE f.BranchId = BranchId AND (Action <> 'GET' OR ((IFNULL(GroupId, 0) = 0 OR f.GroupId = GroupId)
+    AND (IFNULL(CategoryId, 0) = 0 OR f.CategoryId = CategoryId)))
+  ORDER BY f.FrameId;
+END //
+
+-- Action: SAVE, UPDATE, CHANGESTATUS, GET (see examptc.SchoolFrameSaveGet), frames without a
+-- view limit.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetSchoolFrame(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN FrameId INT, IN FrameImage VARCHAR(500),
+  IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL examptc.SchoolFrameSaveGet(Action, BranchId, SchoolId, GroupId, CategoryId, NULL, FrameId, FrameImage, IsActive, CreatedBy,
+    IPAddress, Rcode, Rmessage);
+END //
+
+-- Action: SAVE, UPDATE, CHANGESTATUS, GET (see examptc.SchoolFrameSaveGet), with the view limit
+-- CountLimit.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetSchoolFrames(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN CountLimit INT, IN FrameId INT,
+  IN FrameImage VARCHAR(500), IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL examptc.SchoolFrameSaveGet(Action, BranchId, SchoolId, GroupId, CategoryId, CountLimit, FrameId, FrameImage, IsActive, CreatedBy,
+    IPAddress, Rcode, Rmessage);
+END //
+
+-- One body for both member procedures. Action: SAVE, UPDATE (MemberId), CHANGESTATUS (IsActive of
+-- MemberId); lists of the active members of BranchId (and GroupId / CategoryId when given):
+-- GET (MemberDate between FromDate and ToDate when given), TODAY / TODAYWISHES (day and month of
+-- today), UPCOMING / FUTUREWISHES (later this year), PASSED (earlier this year), BIRTHDAYBYDATE /
+-- ANNIVERSARYBYDATE (day and month of FromDate, in a category named Birthday / Anniversary),
+-- GETWISHESHISTORY (the members with shared wishes). MemberStatus: Today, Upcoming or Passed.
+CREATE OR REPLACE PROCEDURE examptc.WishesMembersSaveGet(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN FrameId INT, IN MemberId INT,
+  IN MemberName VARCHAR(200), IN MemberDate VARCHAR(30), IN MemberImage VARCHAR(500), IN FramedImage VARCHAR(500), IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30), IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDay DATE DEFAULT IFNULL(superadmin.ToDate(FromDate), CURDATE());
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(MemberName, '') = '' OR superadmin.ToDate(MemberDate) IS NULL) THEN
+    SET Rcode = 0, Rmessage = 'Member name and a valid date are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO examptc.WishesMembers (BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberName, MemberDate, MemberImage, FramedImage,
+      IsActive, CreatedBy, IPAddress)
+    VALUES (BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberName, superadmin.ToDate(MemberDate), MemberImage, FramedImage,
+      IFNULL(IsActive, 1), CreatedBy, IPAddress);
+    SET MemberId = LAST_INSERT_ID();
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE examptc.WishesMembers m SET m.GroupId = IFNULL(GroupId, m.GroupId), m.CategoryId = IFNULL(CategoryId, m.CategoryId),
+      m.FrameId = IFNULL(FrameId, m.FrameId), m.MemberName = MemberName, m.MemberDate = superadmin.ToDate(MemberDate),
+      m.MemberImage = IFNULL(MemberImage, m.MemberImage), m.FramedImage = IFNULL(FramedImage, m.FramedImage)
+    WHERE m.MemberId = MemberId AND m.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Member not found';
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE examptc.WishesMembers m SET m.IsActive = IFNULL(IsActive, 0) WHERE m.MemberId = MemberId AND m.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Member not found';
+    END IF;
+  END IF;
+  SELECT m.BranchId, IFNULL(m.SchoolId, 0) AS SchoolId, IFNULL(m.GroupId, 0) AS GroupId, g.GroupName, IFNULL(m.CategoryId, 0) AS CategoryId,
+    c.CategoryName, m.MemberId, m.MemberName, m.MemberDate, m.MemberImage, m.FramedImage,
+    CASE WHEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(CURDATE(), '%m%d') THEN 'Today'
+         WHEN DATE_FORMAT(m.MemberDate, '%m%d') > DATE_FORMAT(CURDATE(), '%m%d') THEN 'Upcoming' ELSE 'Passed' END AS MemberStatus,
+    m.IsActive, m.CreatedOn, IFNULL(m.CreatedBy, 0) AS CreatedBy, IFNULL(m.FrameId, 0) AS FrameId, f.FrameImage
+  FROM examptc.WishesMembers m LEFT JOIN examptc.WishesGroup g ON g.GroupId = m.GroupId
+  LEFT JOIN examptc.WishesCategory c ON c.CategoryId = m.CategoryId LEFT JOIN examptc.SchoolFrame f ON f.FrameId = m.FrameId
+  WHERE m.BranchId = BranchId AND CASE
+    WHEN Action IN ('SAVE', 'UPDATE', 'CHANGESTATUS') THEN m.MemberId = MemberId
+    ELSE m.IsActive = 1 AND (IFNULL(GroupId, 0) = 0 OR m.GroupId = GroupId) AND (IFNULL(CategoryId, 0) = 0 OR m.CategoryId = CategoryId)
+      AND CASE
+        WHEN Action = 'GET' THEN (superadmin.ToDate(FromDate) IS NULL OR m.MemberDate >= superadmin.ToDate(FromDate))
+                             AND (superadmin.ToDate(ToDate) IS NULL OR m.MemberDate <= superadmin.ToDate(ToDate))
+        WHEN Action IN ('TODAY', 'TODAYWISHES') THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action IN ('UPCOMING', 'FUTUREWISHES') THEN DATE_FORMAT(m.MemberDate, '%m%d') > DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action = 'PASSED' THEN DATE_FORMAT(m.MemberDate, '%m%d') < DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action = 'BIRTHDAYBYDATE' THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Birthday%'
+        WHEN Action = 'ANNIVERSARYBYDATE' THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Anniversary%'
+        WHEN Action = 'GETWISHESHISTORY' THEN EXISTS (SELECT 1 FROM valbefen.ShareWishesHistory h WHERE h.MemberId = m.MemberId AND h.IsActive = 1)
+        ELSE 0 END END
+  ORDER BY DATE_FORMAT(m.MemberDate, '%m%d'), m.MemberId;
+END //
+
+-- See examptc.WishesMembersSaveGet.
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetWishesMembers(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN CategoryId INT, IN MemberId INT, IN MemberName VARCHAR(200),
+  IN MemberDate VARCHAR(30), IN MemberImage VARCHAR(500), IN FramedImage VARCHAR(500), IN FromDate VARCHAR(30), IN ToDate VARCHAR(30),
+  IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL examptc.WishesMembersSaveGet(Action, BranchId, SchoolId, GroupId, CategoryId, NULL, MemberId, MemberName, MemberDate, MemberImage,
+    FramedImage, FromDate, ToDate, IsActive, CreatedBy, IPAddress, Rcode, Rmessage);
+END //
+
+-- See examptc.WishesMembersSaveGet; members with their frame (FrameId).
+CREATE OR REPLACE PROCEDURE examptc.AddUpdateGetWishesMembersV1(
+  IN Action VARCHAR(30), IN BranchId INT, IN SchoolId INT, IN GroupId INT, IN FrameId INT, IN CategoryId INT, IN MemberId INT,
+  IN MemberName VARCHAR(200), IN MemberDate VARCHAR(30), IN MemberImage VARCHAR(500), IN FramedImage VARCHAR(500), IN FromDate VARCHAR(30),
+  IN ToDate VARCHAR(30), IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL examptc.WishesMembersSaveGet(Action, BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberId, MemberName, MemberDate, MemberImage,
+    FramedImage, FromDate, ToDate, IsActive, CreatedBy, IPAddress, Rcode, Rmessage);
+END //
+
+-- Action: SAVE records a share of the wishes of MemberId, UPDATE moves share Id to MemberId,
+-- CHANGESTATUS sets its IsActive, GET lists the shares of BranchId with the member's framed image
+-- and how often that member's wishes were shared.
+CREATE OR REPLACE PROCEDURE valbefen.AddUpdateGetShareWishesHistory(
+  IN Action VARCHAR(30), IN Id INT, IN BranchId INT, IN MemberId INT, IN IsActive INT, IN CreatedBy INT, IN IPAddress VARCHAR(50),
+  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+    SET Rcode = 0, Rmessage = 'Member not found';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO valbefen.ShareWishesHistory (BranchId, MemberId, CreatedBy, IPAddress) VALUES (BranchId, MemberId, CreatedBy, IPAddress);
+  ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
+    UPDATE valbefen.ShareWishesHistory h SET h.MemberId = IF(Action = 'UPDATE', MemberId, h.MemberId),
+      h.IsActive = IF(Action = 'CHANGESTATUS', IFNULL(IsActive, 0), h.IsActive)
+    WHERE h.Id = Id AND h.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM valbefen.ShareWishesHistory h WHERE h.Id = Id AND h.BranchId = BranchId) THEN
+      SET Rcode = 0, Rmessage = 'Share not found';
+    END IF;
+  END IF;
+  SELECT h.Id, h.BranchId, h.MemberId, m.FramedImage,
+    (SELECT COUNT(*) FROM valbefen.ShareWishesHistory x WHERE x.MemberId = h.MemberId AND x.IsActive = 1) AS TotalCount,
+    h.IsActive, h.CreatedOn, IFNULL(h.CreatedBy, 0) AS CreatedBy
+  FROM valbefen.ShareWishesHistory h JOIN examptc.WishesMembers m ON m.MemberId = h.MemberId
+  WHERE h.BranchId = BranchId
+  ORDER BY h.Id;
+END //
+
+-- Action: SAVE records that AppAccessId shared assigned frame Id with profile ProfileId, UPDATE
+-- changes AssignFrameShareId, REMOVE sets it inactive; every action then lists the active shares of
+-- AppAccessId. ImagePath is the frame (examptc.SchoolFrame) shared.
+CREATE OR REPLACE PROCEDURE dbo.FrameShareHistory(
+  IN Action VARCHAR(30), IN AssignFrameShareId INT, IN Id VARCHAR(20), IN AppAccessId VARCHAR(20), IN ShareTime INT, IN ProfileId VARCHAR(20),
+  IN IsActive INT, IN CreatedBy INT, IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(Id, '') = '' OR IFNULL(AppAccessId, '') = '') THEN
+    SET Rcode = 0, Rmessage = 'Frame and login are required';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.FrameShareHistory (AssignFrameId, AppAccessId, ProfileId, CreatedBy, IpAddress)
+    VALUES (Id, AppAccessId, NULLIF(ProfileId, ''), CreatedBy, ipAddress);
+  ELSEIF Action IN ('UPDATE', 'REMOVE') THEN
+    UPDATE dbo.FrameShareHistory h SET h.AssignFrameId = IF(Action = 'UPDATE', Id, h.AssignFrameId),
+      h.ProfileId = IF(Action = 'UPDATE', NULLIF(ProfileId, ''), h.ProfileId), h.IsActive = IF(Action = 'REMOVE', 0, h.IsActive)
+    WHERE h.AssignFrameShareId = AssignFrameShareId AND h.AppAccessId = AppAccessId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.FrameShareHistory h WHERE h.AssignFrameShareId = AssignFrameShareId AND h.AppAccessId = AppAccessId) THEN
+      SET Rcode = 0, Rmessage = 'Share not found';
+    END IF;
+  END IF;
+  SELECT h.AssignFrameShareId, h.AssignFrameId, h.AppAccessId, IFNULL(h.ProfileId, 0) AS ProfileId, h.ShareTime, h.AssignFrameId AS Id,
+    f.FrameImage AS ImagePath, p.Name, p.Designation, p.Institution, p.Photo, h.IpAddress, h.IsActive, IFNULL(h.CreatedBy, 0) AS CreatedBy
+  FROM dbo.FrameShareHistory h LEFT JOIN examptc.SchoolFrame f ON f.FrameId = h.AssignFrameId
+  LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
+  WHERE h.AppAccessId = AppAccessId AND h.IsActive = 1
+  ORDER BY h.AssignFrameShareId DESC;
+END //
+
+-- Action: SHARE records that AppAccessId shared design DesignId of custom card CustomCardId (its
+-- merged image) with profile ProfileId, UPDATE changes DesignShareId; every action then lists the
+-- shares of AppAccessId.
+CREATE OR REPLACE PROCEDURE greeting.GreetingCustomCardDesignShareHistory(
+  IN Action VARCHAR(30), IN DesignShareId INT, IN CustomCardId INT, IN DesignId INT, IN MergedImage VARCHAR(500), IN Sharetime VARCHAR(30),
+  IN ProfileId INT, IN ImageType VARCHAR(50), IN AppAccessId INT, IN IsActive INT, IN CreatedBy VARCHAR(50), IN CreatedOn VARCHAR(30),
+  IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SHARE', 'UPDATE') AND (IFNULL(AppAccessId, 0) = 0 OR IFNULL(MergedImage, '') = '') THEN
+    SET Rcode = 0, Rmessage = 'Login and image are required';
+  ELSEIF Action = 'SHARE' THEN
+    INSERT INTO greeting.CustomCardDesignShareHistory (CustomCardId, DesignId, MergedImage, ProfileId, ImageType, AppAccessId, CreatedBy, IpAddress)
+    VALUES (CustomCardId, DesignId, MergedImage, ProfileId, ImageType, AppAccessId, CreatedBy, ipAddress);
+  ELSEIF Action = 'UPDATE' THEN
+    UPDATE greeting.CustomCardDesignShareHistory h SET h.CustomCardId = CustomCardId, h.DesignId = DesignId, h.MergedImage = MergedImage,
+      h.ProfileId = ProfileId, h.ImageType = ImageType
+    WHERE h.DesignShareId = DesignShareId AND h.AppAccessId = AppAccessId;
+    IF NOT EXISTS (SELECT 1 FROM greeting.CustomCardDesignShareHistory h WHERE h.DesignShareId = DesignShareId AND h.AppAccessId = AppAccessId) THEN
+      SET Rcode = 0, Rmessage = 'Share not found';
+    END IF;
+  END IF;
+  SELECT h.MergedImage AS DesignImage, IFNULL(h.ProfileId, 0) AS ProfileId, h.DesignShareId, IFNULL(h.CustomCardId, 0) AS CustomCardId,
+    IFNULL(h.DesignId, 0) AS DesignId, h.MergedImage, h.Sharetime, h.ImageType, NULL AS CardDesignLanguge, 0 AS FormIndex, h.AppAccessId,
+    p.Name, p.Designation, p.Institution, p.Photo, h.IsActive, h.CreatedBy, h.IpAddress
+  FROM greeting.CustomCardDesignShareHistory h LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
+  WHERE h.AppAccessId = AppAccessId
+  ORDER BY h.DesignShareId DESC;
+END //
+
+-- The children of ParentId in BranchId whose birthday is on NotificationDate (today when empty),
+-- with the branch's latest active frame of a wishes category named Birthday.
+CREATE OR REPLACE PROCEDURE dbo.OpenBirthdayNotificationScreen(
+  IN Action VARCHAR(30), IN NotificationDate VARCHAR(30), IN BranchId VARCHAR(20), IN ParentId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDay DATE DEFAULT IFNULL(superadmin.ToDate(NotificationDate), CURDATE());
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.StudentMasterId, s.StudentName, s.ImagePath, s.FatherName, s.MotherName, s.FatherImage, s.MotherImage,
+    (SELECT f.FrameImage FROM examptc.SchoolFrame f JOIN examptc.WishesCategory wc ON wc.CategoryId = f.CategoryId
+     WHERE f.BranchId = BranchId AND f.IsActive = 1 AND wc.CategoryName LIKE '%Birthday%' ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage,
+    NULL AS MergedImage, 'Birthday' AS WishType
+  FROM dbo.StudentMaster s
+  WHERE s.BranchId = BranchId AND s.ParentId = ParentId AND s.IsActive = 1 AND DATE_FORMAT(s.DOB, '%m%d') = DATE_FORMAT(vDay, '%m%d');
+END //
+
+-- The children of ParentId in BranchId whose parents' anniversary is on NotificationDate (today
+-- when empty), with the branch's latest active frame of a wishes category named Anniversary.
+CREATE OR REPLACE PROCEDURE dbo.OpenAnniversaryNotificationScreen(
+  IN Action VARCHAR(30), IN NotificationDate VARCHAR(30), IN BranchId VARCHAR(20), IN ParentId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  DECLARE vDay DATE DEFAULT IFNULL(superadmin.ToDate(NotificationDate), CURDATE());
+  SET Rcode = 1, Rmessage = 'Show Record';
+  SELECT s.StudentMasterId, s.StudentName, s.ImagePath, s.FatherName, s.MotherName, s.FatherImage, s.MotherImage,
+    (SELECT f.FrameImage FROM examptc.SchoolFrame f JOIN examptc.WishesCategory wc ON wc.CategoryId = f.CategoryId
+     WHERE f.BranchId = BranchId AND f.IsActive = 1 AND wc.CategoryName LIKE '%Anniversary%' ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage,
+    NULL AS MergedImage, 'Anniversary' AS WishType
+  FROM dbo.StudentMaster s
+  WHERE s.BranchId = BranchId AND s.ParentId = ParentId AND s.IsActive = 1 AND DATE_FORMAT(s.AnniversaryDate, '%m%d') = DATE_FORMAT(vDay, '%m%d');
+END //
+
+-- The birthdays, then the anniversaries, of the children of ParentId on NotificationDate.
+CREATE OR REPLACE PROCEDURE dbo.OpenBirthdayOrAnniversaryNotificationScreen(
+  IN Action VARCHAR(30), IN NotificationDate VARCHAR(30), IN BranchId VARCHAR(20), IN ParentId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+BEGIN
+  CALL dbo.OpenBirthdayNotificationScreen(Action, NotificationDate, BranchId, ParentId, Rcode, Rmessage);
+  CALL dbo.OpenAnniversaryNotificationScreen(Action, NotificationDate, BranchId, ParentId, Rcode, Rmessage);
+END //
+DELIMITER ;
