@@ -657,14 +657,14 @@ BEGIN
     AND MONTH(s.AnniversaryDate) = MONTH(CURDATE()) AND DAY(s.AnniversaryDate) = DAY(CURDATE());
 END //
 
--- The staff moved into BranchId (IsActive filters when given).
+-- The staff moved into BranchId (IsActive 1 lists the active moves only, 0 all).
 CREATE OR REPLACE PROCEDURE dbo.StaffPromoted(
   IN BranchId INT, IN PromoteId INT, IN CreatedBy INT, IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Show Record';
   SELECT p.PromoteId, p.BranchId, p.CreatedOn, p.IsActive, p.StaffId, s.StaffName, p.OldBranchId
   FROM dbo.StaffPromoted p JOIN dbo.StaffMaster s ON s.StaffMasterId = p.StaffId
-  WHERE p.BranchId = BranchId AND (PromoteId IS NULL OR p.PromoteId = PromoteId) AND (IsActive IS NULL OR p.IsActive = IsActive)
+  WHERE p.BranchId = BranchId AND (PromoteId IS NULL OR p.PromoteId = PromoteId) AND (IFNULL(IsActive, 0) = 0 OR p.IsActive = IsActive)
   ORDER BY p.PromoteId;
 END //
 

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BusinessLayer.SuperAdmin.API;
+using BusinessLayer.SuperAdmin.BO;
+using Xunit;
+
+namespace BusinessLayer.Tests
+{
+    public class SuperAdmin2Tests : HostContext
+    {
+        private readonly int branchId, classId, sectionId, staffId, studentId;
+
+        public SuperAdmin2Tests()
+        {
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('SA2 branch')");
+            classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
+            sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
+            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Asha Rao')", branchId);
+            studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, HaveAppacces, IsDND) VALUES (@0, @1, @2, 'Ravi Kumar', 1, 0)", branchId, classId, sectionId);
+        }
+
+        private int Menu(string name) => Insert("INSERT INTO dbo.MenuMaster (MenuName, MenuUrl) VALUES (@0, '/m')", name);
+
+        [Fact]
+        public void TemplateSavedIsListedRenamedAndSwitchedOff()
+        {
+            var t = TemplateMaster._getInstance;
+            t.SaveUpdateGetTemplateMaster(new TemplateMasterBO { Action = "save", templateMasterList = new List<TemplateMasterList> { new TemplateMasterList { TemplateName = "Fee", BranchId = branchId, IsActive = "Active" } } });
+            var id = t.SaveUpdateGetTemplateMaster(new TemplateMasterBO { Action = "get", templateMasterList = new List<TemplateMasterList> { new TemplateMasterList { BranchId = branchId } } })
+                .responseObject[0].templateMasterList.Single().TemplateMasterId;
+            t.SaveUpdateGetTemplateMaster(new TemplateMasterBO { Action = "update", templateMasterList = new List<TemplateMasterList> { new TemplateMasterList { TemplateMasterId = id, TemplateName = "Fee due", BranchId = branchId, IsActive = "Active" } } });
+            t.SaveUpdateGetTemplateMaster(new TemplateMasterBO { Action = "changestatus", templateMasterList = new List<TemplateMasterList> { new TemplateMasterList { TemplateMasterId = id, BranchId = branchId, IsActive = "Inactive" } } });
+
+            var row = t.SaveUpdateGetTemplateMaster(new TemplateMasterBO { Action = "get", templateMasterList = new List<TemplateMasterList> { new TemplateMasterList { BranchId = branchId } } }).responseObject[0].templateMasterList.Single();
+            Assert.Equal(new[] { "Fee due", "Inactive", "SA2 branch" }, new[] { row.TemplateName, row.IsActive, row.BranchName });
+        }
+
+        [Fact]
+        public void SectionNameIsUsedOnceABranch()
+        {
+            var s = SectionMaster._getInstance;
+            Func<string, SectionMasterList> one = name => new SectionMasterList { SectionName = name, SectionCode = name, BranchId = branchId, IsActive = "Active" };
+            var first = s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "save", sectionMasterList = new List<SectionMasterList> { one("B") } });
+            var again = s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "save", sectionMasterList = new List<SectionMasterList> { one("B") } });
+
+            Assert.Equal("1", first.responseCode);
+            Assert.Equal("Section already exists", again.responseMessage);
+            Assert.Single(s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "get", sectionMasterList = new List<SectionMasterList> { one(null) } }).responseObject[0].sectionMasterList);
+        }
+
+        [Fact]
+        public void DashboardMenusOfAStaffMemberAreFlaggedAsAssigned()
+        {
+            int home = Menu("SA2 home"), fees = Menu("SA2 fees");
+            var saved = MenuAssignToStaff._getInstance.AddUpdateGetMenuAssignToStaff(new MenuAssignToStaffBO
+            {
+                Action = "save", BranchId = branchId, StaffId = staffId, CreatedBy = 1,
+                DashBoardmenuList = new List<DashBoardmenuList> { new DashBoardmenuList { MenuId = fees, OrderNo = 2 }, new DashBoardmenuList { MenuId = home, OrderNo = 1 } }
+            });
+            var all = StaffAssignedMenus._getInstance.GetStaffAssignedMenus(new StaffAssignedMenusBO { Action = "getall", BranchId = branchId, StaffId = staffId.ToString() });
+
+            Assert.Equal(new[] { "SA2 home", "SA2 fees" }, saved.responseObject.Select(m => m.MenuName));
+            Assert.Equal(1, all.responseObject.Single(m => m.MenuId == fees).IsAssigned);
+        }
+
+        [Fact]
+        public void StaffListedForMenusMovesToAnotherBranch()
+        {
+            int other = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('SA2 other')");
+            Assert.Contains(StaffListForMenuAssign._getInstance.AddUpdateGetStaffListForMenuAssign(new StaffListForMenuAssignBO { Action = "get", BranchId = branchId }).responseObject, s => s.StaffId == staffId);
+
+            var moved = StaffPromoted._getInstance.AddStaffPromoted(new StaffPromotedBO { Action = "add", OldBranchId = branchId, NewBranchId = other, StaffIdList = staffId + ",999999" });
+            var listed = StaffPromoted._getInstance.AddUpdateGetStaffPromoted(new StaffPromotedBO { BranchId = other });
+
+            Assert.Equal(1, moved.RecordCount);
+            Assert.Equal(other, listed.responseObject.Single().BranchId);
+            Assert.Equal("0", StaffPromoted._getInstance.AddStaffPromoted(new StaffPromotedBO { Action = "add", OldBranchId = other, NewBranchId = other, StaffIdList = staffId.ToString() }).responseCode);
+        }
+
+        [Fact]
+        public void SliderImagesAreShownInTheirDatesAndClicksCounted()
+        {
+            SliderMaster._getInstance.AddUpdateGetSliderMaster(new SliderMasterBO { Action = "Save", BranchId = branchId, SliderName = "Home", IsActive = 1 });
+            int sliderId = SliderMaster._getInstance.AddUpdateGetSliderMaster(new SliderMasterBO { Action = "Get", BranchId = branchId }).responseObject.Single().SliderId;
+            var images = SliderImagesMaster._getInstance;
+            string today = DateTime.Today.ToString("yyyy-MM-dd"), past = DateTime.Today.AddDays(-9).ToString("yyyy-MM-dd");
+            images.AddUpdateGetSliderImagesMaster(new SliderImagesMasterBO { Action = "Save", SliderId = sliderId, ImagePath = "now.png", FromDate = today, ToDate = today, IsActive = 1, CreatedBy = "1" });
+            images.AddUpdateGetSliderImagesMaster(new SliderImagesMasterBO { Action = "Save", SliderId = sliderId, ImagePath = "old.png", FromDate = past, ToDate = past, IsActive = 1, CreatedBy = "1" });
+
+            var shown = images.AddUpdateGetSliderImagesMaster(new SliderImagesMasterBO { Action = "GetWithDate", BranchId = branchId, SliderId = sliderId });
+            int imageId = shown.responseObject.Single().ImageAssignmentId;
+            SliderImagesClick._getInstance.AddSliderImagesClick(new SliderImagesClickBO { Action = "save", SliderId = sliderId, ImageId = imageId, CreatedBy = "5" });
+            SliderImagesClick._getInstance.AddSliderImagesClick(new SliderImagesClickBO { Action = "save", SliderId = sliderId, ImageId = imageId, CreatedBy = "6" });
+
+            Assert.Equal("now.png", shown.responseObject.Single().ImagePath);
+            Assert.Equal(2, images.AddUpdateGetSliderImagesMaster(new SliderImagesMasterBO { Action = "Get", BranchId = branchId, SliderId = sliderId }).RecordCount);
+            Assert.Equal("2", SliderImagesClick._getInstance.GetSliderImagesClick(new SliderImagesClickBO { Action = "get", SliderId = sliderId }).responseObject.Single().TotalClicks);
+        }
+
+        [Fact]
+        public void WishesMembersOfTodayCarryTheirCategoryFrameAndShares()
+        {
+            var cat = WishesCategoryMaster._getInstance.AddUpdateGetWishesCategoryMaster(new WishesCategoryMasterBO { Action = "save", BranchId = branchId, CategoryName = "Birthday", IsActive = 1 });
+            int categoryId = cat.responseObject.Single().CategoryId;
+            SchoolFrame._getInstance.AddUpdateGetSchoolFrame(new SchoolFrameBO { Action = "save", BranchId = branchId, CategoryId = categoryId, FrameImage = "cake.png", IsActive = 1 });
+            var members = WishesMembers._getInstance;
+            members.AddUpdateGetWishesMembers(new WishesMembersBO { Action = "save", BranchId = branchId, CategoryId = categoryId, MemberName = "Today", MemberDate = DateTime.Today.AddYears(-10).ToString("dd-MM-yyyy"), IsActive = 1 });
+            members.AddUpdateGetWishesMembers(new WishesMembersBO { Action = "save", BranchId = branchId, CategoryId = categoryId, MemberName = "Other", MemberDate = DateTime.Today.AddDays(-40).ToString("dd-MM-yyyy"), IsActive = 1 });
+
+            var today = members.AddUpdateGetWishesMembers(new WishesMembersBO { Action = "today", BranchId = branchId }).responseObject.Single();
+            ShareWishesHistory._getInstance.AddUpdateGetShareWishesHistory(new ShareWishesHistoryBO { Action = "save", BranchId = branchId, MemberId = today.MemberId });
+            var category = WishesCategoryMaster._getInstance.AddUpdateGetWishesCategoryMaster(new WishesCategoryMasterBO { Action = "get", BranchId = branchId }).responseObject.Single();
+
+            Assert.Equal(new[] { "Today", "Today", "Birthday" }, new[] { today.MemberName, today.MemberStatus, today.CategoryName });
+            Assert.Equal(new[] { "cake.png", "2" }, new[] { category.FrameImage, category.TotalMember });
+            Assert.Equal("1", ShareWishesHistory._getInstance.AddUpdateGetShareWishesHistory(new ShareWishesHistoryBO { Action = "get", BranchId = branchId }).responseObject.Single().TotalCount);
+            Assert.Equal("0", ShareWishesHistory._getInstance.AddUpdateGetShareWishesHistory(new ShareWishesHistoryBO { Action = "save", BranchId = branchId, MemberId = 999999 }).responseCode);
+        }
+
+        [Fact]
+        public void PopUpIsShownUntilSeenAsOftenAsItReminds()
+        {
+            var p = PopUpMaster._getInstance;
+            p.AddUpdateGetPopUpMaster_V2(new PopUpMasterBO { Action = "save", BranchId = branchId, AppId = 2, PopUpTitle = "Fees due", PopUpRemindCount = 2, IsActive = 1 });
+            int id = p.AddUpdateGetPopUpMaster_V2(new PopUpMasterBO { Action = "get", BranchId = branchId, AppId = 2 }).responseObject.Single().PopUpId;
+
+            var first = p.AddUpdateGetPopUpMaster_V2(new PopUpMasterBO { Action = "count", BranchId = branchId, AppId = 2, PopUpId = id, AppAccessId = 7 });
+            var second = p.AddUpdateGetPopUpMaster_V2(new PopUpMasterBO { Action = "count", BranchId = branchId, AppId = 2, PopUpId = id, AppAccessId = 7 });
+
+            Assert.Equal(1, first.RecordCount);
+            Assert.Equal(0, second.RecordCount);
+        }
+
+        [Fact]
+        public void QueryIsAskedRepliedAndLeavesTheUnrepliedList()
+        {
+            var q = QueryMaster._getInstance;
+            var asked = q.AddUpdateGetQueryMaster(new QueryMasterBO { Action = "save", BranchId = branchId, StudentId = studentId, Query = "Bus timing?", AppAccessIdFrom = 3, CreatedBy = "3" });
+            int id = asked.responseObject.Single().QueryId;
+            Func<int> unreplied = () => q.AddUpdateGetQueryMasterNew(new QueryMasterBO { Action = "getunrepliedqueryfilter", BranchId = branchId }).RecordCount;
+            Assert.Equal(1, unreplied());
+
+            var replied = q.SaveCommonReplyOfQuery(new QueryMasterBO { Query = "8 am", CreatedBy = "1", QueryList = new List<QueryList> { new QueryList { QueryId = id } } });
+            var board = q.AddUpdateGetQueryMasterNew(new QueryMasterBO { Action = "getdashboard", BranchId = branchId, ClassId = classId }).responseObject.Single();
+
+            Assert.Equal("1", replied.responseCode);
+            Assert.Equal(new[] { "8 am", "Ravi Kumar", "V" }, new[] { board.Reply, board.StudentName, board.Class });
+            Assert.Equal(0, unreplied());
+            Assert.Equal("0", q.AddUpdateGetQueryMaster(new QueryMasterBO { Action = "save", BranchId = branchId, Query = "" }).responseCode);
+        }
+
+        [Fact]
+        public void StudentStrengthCountsAppUsersOfEachSection()
+        {
+            Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, HaveAppacces, IsDND) VALUES (@0, @1, @2, 'No app', 0, 1)", branchId, classId, sectionId);
+            var row = StudentStrength._getInstance.GetStudentStrength(new StudentStrengthBO { Action = "branch", BranchId = branchId }).responseObject[0].studentStrengthList.Single();
+            Assert.Equal(new[] { "2", "1", "1" }, new[] { row.TotalStudent, row.AppUsedStrength, row.SMSReceivingStrength });
+        }
+
+        [Fact]
+        public void StaffAttendanceOfTheMonthIsSummed()
+        {
+            var day = new DateTime(DateTime.Today.Year, 3, 4);
+            Insert("INSERT INTO dbo.StaffAttendance (BranchId, StaffId, AttendanceDate, Present) VALUES (@0, @1, @2, 1)", branchId, staffId, day);
+            Insert("INSERT INTO dbo.StaffAttendance (BranchId, StaffId, AttendanceDate, Absent) VALUES (@0, @1, @2, 1)", branchId, staffId, day.AddDays(1));
+            var report = StaffAttendReport._getInstance.GetStaffAttendReport(new StaffAttendBO { BranchId = branchId, Month = 3 }).responseObject.Single().dtasstring;
+            Assert.Contains("\"Present\":1", report.Replace(".0", ""));
+            Assert.Contains("\"Absent\":1", report.Replace(".0", ""));
+        }
+
+        [Fact]
+        public void SubCategoriesAreCountedOnTheirThoughtCategory()
+        {
+            var t = ThoughtCategory._getInstance;
+            string name = "Morning " + branchId;
+            t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name, AppAccessId = "1" });
+            int categoryId = t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryName == name).CategoryId;
+            SubCategoryMaster._getInstance.AddUpdateGetSubCategoryMaster(new SubCategoryMasterBO { Action = "save", BranchId = branchId, CategoryId = categoryId.ToString(), SubCategoryName = "Sun" });
+
+            Assert.Equal(1, t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryId == categoryId).SubCategoryCount);
+            Assert.Equal("Category already exists", t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name }).responseMessage);
+        }
+    }
+}
