@@ -8,16 +8,20 @@
 -- The payment page of a branch (fee.PaymentGatewaySetting of GALMEVIO-Collection.sql).
 ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS URL VARCHAR(500) NULL;
 ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS SlipVisible VARCHAR(20) NULL;
+-- Tables of SuperAdmin-1.sql (loaded before this file) that these jobs share: dbo.ThoughtCategory,
+-- dbo.SubCategoryMaster, dbo.ThoughtImage, dbo.FestivalImage (the images of a sub category),
+-- dbo.CategoryFrame / dbo.AssignCategoryFrame, greeting.CustomCardImage, examptc.WishesGroup,
+-- examptc.WishesMember; and its function superadmin.ToDate.
+ALTER TABLE dbo.SubCategoryMaster ADD COLUMN IF NOT EXISTS BranchId INT NULL, ADD COLUMN IF NOT EXISTS AppAccessId INT NULL,
+  ADD COLUMN IF NOT EXISTS CreatedBy INT NULL, ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  ADD COLUMN IF NOT EXISTS UpdatedOn DATETIME NULL, ADD COLUMN IF NOT EXISTS UpdatedBy INT NULL, ADD COLUMN IF NOT EXISTS IpAddress VARCHAR(50) NULL;
+ALTER TABLE dbo.ThoughtImage ADD COLUMN IF NOT EXISTS ThoughtDateUser DATE NULL, ADD COLUMN IF NOT EXISTS UpdatedOn DATETIME NULL,
+  ADD COLUMN IF NOT EXISTS UpdatedBy INT NULL, ADD COLUMN IF NOT EXISTS IpAddress VARCHAR(50) NULL;
+ALTER TABLE examptc.WishesMember ADD COLUMN IF NOT EXISTS FrameId INT NULL;
+
 -- Staff wedding anniversary (staff birthday screen).
 ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AnniversaryDate DATE NULL;
 
--- A date sent as text: yyyy-mm-dd, dd-mm-yyyy or dd/mm/yyyy.
-CREATE OR REPLACE FUNCTION superadmin.ToDate(s VARCHAR(50)) RETURNS DATE DETERMINISTIC
-  RETURN CASE
-    WHEN s REGEXP '^[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}' THEN STR_TO_DATE(LEFT(s, 10), '%Y-%m-%d')
-    WHEN s REGEXP '^[0-9]{1,2}-[0-9]{1,2}-[0-9]{4}' THEN STR_TO_DATE(LEFT(s, 10), '%d-%m-%Y')
-    WHEN s REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN STR_TO_DATE(LEFT(s, 10), '%d/%m/%Y')
-    ELSE NULL END;
 
 CREATE TABLE IF NOT EXISTS superadmin.InstructionsMaster (
   InstructionsMasterId INT AUTO_INCREMENT PRIMARY KEY,
@@ -431,13 +435,15 @@ END //
 
 -- Action: SAVE adds a school (dbo.SchoolMaster) with its details and admin login, UPDATE changes
 -- CompanyMasterId, CHANGESTATUS sets its IsActive, GETBYSCHOOLID gives one, GET lists all.
--- A school code is used once.
+-- A school code is used once. GETASSIGNED (AdvertisementAssign of SuperAdmin-1, which creates this
+-- procedure for GET / GETASSIGNED only; this one replaces it) lists the schools with IsAssigned 1
+-- where advertisement AdvId is shown.
 CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
   IN Action VARCHAR(30), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200),
   IN MobileNo VARCHAR(20), IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500),
   IN SchoolImg VARCHAR(500), IN Description TEXT, IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500),
   IN IsActive INT, IN Password VARCHAR(200), IN UserName VARCHAR(200), IN loginStatus INT,
-  IN AppAccessDisplayName VARCHAR(200), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN AppAccessDisplayName VARCHAR(200), IN AdvId VARCHAR(20), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT CompanyMasterId;
   SET Rcode = 1, Rmessage = 'Done';
@@ -477,9 +483,11 @@ BEGIN
   SELECT s.SchoolId AS CompanyMasterId, s.SchoolCode AS CompanyCode, s.SchoolName AS CompanyName, c.MobileNo,
     IFNULL(c.CreatedBy, 0) AS CreatedBy, c.AdminImage, c.CompanyLogo, c.Location, c.PermanentAddress,
     IF(IFNULL(c.IsActive, 1) = 1, 'Active', 'Inactive') AS IsActive, c.CreatedOn, c.AppAccessDisplayName,
-    IF(IFNULL(c.LoginStatus, 1) = 1, 'Active', 'Inactive') AS LoginStatus, c.UserName, c.Password, c.SchoolImg, c.Description
+    IF(IFNULL(c.LoginStatus, 1) = 1, 'Active', 'Inactive') AS LoginStatus, c.UserName, c.Password, c.SchoolImg, c.Description,
+    IF(EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.SchoolId = s.SchoolId AND x.IsActive = 1
+               AND x.AdvId = superadmin.ToId(AdvId)), 1, 0) AS IsAssigned
   FROM dbo.SchoolMaster s LEFT JOIN superadmin.CompanyMaster c ON c.CompanyMasterId = s.SchoolId
-  WHERE Action = 'GET' OR (Action <> 'GET' AND s.SchoolId = vId)
+  WHERE Action IN ('GET', 'GETASSIGNED') OR (Action NOT IN ('GET', 'GETASSIGNED') AND s.SchoolId = vId)
   ORDER BY s.SchoolId;
 END //
 
@@ -926,60 +934,10 @@ DELIMITER ;
 
 -- Thought categories and their sub categories; thought images and the images of a sub category;
 -- thought shares and reminders.
-CREATE TABLE IF NOT EXISTS dbo.ThoughtCategory (
-  CategoryId INT AUTO_INCREMENT PRIMARY KEY,
-  CategoryName VARCHAR(200) NOT NULL,
-  CategoryLogo VARCHAR(500) NULL,
-  AppAccessId INT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  IpAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
 
-CREATE TABLE IF NOT EXISTS greeting.SubCategory (
-  SubCategoryId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NULL,
-  CategoryId INT NOT NULL,
-  SubCategoryName VARCHAR(200) NOT NULL,
-  AppAccessId INT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedOn DATETIME NULL,
-  UpdatedBy INT NULL,
-  IpAddress VARCHAR(50) NULL
-);
 
-CREATE TABLE IF NOT EXISTS dbo.SubCategoryImage (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  SubCategoryId INT NOT NULL,
-  CategoryId INT NULL,
-  FestivalImage VARCHAR(500) NOT NULL,
-  FileType VARCHAR(50) NULL,
-  ImgLanguage VARCHAR(50) NULL,
-  UploadType VARCHAR(50) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  IpAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
 
 -- A thought image, shown on ThoughtDateUser.
-CREATE TABLE IF NOT EXISTS dbo.ThoughtImageMaster (
-  ThoughtId INT AUTO_INCREMENT PRIMARY KEY,
-  ThoughtImage VARCHAR(500) NOT NULL,
-  ThoughtDateUser DATE NULL,
-  ImgLanguage VARCHAR(50) NULL,
-  FileType VARCHAR(50) NULL,
-  BranchId INT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  UpdatedOn DATETIME NULL,
-  UpdatedBy INT NULL,
-  IpAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
 
 CREATE TABLE IF NOT EXISTS dbo.ShareThoughtHistory (
   ShareId INT AUTO_INCREMENT PRIMARY KEY,
@@ -1034,7 +992,7 @@ BEGIN
   END IF;
   SELECT c.CategoryId, c.CategoryName, c.CategoryLogo, IFNULL(c.AppAccessId, 0) AS AppAccessId, c.IsActive, IFNULL(c.CreatedBy, 0) AS CreatedBy,
     c.IpAddress, c.CreatedOn,
-    (SELECT COUNT(*) FROM greeting.SubCategory s WHERE s.CategoryId = c.CategoryId AND s.IsActive = 1) AS SubCategoryCount
+    (SELECT COUNT(*) FROM dbo.SubCategoryMaster s WHERE s.CategoryId = c.CategoryId AND s.IsActive = 1) AS SubCategoryCount
   FROM dbo.ThoughtCategory c
   ORDER BY c.CategoryId;
 END //
@@ -1050,7 +1008,7 @@ CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetThoughtImageMaster(
 BEGIN
   SET Rcode = 1, Rmessage = 'Done';
   IF Action = 'SAVE' THEN
-    INSERT INTO dbo.ThoughtImageMaster (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
+    INSERT INTO dbo.ThoughtImage (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
     SELECT j.FilePath, CURDATE(), ImgLanguage, IFNULL(NULLIF(j.FileType, ''), FileType), CreatedBy, ipAddress
     FROM JSON_TABLE(IFNULL(FileList, '[]'), '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath', FileType VARCHAR(50) PATH '$.FileType')) j
     WHERE IFNULL(j.FilePath, '') <> '';
@@ -1058,22 +1016,22 @@ BEGIN
       IF IFNULL(ThoughtImage, '') = '' THEN
         SET Rcode = 0, Rmessage = 'Image is required';
       ELSE
-        INSERT INTO dbo.ThoughtImageMaster (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
+        INSERT INTO dbo.ThoughtImage (ThoughtImage, ThoughtDateUser, ImgLanguage, FileType, CreatedBy, IpAddress)
         VALUES (ThoughtImage, CURDATE(), ImgLanguage, FileType, CreatedBy, ipAddress);
       END IF;
     END IF;
   ELSEIF Action = 'UPDATE' THEN
-    UPDATE dbo.ThoughtImageMaster t SET t.ThoughtImage = IFNULL(NULLIF(ThoughtImage, ''), t.ThoughtImage),
+    UPDATE dbo.ThoughtImage t SET t.ThoughtImage = IFNULL(NULLIF(ThoughtImage, ''), t.ThoughtImage),
       t.ImgLanguage = IFNULL(ImgLanguage, t.ImgLanguage), t.FileType = IFNULL(FileType, t.FileType), t.UpdatedOn = NOW(), t.UpdatedBy = CreatedBy
     WHERE t.ThoughtId = ThoughtId;
-    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImageMaster t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImage t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
   ELSEIF Action = 'DEACTIVE' THEN
-    UPDATE dbo.ThoughtImageMaster t SET t.IsActive = 0, t.UpdatedOn = NOW(), t.UpdatedBy = CreatedBy WHERE t.ThoughtId = ThoughtId;
-    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImageMaster t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
+    UPDATE dbo.ThoughtImage t SET t.IsActive = 0, t.UpdatedOn = NOW(), t.UpdatedBy = CreatedBy WHERE t.ThoughtId = ThoughtId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImage t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
   END IF;
   SELECT t.ThoughtId, t.ThoughtImage, t.ThoughtDateUser, t.ImgLanguage, t.FileType, t.IsActive, IFNULL(t.CreatedBy, 0) AS CreatedBy,
     p.ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
-  FROM dbo.ThoughtImageMaster t
+  FROM dbo.ThoughtImage t
   LEFT JOIN examptc.ProfileTable p ON p.AppAccessId = AppAccessId AND p.ByDefault = 1
   WHERE Action NOT IN ('GETRANDOM', 'GETTHOUGHTARCHIEVE') OR t.IsActive = 1
   ORDER BY t.ThoughtId DESC;
@@ -1087,7 +1045,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Show Record';
   SELECT t.ThoughtId, t.ThoughtImage, t.CreatedOn AS UploadDate, t.ImgLanguage, t.FileType, IFNULL(t.CreatedBy, 0) AS CreatedBy,
     t.ThoughtDateUser AS ThoughtDate
-  FROM dbo.ThoughtImageMaster t
+  FROM dbo.ThoughtImage t
   WHERE t.IsActive = 1 AND t.ThoughtDateUser = IFNULL(superadmin.ToDate(ThoughtDate), CURDATE())
   ORDER BY t.ThoughtId;
 END //
@@ -1099,10 +1057,10 @@ CREATE OR REPLACE PROCEDURE dbo.GetNotificationThoughtImageV2(
 BEGIN
   DECLARE vDay DATE DEFAULT IFNULL(superadmin.ToDate(ThoughtDate), CURDATE());
   SET Rcode = 1, Rmessage = 'Show Record';
-  SELECT MAX(t.ThoughtDateUser) INTO vDay FROM dbo.ThoughtImageMaster t WHERE t.IsActive = 1 AND t.ThoughtDateUser <= vDay;
+  SELECT MAX(t.ThoughtDateUser) INTO vDay FROM dbo.ThoughtImage t WHERE t.IsActive = 1 AND t.ThoughtDateUser <= vDay;
   SELECT t.ThoughtId, t.ThoughtImage, t.CreatedOn AS UploadDate, t.ImgLanguage, t.FileType, IFNULL(t.CreatedBy, 0) AS CreatedBy,
     t.ThoughtDateUser AS ThoughtDate
-  FROM dbo.ThoughtImageMaster t
+  FROM dbo.ThoughtImage t
   WHERE t.IsActive = 1 AND t.ThoughtDateUser = vDay
   ORDER BY t.ThoughtId;
 END //
@@ -1130,8 +1088,8 @@ BEGIN
   SELECT IFNULL(h.ThoughtId, 0) AS ThoughtId, t.ThoughtImage, h.ShareId, h.ShareTime, h.IsActive, IFNULL(h.CreatedBy, 0) AS CreatedBy,
     IFNULL(h.Id, 0) AS Id, si.FestivalImage, IFNULL(h.ProfileId, 0) AS ProfileId, h.AppAccessId, h.IpAddress, t.CreatedOn AS UploadDate,
     p.Name, p.Designation, p.Institution, p.Photo
-  FROM dbo.ShareThoughtHistory h LEFT JOIN dbo.ThoughtImageMaster t ON t.ThoughtId = h.ThoughtId
-  LEFT JOIN dbo.SubCategoryImage si ON si.Id = h.Id LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
+  FROM dbo.ShareThoughtHistory h LEFT JOIN dbo.ThoughtImage t ON t.ThoughtId = h.ThoughtId
+  LEFT JOIN dbo.FestivalImage si ON si.Id = h.Id LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
   WHERE h.AppAccessId = AppAccessId
   ORDER BY h.ShareId DESC;
 END //
@@ -1175,10 +1133,10 @@ BEGIN
   IF Action = 'SAVE' AND (IFNULL(SubCategoryName, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.ThoughtCategory c WHERE c.CategoryId = CategoryId)) THEN
     SET Rcode = 0, Rmessage = 'Name and an existing category are required';
   ELSEIF Action = 'SAVE' THEN
-    INSERT INTO greeting.SubCategory (BranchId, CategoryId, SubCategoryName, AppAccessId, IsActive, CreatedBy, IpAddress)
+    INSERT INTO dbo.SubCategoryMaster (BranchId, CategoryId, SubCategoryName, AppAccessId, IsActive, CreatedBy, IpAddress)
     VALUES (BranchId, CategoryId, SubCategoryName, AppAccessId, IFNULL(IsActive, 1), CreatedBy, IPAddress);
   ELSEIF Action IN ('UPDATE', 'DEACTIVE') THEN
-    UPDATE greeting.SubCategory s SET s.SubCategoryName = IFNULL(NULLIF(SubCategoryName, ''), s.SubCategoryName),
+    UPDATE dbo.SubCategoryMaster s SET s.SubCategoryName = IFNULL(NULLIF(SubCategoryName, ''), s.SubCategoryName),
       s.CategoryId = IFNULL(CategoryId, s.CategoryId), s.IsActive = IF(Action = 'DEACTIVE', 0, IFNULL(IsActive, s.IsActive)),
       s.UpdatedOn = NOW(), s.UpdatedBy = UpdatedBy
     WHERE s.SubCategoryId = SubCategoryId;
@@ -1187,7 +1145,7 @@ BEGIN
   SELECT IFNULL(s.BranchId, 0) AS BranchId, s.SubCategoryId, s.CategoryId, s.SubCategoryName, IFNULL(s.AppAccessId, 0) AS AppAccessId,
     s.IsActive, IFNULL(s.CreatedBy, 0) AS CreatedBy, s.CreatedOn, s.UpdatedOn, IFNULL(s.UpdatedBy, 0) AS UpdatedBy, s.IpAddress,
     c.CategoryName, c.CategoryLogo
-  FROM greeting.SubCategory s JOIN dbo.ThoughtCategory c ON c.CategoryId = s.CategoryId
+  FROM dbo.SubCategoryMaster s JOIN dbo.ThoughtCategory c ON c.CategoryId = s.CategoryId
   WHERE (Action = 'GET' AND (IFNULL(CategoryId, 0) = 0 OR s.CategoryId = CategoryId))
      OR (Action = 'SAVE' AND s.SubCategoryId = LAST_INSERT_ID())
      OR (Action NOT IN ('GET', 'SAVE') AND s.SubCategoryId = SubCategoryId)
@@ -1204,22 +1162,22 @@ CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetSubCategoryImage(
 BEGIN
   SET Rcode = 1, Rmessage = 'Done';
   IF Action = 'SAVE' THEN
-    INSERT INTO dbo.SubCategoryImage (SubCategoryId, CategoryId, FestivalImage, FileType, ImgLanguage, UploadType, IsActive, CreatedBy, IpAddress)
+    INSERT INTO dbo.FestivalImage (SubCategoryId, CategoryId, FestivalImage, FileType, ImgLanguage, UploadType, IsActive, CreatedBy, IpAddress)
     SELECT SubCategoryId, NULLIF(CategoryId, ''), j.FilePath, j.FileType, ImgLanguage, UploadType, IFNULL(IsActive, 1), CreatedBy, IPAddress
     FROM JSON_TABLE(IFNULL(FileList, '[]'), '$[*]' COLUMNS (FilePath VARCHAR(500) PATH '$.FilePath', FileType VARCHAR(50) PATH '$.FileType')) j
     WHERE IFNULL(j.FilePath, '') <> '';
     IF ROW_COUNT() <= 0 THEN SET Rcode = 0, Rmessage = 'No image given'; END IF;
   ELSEIF Action = 'UPDATE' THEN
-    UPDATE dbo.SubCategoryImage i SET i.FestivalImage = IFNULL(NULLIF(FestivalImage, ''), i.FestivalImage),
+    UPDATE dbo.FestivalImage i SET i.FestivalImage = IFNULL(NULLIF(FestivalImage, ''), i.FestivalImage),
       i.FileType = IFNULL(FileType, i.FileType), i.ImgLanguage = IFNULL(ImgLanguage, i.ImgLanguage)
     WHERE i.Id = Id;
-    IF NOT EXISTS (SELECT 1 FROM dbo.SubCategoryImage i WHERE i.Id = Id) THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
+    IF NOT EXISTS (SELECT 1 FROM dbo.FestivalImage i WHERE i.Id = Id) THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
   ELSEIF Action = 'DEACTIVE' THEN
-    UPDATE dbo.SubCategoryImage i SET i.IsActive = 0 WHERE i.Id = Id;
+    UPDATE dbo.FestivalImage i SET i.IsActive = 0 WHERE i.Id = Id;
     IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
   END IF;
   SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
-  FROM dbo.SubCategoryImage i
+  FROM dbo.FestivalImage i
   WHERE i.IsActive = 1 AND (Action = 'RANDOM' OR i.SubCategoryId = SubCategoryId)
   ORDER BY IF(Action = 'RANDOM', RAND(), i.Id);
 END //
@@ -1293,15 +1251,6 @@ CREATE TABLE IF NOT EXISTS examptc.SliderOfferImageClick (
 
 -- Wishes: groups, categories (birthday, anniversary, ...) of a branch, their frames and members,
 -- and the members' wishes shared.
-CREATE TABLE IF NOT EXISTS examptc.WishesGroup (
-  GroupId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  SchoolId INT NULL,
-  GroupName VARCHAR(200) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
 
 CREATE TABLE IF NOT EXISTS examptc.WishesCategory (
   CategoryId INT AUTO_INCREMENT PRIMARY KEY,
@@ -1329,22 +1278,6 @@ CREATE TABLE IF NOT EXISTS examptc.SchoolFrame (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
-CREATE TABLE IF NOT EXISTS examptc.WishesMembers (
-  MemberId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  SchoolId INT NULL,
-  GroupId INT NULL,
-  CategoryId INT NULL,
-  FrameId INT NULL,
-  MemberName VARCHAR(200) NOT NULL,
-  MemberDate DATE NULL,
-  MemberImage VARCHAR(500) NULL,
-  FramedImage VARCHAR(500) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
 
 CREATE TABLE IF NOT EXISTS valbefen.ShareWishesHistory (
   Id INT AUTO_INCREMENT PRIMARY KEY,
@@ -1534,7 +1467,7 @@ BEGIN
   END IF;
   SELECT c.BranchId, IFNULL(c.SchoolId, 0) AS SchoolId, IFNULL(c.GroupId, 0) AS GroupId, g.GroupName, c.CategoryId, c.CategoryName,
     (SELECT f.FrameImage FROM examptc.SchoolFrame f WHERE f.CategoryId = c.CategoryId AND f.IsActive = 1 ORDER BY f.FrameId DESC LIMIT 1) AS FrameImage,
-    (SELECT COUNT(*) FROM examptc.WishesMembers m WHERE m.CategoryId = c.CategoryId AND m.IsActive = 1) AS TotalMember,
+    (SELECT COUNT(*) FROM examptc.WishesMember m WHERE m.CategoryId = c.CategoryId AND m.IsActive = 1) AS TotalMember,
     c.IsActive, c.CreatedOn
   FROM examptc.WishesCategory c LEFT JOIN examptc.WishesGroup g ON g.GroupId = c.GroupId
   WHERE c.BranchId = BranchId AND (Action <> 'GET' OR IFNULL(GroupId, 0) = 0 OR c.GroupId = GroupId)
@@ -1610,46 +1543,46 @@ BEGIN
   IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(MemberName, '') = '' OR superadmin.ToDate(MemberDate) IS NULL) THEN
     SET Rcode = 0, Rmessage = 'Member name and a valid date are required';
   ELSEIF Action = 'SAVE' THEN
-    INSERT INTO examptc.WishesMembers (BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberName, MemberDate, MemberImage, FramedImage,
+    INSERT INTO examptc.WishesMember (BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberName, MemberDate, MemberImage, FramedImage,
       IsActive, CreatedBy, IPAddress)
-    VALUES (BranchId, SchoolId, GroupId, CategoryId, FrameId, MemberName, superadmin.ToDate(MemberDate), MemberImage, FramedImage,
+    VALUES (BranchId, IFNULL(SchoolId, 0), IFNULL(GroupId, 0), CategoryId, FrameId, MemberName, superadmin.ToDate(MemberDate), MemberImage, FramedImage,
       IFNULL(IsActive, 1), CreatedBy, IPAddress);
     SET MemberId = LAST_INSERT_ID();
   ELSEIF Action = 'UPDATE' THEN
-    UPDATE examptc.WishesMembers m SET m.GroupId = IFNULL(GroupId, m.GroupId), m.CategoryId = IFNULL(CategoryId, m.CategoryId),
+    UPDATE examptc.WishesMember m SET m.GroupId = IFNULL(GroupId, m.GroupId), m.CategoryId = IFNULL(CategoryId, m.CategoryId),
       m.FrameId = IFNULL(FrameId, m.FrameId), m.MemberName = MemberName, m.MemberDate = superadmin.ToDate(MemberDate),
       m.MemberImage = IFNULL(MemberImage, m.MemberImage), m.FramedImage = IFNULL(FramedImage, m.FramedImage)
     WHERE m.MemberId = MemberId AND m.BranchId = BranchId;
-    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMember m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
       SET Rcode = 0, Rmessage = 'Member not found';
     END IF;
   ELSEIF Action = 'CHANGESTATUS' THEN
-    UPDATE examptc.WishesMembers m SET m.IsActive = IFNULL(IsActive, 0) WHERE m.MemberId = MemberId AND m.BranchId = BranchId;
-    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+    UPDATE examptc.WishesMember m SET m.IsActive = IFNULL(IsActive, 0) WHERE m.MemberId = MemberId AND m.BranchId = BranchId;
+    IF NOT EXISTS (SELECT 1 FROM examptc.WishesMember m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
       SET Rcode = 0, Rmessage = 'Member not found';
     END IF;
   END IF;
   SELECT m.BranchId, IFNULL(m.SchoolId, 0) AS SchoolId, IFNULL(m.GroupId, 0) AS GroupId, g.GroupName, IFNULL(m.CategoryId, 0) AS CategoryId,
     c.CategoryName, m.MemberId, m.MemberName, m.MemberDate, m.MemberImage, m.FramedImage,
-    CASE WHEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(CURDATE(), '%m%d') THEN 'Today'
-         WHEN DATE_FORMAT(m.MemberDate, '%m%d') > DATE_FORMAT(CURDATE(), '%m%d') THEN 'Upcoming' ELSE 'Passed' END AS MemberStatus,
+    CASE WHEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') = DATE_FORMAT(CURDATE(), '%m%d') THEN 'Today'
+         WHEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') > DATE_FORMAT(CURDATE(), '%m%d') THEN 'Upcoming' ELSE 'Passed' END AS MemberStatus,
     m.IsActive, m.CreatedOn, IFNULL(m.CreatedBy, 0) AS CreatedBy, IFNULL(m.FrameId, 0) AS FrameId, f.FrameImage
-  FROM examptc.WishesMembers m LEFT JOIN examptc.WishesGroup g ON g.GroupId = m.GroupId
+  FROM examptc.WishesMember m LEFT JOIN examptc.WishesGroup g ON g.GroupId = m.GroupId
   LEFT JOIN examptc.WishesCategory c ON c.CategoryId = m.CategoryId LEFT JOIN examptc.SchoolFrame f ON f.FrameId = m.FrameId
   WHERE m.BranchId = BranchId AND CASE
     WHEN Action IN ('SAVE', 'UPDATE', 'CHANGESTATUS') THEN m.MemberId = MemberId
     ELSE m.IsActive = 1 AND (IFNULL(GroupId, 0) = 0 OR m.GroupId = GroupId) AND (IFNULL(CategoryId, 0) = 0 OR m.CategoryId = CategoryId)
       AND CASE
-        WHEN Action = 'GET' THEN (superadmin.ToDate(FromDate) IS NULL OR m.MemberDate >= superadmin.ToDate(FromDate))
-                             AND (superadmin.ToDate(ToDate) IS NULL OR m.MemberDate <= superadmin.ToDate(ToDate))
-        WHEN Action IN ('TODAY', 'TODAYWISHES') THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(CURDATE(), '%m%d')
-        WHEN Action IN ('UPCOMING', 'FUTUREWISHES') THEN DATE_FORMAT(m.MemberDate, '%m%d') > DATE_FORMAT(CURDATE(), '%m%d')
-        WHEN Action = 'PASSED' THEN DATE_FORMAT(m.MemberDate, '%m%d') < DATE_FORMAT(CURDATE(), '%m%d')
-        WHEN Action = 'BIRTHDAYBYDATE' THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Birthday%'
-        WHEN Action = 'ANNIVERSARYBYDATE' THEN DATE_FORMAT(m.MemberDate, '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Anniversary%'
+        WHEN Action = 'GET' THEN (superadmin.ToDate(FromDate) IS NULL OR superadmin.ToDate(m.MemberDate) >= superadmin.ToDate(FromDate))
+                             AND (superadmin.ToDate(ToDate) IS NULL OR superadmin.ToDate(m.MemberDate) <= superadmin.ToDate(ToDate))
+        WHEN Action IN ('TODAY', 'TODAYWISHES') THEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') = DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action IN ('UPCOMING', 'FUTUREWISHES') THEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') > DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action = 'PASSED' THEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') < DATE_FORMAT(CURDATE(), '%m%d')
+        WHEN Action = 'BIRTHDAYBYDATE' THEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Birthday%'
+        WHEN Action = 'ANNIVERSARYBYDATE' THEN DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d') = DATE_FORMAT(vDay, '%m%d') AND c.CategoryName LIKE '%Anniversary%'
         WHEN Action = 'GETWISHESHISTORY' THEN EXISTS (SELECT 1 FROM valbefen.ShareWishesHistory h WHERE h.MemberId = m.MemberId AND h.IsActive = 1)
         ELSE 0 END END
-  ORDER BY DATE_FORMAT(m.MemberDate, '%m%d'), m.MemberId;
+  ORDER BY DATE_FORMAT(superadmin.ToDate(m.MemberDate), '%m%d'), m.MemberId;
 END //
 
 -- See examptc.WishesMembersSaveGet.
@@ -1680,7 +1613,7 @@ CREATE OR REPLACE PROCEDURE valbefen.AddUpdateGetShareWishesHistory(
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Done';
-  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM examptc.WishesMembers m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
+  IF Action IN ('SAVE', 'UPDATE') AND NOT EXISTS (SELECT 1 FROM examptc.WishesMember m WHERE m.MemberId = MemberId AND m.BranchId = BranchId) THEN
     SET Rcode = 0, Rmessage = 'Member not found';
   ELSEIF Action = 'SAVE' THEN
     INSERT INTO valbefen.ShareWishesHistory (BranchId, MemberId, CreatedBy, IPAddress) VALUES (BranchId, MemberId, CreatedBy, IPAddress);
@@ -1695,14 +1628,14 @@ BEGIN
   SELECT h.Id, h.BranchId, h.MemberId, m.FramedImage,
     (SELECT COUNT(*) FROM valbefen.ShareWishesHistory x WHERE x.MemberId = h.MemberId AND x.IsActive = 1) AS TotalCount,
     h.IsActive, h.CreatedOn, IFNULL(h.CreatedBy, 0) AS CreatedBy
-  FROM valbefen.ShareWishesHistory h JOIN examptc.WishesMembers m ON m.MemberId = h.MemberId
+  FROM valbefen.ShareWishesHistory h JOIN examptc.WishesMember m ON m.MemberId = h.MemberId
   WHERE h.BranchId = BranchId
   ORDER BY h.Id;
 END //
 
 -- Action: SAVE records that AppAccessId shared assigned frame Id with profile ProfileId, UPDATE
 -- changes AssignFrameShareId, REMOVE sets it inactive; every action then lists the active shares of
--- AppAccessId. ImagePath is the frame (examptc.SchoolFrame) shared.
+-- AppAccessId. ImagePath is the frame (dbo.CategoryFrame) of the assigned frame shared.
 CREATE OR REPLACE PROCEDURE dbo.FrameShareHistory(
   IN Action VARCHAR(30), IN AssignFrameShareId INT, IN Id VARCHAR(20), IN AppAccessId VARCHAR(20), IN ShareTime INT, IN ProfileId VARCHAR(20),
   IN IsActive INT, IN CreatedBy INT, IN CreatedOn VARCHAR(30), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -1723,7 +1656,8 @@ BEGIN
   END IF;
   SELECT h.AssignFrameShareId, h.AssignFrameId, h.AppAccessId, IFNULL(h.ProfileId, 0) AS ProfileId, h.ShareTime, h.AssignFrameId AS Id,
     f.FrameImage AS ImagePath, p.Name, p.Designation, p.Institution, p.Photo, h.IpAddress, h.IsActive, IFNULL(h.CreatedBy, 0) AS CreatedBy
-  FROM dbo.FrameShareHistory h LEFT JOIN examptc.SchoolFrame f ON f.FrameId = h.AssignFrameId
+  FROM dbo.FrameShareHistory h LEFT JOIN dbo.AssignCategoryFrame a ON a.AssignFrameId = h.AssignFrameId
+  LEFT JOIN dbo.CategoryFrame f ON f.FrameId = a.FrameId
   LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
   WHERE h.AppAccessId = AppAccessId AND h.IsActive = 1
   ORDER BY h.AssignFrameShareId DESC;
@@ -1751,10 +1685,11 @@ BEGIN
       SET Rcode = 0, Rmessage = 'Share not found';
     END IF;
   END IF;
-  SELECT h.MergedImage AS DesignImage, IFNULL(h.ProfileId, 0) AS ProfileId, h.DesignShareId, IFNULL(h.CustomCardId, 0) AS CustomCardId,
-    IFNULL(h.DesignId, 0) AS DesignId, h.MergedImage, h.Sharetime, h.ImageType, NULL AS CardDesignLanguge, 0 AS FormIndex, h.AppAccessId,
-    p.Name, p.Designation, p.Institution, p.Photo, h.IsActive, h.CreatedBy, h.IpAddress
-  FROM greeting.CustomCardDesignShareHistory h LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
+  SELECT d.DesignImage, IFNULL(h.ProfileId, 0) AS ProfileId, h.DesignShareId, IFNULL(h.CustomCardId, 0) AS CustomCardId,
+    IFNULL(h.DesignId, 0) AS DesignId, h.MergedImage, h.Sharetime, h.ImageType, d.CardDesignLanguge, IFNULL(NULLIF(d.FormIndex, ''), 0) AS FormIndex,
+    h.AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, h.IsActive, h.CreatedBy, h.IpAddress
+  FROM greeting.CustomCardDesignShareHistory h LEFT JOIN greeting.CustomCardImage d ON d.DesignId = h.DesignId
+  LEFT JOIN examptc.ProfileTable p ON p.ProfileId = h.ProfileId
   WHERE h.AppAccessId = AppAccessId
   ORDER BY h.DesignShareId DESC;
 END //
