@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BusinessLayer.Advertisements.API;
+using BusinessLayer.Advertisements.BO;
+using BusinessLayer.Parent.API;
+using BusinessLayer.Parent.BO;
+using Xunit;
+
+namespace BusinessLayer.Tests
+{
+    public class ParentAdvertisementsTests : HostContext
+    {
+        private readonly int branchId, classId, sectionId, staffId, studentId, classmateId;
+
+        public ParentAdvertisementsTests()
+        {
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Parent branch')");
+            classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
+            sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
+            staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Asha Rao')", branchId);
+            studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo, IsActive, DOB) VALUES (@0, @1, @2, 'Ravi Kumar', 1, 1, CURDATE() - INTERVAL 10 YEAR + INTERVAL 3 DAY)", branchId, classId, sectionId);
+            classmateId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo, IsActive, DOB) VALUES (@0, @1, @2, 'Meena Das', 2, 1, CURDATE() - INTERVAL 10 YEAR + INTERVAL 60 DAY)", branchId, classId, sectionId);
+        }
+
+        private void Attendance(int student, string date, int present)
+        {
+            Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, ClassId, SectionId, AttendanceDate, Persent, Absent) VALUES ('Class', @0, @1, @2, @3, @4, @5, @6)",
+                branchId, student, classId, sectionId, date, present, 1 - present);
+        }
+
+        [Fact]
+        public void StudentAssignmentIsListedAndCheckedCopyReplacesIt()
+        {
+            int fileId = Insert("INSERT INTO ptcsms.MultipleFile (BranchId, ClassId, SectionId, FileTitle, FilePath) VALUES (@0, @1, @2, 'Maths sheet', 'hw/m.pdf')", branchId, classId, sectionId);
+            var saved = Assignment._getInstance.SaveStudentAssignment(new AssignmentBO { StudentId = studentId, FileId = fileId, filePathList = "a/1.jpg,a/2.jpg", FileTitle = "Done" });
+            var unknown = Assignment._getInstance.SaveStudentAssignment(new AssignmentBO { StudentId = studentId, FileId = 0, filePathList = "a/3.jpg" });
+            var mine = Assignment._getInstance.GetStudentSendAssignmentList(new AssignmentBO { Action = "pageload", StudentId = studentId });
+            var notReplied = Assignment._getInstance.GetAssignmentNotReplyStudentList(new AssignmentBO { FileId = fileId });
+            var groups = Assignment._getInstance.GetAssignmentGroupListByFileId(new AssignmentBO { FileId = fileId });
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal("0", unknown.responseCode);
+            var files = mine.responseObject[0].StudentAssignmentList;
+            Assert.Equal(new[] { 2, 2 }, files.Select(f => f.FileCount));
+            Assert.Equal(new[] { classmateId }, notReplied.responseObject[0].assignmetNotReplyStudentList.Select(s => s.StudentId));
+            Assert.Equal(2, groups.responseObject[0].assignmentGroupList.Single().totalFile);
+
+            var check = Assignment._getInstance.SaveUpdatedCheckedAssignment(new AssignmentBO { FileId = files[0].Id, filePathList = "a/1-checked.jpg" });
+            Assert.Equal("1", check.responseCode);
+            var after = Assignment._getInstance.getStudentUploadedAssignmentByFileIdandStudentId(new AssignmentBO { StudentId = studentId, FileId = fileId });
+            Assert.Contains(after.responseObject[0].StudentAssignmentList, f => f.FilePath == "a/1-checked.jpg");
+        }
+
+        [Fact]
+        public void AttendanceRankCountsTheStudentsDays()
+        {
+            Attendance(studentId, "2024-04-01", 1); Attendance(studentId, "2024-04-02", 1);
+            Attendance(classmateId, "2024-04-01", 1); Attendance(classmateId, "2024-04-02", 0);
+
+            var rank = AttendanceMessage._getInstance.GetAttendanceRankByStudentId(new AttendanceBO { Action = "get", StudentId = classmateId, BranchId = branchId, FromDate = "01-04-2024", ToDate = "30-04-2024" });
+            var days = AttendanceMessage._getInstance.GetAttendanceByStudentId(new AttendanceBO { Action = "date", StudentId = classmateId, FromDate = "2024-04-02", ToDate = "2024-04-02" });
+
+            var r = rank.responseObject[0];
+            Assert.Equal(50, r.Ranklist.Single().AttendancePercentage);
+            Assert.Equal(2, r.Ranklist.Single().StudentRankSectionWise);
+            Assert.Equal(1, r.attendanceData.Single().TotalAbsent);
+            Assert.Equal("Absent", days.responseObject[0].attendancelist.Single().AttendanceStatus);
+        }
+
+        [Fact]
+        public void CircularSentToTheStudentIsListed()
+        {
+            int circular = Insert("INSERT INTO ptcsms.Circular (BranchId, ClassId, SectionId, Title, Message, UploadDate) VALUES (@0, @1, @2, 'Holiday', 'School closed on Friday', NOW())", branchId, classId, sectionId);
+            Insert("INSERT INTO ptcsms.CircularStudentHistory (CircularId, StudentId, MobileNo1) VALUES (@0, @1, '9000000000')", circular, studentId);
+
+            var mine = CircularMessage._getInstance.GetCircularbyStudentId(new CircularBO { Action = "pageload", StudentId = studentId });
+            var theirs = CircularMessage._getInstance.GetCircularbyStudentId(new CircularBO { Action = "pageload", StudentId = classmateId });
+
+            Assert.Equal("School closed on Friday", mine.responseObject[0].circularlist.Single().Message);
+            Assert.Empty(theirs.responseObject[0].circularlist);
+        }
+
+        [Fact]
+        public void LeaveIsAppliedListedApprovedAndOverlapRefused()
+        {
+            StudentLeaveBO Apply(string from, string to) => new StudentLeaveBO
+            {
+                CreatedBy = studentId,
+                StudentLeaveList = new List<StudentLeaveList> { new StudentLeaveList { StudentId = studentId, BranchId = branchId, FromDate = from, Todate = to, Daytype = "Full", LeaveDuration = "2", Remarks = "Fever", StaffId = staffId.ToString() } }
+            };
+            Assert.Equal("1", StudentLeave._getInstance.SaveStudentLeave(Apply("10-06-2024", "11-06-2024")).responseCode);
+            Assert.Equal("0", StudentLeave._getInstance.SaveStudentLeave(Apply("11-06-2024", "12-06-2024")).responseCode);
+
+            var mine = StudentLeave._getInstance.getStudentLeaveByStudentId(new StudentLeaveBO { StudentId = studentId, BranchId = branchId });
+            var leave = mine.responseObject[0].StudentLeaveList.Single();
+            Assert.Equal("Pending", leave.LeaveStatus);
+
+            var approve = new StudentLeaveBO { CreatedBy = staffId, StudentLeaveList = new List<StudentLeaveList> { new StudentLeaveList { LeaveId = leave.LeaveId, LeaveStatus = "Approved", ApprovedRemarks = "ok" } } };
+            Assert.Equal("1", StudentLeave._getInstance.ApproveStudentLeave(approve).responseCode);
+            Assert.Equal("0", StudentLeave._getInstance.ApproveStudentLeave(approve).responseCode);
+            var cancel = StudentLeave._getInstance.CancelStudentLeave(new StudentLeaveBO { Action = "CANCEL", StudentId = studentId, LeaveId = leave.LeaveId, BranchId = branchId });
+            Assert.Equal("0", cancel.responseCode);
+            var admin = StudentLeave._getInstance.getStudentLeaveListForAdmin(new StudentLeaveBO { BranchId = branchId, StudentLeaveList = new List<StudentLeaveList> { new StudentLeaveList { LeaveStatus = "Approved" } } });
+            Assert.Equal("Ravi Kumar", admin.responseObject[0].StudentLeaveList.Single().StudentName);
+        }
+
+        [Fact]
+        public void TestMarksShownOnTheAppAreFilteredAndSummed()
+        {
+            foreach (var (subject, marks, shown) in new[] { ("Maths", "40", 1), ("Science", "35", 1), ("English", "20", 0) })
+                Insert("INSERT INTO ptcsms.TestMarks (BranchId, StudentId, ClassId, SectionId, TestType, Subject, Title, TestDate, MaxMarks, MarksObtain, IsDisplayOnApp) VALUES (@0, @1, @2, @3, 'Unit', @4, 'UT1', '2024-05-02', 50, @5, @6)",
+                    branchId, studentId, classId, sectionId, subject, marks, shown);
+
+            var all = ViewTestMarks._getInstance.GetTestMarksList(new TestMarksBO { Action = "pageload", StudentId = studentId });
+            var maths = ViewTestMarks._getInstance.GetTestMarksList(new TestMarksBO { Action = "subject", StudentId = studentId, Subject = "Maths", FromDate = "01-05-2024", ToDate = "31-05-2024" });
+            var nested = ViewTestMarks._getInstance.GetTestMarksNestedList(new TestMarksBO { Action = "pageload", StudentId = studentId });
+
+            Assert.Equal(2, all.responseObject[0].testMarksList.Count);
+            Assert.Equal("40", maths.responseObject[0].testMarksList.Single().MarksObtain);
+            var test = nested.responseObject[0].testMarksList.Single();
+            Assert.Equal("75", test.TotalMarksObtain);
+            Assert.Equal(2, test.TestMarksListNested.Count);
+        }
+
+        [Fact]
+        public void BirthdaysOfTheNextMonthAreListed()
+        {
+            var list = BusinessLayer.Parent.API.BirthDayList._getInstance.GetUpcomingBirthDayList(new BirthDayBO { StudentId = classmateId });
+            Assert.Equal(new[] { "Ravi Kumar" }, list.responseObject[0].birthDayList.Select(b => b.StudentName));
+        }
+
+        [Fact]
+        public void AdvertisementIsSavedAssignedClickedAndCounted()
+        {
+            var saved = AdMaster._getInstance.AddGetUpdateAdForApp(new AdMasterBO { Action = "SAVE", Title = "Summer camp " + branchId, Image = "ads/c.png", Url = "http://camp", CreatedBy = 1 });
+            int adId = saved.responseObject.Single(a => a.Title == "Summer camp " + branchId).Id;
+            var assigned = AdMaster._getInstance.GetAssignedOrUnassignedAd(new AdMasterBO { Action = "SAVE", AdvId = adId, BranchId = branchId.ToString(), FromDate = "01-01-2024", ToDate = "31-12-2099", CreatedBy = 1 });
+            int assignId = assigned.responseObject.Single().Id;
+
+            AdMaster._getInstance.SaveUrlAndAdClicks(new AdMasterBO { Action = "AD", Id = assignId, CreatedBy = 7 });
+            AdMaster._getInstance.SaveUrlAndAdClicks(new AdMasterBO { Action = "AD", Id = assignId, CreatedBy = 7 });
+            AdMaster._getInstance.SaveUrlAndAdClicks(new AdMasterBO { Action = "URL", Id = assignId, CreatedBy = 8 });
+            var unknown = AdMaster._getInstance.SaveUrlAndAdClicks(new AdMasterBO { Action = "AD", Id = 0 });
+            var counts = AdMaster._getInstance.GetClickCountOfAdForApp(new ClickCountOfAdDTO { Action = "GET", BranchId = branchId });
+
+            Assert.Equal("Running", assigned.responseObject.Single().Status);
+            Assert.Equal("0", unknown.responseCode);
+            var row = counts.responseObject.Single();
+            Assert.Equal((2, 1), (row.AdClickCount, row.UrlClickCount));
+            Assert.Equal(new[] { 7, 8 }, row.ClickCountdetails.Select(d => d.AppAccessId));
+
+            AdMaster._getInstance.AddGetUpdateAdForApp(new AdMasterBO { Action = "DEACTIVATE", Id = adId, CreatedBy = 1 });
+            var listed = AdMaster._getInstance.AddGetUpdateAdForApp(new AdMasterBO { Action = "GET" });
+            Assert.DoesNotContain(listed.responseObject ?? new List<AdMasterBO>(), a => a.Id == adId);
+        }
+
+        [Fact]
+        public void ReferralCodeIsMadeUsedOnceAndListed()
+        {
+            var code = AdMaster._getInstance.GetReferalCodeMaster(new ReferalCodeMaster { Action = "GET", BranchId = branchId, UserId = studentId, UserType = "Student" });
+            string referalCode = code.responseObject.Single().ReferalCode;
+
+            var used = AdMaster._getInstance.SaveUserUsedReferalCode(new ReferalCodeUsedUser { BranchId = branchId, ReferalCode = referalCode, UserId = classmateId });
+            var again = AdMaster._getInstance.SaveUserUsedReferalCode(new ReferalCodeUsedUser { BranchId = branchId, ReferalCode = referalCode, UserId = classmateId });
+            var own = AdMaster._getInstance.SaveUserUsedReferalCode(new ReferalCodeUsedUser { BranchId = branchId, ReferalCode = referalCode, UserId = studentId });
+            var users = AdMaster._getInstance.GetUserByReferalCode(new ReferalCodeUsedUser { BranchId = branchId, UserId = studentId });
+
+            Assert.Equal(("1", "0", "0"), (used.responseCode, again.responseCode, own.responseCode));
+            Assert.Equal("Meena Das", users.responseObject.Single().UserName);
+        }
+
+        [Fact]
+        public void HashtagsAreSavedRenamedAndDeleted()
+        {
+            HashTagDTO Tag(string action, int tagId = 0, string tag = null) => new HashTagDTO { Action = action, Id = tagId, BranchId = branchId, AppName = "Parent", Tag = tag };
+            AdMaster._getInstance.GetHashTagBranchWise(Tag("SAVE", tag: "#sports"));
+            var duplicate = AdMaster._getInstance.GetHashTagBranchWise(Tag("SAVE", tag: "#sports"));
+            int id = duplicate.responseObject.Single().Id;
+            var renamed = AdMaster._getInstance.GetHashTagBranchWise(Tag("UPDATE", id, "#games"));
+            var deleted = AdMaster._getInstance.GetHashTagBranchWise(Tag("DELETE", id));
+
+            Assert.Equal("0", duplicate.responseCode);
+            Assert.Equal("#games", renamed.responseObject.Single().Tag);
+            Assert.Empty(deleted.responseObject);
+        }
+    }
+}
