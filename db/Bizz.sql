@@ -161,28 +161,12 @@ CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistributor (
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
--- Quiz exams, prize items and the students' results (a prize won at a position).
-CREATE TABLE IF NOT EXISTS quiz.QuizExam (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  ExamName VARCHAR(200) NOT NULL,
-  ExamStartDate DATETIME NULL,
-  ResultDate DATETIME NULL,
-  PassPercentage INT NOT NULL DEFAULT 0
-);
-
+-- Prize items; the quiz exams (dbo.ExamMaster) and the students' results (quiz.QuizResult, a prize
+-- won at a position) are in Common.sql.
 CREATE TABLE IF NOT EXISTS quiz.PrizeItem (
   ItemId INT AUTO_INCREMENT PRIMARY KEY,
   ItemName VARCHAR(200) NOT NULL,
   PrizePhoto VARCHAR(500) NULL
-);
-
-CREATE TABLE IF NOT EXISTS quiz.QuizResult (
-  ResultId INT AUTO_INCREMENT PRIMARY KEY,
-  ExamId INT NOT NULL,
-  StudentId INT NOT NULL,
-  Position VARCHAR(20) NULL,
-  PrizeId INT NOT NULL DEFAULT 0,
-  ItemId INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS quiz.PrizeDistribution (
@@ -735,7 +719,7 @@ CREATE OR REPLACE VIEW quiz.PrizeResult AS
          c.ClassName AS className, se.SectionName AS sectionName, b.BranchName AS branchName, s.BranchId,
          i.ItemName AS itemName, i.PrizePhoto AS prizePhoto, p.MobileNo1 AS Contact
     FROM quiz.QuizResult r
-    JOIN quiz.QuizExam e ON e.ExamId = r.ExamId
+    JOIN dbo.ExamMaster e ON e.ExamId = r.ExamId
     JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId

@@ -377,3 +377,95 @@ CREATE TABLE IF NOT EXISTS salary.ModelStaffSalary (
   NetSalary DECIMAL(12,2) NOT NULL DEFAULT 0, Remarks VARCHAR(500) NULL,
   CreatedBy INT NULL, CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, IpAddress VARCHAR(50) NULL
 );
+
+-- Enquiries of would-be students, their registration and admission (VALRIVEX-Student-2: enquiry
+-- and admission forms; VALRIVEX-Student-3: registrations; VALRIVEX-Other: WhatsApp lists).
+-- IsRegistration 1 = registered (RegistrationNo, RegistrationDate, TransactionType, Amount,
+-- BankName, ChequeNo, Remarks); IsAdmission / AdmissionStatus 1 = admitted as StudentId.
+CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
+  StudentEnquiryMasterId INT AUTO_INCREMENT PRIMARY KEY,
+  EnquiryMasterCode VARCHAR(50) NULL,
+  BranchId INT NOT NULL,
+  StudentName VARCHAR(200) NOT NULL,
+  FatherName VARCHAR(200) NULL, MotherName VARCHAR(200) NULL,
+  DOB DATE NULL, AadharNumber VARCHAR(20) NULL, GenderId INT NOT NULL DEFAULT 0,
+  ClassIdEnquiryFor INT NOT NULL DEFAULT 0, AdmissionType VARCHAR(50) NULL,
+  MobileNo1 VARCHAR(20) NULL, MobileNo2 VARCHAR(20) NULL, LandlineNo VARCHAR(20) NULL,
+  EnquiryDate DATE NULL, CategoryId INT NOT NULL DEFAULT 0, SubCategory VARCHAR(100) NULL,
+  IsEWS VARCHAR(10) NULL DEFAULT '0', ReferalBy VARCHAR(200) NULL, ReferalId INT NOT NULL DEFAULT 0,
+  CityId INT NOT NULL DEFAULT 0, Pincode VARCHAR(10) NULL, AddressLine1 TEXT NULL, AddressLine2 TEXT NULL,
+  FatherJobName VARCHAR(200) NULL, FatherJobId INT NOT NULL DEFAULT 0, FatherMaxQualName VARCHAR(200) NULL, FatherMaxQualificationId INT NOT NULL DEFAULT 0,
+  MotherJobName VARCHAR(200) NULL, MotherJobId INT NOT NULL DEFAULT 0, MotherMaxQualName VARCHAR(200) NULL, MotherMaxQualificationId INT NOT NULL DEFAULT 0,
+  FatherAadharNo VARCHAR(20) NULL, MotherAadharNo VARCHAR(20) NULL, FamilyId VARCHAR(50) NULL,
+  AnniversaryDate DATE NULL, ParentsAccountNumber VARCHAR(50) NULL,
+  CurrentClassId INT NOT NULL DEFAULT 0, CurrentClassName VARCHAR(100) NULL, CurrentSchoolName VARCHAR(200) NULL, CurrentClassPercentage VARCHAR(20) NULL,
+  ShiftPreferenceId INT NOT NULL DEFAULT 0, ShiftPreference VARCHAR(50) NULL,
+  TalentName VARCHAR(200) NULL, SpecialTalentId INT NOT NULL DEFAULT 0, SpecialProblem VARCHAR(200) NULL, ProblemCode INT NOT NULL DEFAULT 0,
+  EnquiryDescription TEXT NULL, Email VARCHAR(200) NULL,
+  FatherAnnualIncome VARCHAR(50) NULL, MotherAnnualIncome VARCHAR(50) NULL, Reference VARCHAR(200) NULL,
+  AlreadyStudyingStudent VARCHAR(200) NULL, AlreadyStudyingStudentClass VARCHAR(100) NULL,
+  AlreadyStudentYearOfJoining VARCHAR(20) NULL, RelationShipWithAlreadyStudyingStudent VARCHAR(100) NULL,
+  IntrestedStudent1 VARCHAR(200) NULL, IntrestedStudent1MobileNo VARCHAR(20) NULL,
+  IntrestedStudent2 VARCHAR(200) NULL, IntrestedStudent2MobileNo VARCHAR(20) NULL,
+  AdvisorName VARCHAR(200) NULL, ContactedAgain VARCHAR(50) NULL, TotalFee VARCHAR(50) NULL, AdmissionStatusNew VARCHAR(50) NULL,
+  FollowUP1 TEXT NULL, FollowUP2 TEXT NULL, FollowUP3 TEXT NULL, Session VARCHAR(50) NULL,
+  IsRegistration INT NOT NULL DEFAULT 0, IsRegistrationActive INT NOT NULL DEFAULT 1,
+  RegistrationNo VARCHAR(50) NULL, RegistrationDate DATE NULL, TransactionType VARCHAR(50) NULL,
+  Amount DECIMAL(12,2) NOT NULL DEFAULT 0, BankName VARCHAR(200) NULL, ChequeNo VARCHAR(50) NULL, Remarks TEXT NULL,
+  FeeGroupId INT NULL,
+  IsAdmission INT NOT NULL DEFAULT 0, AdmissionStatus INT NOT NULL DEFAULT 0,
+  AdmissionDate DATE NULL, AdmissionNo VARCHAR(50) NULL, EnrollmentNo VARCHAR(50) NULL, StudentId INT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1, InsertedUserID INT NULL, IPAddress VARCHAR(50) NULL,
+  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, UpdatedOn DATETIME NULL
+);
+
+-- An online exam of a class subject. ExamType is NULL for a school exam and names the period
+-- of a quiz ('Daily', 'Weekly', 'Monthly', 'Quarterly', 'Half-yearly', 'Annual'); a quiz is
+-- qualified at PassPercentage. NewExam* hold a requested change of a finalized exam's dates.
+-- ExamStatus 'Pending' or 'Finalized' (FinalizeReason, FinalizedBy, FinalizedOn: the last change).
+-- VALRIVEX-Exam owns the exams; VALRIVEX-Other and the quiz prizes (Bizz) read them.
+CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
+  ExamId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  ExamName VARCHAR(200) NOT NULL,
+  ExamCode VARCHAR(50) NULL,
+  ClassSubjectId INT NULL,
+  Description VARCHAR(1000) NULL,
+  ExamStartDate DATE NULL,
+  ExamEndDate DATE NULL,
+  ExamStartTime VARCHAR(20) NULL,
+  ExamEndTime VARCHAR(20) NULL,
+  IsMultiModule INT NOT NULL DEFAULT 0,
+  ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  ExamType VARCHAR(30) NULL,
+  PassPercentage INT NOT NULL DEFAULT 0,
+  ResultDate DATETIME NULL,
+  NewExamStartDate DATE NULL,
+  NewExamEndDate DATE NULL,
+  NewExamStartTime VARCHAR(20) NULL,
+  NewExamEndTime VARCHAR(20) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IPAddress VARCHAR(50) NULL,
+  FinalizeReason VARCHAR(500) NULL,
+  FinalizedBy INT NULL,
+  FinalizedOn DATETIME NULL
+);
+
+-- Quiz winners: a student placed at Position in quiz exam ExamId, with the prize (PrizeId, ItemId:
+-- quiz.PrizeItem, db/Bizz.sql). VALRIVEX-Exam writes the winners; Bizz gives out the prizes.
+CREATE TABLE IF NOT EXISTS quiz.QuizResult (
+  ResultId INT AUTO_INCREMENT PRIMARY KEY,
+  ExamId INT NOT NULL,
+  StudentId INT NOT NULL,
+  Position VARCHAR(20) NULL,
+  PrizeId INT NOT NULL DEFAULT 0,
+  ItemId INT NOT NULL DEFAULT 0,
+  PassPercentage INT NULL,
+  PrizeTakenPhoto VARCHAR(500) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);

@@ -2,43 +2,14 @@
 -- (qualified students, winners, reports), refer winners, exam seating rooms, the question bank,
 -- question papers and the study question bank.
 
+-- The exams (dbo.ExamMaster) and quiz winners (quiz.QuizResult) are in Common.sql.
+
 -- Columns that the exam and quiz lists read from shared tables.
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ParentId INT NULL;
-
--- An online exam of a class subject. ExamType is NULL for a school exam and names the period
--- of a quiz ('Daily', 'Weekly', 'Monthly', 'Quarterly', 'Half-yearly', 'Annual'); a quiz is
--- qualified at PassPercentage. NewExam* hold a requested change of a finalized exam's dates.
-CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ExamName VARCHAR(200) NOT NULL,
-  ExamCode VARCHAR(50) NULL,
-  ClassSubjectId INT NULL,
-  Description VARCHAR(1000) NULL,
-  ExamStartDate DATE NULL,
-  ExamEndDate DATE NULL,
-  ExamStartTime VARCHAR(20) NULL,
-  ExamEndTime VARCHAR(20) NULL,
-  IsMultiModule INT NOT NULL DEFAULT 0,
-  ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
-  ExamType VARCHAR(30) NULL,
-  PassPercentage INT NOT NULL DEFAULT 0,
-  ResultDate DATETIME NULL,
-  NewExamStartDate DATE NULL,
-  NewExamEndDate DATE NULL,
-  NewExamStartTime VARCHAR(20) NULL,
-  NewExamEndTime VARCHAR(20) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedBy INT NULL,
-  UpdatedOn DATETIME NULL,
-  IPAddress VARCHAR(50) NULL
-);
 
 -- A module (section) of an exam. TimeType 1: time per question, 2: time for the module.
 -- ModuleType 1: objective, 2: subjective.
@@ -102,7 +73,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentModuleAttempt (
   IsCompleted TINYINT NOT NULL DEFAULT 0
 );
 
--- A student's answer to a question, with the marks it earned and the checker's remarks.
+-- A student's answer to a question, with the marks it earned and the checker's remarks (IsChecked,
+-- CheckedBy, CheckedOn: marked by a checker, VALRIVEX-Student-2's module checking).
 CREATE TABLE IF NOT EXISTS dbo.StudentAnswer (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   StudentId INT NOT NULL,
@@ -114,6 +86,9 @@ CREATE TABLE IF NOT EXISTS dbo.StudentAnswer (
   MarksObtained DECIMAL(8,2) NOT NULL DEFAULT 0,
   CheckedAnswer VARCHAR(1000) NULL,
   CheckerComment VARCHAR(1000) NULL,
+  IsChecked TINYINT NOT NULL DEFAULT 0,
+  CheckedBy INT NULL,
+  CheckedOn DATETIME NULL,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   UpdatedOn DATETIME NULL
@@ -144,13 +119,6 @@ CREATE TABLE IF NOT EXISTS dbo.QuestionLog (
   ResponseQuestionNo INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
-
--- Quiz winners: quiz.QuizResult (db/Bizz.sql) holds a winner of an exam at a position; its
--- ExamId is a dbo.ExamMaster quiz exam here.
-ALTER TABLE quiz.QuizResult ADD COLUMN IF NOT EXISTS PassPercentage INT NULL;
-ALTER TABLE quiz.QuizResult ADD COLUMN IF NOT EXISTS PrizeTakenPhoto VARCHAR(500) NULL;
-ALTER TABLE quiz.QuizResult ADD COLUMN IF NOT EXISTS CreatedBy INT NULL;
-ALTER TABLE quiz.QuizResult ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
 
 -- What the quiz app shows about itself, and which students accepted its terms.
 CREATE TABLE IF NOT EXISTS quiz.QuizAbout (
@@ -358,7 +326,7 @@ BEGIN
            IF(e.NewExamStartDate IS NOT NULL OR e.NewExamEndDate IS NOT NULL, 'Change Requested', e.ExamStatus) AS ExamFinalStatus
       FROM dbo.ExamMaster e
       JOIN dbo.BranchMaster b ON b.BranchId = e.BranchId
-      LEFT JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = e.ClassSubjectId
+      LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
       LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
       LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
      WHERE e.IsActive = 1 AND e.BranchId = BranchId
@@ -458,7 +426,7 @@ CREATE OR REPLACE PROCEDURE dbo.SP_GetStudentForExamEnrollment(
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vClassId INT;
-  SELECT cs.ClassId INTO vClassId FROM dbo.ClassSubject cs
+  SELECT cs.ClassId INTO vClassId FROM dbo.ClassSubjectMaster cs
    WHERE cs.ClassSubjectId = IFNULL((SELECT e.ClassSubjectId FROM dbo.ExamMaster e WHERE e.ExamId = ExamId), ClassSubjectId);
   SELECT s.StudentMasterId, s.StudentName, IFNULL(s.EnrollmentNo, '') AS EnrollmentNo, IFNULL(s.AdmissionNumber, '') AS AdmissionNumber,
          IFNULL(s.RollNo, '') AS RollNo, sec.SectionName AS Section, c.ClassName AS Class
@@ -604,7 +572,7 @@ BEGIN
     FROM dbo.ExamEnrollment en
     JOIN dbo.ExamMaster e ON e.ExamId = en.ExamId AND e.IsActive = 1
     JOIN dbo.ModuleMaster m ON m.ExamId = e.ExamId AND m.IsActive = 1
-    LEFT JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = e.ClassSubjectId
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
     LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
    WHERE en.StudentId = StudentID AND en.IsActive = 1
@@ -642,7 +610,7 @@ BEGIN
          DATE_FORMAT(e.NewExamEndDate, '%d-%m-%Y') AS ExamEndDate, e.NewExamEndTime AS ExamEndTime, e.IsMultiModule,
          IF(e.ExamStatus = 'Finalized', '0', '1') AS ViewButtons
     FROM dbo.ExamMaster e
-    LEFT JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = e.ClassSubjectId
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
     LEFT JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
    WHERE e.IsActive = 1 AND (e.NewExamStartDate IS NOT NULL OR e.NewExamEndDate IS NOT NULL)
@@ -695,7 +663,7 @@ BEGIN
          IF(m.ModuleType = 2, 'Subjective', 'Objective') AS ModuleTypeName, m.ModuleType
     FROM dbo.ModuleMaster m
     JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
-    LEFT JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = e.ClassSubjectId
+    LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
    WHERE m.ExamId = examid AND m.IsActive = 1
      AND NOT EXISTS (SELECT 1 FROM dbo.StudentModuleAttempt t WHERE t.ModuleId = m.ModuleId AND t.StudentId = studentid AND t.IsCompleted = 1)
@@ -925,7 +893,7 @@ BEGIN
             FROM dbo.ExamMaster e
             JOIN dbo.StudentMaster s ON s.BranchId = e.BranchId AND s.StudentMasterId = studentid
             JOIN dbo.ModuleMaster m ON m.ExamId = e.ExamId AND m.IsActive = 1
-            LEFT JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = e.ClassSubjectId
+            LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
             LEFT JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
            WHERE e.IsActive = 1 AND e.ExamType IS NOT NULL
              AND CURDATE() BETWEEN IFNULL(e.ExamStartDate, CURDATE()) AND IFNULL(e.ExamEndDate, CURDATE())) r
@@ -1400,7 +1368,7 @@ BEGIN
          SubjectName VARCHAR(200) PATH '$.SubjectName', AnswerOption1 VARCHAR(1000) PATH '$.AnswerOption1', AnswerOption2 VARCHAR(1000) PATH '$.AnswerOption2',
          AnswerOption3 VARCHAR(1000) PATH '$.AnswerOption3', AnswerOption4 VARCHAR(1000) PATH '$.AnswerOption4', CorrectOption VARCHAR(20) PATH '$.CorrectOption')) t
     JOIN dbo.ClassMaster c ON c.ClassName = TRIM(t.ClassName) AND (vBranchId IS NULL OR c.BranchId = vBranchId)
-    JOIN dbo.ClassSubject cs ON cs.ClassId = c.ClassId AND cs.IsActive = 1
+    JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = c.ClassId AND cs.IsActive = 1
     JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId AND sub.SubjectName = TRIM(t.SubjectName)
    WHERE TRIM(IFNULL(t.Question, '')) <> ''
    GROUP BY t.RowNo, t.Question, t.AnswerOption1, t.AnswerOption2, t.AnswerOption3, t.AnswerOption4, t.CorrectOption;
@@ -1554,7 +1522,7 @@ BEGIN
       FROM dbo.StudyQuestionBank q
       JOIN dbo.TopicMaster t ON t.TopicMasterId = q.TopicId
       JOIN dbo.ChapterMaster ch ON ch.ChapterMasterId = t.ChapterMasterId
-      JOIN dbo.ClassSubject cs ON cs.ClassSubjectId = ch.ClassSubjectId
+      JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = ch.ClassSubjectId
       JOIN dbo.ClassMaster c ON c.ClassId = cs.ClassId
       JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
      WHERE q.IsActive = 1
@@ -1638,13 +1606,13 @@ BEGIN
       FROM dbo.StudentMaster s JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId WHERE s.StudentMasterId = StudentId;
     IF Action = 'CLASSSUBJECT' THEN
       SELECT cs.ClassId AS ClassMasterId, sub.SubjectName, sub.SubjectId AS SubjectMasterID, cs.ClassSubjectId AS ClassSubjectAssignmentId
-        FROM dbo.StudentMaster s JOIN dbo.ClassSubject cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
+        FROM dbo.StudentMaster s JOIN dbo.ClassSubjectMaster cs ON cs.ClassId = s.ClassId AND cs.IsActive = 1
         JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
        WHERE s.StudentMasterId = StudentId ORDER BY sub.SubjectName;
     END IF;
   ELSEIF Action = 'SUBJECT' THEN
     SELECT sub.SubjectName, sub.SubjectId AS SubjectMasterID, cs.ClassSubjectId AS ClassSubjectAssignmentId
-      FROM dbo.ClassSubject cs JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
+      FROM dbo.ClassSubjectMaster cs JOIN dbo.SubjectMaster sub ON sub.SubjectId = cs.SubjectId
      WHERE cs.ClassId = ClassId AND cs.IsActive = 1 ORDER BY sub.SubjectName;
   ELSEIF Action IN ('CHAPTERTOPIC', 'CHAPTER') THEN
     SELECT ch.ChapterMasterId, ch.ChapterName, ch.ChapterDescription FROM dbo.ChapterMaster ch

@@ -174,63 +174,8 @@ CREATE TABLE IF NOT EXISTS dbo.OnlineTransaction (
   IpAddress VARCHAR(50) NULL
 );
 
--- Online exams: an exam (of a class subject), its modules (1 objective, 2 subjective), the
--- questions of a module and the answers that students gave.
-CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ExamName VARCHAR(200) NOT NULL,
-  ClassSubjectId INT NULL,
-  Description VARCHAR(1000) NULL,
-  ExamStartDate DATE NULL,
-  ExamEndDate DATE NULL,
-  ExamStartTime VARCHAR(20) NULL,
-  ExamEndTime VARCHAR(20) NULL,
-  IsMultiModule INT NOT NULL DEFAULT 0,
-  ExamFinalStatus INT NOT NULL DEFAULT 0,
-  FinalizeReason VARCHAR(500) NULL,
-  FinalizedBy INT NULL,
-  FinalizedOn DATETIME NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (
-  ModuleId INT AUTO_INCREMENT PRIMARY KEY,
-  ExamId INT NOT NULL,
-  ModuleTitle VARCHAR(200) NOT NULL,
-  ModuleType INT NOT NULL DEFAULT 1,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS dbo.QuestionMaster (
-  QuestionID INT AUTO_INCREMENT PRIMARY KEY,
-  ModuleID INT NOT NULL,
-  Question VARCHAR(4000) NOT NULL,
-  AnswerOption1 VARCHAR(1000) NULL,
-  AnswerOption2 VARCHAR(1000) NULL,
-  AnswerOption3 VARCHAR(1000) NULL,
-  AnswerOption4 VARCHAR(1000) NULL,
-  CorrectOption VARCHAR(50) NULL,
-  QuestionImage VARCHAR(500) NULL,
-  QuestionMarks INT NOT NULL DEFAULT 1,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IPAddress VARCHAR(50) NULL
-);
-
-CREATE TABLE IF NOT EXISTS dbo.StudentExamAnswer (
-  StudentExamAnswerId INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  ModuleId INT NOT NULL,
-  QuestionID INT NOT NULL,
-  Answer VARCHAR(4000) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- Online exams: dbo.ExamMaster (Common.sql), its modules, questions and the students' answers
+-- (dbo.ModuleMaster, dbo.QuestionMaster, dbo.StudentAnswer: db/VALRIVEX-Exam.sql).
 
 -- The school calendar: each day of a branch for a staff category, its status and hours.
 CREATE TABLE IF NOT EXISTS dbo.SchoolCalender (
@@ -303,22 +248,6 @@ CREATE TABLE IF NOT EXISTS dbo.Tender_News (
   Des VARCHAR(2000) NULL,
   `Date` DATE NULL,
   Status VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Student enquiries (the enquiry module's table; only the columns that the WhatsApp list reads).
-CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
-  StudentEnquiryMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentName VARCHAR(200) NOT NULL,
-  FatherName VARCHAR(200) NULL,
-  MotherName VARCHAR(200) NULL,
-  ClassIdEnquiryFor INT NULL,
-  MobileNo1 VARCHAR(20) NULL,
-  AdmissionType VARCHAR(50) NULL,
-  RegistrationStatus VARCHAR(50) NULL,
-  AdmissionStatus VARCHAR(50) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
@@ -727,7 +656,7 @@ CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateQuestion(IN ModuleID INT, IN Questio
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT IFNULL(QuestionID, 0);
-  DECLARE vFinal INT DEFAULT (SELECT e.ExamFinalStatus FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = ModuleID);
+  DECLARE vFinal INT DEFAULT (SELECT IF(e.ExamStatus = 'Finalized', 1, 0) FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = ModuleID);
   IF IFNULL(TRIM(Question), '') = '' THEN
     SET Rcode = 0, Rmessage = 'Question is required';
   ELSEIF vFinal IS NULL THEN
@@ -738,8 +667,8 @@ BEGIN
     SET Rcode = 0, Rmessage = 'Question not found';
   ELSEIF vId = 0 THEN
     INSERT INTO dbo.QuestionMaster (ModuleID, Question, AnswerOption1, AnswerOption2, AnswerOption3, AnswerOption4, CorrectOption,
-                                    QuestionImage, CreatedBy, IPAddress)
-    VALUES (ModuleID, Question, AnswerOption1, AnswerOption2, AnswerOption3, AnswerOption4, CorrectOption, QuestionImage, InsertedUserID, IPAddress);
+                                    QuestionImage, InsertedUserID, IPAddress)
+    VALUES (ModuleID, Question, AnswerOption1, AnswerOption2, AnswerOption3, AnswerOption4, CorrectOption, QuestionImage, NULLIF(InsertedUserID, ''), IPAddress);
     SET Rcode = 1, Rmessage = 'Question saved successfully';
   ELSE
     UPDATE dbo.QuestionMaster q SET q.Question = Question, q.AnswerOption1 = AnswerOption1, q.AnswerOption2 = AnswerOption2,
@@ -756,7 +685,7 @@ CREATE OR REPLACE PROCEDURE dbo.SP_AddUpdateQuestionSubjective(IN ModuleID INT, 
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT IFNULL(QuestionID, 0);
-  DECLARE vFinal INT DEFAULT (SELECT e.ExamFinalStatus FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = ModuleID);
+  DECLARE vFinal INT DEFAULT (SELECT IF(e.ExamStatus = 'Finalized', 1, 0) FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = ModuleID);
   IF IFNULL(TRIM(Question), '') = '' THEN
     SET Rcode = 0, Rmessage = 'Question is required';
   ELSEIF vFinal IS NULL THEN
@@ -766,8 +695,8 @@ BEGIN
   ELSEIF vId > 0 AND NOT EXISTS (SELECT 1 FROM dbo.QuestionMaster q WHERE q.QuestionID = vId AND q.ModuleID = ModuleID AND q.IsActive = 1) THEN
     SET Rcode = 0, Rmessage = 'Question not found';
   ELSEIF vId = 0 THEN
-    INSERT INTO dbo.QuestionMaster (ModuleID, Question, QuestionImage, QuestionMarks, CreatedBy, IPAddress)
-    VALUES (ModuleID, Question, QuestionImage, IFNULL(QuestionMark, 0), InsertedUserID, IPAddress);
+    INSERT INTO dbo.QuestionMaster (ModuleID, Question, QuestionImage, QuestionMarks, InsertedUserID, IPAddress)
+    VALUES (ModuleID, Question, QuestionImage, IFNULL(QuestionMark, 0), NULLIF(InsertedUserID, ''), IPAddress);
     SET Rcode = 1, Rmessage = 'Question saved successfully';
   ELSE
     UPDATE dbo.QuestionMaster q SET q.Question = Question, q.QuestionImage = IFNULL(QuestionImage, q.QuestionImage),
@@ -786,7 +715,7 @@ BEGIN
   IF Action = 'DELETE' THEN
     IF vModule IS NULL THEN
       SET Rcode = 0, Rmessage = 'Question not found';
-    ELSEIF EXISTS (SELECT 1 FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = vModule AND e.ExamFinalStatus = 1) THEN
+    ELSEIF EXISTS (SELECT 1 FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId WHERE m.ModuleId = vModule AND e.ExamStatus = 'Finalized') THEN
       SET Rcode = 0, Rmessage = 'Exam is finalized';
     ELSE
       UPDATE dbo.QuestionMaster q SET q.IsActive = 0 WHERE q.QuestionID = QuestionID;
@@ -809,7 +738,7 @@ BEGIN
     SELECT DISTINCT q.ModuleID FROM dbo.QuestionMaster q WHERE FIND_IN_SET(q.QuestionID, vList) > 0;
   UPDATE dbo.QuestionMaster q JOIN dbo.ModuleMaster m ON m.ModuleId = q.ModuleID JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
      SET q.IsActive = 0
-   WHERE FIND_IN_SET(q.QuestionID, vList) > 0 AND q.IsActive = 1 AND e.ExamFinalStatus = 0;
+   WHERE FIND_IN_SET(q.QuestionID, vList) > 0 AND q.IsActive = 1 AND e.ExamStatus <> 'Finalized';
   IF ROW_COUNT() = 0 THEN
     SET Rcode = 0, Rmessage = 'No question deleted';
   ELSE
@@ -832,7 +761,7 @@ BEGIN
   IF Action = 'DELETE' THEN
     IF vExam IS NULL THEN
       SET Rcode = 0, Rmessage = 'Module not found';
-    ELSEIF EXISTS (SELECT 1 FROM dbo.ExamMaster e WHERE e.ExamId = vExam AND e.ExamFinalStatus = 1) THEN
+    ELSEIF EXISTS (SELECT 1 FROM dbo.ExamMaster e WHERE e.ExamId = vExam AND e.ExamStatus = 'Finalized') THEN
       SET Rcode = 0, Rmessage = 'Exam is finalized';
     ELSE
       UPDATE dbo.ModuleMaster m SET m.IsActive = 0 WHERE m.ModuleId = ModuleId;
@@ -873,13 +802,13 @@ CREATE OR REPLACE PROCEDURE dbo.SP_Finalizeunfinalizeexam(IN ExamId INT, IN Exam
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vStatus INT DEFAULT IF(ExamStatus IN ('1', 'Finalize', 'Finalized', 'Final'), 1, 0);
-  DECLARE vNow INT DEFAULT (SELECT e.ExamFinalStatus FROM dbo.ExamMaster e WHERE e.ExamId = ExamId);
+  DECLARE vNow INT DEFAULT (SELECT IF(e.ExamStatus = 'Finalized', 1, 0) FROM dbo.ExamMaster e WHERE e.ExamId = ExamId);
   IF vNow IS NULL THEN
     SET Rcode = 0, Rmessage = 'Exam not found';
   ELSEIF vNow = vStatus THEN
     SET Rcode = 0, Rmessage = IF(vStatus = 1, 'Exam is already finalized', 'Exam is not finalized');
   ELSE
-    UPDATE dbo.ExamMaster e SET e.ExamFinalStatus = vStatus, e.FinalizeReason = Reason, e.FinalizedBy = UserId, e.FinalizedOn = NOW()
+    UPDATE dbo.ExamMaster e SET e.ExamStatus = IF(vStatus = 1, 'Finalized', 'Pending'), e.FinalizeReason = Reason, e.FinalizedBy = UserId, e.FinalizedOn = NOW()
      WHERE e.ExamId = ExamId;
     SET Rcode = 1, Rmessage = IF(vStatus = 1, 'Exam finalized successfully', 'Exam unfinalized successfully');
   END IF;
@@ -891,15 +820,15 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.sp_ImportQuestionare(IN lstExcel LONGTEXT, IN examid VARCHAR(20), IN moduleid VARCHAR(20),
   IN InsertedUserID VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  DECLARE vFinal INT DEFAULT (SELECT e.ExamFinalStatus FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
+  DECLARE vFinal INT DEFAULT (SELECT IF(e.ExamStatus = 'Finalized', 1, 0) FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
                                WHERE m.ModuleId = moduleid AND m.ExamId = examid AND m.IsActive = 1);
   IF vFinal IS NULL THEN
     SET Rcode = 0, Rmessage = 'Module not found in the exam';
   ELSEIF vFinal = 1 THEN
     SET Rcode = 0, Rmessage = 'Exam is finalized';
   ELSE
-    INSERT INTO dbo.QuestionMaster (ModuleID, Question, AnswerOption1, AnswerOption2, AnswerOption3, AnswerOption4, CorrectOption, CreatedBy, IPAddress)
-    SELECT moduleid, TRIM(j.Question), j.AnswerOption1, j.AnswerOption2, j.AnswerOption3, j.AnswerOption4, j.CorrectOption, InsertedUserID, IPAddress
+    INSERT INTO dbo.QuestionMaster (ModuleID, Question, AnswerOption1, AnswerOption2, AnswerOption3, AnswerOption4, CorrectOption, InsertedUserID, IPAddress)
+    SELECT moduleid, TRIM(j.Question), j.AnswerOption1, j.AnswerOption2, j.AnswerOption3, j.AnswerOption4, j.CorrectOption, NULLIF(InsertedUserID, ''), IPAddress
       FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (Question VARCHAR(4000) PATH '$.Question',
              AnswerOption1 VARCHAR(1000) PATH '$.AnswerOption1', AnswerOption2 VARCHAR(1000) PATH '$.AnswerOption2',
              AnswerOption3 VARCHAR(1000) PATH '$.AnswerOption3', AnswerOption4 VARCHAR(1000) PATH '$.AnswerOption4',
@@ -917,15 +846,15 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.sp_ImportQuestionareSubjective(IN lstExcel LONGTEXT, IN examid VARCHAR(20), IN moduleid VARCHAR(20),
   IN InsertedUserID VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  DECLARE vFinal INT DEFAULT (SELECT e.ExamFinalStatus FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
+  DECLARE vFinal INT DEFAULT (SELECT IF(e.ExamStatus = 'Finalized', 1, 0) FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
                                WHERE m.ModuleId = moduleid AND m.ExamId = examid AND m.IsActive = 1);
   IF vFinal IS NULL THEN
     SET Rcode = 0, Rmessage = 'Module not found in the exam';
   ELSEIF vFinal = 1 THEN
     SET Rcode = 0, Rmessage = 'Exam is finalized';
   ELSE
-    INSERT INTO dbo.QuestionMaster (ModuleID, Question, QuestionMarks, CreatedBy, IPAddress)
-    SELECT moduleid, TRIM(j.Question), IFNULL(j.QuestionMarks, 0), InsertedUserID, IPAddress
+    INSERT INTO dbo.QuestionMaster (ModuleID, Question, QuestionMarks, InsertedUserID, IPAddress)
+    SELECT moduleid, TRIM(j.Question), IFNULL(j.QuestionMarks, 0), NULLIF(InsertedUserID, ''), IPAddress
       FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (Question VARCHAR(4000) PATH '$.Question', QuestionMarks INT PATH '$.QuestionMarks')) j
      WHERE IFNULL(TRIM(j.Question), '') <> '';
     IF ROW_COUNT() = 0 THEN
@@ -941,7 +870,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.SP_ResetExamStudentwise(IN StudentId INT, IN ModuleId VARCHAR(20), IN InsertedUserID VARCHAR(50),
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  DELETE a FROM dbo.StudentExamAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
+  DELETE a FROM dbo.StudentAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
   IF ROW_COUNT() = 0 THEN
     SET Rcode = 0, Rmessage = 'Student has not attempted the module';
   ELSE
@@ -954,7 +883,7 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.SP_GetExamModuleList(IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT e.ExamId, e.ExamName, sub.SubjectName, c.ClassName, DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS NewExamStartDate,
-         e.ExamFinalStatus, m.ModuleId AS ModuleID, m.ModuleTitle, m.ModuleType AS ModuleTypeId,
+         IF(e.ExamStatus = 'Finalized', 1, 0) AS ExamFinalStatus, m.ModuleId AS ModuleID, m.ModuleTitle, m.ModuleType AS ModuleTypeId,
          CONCAT((SELECT COUNT(*) FROM dbo.QuestionMaster q WHERE q.ModuleID = m.ModuleId AND q.IsActive = 1), ' Questions, ',
                 (SELECT IFNULL(SUM(q.QuestionMarks), 0) FROM dbo.QuestionMaster q WHERE q.ModuleID = m.ModuleId AND q.IsActive = 1), ' Marks') AS QuestionSummery
     FROM dbo.ExamMaster e JOIN dbo.ModuleMaster m ON m.ExamId = e.ExamId AND m.IsActive = 1
@@ -1283,7 +1212,7 @@ CREATE OR REPLACE PROCEDURE dbo.SaveUpdateGetWhatsappMessageStudent(IN Action VA
   IN ClassId INT, IN AdmissionType VARCHAR(50), IN FromDate VARCHAR(20), IN ToDate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT q.BranchId, b.BranchName, q.StudentEnquiryMasterId, q.StudentName, q.FatherName, q.MotherName, q.ClassIdEnquiryFor,
-         c.ClassName AS ClassEnquiryFor, q.MobileNo1, DATE_FORMAT(q.CreatedOn, '%d-%m-%Y') AS CreatedOn, q.RegistrationStatus,
+         c.ClassName AS ClassEnquiryFor, q.MobileNo1, DATE_FORMAT(q.InsertedOn, '%d-%m-%Y') AS CreatedOn, q.IsRegistration AS RegistrationStatus,
          q.AdmissionStatus
     FROM dbo.StudentEnquiryMaster q JOIN dbo.BranchMaster b ON b.BranchId = q.BranchId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = q.ClassIdEnquiryFor
@@ -1291,8 +1220,8 @@ BEGIN
      AND (IFNULL(StudentEnquiryMasterId, 0) = 0 OR q.StudentEnquiryMasterId = StudentEnquiryMasterId)
      AND (IFNULL(ClassId, 0) = 0 OR q.ClassIdEnquiryFor = ClassId)
      AND (IFNULL(AdmissionType, '') = '' OR q.AdmissionType = AdmissionType)
-     AND (dbo.OtherDate(FromDate) IS NULL OR DATE(q.CreatedOn) >= dbo.OtherDate(FromDate))
-     AND (dbo.OtherDate(ToDate) IS NULL OR DATE(q.CreatedOn) <= dbo.OtherDate(ToDate))
+     AND (dbo.OtherDate(FromDate) IS NULL OR DATE(q.InsertedOn) >= dbo.OtherDate(FromDate))
+     AND (dbo.OtherDate(ToDate) IS NULL OR DATE(q.InsertedOn) <= dbo.OtherDate(ToDate))
    ORDER BY q.StudentEnquiryMasterId DESC;
   SET Rcode = 1, Rmessage = 'Success';
 END //

@@ -76,59 +76,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentSessionPromotion (
   PromotedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Enquiries (and admission forms) of prospective students, and their registration
--- (RegistrationStatus 1 = registered; StudentId: the student it was admitted as).
-CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
-  StudentEnquiryMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  EnquiryMasterCode VARCHAR(50) NULL,
-  BranchId INT NOT NULL,
-  StudentName VARCHAR(200) NOT NULL,
-  FatherName VARCHAR(200) NULL, MotherName VARCHAR(200) NULL,
-  DOB DATE NULL, AadharNumber VARCHAR(20) NULL, GenderId INT NOT NULL DEFAULT 0,
-  ClassIdEnquiryFor INT NOT NULL DEFAULT 0,
-  MobileNo1 VARCHAR(20) NULL, MobileNo2 VARCHAR(20) NULL, LandlineNo VARCHAR(20) NULL,
-  EnquiryDate DATE NULL, CategoryId INT NOT NULL DEFAULT 0, SubCategory VARCHAR(100) NULL,
-  IsEWS VARCHAR(10) NOT NULL DEFAULT '0', ReferalBy VARCHAR(200) NULL, ReferalId INT NOT NULL DEFAULT 0,
-  CityId INT NOT NULL DEFAULT 0, Pincode VARCHAR(10) NULL, AddressLine1 VARCHAR(500) NULL, AddressLine2 VARCHAR(500) NULL,
-  FatherJob VARCHAR(200) NULL, FatherJobId INT NOT NULL DEFAULT 0, FatherMaxQualification VARCHAR(200) NULL, FatherMaxQualificationId INT NOT NULL DEFAULT 0,
-  MotherJob VARCHAR(200) NULL, MotherJobId INT NOT NULL DEFAULT 0, MotherMaxQualification VARCHAR(200) NULL, MotherMaxQualificationId INT NOT NULL DEFAULT 0,
-  FatherAadharNo VARCHAR(20) NULL, MotherAadharNo VARCHAR(20) NULL, FamilyId VARCHAR(50) NULL,
-  AnniversaryDate DATE NULL, BankAccountNo VARCHAR(50) NULL,
-  CurrentClassId INT NOT NULL DEFAULT 0, CurrentClassName VARCHAR(100) NULL, CurrentSchoolName VARCHAR(200) NULL, CurrentClassPercentage VARCHAR(20) NULL,
-  ShiftPreferenceId INT NOT NULL DEFAULT 0, ShiftPreference VARCHAR(50) NULL,
-  SpecialTalent VARCHAR(200) NULL, SpecialTalentId INT NOT NULL DEFAULT 0, SpecialProblem VARCHAR(200) NULL, SpecialProblemId INT NOT NULL DEFAULT 0,
-  EnquiryDescription VARCHAR(1000) NULL, Email VARCHAR(200) NULL,
-  FatherAnnualIncome VARCHAR(50) NULL, MotherAnnualIncome VARCHAR(50) NULL, Reference VARCHAR(200) NULL,
-  AlreadyStudyingStudent VARCHAR(200) NULL, AlreadyStudyingStudentClass VARCHAR(100) NULL,
-  AlreadyStudentYearOfJoining VARCHAR(20) NULL, RelationShipWithAlreadyStudyingStudent VARCHAR(100) NULL,
-  IntrestedStudent1 VARCHAR(200) NULL, IntrestedStudent1MobileNo VARCHAR(20) NULL,
-  IntrestedStudent2 VARCHAR(200) NULL, IntrestedStudent2MobileNo VARCHAR(20) NULL,
-  AdvisorName VARCHAR(200) NULL, ContactedAgain VARCHAR(50) NULL, TotalFee VARCHAR(50) NULL, AdmissionStatusNew VARCHAR(50) NULL,
-  FollowUP1 VARCHAR(500) NULL, FollowUP2 VARCHAR(500) NULL, FollowUP3 VARCHAR(500) NULL,
-  Session VARCHAR(50) NULL, AdmissionDate DATE NULL, AdmissionNo VARCHAR(50) NULL, EnrollmentNo VARCHAR(50) NULL,
-  RegistrationStatus INT NOT NULL DEFAULT 0, RegistrationNo VARCHAR(50) NULL, RegistrationAmount VARCHAR(50) NULL,
-  TransactionType VARCHAR(50) NULL, RegistrationRemarks VARCHAR(500) NULL, RegistrationDate DATETIME NULL,
-  FeeGroupId INT NULL, StudentId INT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1, InsertedUserID INT NULL, IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Answers of students to the questions of an exam module, as the checker marks them.
-CREATE TABLE IF NOT EXISTS dbo.StudentModuleAnswer (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  ModuleId INT NOT NULL,
-  QuestionId INT NOT NULL,
-  StudentId INT NOT NULL,
-  StudentAnswer TEXT NULL,
-  QuestionMark DECIMAL(8,2) NULL,
-  CheckerComment VARCHAR(1000) NULL,
-  CheckerAnswer TEXT NULL,
-  IsChecked TINYINT NOT NULL DEFAULT 0,
-  CheckedBy INT NULL,
-  CheckedOn DATETIME NULL
-);
-
--- A module whose checking is finished for a student, with the marks it came to.
+-- A module whose checking is finished for a student, with the marks it came to (the answers and
+-- the checker's marks are dbo.StudentAnswer, db/VALRIVEX-Exam.sql).
 CREATE TABLE IF NOT EXISTS dbo.StudentModuleResult (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   ModuleId INT NOT NULL,
@@ -212,13 +161,9 @@ CREATE OR REPLACE VIEW dbo.StudentEnquiryDetail AS
 SELECT e.*, b.BranchName, CASE e.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' WHEN 3 THEN 'Other' END AS Gender,
   c.ClassName AS ClassEnquiryFor, cat.CategoryName, e.CategoryId AS CategoryCode, ci.CityName, st.StateName,
   IFNULL(ci.StateMasterId, 0) AS StateMasterId, co.CountryName, IFNULL(st.CountryMasterId, 0) AS CountryMasterId,
-  e.FatherJob AS FatherJobName, e.FatherMaxQualification AS FatherMaxQualName,
-  e.FatherMaxQualificationId AS FatherMaxQualCode, e.MotherJob AS MotherJobName,
-  e.MotherMaxQualification AS MotherMaxQualName, e.MotherMaxQualificationId AS MotherMaxQualCode,
-  e.SpecialTalent AS TalentName, e.SpecialTalentId AS TalentCode, e.SpecialProblem AS ProblemName,
-  e.SpecialProblemId AS ProblemCode, e.ReferalId AS ReferalById, e.ReferalBy AS ReferalByName,
-  e.BankAccountNo AS ParentsAccountNumber, e.IsActive AS IsAdmissionActive,
-  IF(e.StudentId IS NULL, 0, 1) AS AdmissionStatus
+  e.FatherMaxQualificationId AS FatherMaxQualCode, e.MotherMaxQualificationId AS MotherMaxQualCode,
+  e.SpecialTalentId AS TalentCode, e.SpecialProblem AS ProblemName, e.ReferalId AS ReferalById, e.ReferalBy AS ReferalByName,
+  e.IsActive AS IsAdmissionActive, e.IsRegistration AS RegistrationStatus
 FROM dbo.StudentEnquiryMaster e
 LEFT JOIN dbo.BranchMaster b ON b.BranchId = e.BranchId
 LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassIdEnquiryFor
@@ -293,8 +238,8 @@ CREATE OR REPLACE PROCEDURE reportcard.GetClassWiseSubjectForToolAssignment(
   IN BranchId INT, IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT cs.ClassSubjectId, cs.SubjectId, sm.SubjectName
-  FROM dbo.ClassSubject cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
-  WHERE cs.BranchId = BranchId AND cs.ClassId = ClassId AND cs.IsActive = 1
+  FROM dbo.ClassSubjectMaster cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+  WHERE sm.BranchId = BranchId AND cs.ClassId = ClassId AND cs.IsActive = 1
   ORDER BY sm.SubjectName;
   SET Rcode = 1, Rmessage = 'Success';
 END //
@@ -481,7 +426,7 @@ BEGIN
     SELECT sm.SubjectId, sm.SubjectName FROM dbo.StudentSubjectAssignment a JOIN dbo.SubjectMaster sm ON sm.SubjectId = a.SubjectId
     WHERE a.StudentId = StudentId ORDER BY sm.SubjectName;
   ELSE
-    SELECT sm.SubjectId, sm.SubjectName FROM dbo.ClassSubject cs
+    SELECT sm.SubjectId, sm.SubjectName FROM dbo.ClassSubjectMaster cs
     JOIN dbo.StudentMaster s ON s.ClassId = cs.ClassId AND s.StudentMasterId = StudentId AND s.BranchId = BranchId
     JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
     WHERE cs.IsActive = 1 ORDER BY sm.SubjectName;
@@ -1120,19 +1065,19 @@ proc: BEGIN
     e.CategoryId = IFNULL(CategoryId, e.CategoryId), e.SubCategory = IFNULL(SubCategory, e.SubCategory), e.IsEWS = IFNULL(IsEWS, e.IsEWS),
     e.ReferalBy = IFNULL(ReferalBy, e.ReferalBy), e.ReferalId = IFNULL(ReferalId, e.ReferalId), e.CityId = IFNULL(CityId, e.CityId),
     e.Pincode = IFNULL(Pincode, e.Pincode), e.AddressLine1 = IFNULL(AddressLine1, e.AddressLine1), e.AddressLine2 = IFNULL(AddressLine2, e.AddressLine2),
-    e.FatherJob = IFNULL(FatherJob, e.FatherJob), e.FatherJobId = IFNULL(FatherJobId, e.FatherJobId),
-    e.FatherMaxQualification = IFNULL(FatherMaxQualification, e.FatherMaxQualification), e.FatherMaxQualificationId = IFNULL(FatherMaxQualificationId, e.FatherMaxQualificationId),
-    e.MotherJob = IFNULL(MotherJob, e.MotherJob), e.MotherJobId = IFNULL(MotherJobId, e.MotherJobId),
-    e.MotherMaxQualification = IFNULL(MotherMaxQualification, e.MotherMaxQualification), e.MotherMaxQualificationId = IFNULL(MotherMaxQualificationId, e.MotherMaxQualificationId),
+    e.FatherJobName = IFNULL(FatherJob, e.FatherJobName), e.FatherJobId = IFNULL(FatherJobId, e.FatherJobId),
+    e.FatherMaxQualName = IFNULL(FatherMaxQualification, e.FatherMaxQualName), e.FatherMaxQualificationId = IFNULL(FatherMaxQualificationId, e.FatherMaxQualificationId),
+    e.MotherJobName = IFNULL(MotherJob, e.MotherJobName), e.MotherJobId = IFNULL(MotherJobId, e.MotherJobId),
+    e.MotherMaxQualName = IFNULL(MotherMaxQualification, e.MotherMaxQualName), e.MotherMaxQualificationId = IFNULL(MotherMaxQualificationId, e.MotherMaxQualificationId),
     e.FatherAadharNo = IFNULL(FatherAadharNo, e.FatherAadharNo), e.MotherAadharNo = IFNULL(MotherAadharNo, e.MotherAadharNo),
-    e.FamilyId = IFNULL(FamilyId, e.FamilyId), e.AnniversaryDate = IFNULL(AnniversaryDate, e.AnniversaryDate), e.BankAccountNo = IFNULL(BankAccountNo, e.BankAccountNo),
+    e.FamilyId = IFNULL(FamilyId, e.FamilyId), e.AnniversaryDate = IFNULL(AnniversaryDate, e.AnniversaryDate), e.ParentsAccountNumber = IFNULL(BankAccountNo, e.ParentsAccountNumber),
     e.CurrentClassId = IFNULL(CurrentClassId, e.CurrentClassId),
     e.CurrentClassName = IFNULL((SELECT c.ClassName FROM dbo.ClassMaster c WHERE c.ClassId = CurrentClassId), e.CurrentClassName),
     e.CurrentSchoolName = IFNULL(CurrentSchoolName, e.CurrentSchoolName), e.CurrentClassPercentage = IFNULL(CurrentClassPercentage, e.CurrentClassPercentage),
     e.ShiftPreferenceId = IF(ShiftPreference REGEXP '^[0-9]+$', ShiftPreference + 0, e.ShiftPreferenceId),
     e.ShiftPreference = IF(ShiftPreference REGEXP '^[0-9]+$', e.ShiftPreference, IFNULL(ShiftPreference, e.ShiftPreference)),
-    e.Session = IFNULL(Session, e.Session), e.SpecialTalent = IFNULL(SpecialTalent, e.SpecialTalent), e.SpecialTalentId = IFNULL(SpecialTalentId, e.SpecialTalentId),
-    e.SpecialProblemId = IFNULL(SpecialProblemId, e.SpecialProblemId), e.EnquiryDescription = IFNULL(EnquiryDescription, e.EnquiryDescription),
+    e.Session = IFNULL(Session, e.Session), e.TalentName = IFNULL(SpecialTalent, e.TalentName), e.SpecialTalentId = IFNULL(SpecialTalentId, e.SpecialTalentId),
+    e.ProblemCode = IFNULL(SpecialProblemId, e.ProblemCode), e.EnquiryDescription = IFNULL(EnquiryDescription, e.EnquiryDescription),
     e.Email = IFNULL(Email, e.Email), e.FatherAnnualIncome = IFNULL(FatherAnnualIncome, e.FatherAnnualIncome),
     e.MotherAnnualIncome = IFNULL(MotherAnnualIncome, e.MotherAnnualIncome), e.Reference = IFNULL(Reference, e.Reference),
     e.AlreadyStudyingStudent = IFNULL(AlreadyStudyingStudent, e.AlreadyStudyingStudent),
@@ -1197,10 +1142,10 @@ CREATE OR REPLACE PROCEDURE dbo.SP_ConvertTORegistration(
   IN TransactionType VARCHAR(50), IN Amount VARCHAR(50), IN Remarks VARCHAR(500), IN StudentEnquiryMasterId INT, IN InsertedUserID INT,
   IN RegistrationID INT, IN RegistrationNo VARCHAR(50), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  UPDATE dbo.StudentEnquiryMaster e SET e.RegistrationStatus = 1,
+  UPDATE dbo.StudentEnquiryMaster e SET e.IsRegistration = 1,
     e.RegistrationNo = IFNULL(NULLIF(RegistrationNo, ''), CONCAT('REG', e.StudentEnquiryMasterId)), e.TransactionType = TransactionType,
-    e.RegistrationAmount = Amount, e.RegistrationRemarks = Remarks, e.RegistrationDate = NOW()
-  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.RegistrationStatus = 0;
+    e.Amount = IFNULL(NULLIF(Amount, ''), 0), e.Remarks = Remarks, e.RegistrationDate = CURDATE()
+  WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.IsActive = 1 AND e.IsRegistration = 0;
   IF ROW_COUNT() > 0 THEN SET Rcode = 1, Rmessage = 'Enquiry converted to registration';
   ELSE SET Rcode = 0, Rmessage = 'No open enquiry with this id'; END IF;
 END //
@@ -1220,7 +1165,7 @@ BEGIN
       e.AadharNumber, e.CategoryId, e.CityId, e.Pincode, e.AddressLine1, e.AddressLine2, NULLIF(FeeGroup, 0), CURDATE(), 'New', 'Registration',
       InsertedUserID, IPAddress
     FROM dbo.StudentEnquiryMaster e WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
-    UPDATE dbo.StudentEnquiryMaster e SET e.StudentId = LAST_INSERT_ID(), e.FeeGroupId = NULLIF(FeeGroup, 0)
+    UPDATE dbo.StudentEnquiryMaster e SET e.StudentId = LAST_INSERT_ID(), e.IsAdmission = 1, e.AdmissionStatus = 1, e.FeeGroupId = NULLIF(FeeGroup, 0)
     WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId;
     SET Rmessage = 'Enquiry registered and admitted';
   END IF;
@@ -1271,9 +1216,9 @@ proc: BEGIN
     LEAVE proc;
   END IF;
   INSERT INTO dbo.StudentEnquiryMaster (BranchId, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId, ClassIdEnquiryFor,
-    MobileNo1, MobileNo2, LandlineNo, EnquiryDate, CategoryId, SubCategory, IsEWS, ReferalBy, FatherJob, FatherMaxQualification, MotherJob,
-    MotherMaxQualification, FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, BankAccountNo, CityId, Pincode, AddressLine1,
-    AddressLine2, CurrentClassName, CurrentClassPercentage, CurrentSchoolName, ShiftPreference, SpecialTalent, SpecialProblem,
+    MobileNo1, MobileNo2, LandlineNo, EnquiryDate, CategoryId, SubCategory, IsEWS, ReferalBy, FatherJobName, FatherMaxQualName, MotherJobName,
+    MotherMaxQualName, FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, ParentsAccountNumber, CityId, Pincode, AddressLine1,
+    AddressLine2, CurrentClassName, CurrentClassPercentage, CurrentSchoolName, ShiftPreference, TalentName, SpecialProblem,
     EnquiryDescription, InsertedUserID, IPAddress)
   SELECT BranchId, i.StudentName, i.FatherName, i.MotherName, dbo.StudentDate(i.DOB), i.StudentAadharNumber,
     CASE LOWER(i.Gender) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 WHEN 'other' THEN 3 ELSE 0 END,
@@ -1342,8 +1287,8 @@ proc: BEGIN
   END IF;
   INSERT INTO dbo.StudentEnquiryMaster (BranchId, StudentName, GenderId, ClassIdEnquiryFor, CityId, MobileNo1, MobileNo2, LandlineNo,
     EnquiryDate, AdmissionDate, CategoryId, AddressLine1, AddressLine2, CurrentClassName, FatherName, MotherName, ReferalBy,
-    CurrentClassPercentage, CurrentSchoolName, ShiftPreference, IsEWS, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification,
-    SpecialTalent, SpecialProblem, EnquiryDescription, TransactionType, RegistrationAmount, RegistrationRemarks, RegistrationStatus,
+    CurrentClassPercentage, CurrentSchoolName, ShiftPreference, IsEWS, FatherJobName, FatherMaxQualName, MotherJobName, MotherMaxQualName,
+    TalentName, SpecialProblem, EnquiryDescription, TransactionType, Amount, Remarks, IsRegistration,
     RegistrationDate, EnrollmentNo, DOB, InsertedUserID, IPAddress)
   SELECT BranchId, i.StudentName,
     CASE LOWER(i.Gender) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 WHEN 'other' THEN 3 ELSE 0 END,
@@ -1352,8 +1297,8 @@ proc: BEGIN
     IFNULL((SELECT cat.CategoryId FROM dbo.CategoryMaster cat WHERE cat.BranchId = BranchId AND cat.CategoryName = i.Category LIMIT 1), 0),
     i.AddressLine1, i.AddressLine2, i.CurrentClass, i.FatherName, i.MotherName, i.ReferBy, i.Percentage, i.CurrentSchoolName, i.ShiftPrefrence,
     IFNULL(i.IsEWS, '0'), i.FatherOccupation, i.FatherQualification, i.MotherOccupation, i.MotherQualification, i.ExtraTalent, i.Problem, i.Descriptions,
-    i.TransactionType, i.RegistrationAmount, i.RegistrationRemarks, IF(IFNULL(i.RegistrationAmount, '') = '', 0, 1),
-    IF(IFNULL(i.RegistrationAmount, '') = '', NULL, NOW()), i.EnrollmentNo, dbo.StudentDate(i.DOB), NULLIF(InsertedUserID, '') + 0, IPAddress
+    i.TransactionType, IF(i.RegistrationAmount REGEXP '^[0-9]+(\\.[0-9]+)?$', i.RegistrationAmount, 0), i.RegistrationRemarks,
+    IF(IFNULL(i.RegistrationAmount, '') = '', 0, 1), IF(IFNULL(i.RegistrationAmount, '') = '', NULL, CURDATE()), i.EnrollmentNo, dbo.StudentDate(i.DOB), NULLIF(InsertedUserID, '') + 0, IPAddress
   FROM AdmissionImport i;
   SET Rcode = ROW_COUNT(), Rmessage = 'Admissions imported successfully';
   UPDATE dbo.StudentEnquiryMaster e SET e.EnquiryMasterCode = CONCAT('ENQ', e.StudentEnquiryMasterId) WHERE e.EnquiryMasterCode IS NULL;
@@ -1407,7 +1352,7 @@ CREATE OR REPLACE PROCEDURE dbo.SP_GetStudentListExamModuleWiseForChecking(IN Mo
 BEGIN
   SELECT v.StudentMasterId, v.StudentName, v.ClassName, v.SectionName AS Section, v.EnrollmentNo, v.RollNo
   FROM dbo.StudentDetail v
-  WHERE EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = v.StudentMasterId AND a.ModuleId = ModuleId)
+  WHERE EXISTS (SELECT 1 FROM dbo.StudentAnswer a WHERE a.StudentId = v.StudentMasterId AND a.ModuleId = ModuleId)
     AND NOT EXISTS (SELECT 1 FROM dbo.StudentModuleResult r WHERE r.StudentId = v.StudentMasterId AND r.ModuleId = ModuleId)
   ORDER BY v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
   SET Rcode = 1, Rmessage = 'Success';
@@ -1425,15 +1370,15 @@ BEGIN
   SELECT a.Id, a.ModuleId, a.StudentId, x.QuestionMark, x.CheckerComment, x.CheckerAnswer
   FROM JSON_TABLE(IFNULL(lstExcel, '[]'), '$[*]' COLUMNS (QuestionId INT PATH '$.QuestionId', QuestionMark VARCHAR(20) PATH '$.QuestionMark',
     StudentId INT PATH '$.StudentId', CheckerComment VARCHAR(1000) PATH '$.CheckerComment', CheckerAnswer TEXT PATH '$.CheckerAnswer')) x
-  JOIN dbo.StudentModuleAnswer a ON a.QuestionId = x.QuestionId AND a.StudentId = x.StudentId;
+  JOIN dbo.StudentAnswer a ON a.QuestionId = x.QuestionId AND a.StudentId = x.StudentId;
   SELECT COUNT(*) INTO vCount FROM CheckedAnswer;
   IF vCount = 0 THEN
     SET Rcode = 0, Rmessage = 'No answer found for these questions';
   ELSEIF EXISTS (SELECT 1 FROM CheckedAnswer c JOIN dbo.StudentModuleResult r ON r.ModuleId = c.ModuleId AND r.StudentId = c.StudentId) THEN
     SET Rcode = 0, Rmessage = 'The checking of this module is already finalized';
   ELSE
-    UPDATE dbo.StudentModuleAnswer a JOIN CheckedAnswer c ON c.Id = a.Id
-    SET a.QuestionMark = NULLIF(c.QuestionMark, '') + 0, a.CheckerComment = c.CheckerComment, a.CheckerAnswer = c.CheckerAnswer,
+    UPDATE dbo.StudentAnswer a JOIN CheckedAnswer c ON c.Id = a.Id
+    SET a.MarksObtained = IFNULL(NULLIF(c.QuestionMark, '') + 0, 0), a.CheckerComment = c.CheckerComment, a.CheckedAnswer = c.CheckerAnswer,
       a.IsChecked = 1, a.CheckedBy = NULLIF(InsertedUserID, '') + 0, a.CheckedOn = NOW();
     SET Rcode = 1, Rmessage = CONCAT(vCount, ' answers checked');
   END IF;
@@ -1446,16 +1391,16 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.SP_FinalizeModuleChecking(
   IN StudentId INT, IN ModuleId VARCHAR(20), IN InsertedUserID VARCHAR(20), IN IPAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  IF NOT EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId) THEN
+  IF NOT EXISTS (SELECT 1 FROM dbo.StudentAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId) THEN
     SET Rcode = 0, Rmessage = 'The student has no answer in this module';
   ELSEIF EXISTS (SELECT 1 FROM dbo.StudentModuleResult r WHERE r.StudentId = StudentId AND r.ModuleId = ModuleId) THEN
     SET Rcode = 0, Rmessage = 'The checking of this module is already finalized';
-  ELSEIF EXISTS (SELECT 1 FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId AND a.IsChecked = 0) THEN
+  ELSEIF EXISTS (SELECT 1 FROM dbo.StudentAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId AND a.IsChecked = 0) THEN
     SET Rcode = 0, Rmessage = 'Check every answer first';
   ELSE
     INSERT INTO dbo.StudentModuleResult (ModuleId, StudentId, TotalMarks, FinalizedBy, IPAddress)
-    SELECT ModuleId, StudentId, IFNULL(SUM(a.QuestionMark), 0), NULLIF(InsertedUserID, '') + 0, IPAddress
-    FROM dbo.StudentModuleAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
+    SELECT ModuleId, StudentId, IFNULL(SUM(a.MarksObtained), 0), NULLIF(InsertedUserID, '') + 0, IPAddress
+    FROM dbo.StudentAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
     SET Rcode = 1, Rmessage = 'Module checking finalized';
   END IF;
 END //

@@ -67,85 +67,6 @@ CREATE TABLE IF NOT EXISTS salary.StaffSalaryCommon (
   UNIQUE KEY (BranchId, MonthId, StaffId)
 );
 
--- Enquiries and registrations of would-be students (an enquiry becomes a registration, a
--- registration becomes an admission: IsRegistration, IsAdmission).
-CREATE TABLE IF NOT EXISTS dbo.StudentEnquiryMaster (
-  StudentEnquiryMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  EnquiryMasterCode VARCHAR(50) NULL,
-  RegistrationNo VARCHAR(50) NULL,
-  StudentName VARCHAR(200) NOT NULL,
-  FatherName VARCHAR(200) NULL,
-  MotherName VARCHAR(200) NULL,
-  DOB DATE NULL,
-  AadharNumber VARCHAR(20) NULL,
-  GenderId INT NOT NULL DEFAULT 0,
-  ClassIdEnquiryFor INT NOT NULL DEFAULT 0,
-  MobileNo1 VARCHAR(20) NULL,
-  MobileNo2 VARCHAR(20) NULL,
-  LandlineNo VARCHAR(20) NULL,
-  EnquiryDate DATE NULL,
-  RegistrationDate DATE NULL,
-  CategoryId INT NOT NULL DEFAULT 0,
-  SubCategory VARCHAR(100) NULL,
-  IsEWS VARCHAR(10) NULL,
-  ReferalBy VARCHAR(200) NULL,
-  CityId INT NOT NULL DEFAULT 0,
-  PinCode VARCHAR(10) NULL,
-  AddressLine1 VARCHAR(500) NULL,
-  AddressLine2 VARCHAR(500) NULL,
-  FatherJobName VARCHAR(200) NULL,
-  FatherMaxQualName VARCHAR(200) NULL,
-  MotherJobName VARCHAR(200) NULL,
-  MotherMaxQualName VARCHAR(200) NULL,
-  FatherAadharNo VARCHAR(20) NULL,
-  MotherAadharNo VARCHAR(20) NULL,
-  FamilyId VARCHAR(50) NULL,
-  AnniversaryDate DATE NULL,
-  ParentsAccountNumber VARCHAR(50) NULL,
-  CurrentClassId INT NOT NULL DEFAULT 0,
-  CurrentSchoolName VARCHAR(200) NULL,
-  CurrentClassPercentage VARCHAR(20) NULL,
-  ShiftPreferenceId INT NOT NULL DEFAULT 0,
-  TalentName VARCHAR(200) NULL,
-  ProblemCode INT NOT NULL DEFAULT 0,
-  EnquiryDescription VARCHAR(1000) NULL,
-  TransactionType VARCHAR(50) NULL,
-  Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  BankName VARCHAR(200) NULL,
-  ChequeNo VARCHAR(50) NULL,
-  Remarks VARCHAR(1000) NULL,
-  Email VARCHAR(200) NULL,
-  FatherAnnualIncome VARCHAR(50) NULL,
-  MotherAnnualIncome VARCHAR(50) NULL,
-  Reference VARCHAR(200) NULL,
-  AlreadyStudyingStudent VARCHAR(200) NULL,
-  AlreadyStudyingStudentClass VARCHAR(100) NULL,
-  AlreadyStudentYearOfJoining VARCHAR(20) NULL,
-  RelationShipWithAlreadyStudyingStudent VARCHAR(100) NULL,
-  IntrestedStudent1 VARCHAR(200) NULL,
-  IntrestedStudent1MobileNo VARCHAR(20) NULL,
-  IntrestedStudent2 VARCHAR(200) NULL,
-  IntrestedStudent2MobileNo VARCHAR(20) NULL,
-  AdvisorName VARCHAR(200) NULL,
-  ContactedAgain VARCHAR(50) NULL,
-  TotalFee VARCHAR(50) NULL,
-  AdmissionStatusNew VARCHAR(50) NULL,
-  FeeGroup VARCHAR(50) NULL,
-  AdmissionStatus INT NOT NULL DEFAULT 0,
-  IsActive INT NOT NULL DEFAULT 1,
-  IsRegistration INT NOT NULL DEFAULT 0,
-  IsRegistrationActive INT NOT NULL DEFAULT 1,
-  IsAdmission INT NOT NULL DEFAULT 0,
-  AdmissionDate DATE NULL,
-  AdmissionNo VARCHAR(50) NULL,
-  StudentId INT NOT NULL DEFAULT 0,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedOn DATETIME NULL
-);
-
 -- A student moving from one branch to another (Status: Pending, Approved, Cancelled).
 CREATE TABLE IF NOT EXISTS dbo.StudentMigration (
   MigrationID INT AUTO_INCREMENT PRIMARY KEY,
@@ -169,45 +90,6 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMigration (
   MigrationVerifiedDate DATETIME NULL
 );
 
--- Chapters and topics of a class subject (dbo.ClassSubject), and question papers with their
--- documents (QuestionType 1: of a class subject, CommonId = ClassSubjectId; 2: of a chapter,
--- CommonId = ChapterMasterId).
-CREATE TABLE IF NOT EXISTS dbo.ChapterMaster (
-  ChapterMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  ClassSubjectId INT NOT NULL,
-  ChapterName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-CREATE TABLE IF NOT EXISTS dbo.TopicMaster (
-  TopicMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  ChapterMasterId INT NOT NULL,
-  TopicName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-CREATE TABLE IF NOT EXISTS dbo.QuestionPaperHeader (
-  QuestionPaperHeaderId INT AUTO_INCREMENT PRIMARY KEY,
-  QuestionPaperHeader VARCHAR(200) NOT NULL,
-  QuestionYear VARCHAR(10) NULL,
-  QuestionType INT NOT NULL DEFAULT 1,
-  CommonId INT NOT NULL,
-  QuestionDescription VARCHAR(1000) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-CREATE TABLE IF NOT EXISTS dbo.QuestionPaperDocument (
-  DocumentId INT AUTO_INCREMENT PRIMARY KEY,
-  QuestionPaperHeaderId INT NOT NULL,
-  DocumentName VARCHAR(200) NULL,
-  DocumentType VARCHAR(50) NULL,
-  FullPath VARCHAR(500) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
 -- The hostel room and building (hostel name) of each student with an active bed.
 CREATE OR REPLACE VIEW dbo.StudentHostelRoom AS
 SELECT ab.StudentId, r.RoomId, r.RoomNo, bm.BuildingId, bm.BuildingName AS HostelName
@@ -220,20 +102,18 @@ WHERE ab.IsActive = 1;
 -- A registration with the names its lists read.
 CREATE OR REPLACE VIEW dbo.StudentRegistrationDetail AS
 SELECT e.*, b.BranchName, CASE e.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' WHEN 3 THEN 'Other' END AS Gender,
-  c.ClassName AS ClassEnquiryFor, cc.ClassName AS CurrentClassName, e.CategoryId AS CategoryCode, cat.CategoryName,
+  c.ClassName AS ClassEnquiryFor, e.CategoryId AS CategoryCode, cat.CategoryName,
   ci.CityName, IFNULL(ci.StateMasterId, 0) AS StateMasterId, st.StateName, IFNULL(st.CountryMasterId, 0) AS CountryMasterId, co.CountryName,
-  CASE e.ShiftPreferenceId WHEN 1 THEN 'Morning' WHEN 2 THEN 'Evening' END AS ShiftPreference,
-  NULL AS ProblemName, CASE e.TransactionType WHEN 'Cash' THEN 1 WHEN 'Cheque' THEN 2 WHEN 'Online' THEN 3 ELSE 0 END AS TransactionTypeId,
+  e.SpecialProblem AS ProblemName, CASE e.TransactionType WHEN 'Cash' THEN 1 WHEN 'Cheque' THEN 2 WHEN 'Online' THEN 3 ELSE 0 END AS TransactionTypeId,
   fg.FeeGroup AS FeeGroupName
 FROM dbo.StudentEnquiryMaster e
 LEFT JOIN dbo.BranchMaster b ON b.BranchId = e.BranchId
 LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassIdEnquiryFor
-LEFT JOIN dbo.ClassMaster cc ON cc.ClassId = e.CurrentClassId
 LEFT JOIN dbo.CategoryMaster cat ON cat.CategoryId = e.CategoryId
 LEFT JOIN dbo.CityMaster ci ON ci.CityId = e.CityId
 LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
 LEFT JOIN dbo.CountryMaster co ON co.CountryMasterId = st.CountryMasterId
-LEFT JOIN fee.FeeGroup fg ON fg.FeeGroupId = e.FeeGroup;
+LEFT JOIN fee.FeeGroup fg ON fg.FeeGroupId = e.FeeGroupId;
 
 DELIMITER //
 
@@ -1000,8 +880,8 @@ BEGIN
     AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
   ORDER BY v.ClassId, v.SectionId, v.RollNo + 0, v.StudentName;
   SELECT cs.ClassSubjectId, cs.ClassId, cs.SubjectId, sm.SubjectName
-  FROM dbo.ClassSubject cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
-  WHERE cs.BranchId = BranchId AND cs.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR cs.ClassId = ClassId)
+  FROM dbo.ClassSubjectMaster cs JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
+  WHERE sm.BranchId = BranchId AND cs.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR cs.ClassId = ClassId)
   ORDER BY cs.ClassId, sm.SubjectName;
   SELECT a.StudentId, a.SubjectId, sm.SubjectName, a.IsCompulsory, a.IsOptional, a.IsAdditional
   FROM dbo.StudentSubjectAssignment a
@@ -1228,19 +1108,21 @@ proc: BEGIN
     INSERT INTO dbo.StudentEnquiryMaster (BranchId, RegistrationNo, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId,
       ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, EnquiryDate, RegistrationDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId,
       PinCode, AddressLine1, AddressLine2, FatherJobName, FatherMaxQualName, MotherJobName, MotherMaxQualName, FatherAadharNo, MotherAadharNo,
-      FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId, TalentName,
+      FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentClassName, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId,
+      ShiftPreference, TalentName,
       ProblemCode, EnquiryDescription, TransactionType, Amount, BankName, ChequeNo, Remarks, Email, FatherAnnualIncome, MotherAnnualIncome,
       Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass, AlreadyStudentYearOfJoining, RelationShipWithAlreadyStudyingStudent,
       IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2, IntrestedStudent2MobileNo, AdvisorName, ContactedAgain, TotalFee,
-      AdmissionStatusNew, FeeGroup, IsRegistration, InsertedUserID, IPAddress)
+      AdmissionStatusNew, FeeGroupId, IsRegistration, InsertedUserID, IPAddress)
     VALUES (BranchId, CONCAT('R', vCount), TRIM(StudentName), FatherName, MotherName, DOB, AadharNumber, IFNULL(Gender, 0), ClassIdEnquiryFor,
       MobileNo1, MobileNo2, LandlineNo, IFNULL(RegistDate, CURDATE()), IFNULL(RegistDate, CURDATE()), IFNULL(CategoryId, 0), SubCategory, IsEWS,
       ReferalBy, IFNULL(CityId, 0), Pincode, AddressLine1, AddressLine2, FatherJob, FatherMaxQualification, MotherJob, MotherMaxQualification,
-      FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, BankAccountNo, IFNULL(CurrentClassId, 0), CurrentSchoolName, CurrentClassPercentage,
-      IFNULL(ShiftPreference, 0), SpecialTalent, IFNULL(SpecialProblemId, 0), EnquiryDescription, TransactionType, IFNULL(NULLIF(Amount, ''), 0),
+      FatherAadharNo, MotherAadharNo, FamilyId, AnniversaryDate, BankAccountNo, IFNULL(CurrentClassId, 0),
+      (SELECT c.ClassName FROM dbo.ClassMaster c WHERE c.ClassId = CurrentClassId), CurrentSchoolName, CurrentClassPercentage,
+      IFNULL(ShiftPreference, 0), CASE ShiftPreference WHEN 1 THEN 'Morning' WHEN 2 THEN 'Evening' END, SpecialTalent, IFNULL(SpecialProblemId, 0), EnquiryDescription, TransactionType, IFNULL(NULLIF(Amount, ''), 0),
       BankName, ChequeNo, Remarks, Email, FatherAnnualIncome, MotherAnnualIncome, Reference, AlreadyStudyingStudent, AlreadyStudyingStudentClass,
       AlreadyStudentYearOfJoining, RelationShipWithAlreadyStudyingStudent, IntrestedStudent1, IntrestedStudent1MobileNo, IntrestedStudent2,
-      IntrestedStudent2MobileNo, AdvisorName, ContactedAgain, TotalFee, AdmissionStatusNew, FeeGroup, 1, InsertedUserID, IPAddress);
+      IntrestedStudent2MobileNo, AdvisorName, ContactedAgain, TotalFee, AdmissionStatusNew, NULLIF(FeeGroup, ''), 1, InsertedUserID, IPAddress);
     SET StudentEnquiryMasterId = LAST_INSERT_ID(), Rcode = 1, Rmessage = 'Registration saved successfully';
   ELSE
     UPDATE dbo.StudentEnquiryMaster e SET e.StudentName = TRIM(StudentName), e.FatherName = FatherName, e.MotherName = MotherName,
@@ -1250,8 +1132,10 @@ proc: BEGIN
       e.PinCode = Pincode, e.AddressLine1 = AddressLine1, e.AddressLine2 = AddressLine2, e.FatherJobName = FatherJob,
       e.FatherMaxQualName = FatherMaxQualification, e.MotherJobName = MotherJob, e.MotherMaxQualName = MotherMaxQualification,
       e.FatherAadharNo = FatherAadharNo, e.MotherAadharNo = MotherAadharNo, e.FamilyId = FamilyId, e.AnniversaryDate = AnniversaryDate,
-      e.ParentsAccountNumber = BankAccountNo, e.CurrentClassId = IFNULL(CurrentClassId, 0), e.CurrentSchoolName = CurrentSchoolName,
-      e.CurrentClassPercentage = CurrentClassPercentage, e.ShiftPreferenceId = IFNULL(ShiftPreference, 0), e.TalentName = SpecialTalent,
+      e.ParentsAccountNumber = BankAccountNo, e.CurrentClassId = IFNULL(CurrentClassId, 0),
+      e.CurrentClassName = (SELECT c.ClassName FROM dbo.ClassMaster c WHERE c.ClassId = CurrentClassId), e.CurrentSchoolName = CurrentSchoolName,
+      e.CurrentClassPercentage = CurrentClassPercentage, e.ShiftPreferenceId = IFNULL(ShiftPreference, 0),
+      e.ShiftPreference = CASE ShiftPreference WHEN 1 THEN 'Morning' WHEN 2 THEN 'Evening' END, e.TalentName = SpecialTalent,
       e.ProblemCode = IFNULL(SpecialProblemId, 0), e.EnquiryDescription = EnquiryDescription, e.TransactionType = TransactionType,
       e.Amount = IFNULL(NULLIF(Amount, ''), 0), e.BankName = BankName, e.ChequeNo = ChequeNo, e.Remarks = Remarks, e.Email = Email,
       e.FatherAnnualIncome = FatherAnnualIncome, e.MotherAnnualIncome = MotherAnnualIncome, e.Reference = Reference,
@@ -1259,7 +1143,7 @@ proc: BEGIN
       e.AlreadyStudentYearOfJoining = AlreadyStudentYearOfJoining, e.RelationShipWithAlreadyStudyingStudent = RelationShipWithAlreadyStudyingStudent,
       e.IntrestedStudent1 = IntrestedStudent1, e.IntrestedStudent1MobileNo = IntrestedStudent1MobileNo, e.IntrestedStudent2 = IntrestedStudent2,
       e.IntrestedStudent2MobileNo = IntrestedStudent2MobileNo, e.AdvisorName = AdvisorName, e.ContactedAgain = ContactedAgain,
-      e.TotalFee = TotalFee, e.AdmissionStatusNew = AdmissionStatusNew, e.FeeGroup = IFNULL(FeeGroup, e.FeeGroup), e.IsRegistration = 1,
+      e.TotalFee = TotalFee, e.AdmissionStatusNew = AdmissionStatusNew, e.FeeGroupId = IF(FeeGroup IS NULL, e.FeeGroupId, NULLIF(FeeGroup, '')), e.IsRegistration = 1,
       e.InsertedUserID = InsertedUserID, e.IPAddress = IPAddress, e.UpdatedOn = NOW()
     WHERE e.StudentEnquiryMasterId = StudentEnquiryMasterId AND e.BranchId = BranchId AND e.IsActive = 1;
     IF ROW_COUNT() = 0 THEN
@@ -1475,16 +1359,16 @@ proc: BEGIN
   INSERT INTO dbo.StudentEnquiryMaster (BranchId, RegistrationNo, StudentName, FatherName, MotherName, DOB, AadharNumber, GenderId,
     ClassIdEnquiryFor, MobileNo1, MobileNo2, LandlineNo, EnquiryDate, RegistrationDate, CategoryId, SubCategory, IsEWS, ReferalBy, CityId,
     PinCode, AddressLine1, AddressLine2, FatherJobName, FatherMaxQualName, MotherJobName, MotherMaxQualName, FatherAadharNo, MotherAadharNo,
-    FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId, TalentName,
-    EnquiryDescription, TransactionType, Amount, Remarks, IsRegistration, InsertedUserID, IPAddress)
+    FamilyId, AnniversaryDate, ParentsAccountNumber, CurrentClassId, CurrentClassName, CurrentSchoolName, CurrentClassPercentage, ShiftPreferenceId,
+    ShiftPreference, TalentName, EnquiryDescription, TransactionType, Amount, Remarks, IsRegistration, InsertedUserID, IPAddress)
   SELECT BranchId, CONCAT('R', vStart + r.RowNo), TRIM(r.StudentName), r.FatherName, r.MotherName, dbo.TextToDate(r.DOB), r.StudentAadharNumber,
     CASE LOWER(TRIM(IFNULL(r.Gender, ''))) WHEN 'male' THEN 1 WHEN 'm' THEN 1 WHEN 'female' THEN 2 WHEN 'f' THEN 2 ELSE 0 END,
     c.ClassId, r.MobileNo1, r.MobileNo2, r.LandlineNo, IFNULL(dbo.TextToDate(r.RegistrationDate), CURDATE()),
     IFNULL(dbo.TextToDate(r.RegistrationDate), CURDATE()), IFNULL(cat.CategoryId, 0), r.SubCategory, r.IsEWS, r.ReferBy, IFNULL(ci.CityId, 0),
     r.Pincode, r.AddressLine1, r.AddressLine2, r.FatherOccupation, r.FatherQualification, r.MotherOccupation, r.MotherQualification,
     r.FatherAadharNumber, r.MotherAadharNumber, r.FamilyIdNumber, dbo.TextToDate(r.anniversaryDate), r.ParentBankAccountNumber,
-    IFNULL(pc.ClassId, 0), r.PreviousSchoolName, r.Percentage, CASE LOWER(TRIM(IFNULL(r.ShiftPrefrence, ''))) WHEN 'morning' THEN 1 WHEN 'evening' THEN 2 ELSE 0 END,
-    r.ExtraTalent, CONCAT_WS(' ', NULLIF(r.Problem, ''), NULLIF(r.Description, '')), r.TransactionType,
+    IFNULL(pc.ClassId, 0), pc.ClassName, r.PreviousSchoolName, r.Percentage, CASE LOWER(TRIM(IFNULL(r.ShiftPrefrence, ''))) WHEN 'morning' THEN 1 WHEN 'evening' THEN 2 ELSE 0 END,
+    CASE LOWER(TRIM(IFNULL(r.ShiftPrefrence, ''))) WHEN 'morning' THEN 'Morning' WHEN 'evening' THEN 'Evening' END, r.ExtraTalent, CONCAT_WS(' ', NULLIF(r.Problem, ''), NULLIF(r.Description, '')), r.TransactionType,
     IF(r.RegistrationAmount REGEXP '^[0-9]+(\\.[0-9]+)?$', r.RegistrationAmount, 0), r.RegistrationRemarks, 1, InsertedUserID, IPAddress
   FROM RegImport r
   JOIN dbo.ClassMaster c ON c.ClassId = (SELECT MIN(c2.ClassId) FROM dbo.ClassMaster c2 WHERE c2.BranchId = BranchId AND c2.ClassName = TRIM(r.ClassRegistration))

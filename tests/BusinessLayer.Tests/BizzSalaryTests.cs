@@ -164,7 +164,7 @@ namespace BusinessLayer.Tests
             var distributor = Bizz.AddGetUpdatePrizeDistributor(new BizzMasterBO { Action = "save", BranchId = branchId, Name = "Book Stall", ContactPerson = "Om" }).responseObject.Single();
             Assert.Equal("0", Bizz.AddGetUpdatePrizeDistributor(new BizzMasterBO { Action = "save", BranchId = branchId }).responseCode);
             Assert.Equal("Bizz branch", distributor.BranchName);
-            int examId = Insert("INSERT INTO quiz.QuizExam (ExamName, PassPercentage) VALUES ('GK', 40)");
+            int examId = Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamType, PassPercentage) VALUES (@0, 'GK', 'Daily', 40)", branchId);
             int itemId = Insert("INSERT INTO quiz.PrizeItem (ItemName) VALUES ('Pen')");
             int resultId = Insert("INSERT INTO quiz.QuizResult (ExamId, StudentId, Position, PrizeId, ItemId) VALUES (@0, @1, '1', 1, @2)", examId, studentId, itemId);
             Func<bool> pending = () => Bizz.GetStudentForPrizeDistribution(new BizzMasterBO { Action = "get" }).responseObject.Any(p => p.resultId == resultId);

@@ -30,7 +30,7 @@ namespace BusinessLayer.Tests
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'IX')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             subjectId = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Physics')", branchId);
-            classSubjectId = Insert("INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId) VALUES (@0, @1, @2)", branchId, classId, subjectId);
+            classSubjectId = Insert("INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId) VALUES (@0, @1)", classId, subjectId);
             studentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo) VALUES (@0, @1, @2, 'Ira Sen', '1')", branchId, classId, sectionId);
             otherStudentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo) VALUES (@0, @1, @2, 'Dev Rao', '2')", branchId, classId, sectionId);
         }

@@ -158,8 +158,8 @@ namespace BusinessLayer.Tests
         {
             int subjectId = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Physics')", branchId);
             int classSubject = Insert("INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId) VALUES (@0, @1)", classId, subjectId);
-            return Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ClassSubjectId, ExamStartDate, ExamFinalStatus) VALUES (@0, 'Unit test', @1, '2024-07-01', @2)",
-                          branchId, classSubject, finalStatus);
+            return Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ClassSubjectId, ExamStartDate, ExamStatus) VALUES (@0, 'Unit test', @1, '2024-07-01', @2)",
+                          branchId, classSubject, finalStatus == 1 ? "Finalized" : "Pending");
         }
 
         private int Module(int examId, int type = 1)
@@ -486,7 +486,7 @@ namespace BusinessLayer.Tests
         public void StudentExamIsResetOnlyWhenTheStudentAnswered()
         {
             int moduleId = Module(Exam());
-            Insert("INSERT INTO dbo.StudentExamAnswer (StudentId, ModuleId, QuestionID, Answer) VALUES (@0, @1, 1, '2')", studentId, moduleId);
+            Insert("INSERT INTO dbo.StudentAnswer (StudentId, ModuleId, QuestionId, SelectedAnswer) VALUES (@0, @1, 1, '2')", studentId, moduleId);
             var questions = Api.Questionare._getInstance;
 
             Assert.Equal("1", questions.ResetExamStudentwise(new Bo.Questionare { StudentID = studentId, ModuleID = moduleId }).responseCode);

@@ -173,7 +173,7 @@ namespace BusinessLayer.Tests
         [Fact]
         public void StudentExamModuleIsCheckedThenFinalized()
         {
-            Insert("INSERT INTO dbo.StudentModuleAnswer (ModuleId, QuestionId, StudentId) VALUES (@0, 1, @1), (@0, 2, @1)", branchId, studentId);
+            Insert("INSERT INTO dbo.StudentAnswer (ModuleId, QuestionId, StudentId) VALUES (@0, 1, @1), (@0, 2, @1)", branchId, studentId);
             var exam = StudentExamModulewise._getInstance;
             Assert.Equal(studentId, exam.GetStudentListExamModuleWiseForChecking(new RequestStudentExamModulewise { ModuleId = branchId }).responseObject.Single().StudentId);
             var check = new RequestStudentExamModulewise { StudentId = studentId, ModuleId = branchId, lstExcel = new List<ExcelCheckModule> { new ExcelCheckModule { QuestionId = 1, StudentId = studentId, QuestionMark = "4" } } };

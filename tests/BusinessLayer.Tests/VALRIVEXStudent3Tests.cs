@@ -178,7 +178,7 @@ namespace BusinessLayer.Tests
         {
             int id = Student("Meghna Jain", "27-1", 2);
             int subject = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Science')", branchId);
-            Insert("INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId) VALUES (@0, @1, @2)", branchId, classId, subject);
+            Insert("INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId) VALUES (@0, @1)", classId, subject);
             Insert("INSERT INTO dbo.StudentSubjectAssignment (StudentId, SubjectId, IsCompulsory) VALUES (@0, @1, 1)", id, subject);
 
             var listed = api.GetStudentListWithFilter3_CharacterCertificateSOLROTIA(new StudentBO { Action = "GET", BranchId = branchId });
@@ -248,7 +248,7 @@ namespace BusinessLayer.Tests
         {
             int id = Student("Qadir Ali", "Q-1");
             int subject = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'History')", branchId);
-            int classSubject = Insert("INSERT INTO dbo.ClassSubject (BranchId, ClassId, SubjectId) VALUES (@0, @1, @2)", branchId, classId, subject);
+            int classSubject = Insert("INSERT INTO dbo.ClassSubjectMaster (ClassId, SubjectId) VALUES (@0, @1)", classId, subject);
             int chapter = Insert("INSERT INTO dbo.ChapterMaster (ClassSubjectId, ChapterName) VALUES (@0, 'Mughals')", classSubject);
             Insert("INSERT INTO dbo.TopicMaster (ChapterMasterId, TopicName) VALUES (@0, 'Akbar')", chapter);
             int paper = Insert("INSERT INTO dbo.QuestionPaperHeader (QuestionPaperHeader, QuestionYear, QuestionType, CommonId) VALUES ('Final', '2023', 1, @0)", classSubject);
