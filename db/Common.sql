@@ -16,7 +16,8 @@ CREATE TABLE IF NOT EXISTS dbo.BranchMaster (
   EmailId VARCHAR(200) NULL,
   WebsiteUrl VARCHAR(300) NULL,
   AffiliationNo VARCHAR(100) NULL,
-  SchoolCode VARCHAR(100) NULL
+  SchoolCode VARCHAR(100) NULL,
+  CompanyCode VARCHAR(50) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.ClassMaster (
@@ -28,7 +29,8 @@ CREATE TABLE IF NOT EXISTS dbo.ClassMaster (
 CREATE TABLE IF NOT EXISTS dbo.SectionMaster (
   SectionId INT AUTO_INCREMENT PRIMARY KEY,
   ClassId INT NOT NULL,
-  SectionName VARCHAR(100) NOT NULL
+  SectionName VARCHAR(100) NOT NULL,
+  ClassTeacherId INT NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.StudentMaster (
@@ -64,6 +66,11 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMaster (
   FatherName TEXT NULL,
   MotherName TEXT NULL,
   Guardian1Name TEXT NULL,
+  Guardian1Relation VARCHAR(100) NULL,
+  Guardian1Mobile VARCHAR(20) NULL,
+  Guardian2Name TEXT NULL,
+  Guardian2Relation VARCHAR(100) NULL,
+  Guardian2Mobile VARCHAR(20) NULL,
   FatherEmail TEXT NULL,
   MotherEmail TEXT NULL,
   EmailId TEXT NULL,
@@ -97,6 +104,7 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMaster (
   Amount INT NULL,
   TransportId INT NOT NULL DEFAULT 0,
   TerminalId INT NOT NULL DEFAULT 0,
+  RouteId INT NULL,
   UseTransport VARCHAR(10) NULL,
   UseCafeteria VARCHAR(10) NULL,
   BusNo VARCHAR(50) NULL,
@@ -468,4 +476,15 @@ CREATE TABLE IF NOT EXISTS quiz.QuizResult (
   PrizeTakenPhoto VARCHAR(500) NULL,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The values of a common master (CommonMasterCode, e.g. GENDER, IDTYPE, STAFFCATEGORY);
+-- BranchId NULL is a value for every branch (GATEPASS, VALRIVEX-Student-3).
+CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
+  CommonMasterValueId INT AUTO_INCREMENT PRIMARY KEY,
+  CommonMasterCode VARCHAR(50) NOT NULL,
+  CommonMasterValueCode VARCHAR(50) NOT NULL,
+  CommonMasterValueName VARCHAR(200) NOT NULL,
+  BranchId INT NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1
 );

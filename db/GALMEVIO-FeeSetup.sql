@@ -8,7 +8,6 @@ ALTER TABLE dbo.BranchMaster
   ADD COLUMN IF NOT EXISTS DisplayChallan VARCHAR(50) NULL;
 
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS RouteId INT NULL,
   ADD COLUMN IF NOT EXISTS ImportantRemarks TEXT NULL;
 
 -- Banks a fee can be paid into (not per branch).
@@ -141,14 +140,6 @@ CREATE TABLE IF NOT EXISTS fee.FineSetting (
   IsActive INT NOT NULL DEFAULT 1,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Routes (the Transport module's route master; created here when it is not there yet).
-CREATE TABLE IF NOT EXISTS transport.RouteMaster (
-  RouteId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  RouteName VARCHAR(200) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1
 );
 
 -- Transport fee of a student month by month (MonthId = calendar month 1..12).

@@ -1,10 +1,5 @@
 -- Hostel: buildings, blocks, floors, rooms, bed categories, beds, bed assignment, leaving,
 -- entry in/out, staff room assignment, gate-pass out list and dashboard counts.
-ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS Guardian2Name TEXT NULL,
-  ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
-
 CREATE TABLE IF NOT EXISTS hostel.BuildingMaster (
   BuildingId INT AUTO_INCREMENT PRIMARY KEY,
   SchoolId INT NOT NULL DEFAULT 0,

@@ -11,19 +11,9 @@ ALTER TABLE dbo.StudentMaster
 -- hostellers are those with a bed (hostel.AssignBed, db/Hostel.sql), the mess members those of
 -- mess.StudentMess, in the slots of mess.MessSlot (db/Mess.sql).
 
--- Bus terminals (stops) and the round and terminal each student rides.
-CREATE TABLE IF NOT EXISTS transport.TerminalMaster (
-  TerminalId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  TerminalName VARCHAR(200) NOT NULL
-);
-CREATE TABLE IF NOT EXISTS transport.StudentTransport (
-  StudentTransportId INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  RoundId INT NOT NULL,
-  TerminalId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- A bus round's students and their terminals are transport.TransportShiftRouteStudentRelation
+-- (TransportShiftRouteRelationId: the round) and transport.TerminalMaster, its notifications
+-- dbo.TransportNotificationLog (db/Transport.sql).
 
 -- PTM (parent-teacher meeting) attendance.
 CREATE TABLE IF NOT EXISTS dbo.PTMAttendance (
@@ -93,17 +83,7 @@ CREATE TABLE IF NOT EXISTS examptc.FeeSMSReport (
   CreateOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Notifications sent to students about transport, and to staff (AppName: the app they went to).
-CREATE TABLE IF NOT EXISTS transport.TransportNotification (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  Title VARCHAR(500) NULL,
-  Message TEXT NULL,
-  SentNotification VARCHAR(20) NULL,
-  NotificationResponse TEXT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- Notifications sent to staff (AppName: the app they went to).
 CREATE TABLE IF NOT EXISTS dbo.StaffNotification (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -154,7 +134,7 @@ BEGIN
          IFNULL(a.Pending, 0) AS Pending, IFNULL(a.LateCommer, 0) AS LateCommer,
          IFNULL(a.PeriodId, NULLIF(pPeriodId, 0)) AS PeriodId, IFNULL(a.SubjectId, NULLIF(pSubjectId, 0)) AS SubjectId,
          p.PeriodName, sub.SubjectName, a.AttendanceTime AS `Time`,
-         IFNULL(st.RoundId, 0) AS RoundId, IFNULL(st.TerminalId, 0) AS TerminalId, t.TerminalName,
+         IFNULL(st.TransportShiftRouteRelationId, 0) AS RoundId, IFNULL(st.TerminalId, 0) AS TerminalId, t.TerminalName,
          IFNULL(bl.BuildingId, 0) AS BuildingId, bl.BuildingName, bl.BuildingName AS HostelName, IFNULL(bl.BlockId, 0) AS BlockId, bl.BlockName,
          IFNULL(sm.StudentMessId, 0) AS StudentMessId, IFNULL(sm.MessId, 0) AS MessId, mm.MessName, IFNULL(ms.MessSlotId, 0) AS MessSlotId, ms.MessSlotName,
          CASE WHEN a.AttendanceId IS NULL THEN '' WHEN a.Persent = 1 THEN 'Present' WHEN a.Absent = 1 THEN 'Absent'
@@ -162,7 +142,8 @@ BEGIN
     FROM dbo.StudentMaster s
     JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     LEFT JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
-    LEFT JOIN transport.StudentTransport st ON pKind = 'Bus' AND st.StudentId = s.StudentMasterId AND st.RoundId = pRoundId AND st.IsActive = 1
+    LEFT JOIN transport.TransportShiftRouteStudentRelation st ON pKind = 'Bus' AND st.StudentId = s.StudentMasterId
+         AND st.TransportShiftRouteRelationId = pRoundId AND st.IsActive = 1
     LEFT JOIN transport.TerminalMaster t ON t.TerminalId = st.TerminalId
     LEFT JOIN hostel.AssignBed ab ON ab.StudentId = s.StudentMasterId AND ab.IsActive = 1
     LEFT JOIN hostel.BedLocation bl ON bl.BedId = ab.BedId
@@ -181,7 +162,7 @@ BEGIN
      AND (IFNULL(pClassId, 0) = 0 OR s.ClassId = pClassId)
      AND (CASE WHEN vSections > 0 THEN s.SectionId IN (SELECT j.SectionId FROM JSON_TABLE(pSectionList, '$[*]' COLUMNS (SectionId INT PATH '$.SectionId')) j)
                WHEN IFNULL(pSectionId, 0) > 0 THEN s.SectionId = pSectionId ELSE 1 END)
-     AND (pKind <> 'Bus' OR st.StudentTransportId IS NOT NULL)
+     AND (pKind <> 'Bus' OR st.Id IS NOT NULL)
      AND (pKind <> 'Hostel' OR (ab.AssignedId IS NOT NULL AND (IFNULL(pBuildingId, 0) = 0 OR bl.BuildingId = pBuildingId)
           AND (IFNULL(pBlockId, 0) = 0 OR bl.BlockId = pBlockId)
           AND (IFNULL(pStaffId, 0) = 0 OR EXISTS (SELECT 1 FROM hostel.StaffRoomAssignment sr
@@ -304,8 +285,6 @@ BEGIN
    ORDER BY a.ClassId, a.SectionId, a.StudentId;
 END //
 DELIMITER ;
-
-ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS ClassTeacherId INT NULL;
 
 -- A date sent as dd-MM-yyyy or yyyy-MM-dd.
 CREATE OR REPLACE FUNCTION ralvinex.ToDate(v VARCHAR(30)) RETURNS DATE DETERMINISTIC
@@ -818,7 +797,7 @@ CREATE OR REPLACE PROCEDURE transport.GetAllTransportNotifications(IN Action VAR
 BEGIN
   SET Rcode = 1, Rmessage = 'Transport notifications';
   SELECT n.StudentId, n.BranchId, n.SentNotification, n.Message, n.NotificationResponse, n.Title, n.CreatedOn
-    FROM transport.TransportNotification n
+    FROM dbo.TransportNotificationLog n
    WHERE Action = 'GET' AND n.BranchId = BranchId AND (IFNULL(StudentId, 0) = 0 OR n.StudentId = StudentId)
    ORDER BY n.CreatedOn DESC, n.Id DESC;
 END //

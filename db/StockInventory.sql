@@ -3,27 +3,9 @@
 -- with their reports, wallets, and the asset register (categories, types, sub-types, names,
 -- purchases, staff assignments).
 
--- What the stock screens show of a branch, a student and a staff member.
-ALTER TABLE dbo.BranchMaster
-  ADD COLUMN IF NOT EXISTS BranchAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS BranchPhoneNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-
+-- The hostel a student is in (the stock screens filter by it).
 ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS AdmissionNumber VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS RollNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS FatherName TEXT NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS ImagePath TEXT NULL,
-  ADD COLUMN IF NOT EXISTS FeeGroupId INT NULL,
-  ADD COLUMN IF NOT EXISTS HostelId INT NULL,
-  ADD COLUMN IF NOT EXISTS HouseName VARCHAR(100) NULL;
-
-ALTER TABLE dbo.StaffMaster
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS StaffType VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL;
+  ADD COLUMN IF NOT EXISTS HostelId INT NULL;
 
 -- Values of the inventory's common lists (CommonMasterCode: CATEGORY, BRAND, COLOR, SIZE,
 -- WEIGHT, ...); BranchId 0 is a value every branch sees. Items and item brands point at them.
@@ -638,7 +620,7 @@ CREATE OR REPLACE PROCEDURE stockinventory.PurchaseOrderResult()
 BEGIN
   SELECT o.Id, o.FirmId, f.FirmName, f.MobileNo, f.OtherContactNo, f.Address, f.MailId, f.OwnerName, f.RegistrationNo,
          f.State, f.City, DATE_FORMAT(o.OrderDate, '%d-%m-%Y') AS OrderDate, DATE_FORMAT(o.OrderRecieveDate, '%d-%m-%Y') AS OrderRecieveDate,
-         o.TotalAmount, o.TotalItem, o.Remarks, b.BranchName, b.BranchLogo, b.BranchAddress, b.AddressLine AS BranchAddress2,
+         o.TotalAmount, o.TotalItem, o.Remarks, b.BranchName, b.BranchLogo, b.AddressLine1 AS BranchAddress, b.AddressLine2 AS BranchAddress2,
          o.OrderStatus, o.OrderCompleteStatus, o.CancelRegion
     FROM stockinventory.PurchaseOrder o
     JOIN tmpOrder t ON t.Id = o.Id
@@ -818,7 +800,7 @@ DELIMITER //
 CREATE OR REPLACE PROCEDURE stockinventory.SaleBillResult()
 BEGIN
   SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, m.BranchId, b.BranchName,
-         b.BranchAddress AS Address, b.BranchPhoneNo AS Mobile, m.StudentId, s.StudentName, s.AdmissionNumber, s.FatherName,
+         b.AddressLine1 AS Address, b.MobileNo1 AS Mobile, m.StudentId, s.StudentName, s.AdmissionNumber, s.FatherName,
          s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class, sec.SectionName AS Section, s.RollNo,
          m.StaffId, st.StaffName, st.MobileNo1 AS StaffMobileNo, m.TotalItem, m.TotalAmount, m.Discount, m.TotalPaidAmount,
          m.RecievedAmount, m.Balance, m.PreviousBalance, m.PaymentMode, m.walletId, m.BankName, m.TransactionNo, m.Remarks
@@ -1044,8 +1026,8 @@ CREATE OR REPLACE PROCEDURE stockinventory.GetSaleBillMaster(
   IN BranchId INT, IN FromDate VARCHAR(30), IN ToDate VARCHAR(30), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmpBillList AS
-  SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, b.BranchName, b.BranchAddress AS Address,
-         b.BranchPhoneNo AS Mobile, m.StudentId, s.StudentName, s.FatherName, s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class,
+  SELECT m.ItemSaleMasterId, m.BillNo, DATE_FORMAT(m.BillDate, '%d-%m-%Y') AS BillDate, b.BranchName, b.AddressLine1 AS Address,
+         b.MobileNo1 AS Mobile, m.StudentId, s.StudentName, s.FatherName, s.MobileNo1 AS StudentMobileNo, c.ClassName AS Class,
          sec.SectionName AS Section, s.RollNo, m.StaffId, st.StaffName, st.MobileNo1 AS StaffMobileNo, m.TotalItem, m.TotalAmount,
          m.Discount, m.TotalPaidAmount, m.RecievedAmount, m.Balance, IF(m.PaymentMode = 'Cash', m.RecievedAmount, 0) AS Cash,
          IF(IFNULL(m.PaymentMode, 'Cash') <> 'Cash', m.RecievedAmount, 0) AS Online, m.PaymentMode, m.BankName, m.TransactionNo,

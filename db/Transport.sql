@@ -2,63 +2,24 @@
 -- the drivers/conductors and students of a round, stop timings, live location, documents, loans,
 -- expenses, complaints, applications for transport, notifications and reports.
 
--- Columns the transport screens read from the shared tables.
-ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS AdmissionNumber VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS RollNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS FatherName TEXT NULL,
-  ADD COLUMN IF NOT EXISTS ParentId INT NULL,
-  ADD COLUMN IF NOT EXISTS RouteId INT NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS ImagePath TEXT NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine1 TEXT NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine2 TEXT NULL;
+-- The staff's designation, category, gender and documents are read through dbo.StaffDetail
+-- (db/VALRIVEX-Staff-1.sql).
 
-ALTER TABLE dbo.StaffMaster
-  ADD COLUMN IF NOT EXISTS StaffCode VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ImagePath VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS Designation VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS StaffCategory VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS Gender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS DOB DATE NULL,
-  ADD COLUMN IF NOT EXISTS FatherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MotherName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Qualification VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS EmergencyMobileNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS AadharNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS PanNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS AadharCard VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS PanCard VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS OtherDocument VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS OtherDocId VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS OtherDocumentPic VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS FamilyId VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS OtherDetails VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS AppAccessType VARCHAR(50) NULL;
-
--- Routes: created (RouteId, BranchId, RouteName, IsActive) by GALMEVIO-FeeSetup.sql when missing.
+-- Routes (the fee setup, VALRIVEX and student screens read them too).
 CREATE TABLE IF NOT EXISTS transport.RouteMaster (
   RouteId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   RouteName VARCHAR(200) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1
+  IsActive INT NOT NULL DEFAULT 1,
+  SessionId INT NULL,
+  BatchNo VARCHAR(50) NULL,
+  FeeAmount DECIMAL(12,2) NOT NULL DEFAULT 0,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
 );
-ALTER TABLE transport.RouteMaster
-  ADD COLUMN IF NOT EXISTS SessionId INT NULL,
-  ADD COLUMN IF NOT EXISTS BatchNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS FeeAmount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS CreatedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  ADD COLUMN IF NOT EXISTS UpdatedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS UpdatedOn DATETIME NULL,
-  ADD COLUMN IF NOT EXISTS IpAddress VARCHAR(50) NULL;
 
 -- Terminals (stops) of a branch; fee tables refer to them as TerminalId.
 CREATE TABLE IF NOT EXISTS transport.TerminalMaster (
@@ -246,13 +207,7 @@ CREATE TABLE IF NOT EXISTS transport.TransportLoan (
   IpAddress VARCHAR(50) NULL
 );
 
--- Document types (also the student documents' types in VALRIVEX).
-CREATE TABLE IF NOT EXISTS dbo.DocumentTypeMaster (
-  DocumentTypeId INT AUTO_INCREMENT PRIMARY KEY,
-  DocumentName VARCHAR(200) NOT NULL
-);
-
--- Documents of a vehicle (CommonMasterId = dbo.DocumentTypeMaster.DocumentTypeId).
+-- Documents of a vehicle (CommonMasterId = dbo.DocumentTypeMaster.DocumentTypeId, db/VALRIVEX-Student-1.sql).
 CREATE TABLE IF NOT EXISTS transport.TransportDocument (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -1241,10 +1196,10 @@ CREATE OR REPLACE PROCEDURE transport.GetStaffListbyCategory(
   IN CategoryId VARCHAR(100), IN DesignationName VARCHAR(100), IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SELECT s.StaffMasterId, s.StaffCode, s.StaffName, s.ImagePath, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate,
-         s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, s.Designation
-    FROM dbo.StaffMaster s
+         s.MobileNo1, s.MobileNo2, s.AddressLine1, s.AddressLine2, s.DesignationName AS Designation
+    FROM dbo.StaffDetail s
    WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(CategoryId, '') = '' OR s.StaffCategory = CategoryId)
-     AND (IFNULL(DesignationName, '') = '' OR s.Designation = DesignationName)
+     AND (IFNULL(DesignationName, '') = '' OR s.DesignationName = DesignationName)
    ORDER BY s.StaffName;
   SET Rcode = 1, Rmessage = 'Staff list';
 END //
@@ -1254,8 +1209,8 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.GetDriverDetails(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SELECT s.StaffMasterId, s.StaffCode, DATE_FORMAT(s.JoiningDate, '%d-%m-%Y') AS JoiningDate, s.StaffName, s.MobileNo1, s.MobileNo2,
-         s.AddressLine1, s.AddressLine2, s.AadharNo, s.PanNo, s.AadharCard, s.PanCard, s.OtherDocument, s.OtherDocId, s.OtherDocumentPic,
-         s.Gender, s.StaffCategory, s.Designation AS DesignationName, s.EmergencyMobileNo, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
+         s.AddressLine1, s.AddressLine2, s.AadharNo, s.PanNo, s.AadharPath AS AadharCard, s.PanPath AS PanCard, s.OtherDocument, s.OtherDocId,
+         s.OtherDocPath AS OtherDocumentPic, s.Gender, s.StaffCategory, s.DesignationName, s.EmergencyMobileNo, DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB,
          s.FatherName, s.MotherName, s.FamilyId, s.OtherDetails, s.Qualification, s.EmailId, s.AppAccessType,
          (SELECT GROUP_CONCAT(DISTINCT t.TransportName ORDER BY t.TransportName SEPARATOR ', ')
             FROM transport.TransportShiftRouteStaffRelation sr
@@ -1267,9 +1222,9 @@ BEGIN
             JOIN transport.TransportRouteShiftRelation x ON x.Id = sr.TransportShiftRouteRelationId AND x.IsActive = 1
             JOIN transport.RouteMaster r ON r.RouteId = x.RouteId
            WHERE sr.DriverId = s.StaffMasterId AND sr.IsActive = 1) AS AssignedRoute
-    FROM dbo.StaffMaster s
+    FROM dbo.StaffDetail s
    WHERE s.BranchId = BranchId AND s.IsActive = 1
-     AND (s.Designation = 'Driver' OR EXISTS (SELECT 1 FROM transport.TransportShiftRouteStaffRelation sr WHERE sr.DriverId = s.StaffMasterId AND sr.IsActive = 1))
+     AND (s.DesignationName = 'Driver' OR EXISTS (SELECT 1 FROM transport.TransportShiftRouteStaffRelation sr WHERE sr.DriverId = s.StaffMasterId AND sr.IsActive = 1))
    ORDER BY s.StaffName;
   IF FOUND_ROWS() > 0 THEN SET Rcode = 1, Rmessage = 'Driver list';
   ELSE SET Rcode = 0, Rmessage = 'No driver found'; END IF;

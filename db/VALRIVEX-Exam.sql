@@ -4,13 +4,6 @@
 
 -- The exams (dbo.ExamMaster) and quiz winners (quiz.QuizResult) are in Common.sql.
 
--- Columns that the exam and quiz lists read from shared tables.
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS ParentId INT NULL;
-
 -- A module (section) of an exam. TimeType 1: time per question, 2: time for the module.
 -- ModuleType 1: objective, 2: subjective.
 CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (

@@ -10,19 +10,7 @@ ALTER TABLE dbo.PeriodMaster
   ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
--- Games assigned to students (as VALRIVEX-Student-1 defines it, which loads after this file),
--- with the game master's id.
-CREATE TABLE IF NOT EXISTS dbo.StudentGame (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  GameName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-ALTER TABLE dbo.StudentGame
-  ADD COLUMN IF NOT EXISTS GameId INT NULL,
-  ADD COLUMN IF NOT EXISTS CreatedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS IpAddress VARCHAR(50) NULL;
+-- Games assigned to students: dbo.StudentGame (db/VALRIVEX-Student-1.sql), GameId the game master's id.
 
 -- Alumni who registered themselves, and the alumni events of a branch.
 CREATE TABLE IF NOT EXISTS dbo.Alumni_Registration (

@@ -5,7 +5,6 @@
 -- The staff row is dbo.StaffMaster (Common.sql); lookups, logins, branches, attendance and the
 -- StaffDetail / StaffAttendanceDetail / StudentAttendanceDetail views are those of VALRIVEX-Staff-1.sql.
 
-ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS ClassTeacherId INT NULL;
 ALTER TABLE dbo.DesignationMaster ADD COLUMN IF NOT EXISTS DesignationCode INT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.DesignationMaster ADD COLUMN IF NOT EXISTS CreatedBy INT NULL;
 ALTER TABLE dbo.DesignationMaster ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;

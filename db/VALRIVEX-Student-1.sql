@@ -5,7 +5,6 @@
 -- What the student lists show of a branch (its address, phone, e-mail, logo, ... are in Common.sql).
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS UDISECode VARCHAR(50) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolLoginCode VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
 
 -- Which subjects a student takes, and as what.
 CREATE TABLE IF NOT EXISTS dbo.StudentSubjectAssignment (
@@ -20,6 +19,7 @@ CREATE TABLE IF NOT EXISTS dbo.StudentSubjectAssignment (
   InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
+-- Document types (of student documents, and of vehicle documents in Transport).
 CREATE TABLE IF NOT EXISTS dbo.DocumentTypeMaster (
   DocumentTypeId INT AUTO_INCREMENT PRIMARY KEY,
   DocumentName VARCHAR(200) NOT NULL
@@ -47,13 +47,19 @@ CREATE TABLE IF NOT EXISTS dbo.StudentSibling (
   InsertedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Games assigned to students.
+-- Games assigned to students (GameId: dbo.GameMaster, db/VALRIVEX-Other.sql), with the result.
 CREATE TABLE IF NOT EXISTS dbo.StudentGame (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   StudentId INT NOT NULL,
   GameName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  GameId INT NULL,
+  AssignDate DATE NULL,
+  Result VARCHAR(100) NULL,
+  OverAllResult VARCHAR(100) NULL,
+  CreatedBy INT NULL,
+  IpAddress VARCHAR(50) NULL
 );
 
 -- Fee receipts of students (the fee module's; only what the paid / not paid list reads).

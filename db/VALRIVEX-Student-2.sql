@@ -3,14 +3,6 @@
 -- row is dbo.StudentMaster (Common.sql), its list columns the view dbo.StudentDetail
 -- (VALRIVEX-Student-1.sql).
 
--- Guardian relations (the names and mobiles come from Hostel.sql).
-ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS Guardian1Relation VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Name VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Relation VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
-
 -- Houses of a branch.
 CREATE TABLE IF NOT EXISTS dbo.HouseMaster (
   HouseId INT AUTO_INCREMENT PRIMARY KEY,
@@ -100,7 +92,7 @@ CREATE TABLE IF NOT EXISTS dbo.StaffMedicalDetail (
   UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Illnesses treated (and medicine given) of students and of staff.
+-- Illnesses treated (and medicine given: ItemId a dbo.AssetName of StockInventory.sql) of students and of staff.
 CREATE TABLE IF NOT EXISTS dbo.StudentMedicalHistory (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   StudentId INT NOT NULL,
@@ -128,14 +120,6 @@ CREATE TABLE IF NOT EXISTS dbo.StudentMedicalHistoryItem (
   StudentId INT NOT NULL,
   ItemId INT NOT NULL,
   Qty DECIMAL(10,2) NOT NULL DEFAULT 0
-);
-
--- Stock items (the stock inventory module's; only the name the medical history shows).
-CREATE TABLE IF NOT EXISTS stockinventory.AssetMaster (
-  AssetId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  AssetName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
 );
 
 -- The name of a fee month of a branch (fee.FeeMonthMaster), else the calendar month's name.
@@ -1547,7 +1531,7 @@ BEGIN
   JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId
   LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
   LEFT JOIN dbo.StudentMedicalHistoryItem i ON i.MedHisId = h.Id
-  LEFT JOIN stockinventory.AssetMaster a ON a.AssetId = i.ItemId
+  LEFT JOIN dbo.AssetName a ON a.AssetNameId = i.ItemId
   WHERE IF(IFNULL(StudentId, 0) = 0, s.BranchId = BranchId, h.StudentId = StudentId) AND (IFNULL(Id, 0) = 0 OR h.Id = Id)
   ORDER BY h.Id DESC, i.Id;
   SET Rcode = 1, Rmessage = 'Success';

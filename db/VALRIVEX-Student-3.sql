@@ -3,25 +3,7 @@
 -- entries), StudentMigration, StudentProfile, StudentQuestionPaper, StudentRegistration and
 -- StudentRegistrationCount. The student row is dbo.StudentMaster (Common.sql) read through the
 -- dbo.StudentDetail view of VALRIVEX-Student-1.sql.
-
--- What the profile, receipt and migration screens read of a branch, and what a student's games record.
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(300) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(300) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
-ALTER TABLE dbo.StudentGame ADD COLUMN IF NOT EXISTS AssignDate DATE NULL;
-ALTER TABLE dbo.StudentGame ADD COLUMN IF NOT EXISTS Result VARCHAR(100) NULL;
-ALTER TABLE dbo.StudentGame ADD COLUMN IF NOT EXISTS OverAllResult VARCHAR(100) NULL;
-
--- Houses of a branch (the student row holds the house by name: StudentMaster.HouseName).
-CREATE TABLE IF NOT EXISTS dbo.HouseMaster (
-  HouseId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  HouseName VARCHAR(100) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- Houses are dbo.HouseMaster (VALRIVEX-Student-2.sql); the student row holds the house by name.
 
 -- The running letter number of a branch for each kind of letter ('' plain, 'TuitionFee', 'CharacterCertificate').
 CREATE TABLE IF NOT EXISTS dbo.BranchLetterNo (
@@ -40,15 +22,6 @@ CREATE TABLE IF NOT EXISTS dbo.NotificationTemplate (
   IsActive TINYINT NOT NULL DEFAULT 1,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   UpdatedOn DATETIME NULL
-);
-
--- Values of the common masters of a school (a master name and its values).
-CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
-  CommonMasterValueCode INT AUTO_INCREMENT PRIMARY KEY,
-  SchoolId INT NOT NULL,
-  CommonMasterName VARCHAR(100) NOT NULL,
-  CommonMasterValueName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
 );
 
 -- A month's salary of a staff member as entered on the common salary screen.
@@ -566,12 +539,13 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- The active common master values of Schoolid.
+-- The active common master values of Schoolid (of its branches, and those for every branch).
 CREATE OR REPLACE PROCEDURE dbo.GetCommonMasterValueName(IN Schoolid INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT c.CommonMasterValueCode, c.CommonMasterName, c.CommonMasterValueName
-  FROM dbo.CommonMasterValue c WHERE c.SchoolId = Schoolid AND c.IsActive = 1
-  ORDER BY c.CommonMasterName, c.CommonMasterValueName;
+  SELECT c.CommonMasterValueCode, c.CommonMasterCode AS CommonMasterName, c.CommonMasterValueName
+  FROM dbo.CommonMasterValue c
+  WHERE c.IsActive = 1 AND (c.BranchId IS NULL OR c.BranchId IN (SELECT b.BranchId FROM dbo.BranchMaster b WHERE b.SchoolId = Schoolid))
+  ORDER BY c.CommonMasterCode, c.CommonMasterValueName;
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
@@ -935,9 +909,10 @@ BEGIN
   LEFT JOIN dbo.DocumentTypeMaster t ON t.DocumentTypeId = d.DocumentTypeId
   WHERE d.StudentId = StudentId AND s.BranchId = BranchId AND d.IsActive = 1 ORDER BY d.Id;
   SELECT rm.RouteName, tm.TerminalName, NULL AS TransportName, NULL AS RouteFee, NULL AS TerminalFee, NULL AS ShiftName,
-    st.RoundId AS RoundNo, NULL AS DriverName, NULL AS DriverContactNo, NULL AS HelperName, NULL AS HelperContactNo
-  FROM transport.StudentTransport st
+    rd.RoundNo, NULL AS DriverName, NULL AS DriverContactNo, NULL AS HelperName, NULL AS HelperContactNo
+  FROM transport.TransportShiftRouteStudentRelation st
   JOIN dbo.StudentMaster s ON s.StudentMasterId = st.StudentId
+  LEFT JOIN transport.TransportRouteShiftRelation rd ON rd.Id = st.TransportShiftRouteRelationId
   LEFT JOIN transport.TerminalMaster tm ON tm.TerminalId = st.TerminalId
   LEFT JOIN transport.RouteMaster rm ON rm.RouteId = (SELECT t.RouteId FROM fee.StudentTransportFeeSetting t WHERE t.StudentId = st.StudentId ORDER BY t.MonthId DESC LIMIT 1)
   WHERE st.StudentId = StudentId AND s.BranchId = BranchId AND st.IsActive = 1;

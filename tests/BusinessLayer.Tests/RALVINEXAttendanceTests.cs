@@ -100,7 +100,7 @@ namespace BusinessLayer.Tests
         public void BusRoundMarksAndNotificationsAreWrittenBack()
         {
             int terminal = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName) VALUES (@0, 'Gate 2')", branchId);
-            Insert("INSERT INTO transport.StudentTransport (StudentId, RoundId, TerminalId) VALUES (@0, 7, @1)", asha, terminal);
+            Insert("INSERT INTO transport.TransportShiftRouteStudentRelation (BranchId, TransportShiftRouteRelationId, StudentId, TerminalId) VALUES (@0, 7, @1, @2)", branchId, asha, terminal);
             var bus = Marks("save", Present(asha));
             bus.RoundId = 7;
 

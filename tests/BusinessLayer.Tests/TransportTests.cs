@@ -18,7 +18,9 @@ namespace BusinessLayer.Tests
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             asha = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, ParentId) VALUES (@0, @1, @2, 'Asha Rao', 70)", branchId, classId, sectionId);
             ravi = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, ParentId) VALUES (@0, @1, @2, 'Ravi Das', 80)", branchId, classId, sectionId);
-            driverId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, Designation, StaffCategory, MobileNo1) VALUES (@0, 'Dan Singh', 'Driver', 'Transport', '9990001111')", branchId);
+            int transportCategory = Insert("INSERT INTO dbo.StaffCategoryMaster (StaffCategory) VALUES ('Transport')");
+            int driverDesignation = Insert("INSERT INTO dbo.DesignationMaster (BranchId, StaffCategoryId, DesignationName) VALUES (@0, @1, 'Driver')", branchId, transportCategory);
+            driverId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DesignationId, StaffCategoryId, MobileNo1) VALUES (@0, 'Dan Singh', @1, @2, '9990001111')", branchId, driverDesignation, transportCategory);
             routeId = Insert("INSERT INTO transport.RouteMaster (BranchId, RouteName, FeeAmount) VALUES (@0, 'North', 500)", branchId);
             gate = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName, FeeAmount, PickTime, DropTime, Latitude, LongLatitude) VALUES (@0, 'Gate', 100, '07:10', '14:10', '28.6000', '77.2000')", branchId);
             market = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName, FeeAmount, PickTime, DropTime, Latitude, LongLatitude) VALUES (@0, 'Market', 150, '07:20', '14:20', '28.6100', '77.2100')", branchId);

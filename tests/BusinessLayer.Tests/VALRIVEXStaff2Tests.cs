@@ -199,8 +199,8 @@ namespace BusinessLayer.Tests
 
             int student = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName) VALUES (@0, @1, @2, 'Kiran')", branchId, classId, sectionId);
             int student2 = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName) VALUES (@0, @1, @2, 'Lata')", branchId, classId, sectionId);
-            Insert("INSERT INTO dbo.StudentAttendance (BranchId, StudentMasterId, AttendanceDate, Attendance) VALUES (@0, @1, @2, 'Present')", branchId, student, TodayIso);
-            Insert("INSERT INTO dbo.StudentAttendance (BranchId, StudentMasterId, AttendanceDate, Attendance) VALUES (@0, @1, @2, 'Absent')", branchId, student2, TodayIso);
+            Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, AttendanceDate, Persent) VALUES ('Class', @0, @1, @2, 1)", branchId, student, TodayIso);
+            Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, AttendanceDate, Absent) VALUES ('Class', @0, @1, @2, 1)", branchId, student2, TodayIso);
             StaffAttendanceRecord day = api.GetStudentAttendanceTotalCountreport(new StaffBo { BranchId = branchId, FromDate = Today, ToDate = Today }).responseObject.Single().StaffAttendanceList.Single();
             Assert.Equal(2, day.TotalStaff);
             Assert.Equal(1, day.Absent);

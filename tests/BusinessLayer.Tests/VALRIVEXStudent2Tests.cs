@@ -191,7 +191,7 @@ namespace BusinessLayer.Tests
             var medical = StudentMedicalDetails._getInstance;
             var saved = medical.SaveUpdateGetStudentMedicalDetail(new StudentMedicalDetailsBO { Action = "save", StudentId = studentId, BranchId = branchId, BloodGroup = "B+", Height = "140" });
             Assert.Equal("B+", saved.responseObject.Single().studentMedicalDetailList.Single().BloodGroup);
-            int itemId = Insert("INSERT INTO stockinventory.AssetMaster (BranchId, AssetName) VALUES (@0, 'Paracetamol')", branchId);
+            int itemId = Insert("INSERT INTO dbo.AssetName (AssetSubTypeId, AssetName) VALUES (0, 'Paracetamol')");
             medical.SaveGetStudentHistoryNew(new StudentMedicalDetailsBO { Action = "save", StudentId = studentId, BranchId = branchId, TodayDisease = "Fever",
                 StudentMedicalHistoryNew = new List<StudentMedicalHistoryNew> { new StudentMedicalHistoryNew { Studentid = studentId, ItemId = itemId, Qty = "2" } } });
             var history = medical.GetStudentHistoryNew2(new StudentMedicalDetailsBO { Action = "GET", StudentId = studentId });
