@@ -110,20 +110,7 @@ CREATE TABLE IF NOT EXISTS hostel.StaffRoomAssignment (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Gate passes (GATEPASS module's appointment table; the hostel reads the students who are out).
-CREATE TABLE IF NOT EXISTS gatepass.tblAppointment (
-  AppointmentID INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentID INT NULL,
-  StaffId INT NULL,
-  AppointmentBy VARCHAR(200) NULL,
-  AppointmentDate DATETIME NULL,
-  Remarks VARCHAR(500) NULL,
-  IsGatePassGenerated INT NOT NULL DEFAULT 0,
-  GatePassGenerationDate DATETIME NULL,
-  InTime DATETIME NULL,
-  IsActive INT NOT NULL DEFAULT 1
-);
+-- Gate passes (students out of the hostel) are gatepass.tblAppointment (db/GATEPASS.sql).
 
 -- Each bed with its room, floor, block, building and category.
 CREATE OR REPLACE VIEW hostel.BedLocation AS

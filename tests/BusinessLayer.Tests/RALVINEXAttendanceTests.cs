@@ -100,9 +100,10 @@ namespace BusinessLayer.Tests
         public void BusRoundMarksAndNotificationsAreWrittenBack()
         {
             int terminal = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName) VALUES (@0, 'Gate 2')", branchId);
-            Insert("INSERT INTO transport.TransportShiftRouteStudentRelation (BranchId, TransportShiftRouteRelationId, StudentId, TerminalId) VALUES (@0, 7, @1, @2)", branchId, asha, terminal);
+            int round = Insert("INSERT INTO transport.TransportRouteShiftRelation (BranchId, TransportId, RouteId, ShiftId) VALUES (@0, 0, 0, 0)", branchId);
+            Insert("INSERT INTO transport.TransportShiftRouteStudentRelation (BranchId, TransportShiftRouteRelationId, StudentId, TerminalId) VALUES (@0, @1, @2, @3)", branchId, round, asha, terminal);
             var bus = Marks("save", Present(asha));
-            bus.RoundId = 7;
+            bus.RoundId = round;
 
             var saved = Attendance._getInstance.SaveUpdateAttendanceNewForBus(bus);
             var onRound = Attendance._getInstance.GetStudentForBusAttendance(bus).responseObject[0].StudentAttendanceList.Single();
