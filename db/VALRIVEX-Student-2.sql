@@ -983,7 +983,7 @@ END //
 -- The branch of class ClassId. Rcode 0 when there is no such class.
 CREATE OR REPLACE PROCEDURE dbo.GetBranchDetailsByClassId(IN ClassId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT b.BranchId, b.BranchName, b.SchoolId, b.BranchAddress, b.BranchPhoneNo, b.BranchEmail, b.AffiliationNo, b.SchoolCode,
+  SELECT b.BranchId, b.BranchName, b.SchoolId, b.AddressLine1 AS BranchAddress, b.MobileNo1 AS BranchPhoneNo, b.EmailId AS BranchEmail, b.AffiliationNo, b.SchoolCode,
     b.BranchLogo, c.ClassId, c.ClassName
   FROM dbo.ClassMaster c JOIN dbo.BranchMaster b ON b.BranchId = c.BranchId WHERE c.ClassId = ClassId;
   IF FOUND_ROWS() > 0 THEN SET Rcode = 1, Rmessage = 'Success';
