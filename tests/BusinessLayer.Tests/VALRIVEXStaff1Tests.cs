@@ -12,6 +12,9 @@ using HostelApi = BusinessLayer.VALRIVEX.API.HostelStaff;
 
 namespace BusinessLayer.Tests
 {
+    // The tests of the parts that share the Staff singleton (a list field it resets on every call)
+    // run one after another.
+    [Collection("Staff API")]
     public class VALRIVEXStaff1Tests : HostContext
     {
         private readonly int branchId, categoryId, designationId, classId, sectionId, subjectId, staffId;

@@ -10,6 +10,9 @@ using StaffBo = BusinessLayer.VALRIVEX.BO.Staff;
 
 namespace BusinessLayer.Tests
 {
+    // The tests of the parts that share the Staff singleton (a list field it resets on every call)
+    // run one after another.
+    [Collection("Staff API")]
     public class VALRIVEXStaff2Tests : HostContext
     {
         private readonly int schoolId, branchId, categoryId, designationId, classId, sectionId, subjectId, staffId, otherStaffId;

@@ -14,6 +14,9 @@ using StudentBO = BusinessLayer.VALRIVEX.BO.Student;
 
 namespace BusinessLayer.Tests
 {
+    // The tests of the parts that share the Student singleton (a list field it resets on every call)
+    // run one after another.
+    [Collection("Student API")]
     public class VALRIVEXStudent2Tests : HostContext
     {
         private readonly int branchId, classId, sectionId, staffId, studentId;

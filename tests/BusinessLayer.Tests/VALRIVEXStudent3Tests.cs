@@ -13,6 +13,9 @@ using StudentApi = BusinessLayer.VALRIVEX.API.Student;
 
 namespace BusinessLayer.Tests
 {
+    // The tests of the parts that share the Student singleton (a list field it resets on every call)
+    // run one after another.
+    [Collection("Student API")]
     public class VALRIVEXStudent3Tests : HostContext
     {
         private readonly int schoolId, branchId, classId, sectionId, sectionB;
