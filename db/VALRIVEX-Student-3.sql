@@ -78,7 +78,7 @@ SELECT e.*, b.BranchName, CASE e.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female
   c.ClassName AS ClassEnquiryFor, e.CategoryId AS CategoryCode, cat.CategoryName,
   ci.CityName, IFNULL(ci.StateMasterId, 0) AS StateMasterId, st.StateName, IFNULL(st.CountryMasterId, 0) AS CountryMasterId, co.CountryName,
   e.SpecialProblem AS ProblemName, CASE e.TransactionType WHEN 'Cash' THEN 1 WHEN 'Cheque' THEN 2 WHEN 'Online' THEN 3 ELSE 0 END AS TransactionTypeId,
-  fg.FeeGroup AS FeeGroupName
+  e.FeeGroupId AS FeeGroup, fg.FeeGroup AS FeeGroupName
 FROM dbo.StudentEnquiryMaster e
 LEFT JOIN dbo.BranchMaster b ON b.BranchId = e.BranchId
 LEFT JOIN dbo.ClassMaster c ON c.ClassId = e.ClassIdEnquiryFor
