@@ -59,7 +59,8 @@ namespace BusinessLayer.Tests
         {
             int building = Insert("INSERT INTO hostel.BuildingMaster (BranchId, BuildingName) VALUES (@0, 'Tagore House')", branchId);
             int block = Insert("INSERT INTO hostel.BlockMaster (BranchId, BlockName) VALUES (@0, 'B1')", branchId);
-            int room = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, @1, @2, 1, '101')", branchId, building, block);
+            int floor = Insert("INSERT INTO hostel.FloorMaster (BranchId, BuildingId, BlockId, FloorName) VALUES (@0, @1, @2, 'Ground')", branchId, building, block);
+            int room = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, @1, @2, @3, '101')", branchId, building, block, floor);
             int bed = Insert("INSERT INTO hostel.BedMaster (BranchId, RoomId, BedNo) VALUES (@0, @1, 1)", branchId, room);
             Insert("INSERT INTO hostel.AssignBed (BranchId, BedId, StudentId) VALUES (@0, @1, @2)", branchId, bed, studentId);
             Insert("INSERT INTO hostel.StaffRoomAssignment (BranchId, StaffId, RoomId) VALUES (@0, @1, @2)", branchId, staffId, room);
