@@ -1,10 +1,5 @@
 -- Hostel: buildings, blocks, floors, rooms, bed categories, beds, bed assignment, leaving,
 -- entry in/out, staff room assignment, gate-pass out list and dashboard counts.
-ALTER TABLE dbo.StudentMaster
-  ADD COLUMN IF NOT EXISTS Guardian2Name TEXT NULL,
-  ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
-
 CREATE TABLE IF NOT EXISTS hostel.BuildingMaster (
   BuildingId INT AUTO_INCREMENT PRIMARY KEY,
   SchoolId INT NOT NULL DEFAULT 0,
@@ -115,20 +110,7 @@ CREATE TABLE IF NOT EXISTS hostel.StaffRoomAssignment (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Gate passes (GATEPASS module's appointment table; the hostel reads the students who are out).
-CREATE TABLE IF NOT EXISTS gatepass.tblAppointment (
-  AppointmentID INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentID INT NULL,
-  StaffId INT NULL,
-  AppointmentBy VARCHAR(200) NULL,
-  AppointmentDate DATETIME NULL,
-  Remarks VARCHAR(500) NULL,
-  IsGatePassGenerated INT NOT NULL DEFAULT 0,
-  GatePassGenerationDate DATETIME NULL,
-  InTime DATETIME NULL,
-  IsActive INT NOT NULL DEFAULT 1
-);
+-- Gate passes (students out of the hostel) are gatepass.tblAppointment (db/GATEPASS.sql).
 
 -- Each bed with its room, floor, block, building and category.
 CREATE OR REPLACE VIEW hostel.BedLocation AS

@@ -14,6 +14,9 @@ using StudentBO = BusinessLayer.VALRIVEX.BO.Student;
 
 namespace BusinessLayer.Tests
 {
+    // The tests of the parts that share the Student singleton (a list field it resets on every call)
+    // run one after another.
+    [Collection("Student API")]
     public class VALRIVEXStudent2Tests : HostContext
     {
         private readonly int branchId, classId, sectionId, staffId, studentId;
@@ -173,7 +176,7 @@ namespace BusinessLayer.Tests
         [Fact]
         public void StudentExamModuleIsCheckedThenFinalized()
         {
-            Insert("INSERT INTO dbo.StudentModuleAnswer (ModuleId, QuestionId, StudentId) VALUES (@0, 1, @1), (@0, 2, @1)", branchId, studentId);
+            Insert("INSERT INTO dbo.StudentAnswer (ModuleId, QuestionId, StudentId) VALUES (@0, 1, @1), (@0, 2, @1)", branchId, studentId);
             var exam = StudentExamModulewise._getInstance;
             Assert.Equal(studentId, exam.GetStudentListExamModuleWiseForChecking(new RequestStudentExamModulewise { ModuleId = branchId }).responseObject.Single().StudentId);
             var check = new RequestStudentExamModulewise { StudentId = studentId, ModuleId = branchId, lstExcel = new List<ExcelCheckModule> { new ExcelCheckModule { QuestionId = 1, StudentId = studentId, QuestionMark = "4" } } };
@@ -191,7 +194,7 @@ namespace BusinessLayer.Tests
             var medical = StudentMedicalDetails._getInstance;
             var saved = medical.SaveUpdateGetStudentMedicalDetail(new StudentMedicalDetailsBO { Action = "save", StudentId = studentId, BranchId = branchId, BloodGroup = "B+", Height = "140" });
             Assert.Equal("B+", saved.responseObject.Single().studentMedicalDetailList.Single().BloodGroup);
-            int itemId = Insert("INSERT INTO stockinventory.AssetMaster (BranchId, AssetName) VALUES (@0, 'Paracetamol')", branchId);
+            int itemId = Insert("INSERT INTO dbo.AssetName (AssetSubTypeId, AssetName) VALUES (0, 'Paracetamol')");
             medical.SaveGetStudentHistoryNew(new StudentMedicalDetailsBO { Action = "save", StudentId = studentId, BranchId = branchId, TodayDisease = "Fever",
                 StudentMedicalHistoryNew = new List<StudentMedicalHistoryNew> { new StudentMedicalHistoryNew { Studentid = studentId, ItemId = itemId, Qty = "2" } } });
             var history = medical.GetStudentHistoryNew2(new StudentMedicalDetailsBO { Action = "GET", StudentId = studentId });
