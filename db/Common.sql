@@ -488,3 +488,85 @@ CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
   BranchId INT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
+
+-- Fee, leave and homework tables that several files share.
+-- Routes of a branch (db/Transport.sql keeps them; the fee reports' view fee.RptStudent reads
+-- them when GALMEVIO-Reports.sql loads, before Transport.sql).
+CREATE TABLE IF NOT EXISTS transport.RouteMaster (
+  RouteId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  RouteName VARCHAR(200) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  SessionId INT NULL,
+  BatchNo VARCHAR(50) NULL,
+  FeeAmount DECIMAL(12,2) NOT NULL DEFAULT 0,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedBy INT NULL,
+  UpdatedOn DATETIME NULL,
+  IpAddress VARCHAR(50) NULL
+);
+
+-- Leave types of a branch (ShortLeaveName: CL, EL, LWP, ..., what the entitlement report and the
+-- CL/EL summaries go by). Small-modules-Leave keeps them; RALVINEX-Leave-Circular reads them.
+CREATE TABLE IF NOT EXISTS quaretia.LeaveType (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  LeaveTypeName VARCHAR(100) NOT NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  ShortLeaveName VARCHAR(20) NULL
+);
+
+-- One row a leave that a staff member applies for (Small-modules-Leave, RALVINEX-Leave-Circular).
+-- LeaveStatus: Pending, Approved, Rejected, Cancelled. FromDateStatus/ToDateStatus: 'Full' or a
+-- half day ('First Half', 'Second Half').
+CREATE TABLE IF NOT EXISTS schoolapp.StaffLeave (
+  LeaveId INT AUTO_INCREMENT PRIMARY KEY,
+  StaffId INT NOT NULL,
+  BranchId INT NOT NULL,
+  LeaveTypeId INT NOT NULL DEFAULT 0,
+  Session VARCHAR(50) NULL,
+  FromDate DATE NOT NULL,
+  Todate DATE NOT NULL,
+  Daytype VARCHAR(50) NULL,
+  FromDateStatus VARCHAR(50) NULL,
+  ToDateStatus VARCHAR(50) NULL,
+  Attachment VARCHAR(500) NULL,
+  AttachmentType VARCHAR(50) NULL,
+  LeaveDuration DECIMAL(6,1) NOT NULL DEFAULT 0,
+  Remarks VARCHAR(1000) NULL,
+  LeaveStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  AdminId INT NOT NULL DEFAULT 0,
+  ApprovedBy INT NULL,
+  ApprovedRemarks VARCHAR(1000) NULL,
+  ApprovedDate DATETIME NULL,
+  CancelDate DATETIME NULL,
+  CancelBy INT NULL,
+  ApplyDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  CreatedBy INT NOT NULL DEFAULT 0,
+  IpAddress VARCHAR(50) NULL,
+  LeaveAddress VARCHAR(500) NULL
+);
+
+-- Leave applications of students (StaffId: the class teacher who decides; RALVINEX-Attendance's
+-- reports and the parent app's apply / cancel / approve). Session and Daytype as the parent app
+-- sends them, LeaveDuration in days.
+CREATE TABLE IF NOT EXISTS dbo.StudentLeaveApplication (
+  LeaveId INT AUTO_INCREMENT PRIMARY KEY,
+  BranchId INT NOT NULL,
+  StudentId INT NOT NULL,
+  StaffId INT NULL,
+  Session VARCHAR(20) NULL,
+  FromDate DATE NOT NULL,
+  ToDate DATE NOT NULL,
+  Daytype VARCHAR(20) NULL,
+  LeaveDuration INT NULL,
+  LeaveStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  Remarks VARCHAR(500) NULL,
+  ApprovedBy INT NULL,
+  ApprovedDate DATETIME NULL,
+  ApprovedRemarks VARCHAR(500) NULL,
+  CancelOn DATETIME NULL,
+  CancelBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);

@@ -2,7 +2,7 @@
 -- student computed from the fee set-up (db/GALMEVIO-FeeSetup.sql), fee slips, cancel/delete/modify
 -- of receipts, cheques, online payments, other fees, security refunds and bank uploads.
 --
--- Receipts and challans are one table, fee.FeeReceipt (created by VALRIVEX-Student-1.sql):
+-- Receipts and challans are one table, fee.FeeReceipt:
 --   ReceiptNo     numbered per branch; a challan gets one too (its slip is looked up by it)
 --   ReceiptType   'Receipt' or 'Challan'; ChallanNo is the challan's display number
 --   ReceiptDate   the paid date (the issue date while a challan is unpaid); Amount = the amount paid
@@ -22,55 +22,53 @@ ALTER TABLE dbo.BranchMaster
   ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL,
   ADD COLUMN IF NOT EXISTS BranchRegistrationNo VARCHAR(100) NULL;
 
--- fee.FeeReceipt as VALRIVEX-Student-1.sql has it (this file loads first), then its columns here.
+-- Receipts and challans (see above); the fee reports, the other GALMEVIO screens and the student lists read them.
 CREATE TABLE IF NOT EXISTS fee.FeeReceipt (
   ReceiptId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
   StudentId INT NOT NULL,
   Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
   ReceiptDate DATE NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  ReceiptNo INT NULL,
+  ReceiptType VARCHAR(20) NOT NULL DEFAULT 'Receipt',
+  ChallanNo VARCHAR(50) NULL,
+  ChallanDate DATE NULL,
+  ValidTillDate DATE NULL,
+  QuarterId INT NULL,
+  FamilyReceiptNo INT NULL,
+  CheqDate DATE NULL,
+  ClearDate DATE NULL,
+  PreviousBalance INT NOT NULL DEFAULT 0,
+  GrossPayable INT NOT NULL DEFAULT 0,
+  Concession INT NOT NULL DEFAULT 0,
+  DirectDiscount INT NOT NULL DEFAULT 0,
+  NetPayable INT NOT NULL DEFAULT 0,
+  CurrentBalance INT NOT NULL DEFAULT 0,
+  LateFine INT NOT NULL DEFAULT 0,
+  OtherFee INT NOT NULL DEFAULT 0,
+  OtherFeeRemarks VARCHAR(500) NULL,
+  PaidStatus VARCHAR(20) NULL,
+  PaymentMode VARCHAR(50) NULL,
+  BankName VARCHAR(200) NULL,
+  ChequeDDCardNo VARCHAR(100) NULL,
+  TransactionId VARCHAR(100) NULL,
+  OrderId VARCHAR(100) NULL,
+  ManualReceiptNo VARCHAR(50) NULL,
+  ConcessionId INT NULL,
+  Remarks VARCHAR(1000) NULL,
+  RecvFeeRemarks VARCHAR(1000) NULL,
+  CancelRemarks VARCHAR(1000) NULL,
+  CancelDate DATE NULL,
+  DeletedBy INT NULL,
+  DeletedDate DATETIME NULL,
+  DeletedIPAddress VARCHAR(50) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL,
+  ModifiedBy INT NULL,
+  ModifiedOn DATETIME NULL
 );
-
-ALTER TABLE fee.FeeReceipt
-  ADD COLUMN IF NOT EXISTS ReceiptNo INT NULL,
-  ADD COLUMN IF NOT EXISTS ReceiptType VARCHAR(20) NOT NULL DEFAULT 'Receipt',
-  ADD COLUMN IF NOT EXISTS ChallanNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ChallanDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS ValidTillDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS QuarterId INT NULL,
-  ADD COLUMN IF NOT EXISTS FamilyReceiptNo INT NULL,
-  ADD COLUMN IF NOT EXISTS CheqDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS ClearDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS PreviousBalance INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS GrossPayable INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS Concession INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS DirectDiscount INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS NetPayable INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS CurrentBalance INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS LateFine INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS OtherFee INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS OtherFeeRemarks VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS PaidStatus VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS PaymentMode VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS BankName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS ChequeDDCardNo VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS TransactionId VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS OrderId VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS ManualReceiptNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ConcessionId INT NULL,
-  ADD COLUMN IF NOT EXISTS Remarks VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS RecvFeeRemarks VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS CancelRemarks VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS CancelDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS DeletedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS DeletedDate DATETIME NULL,
-  ADD COLUMN IF NOT EXISTS DeletedIPAddress VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS CreatedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  ADD COLUMN IF NOT EXISTS IpAddress VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ModifiedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS ModifiedOn DATETIME NULL;
 
 -- The month/fee-head lines of a receipt or challan (MonthId = calendar month 1..12).
 CREATE TABLE IF NOT EXISTS fee.FeeReceiptDetail (
@@ -108,7 +106,9 @@ CREATE TABLE IF NOT EXISTS fee.PaymentGatewaySetting (
   BranchId INT NOT NULL,
   keyValue VARCHAR(200) NOT NULL,
   secretkey VARCHAR(200) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1
+  IsActive INT NOT NULL DEFAULT 1,
+  URL VARCHAR(500) NULL,
+  SlipVisible VARCHAR(20) NULL
 );
 
 -- Online payment responses (CCAvenue fields as the gateway names them).
@@ -186,35 +186,7 @@ CREATE TABLE IF NOT EXISTS dbo.BankFeeUpload (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Challans for people other than students (dbo.OtherChallan of GALMEVIO-FeeSetup.sql, which
--- loads after this file): the same columns, and ClearDate/ModifiedBy that receiving them needs.
-CREATE TABLE IF NOT EXISTS dbo.OtherChallan (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  Name VARCHAR(200) NULL,
-  Category VARCHAR(100) NULL,
-  Narration VARCHAR(500) NULL,
-  Contact VARCHAR(50) NULL,
-  Amount VARCHAR(50) NULL,
-  Address VARCHAR(500) NULL,
-  ChallanDate DATE NULL,
-  PaidDate DATE NULL,
-  ValidUpto VARCHAR(50) NULL,
-  Bank VARCHAR(200) NULL,
-  PaymentMode VARCHAR(50) NULL,
-  ChequeDDNo VARCHAR(50) NULL,
-  TransactionId VARCHAR(100) NULL,
-  LateFine VARCHAR(50) NULL,
-  Remarks VARCHAR(500) NULL,
-  PaidStatus VARCHAR(50) NULL,
-  IsCancelled INT NOT NULL DEFAULT 0,
-  CreatedBy VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
-);
-ALTER TABLE dbo.OtherChallan
-  ADD COLUMN IF NOT EXISTS ClearDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS ModifiedBy INT NULL;
+-- Challans for people other than students: dbo.OtherChallan (GALMEVIO-FeeSetup.sql).
 
 DELIMITER //
 

@@ -47,7 +47,8 @@ CREATE TABLE IF NOT EXISTS fee.FeePriority (
   PriorityOrder INT NOT NULL,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
+  IpAddress VARCHAR(50) NULL,
+  IsActive INT NOT NULL DEFAULT 1
 );
 
 -- Fee groups (a student belongs to one: dbo.StudentMaster.FeeGroupId).
@@ -228,7 +229,9 @@ CREATE TABLE IF NOT EXISTS dbo.OtherChallan (
   IsCancelled INT NOT NULL DEFAULT 0,
   CreatedBy VARCHAR(50) NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
+  IpAddress VARCHAR(50) NULL,
+  ClearDate DATE NULL,
+  ModifiedBy INT NULL
 );
 
 -- Agenda points of a meeting assigned to staff; and the staff under a staff in-charge.

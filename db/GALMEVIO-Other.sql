@@ -4,11 +4,12 @@
 -- calendar, treatment report, hostel daily attendance, ranks and subject totals, final report,
 -- school leaving certificates (SLC) and security cheques, tender companies.
 --
--- Receipts are fee.FeeReceipt / fee.FeeReceiptDetail of the fee collection (GALMEVIO-Collection.sql,
--- VALRIVEX-Student-1.sql); career, tender, meeting and agenda tables are those of VALRIVEX-Other.sql,
--- VALRIVEX-Staff-2.sql and GALMEVIO-FeeSetup.sql. Tables of files that load after this one are
--- declared here as those files have them (CREATE TABLE IF NOT EXISTS) so that the columns this
--- part adds (ALTER TABLE ... ADD COLUMN IF NOT EXISTS) find them.
+-- Receipts are fee.FeeReceipt / fee.FeeReceiptDetail of the fee collection (GALMEVIO-Collection.sql);
+-- career (dbo.Career_Vacancy, dbo.Career_Candidate_Reg, dbo.Career_Vacancy_Applied), tender company
+-- (dbo.tb_Company_Reg), meeting and agenda tables are those of VALRIVEX-Other.sql, VALRIVEX-Staff-2.sql
+-- and GALMEVIO-FeeSetup.sql; lesson plans are dbo.LessonPlanner / dbo.LessonPlannerDate
+-- (RALVINEX-TestMarks-Homework.sql); treatments dbo.StudentMedicalHistory (VALRIVEX-Student-2.sql);
+-- hostel students hostel.AssignBed and their beds hostel.BedLocation (Hostel.sql).
 
 ALTER TABLE dbo.BranchMaster
   ADD COLUMN IF NOT EXISTS DisplayBranchName VARCHAR(200) NULL,
@@ -25,152 +26,6 @@ ALTER TABLE dbo.BranchMaster
   ADD COLUMN IF NOT EXISTS SchoolCode VARCHAR(50) NULL,
   ADD COLUMN IF NOT EXISTS SchoolId INT NULL,
   ADD COLUMN IF NOT EXISTS CityId INT NOT NULL DEFAULT 0;
-
--- Receipts (as GALMEVIO-Collection.sql / VALRIVEX-Student-1.sql have them).
-CREATE TABLE IF NOT EXISTS fee.FeeReceipt (
-  ReceiptId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  ReceiptDate DATE NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-ALTER TABLE fee.FeeReceipt
-  ADD COLUMN IF NOT EXISTS ReceiptNo INT NULL,
-  ADD COLUMN IF NOT EXISTS PaymentMode VARCHAR(50) NULL;
-CREATE TABLE IF NOT EXISTS fee.FeeReceiptDetail (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  ReceiptId INT NOT NULL,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  MonthId INT NOT NULL,
-  FeeId INT NOT NULL,
-  GrossPayable INT NOT NULL DEFAULT 0,
-  Concession INT NOT NULL DEFAULT 0,
-  DirectDiscount INT NOT NULL DEFAULT 0,
-  NetPayable INT NOT NULL DEFAULT 0,
-  Paid INT NOT NULL DEFAULT 0,
-  Balance INT NOT NULL DEFAULT 0
-);
-
--- Careers and tenders (as VALRIVEX-Other.sql has them), with the columns this part reads.
-CREATE TABLE IF NOT EXISTS dbo.Career_Vacancy (
-  Vacancy_ID INT AUTO_INCREMENT PRIMARY KEY,
-  BranchID INT NOT NULL,
-  VacancyTitle VARCHAR(200) NOT NULL,
-  VacancyDes VARCHAR(2000) NULL,
-  Post VARCHAR(100) NULL,
-  Subject VARCHAR(100) NULL,
-  LastDate DATE NULL,
-  IsActive INT NOT NULL DEFAULT 1
-);
-ALTER TABLE dbo.Career_Vacancy
-  ADD COLUMN IF NOT EXISTS TotalVacancy VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS QualExp VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS PayScale VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Elegibility VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS Age VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS TermCondition VARCHAR(2000) NULL,
-  ADD COLUMN IF NOT EXISTS OtherInfo VARCHAR(2000) NULL,
-  ADD COLUMN IF NOT EXISTS Attachment VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS Status VARCHAR(50) NOT NULL DEFAULT 'Active',
-  ADD COLUMN IF NOT EXISTS CreatedBy INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
-
-CREATE TABLE IF NOT EXISTS dbo.Career_Candidate_Reg (
-  Candidate_Reg_ID INT AUTO_INCREMENT PRIMARY KEY,
-  Name VARCHAR(200) NOT NULL,
-  MobileNo VARCHAR(20) NULL,
-  GenderID INT NULL,
-  Email VARCHAR(200) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-ALTER TABLE dbo.Career_Candidate_Reg
-  ADD COLUMN IF NOT EXISTS BranchId INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS FName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS DOB DATE NULL,
-  ADD COLUMN IF NOT EXISTS Nationality VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS MaritalStatus VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS SpouseName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS CorrespondenceAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS PermanentAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS SpouseAcademicQual VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS SpouseProfessionalQul VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS SpousePresentlyEmployed VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS CandidateSignature VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS CandidatePhoto VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS ChildOneName VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS ChildOneGender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS ChildOneAge VARCHAR(20) NULL, ADD COLUMN IF NOT EXISTS ChildOneClass VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ChildOneSchoolName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS ChildTwoName VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS ChildTwoGender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS ChildTwoAge VARCHAR(20) NULL, ADD COLUMN IF NOT EXISTS ChildTwoClass VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ChildTwoSchoolName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS ChildThreeName VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS ChildThreeGender VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS ChildThreeAge VARCHAR(20) NULL, ADD COLUMN IF NOT EXISTS ChildThreeClass VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ChildThreeSchoolName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MatricYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS MatricBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MatricSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS MatricPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS AISSCTwelvethYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS AISSCTwelvethBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS AISSCTwelvethSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS AISSCTwelvethPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS GraduateYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS GraduateBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS GraduateSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS GraduatePercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS PGYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS PGBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS PGSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS PGPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS BEDYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS BEDBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS BEDSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS BEDPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS MEDYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS MEDBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS MEDSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS MEDPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS PHDYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS PHDBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS PHDSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS PHDPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS OtherQualYear VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS OtherQualBoard VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS OtherQualSubject VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS OtherQualPercentMarks VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS SchoolCollegeAttended VARCHAR(500) NULL, ADD COLUMN IF NOT EXISTS SchoolCollegeDuration VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS AchievementsSports VARCHAR(500) NULL, ADD COLUMN IF NOT EXISTS AchievementsCoCurricular VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS AchievementsOther VARCHAR(500) NULL, ADD COLUMN IF NOT EXISTS NCCNSS VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS JobFirstPost VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS JobFirstAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobFirstDuration VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS JobFirstChangeReason VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobSecondPost VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS JobSecondAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobSecondDuration VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS JobSecondChangeReason VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobThirdPost VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS JobThirdAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobThirdDuration VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS JobThirdChangeReason VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobFourthPost VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS JobFourthAddress VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS JobFourthDuration VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS JobFourthChangeReason VARCHAR(500) NULL,
-  ADD COLUMN IF NOT EXISTS Username VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS Status VARCHAR(50) NOT NULL DEFAULT 'Activated';
-
-CREATE TABLE IF NOT EXISTS dbo.Career_Vacancy_Applied (
-  Vacancy_Applied_ID INT AUTO_INCREMENT PRIMARY KEY,
-  Vacancy_ID INT NOT NULL,
-  Candidate_Reg_ID INT NOT NULL,
-  BranchPreference1 VARCHAR(200) NULL,
-  BranchPreference2 VARCHAR(200) NULL,
-  BranchPreference3 VARCHAR(200) NULL,
-  BranchPreference4 VARCHAR(200) NULL,
-  BranchPreference5 VARCHAR(200) NULL,
-  Status VARCHAR(50) NOT NULL DEFAULT 'Applied',
-  SelectedForNextRound INT NOT NULL DEFAULT 0,
-  AppliedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS dbo.tb_Company_Reg (
-  Company_Reg_Id INT AUTO_INCREMENT PRIMARY KEY,
-  Company_Name VARCHAR(200) NOT NULL,
-  Company_Type VARCHAR(100) NULL,
-  Owner_Name VARCHAR(200) NULL,
-  GST VARCHAR(50) NULL,
-  PAN VARCHAR(20) NULL,
-  TAN VARCHAR(20) NULL,
-  MobilleNo VARCHAR(20) NULL,
-  Email VARCHAR(200) NULL,
-  Address VARCHAR(500) NULL,
-  HeadOffice VARCHAR(200) NULL,
-  username VARCHAR(100) NULL,
-  Status VARCHAR(50) NOT NULL DEFAULT 'Active'
-);
-ALTER TABLE dbo.tb_Company_Reg
-  ADD COLUMN IF NOT EXISTS BranchId INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS Password VARCHAR(200) NULL;
 
 -- Exams printed on admit cards.
 CREATE TABLE IF NOT EXISTS dbo.AdmitCardExamMaster (
@@ -268,30 +123,6 @@ CREATE TABLE IF NOT EXISTS dbo.ShiftSubjectAndStream (
   UpdatedOn DATETIME NULL
 );
 
--- Lesson plans of a teacher (a class, section, subject over a period) and their dated lessons.
-CREATE TABLE IF NOT EXISTS dbo.LessonMaster (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ClassId INT NOT NULL,
-  SectionId INT NOT NULL,
-  TeacherId INT NOT NULL,
-  SubjectId INT NOT NULL,
-  Subject VARCHAR(200) NULL,
-  LessionName VARCHAR(300) NULL,
-  FromDate DATE NULL,
-  ToDate DATE NULL,
-  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-CREATE TABLE IF NOT EXISTS dbo.LessonDetail (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  LessonMasterId INT NOT NULL,
-  LessonDate DATE NOT NULL,
-  ChapterName VARCHAR(300) NULL,
-  Description VARCHAR(2000) NULL,
-  Remarks VARCHAR(1000) NULL,
-  Status VARCHAR(50) NULL
-);
-
 -- Income and expense transactions of a branch (ModeId 1 income, 2 expense; heads in fee.IncomeExpenseHead).
 CREATE TABLE IF NOT EXISTS fee.IncomeExpenseTransaction (
   TransactionId INT AUTO_INCREMENT PRIMARY KEY,
@@ -316,18 +147,6 @@ CREATE TABLE IF NOT EXISTS fee.IncomeExpenseTransaction (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   UpdatedBy INT NULL,
   UpdatedOn DATETIME NULL,
-  IpAddress VARCHAR(50) NULL
-);
-
--- Treatments given to students (disease of the day and medicine).
-CREATE TABLE IF NOT EXISTS dbo.StudentMedicalHistory (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  TodayDisease VARCHAR(500) NULL,
-  Medician VARCHAR(500) NULL,
-  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  CreatedBy VARCHAR(50) NULL,
   IpAddress VARCHAR(50) NULL
 );
 
@@ -815,7 +634,7 @@ CREATE OR REPLACE PROCEDURE examptc.Getstudentlist13june2023(IN BranchId INT, IN
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT DISTINCT DATE_FORMAT(d.LessonDate, '%d-%m-%Y') AS `Date`, d.LessonDate
-    FROM dbo.LessonDetail d JOIN dbo.LessonMaster m ON m.Id = d.LessonMasterId
+    FROM dbo.LessonPlannerDate d JOIN dbo.LessonPlanner m ON m.Id = d.LessonMasterId
    WHERE m.BranchId = BranchId AND d.LessonDate BETWEEN dbo.ParseDate(Fromdate) AND dbo.ParseDate(Todate)
    ORDER BY d.LessonDate;
 END //
@@ -826,7 +645,7 @@ CREATE OR REPLACE PROCEDURE examptc.Getstudentlist13june2023new(IN TeacherId INT
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT d.LessonMasterId, d.Id, DATE_FORMAT(d.LessonDate, '%d-%m-%Y') AS `Date`, m.TeacherId, d.Description, d.Remarks, d.ChapterName
-    FROM dbo.LessonDetail d JOIN dbo.LessonMaster m ON m.Id = d.LessonMasterId
+    FROM dbo.LessonPlannerDate d JOIN dbo.LessonPlanner m ON m.Id = d.LessonMasterId
    WHERE m.BranchId = BranchId AND m.ClassId = ClassId AND m.SectionId = SectionId AND m.SubjectId = SubjectId AND m.TeacherId = TeacherId
      AND d.LessonDate BETWEEN dbo.ParseDate(Fromdate) AND dbo.ParseDate(Todate)
    ORDER BY d.LessonDate, d.Id;
@@ -1244,11 +1063,11 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT x.BuildingId, x.BuildingName, COUNT(*) AS TotalStudent, SUM(x.LastStatus = 'In') AS PresentStudent, SUM(x.LastStatus = 'Out') AS OutStudent,
          SUM(x.LastStatus IS NULL) AS NotMarked, DATE_FORMAT(CURDATE(), '%d-%m-%Y') AS `Date`
-    FROM (SELECT h.BuildingId, bm.BuildingName,
+    FROM (SELECT bm.BuildingId, bm.BuildingName,
                  (SELECT e.EntryStatus FROM hostel.StudentEntry e WHERE e.StudentId = s.StudentMasterId AND e.EntryDate = CURDATE()
                    ORDER BY e.EntryId DESC LIMIT 1) AS LastStatus
-            FROM hostel.StudentHostel h JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId AND s.IsActive = 1
-            LEFT JOIN hostel.BuildingMaster bm ON bm.BuildingId = h.BuildingId
+            FROM hostel.AssignBed h JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId AND s.IsActive = 1
+            JOIN hostel.BedLocation bm ON bm.BedId = h.BedId
            WHERE h.IsActive = 1 AND s.BranchId = BranchId) x
    GROUP BY x.BuildingId, x.BuildingName ORDER BY x.BuildingName;
 END //
@@ -1263,8 +1082,8 @@ BEGIN
       FROM dbo.StudentMaster s WHERE s.BranchId = BranchId AND s.IsActive = 1 GROUP BY s.HouseName ORDER BY s.HouseName;
   ELSE
     SELECT bm.BuildingName AS Name, COUNT(*) AS TotalStudent, SUM(s.GenderId = 1) AS Boys, SUM(s.GenderId = 2) AS Girls
-      FROM hostel.StudentHostel h JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId AND s.IsActive = 1
-      LEFT JOIN hostel.BuildingMaster bm ON bm.BuildingId = h.BuildingId
+      FROM hostel.AssignBed h JOIN dbo.StudentMaster s ON s.StudentMasterId = h.StudentId AND s.IsActive = 1
+      JOIN hostel.BedLocation bm ON bm.BedId = h.BedId
      WHERE Action = 'HOSTEL' AND h.IsActive = 1 AND s.BranchId = BranchId GROUP BY bm.BuildingName ORDER BY bm.BuildingName;
   END IF;
 END //

@@ -4,104 +4,19 @@
 -- fee.FeeReceipt (one row a receipt or challan) and fee.FeeReceiptDetail (its month/fee-head
 -- lines), as GALMEVIO-Collection names them. A receipt counts as money received when IsActive = 1.
 
--- fee.FeeReceipt as VALRIVEX-Student-1.sql has it (this file loads first), then the receipt columns
--- the reports read, defined alike in GALMEVIO-Collection.sql.
-CREATE TABLE IF NOT EXISTS fee.FeeReceipt (
-  ReceiptId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  ReceiptDate DATE NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- Tables of other files that the reports read: fee.FeeReceipt, fee.FeeReceiptDetail
+-- (GALMEVIO-Collection.sql), fee.FeePriority (GALMEVIO-FeeSetup.sql), fee.IncomeExpenseTransaction and
+-- the admit card exams dbo.AdmitCardExamMaster (GALMEVIO-Other.sql), ralvinex.Homework
+-- (RALVINEX-TestMarks-Homework.sql), transport.RouteMaster (Common.sql), the hostel's beds
+-- (hostel.AssignBed, hostel.BedLocation, hostel.StaffRoomAssignment: Hostel.sql).
 
-ALTER TABLE fee.FeeReceipt
-  ADD COLUMN IF NOT EXISTS ReceiptNo INT NULL,
-  ADD COLUMN IF NOT EXISTS ReceiptType VARCHAR(20) NOT NULL DEFAULT 'Receipt',
-  ADD COLUMN IF NOT EXISTS ChallanNo VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS ChallanDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS QuarterId INT NULL,
-  ADD COLUMN IF NOT EXISTS ClearDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS GrossPayable INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS Concession INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS DirectDiscount INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS NetPayable INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS CurrentBalance INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS LateFine INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS PaidStatus VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS PaymentMode VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS BankName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS ChequeDDCardNo VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS TransactionId VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS Remarks VARCHAR(1000) NULL,
-  ADD COLUMN IF NOT EXISTS CancelDate DATE NULL,
-  ADD COLUMN IF NOT EXISTS DeletedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS CreatedBy INT NULL,
-  ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  ADD COLUMN IF NOT EXISTS ModifiedOn DATETIME NULL;
-
--- The month/fee-head lines of a receipt or challan: GALMEVIO-Collection's table, same definition
--- (that file loads first; this keeps the reports loadable alone).
-CREATE TABLE IF NOT EXISTS fee.FeeReceiptDetail (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  ReceiptId INT NOT NULL,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  MonthId INT NOT NULL,
-  FeeId INT NOT NULL,
-  GrossPayable INT NOT NULL DEFAULT 0,
-  Concession INT NOT NULL DEFAULT 0,
-  DirectDiscount INT NOT NULL DEFAULT 0,
-  NetPayable INT NOT NULL DEFAULT 0,
-  Paid INT NOT NULL DEFAULT 0,
-  Balance INT NOT NULL DEFAULT 0
-);
-
--- Fee priority numbers carry an active flag.
-ALTER TABLE fee.FeePriority ADD COLUMN IF NOT EXISTS IsActive INT NOT NULL DEFAULT 1;
-
--- Income and expense entries of a branch (ModeId 1 = income, 2 = expense, as the heads).
-CREATE TABLE IF NOT EXISTS fee.IncomeExpenseTransaction (
-  TransactionId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  HeadId INT NOT NULL,
-  Narration VARCHAR(1000) NULL,
-  TransactionDate DATE NOT NULL,
-  Amount INT NOT NULL DEFAULT 0,
-  PaymentMode VARCHAR(50) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Admit card exams of a branch and their date sheet (class, subject, date).
-CREATE TABLE IF NOT EXISTS dbo.AdmitCardExamMaster (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ExamName VARCHAR(200) NOT NULL,
-  ExamTime VARCHAR(100) NULL,
-  ExaminationCenter VARCHAR(200) NULL,
-  IsActive INT NOT NULL DEFAULT 1
-);
-
+-- The date sheet of an admit card exam (class, subject, date).
 CREATE TABLE IF NOT EXISTS dbo.AdmitCardDateSheet (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   ExamId INT NOT NULL,
   ClassId INT NOT NULL,
   SubjectId INT NOT NULL,
   ExamDate DATE NOT NULL
-);
-
--- Homework given to a class section on a day (what the homework-sent report counts).
-CREATE TABLE IF NOT EXISTS ralvinex.Homework (
-  HomeWorkId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ClassId INT NOT NULL,
-  SectionId INT NOT NULL,
-  SubjectId INT NULL,
-  HomeWorkDate DATE NOT NULL,
-  Description TEXT NULL,
-  IsActive INT NOT NULL DEFAULT 1
 );
 
 -- A student as the reports print it.
@@ -429,14 +344,17 @@ END //
 CREATE OR REPLACE PROCEDURE fee.FeeBalanceSOLROTIAForHostelStudent(IN BranchId INT, IN StaffId INT, IN MonthOrderFrom INT,
   IN MonthOrderTo INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  SELECT p.StudentId, p.StudentName AS Name, IFNULL(h.HostelNo, p.HostelNo) AS HostelNo, p.ClassName AS Class, p.SectionName AS Section,
+  SELECT p.StudentId, p.StudentName AS Name, p.HostelNo, p.ClassName AS Class, p.SectionName AS Section,
          CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt, p.FatherName, p.MotherName
     FROM fee.RptStudent p
-    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN hostel.AssignBed h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN hostel.BedLocation bl ON bl.BedId = h.BedId
     JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId
-   WHERE p.BranchId = BranchId AND (IFNULL(StaffId, 0) = 0 OR h.StaffId = StaffId)
+   WHERE p.BranchId = BranchId
+     AND (IFNULL(StaffId, 0) = 0 OR EXISTS (SELECT 1 FROM hostel.StaffRoomAssignment sr
+          WHERE sr.StaffId = StaffId AND sr.RoomId = bl.RoomId AND sr.IsActive = 1))
      AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
-   GROUP BY p.StudentId, h.HostelNo
+   GROUP BY p.StudentId
   HAVING SUM(l.Balance) > 0
    ORDER BY p.StudentName;
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
@@ -585,14 +503,14 @@ END //
 CREATE OR REPLACE PROCEDURE fee.GetHostelWisePending(IN BranchId INT, IN MonthOrderFrom INT, IN MonthOrderTo INT,
   OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  SELECT h.BuildingId, bm.BuildingName, COUNT(DISTINCT p.StudentId) AS Students, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
+  SELECT bl.BuildingId, bl.BuildingName, COUNT(DISTINCT p.StudentId) AS Students, CAST(SUM(l.Balance) AS SIGNED) AS BalanceAmt
     FROM fee.RptStudent p
-    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
-    LEFT JOIN hostel.BuildingMaster bm ON bm.BuildingId = h.BuildingId
+    JOIN hostel.AssignBed h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN hostel.BedLocation bl ON bl.BedId = h.BedId
     JOIN fee.RptFeeLine l ON l.StudentId = p.StudentId AND l.Balance > 0
    WHERE p.BranchId = BranchId
      AND (IFNULL(MonthOrderFrom, 0) = 0 OR l.MonthOrder >= MonthOrderFrom) AND (IFNULL(MonthOrderTo, 0) = 0 OR l.MonthOrder <= MonthOrderTo)
-   GROUP BY h.BuildingId, bm.BuildingName;
+   GROUP BY bl.BuildingId, bl.BuildingName;
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
 END //
 
@@ -836,7 +754,7 @@ BEGIN
     SELECT d.D, c.ClassId, c.ClassName, sec.SectionId, sec.SectionName,
            IF(vAction LIKE 'attendance%',
               EXISTS (SELECT 1 FROM ralvinex.StudentAttendance a WHERE a.BranchId = BranchId AND a.SectionId = sec.SectionId AND a.AttendanceDate = d.D),
-              EXISTS (SELECT 1 FROM ralvinex.Homework h WHERE h.BranchId = BranchId AND h.SectionId = sec.SectionId AND h.HomeWorkDate = d.D AND h.IsActive = 1)) AS Done
+              EXISTS (SELECT 1 FROM ralvinex.Homework h WHERE h.BranchId = BranchId AND h.SectionId = sec.SectionId AND DATE(h.CreatedOn) = d.D AND h.IsActive = 1)) AS Done
       FROM tmpDays d JOIN dbo.ClassMaster c ON c.BranchId = BranchId JOIN dbo.SectionMaster sec ON sec.ClassId = c.ClassId;
     IF vAction = 'attendancemarkstatus' THEN
       SELECT DATE_FORMAT(m.D, '%d-%m-%Y') AS Date, COUNT(*) AS Total, SUM(m.Done) AS Mark, COUNT(*) - SUM(m.Done) AS NotMark
@@ -1420,14 +1338,15 @@ END //
 CREATE OR REPLACE PROCEDURE ptcsms.HostelAttendanceReport(IN BranchId INT, IN ClassId INT, IN SecId INT, IN BuildingId INT, IN BlockId INT,
   IN Month INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, h.HostelNo, COUNT(a.AttendanceId) AS Marked,
+  SELECT p.StudentId, p.AdmissionNumber, p.StudentName, p.ClassName, p.SectionName, p.HostelNo, COUNT(a.AttendanceId) AS Marked,
          IFNULL(SUM(a.Persent), 0) AS Present, IFNULL(SUM(a.Absent), 0) AS Absent, IFNULL(SUM(a.`Leave`), 0) AS `Leave`
     FROM fee.RptStudent p
-    JOIN hostel.StudentHostel h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN hostel.AssignBed h ON h.StudentId = p.StudentId AND h.IsActive = 1
+    JOIN hostel.BedLocation bl ON bl.BedId = h.BedId
     LEFT JOIN ralvinex.StudentAttendance a ON a.StudentId = p.StudentId AND a.AttendanceType = 'Hostel' AND MONTH(a.AttendanceDate) = Month
    WHERE p.BranchId = BranchId AND (IFNULL(ClassId, 0) = 0 OR p.ClassId = ClassId) AND (IFNULL(SecId, 0) = 0 OR p.SectionId = SecId)
-     AND (IFNULL(BuildingId, 0) = 0 OR h.BuildingId = BuildingId) AND (IFNULL(BlockId, 0) = 0 OR h.BlockId = BlockId)
-   GROUP BY p.StudentId, h.HostelNo ORDER BY p.StudentName;
+     AND (IFNULL(BuildingId, 0) = 0 OR bl.BuildingId = BuildingId) AND (IFNULL(BlockId, 0) = 0 OR bl.BlockId = BlockId)
+   GROUP BY p.StudentId ORDER BY p.StudentName;
   CALL fee.RptCode(FOUND_ROWS(), Rcode, Rmessage);
 END //
 

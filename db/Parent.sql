@@ -656,8 +656,7 @@ BEGIN
 END //
 
 -- ---------------------------------------------------------------- student leave
--- (dbo.StudentLeaveApplication, RALVINEX-Attendance.sql; Session, Daytype, LeaveDuration,
--- ApprovedBy, CancelBy are its columns that this part needs.)
+-- (dbo.StudentLeaveApplication, Common.sql.)
 CREATE OR REPLACE PROCEDURE parent.SaveLeave(IN pStudentId INT, IN pBranchId INT, IN pStaffId INT, IN pSession VARCHAR(20),
   IN pFrom VARCHAR(20), IN pTo VARCHAR(20), IN pDaytype VARCHAR(20), IN pDuration INT, IN pRemarks VARCHAR(500),
   OUT Rcode INT, OUT Rmessage VARCHAR(500))

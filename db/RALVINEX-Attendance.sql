@@ -30,21 +30,7 @@ CREATE TABLE IF NOT EXISTS dbo.PTMAttendance (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Leave applications of students (StaffId: the class teacher who decides).
-CREATE TABLE IF NOT EXISTS dbo.StudentLeaveApplication (
-  LeaveId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  StaffId INT NULL,
-  FromDate DATE NOT NULL,
-  ToDate DATE NOT NULL,
-  LeaveStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
-  Remarks VARCHAR(500) NULL,
-  ApprovedDate DATETIME NULL,
-  ApprovedRemarks VARCHAR(500) NULL,
-  CancelOn DATETIME NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- Leave applications of students: dbo.StudentLeaveApplication (Common.sql).
 
 -- Body temperatures taken at arrival (InTime) and departure (OutTime), and the normal value of
 -- a branch.

@@ -10,7 +10,8 @@
 -- ralvinex.StudentAttendance (the attendance marks).
 
 -- ---------- Homework ----------
--- One homework a section (what was sent), and to whom it went.
+-- One homework a section (what was sent; IsActive 0 when the super admin blocks it), and to whom
+-- it went. The fee reports, the super admin and the parent app read it.
 CREATE TABLE IF NOT EXISTS ralvinex.Homework (
   HomeworkId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -24,7 +25,8 @@ CREATE TABLE IF NOT EXISTS ralvinex.Homework (
   videoPath VARCHAR(1000) NULL,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IPAddress VARCHAR(50) NULL
+  IPAddress VARCHAR(50) NULL,
+  IsActive INT NOT NULL DEFAULT 1
 );
 CREATE TABLE IF NOT EXISTS ralvinex.HomeworkHistory (
   Id INT AUTO_INCREMENT PRIMARY KEY,

@@ -1,41 +1,7 @@
 -- Small-modules / Leave and School: leave types, staff leaves (applied, approved, cancelled), the
 -- monthly leave sheet, and the staff's notification settings.
 
-CREATE TABLE IF NOT EXISTS quaretia.LeaveType (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  LeaveTypeName VARCHAR(100) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1
-);
-
--- One row a leave that a staff member applies for. LeaveStatus: Pending, Approved, Rejected,
--- Cancelled. FromDateStatus/ToDateStatus: 'Full' or a half day ('First Half', 'Second Half').
-CREATE TABLE IF NOT EXISTS schoolapp.StaffLeave (
-  LeaveId INT AUTO_INCREMENT PRIMARY KEY,
-  StaffId INT NOT NULL,
-  BranchId INT NOT NULL,
-  LeaveTypeId INT NOT NULL DEFAULT 0,
-  Session VARCHAR(50) NULL,
-  FromDate DATE NOT NULL,
-  Todate DATE NOT NULL,
-  Daytype VARCHAR(50) NULL,
-  FromDateStatus VARCHAR(50) NULL,
-  ToDateStatus VARCHAR(50) NULL,
-  Attachment VARCHAR(500) NULL,
-  AttachmentType VARCHAR(50) NULL,
-  LeaveDuration DECIMAL(6,1) NOT NULL DEFAULT 0,
-  Remarks VARCHAR(1000) NULL,
-  LeaveStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
-  AdminId INT NOT NULL DEFAULT 0,
-  ApprovedBy INT NULL,
-  ApprovedRemarks VARCHAR(1000) NULL,
-  ApprovedDate DATETIME NULL,
-  CancelDate DATETIME NULL,
-  CancelBy INT NULL,
-  ApplyDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  CreatedBy INT NOT NULL DEFAULT 0,
-  IpAddress VARCHAR(50) NULL
-);
+-- Leave types (quaretia.LeaveType) and the staff's leaves (schoolapp.StaffLeave): Common.sql.
 
 CREATE TABLE IF NOT EXISTS dbo.NotificationMenu (
   MenuID INT AUTO_INCREMENT PRIMARY KEY,

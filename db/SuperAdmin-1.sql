@@ -838,15 +838,14 @@ END //
 -- ===== Homework of a class (ralvinex.Homework): blocked homework is inactive =====
 CREATE OR REPLACE PROCEDURE superadmin.HomeworkRows(IN pHomeworkDate VARCHAR(40), IN pClassId INT)
 BEGIN
-  SELECT h.HomeWorkId AS HomeworkId, h.Description AS HomeworkMessage,
-         CONCAT(IFNULL(c.ClassName, ''), IFNULL(CONCAT('-', se.SectionName), ''), IFNULL(CONCAT(' ', su.SubjectName), ''), ': ', IFNULL(h.Description, '')) AS SentMessageTemplate,
-         IF(h.IsActive = 1, 'Unblock', 'Block') AS Status, DATE_FORMAT(h.HomeWorkDate, '%d-%m-%Y') AS UploadDate
+  SELECT h.HomeworkId, h.Message AS HomeworkMessage,
+         IFNULL(h.SentMessageTemplate, CONCAT(IFNULL(c.ClassName, ''), IFNULL(CONCAT('-', se.SectionName), ''), ': ', IFNULL(h.Message, ''))) AS SentMessageTemplate,
+         IF(h.IsActive = 1, 'Unblock', 'Block') AS Status, DATE_FORMAT(h.CreatedOn, '%d-%m-%Y') AS UploadDate
     FROM ralvinex.Homework h
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = h.ClassId
     LEFT JOIN dbo.SectionMaster se ON se.SectionId = h.SectionId
-    LEFT JOIN dbo.SubjectMaster su ON su.SubjectId = h.SubjectId
-   WHERE h.ClassId = pClassId AND h.HomeWorkDate = superadmin.ToDate(pHomeworkDate)
-   ORDER BY h.HomeWorkId;
+   WHERE h.ClassId = pClassId AND DATE(h.CreatedOn) = superadmin.ToDate(pHomeworkDate)
+   ORDER BY h.HomeworkId;
 END //
 
 -- The homework of class ClassId given on HomeworkDate.
@@ -863,11 +862,11 @@ CREATE OR REPLACE PROCEDURE superadmin.BlockUnBlockHomewok(
 BEGIN
   UPDATE ralvinex.Homework h
     JOIN JSON_TABLE(IFNULL(HomeworkIdList, '[]'), '$[*]' COLUMNS (HomeworkId VARCHAR(20) PATH '$.HomeworkId', status VARCHAR(20) PATH '$.status')) t
-      ON superadmin.ToId(t.HomeworkId) = h.HomeWorkId
+      ON superadmin.ToId(t.HomeworkId) = h.HomeworkId
      SET h.IsActive = IF(LOWER(TRIM(t.status)) IN ('block', 'blocked', '0'), 0, 1)
    WHERE h.ClassId = ClassId;
   IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM ralvinex.Homework h JOIN JSON_TABLE(IFNULL(HomeworkIdList, '[]'), '$[*]'
-       COLUMNS (HomeworkId VARCHAR(20) PATH '$.HomeworkId')) t ON superadmin.ToId(t.HomeworkId) = h.HomeWorkId WHERE h.ClassId = ClassId) THEN
+       COLUMNS (HomeworkId VARCHAR(20) PATH '$.HomeworkId')) t ON superadmin.ToId(t.HomeworkId) = h.HomeworkId WHERE h.ClassId = ClassId) THEN
     SET Rcode = 0, Rmessage = 'Homework not found';
   ELSE
     SET Rcode = 1, Rmessage = 'Homework status changed successfully';

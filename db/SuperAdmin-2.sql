@@ -5,9 +5,8 @@
 -- shares), sub categories and their images, sliders (images, offers, clicks), wishes (categories,
 -- members, frames, shares), parents' birthday / anniversary screens.
 
--- The payment page of a branch (fee.PaymentGatewaySetting of GALMEVIO-Collection.sql).
-ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS URL VARCHAR(500) NULL;
-ALTER TABLE fee.PaymentGatewaySetting ADD COLUMN IF NOT EXISTS SlipVisible VARCHAR(20) NULL;
+-- The payment page of a branch: URL and SlipVisible of fee.PaymentGatewaySetting (GALMEVIO-Collection.sql).
+
 -- Tables of SuperAdmin-1.sql (loaded before this file) that these jobs share: dbo.ThoughtCategory,
 -- dbo.SubCategoryMaster, dbo.ThoughtImage, dbo.FestivalImage (the images of a sub category),
 -- dbo.CategoryFrame / dbo.AssignCategoryFrame, greeting.CustomCardImage, examptc.WishesGroup,

@@ -5,21 +5,7 @@
 -- The staff's designation, category, gender and documents are read through dbo.StaffDetail
 -- (db/VALRIVEX-Staff-1.sql).
 
--- Routes (the fee setup, VALRIVEX and student screens read them too).
-CREATE TABLE IF NOT EXISTS transport.RouteMaster (
-  RouteId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  RouteName VARCHAR(200) NOT NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  SessionId INT NULL,
-  BatchNo VARCHAR(50) NULL,
-  FeeAmount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedBy INT NULL,
-  UpdatedOn DATETIME NULL,
-  IpAddress VARCHAR(50) NULL
-);
+-- Routes: transport.RouteMaster (Common.sql; the fee setup, fee reports, VALRIVEX and student screens read them too).
 
 -- Terminals (stops) of a branch; fee tables refer to them as TerminalId.
 CREATE TABLE IF NOT EXISTS transport.TerminalMaster (

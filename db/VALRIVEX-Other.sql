@@ -100,16 +100,81 @@ CREATE TABLE IF NOT EXISTS dbo.Career_Vacancy (
   Post VARCHAR(100) NULL,
   Subject VARCHAR(100) NULL,
   LastDate DATE NULL,
-  IsActive INT NOT NULL DEFAULT 1
+  IsActive INT NOT NULL DEFAULT 1,
+  TotalVacancy VARCHAR(50) NULL,
+  QualExp VARCHAR(1000) NULL,
+  PayScale VARCHAR(200) NULL,
+  Elegibility VARCHAR(1000) NULL,
+  Age VARCHAR(50) NULL,
+  TermCondition VARCHAR(2000) NULL,
+  OtherInfo VARCHAR(2000) NULL,
+  Attachment VARCHAR(500) NULL,
+  Status VARCHAR(50) NOT NULL DEFAULT 'Active',
+  CreatedBy INT NOT NULL DEFAULT 0,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
+-- A candidate's registration form (the long text fields are TEXT: as VARCHARs the row is wider than
+-- InnoDB allows).
 CREATE TABLE IF NOT EXISTS dbo.Career_Candidate_Reg (
   Candidate_Reg_ID INT AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL,
   MobileNo VARCHAR(20) NULL,
   GenderID INT NULL,
   Email VARCHAR(200) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  BranchId INT NOT NULL DEFAULT 0,
+  FName TEXT NULL,
+  MName TEXT NULL,
+  DOB DATE NULL,
+  Nationality VARCHAR(100) NULL,
+  MaritalStatus VARCHAR(50) NULL,
+  SpouseName TEXT NULL,
+  CorrespondenceAddress TEXT NULL,
+  PermanentAddress TEXT NULL,
+  SpouseAcademicQual TEXT NULL,
+  SpouseProfessionalQul TEXT NULL,
+  SpousePresentlyEmployed TEXT NULL,
+  CandidateSignature TEXT NULL,
+  CandidatePhoto TEXT NULL,
+  ChildOneName TEXT NULL, ChildOneGender VARCHAR(20) NULL,
+  ChildOneAge VARCHAR(20) NULL, ChildOneClass VARCHAR(50) NULL,
+  ChildOneSchoolName TEXT NULL,
+  ChildTwoName TEXT NULL, ChildTwoGender VARCHAR(20) NULL,
+  ChildTwoAge VARCHAR(20) NULL, ChildTwoClass VARCHAR(50) NULL,
+  ChildTwoSchoolName TEXT NULL,
+  ChildThreeName TEXT NULL, ChildThreeGender VARCHAR(20) NULL,
+  ChildThreeAge VARCHAR(20) NULL, ChildThreeClass VARCHAR(50) NULL,
+  ChildThreeSchoolName TEXT NULL,
+  MatricYear VARCHAR(10) NULL, MatricBoard TEXT NULL,
+  MatricSubject TEXT NULL, MatricPercentMarks VARCHAR(20) NULL,
+  AISSCTwelvethYear VARCHAR(10) NULL, AISSCTwelvethBoard TEXT NULL,
+  AISSCTwelvethSubject TEXT NULL, AISSCTwelvethPercentMarks VARCHAR(20) NULL,
+  GraduateYear VARCHAR(10) NULL, GraduateBoard TEXT NULL,
+  GraduateSubject TEXT NULL, GraduatePercentMarks VARCHAR(20) NULL,
+  PGYear VARCHAR(10) NULL, PGBoard TEXT NULL,
+  PGSubject TEXT NULL, PGPercentMarks VARCHAR(20) NULL,
+  BEDYear VARCHAR(10) NULL, BEDBoard TEXT NULL,
+  BEDSubject TEXT NULL, BEDPercentMarks VARCHAR(20) NULL,
+  MEDYear VARCHAR(10) NULL, MEDBoard TEXT NULL,
+  MEDSubject TEXT NULL, MEDPercentMarks VARCHAR(20) NULL,
+  PHDYear VARCHAR(10) NULL, PHDBoard TEXT NULL,
+  PHDSubject TEXT NULL, PHDPercentMarks VARCHAR(20) NULL,
+  OtherQualYear VARCHAR(10) NULL, OtherQualBoard TEXT NULL,
+  OtherQualSubject TEXT NULL, OtherQualPercentMarks VARCHAR(20) NULL,
+  SchoolCollegeAttended TEXT NULL, SchoolCollegeDuration VARCHAR(100) NULL,
+  AchievementsSports TEXT NULL, AchievementsCoCurricular TEXT NULL,
+  AchievementsOther TEXT NULL, NCCNSS TEXT NULL,
+  JobFirstPost TEXT NULL, JobFirstAddress TEXT NULL,
+  JobFirstDuration VARCHAR(100) NULL, JobFirstChangeReason TEXT NULL,
+  JobSecondPost TEXT NULL, JobSecondAddress TEXT NULL,
+  JobSecondDuration VARCHAR(100) NULL, JobSecondChangeReason TEXT NULL,
+  JobThirdPost TEXT NULL, JobThirdAddress TEXT NULL,
+  JobThirdDuration VARCHAR(100) NULL, JobThirdChangeReason TEXT NULL,
+  JobFourthPost TEXT NULL, JobFourthAddress TEXT NULL,
+  JobFourthDuration VARCHAR(100) NULL, JobFourthChangeReason TEXT NULL,
+  Username VARCHAR(100) NULL,
+  Status VARCHAR(50) NOT NULL DEFAULT 'Activated'
 );
 
 CREATE TABLE IF NOT EXISTS dbo.Career_Vacancy_Applied (
@@ -137,28 +202,7 @@ CREATE TABLE IF NOT EXISTS dbo.GameMaster (
   IpAddress VARCHAR(50) NULL
 );
 
--- Online (gateway) fee payments of students, one row a payment request and its answer.
-CREATE TABLE IF NOT EXISTS dbo.OnlineTransaction (
-  OnlineTransactionId INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  RecieptNo VARCHAR(50) NULL,
-  ChalanNo VARCHAR(50) NULL,
-  tracking_id VARCHAR(100) NULL,
-  bank_ref_no VARCHAR(100) NULL,
-  order_status VARCHAR(50) NULL,
-  failure_message VARCHAR(500) NULL,
-  payment_mode VARCHAR(50) NULL,
-  card_name VARCHAR(100) NULL,
-  status_code VARCHAR(50) NULL,
-  status_message VARCHAR(500) NULL,
-  billing_name VARCHAR(200) NULL,
-  mer_amount VARCHAR(50) NULL,
-  response_code VARCHAR(50) NULL,
-  trans_date VARCHAR(50) NULL,
-  RequestSentdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
-);
+-- Online (gateway) fee payments of students: dbo.OnlineTransaction (GALMEVIO-Collection.sql).
 
 -- Online exams: dbo.ExamMaster (Common.sql), its modules, questions and the students' answers
 -- (dbo.ModuleMaster, dbo.QuestionMaster, dbo.StudentAnswer: db/VALRIVEX-Exam.sql).
@@ -213,7 +257,9 @@ CREATE TABLE IF NOT EXISTS dbo.tb_Company_Reg (
   Address VARCHAR(500) NULL,
   HeadOffice VARCHAR(200) NULL,
   username VARCHAR(100) NULL,
-  Status VARCHAR(50) NOT NULL DEFAULT 'Active'
+  Status VARCHAR(50) NOT NULL DEFAULT 'Active',
+  BranchId INT NOT NULL DEFAULT 0,
+  Password VARCHAR(200) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.tb_Tender_Applied (
@@ -562,7 +608,7 @@ CREATE OR REPLACE PROCEDURE dbo.GetOnlinetransactionReport(IN BranchId INT, IN F
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT t.StudentId, s.StudentName, s.FatherName, t.RecieptNo, t.ChalanNo, t.order_status, t.response_code, s.BranchId,
-         t.billing_name, DATE_FORMAT(t.RequestSentdate, '%d-%m-%Y %H:%i') AS RequestSentdate, t.tracking_id, t.mer_amount,
+         t.billing_name, DATE_FORMAT(t.CreatedOn, '%d-%m-%Y %H:%i') AS RequestSentdate, t.tracking_id, t.mer_amount,
          t.Amount, t.bank_ref_no, t.trans_date AS Trans_date, s.MobileNo1, t.payment_mode, t.card_name, t.status_message,
          s.AdmissionNumber, c.ClassName AS ClassMasterName, se.SectionName
     FROM dbo.OnlineTransaction t
@@ -570,9 +616,9 @@ BEGIN
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
    WHERE s.BranchId = BranchId
-     AND (dbo.OtherDate(FromDate) IS NULL OR DATE(t.RequestSentdate) >= dbo.OtherDate(FromDate))
-     AND (dbo.OtherDate(ToDate) IS NULL OR DATE(t.RequestSentdate) <= dbo.OtherDate(ToDate))
-   ORDER BY t.RequestSentdate, t.OnlineTransactionId;
+     AND (dbo.OtherDate(FromDate) IS NULL OR DATE(t.CreatedOn) >= dbo.OtherDate(FromDate))
+     AND (dbo.OtherDate(ToDate) IS NULL OR DATE(t.CreatedOn) <= dbo.OtherDate(ToDate))
+   ORDER BY t.CreatedOn, t.Id;
   SET Rcode = 1, Rmessage = 'Success';
 END //
 

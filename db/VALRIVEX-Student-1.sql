@@ -62,15 +62,7 @@ CREATE TABLE IF NOT EXISTS dbo.StudentGame (
   IpAddress VARCHAR(50) NULL
 );
 
--- Fee receipts of students (the fee module's; only what the paid / not paid list reads).
-CREATE TABLE IF NOT EXISTS fee.FeeReceipt (
-  ReceiptId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  Amount DECIMAL(12,2) NOT NULL DEFAULT 0,
-  ReceiptDate DATE NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- Fee receipts of students: fee.FeeReceipt (GALMEVIO-Collection.sql).
 
 -- Every column that the student lists read, one row a student.
 CREATE OR REPLACE VIEW dbo.StudentDetail AS

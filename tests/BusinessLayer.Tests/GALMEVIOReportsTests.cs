@@ -246,7 +246,9 @@ namespace BusinessLayer.Tests
         {
             Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, ClassId, SectionId, AttendanceDate, Persent) VALUES ('Day', @0, @1, @2, @3, '2024-04-02', 1)", branchId, asha, classId, sectionId);
             int buildingId = Insert("INSERT INTO hostel.BuildingMaster (BranchId, BuildingName) VALUES (@0, 'Tagore')", branchId);
-            Insert("INSERT INTO hostel.StudentHostel (StudentId, BuildingId, HostelNo) VALUES (@0, @1, 'H1')", ravi, buildingId);
+            int roomId = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, @1, 0, 0, 'H1')", branchId, buildingId);
+            int bedId = Insert("INSERT INTO hostel.BedMaster (BranchId, RoomId, BedNo) VALUES (@0, @1, 1)", branchId, roomId);
+            Insert("INSERT INTO hostel.AssignBed (BranchId, BedId, StudentId) VALUES (@0, @1, @2)", branchId, bedId, ravi);
             Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, AttendanceDate, Absent) VALUES ('Hostel', @0, @1, '2024-04-02', 1)", branchId, ravi);
 
             var day = RouteWiseCollection._getInstance.GetAttendanceDayReport(new RouteWiseCollectionBO { BranchId = branchId, ClassId = classId, Month = 4 });

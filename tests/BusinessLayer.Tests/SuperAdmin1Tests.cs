@@ -163,8 +163,8 @@ namespace BusinessLayer.Tests
         [Fact]
         public void HomeworkOfAClassIsListedByDayAndBlocked()
         {
-            int hw = Insert("INSERT INTO ralvinex.Homework (BranchId, ClassId, SectionId, HomeWorkDate, Description) VALUES (@0, @1, @2, '2024-07-10', 'Read chapter 4')", branchId, classId, sectionId);
-            Insert("INSERT INTO ralvinex.Homework (BranchId, ClassId, SectionId, HomeWorkDate, Description) VALUES (@0, @1, @2, '2024-07-11', 'Other day')", branchId, classId, sectionId);
+            int hw = Insert("INSERT INTO ralvinex.Homework (BranchId, ClassId, SectionId, CreatedOn, Message) VALUES (@0, @1, @2, '2024-07-10 09:00', 'Read chapter 4')", branchId, classId, sectionId);
+            Insert("INSERT INTO ralvinex.Homework (BranchId, ClassId, SectionId, CreatedOn, Message) VALUES (@0, @1, @2, '2024-07-11 09:00', 'Other day')", branchId, classId, sectionId);
 
             var listed = SA.ChangeHomeworkStatus._getInstance.GetHomeworkListByClassId(new ChangeHomeworkStatusBO { ClassId = classId, HomeworkDate = "10-07-2024" });
             var row = listed.responseObject[0].homeworkList.Single();

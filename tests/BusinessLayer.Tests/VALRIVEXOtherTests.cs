@@ -126,8 +126,8 @@ namespace BusinessLayer.Tests
         [Fact]
         public void OnlineTransactionsOfTheBranchAreReportedWithinTheDates()
         {
-            Insert("INSERT INTO dbo.OnlineTransaction (StudentId, Amount, tracking_id, order_status, RequestSentdate) VALUES (@0, 1500, 'T1', 'Success', NOW())", studentId);
-            Insert("INSERT INTO dbo.OnlineTransaction (StudentId, Amount, tracking_id, order_status, RequestSentdate) VALUES (@0, 900, 'T0', 'Failure', '2020-01-01')", studentId);
+            Insert("INSERT INTO dbo.OnlineTransaction (StudentId, Amount, tracking_id, order_status, CreatedOn) VALUES (@0, 1500, 'T1', 'Success', NOW())", studentId);
+            Insert("INSERT INTO dbo.OnlineTransaction (StudentId, Amount, tracking_id, order_status, CreatedOn) VALUES (@0, 900, 'T0', 'Failure', '2020-01-01')", studentId);
 
             var report = Api.OnlineTransaction._getInstance.GetOnlineTransactionList(new Bo.OnlineTransactionBO { BranchId = branchId, FromDate = today, ToDate = today });
 
