@@ -283,7 +283,7 @@ BEGIN
     FROM dbo.StudentMaster me
     JOIN dbo.StudentMaster w ON w.BranchId = me.BranchId
     JOIN quiz.QuizResult r ON r.StudentId = w.StudentMasterId
-    JOIN quiz.QuizExam e ON e.ExamId = r.ExamId
+    JOIN dbo.ExamMaster e ON e.ExamId = r.ExamId
     LEFT JOIN quiz.PrizeItem i ON i.ItemId = r.ItemId
    WHERE me.StudentMasterId = StudentId AND r.Position > 0 AND e.ResultDate BETWEEN CURDATE() - INTERVAL 7 DAY AND CURDATE()
    ORDER BY e.ResultDate DESC, r.Position;

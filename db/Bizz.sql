@@ -1,7 +1,8 @@
 -- Bizz: shops, offer categories, offers, advertisements and their click counts; the quiz app's
 -- menus, prize distributors and prize distribution (quiz/refer schemas).
 
--- A parent (the app user's family) and the app logins (AppAccessId) of the parents' app.
+-- A parent (the app user's family); the app logins (AppAccessId) of the parents' app are
+-- dbo.AppAccess (Common.sql).
 CREATE TABLE IF NOT EXISTS dbo.ParentMaster (
   ParentId INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NULL,
@@ -12,12 +13,6 @@ CREATE TABLE IF NOT EXISTS dbo.ParentMaster (
   MobileNo1 VARCHAR(20) NULL,
   MobileNo2 VARCHAR(20) NULL,
   CityId INT NULL
-);
-
-CREATE TABLE IF NOT EXISTS dbo.AppAccess (
-  AppAccessId INT AUTO_INCREMENT PRIMARY KEY,
-  ParentId INT NULL,
-  AppAccessDisplayName VARCHAR(200) NULL
 );
 
 CREATE TABLE IF NOT EXISTS bizz.Category (

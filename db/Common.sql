@@ -488,3 +488,34 @@ CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
   BranchId INT NULL,
   IsActive TINYINT NOT NULL DEFAULT 1
 );
+
+-- School, app, notification and report-card tables that several files share.
+
+-- App logins (Bizz: offer and ad clicks; RALVINEX-Notifications: device keys, OTPs; VALRIVEX-School:
+-- sign up, validate, 2FA). A login is a student's (StudentId), a parent's (ParentId) or a staff
+-- member's (StaffId) of branch BrId, of access type AppAccessTypeId (dbo.AppAccessTypeMaster).
+CREATE TABLE IF NOT EXISTS dbo.AppAccess (
+  AppAccessId INT AUTO_INCREMENT PRIMARY KEY,
+  ParentId INT NULL,
+  AppAccessDisplayName VARCHAR(200) NULL,
+  UserName VARCHAR(200) NULL,
+  Password VARCHAR(200) NULL,
+  AppAccessTypeId INT NULL,
+  BrId INT NULL,
+  StudentId INT NULL,
+  StaffId INT NULL,
+  UserId INT NULL,
+  EmailId VARCHAR(200) NULL,
+  MobileNo VARCHAR(20) NULL,
+  LoginImage VARCHAR(500) NULL,
+  HaveStudy INT NOT NULL DEFAULT 0,
+  DashboardURL VARCHAR(200) NULL,
+  IsSmsOTP INT NOT NULL DEFAULT 0,
+  Is2FA INT NOT NULL DEFAULT 0,
+  LoginOTP VARCHAR(10) NULL,
+  OTPDateTime DATETIME NULL,
+  DeviceId VARCHAR(200) NULL,
+  MachineId VARCHAR(100) NULL,
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);

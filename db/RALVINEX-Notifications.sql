@@ -11,31 +11,11 @@ ALTER TABLE dbo.StudentMaster
   ADD COLUMN IF NOT EXISTS UsedSMS VARCHAR(10) NULL,
   ADD COLUMN IF NOT EXISTS PTCSMS VARCHAR(10) NULL,
   ADD COLUMN IF NOT EXISTS TransportSMS VARCHAR(10) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
--- The app logins (dbo.AppAccess of Bizz.sql) with the columns VALRIVEX-School gives them, which
--- the views below read (this file loads before VALRIVEX-School.sql).
-ALTER TABLE dbo.AppAccess
-  ADD COLUMN IF NOT EXISTS UserName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Password VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS AppAccessTypeId INT NULL,
-  ADD COLUMN IF NOT EXISTS BrId INT NULL,
-  ADD COLUMN IF NOT EXISTS StudentId INT NULL,
-  ADD COLUMN IF NOT EXISTS StaffId INT NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
+-- The app logins are dbo.AppAccess (Common.sql).
 
--- The bus-at-terminal notifications keep the vehicle, route and terminal they were sent for.
-ALTER TABLE transport.TransportNotification
-  ADD COLUMN IF NOT EXISTS TransportId INT NULL,
-  ADD COLUMN IF NOT EXISTS RouteId INT NULL,
-  ADD COLUMN IF NOT EXISTS TerminalId INT NULL,
-  ADD COLUMN IF NOT EXISTS IsRead INT NOT NULL DEFAULT 0;
-
--- The position of a terminal, as Transport.sql defines it (RALVINEX-Attendance.sql may create the
--- table first, without it).
-ALTER TABLE transport.TerminalMaster
-  ADD COLUMN IF NOT EXISTS Latitude VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS LongLatitude VARCHAR(50) NULL;
+-- The bus-at-terminal notifications are rows of dbo.TransportNotificationLog, with the vehicle,
+-- route and terminal they were sent for; the terminals' positions are transport.TerminalMaster's
+-- (db/Transport.sql).
 
 -- The app / SMS settings of a hostel student (the hostel's own, apart from the school's).
 CREATE TABLE IF NOT EXISTS ptcsms.HostelAppSMSSetting (
@@ -1091,7 +1071,7 @@ BEGIN
     JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
    WHERE r.TransportShiftRouteRelationId = TRSRoundId AND r.IsActive = 1 AND r.TerminalId = vTerminal
-     AND NOT EXISTS (SELECT 1 FROM transport.TransportNotification n WHERE n.StudentId = s.StudentMasterId
+     AND NOT EXISTS (SELECT 1 FROM dbo.TransportNotificationLog n WHERE n.StudentId = s.StudentMasterId
                         AND n.TerminalId = vTerminal AND DATE(n.CreatedOn) = CURDATE())
    ORDER BY s.StudentName;
   SET Rcode = IF(vTerminal IS NULL, 0, 1), Rmessage = IF(vTerminal IS NULL, 'No terminal near the bus', 'Bus reached terminal');
@@ -1101,9 +1081,9 @@ END //
 -- RouteId, TerminalId, Message, Title, SentNotification, NotificationResponse, IsRead).
 CREATE OR REPLACE PROCEDURE transport.SaveTerminalNotificationtoStudent(IN tvp LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  INSERT INTO transport.TransportNotification (BranchId, StudentId, Title, Message, SentNotification, NotificationResponse,
-                                               TransportId, RouteId, TerminalId, IsRead)
-  SELECT ralvinex.ToInt(j.BranchId), s.StudentMasterId, j.Title, j.Message, j.SentNotification, j.NotificationResponse,
+  INSERT INTO dbo.TransportNotificationLog (BranchId, StudentId, StudentName, Title, Message, SentNotification, NotificationResponse,
+                                            TransportId, RouteId, TerminalId, IsRead)
+  SELECT ralvinex.ToInt(j.BranchId), s.StudentMasterId, s.StudentName, j.Title, j.Message, ralvinex.ToInt(j.SentNotification), j.NotificationResponse,
          ralvinex.ToInt(j.TransportId), ralvinex.ToInt(j.RouteId), ralvinex.ToInt(j.TerminalId), ralvinex.ToInt(j.IsRead)
     FROM JSON_TABLE(IFNULL(tvp, '[]'), '$[*]' COLUMNS (TransportId VARCHAR(20) PATH '$.TransportId', BranchId VARCHAR(20) PATH '$.BranchId',
            StudentId VARCHAR(20) PATH '$.StudentId', RouteId VARCHAR(20) PATH '$.RouteId', TerminalId VARCHAR(20) PATH '$.TerminalId',

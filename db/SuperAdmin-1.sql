@@ -2175,7 +2175,7 @@ BEGIN
     LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
     LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
     LEFT JOIN quiz.QuizResult r ON r.ResultId = d.ResultId
-    LEFT JOIN quiz.QuizExam e ON e.ExamId = r.ExamId
+    LEFT JOIN dbo.ExamMaster e ON e.ExamId = r.ExamId
     LEFT JOIN quiz.PrizeItem it ON it.ItemId = d.ItemId
     LEFT JOIN quiz.PrizeDistributor ds ON ds.Id = d.DistributorId
    WHERE (pAssignId IS NULL OR d.AssignId = pAssignId)

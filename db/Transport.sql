@@ -269,7 +269,8 @@ CREATE TABLE IF NOT EXISTS fee.TransportMonthNotAllowClasswise (
   UNIQUE KEY (BranchId, ClassId, MonthValue)
 );
 
--- Transport notifications sent to parents (one row a student).
+-- Transport notifications sent to parents (one row a student); the bus-at-terminal notifications
+-- (RALVINEX-Notifications) also keep the vehicle, route and terminal they were sent for.
 CREATE TABLE IF NOT EXISTS dbo.TransportNotificationLog (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NULL,
@@ -282,6 +283,10 @@ CREATE TABLE IF NOT EXISTS dbo.TransportNotificationLog (
   Message VARCHAR(2000) NULL,
   SentNotification INT NOT NULL DEFAULT 0,
   NotificationResponse VARCHAR(500) NULL,
+  TransportId INT NULL,
+  RouteId INT NULL,
+  TerminalId INT NULL,
+  IsRead INT NOT NULL DEFAULT 0,
   CreatedBy INT NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   IpAddress VARCHAR(50) NULL

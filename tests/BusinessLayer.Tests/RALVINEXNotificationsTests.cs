@@ -362,7 +362,7 @@ namespace BusinessLayer.Tests
         {
             LoginWithDevice("StudentId", studentId, "quiz-" + studentId);
             int noDevice = NewStudent("No Phone", "DATE_SUB(CURDATE(), INTERVAL 11 YEAR)");
-            int examId = Insert("INSERT INTO quiz.QuizExam (ExamName) VALUES ('GK')");
+            int examId = Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamType) VALUES (@0, 'GK', 'Daily')", branchId);
             Insert("INSERT INTO quiz.QuizResult (ExamId, StudentId, Position) VALUES (@0, @1, '1'), (@0, @2, '')", examId, studentId, noDevice);
             var greeting = SendGreetingNotification._getInstance;
 
@@ -415,9 +415,9 @@ namespace BusinessLayer.Tests
             var reached = transport.GetRecordForTransportSMS(roundId, "28.6141", "77.2091");
             Assert.Equal(new object[] { "1", 1 }, new object[] { reached.responseCode, reached.RecordCount });
             Assert.Equal(new object[] { "Clock Tower", "1", near }, new object[] {
-                Scalar("SELECT Title FROM transport.TransportNotification WHERE StudentId = @0", studentId),
-                Scalar("SELECT SentNotification FROM transport.TransportNotification WHERE StudentId = @0", studentId),
-                Scalar("SELECT TerminalId FROM transport.TransportNotification WHERE StudentId = @0", studentId) });
+                Scalar("SELECT Title FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId),
+                Scalar("SELECT CAST(SentNotification AS CHAR) FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId),
+                Scalar("SELECT TerminalId FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId) });
 
             Assert.Equal(0, transport.GetRecordForTransportSMS(roundId, "28.6141", "77.2091").RecordCount);
             Assert.Equal("0", transport.GetRecordForTransportSMS(roundId, "28.6500", "77.2500").responseCode);

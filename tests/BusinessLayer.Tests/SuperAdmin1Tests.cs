@@ -494,7 +494,7 @@ namespace BusinessLayer.Tests
         {
             int distributorUser = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName) VALUES ('Shop')");
             int distributor = Insert("INSERT INTO quiz.PrizeDistributor (BranchId, AppAccessId, Name, ContactNo) VALUES (@0, @1, 'Book shop', '999')", branchId, distributorUser);
-            int exam = Insert("INSERT INTO quiz.QuizExam (ExamName, ExamStartDate) VALUES ('GK quiz', '2024-06-01')");
+            int exam = Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamType, ExamStartDate) VALUES (@0, 'GK quiz', 'Daily', '2024-06-01')", branchId);
             int item = Insert("INSERT INTO quiz.PrizeItem (ItemName) VALUES ('Book set')");
             int result = Insert("INSERT INTO quiz.QuizResult (ExamId, StudentId, Position, ItemId) VALUES (@0, @1, '1', @2)", exam, studentId, item);
             int assign = Insert("INSERT INTO quiz.PrizeDistribution (ResultId, StudentId, PrizeId, ItemId, DistributorId, DistributionDate) VALUES (@0, @1, 0, @2, @3, '2024-06-10')", result, studentId, item, distributor);
