@@ -123,7 +123,9 @@ CREATE TABLE IF NOT EXISTS refer.ReferExam (
   IsResultDeclared INT NOT NULL DEFAULT 0
 );
 
--- A refer winner's prize handed to a distributor (refer.ReferPrizeDistributor) to give.
+-- A refer winner's prize (ResultId: refer.ReferWinner.ReferWinnerId, db/VALRIVEX-Exam.sql) handed to
+-- a distributor (refer.ReferPrizeDistributor) to give, and its hand-over (SuperAdmin-1: the OTP the
+-- winner shows, PrizeTakenStatus 'Pending' / 'Taken', when, the photos).
 CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
   AssignId INT AUTO_INCREMENT PRIMARY KEY,
   ResultId INT NOT NULL,
@@ -133,6 +135,12 @@ CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
   DistributorId INT NOT NULL,
   DistributionDate DATE NULL,
   Remarks VARCHAR(500) NULL,
+  PrizeOTP INT NULL,
+  PrizeTakenStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  P_Taken_Date DATE NULL,
+  P_Taken_Time TIME NULL,
+  P_TakenPhoto VARCHAR(500) NULL,
+  WinnerImage VARCHAR(500) NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 

@@ -27,19 +27,8 @@ CREATE TABLE IF NOT EXISTS ptcsms.HostelAppSMSSetting (
   UpdatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- SMS gateway credentials of a branch (SuperAdmin's SMS credential screen keeps the same rows).
-CREATE TABLE IF NOT EXISTS ptcsms.SMSAPICredential (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  SchoolId INT NULL,
-  BranchId INT NOT NULL,
-  tokenKey VARCHAR(500) NULL,
-  senderId VARCHAR(100) NULL,
-  userName VARCHAR(200) NULL,
-  Password VARCHAR(200) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreateBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- SMS gateway credentials of a branch: superadmin.SMSAPICredential (SuperAdmin-2's SMS credential
+-- screen keeps them).
 
 -- Pages (PageName) on which SMS goes to every student, whatever the student's own PTCSMS flag.
 CREATE TABLE IF NOT EXISTS ptcsms.PageWiseSMSSetting (
@@ -151,23 +140,8 @@ CREATE TABLE IF NOT EXISTS ptcsms.ParentAppNotification (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- The people a greeting-app user (CreatedBy: a staff member) wishes on their day (MemberDate),
--- in the user's groups (SuperAdmin's wishes-member screens keep the same rows).
-CREATE TABLE IF NOT EXISTS superadmin.WishesMember (
-  MemberId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  SchoolId INT NULL,
-  GroupId INT NULL,
-  CategoryId INT NULL,
-  MemberName VARCHAR(200) NOT NULL,
-  MemberDate DATE NULL,
-  MemberImage VARCHAR(500) NULL,
-  FramedImage VARCHAR(500) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NOT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IPAddress VARCHAR(50) NULL
-);
+-- The people a greeting-app user (CreatedBy: a staff member) wishes on their day (MemberDate) are
+-- examptc.WishesMember (db/SuperAdmin-1.sql).
 
 -- Each automatic quiz notification run.
 CREATE TABLE IF NOT EXISTS quiz.AutomaticNotificationLog (
@@ -366,14 +340,14 @@ END //
 CREATE OR REPLACE PROCEDURE ptcsms.prGetSMSApiCredential(IN BranchId INT)
 BEGIN
   SELECT c.Id, c.tokenKey, c.senderId, c.userName, c.Password
-    FROM ptcsms.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
+    FROM superadmin.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
 END //
 
 -- The SMS sender id of BranchId. Rcode 0 when the branch has no active credentials.
 CREATE OR REPLACE PROCEDURE ptcsms.GetSMSSenderId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SELECT c.senderId AS SenderId, c.BranchId
-    FROM ptcsms.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
+    FROM superadmin.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'SMS sender id not found');
 END //
 
@@ -939,11 +913,11 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.GetGreetingAppGroupMembers(IN Action VARCHAR(20), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT s.StaffMasterId AS StaffId, s.StaffName, w.MemberId, w.MemberName
-    FROM superadmin.WishesMember w
+    FROM examptc.WishesMember w
     JOIN dbo.StaffMaster s ON s.StaffMasterId = w.CreatedBy AND s.IsActive = 1
-   WHERE w.BranchId = BranchId AND w.IsActive = 1 AND w.MemberDate IS NOT NULL
-     AND IF(LOWER(IFNULL(Action, '')) = 'upcoming', DATEDIFF(ptcsms.NextDay(w.MemberDate), CURDATE()) BETWEEN 1 AND 7,
-            ptcsms.NextDay(w.MemberDate) = CURDATE())
+   WHERE w.BranchId = BranchId AND w.IsActive = 1 AND superadmin.ToDate(w.MemberDate) IS NOT NULL
+     AND IF(LOWER(IFNULL(Action, '')) = 'upcoming', DATEDIFF(ptcsms.NextDay(superadmin.ToDate(w.MemberDate)), CURDATE()) BETWEEN 1 AND 7,
+            ptcsms.NextDay(superadmin.ToDate(w.MemberDate)) = CURDATE())
    ORDER BY s.StaffName, w.MemberName;
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No member to wish');
 END //

@@ -135,28 +135,8 @@ CREATE TABLE IF NOT EXISTS dbo.EventStudent (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- File categories (SuperAdmin keeps the list and assigns categories to branches; created here
--- until the SuperAdmin part's file holds them) and the time of day a branch's category is sent.
-CREATE TABLE IF NOT EXISTS superadmin.FileCategory (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  FileCategoryCode VARCHAR(20) NOT NULL,
-  CategoryName VARCHAR(200) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  CreateBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  ipAddress VARCHAR(50) NULL
-);
-
-CREATE TABLE IF NOT EXISTS superadmin.FileCategoryBranchAssignment (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  FileCategoryCode VARCHAR(20) NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
-);
-
+-- File categories and the categories each branch uses are superadmin.FileCategory and
+-- ptcsms.FileCategoryBranch (db/SuperAdmin-1.sql); the time of day a branch's category is sent:
 CREATE TABLE IF NOT EXISTS ralvinex.FileCategoryScheduleTime (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,
@@ -808,7 +788,7 @@ BEGIN
   SELECT c.Id, c.FileCategoryCode, c.CategoryName
     FROM superadmin.FileCategory c
    WHERE c.IsActive = 1
-     AND EXISTS (SELECT 1 FROM superadmin.FileCategoryBranchAssignment a
+     AND EXISTS (SELECT 1 FROM ptcsms.FileCategoryBranch a
                   WHERE a.FileCategoryCode = c.FileCategoryCode AND a.BranchId = BranchId AND a.IsActive = 1)
    ORDER BY c.FileCategoryCode;
 END //

@@ -69,14 +69,9 @@ CREATE TABLE IF NOT EXISTS ptcsms.FileCategoryBranch (
   IpAddress VARCHAR(50) NULL
 );
 
--- The dashboard page of an app access type (dbo.AppAccessTypeMaster of VALRIVEX-Staff-1.sql).
-CREATE TABLE IF NOT EXISTS superadmin.AppAccessTypeDashboard (
-  AppAccessTypeId INT PRIMARY KEY,
-  DashboardURL VARCHAR(200) NULL
-);
-
--- An app (dbo.AppSetting of VALRIVEX-School.sql) for a branch, with that branch's version and
--- update flags when they differ from the app's.
+-- App access types and their dashboard page are dbo.AppAccessTypeMaster (db/VALRIVEX-Staff-1.sql);
+-- an app, with the branch and school it is for, is dbo.AppSetting (db/VALRIVEX-School.sql).
+-- The branches that have their own version and update flags of an app (an urgent update):
 CREATE TABLE IF NOT EXISTS superadmin.AppSettingBranch (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   AppSettingId INT NOT NULL,
@@ -126,13 +121,8 @@ CREATE TABLE IF NOT EXISTS greeting.AssignCompulsoryField (
   IpAddress VARCHAR(50) NULL
 );
 
--- The branch, place and state of a menu category (dbo.MenuCategory of VALRIVEX-School.sql).
-CREATE TABLE IF NOT EXISTS superadmin.MenuCategoryBranch (
-  CategoryId INT PRIMARY KEY,
-  BranchId INT NOT NULL DEFAULT 0,
-  Priority INT NOT NULL DEFAULT 0,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- Menu categories (modules) with their branch, place and state are dbo.MenuCategory
+-- (db/VALRIVEX-School.sql).
 
 -- A message that asks the users of a school's app to move to another app.
 CREATE TABLE IF NOT EXISTS examptc.AppPromote (
@@ -423,23 +413,8 @@ CREATE TABLE IF NOT EXISTS examptc.PriceTbl (
   IsActive TINYINT NOT NULL DEFAULT 1,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
--- A refer winner's prize (refer.ReferWinner of VALRIVEX-Exam.sql) given to a distributor
--- (refer.ReferPrizeDistributor of Bizz.sql) and its hand-over.
-CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
-  AssignId INT AUTO_INCREMENT PRIMARY KEY,
-  ReferWinnerId INT NOT NULL,
-  StudentId INT NOT NULL,
-  DistributorId INT NOT NULL,
-  DistributionDate DATE NULL,
-  Remarks VARCHAR(500) NULL,
-  PrizeOTP INT NULL,
-  PrizeTakenStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
-  P_Taken_Date DATE NULL,
-  P_Taken_Time TIME NULL,
-  P_TakenPhoto VARCHAR(500) NULL,
-  WinnerImage VARCHAR(500) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- A refer winner's prize given to a distributor and its hand-over: refer.ReferPrizeDistribution
+-- (db/Advertisements.sql).
 
 -- A date given as yyyy-MM-dd, dd-MM-yyyy or dd/MM/yyyy (with or without a time).
 CREATE OR REPLACE FUNCTION superadmin.ToDate(s VARCHAR(40)) RETURNS DATE DETERMINISTIC
@@ -535,7 +510,7 @@ BEGIN
    ORDER BY f.CategoryName;
 END //
 
--- ===== App access types (dbo.AppAccessTypeMaster; its dashboard in superadmin.AppAccessTypeDashboard) =====
+-- ===== App access types (dbo.AppAccessTypeMaster, with their dashboard page) =====
 -- Action: SAVE adds a type (name required and unique), UPDATE changes type AppAccessTypeId,
 -- GET (and every action) lists the types.
 CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetAppAccessType(
@@ -550,28 +525,25 @@ BEGIN
           WHERE t.UserType = TRIM(AppAccess) AND t.AppAccessTypeId <> IFNULL(vId, 0)) THEN
     SET Rcode = 0, Rmessage = 'App access already exists';
   ELSEIF Action = 'SAVE' THEN
-    INSERT INTO dbo.AppAccessTypeMaster (UserType) VALUES (TRIM(AppAccess));
+    INSERT INTO dbo.AppAccessTypeMaster (UserType, DashboardURL) VALUES (TRIM(AppAccess), DashboardURL);
     SET vId = LAST_INSERT_ID();
-    INSERT INTO superadmin.AppAccessTypeDashboard (AppAccessTypeId, DashboardURL) VALUES (vId, DashboardURL);
     SET Rmessage = 'App access saved successfully';
   ELSEIF Action = 'UPDATE' THEN
     IF NOT EXISTS (SELECT 1 FROM dbo.AppAccessTypeMaster t WHERE t.AppAccessTypeId = vId) THEN
       SET Rcode = 0, Rmessage = 'App access not found';
     ELSE
-      UPDATE dbo.AppAccessTypeMaster t SET t.UserType = TRIM(AppAccess) WHERE t.AppAccessTypeId = vId;
-      INSERT INTO superadmin.AppAccessTypeDashboard (AppAccessTypeId, DashboardURL) VALUES (vId, DashboardURL)
-        ON DUPLICATE KEY UPDATE DashboardURL = VALUES(DashboardURL);
+      UPDATE dbo.AppAccessTypeMaster t SET t.UserType = TRIM(AppAccess), t.DashboardURL = DashboardURL WHERE t.AppAccessTypeId = vId;
       SET Rmessage = 'App access updated successfully';
     END IF;
   ELSEIF Action <> 'GET' THEN
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT t.AppAccessTypeId, t.UserType AS AppAccess, d.DashboardURL
-    FROM dbo.AppAccessTypeMaster t LEFT JOIN superadmin.AppAccessTypeDashboard d ON d.AppAccessTypeId = t.AppAccessTypeId
+  SELECT t.AppAccessTypeId, t.UserType AS AppAccess, t.DashboardURL
+    FROM dbo.AppAccessTypeMaster t
    ORDER BY t.AppAccessTypeId;
 END //
 
--- ===== App settings (dbo.AppSetting, per branch in superadmin.AppSettingBranch) =====
+-- ===== App settings (dbo.AppSetting; a branch's own version in superadmin.AppSettingBranch) =====
 -- Action: SAVE adds an app for branch BranchId of school schoolId (name required), UPDATE
 -- changes app Id and moves it to that branch, CHANGESTATUS sets its state, GET lists the apps
 -- of the school / branch (0: all). Each returns that list.
@@ -585,20 +557,16 @@ BEGIN
   IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(TRIM(AppName), '') = '' OR IFNULL(BranchId, 0) = 0) THEN
     SET Rcode = 0, Rmessage = 'App name and branch are required';
   ELSEIF Action = 'SAVE' THEN
-    INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey, AppVersion, IsActive, CreatedBy)
-    VALUES (TRIM(AppName), AppSenderId, AppSenderAuthKey, AppVersion, IFNULL(IsActive, 1), createdBy);
-    SET vId = LAST_INSERT_ID();
-    INSERT INTO superadmin.AppSettingBranch (AppSettingId, BranchId, SchoolId, CreatedBy) VALUES (vId, BranchId, IFNULL(schoolId, 0), createdBy);
+    INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey, AppVersion, BranchId, SchoolId, IsActive, CreatedBy)
+    VALUES (TRIM(AppName), AppSenderId, AppSenderAuthKey, AppVersion, BranchId, IFNULL(schoolId, 0), IFNULL(IsActive, 1), createdBy);
     SET Rmessage = 'App setting saved successfully';
   ELSEIF Action IN ('UPDATE', 'CHANGESTATUS') THEN
     IF NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.Id = vId) THEN
       SET Rcode = 0, Rmessage = 'App setting not found';
     ELSEIF Action = 'UPDATE' THEN
       UPDATE dbo.AppSetting a SET a.AppName = TRIM(AppName), a.AppSenderId = AppSenderId, a.AppSenderAuthKey = AppSenderAuthKey,
-             a.AppVersion = AppVersion, a.IsActive = IFNULL(IsActive, a.IsActive) WHERE a.Id = vId;
-      IF NOT EXISTS (SELECT 1 FROM superadmin.AppSettingBranch s WHERE s.AppSettingId = vId AND s.BranchId = BranchId) THEN
-        INSERT INTO superadmin.AppSettingBranch (AppSettingId, BranchId, SchoolId, CreatedBy) VALUES (vId, BranchId, IFNULL(schoolId, 0), createdBy);
-      END IF;
+             a.AppVersion = AppVersion, a.BranchId = BranchId, a.SchoolId = IFNULL(schoolId, 0), a.IsActive = IFNULL(IsActive, a.IsActive)
+       WHERE a.Id = vId;
       SET Rmessage = 'App setting updated successfully';
     ELSE
       UPDATE dbo.AppSetting a SET a.IsActive = IFNULL(IsActive, 0) WHERE a.Id = vId;
@@ -608,13 +576,13 @@ BEGIN
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
   SELECT a.Id, a.AppName, a.AppSenderId, a.AppSenderAuthKey, IFNULL(s.AppVersion, a.AppVersion) AS AppVersion,
-         IF(a.IsActive = 1, 'Active', 'Inactive') AS IsActive, s.BranchId, b.BranchName, s.SchoolId AS schoolId, sc.SchoolName
-    FROM superadmin.AppSettingBranch s
-    JOIN dbo.AppSetting a ON a.Id = s.AppSettingId
-    LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
-    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = s.SchoolId
-   WHERE (IFNULL(schoolId, 0) = 0 OR s.SchoolId = schoolId) AND (IFNULL(BranchId, 0) = 0 OR s.BranchId = BranchId)
-   ORDER BY a.Id, s.BranchId;
+         IF(a.IsActive = 1, 'Active', 'Inactive') AS IsActive, a.BranchId, b.BranchName, a.SchoolId AS schoolId, sc.SchoolName
+    FROM dbo.AppSetting a
+    LEFT JOIN superadmin.AppSettingBranch s ON s.AppSettingId = a.Id AND s.BranchId = a.BranchId
+    LEFT JOIN dbo.BranchMaster b ON b.BranchId = a.BranchId
+    LEFT JOIN dbo.SchoolMaster sc ON sc.SchoolId = a.SchoolId
+   WHERE (IFNULL(schoolId, 0) = 0 OR a.SchoolId = schoolId) AND (IFNULL(BranchId, 0) = 0 OR a.BranchId = BranchId)
+   ORDER BY a.Id;
 END //
 
 -- The users ([{AppAccessId, CompanyCode, UserName}]) get their login name, and the branches
@@ -1118,7 +1086,7 @@ BEGIN
   CALL greeting.AssignedCompulsoryFieldRows(BranchId, ColumnType);
 END //
 
--- ===== Menu modules (dbo.MenuCategory; branch, place and state in superadmin.MenuCategoryBranch) =====
+-- ===== Menu modules (dbo.MenuCategory, with their branch, place and state) =====
 -- Action: NEW adds a module (name required and unique in the branch), UPDATE changes module
 -- MenuCategoryMasterId, DEACTIVATE sets its state (IsActive, else 0), GET lists the active
 -- modules (MenuCategoryMasterId: that one).
@@ -1130,36 +1098,33 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action IN ('NEW', 'UPDATE') AND IFNULL(TRIM(MenuCategoryName), '') = '' THEN
     SET Rcode = 0, Rmessage = 'Module name is required';
-  ELSEIF Action IN ('NEW', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.MenuCategory c LEFT JOIN superadmin.MenuCategoryBranch x ON x.CategoryId = c.CategoryId
-          WHERE c.CategoryName = TRIM(MenuCategoryName) AND IFNULL(x.BranchId, 0) = IFNULL(BranchId, 0) AND c.CategoryId <> IFNULL(vId, 0)) THEN
+  ELSEIF Action IN ('NEW', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.MenuCategory c
+          WHERE c.CategoryName = TRIM(MenuCategoryName) AND c.BranchId = IFNULL(BranchId, 0) AND c.CategoryId <> IFNULL(vId, 0)) THEN
     SET Rcode = 0, Rmessage = 'Module already exists';
   ELSEIF Action = 'NEW' THEN
-    INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon) VALUES (TRIM(MenuCategoryName), Icon);
+    INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon, BranchId, Priority) VALUES (TRIM(MenuCategoryName), Icon, IFNULL(BranchId, 0), IFNULL(Priority, 0));
     SET vId = LAST_INSERT_ID();
-    INSERT INTO superadmin.MenuCategoryBranch (CategoryId, BranchId, Priority) VALUES (vId, IFNULL(BranchId, 0), IFNULL(Priority, 0));
     SET Rmessage = 'Module created successfully';
   ELSEIF Action IN ('UPDATE', 'DEACTIVATE') THEN
     IF NOT EXISTS (SELECT 1 FROM dbo.MenuCategory c WHERE c.CategoryId = vId) THEN
       SET Rcode = 0, Rmessage = 'Module not found';
     ELSEIF Action = 'UPDATE' THEN
-      UPDATE dbo.MenuCategory c SET c.CategoryName = TRIM(MenuCategoryName), c.CategoryIcon = Icon WHERE c.CategoryId = vId;
-      INSERT INTO superadmin.MenuCategoryBranch (CategoryId, BranchId, Priority) VALUES (vId, IFNULL(BranchId, 0), IFNULL(Priority, 0))
-        ON DUPLICATE KEY UPDATE BranchId = VALUES(BranchId), Priority = VALUES(Priority);
+      UPDATE dbo.MenuCategory c SET c.CategoryName = TRIM(MenuCategoryName), c.CategoryIcon = Icon, c.BranchId = IFNULL(BranchId, 0),
+             c.Priority = IFNULL(Priority, 0) WHERE c.CategoryId = vId;
       SET Rmessage = 'Module updated successfully';
     ELSE
-      INSERT INTO superadmin.MenuCategoryBranch (CategoryId, IsActive) VALUES (vId, IFNULL(IsActive, 0))
-        ON DUPLICATE KEY UPDATE IsActive = VALUES(IsActive);
+      UPDATE dbo.MenuCategory c SET c.IsActive = IFNULL(IsActive, 0) WHERE c.CategoryId = vId;
       SET Rmessage = 'Module status changed successfully';
     END IF;
     SET vId = NULL;
   ELSEIF Action <> 'GET' THEN
     SET Rcode = 0, Rmessage = 'Unknown action';
   END IF;
-  SELECT c.CategoryId AS MenuCategoryMasterId, IFNULL(x.BranchId, 0) AS Branchid, c.CategoryName AS MenuCategoryName,
-         IFNULL(x.Priority, 0) AS Priority, c.CategoryIcon AS Icon
-    FROM dbo.MenuCategory c LEFT JOIN superadmin.MenuCategoryBranch x ON x.CategoryId = c.CategoryId
-   WHERE IFNULL(x.IsActive, 1) = 1 AND (IFNULL(vId, 0) = 0 OR c.CategoryId = vId)
-   ORDER BY IFNULL(x.Priority, 0), c.CategoryName;
+  SELECT c.CategoryId AS MenuCategoryMasterId, c.BranchId AS Branchid, c.CategoryName AS MenuCategoryName,
+         c.Priority, c.CategoryIcon AS Icon
+    FROM dbo.MenuCategory c
+   WHERE c.IsActive = 1 AND (IFNULL(vId, 0) = 0 OR c.CategoryId = vId)
+   ORDER BY c.Priority, c.CategoryName;
 END //
 
 -- Action GET: the active top (dashboard) menus in their order.
@@ -1326,26 +1291,56 @@ BEGIN
    ORDER BY x.AdvAssignId;
 END //
 
--- Action: GETASSIGNED lists the schools, each marked whether advertisement AdvId is shown there;
--- GET lists the schools.
+-- Action: SAVE adds a school (dbo.SchoolMaster) with its details and admin login, UPDATE changes
+-- CompanyMasterId, CHANGESTATUS sets its IsActive, GETBYSCHOOLID gives one, GET lists all,
+-- GETASSIGNED lists them with IsAssigned 1 where advertisement AdvId is shown (AdvertisementAssign).
+-- A school code is used once. (SuperAdmin-1 and SuperAdmin-2 both call it.)
 CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
-  IN Action VARCHAR(20), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200), IN MobileNo VARCHAR(20),
-  IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500), IN SchoolImg VARCHAR(500), IN Description VARCHAR(1000),
-  IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500), IN loginStatus INT, IN Password VARCHAR(200), IN UserName VARCHAR(200),
-  IN IsActive INT, IN AdvId VARCHAR(20), IN AppAccessDisplayName VARCHAR(200), IN ipAddress VARCHAR(50),
-  OUT Rcode INT, OUT Rmessage VARCHAR(500))
+  IN Action VARCHAR(30), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200),
+  IN MobileNo VARCHAR(20), IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500),
+  IN SchoolImg VARCHAR(500), IN Description TEXT, IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500),
+  IN IsActive INT, IN Password VARCHAR(200), IN UserName VARCHAR(200), IN loginStatus INT,
+  IN AppAccessDisplayName VARCHAR(200), IN AdvId VARCHAR(20), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  IF Action IN ('GETASSIGNED', 'GET') THEN
-    SET Rcode = 1, Rmessage = 'Success';
-  ELSE
-    SET Rcode = 0, Rmessage = 'Unknown action';
+  DECLARE vId INT DEFAULT CompanyMasterId;
+  SET Rcode = 1, Rmessage = 'Done';
+  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(CompanyName, '') = '' OR IFNULL(CompanyCode, '') = '') THEN
+    SET Rcode = 0, Rmessage = 'School name and code are required';
+  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolCode = CompanyCode
+      AND (Action = 'SAVE' OR s.SchoolId <> vId)) THEN
+    SET Rcode = 0, Rmessage = 'School code already exists';
+  ELSEIF Action = 'SAVE' THEN
+    INSERT INTO dbo.SchoolMaster (SchoolName, SchoolCode, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location,
+      PermanentAddress, IsActive, UserName, Password, LoginStatus, AppAccessDisplayName, CreatedBy, IpAddress)
+    VALUES (CompanyName, CompanyCode, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location, PermanentAddress,
+      IFNULL(IsActive, 1), UserName, Password, IFNULL(loginStatus, 1), AppAccessDisplayName, CreatedBy, ipAddress);
+    SET vId = LAST_INSERT_ID();
+  ELSEIF Action = 'UPDATE' THEN
+    IF NOT EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolId = vId) THEN
+      SET Rcode = 0, Rmessage = 'School not found';
+    ELSE
+      UPDATE dbo.SchoolMaster s SET s.SchoolName = CompanyName, s.SchoolCode = CompanyCode, s.MobileNo = MobileNo,
+        s.AdminImage = AdminImage, s.CompanyLogo = CompanyLogo, s.SchoolImg = SchoolImg, s.Description = Description,
+        s.Location = Location, s.PermanentAddress = PermanentAddress, s.IsActive = IFNULL(IsActive, 1), s.UserName = UserName,
+        s.Password = Password, s.LoginStatus = IFNULL(loginStatus, 1), s.AppAccessDisplayName = AppAccessDisplayName,
+        s.IpAddress = ipAddress
+       WHERE s.SchoolId = vId;
+    END IF;
+  ELSEIF Action = 'CHANGESTATUS' THEN
+    UPDATE dbo.SchoolMaster s SET s.IsActive = IsActive WHERE s.SchoolId = vId;
+    IF NOT EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolId = vId) THEN
+      SET Rcode = 0, Rmessage = 'School not found';
+    END IF;
   END IF;
-  SELECT s.SchoolId AS CompanyMasterId, s.SchoolName AS CompanyName, NULL AS CreatedOn, 0 AS CreatedBy,
-         IF(EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.SchoolId = s.SchoolId AND x.IsActive = 1
-                     AND x.AdvId = superadmin.ToId(AdvId)), 1, 0) AS IsAssigned
-    FROM dbo.SchoolMaster s
-   WHERE Action IN ('GETASSIGNED', 'GET')
-   ORDER BY s.SchoolName;
+  SELECT s.SchoolId AS CompanyMasterId, s.SchoolCode AS CompanyCode, s.SchoolName AS CompanyName, s.MobileNo,
+    IFNULL(s.CreatedBy, 0) AS CreatedBy, s.AdminImage, s.CompanyLogo, s.Location, s.PermanentAddress,
+    IF(s.IsActive = 1, 'Active', 'Inactive') AS IsActive, s.CreatedOn, s.AppAccessDisplayName,
+    IF(s.LoginStatus = 1, 'Active', 'Inactive') AS LoginStatus, s.UserName, s.Password, s.SchoolImg, s.Description,
+    IF(EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.SchoolId = s.SchoolId AND x.IsActive = 1
+               AND x.AdvId = superadmin.ToId(AdvId)), 1, 0) AS IsAssigned
+  FROM dbo.SchoolMaster s
+  WHERE Action IN ('GET', 'GETASSIGNED') OR (Action NOT IN ('GET', 'GETASSIGNED') AND s.SchoolId = vId)
+  ORDER BY s.SchoolId;
 END //
 
 -- ===== Greeting app: festivals and their images =====
@@ -2256,7 +2251,7 @@ BEGIN
          DATE_FORMAT(d.P_Taken_Date, '%d-%m-%Y') AS P_Taken_Date, TIME_FORMAT(d.P_Taken_Time, '%H:%i') AS P_Taken_Time,
          b.DisplayBranchName AS displaybranchname, d.P_TakenPhoto, d.Remarks
     FROM refer.ReferPrizeDistribution d
-    JOIN refer.ReferWinner w ON w.ReferWinnerId = d.ReferWinnerId
+    JOIN refer.ReferWinner w ON w.ReferWinnerId = d.ResultId
     JOIN dbo.StudentMaster s ON s.StudentMasterId = d.StudentId
     LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
@@ -2291,7 +2286,7 @@ BEGIN
   IF ROW_COUNT() = 0 THEN
     SET Rcode = 0, Rmessage = 'Prize not found or already taken';
   ELSE
-    UPDATE refer.ReferWinner w JOIN refer.ReferPrizeDistribution d ON d.ReferWinnerId = w.ReferWinnerId
+    UPDATE refer.ReferWinner w JOIN refer.ReferPrizeDistribution d ON d.ResultId = w.ReferWinnerId
        SET w.PrizeDistributed = 1 WHERE d.AssignId = AssignId;
     SET Rcode = 1, Rmessage = 'Prize distributed successfully';
   END IF;

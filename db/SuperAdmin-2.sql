@@ -80,26 +80,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentUnassignedMenu (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- The super admin's details of a school (dbo.SchoolMaster: CompanyMasterId = SchoolId,
--- CompanyName = SchoolName, CompanyCode = SchoolCode) and its admin login.
-CREATE TABLE IF NOT EXISTS superadmin.CompanyMaster (
-  CompanyMasterId INT PRIMARY KEY,
-  MobileNo VARCHAR(20) NULL,
-  AdminImage VARCHAR(500) NULL,
-  CompanyLogo VARCHAR(500) NULL,
-  SchoolImg VARCHAR(500) NULL,
-  Description TEXT NULL,
-  Location VARCHAR(500) NULL,
-  PermanentAddress VARCHAR(500) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  UserName VARCHAR(200) NULL,
-  Password VARCHAR(200) NULL,
-  LoginStatus INT NOT NULL DEFAULT 1,
-  AppAccessDisplayName VARCHAR(200) NULL,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
-);
+-- A school's super-admin details and admin login are columns of dbo.SchoolMaster
+-- (db/VALRIVEX-Staff-1.sql: CompanyMasterId = SchoolId, CompanyName = SchoolName, CompanyCode = SchoolCode).
 
 -- The section names (A, B, ...) a branch uses.
 CREATE TABLE IF NOT EXISTS superadmin.SectionMaster (
@@ -396,8 +378,7 @@ DELIMITER ;
 
 DELIMITER //
 -- Action: SAVE adds a menu category (dbo.MenuCategory of VALRIVEX-School.sql), UPDATE renames
--- MenuCategoryMasterId and changes its icon, GET lists them. dbo.MenuCategory has no IsActive
--- column yet: every category is listed as Active.
+-- MenuCategoryMasterId and changes its icon, GET lists them (with their state).
 CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetMenuCategoryMaster(
   IN Action VARCHAR(30), IN MenuCategoryMasterId INT, IN MenuCategoryName VARCHAR(200), IN Icon VARCHAR(200),
   IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -417,7 +398,8 @@ BEGIN
       SET Rcode = 0, Rmessage = 'Category not found';
     END IF;
   END IF;
-  SELECT c.CategoryId AS MenuCategoryMasterId, c.CategoryName AS MenuCategoryName, c.CategoryIcon AS Icon, 'Active' AS IsActive
+  SELECT c.CategoryId AS MenuCategoryMasterId, c.CategoryName AS MenuCategoryName, c.CategoryIcon AS Icon,
+         IF(c.IsActive = 1, 'Active', 'Inactive') AS IsActive
   FROM dbo.MenuCategory c
   WHERE Action = 'GET' OR c.CategoryId = vId
   ORDER BY c.CategoryId;
@@ -433,63 +415,7 @@ BEGIN
   ORDER BY d.Id;
 END //
 
--- Action: SAVE adds a school (dbo.SchoolMaster) with its details and admin login, UPDATE changes
--- CompanyMasterId, CHANGESTATUS sets its IsActive, GETBYSCHOOLID gives one, GET lists all.
--- A school code is used once. GETASSIGNED (AdvertisementAssign of SuperAdmin-1, which creates this
--- procedure for GET / GETASSIGNED only; this one replaces it) lists the schools with IsAssigned 1
--- where advertisement AdvId is shown.
-CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
-  IN Action VARCHAR(30), IN CompanyMasterId INT, IN CompanyCode VARCHAR(50), IN CompanyName VARCHAR(200),
-  IN MobileNo VARCHAR(20), IN CreatedBy INT, IN AdminImage VARCHAR(500), IN CompanyLogo VARCHAR(500),
-  IN SchoolImg VARCHAR(500), IN Description TEXT, IN Location VARCHAR(500), IN PermanentAddress VARCHAR(500),
-  IN IsActive INT, IN Password VARCHAR(200), IN UserName VARCHAR(200), IN loginStatus INT,
-  IN AppAccessDisplayName VARCHAR(200), IN AdvId VARCHAR(20), IN ipAddress VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  DECLARE vId INT DEFAULT CompanyMasterId;
-  SET Rcode = 1, Rmessage = 'Done';
-  IF Action IN ('SAVE', 'UPDATE') AND (IFNULL(CompanyName, '') = '' OR IFNULL(CompanyCode, '') = '') THEN
-    SET Rcode = 0, Rmessage = 'School name and code are required';
-  ELSEIF Action IN ('SAVE', 'UPDATE') AND EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolCode = CompanyCode
-      AND (Action = 'SAVE' OR s.SchoolId <> vId)) THEN
-    SET Rcode = 0, Rmessage = 'School code already exists';
-  ELSEIF Action = 'SAVE' THEN
-    INSERT INTO dbo.SchoolMaster (SchoolName, SchoolCode) VALUES (CompanyName, CompanyCode);
-    SET vId = LAST_INSERT_ID();
-    INSERT INTO superadmin.CompanyMaster (CompanyMasterId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location,
-      PermanentAddress, IsActive, UserName, Password, LoginStatus, AppAccessDisplayName, CreatedBy, IpAddress)
-    VALUES (vId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location, PermanentAddress, IFNULL(IsActive, 1),
-      UserName, Password, IFNULL(loginStatus, 1), AppAccessDisplayName, CreatedBy, ipAddress);
-  ELSEIF Action = 'UPDATE' THEN
-    IF NOT EXISTS (SELECT 1 FROM dbo.SchoolMaster s WHERE s.SchoolId = vId) THEN
-      SET Rcode = 0, Rmessage = 'School not found';
-    ELSE
-      UPDATE dbo.SchoolMaster s SET s.SchoolName = CompanyName, s.SchoolCode = CompanyCode WHERE s.SchoolId = vId;
-      INSERT INTO superadmin.CompanyMaster (CompanyMasterId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location,
-        PermanentAddress, IsActive, UserName, Password, LoginStatus, AppAccessDisplayName, CreatedBy, IpAddress)
-      VALUES (vId, MobileNo, AdminImage, CompanyLogo, SchoolImg, Description, Location, PermanentAddress, IFNULL(IsActive, 1),
-        UserName, Password, IFNULL(loginStatus, 1), AppAccessDisplayName, CreatedBy, ipAddress)
-      ON DUPLICATE KEY UPDATE MobileNo = VALUES(MobileNo), AdminImage = VALUES(AdminImage), CompanyLogo = VALUES(CompanyLogo),
-        SchoolImg = VALUES(SchoolImg), Description = VALUES(Description), Location = VALUES(Location),
-        PermanentAddress = VALUES(PermanentAddress), IsActive = VALUES(IsActive), UserName = VALUES(UserName),
-        Password = VALUES(Password), LoginStatus = VALUES(LoginStatus), AppAccessDisplayName = VALUES(AppAccessDisplayName),
-        IpAddress = VALUES(IpAddress);
-    END IF;
-  ELSEIF Action = 'CHANGESTATUS' THEN
-    UPDATE superadmin.CompanyMaster c SET c.IsActive = IsActive WHERE c.CompanyMasterId = vId;
-    IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM superadmin.CompanyMaster c WHERE c.CompanyMasterId = vId) THEN
-      SET Rcode = 0, Rmessage = 'School not found';
-    END IF;
-  END IF;
-  SELECT s.SchoolId AS CompanyMasterId, s.SchoolCode AS CompanyCode, s.SchoolName AS CompanyName, c.MobileNo,
-    IFNULL(c.CreatedBy, 0) AS CreatedBy, c.AdminImage, c.CompanyLogo, c.Location, c.PermanentAddress,
-    IF(IFNULL(c.IsActive, 1) = 1, 'Active', 'Inactive') AS IsActive, c.CreatedOn, c.AppAccessDisplayName,
-    IF(IFNULL(c.LoginStatus, 1) = 1, 'Active', 'Inactive') AS LoginStatus, c.UserName, c.Password, c.SchoolImg, c.Description,
-    IF(EXISTS (SELECT 1 FROM dbo.AdvertisementAssign x WHERE x.SchoolId = s.SchoolId AND x.IsActive = 1
-               AND x.AdvId = superadmin.ToId(AdvId)), 1, 0) AS IsAssigned
-  FROM dbo.SchoolMaster s LEFT JOIN superadmin.CompanyMaster c ON c.CompanyMasterId = s.SchoolId
-  WHERE Action IN ('GET', 'GETASSIGNED') OR (Action NOT IN ('GET', 'GETASSIGNED') AND s.SchoolId = vId)
-  ORDER BY s.SchoolId;
-END //
+-- superadmin.AddUpdateGetCompanyMaster_TestingPurpose (schools) is created by SuperAdmin-1.sql.
 
 -- Action: SAVE adds a section name to BranchId (once a branch), UPDATE changes SectionMasterId,
 -- CHANGESTATUS sets its IsActive, GET lists the sections of BranchId.

@@ -116,10 +116,13 @@ CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
--- Apps and their release notes.
+-- Apps and their release notes. BranchId / SchoolId: the branch and school an app is for (SuperAdmin-1;
+-- a branch's own version and update flags are superadmin.AppSettingBranch).
 CREATE TABLE IF NOT EXISTS dbo.AppSetting (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   AppName VARCHAR(200) NOT NULL,
+  BranchId INT NULL,
+  SchoolId INT NULL,
   AppSenderId VARCHAR(200) NULL,
   AppSenderAuthKey VARCHAR(500) NULL,
   AppVersion VARCHAR(50) NULL,
@@ -1287,10 +1290,14 @@ DELIMITER ;
 -- ===== Dashboards and menus =====
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS PermissionStudentImage TINYINT NOT NULL DEFAULT 0;
 
+-- Menu categories (modules): the branch a module was made for (0: every branch), its place and state.
 CREATE TABLE IF NOT EXISTS dbo.MenuCategory (
   CategoryId INT AUTO_INCREMENT PRIMARY KEY,
   CategoryName VARCHAR(200) NOT NULL,
-  CategoryIcon VARCHAR(200) NULL
+  CategoryIcon VARCHAR(200) NULL,
+  BranchId INT NOT NULL DEFAULT 0,
+  Priority INT NOT NULL DEFAULT 0,
+  IsActive TINYINT NOT NULL DEFAULT 1
 );
 
 -- The menus (dbo.MenuMaster as VALRIVEX-Staff-2 defines it) with their category, icons, app

@@ -5,10 +5,27 @@
 -- the periods, the subjects of a class, the staff attendance and the student marks
 -- (ralvinex.StudentAttendance) that the biometric reports read.
 
+-- A school (the branches' owner) with what the super admin keeps of it (SuperAdmin: its details,
+-- admin login and state; CompanyMasterId / CompanyName / CompanyCode there).
 CREATE TABLE IF NOT EXISTS dbo.SchoolMaster (
   SchoolId INT AUTO_INCREMENT PRIMARY KEY,
   SchoolName VARCHAR(200) NOT NULL,
-  SchoolCode VARCHAR(50) NULL
+  SchoolCode VARCHAR(50) NULL,
+  MobileNo VARCHAR(20) NULL,
+  AdminImage VARCHAR(500) NULL,
+  CompanyLogo VARCHAR(500) NULL,
+  SchoolImg VARCHAR(500) NULL,
+  Description TEXT NULL,
+  Location VARCHAR(500) NULL,
+  PermanentAddress VARCHAR(500) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  UserName VARCHAR(200) NULL,
+  Password VARCHAR(200) NULL,
+  LoginStatus INT NOT NULL DEFAULT 1,
+  AppAccessDisplayName VARCHAR(200) NULL,
+  CreatedBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IpAddress VARCHAR(50) NULL
 );
 
 CREATE TABLE IF NOT EXISTS dbo.GenderMaster (
@@ -23,9 +40,11 @@ CREATE TABLE IF NOT EXISTS dbo.StaffBranch (
   BranchId INT NOT NULL
 );
 
+-- App access types (staff, parent, ...) and the dashboard page each opens on (SuperAdmin-1).
 CREATE TABLE IF NOT EXISTS dbo.AppAccessTypeMaster (
   AppAccessTypeId INT AUTO_INCREMENT PRIMARY KEY,
-  UserType VARCHAR(100) NOT NULL
+  UserType VARCHAR(100) NOT NULL,
+  DashboardURL VARCHAR(200) NULL
 );
 
 -- A staff member's app login (one row a branch and access type).

@@ -59,7 +59,7 @@ namespace BusinessLayer.Tests
 
         private void SmsCredential(int branch)
         {
-            Insert("INSERT INTO ptcsms.SMSAPICredential (BranchId, tokenKey, senderId, userName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branch);
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branch);
         }
 
         // ---------------------------------------------------------------- one test a job
@@ -346,7 +346,7 @@ namespace BusinessLayer.Tests
         public void GreetingAppNotificationsAreSentToStaffAndRecorded()
         {
             LoginWithDevice("StaffId", staffId, "greet-" + staffId);
-            Insert("INSERT INTO superadmin.WishesMember (BranchId, MemberName, MemberDate, CreatedBy) VALUES (@0, 'Grandma', DATE_SUB(CURDATE(), INTERVAL 70 YEAR), @1)", branchId, staffId);
+            Insert("INSERT INTO examptc.WishesMember (GroupId, BranchId, MemberName, MemberDate, CreatedBy) VALUES (0, @0, 'Grandma', DATE_SUB(CURDATE(), INTERVAL 70 YEAR), @1)", branchId, staffId);
             var greeting = SendGreetingNotification._getInstance;
 
             var all = greeting.SendGreetingAppNotification(new SendGreetingNotificationBO { Action = "ALL", BranchId = branchId, Title = "Hello", Message = "Good morning {user}", PageUrl = "Home" });

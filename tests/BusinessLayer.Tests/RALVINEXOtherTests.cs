@@ -187,7 +187,7 @@ namespace BusinessLayer.Tests
         {
             string code = "9" + branchId;
             Insert("INSERT INTO superadmin.FileCategory (FileCategoryCode, CategoryName) VALUES (@0, 'Homework')", code);
-            Insert("INSERT INTO superadmin.FileCategoryBranchAssignment (BranchId, FileCategoryCode) VALUES (@0, @1)", branchId, code);
+            Insert("INSERT INTO ptcsms.FileCategoryBranch (BranchId, FileCategoryCode) VALUES (@0, @1)", branchId, code);
 
             Assert.Equal(new[] { "Homework" }, FileCategory._getInstance.GetFileCategoryList(new FileCategoryBO { BranchId = branchId }).responseObject.Select(c => c.CategoryName));
             var saved = FileCategory._getInstance.SaveFileCategorySchedule(new FileCategoryBO

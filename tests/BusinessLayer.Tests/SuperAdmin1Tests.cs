@@ -522,7 +522,7 @@ namespace BusinessLayer.Tests
             int distributorUser = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName) VALUES ('Gift shop')");
             int distributor = Insert("INSERT INTO refer.ReferPrizeDistributor (BranchId, AppAccessId, Name) VALUES (@0, @1, 'Gift shop')", branchId, distributorUser);
             int winner = Insert("INSERT INTO refer.ReferWinner (BranchId, StudentId, ExamName, ExamType, ExamDate, Position, PrizeName) VALUES (@0, @1, 'Refer week', 'Weekly', '2024-05-01', '2', 'Pen')", branchId, studentId);
-            int assign = Insert("INSERT INTO refer.ReferPrizeDistribution (ReferWinnerId, StudentId, DistributorId, DistributionDate) VALUES (@0, @1, @2, '2024-05-05')", winner, studentId, distributor);
+            int assign = Insert("INSERT INTO refer.ReferPrizeDistribution (ResultId, StudentId, DistributorId, DistributionDate) VALUES (@0, @1, @2, '2024-05-05')", winner, studentId, distributor);
 
             var mine = SA.GetPriceTblDetails._getInstance.GetReferPrizeDetailsForPrizeforStudent(new PrizeBO { StudentId = studentId }).responseObject.Single();
             Assert.Equal(new[] { "Pen", "2", "Gift shop" }, new[] { mine.prizeName, mine.position, mine.name });
