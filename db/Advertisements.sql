@@ -823,20 +823,20 @@ BEGIN
   CALL examptc.AgendaWorkOf(AgendaId, StaffId);
 END //
 
--- Changes the title and text of teacher's file Id within 24 hours of sending it, keeping the
--- former text in ptcsms.MultipleFileBackup.
+-- Changes the title and text of teacher's file Id (ralvinex.FileMaster) within 24 hours of sending
+-- it, keeping the former text in ptcsms.MultipleFileBackup.
 CREATE OR REPLACE PROCEDURE ptcsms.UpdateHomeworkAndSaveBackup(IN Id INT, IN BranchId INT, IN FileTitle VARCHAR(500), IN FileDescription TEXT,
   IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  DECLARE vSent DATETIME DEFAULT (SELECT f.UploadDate FROM ptcsms.MultipleFile f WHERE f.FileId = Id AND f.BranchId = BranchId);
+  DECLARE vSent DATETIME DEFAULT (SELECT f.UploadDate FROM ralvinex.FileMaster f WHERE f.FileId = Id AND f.BranchId = BranchId);
   IF vSent IS NULL THEN
     SET Rcode = 0, Rmessage = 'Homework not found';
   ELSEIF vSent < NOW() - INTERVAL 24 HOUR THEN
     SET Rcode = 0, Rmessage = 'Homework can be changed only within 24 hours';
   ELSE
     INSERT INTO ptcsms.MultipleFileBackup (FileId, FileTitle, FileDescription, CreatedBy, IpAddress)
-    SELECT f.FileId, f.FileTitle, f.FileDescription, CreatedBy, IpAddress FROM ptcsms.MultipleFile f WHERE f.FileId = Id;
-    UPDATE ptcsms.MultipleFile f SET f.FileTitle = FileTitle, f.FileDescription = FileDescription WHERE f.FileId = Id;
+    SELECT f.FileId, f.FileTitle, f.FileDescription, CreatedBy, IpAddress FROM ralvinex.FileMaster f WHERE f.FileId = Id;
+    UPDATE ralvinex.FileMaster f SET f.FileTitle = FileTitle, f.FileDescription = FileDescription WHERE f.FileId = Id;
     SET Rcode = 1, Rmessage = 'Homework updated successfully';
   END IF;
 END //

@@ -2,23 +2,8 @@
 -- indiscipline, test marks, transport, leave, assignments, birthdays). It reads the tables the
 -- other parts store; its own tables hold only what nothing else holds.
 
--- A file that a teacher sends to a class/section (an assignment, homework sheet, ...).
--- (RALVINEX MultipleTypeFile's table; created here until that part is in.)
-CREATE TABLE IF NOT EXISTS ptcsms.MultipleFile (
-  FileId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ClassId INT NULL,
-  SectionId INT NULL,
-  SubjectId INT NULL,
-  FileCategoryCode VARCHAR(50) NULL,
-  FileTitle VARCHAR(500) NULL,
-  FileDescription TEXT NULL,
-  FilePath VARCHAR(1000) NULL,
-  FileType VARCHAR(20) NULL,
-  CreatedBy INT NULL,
-  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IsActive INT NOT NULL DEFAULT 1
-);
+-- A file that a teacher sends to a class/section (an assignment, homework sheet, ...) is a row of
+-- ralvinex.FileMaster (db/RALVINEX-Other.sql, MultipleTypeFile).
 
 -- The files a student sends back for a teacher's file (FileId); one GroupNo a sending.
 CREATE TABLE IF NOT EXISTS parent.StudentAssignment (
@@ -36,32 +21,8 @@ CREATE TABLE IF NOT EXISTS parent.StudentAssignment (
   UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Gallery images and videos sent to students (RALVINEX Gallery's tables; created here until
--- that part is in).
-CREATE TABLE IF NOT EXISTS ralvinex.Gallery (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NULL,
-  Title VARCHAR(500) NULL,
-  ImagePath VARCHAR(1000) NULL,
-  ImageThumbPath VARCHAR(1000) NULL,
-  VideoPath VARCHAR(1000) NULL,
-  VideoThumbPath VARCHAR(1000) NULL,
-  CreatedBy INT NULL,
-  IpAddress VARCHAR(50) NULL,
-  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS ralvinex.GalleryStudentHistory (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  GalleryId INT NOT NULL,
-  StudentId INT NOT NULL,
-  MobileNo VARCHAR(20) NULL,
-  Message TEXT NULL,
-  SMSResponse TEXT NULL,
-  SentSMS VARCHAR(20) NULL,
-  SentNotification VARCHAR(20) NULL,
-  NotificationResponse TEXT NULL
-);
+-- Gallery images and videos sent to students are ralvinex.Gallery (GalleryType Image / Video) and
+-- ralvinex.GalleryStudent (db/RALVINEX-Other.sql).
 
 -- A date sent as dd-MM-yyyy or yyyy-MM-dd (with or without a time).
 CREATE OR REPLACE FUNCTION parent.ToDate(s VARCHAR(40)) RETURNS DATE DETERMINISTIC
@@ -100,7 +61,7 @@ BEGIN
   DECLARE vGroup INT;
   IF NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId) THEN
     SET Rcode = 0, Rmessage = 'Student not found';
-  ELSEIF NOT EXISTS (SELECT 1 FROM ptcsms.MultipleFile f WHERE f.FileId = FileId) THEN
+  ELSEIF NOT EXISTS (SELECT 1 FROM ralvinex.FileMaster f WHERE f.FileId = FileId) THEN
     SET Rcode = 0, Rmessage = 'Assignment not found';
   ELSE
     SELECT IFNULL(MAX(a.GroupNo), 0) + 1 INTO vGroup FROM parent.StudentAssignment a
@@ -123,7 +84,7 @@ BEGIN
          DATE_FORMAT(MAX(a.UploadDate), '%d-%m-%Y %H:%i') AS StudentUploaddate,
          DATE_FORMAT(f.UploadDate, '%d-%m-%Y') AS AssignmentDate, f.FileTitle, f.FileDescription, COUNT(*) AS totalFile
     FROM parent.StudentAssignment a
-    JOIN ptcsms.MultipleFile f ON f.FileId = a.FileId
+    JOIN ralvinex.FileMaster f ON f.FileId = a.FileId
     JOIN parent.StudentDetail d ON d.StudentId = a.StudentId
    WHERE (pFileId IS NULL OR a.FileId = pFileId)
      AND (pBranchId IS NULL OR d.BranchId = pBranchId)
@@ -173,7 +134,7 @@ CREATE OR REPLACE PROCEDURE ptcsms.GetStudentListNotReplyForAssignment(IN FileId
 BEGIN
   SELECT d.StudentId, d.StudentName, d.FatherName, d.RollNo, d.ClassName, d.SectionName, d.AdmissionNumber,
          d.EnrollmentNo, d.Gender, d.MobileNo1, d.ImagePath
-    FROM ptcsms.MultipleFile f
+    FROM ralvinex.FileMaster f
     JOIN parent.StudentDetail d ON d.BranchId = f.BranchId AND d.ClassId = f.ClassId
                                AND (f.SectionId IS NULL OR d.SectionId = f.SectionId) AND d.IsActive = 1
    WHERE f.FileId = FileId
@@ -610,17 +571,17 @@ END //
 -- Gallery items sent to the student: images (pVideo 0) or videos (pVideo 1).
 CREATE OR REPLACE PROCEDURE parent.GalleryOf(IN pVideo INT, IN pAction VARCHAR(20), IN pStudentId INT, IN pFrom DATETIME, IN pTo DATETIME)
 BEGIN
-  SELECT g.Id AS MessageId, d.StudentId, d.StudentName, d.ImagePath, d.FatherName, d.ClassName, d.ClassId AS classId, d.SectionName,
-         d.SectionId AS sectionId, h.MobileNo, IFNULL(h.Message, g.Title) AS Message, h.SMSResponse, d.RollNo, d.EnrollmentNo,
-         h.SentSMS, h.SentNotification, h.NotificationResponse, DATE_FORMAT(g.UploadDate, '%d-%m-%Y %H:%i') AS uploadDate,
-         'N' AS IsRead, g.ImagePath AS GalleryImagePath, g.ImageThumbPath, g.VideoPath, g.VideoThumbPath
-    FROM ralvinex.GalleryStudentHistory h
-    JOIN ralvinex.Gallery g ON g.Id = h.GalleryId
+  SELECT g.GalleryId AS MessageId, d.StudentId, d.StudentName, d.ImagePath, d.FatherName, d.ClassName, d.ClassId AS classId, d.SectionName,
+         d.SectionId AS sectionId, d.MobileNo1 AS MobileNo, IFNULL(h.SentMessageTemplate, g.Title) AS Message, h.SMSResponse, d.RollNo,
+         d.EnrollmentNo, h.SentSMS, h.SentNotification, h.NotificationResponse, DATE_FORMAT(g.CreatedOn, '%d-%m-%Y %H:%i') AS uploadDate,
+         'N' AS IsRead, IF(g.GalleryType = 'Image', g.Path, NULL) AS GalleryImagePath, IF(g.GalleryType = 'Image', g.ThumbPath, NULL) AS ImageThumbPath,
+         IF(g.GalleryType = 'Video', g.Path, NULL) AS VideoPath, IF(g.GalleryType = 'Video', g.ThumbPath, NULL) AS VideoThumbPath
+    FROM ralvinex.GalleryStudent h
+    JOIN ralvinex.Gallery g ON g.GalleryId = h.GalleryId
     JOIN parent.StudentDetail d ON d.StudentId = h.StudentId
-   WHERE h.StudentId = pStudentId
-     AND IF(pVideo = 1, NULLIF(g.VideoPath, '') IS NOT NULL, NULLIF(g.ImagePath, '') IS NOT NULL)
-     AND (LOWER(pAction) <> 'date' OR DATE(g.UploadDate) BETWEEN DATE(pFrom) AND DATE(pTo))
-   ORDER BY g.UploadDate DESC, g.Id DESC;
+   WHERE h.StudentId = pStudentId AND g.GalleryType = IF(pVideo = 1, 'Video', 'Image')
+     AND (LOWER(pAction) <> 'date' OR DATE(g.CreatedOn) BETWEEN DATE(pFrom) AND DATE(pTo))
+   ORDER BY g.CreatedOn DESC, g.GalleryId DESC;
 END //
 
 CREATE OR REPLACE PROCEDURE parent.GetGalleryImageByStudentId(IN Action VARCHAR(20), IN StudentId INT, IN FromDate DATETIME,

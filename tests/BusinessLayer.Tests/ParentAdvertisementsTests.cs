@@ -32,7 +32,7 @@ namespace BusinessLayer.Tests
         [Fact]
         public void StudentAssignmentIsListedAndCheckedCopyReplacesIt()
         {
-            int fileId = Insert("INSERT INTO ptcsms.MultipleFile (BranchId, ClassId, SectionId, FileTitle, FilePath) VALUES (@0, @1, @2, 'Maths sheet', 'hw/m.pdf')", branchId, classId, sectionId);
+            int fileId = Insert("INSERT INTO ralvinex.FileMaster (BranchId, ClassId, SectionId, FileTitle, FilePath, UploadDate) VALUES (@0, @1, @2, 'Maths sheet', 'hw/m.pdf', NOW())", branchId, classId, sectionId);
             var saved = Assignment._getInstance.SaveStudentAssignment(new AssignmentBO { StudentId = studentId, FileId = fileId, filePathList = "a/1.jpg,a/2.jpg", FileTitle = "Done" });
             var unknown = Assignment._getInstance.SaveStudentAssignment(new AssignmentBO { StudentId = studentId, FileId = 0, filePathList = "a/3.jpg" });
             var mine = Assignment._getInstance.GetStudentSendAssignmentList(new AssignmentBO { Action = "pageload", StudentId = studentId });
