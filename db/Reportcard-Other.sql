@@ -12,8 +12,8 @@ ALTER TABLE dbo.BranchMaster
 
 -- Term-wise co-scholastic grades (AreaType 'CoScholastic'), discipline grades ('Discipline') and
 -- grade-subject grades ('GradeSubject') of a student: one row an area value
--- (CommonMasterValueCode, CommonMasterValueName) and term. The same table as
--- Reportcard-Scholastic's (its report cards read these rows); the lead keeps one copy.
+-- (CommonMasterValueCode, CommonMasterValueName) and term. Reportcard-Scholastic's report cards
+-- read these rows too.
 CREATE TABLE IF NOT EXISTS reportcard.CoScholasticStudentMarks (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   BranchId INT NOT NULL,

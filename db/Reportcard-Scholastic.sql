@@ -13,63 +13,9 @@ ALTER TABLE dbo.BranchMaster
 -- The CBSE code of a subject.
 ALTER TABLE dbo.SubjectMaster ADD COLUMN IF NOT EXISTS SubjectCode VARCHAR(50) NULL;
 
--- Tables of RALVINEX-ReportCardTestType (test types, exams, tools and their assignment), as that
--- part defines them; here so that this part loads alone. The lead keeps one copy.
-CREATE TABLE IF NOT EXISTS dbo.ReportCardTestType (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ClassId INT NOT NULL,
-  TermName VARCHAR(100) NOT NULL,
-  CommonMasterValueCode INT NOT NULL,
-  TestType VARCHAR(200) NOT NULL,
-  AssignedMaximumMarks VARCHAR(20) NULL,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IpAddress VARCHAR(50) NULL
-);
-
-CREATE TABLE IF NOT EXISTS reportcard.Examination (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  SchoolId INT NULL,
-  BranchId INT NOT NULL,
-  ClassId INT NOT NULL,
-  Session VARCHAR(50) NULL,
-  ExamName VARCHAR(200) NOT NULL,
-  ExamCode VARCHAR(50) NULL,
-  ExamCategory VARCHAR(100) NULL,
-  ExamMonth VARCHAR(50) NULL,
-  ExamStatus VARCHAR(50) NULL,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS reportcard.ExamTool (
-  ExamToolId INT AUTO_INCREMENT PRIMARY KEY,
-  ToolType VARCHAR(20) NOT NULL,
-  SchoolId INT NULL,
-  BranchId INT NOT NULL,
-  Session VARCHAR(50) NULL,
-  ExamToolName VARCHAR(200) NOT NULL,
-  ExamToolStatus VARCHAR(20) NOT NULL DEFAULT 'Active',
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
-CREATE TABLE IF NOT EXISTS reportcard.AssignExamTool (
-  AssignExamToolId INT AUTO_INCREMENT PRIMARY KEY,
-  SchoolId INT NULL,
-  BranchId INT NOT NULL,
-  Session VARCHAR(50) NULL,
-  ClassId INT NOT NULL,
-  ExamId INT NOT NULL,
-  SubjectId INT NULL,
-  ExamToolId INT NOT NULL,
-  ExamSemiToolId INT NULL,
-  AssignedMaxMarks VARCHAR(20) NULL,
-  ConvertNoInto VARCHAR(20) NULL,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- The test types, report-card exams, tools and their assignment are dbo.ReportCardTestType,
+-- reportcard.Examination, ExamTool and AssignExamTool (db/RALVINEX-ReportCardTestType.sql); the
+-- term-wise co-scholastic grades are reportcard.CoScholasticStudentMarks (db/Reportcard-Other.sql).
 
 -- Term-wise marks: a student's marks in a subject for a test type (CommonMasterValueCode, TestType)
 -- of a term.
@@ -89,21 +35,6 @@ CREATE TABLE IF NOT EXISTS reportcard.ScholasticStudentMarks (
   UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   IpAddress VARCHAR(50) NULL,
   KEY (StudentId, TermName)
-);
-
--- Term-wise co-scholastic grades (AreaType 'CoScholastic'), discipline grades ('Discipline') and
--- grades of grade subjects ('GradeSubject') of a student: one row an area (CommonMasterValueCode, CommonMasterValueName) and term.
-CREATE TABLE IF NOT EXISTS reportcard.CoScholasticStudentMarks (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  AreaType VARCHAR(20) NOT NULL,
-  TermName VARCHAR(100) NOT NULL,
-  CommonMasterValueCode INT NOT NULL,
-  CommonMasterValueName VARCHAR(200) NOT NULL,
-  Marks VARCHAR(20) NULL,
-  CreatedBy INT NULL,
-  UploadDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
 -- Marks against exam tools. ToolType is the ToolType of the tool (reportcard.ExamTool): 'Exam'
@@ -506,35 +437,7 @@ CREATE OR REPLACE PROCEDURE reportcard.SaveGetScholasticEvaluationLockingRecordC
                                       CreatedBy, IpAddress, Rcode, Rmessage) //
 DELIMITER ;
 
--- Test marks of RALVINEX-TestMarks-Homework (one row a student a test), as that part defines
--- them; here so that this part loads alone. The lead keeps one copy.
-CREATE TABLE IF NOT EXISTS ptcsms.TestMarks (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  StudentId INT NOT NULL,
-  ClassId INT NULL,
-  SectionId INT NULL,
-  TestType VARCHAR(200) NULL,
-  Subject VARCHAR(200) NULL,
-  Title VARCHAR(500) NULL,
-  TestDate DATE NULL,
-  MaxMarks INT NOT NULL DEFAULT 0,
-  MarksObtain VARCHAR(20) NULL,
-  remarks VARCHAR(1000) NULL,
-  IsDisplayOnApp INT NOT NULL DEFAULT 0,
-  SMSTemplate TEXT NULL,
-  SentSMS VARCHAR(20) NULL,
-  SMSResponse TEXT NULL,
-  SentNotification VARCHAR(20) NULL,
-  NotificationResponse TEXT NULL,
-  MobileNo VARCHAR(20) NULL,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedBy INT NULL,
-  UpdatedOn DATETIME NULL,
-  IPAddress VARCHAR(50) NULL,
-  KEY (StudentId, TestDate)
-);
+-- Test marks (one row a student a test) are ptcsms.TestMarks (db/RALVINEX-TestMarks-Homework.sql).
 
 DELIMITER //
 -- ===================================================================== exam-tool marks
