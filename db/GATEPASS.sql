@@ -1352,7 +1352,7 @@ BEGIN
   END IF;
 END //
 
--- ============================== dbo look-ups (shared with Reportcard and VALRIVEX Common) ==============================
+-- ============================== dbo look-ups (shared with Reportcard and VALRIVEX Common and School) ==============================
 
 -- The countries (only CountryId when it is given and not 0).
 CREATE OR REPLACE PROCEDURE dbo.SP_GETCountryList(IN CountryId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -1387,8 +1387,8 @@ BEGIN
 END //
 
 -- Action: STUDENT sets the image of student CommonId to Path, STAFF that of staff member
--- CommonId. Rcode 0: no such student/staff (a CommonId that is not a number names none) or an
--- unknown action.
+-- CommonId, BRANCH the logo of branch CommonId (VALRIVEX-School). Rcode 0: no such
+-- student/staff/branch (a CommonId that is not a number names none) or an unknown action.
 CREATE OR REPLACE PROCEDURE dbo.SP_UpdateImage(IN Action VARCHAR(20), IN Path VARCHAR(500), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   DECLARE vId INT DEFAULT IF(CommonId REGEXP '^[0-9]+$', CAST(CommonId AS UNSIGNED), NULL);
@@ -1396,11 +1396,14 @@ BEGIN
     UPDATE dbo.StudentMaster s SET s.ImagePath = Path WHERE s.StudentMasterId = vId;
   ELSEIF Action = 'STAFF' THEN
     UPDATE dbo.StaffMaster s SET s.ImagePath = Path WHERE s.StaffMasterId = vId;
+  ELSEIF Action = 'BRANCH' THEN
+    UPDATE dbo.BranchMaster b SET b.BranchLogo = Path WHERE b.BranchId = vId;
   END IF;
-  IF Action NOT IN ('STUDENT', 'STAFF') THEN
+  IF Action NOT IN ('STUDENT', 'STAFF', 'BRANCH') THEN
     SET Rcode = 0, Rmessage = 'Unknown action';
   ELSEIF vId IS NULL OR (Action = 'STUDENT' AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = vId))
-      OR (Action = 'STAFF' AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vId)) THEN
+      OR (Action = 'STAFF' AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vId))
+      OR (Action = 'BRANCH' AND NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = vId)) THEN
     SET Rcode = 0, Rmessage = 'Record not found';
   ELSE
     SET Rcode = 1, Rmessage = 'Image updated';

@@ -2,25 +2,14 @@
 -- branch details, app settings, logins (sign up, validate, 2FA/OTP, passwords, auto login),
 -- packages and exam modules, dashboards and menus, student and staff I-cards.
 
--- What these jobs read of the shared tables.
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolId INT NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchCode VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo1 VARCHAR(20) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS MobileNo2 VARCHAR(20) NULL;
+-- What these jobs read of the shared tables (Common.sql) beyond the columns Common.sql gives them.
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS LandlineNo VARCHAR(20) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CityId INT NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine1 VARCHAR(500) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AddressLine2 VARCHAR(500) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SocityName VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffilatedBy VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS AffiliationNo VARCHAR(100) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS WebsiteUrl VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS WebURL VARCHAR(200) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS RegistrationNumber VARCHAR(100) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS BranchLogo VARCHAR(500) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS SchoolImg VARCHAR(500) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS Description VARCHAR(1000) NULL;
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS TeacherSignaturePath VARCHAR(500) NULL;
@@ -32,14 +21,6 @@ ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS SectionCode VARCHAR(50) N
 ALTER TABLE dbo.SectionMaster ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
 ALTER TABLE dbo.SubjectMaster ADD COLUMN IF NOT EXISTS SubjectCode VARCHAR(50) NULL;
 ALTER TABLE dbo.CityMaster ADD COLUMN IF NOT EXISTS PinCode VARCHAR(10) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS HusbandName VARCHAR(200) NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS JoiningDate DATE NULL;
-ALTER TABLE dbo.StaffMaster ADD COLUMN IF NOT EXISTS AadharNo VARCHAR(20) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian1Mobile VARCHAR(20) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian1Relation VARCHAR(50) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Name VARCHAR(200) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Mobile VARCHAR(20) NULL;
-ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Guardian2Relation VARCHAR(50) NULL;
 ALTER TABLE dbo.StudentMaster ADD COLUMN IF NOT EXISTS Village VARCHAR(200) NULL;
 -- A user who signs up in the app (SP_UserSignUp).
 ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS MachineId VARCHAR(100) NULL;
@@ -54,14 +35,7 @@ ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS Pincode VARCHAR(10) NULL;
 ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
 ALTER TABLE dbo.UserMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
--- The subjects of a class (dbo.ClassSubjectMaster, as Common.sql defines it on main) and how
--- they are taken.
-CREATE TABLE IF NOT EXISTS dbo.ClassSubjectMaster (
-  ClassSubjectId INT AUTO_INCREMENT PRIMARY KEY,
-  ClassId INT NOT NULL,
-  SubjectId INT NOT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- How the subjects of a class (dbo.ClassSubjectMaster, Common.sql) are taken.
 ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS IsMandatory TINYINT NOT NULL DEFAULT 0;
 ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS IsReportCard TINYINT NOT NULL DEFAULT 1;
 ALTER TABLE dbo.ClassSubjectMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
@@ -80,41 +54,15 @@ CREATE TABLE IF NOT EXISTS dbo.LoginHistory (
   LoginOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Chapters of a class subject, and topics of a chapter (as VALRIVEX-Exam defines them), with who
--- saved them.
-CREATE TABLE IF NOT EXISTS dbo.ChapterMaster (
-  ChapterMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  ClassSubjectId INT NOT NULL,
-  ChapterName VARCHAR(200) NOT NULL,
-  ChapterCode VARCHAR(50) NULL,
-  ChapterDescription VARCHAR(1000) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS ChapterCode VARCHAR(50) NULL;
-ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS ChapterDescription VARCHAR(1000) NULL;
+-- Chapters of a class subject, and topics of a chapter (dbo.ChapterMaster, dbo.TopicMaster of
+-- VALRIVEX-Exam.sql), with who saved them.
 ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
 ALTER TABLE dbo.ChapterMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
-
-CREATE TABLE IF NOT EXISTS dbo.TopicMaster (
-  TopicMasterId INT AUTO_INCREMENT PRIMARY KEY,
-  ChapterMasterId INT NOT NULL,
-  TopicName VARCHAR(200) NOT NULL,
-  TopicCode VARCHAR(50) NULL,
-  TopicDescription VARCHAR(1000) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
 ALTER TABLE dbo.TopicMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
 ALTER TABLE dbo.TopicMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
 
--- Code/name values of a group (CommonMasterCode: e.g. RELIGION, BLOODGROUP) for a branch.
-CREATE TABLE IF NOT EXISTS dbo.CommonMasterValue (
-  CommonMasterValueId INT AUTO_INCREMENT PRIMARY KEY,
-  CommonMasterCode VARCHAR(50) NOT NULL,
-  CommonMasterValueCode VARCHAR(50) NOT NULL,
-  CommonMasterValueName VARCHAR(200) NOT NULL,
-  BranchId INT NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
+-- Code/name values of a group (CommonMasterCode: e.g. RELIGION, BLOODGROUP) for a branch are
+-- dbo.CommonMasterValue (Common.sql).
 
 -- Apps and their release notes. BranchId / SchoolId: the branch and school an app is for (SuperAdmin-1;
 -- a branch's own version and update flags are superadmin.AppSettingBranch).
@@ -556,61 +504,8 @@ BEGIN
 END //
 
 -- ===== Places, common values, images =====
--- The countries (one when CountryId is given).
-CREATE OR REPLACE PROCEDURE dbo.SP_GETCountryList(IN CountryId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  SET Rcode = 1, Rmessage = 'Success';
-  SELECT c.CountryMasterId, c.CountryName FROM dbo.CountryMaster c
-   WHERE IFNULL(NULLIF(CountryId, ''), '0') = '0' OR c.CountryMasterId = CountryId
-   ORDER BY c.CountryName;
-END //
-
--- The states of CountryId.
-CREATE OR REPLACE PROCEDURE dbo.SP_GETStateList(IN CountryId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  SET Rcode = 1, Rmessage = 'Success';
-  SELECT s.StateMasterId, s.StateName FROM dbo.StateMaster s WHERE s.CountryMasterId = CountryId ORDER BY s.StateName;
-END //
-
--- The cities of StateId. CommonId (sent by GetProfileImage, without a state) lists nothing.
--- The five look-ups below are created alike in GATEPASS.sql (on main); one copy can go.
-CREATE OR REPLACE PROCEDURE dbo.SP_GETCityList(IN StateId VARCHAR(20), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  SET Rcode = 1, Rmessage = 'Success';
-  SELECT c.CityId, c.CityName, c.PinCode FROM dbo.CityMaster c WHERE c.StateMasterId = StateId ORDER BY c.CityName;
-END //
-
--- Action: STUDENT, STAFF or BRANCH writes Path as the image (logo) of student, staff member or
--- branch CommonId.
-CREATE OR REPLACE PROCEDURE dbo.SP_UpdateImage(IN Action VARCHAR(20), IN Path VARCHAR(500), IN CommonId VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  DECLARE vId INT DEFAULT IF(CommonId REGEXP '^[0-9]+$', CAST(CommonId AS UNSIGNED), NULL);
-  IF Action = 'STUDENT' THEN
-    UPDATE dbo.StudentMaster s SET s.ImagePath = Path WHERE s.StudentMasterId = vId;
-  ELSEIF Action = 'STAFF' THEN
-    UPDATE dbo.StaffMaster s SET s.ImagePath = Path WHERE s.StaffMasterId = vId;
-  ELSEIF Action = 'BRANCH' THEN
-    UPDATE dbo.BranchMaster b SET b.BranchLogo = Path WHERE b.BranchId = vId;
-  END IF;
-  IF Action NOT IN ('STUDENT', 'STAFF', 'BRANCH') THEN
-    SET Rcode = 0, Rmessage = 'Unknown action';
-  ELSEIF vId IS NULL OR (Action = 'STUDENT' AND NOT EXISTS (SELECT 1 FROM dbo.StudentMaster s WHERE s.StudentMasterId = vId))
-      OR (Action = 'STAFF' AND NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = vId))
-      OR (Action = 'BRANCH' AND NOT EXISTS (SELECT 1 FROM dbo.BranchMaster b WHERE b.BranchId = vId)) THEN
-    SET Rcode = 0, Rmessage = 'Record not found';
-  ELSE
-    SET Rcode = 1, Rmessage = 'Image updated';
-  END IF;
-END //
-
--- The active values of group CommonMasterCode for BranchId (and those of every branch).
-CREATE OR REPLACE PROCEDURE dbo.SP_GETCommonDataList(IN BranchId INT, IN CommonMasterCode VARCHAR(50), OUT Rcode INT, OUT Rmessage VARCHAR(500))
-BEGIN
-  SET Rcode = 1, Rmessage = 'Success';
-  SELECT v.CommonMasterValueCode, v.CommonMasterValueName FROM dbo.CommonMasterValue v
-   WHERE v.CommonMasterCode = CommonMasterCode AND v.IsActive = 1 AND (v.BranchId IS NULL OR v.BranchId = BranchId)
-   ORDER BY v.CommonMasterValueId;
-END //
+-- dbo.SP_GETCountryList, SP_GETStateList, SP_GETCityList, SP_GETCommonDataList and SP_UpdateImage
+-- (STUDENT, STAFF, BRANCH) are created by GATEPASS.sql.
 
 -- The active values of group CommonMasterCode for the branches of BranchList ([{BranchId}]),
 -- each value once.
@@ -636,8 +531,8 @@ BEGIN
 END //
 
 -- Each branch with its strength and how much of each module it uses. Counts come from the
--- module tables that exist here (students, report cards, library, fee receipts, logins);
--- modules without a table here count 0.
+-- module tables that exist here (students, library, logins, homework, fee receipts); modules
+-- without a table here count 0.
 CREATE OR REPLACE PROCEDURE dbo.BranchReportForSuperAdmin(OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
@@ -649,7 +544,9 @@ BEGIN
          (SELECT COUNT(*) FROM dbo.AppAccess a WHERE a.BrId = b.BranchId) AS Downloads,
          (SELECT COUNT(DISTINCT a.DeviceId) FROM dbo.AppAccess a WHERE a.BrId = b.BranchId) AS UniqueDonload,
          0 AS OnlineClassCount, NULL AS OnlineLastUse, 0 AS MultiMediaCount, NULL AS MultiLatUse,
-         0 AS CircularCount, NULL AS CircularLast, 0 AS HomeworkCount, NULL AS HomeworkLast,
+         0 AS CircularCount, NULL AS CircularLast,
+         (SELECT COUNT(*) FROM ralvinex.Homework h WHERE h.BranchId = b.BranchId) AS HomeworkCount,
+         (SELECT DATE_FORMAT(MAX(h.CreatedOn), '%d-%m-%Y') FROM ralvinex.Homework h WHERE h.BranchId = b.BranchId) AS HomeworkLast,
          (SELECT COUNT(*) FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId WHERE s.BranchId = b.BranchId) AS FeeReceipt,
          NULL AS FeeLastUse
     FROM dbo.BranchMaster b
@@ -722,78 +619,10 @@ END //
 DELIMITER ;
 
 -- ===== Exams (read here; the exam part fills them), modules, packages =====
--- Exams and their modules as VALRIVEX-Exam defines them (ExamStatus Pending/Finalized), with the
--- columns these jobs read added where another definition came first. TimeType as Module.cs
--- reads it: 2 question-wise time, else module-wise time; ModuleType 1 objective, 2 subjective.
-CREATE TABLE IF NOT EXISTS dbo.ExamMaster (
-  ExamId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  ExamName VARCHAR(200) NOT NULL,
-  ExamCode VARCHAR(50) NULL,
-  ClassSubjectId INT NULL,
-  Description VARCHAR(1000) NULL,
-  ExamStartDate DATE NULL,
-  ExamEndDate DATE NULL,
-  ExamStartTime VARCHAR(20) NULL,
-  ExamEndTime VARCHAR(20) NULL,
-  IsMultiModule INT NOT NULL DEFAULT 0,
-  ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
-  ExamType VARCHAR(30) NULL,
-  PassPercentage INT NOT NULL DEFAULT 0,
-  ResultDate DATETIME NULL,
-  NewExamStartDate DATE NULL,
-  NewExamEndDate DATE NULL,
-  NewExamStartTime VARCHAR(20) NULL,
-  NewExamEndTime VARCHAR(20) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  CreatedBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  UpdatedBy INT NULL,
-  UpdatedOn DATETIME NULL,
-  IPAddress VARCHAR(50) NULL
-);
-ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS ExamCode VARCHAR(50) NULL;
-ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS ExamStatus VARCHAR(20) NOT NULL DEFAULT 'Pending';
-ALTER TABLE dbo.ExamMaster ADD COLUMN IF NOT EXISTS FinalizeReason VARCHAR(500) NULL;
-
-CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (
-  ModuleId INT AUTO_INCREMENT PRIMARY KEY,
-  ExamId INT NOT NULL,
-  ModuleTitle VARCHAR(200) NOT NULL,
-  NoOfQuestion INT NOT NULL DEFAULT 0,
-  QuestionMark INT NOT NULL DEFAULT 1,
-  TimeType INT NOT NULL DEFAULT 0,
-  QuestionWiseTime INT NOT NULL DEFAULT 0,
-  ModuleWiseTime INT NOT NULL DEFAULT 0,
-  IsNegativeMarking INT NOT NULL DEFAULT 0,
-  NegativeMarkingPercentage INT NOT NULL DEFAULT 0,
-  ModuleType INT NOT NULL DEFAULT 1,
-  IsActive TINYINT NOT NULL DEFAULT 1,
-  InsertedUserID INT NULL,
-  IPAddress VARCHAR(50) NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NoOfQuestion INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionMark INT NOT NULL DEFAULT 1;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS TimeType INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS QuestionWiseTime INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS ModuleWiseTime INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IsNegativeMarking INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS NegativeMarkingPercentage INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS InsertedUserID INT NULL;
-ALTER TABLE dbo.ModuleMaster ADD COLUMN IF NOT EXISTS IPAddress VARCHAR(50) NULL;
-
--- A student's go at a module (usp_BindModuleStatus).
-CREATE TABLE IF NOT EXISTS dbo.StudentModuleAttempt (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  StudentId INT NOT NULL,
-  ModuleID INT NOT NULL,
-  TotalAttempted INT NOT NULL DEFAULT 0,
-  Skipped INT NOT NULL DEFAULT 0,
-  ModuleStatus VARCHAR(50) NULL,
-  AttemptDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
+-- Exams are dbo.ExamMaster (Common.sql; ExamStatus Pending/Finalized); their modules and the
+-- students' attempts and answers dbo.ModuleMaster, dbo.StudentModuleAttempt and dbo.StudentAnswer
+-- (VALRIVEX-Exam.sql). TimeType as Module.cs reads it: 2 question-wise time, else module-wise
+-- time; ModuleType 1 objective, 2 subjective.
 CREATE TABLE IF NOT EXISTS dbo.PackageMaster (
   PackageMasterId INT AUTO_INCREMENT PRIMARY KEY,
   PackageName VARCHAR(200) NOT NULL,
@@ -1300,20 +1129,7 @@ CREATE TABLE IF NOT EXISTS dbo.MenuCategory (
   IsActive TINYINT NOT NULL DEFAULT 1
 );
 
--- The menus (dbo.MenuMaster as VALRIVEX-Staff-2 defines it) with their category, icons, app
--- link and place.
-CREATE TABLE IF NOT EXISTS dbo.MenuMaster (
-  MenuId INT AUTO_INCREMENT PRIMARY KEY,
-  MenuName VARCHAR(200) NOT NULL,
-  MenuUrl VARCHAR(500) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
-);
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS CategoryId INT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS MenuIcon VARCHAR(200) NULL;
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS AppURL VARCHAR(500) NULL;
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS MenuAppIcon VARCHAR(200) NULL;
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS IsTopMenu TINYINT NOT NULL DEFAULT 0;
-ALTER TABLE dbo.MenuMaster ADD COLUMN IF NOT EXISTS Priority INT NOT NULL DEFAULT 0;
+-- The menus, with their category, icons, app link and place, are dbo.MenuMaster (VALRIVEX-Staff-2.sql).
 
 -- A menu given to an access type of a school, or to one staff member (StaffId).
 CREATE TABLE IF NOT EXISTS dbo.MenuAssign (
@@ -1398,20 +1214,25 @@ BEGIN
 END //
 
 -- A student's modules of the exams starting between fromdate and todate (all when empty):
--- questions, attempted, skipped, status.
+-- questions, attempted (answered), skipped (answers left empty), status (Completed once the
+-- module is submitted, Started while it is being taken, else Not Attempted).
 CREATE OR REPLACE PROCEDURE dbo.usp_BindModuleStatus(
   IN StudentID INT, IN fromdate VARCHAR(20), IN todate VARCHAR(20), OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT e.ExamName, m.ModuleTitle, m.NoOfQuestion AS TotalCount, IFNULL(a.TotalAttempted, 0) AS TotalAttempted,
-         IFNULL(a.Skipped, 0) AS Skipped, IFNULL(a.ModuleStatus, 'Not Attempted') AS ModuleStatus,
+  SELECT e.ExamName, m.ModuleTitle, m.NoOfQuestion AS TotalCount,
+         (SELECT COUNT(*) FROM dbo.StudentAnswer x WHERE x.ModuleId = m.ModuleId AND x.StudentId = s.StudentMasterId
+             AND IFNULL(x.SelectedAnswer, '') <> '') AS TotalAttempted,
+         (SELECT COUNT(*) FROM dbo.StudentAnswer x WHERE x.ModuleId = m.ModuleId AND x.StudentId = s.StudentMasterId
+             AND IFNULL(x.SelectedAnswer, '') = '') AS Skipped,
+         CASE WHEN a.IsCompleted = 1 THEN 'Completed' WHEN a.AutoId IS NOT NULL THEN 'Started' ELSE 'Not Attempted' END AS ModuleStatus,
          DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS ExamStartDate, e.ExamStartTime, sm.SubjectName
     FROM dbo.StudentMaster s
     JOIN dbo.ExamMaster e ON e.BranchId = s.BranchId AND e.IsActive = 1
     LEFT JOIN dbo.ClassSubjectMaster cs ON cs.ClassSubjectId = e.ClassSubjectId
     JOIN dbo.ModuleMaster m ON m.ExamId = e.ExamId AND m.IsActive = 1
     LEFT JOIN dbo.SubjectMaster sm ON sm.SubjectId = cs.SubjectId
-    LEFT JOIN dbo.StudentModuleAttempt a ON a.StudentId = s.StudentMasterId AND a.ModuleID = m.ModuleId
+    LEFT JOIN dbo.StudentModuleAttempt a ON a.StudentId = s.StudentMasterId AND a.ModuleId = m.ModuleId
    WHERE s.StudentMasterId = StudentID AND (cs.ClassId IS NULL OR cs.ClassId = s.ClassId)
      AND (IFNULL(fromdate, '') = '' OR e.ExamStartDate >= fromdate) AND (IFNULL(todate, '') = '' OR e.ExamStartDate <= todate)
    ORDER BY e.ExamStartDate, m.ModuleId;
@@ -1520,8 +1341,11 @@ BEGIN
 END //
 
 -- The counters of the branch (or school) dashboard for today, the dashboard messages, the fee
--- chart and the receipt counts. Receipts carry no payment mode here, so the day's fee is all
--- in TotalFee (Cheque/Cash/Online 0); modules without a table here count 0.
+-- chart and the receipt counts. The day's fee is split by the receipts' PaymentMode (Cheque and
+-- DD, Cash, Online: any other mode); enquiries are those dated today, buses the active vehicles,
+-- concessions the students holding one (TodayConcession: given today), visitors today's visits
+-- (complete: the visitor is out). Figures with no table here (meals, transport fee, balance,
+-- expenses, other income, drivers, complaints, updated receipts) count 0.
 CREATE OR REPLACE PROCEDURE dbo.DeshboardShowRecord(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
@@ -1542,13 +1366,16 @@ BEGIN
     (SELECT IFNULL(SUM(a.Holiday), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffHoliday,
     (SELECT COUNT(*) FROM dbo.ClassMaster c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS TotalClass,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE s.IsActive = 1 AND s.TransportId > 0 AND dbo.InDashboard(BranchId, SchoolId, s.BranchId)) AS TotalTransport,
-    '0' AS TodayEnquiries,
+    (SELECT COUNT(*) FROM dbo.StudentEnquiryMaster q WHERE q.IsActive = 1 AND q.EnquiryDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, q.BranchId)) AS TodayEnquiries,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND DATE(s.InsertedOn) = CURDATE()) AS TodayRegistration,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
-    0 AS Cheque, 0 AS Cash, 0 AS Online,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode IN ('Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Cheque, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode = 'Cash' AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Cash, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND IFNULL(r.PaymentMode, '') NOT IN ('Cash', 'Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Online,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
-    0 AS Meal, 0 AS Transport, 0 AS Balance, 0 AS Concession, 0 AS ExpenseCheque, 0 AS ExpenseCash, 0 AS ExpenseOnline, 0 AS ExpenseTotal,
-    0 AS TotalBus, 0 AS TotalDriver, 0 AS TotalComplain,
+    0 AS Meal, 0 AS Transport, 0 AS Balance,
+    (SELECT COUNT(*) FROM fee.StudentConcession c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS Concession,
+    0 AS ExpenseCheque, 0 AS ExpenseCash, 0 AS ExpenseOnline, 0 AS ExpenseTotal,
+    (SELECT COUNT(*) FROM transport.TransportMaster t WHERE t.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, t.BranchId)) AS TotalBus,
+    0 AS TotalDriver, 0 AS TotalComplain,
     (SELECT COUNT(*) FROM hostel.BuildingMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalBuilding,
     (SELECT COUNT(*) FROM hostel.BlockMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalBlock,
     (SELECT COUNT(*) FROM hostel.FloorMaster x WHERE dbo.InDashboard(BranchId, SchoolId, x.BranchId)) AS TotalFloor,
@@ -1558,11 +1385,14 @@ BEGIN
         AND NOT EXISTS (SELECT 1 FROM hostel.AssignBed ab WHERE ab.BedId = x.BedId AND ab.IsActive = 1)) AS TotalUnAssignBed,
     (SELECT COUNT(*) FROM hostel.AssignBed ab WHERE ab.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, ab.BranchId)) AS TotalAssignBed,
     (SELECT COUNT(DISTINCT ab.StudentId) FROM hostel.AssignBed ab WHERE ab.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, ab.BranchId)) AS TotalHostelStudent,
-    0 AS NetCheque, 0 AS NetCash, 0 AS NetOnline,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode IN ('Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS NetCheque, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode = 'Cash' AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS NetCash, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND IFNULL(r.PaymentMode, '') NOT IN ('Cash', 'Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS NetOnline,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalNetCashOnline,
     0 AS OtherIncomeCheque, 0 AS OtherIncomeCash, 0 AS OtherIncomeOnline, 0 AS OtherIncomeTotal,
-    0 AS DailyVisitorTotal, 0 AS DailyVisitorComplete, 0 AS DailyVisitorIncomplete, 0 AS TodayConcession,
-    0 AS YesterdayCheque, 0 AS YesterdayCash, 0 AS YesterdayOnline,
+    (SELECT COUNT(*) FROM gatepass.tblAppointment v WHERE v.IsActive = 1 AND DATE(v.AppointmentDate) = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, v.BranchId)) AS DailyVisitorTotal,
+    (SELECT COUNT(*) FROM gatepass.tblAppointment v WHERE v.IsActive = 1 AND DATE(v.AppointmentDate) = CURDATE() AND v.OutTime IS NOT NULL AND dbo.InDashboard(BranchId, SchoolId, v.BranchId)) AS DailyVisitorComplete,
+    (SELECT COUNT(*) FROM gatepass.tblAppointment v WHERE v.IsActive = 1 AND DATE(v.AppointmentDate) = CURDATE() AND v.OutTime IS NULL AND dbo.InDashboard(BranchId, SchoolId, v.BranchId)) AS DailyVisitorIncomplete,
+    (SELECT COUNT(*) FROM fee.StudentConcession c WHERE c.IsActive = 1 AND DATE(c.CreatedOn) = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS TodayConcession,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() - INTERVAL 1 DAY AND r.PaymentMode IN ('Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS YesterdayCheque, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() - INTERVAL 1 DAY AND r.PaymentMode = 'Cash' AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS YesterdayCash, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() - INTERVAL 1 DAY AND IFNULL(r.PaymentMode, '') NOT IN ('Cash', 'Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS YesterdayOnline,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() - INTERVAL 1 DAY AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalYesterdayCashOnline;
   SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
          DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
@@ -1578,8 +1408,9 @@ BEGIN
     FROM fee.FeeReceipt r WHERE dbo.InDashboard(BranchId, SchoolId, r.BranchId);
 END //
 
--- The director's counters (students by state, attendance today, staff, admissions, fee), the
--- dashboard messages and the fee chart.
+-- The director's counters (students by state, attendance today, staff, enquiries and admissions,
+-- fee by payment mode, concessions, as on the branch dashboard), the dashboard messages and the
+-- fee chart.
 CREATE OR REPLACE PROCEDURE dbo.BindDirectorDeshboardRecord(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
@@ -1603,12 +1434,13 @@ BEGIN
     (SELECT IFNULL(SUM(a.`Leave`), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffTotalLeave,
     (SELECT IFNULL(SUM(a.GameLeave), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffGameLeave,
     (SELECT IFNULL(SUM(a.SummerVacation), 0) FROM dbo.StaffAttendance a WHERE a.IsHostel = 0 AND a.AttendanceDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, a.BranchId)) AS StaffSummerVacation,
-    '0' AS TodayEnquiries,
+    (SELECT COUNT(*) FROM dbo.StudentEnquiryMaster q WHERE q.IsActive = 1 AND q.EnquiryDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, q.BranchId)) AS TodayEnquiries,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND DATE(s.InsertedOn) = CURDATE()) AS TodayRegistration,
     (SELECT COUNT(*) FROM dbo.StudentMaster s WHERE dbo.InDashboard(BranchId, SchoolId, s.BranchId) AND s.AdmissionDate = CURDATE()) AS TodayAdmission,
-    0 AS Cheque, 0 AS Cash, 0 AS Online,
+    (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode IN ('Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Cheque, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND r.PaymentMode = 'Cash' AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Cash, (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND IFNULL(r.PaymentMode, '') NOT IN ('Cash', 'Cheque', 'DD') AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS Online,
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
-    0 AS Meal, 0 AS Transport, 0 AS Balance, 0 AS Concession;
+    0 AS Meal, 0 AS Transport, 0 AS Balance,
+    (SELECT COUNT(*) FROM fee.StudentConcession c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS Concession;
   SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
          DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
     FROM dbo.DashboardMessage m WHERE m.isActive = 1 ORDER BY m.Id DESC;
@@ -1629,7 +1461,8 @@ BEGIN
     FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
    WHERE c.BranchId = BranchId AND c.IsActive = 1
    ORDER BY c.ClassName, se.SectionName;
-  SELECT 'Not Given' AS Status, c.ClassName, se.SectionName AS Section
+  SELECT IF(EXISTS (SELECT 1 FROM ralvinex.Homework h WHERE h.SectionId = se.SectionId AND DATE(h.CreatedOn) = CURDATE()),
+            'Given', 'Not Given') AS Status, c.ClassName, se.SectionName AS Section
     FROM dbo.ClassMaster c JOIN dbo.SectionMaster se ON se.ClassId = c.ClassId AND se.IsActive = 1
    WHERE c.BranchId = BranchId AND c.IsActive = 1
    ORDER BY c.ClassName, se.SectionName;

@@ -92,12 +92,19 @@ CREATE TABLE IF NOT EXISTS examptc.ProfileTable (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Menus and the add/edit/delete rights of a staff member on them.
+-- Menus (with their category dbo.MenuCategory, icons, app link, whether a top menu and their place,
+-- which VALRIVEX-School's dashboards read) and the add/edit/delete rights of a staff member on them.
 CREATE TABLE IF NOT EXISTS dbo.MenuMaster (
   MenuId INT AUTO_INCREMENT PRIMARY KEY,
   MenuName VARCHAR(200) NOT NULL,
   MenuUrl VARCHAR(500) NULL,
-  IsActive TINYINT NOT NULL DEFAULT 1
+  IsActive TINYINT NOT NULL DEFAULT 1,
+  CategoryId INT NOT NULL DEFAULT 0,
+  MenuIcon VARCHAR(200) NULL,
+  AppURL VARCHAR(500) NULL,
+  MenuAppIcon VARCHAR(200) NULL,
+  IsTopMenu TINYINT NOT NULL DEFAULT 0,
+  Priority INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS dbo.StaffMenuPermission (
