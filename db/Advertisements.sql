@@ -123,7 +123,9 @@ CREATE TABLE IF NOT EXISTS refer.ReferExam (
   IsResultDeclared INT NOT NULL DEFAULT 0
 );
 
--- A refer winner's prize handed to a distributor (refer.ReferPrizeDistributor) to give.
+-- A refer winner's prize (ResultId: refer.ReferWinner.ReferWinnerId, db/VALRIVEX-Exam.sql) handed to
+-- a distributor (refer.ReferPrizeDistributor) to give, and its hand-over (SuperAdmin-1: the OTP the
+-- winner shows, PrizeTakenStatus 'Pending' / 'Taken', when, the photos).
 CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
   AssignId INT AUTO_INCREMENT PRIMARY KEY,
   ResultId INT NOT NULL,
@@ -133,6 +135,12 @@ CREATE TABLE IF NOT EXISTS refer.ReferPrizeDistribution (
   DistributorId INT NOT NULL,
   DistributionDate DATE NULL,
   Remarks VARCHAR(500) NULL,
+  PrizeOTP INT NULL,
+  PrizeTakenStatus VARCHAR(20) NOT NULL DEFAULT 'Pending',
+  P_Taken_Date DATE NULL,
+  P_Taken_Time TIME NULL,
+  P_TakenPhoto VARCHAR(500) NULL,
+  WinnerImage VARCHAR(500) NULL,
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
@@ -283,7 +291,7 @@ BEGIN
     FROM dbo.StudentMaster me
     JOIN dbo.StudentMaster w ON w.BranchId = me.BranchId
     JOIN quiz.QuizResult r ON r.StudentId = w.StudentMasterId
-    JOIN quiz.QuizExam e ON e.ExamId = r.ExamId
+    JOIN dbo.ExamMaster e ON e.ExamId = r.ExamId
     LEFT JOIN quiz.PrizeItem i ON i.ItemId = r.ItemId
    WHERE me.StudentMasterId = StudentId AND r.Position > 0 AND e.ResultDate BETWEEN CURDATE() - INTERVAL 7 DAY AND CURDATE()
    ORDER BY e.ResultDate DESC, r.Position;
@@ -815,20 +823,20 @@ BEGIN
   CALL examptc.AgendaWorkOf(AgendaId, StaffId);
 END //
 
--- Changes the title and text of teacher's file Id within 24 hours of sending it, keeping the
--- former text in ptcsms.MultipleFileBackup.
+-- Changes the title and text of teacher's file Id (ralvinex.FileMaster) within 24 hours of sending
+-- it, keeping the former text in ptcsms.MultipleFileBackup.
 CREATE OR REPLACE PROCEDURE ptcsms.UpdateHomeworkAndSaveBackup(IN Id INT, IN BranchId INT, IN FileTitle VARCHAR(500), IN FileDescription TEXT,
   IN CreatedBy INT, IN IpAddress VARCHAR(50), OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
-  DECLARE vSent DATETIME DEFAULT (SELECT f.UploadDate FROM ptcsms.MultipleFile f WHERE f.FileId = Id AND f.BranchId = BranchId);
+  DECLARE vSent DATETIME DEFAULT (SELECT f.UploadDate FROM ralvinex.FileMaster f WHERE f.FileId = Id AND f.BranchId = BranchId);
   IF vSent IS NULL THEN
     SET Rcode = 0, Rmessage = 'Homework not found';
   ELSEIF vSent < NOW() - INTERVAL 24 HOUR THEN
     SET Rcode = 0, Rmessage = 'Homework can be changed only within 24 hours';
   ELSE
     INSERT INTO ptcsms.MultipleFileBackup (FileId, FileTitle, FileDescription, CreatedBy, IpAddress)
-    SELECT f.FileId, f.FileTitle, f.FileDescription, CreatedBy, IpAddress FROM ptcsms.MultipleFile f WHERE f.FileId = Id;
-    UPDATE ptcsms.MultipleFile f SET f.FileTitle = FileTitle, f.FileDescription = FileDescription WHERE f.FileId = Id;
+    SELECT f.FileId, f.FileTitle, f.FileDescription, CreatedBy, IpAddress FROM ralvinex.FileMaster f WHERE f.FileId = Id;
+    UPDATE ralvinex.FileMaster f SET f.FileTitle = FileTitle, f.FileDescription = FileDescription WHERE f.FileId = Id;
     SET Rcode = 1, Rmessage = 'Homework updated successfully';
   END IF;
 END //

@@ -11,31 +11,11 @@ ALTER TABLE dbo.StudentMaster
   ADD COLUMN IF NOT EXISTS UsedSMS VARCHAR(10) NULL,
   ADD COLUMN IF NOT EXISTS PTCSMS VARCHAR(10) NULL,
   ADD COLUMN IF NOT EXISTS TransportSMS VARCHAR(10) NULL;
-ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS CompanyCode VARCHAR(50) NULL;
--- The app logins (dbo.AppAccess of Bizz.sql) with the columns VALRIVEX-School gives them, which
--- the views below read (this file loads before VALRIVEX-School.sql).
-ALTER TABLE dbo.AppAccess
-  ADD COLUMN IF NOT EXISTS UserName VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS Password VARCHAR(200) NULL,
-  ADD COLUMN IF NOT EXISTS AppAccessTypeId INT NULL,
-  ADD COLUMN IF NOT EXISTS BrId INT NULL,
-  ADD COLUMN IF NOT EXISTS StudentId INT NULL,
-  ADD COLUMN IF NOT EXISTS StaffId INT NULL,
-  ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS IsActive TINYINT NOT NULL DEFAULT 1;
+-- The app logins are dbo.AppAccess (Common.sql).
 
--- The bus-at-terminal notifications keep the vehicle, route and terminal they were sent for.
-ALTER TABLE transport.TransportNotification
-  ADD COLUMN IF NOT EXISTS TransportId INT NULL,
-  ADD COLUMN IF NOT EXISTS RouteId INT NULL,
-  ADD COLUMN IF NOT EXISTS TerminalId INT NULL,
-  ADD COLUMN IF NOT EXISTS IsRead INT NOT NULL DEFAULT 0;
-
--- The position of a terminal, as Transport.sql defines it (RALVINEX-Attendance.sql may create the
--- table first, without it).
-ALTER TABLE transport.TerminalMaster
-  ADD COLUMN IF NOT EXISTS Latitude VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS LongLatitude VARCHAR(50) NULL;
+-- The bus-at-terminal notifications are rows of dbo.TransportNotificationLog, with the vehicle,
+-- route and terminal they were sent for; the terminals' positions are transport.TerminalMaster's
+-- (db/Transport.sql).
 
 -- The app / SMS settings of a hostel student (the hostel's own, apart from the school's).
 CREATE TABLE IF NOT EXISTS ptcsms.HostelAppSMSSetting (
@@ -47,19 +27,8 @@ CREATE TABLE IF NOT EXISTS ptcsms.HostelAppSMSSetting (
   UpdatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- SMS gateway credentials of a branch (SuperAdmin's SMS credential screen keeps the same rows).
-CREATE TABLE IF NOT EXISTS ptcsms.SMSAPICredential (
-  Id INT AUTO_INCREMENT PRIMARY KEY,
-  SchoolId INT NULL,
-  BranchId INT NOT NULL,
-  tokenKey VARCHAR(500) NULL,
-  senderId VARCHAR(100) NULL,
-  userName VARCHAR(200) NULL,
-  Password VARCHAR(200) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreateBy INT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
+-- SMS gateway credentials of a branch: superadmin.SMSAPICredential (SuperAdmin-2's SMS credential
+-- screen keeps them).
 
 -- Pages (PageName) on which SMS goes to every student, whatever the student's own PTCSMS flag.
 CREATE TABLE IF NOT EXISTS ptcsms.PageWiseSMSSetting (
@@ -171,23 +140,8 @@ CREATE TABLE IF NOT EXISTS ptcsms.ParentAppNotification (
   CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- The people a greeting-app user (CreatedBy: a staff member) wishes on their day (MemberDate),
--- in the user's groups (SuperAdmin's wishes-member screens keep the same rows).
-CREATE TABLE IF NOT EXISTS superadmin.WishesMember (
-  MemberId INT AUTO_INCREMENT PRIMARY KEY,
-  BranchId INT NOT NULL,
-  SchoolId INT NULL,
-  GroupId INT NULL,
-  CategoryId INT NULL,
-  MemberName VARCHAR(200) NOT NULL,
-  MemberDate DATE NULL,
-  MemberImage VARCHAR(500) NULL,
-  FramedImage VARCHAR(500) NULL,
-  IsActive INT NOT NULL DEFAULT 1,
-  CreatedBy INT NOT NULL,
-  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  IPAddress VARCHAR(50) NULL
-);
+-- The people a greeting-app user (CreatedBy: a staff member) wishes on their day (MemberDate) are
+-- examptc.WishesMember (db/SuperAdmin-1.sql).
 
 -- Each automatic quiz notification run.
 CREATE TABLE IF NOT EXISTS quiz.AutomaticNotificationLog (
@@ -386,14 +340,14 @@ END //
 CREATE OR REPLACE PROCEDURE ptcsms.prGetSMSApiCredential(IN BranchId INT)
 BEGIN
   SELECT c.Id, c.tokenKey, c.senderId, c.userName, c.Password
-    FROM ptcsms.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
+    FROM superadmin.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
 END //
 
 -- The SMS sender id of BranchId. Rcode 0 when the branch has no active credentials.
 CREATE OR REPLACE PROCEDURE ptcsms.GetSMSSenderId(IN BranchId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SELECT c.senderId AS SenderId, c.BranchId
-    FROM ptcsms.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
+    FROM superadmin.SMSAPICredential c WHERE c.BranchId = BranchId AND c.IsActive = 1 ORDER BY c.Id DESC LIMIT 1;
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'SMS sender id not found');
 END //
 
@@ -959,11 +913,11 @@ END //
 CREATE OR REPLACE PROCEDURE dbo.GetGreetingAppGroupMembers(IN Action VARCHAR(20), IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT s.StaffMasterId AS StaffId, s.StaffName, w.MemberId, w.MemberName
-    FROM superadmin.WishesMember w
+    FROM examptc.WishesMember w
     JOIN dbo.StaffMaster s ON s.StaffMasterId = w.CreatedBy AND s.IsActive = 1
-   WHERE w.BranchId = BranchId AND w.IsActive = 1 AND w.MemberDate IS NOT NULL
-     AND IF(LOWER(IFNULL(Action, '')) = 'upcoming', DATEDIFF(ptcsms.NextDay(w.MemberDate), CURDATE()) BETWEEN 1 AND 7,
-            ptcsms.NextDay(w.MemberDate) = CURDATE())
+   WHERE w.BranchId = BranchId AND w.IsActive = 1 AND superadmin.ToDate(w.MemberDate) IS NOT NULL
+     AND IF(LOWER(IFNULL(Action, '')) = 'upcoming', DATEDIFF(ptcsms.NextDay(superadmin.ToDate(w.MemberDate)), CURDATE()) BETWEEN 1 AND 7,
+            ptcsms.NextDay(superadmin.ToDate(w.MemberDate)) = CURDATE())
    ORDER BY s.StaffName, w.MemberName;
   SET Rcode = IF(FOUND_ROWS() > 0, 1, 0), Rmessage = IF(FOUND_ROWS() > 0, 'Success', 'No member to wish');
 END //
@@ -1091,7 +1045,7 @@ BEGIN
     JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
     JOIN dbo.SectionMaster sec ON sec.SectionId = s.SectionId
    WHERE r.TransportShiftRouteRelationId = TRSRoundId AND r.IsActive = 1 AND r.TerminalId = vTerminal
-     AND NOT EXISTS (SELECT 1 FROM transport.TransportNotification n WHERE n.StudentId = s.StudentMasterId
+     AND NOT EXISTS (SELECT 1 FROM dbo.TransportNotificationLog n WHERE n.StudentId = s.StudentMasterId
                         AND n.TerminalId = vTerminal AND DATE(n.CreatedOn) = CURDATE())
    ORDER BY s.StudentName;
   SET Rcode = IF(vTerminal IS NULL, 0, 1), Rmessage = IF(vTerminal IS NULL, 'No terminal near the bus', 'Bus reached terminal');
@@ -1101,9 +1055,9 @@ END //
 -- RouteId, TerminalId, Message, Title, SentNotification, NotificationResponse, IsRead).
 CREATE OR REPLACE PROCEDURE transport.SaveTerminalNotificationtoStudent(IN tvp LONGTEXT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  INSERT INTO transport.TransportNotification (BranchId, StudentId, Title, Message, SentNotification, NotificationResponse,
-                                               TransportId, RouteId, TerminalId, IsRead)
-  SELECT ralvinex.ToInt(j.BranchId), s.StudentMasterId, j.Title, j.Message, j.SentNotification, j.NotificationResponse,
+  INSERT INTO dbo.TransportNotificationLog (BranchId, StudentId, StudentName, Title, Message, SentNotification, NotificationResponse,
+                                            TransportId, RouteId, TerminalId, IsRead)
+  SELECT ralvinex.ToInt(j.BranchId), s.StudentMasterId, s.StudentName, j.Title, j.Message, ralvinex.ToInt(j.SentNotification), j.NotificationResponse,
          ralvinex.ToInt(j.TransportId), ralvinex.ToInt(j.RouteId), ralvinex.ToInt(j.TerminalId), ralvinex.ToInt(j.IsRead)
     FROM JSON_TABLE(IFNULL(tvp, '[]'), '$[*]' COLUMNS (TransportId VARCHAR(20) PATH '$.TransportId', BranchId VARCHAR(20) PATH '$.BranchId',
            StudentId VARCHAR(20) PATH '$.StudentId', RouteId VARCHAR(20) PATH '$.RouteId', TerminalId VARCHAR(20) PATH '$.TerminalId',

@@ -59,7 +59,7 @@ namespace BusinessLayer.Tests
 
         private void SmsCredential(int branch)
         {
-            Insert("INSERT INTO ptcsms.SMSAPICredential (BranchId, tokenKey, senderId, userName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branch);
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branch);
         }
 
         // ---------------------------------------------------------------- one test a job
@@ -346,7 +346,7 @@ namespace BusinessLayer.Tests
         public void GreetingAppNotificationsAreSentToStaffAndRecorded()
         {
             LoginWithDevice("StaffId", staffId, "greet-" + staffId);
-            Insert("INSERT INTO superadmin.WishesMember (BranchId, MemberName, MemberDate, CreatedBy) VALUES (@0, 'Grandma', DATE_SUB(CURDATE(), INTERVAL 70 YEAR), @1)", branchId, staffId);
+            Insert("INSERT INTO examptc.WishesMember (GroupId, BranchId, MemberName, MemberDate, CreatedBy) VALUES (0, @0, 'Grandma', DATE_SUB(CURDATE(), INTERVAL 70 YEAR), @1)", branchId, staffId);
             var greeting = SendGreetingNotification._getInstance;
 
             var all = greeting.SendGreetingAppNotification(new SendGreetingNotificationBO { Action = "ALL", BranchId = branchId, Title = "Hello", Message = "Good morning {user}", PageUrl = "Home" });
@@ -362,7 +362,7 @@ namespace BusinessLayer.Tests
         {
             LoginWithDevice("StudentId", studentId, "quiz-" + studentId);
             int noDevice = NewStudent("No Phone", "DATE_SUB(CURDATE(), INTERVAL 11 YEAR)");
-            int examId = Insert("INSERT INTO quiz.QuizExam (ExamName) VALUES ('GK')");
+            int examId = Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamType) VALUES (@0, 'GK', 'Daily')", branchId);
             Insert("INSERT INTO quiz.QuizResult (ExamId, StudentId, Position) VALUES (@0, @1, '1'), (@0, @2, '')", examId, studentId, noDevice);
             var greeting = SendGreetingNotification._getInstance;
 
@@ -415,9 +415,9 @@ namespace BusinessLayer.Tests
             var reached = transport.GetRecordForTransportSMS(roundId, "28.6141", "77.2091");
             Assert.Equal(new object[] { "1", 1 }, new object[] { reached.responseCode, reached.RecordCount });
             Assert.Equal(new object[] { "Clock Tower", "1", near }, new object[] {
-                Scalar("SELECT Title FROM transport.TransportNotification WHERE StudentId = @0", studentId),
-                Scalar("SELECT SentNotification FROM transport.TransportNotification WHERE StudentId = @0", studentId),
-                Scalar("SELECT TerminalId FROM transport.TransportNotification WHERE StudentId = @0", studentId) });
+                Scalar("SELECT Title FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId),
+                Scalar("SELECT CAST(SentNotification AS CHAR) FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId),
+                Scalar("SELECT TerminalId FROM dbo.TransportNotificationLog WHERE StudentId = @0", studentId) });
 
             Assert.Equal(0, transport.GetRecordForTransportSMS(roundId, "28.6141", "77.2091").RecordCount);
             Assert.Equal("0", transport.GetRecordForTransportSMS(roundId, "28.6500", "77.2500").responseCode);

@@ -494,7 +494,7 @@ namespace BusinessLayer.Tests
         {
             int distributorUser = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName) VALUES ('Shop')");
             int distributor = Insert("INSERT INTO quiz.PrizeDistributor (BranchId, AppAccessId, Name, ContactNo) VALUES (@0, @1, 'Book shop', '999')", branchId, distributorUser);
-            int exam = Insert("INSERT INTO quiz.QuizExam (ExamName, ExamStartDate) VALUES ('GK quiz', '2024-06-01')");
+            int exam = Insert("INSERT INTO dbo.ExamMaster (BranchId, ExamName, ExamType, ExamStartDate) VALUES (@0, 'GK quiz', 'Daily', '2024-06-01')", branchId);
             int item = Insert("INSERT INTO quiz.PrizeItem (ItemName) VALUES ('Book set')");
             int result = Insert("INSERT INTO quiz.QuizResult (ExamId, StudentId, Position, ItemId) VALUES (@0, @1, '1', @2)", exam, studentId, item);
             int assign = Insert("INSERT INTO quiz.PrizeDistribution (ResultId, StudentId, PrizeId, ItemId, DistributorId, DistributionDate) VALUES (@0, @1, 0, @2, @3, '2024-06-10')", result, studentId, item, distributor);
@@ -522,7 +522,7 @@ namespace BusinessLayer.Tests
             int distributorUser = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName) VALUES ('Gift shop')");
             int distributor = Insert("INSERT INTO refer.ReferPrizeDistributor (BranchId, AppAccessId, Name) VALUES (@0, @1, 'Gift shop')", branchId, distributorUser);
             int winner = Insert("INSERT INTO refer.ReferWinner (BranchId, StudentId, ExamName, ExamType, ExamDate, Position, PrizeName) VALUES (@0, @1, 'Refer week', 'Weekly', '2024-05-01', '2', 'Pen')", branchId, studentId);
-            int assign = Insert("INSERT INTO refer.ReferPrizeDistribution (ReferWinnerId, StudentId, DistributorId, DistributionDate) VALUES (@0, @1, @2, '2024-05-05')", winner, studentId, distributor);
+            int assign = Insert("INSERT INTO refer.ReferPrizeDistribution (ResultId, StudentId, DistributorId, DistributionDate) VALUES (@0, @1, @2, '2024-05-05')", winner, studentId, distributor);
 
             var mine = SA.GetPriceTblDetails._getInstance.GetReferPrizeDetailsForPrizeforStudent(new PrizeBO { StudentId = studentId }).responseObject.Single();
             Assert.Equal(new[] { "Pen", "2", "Gift shop" }, new[] { mine.prizeName, mine.position, mine.name });
