@@ -568,6 +568,8 @@ CREATE TABLE IF NOT EXISTS dbo.StudentLeaveApplication (
   ApprovedRemarks VARCHAR(500) NULL,
   CancelOn DATETIME NULL,
   CancelBy INT NULL,
+  CreatedOn DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
 
 -- School, app, notification and report-card tables that several files share.
 
