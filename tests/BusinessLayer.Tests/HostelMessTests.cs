@@ -339,14 +339,7 @@ namespace BusinessLayer.Tests
 
         private int CategoryIdOf(string name)
         {
-            using (var c = new MySqlConnector.MySqlConnection(ConnectionString))
-            {
-                c.Open();
-                var cmd = new MySqlConnector.MySqlCommand("SELECT CategoryId FROM mess.CategoryMaster WHERE BranchId = @b AND CategoryName = @n", c);
-                cmd.Parameters.AddWithValue("@b", branchId);
-                cmd.Parameters.AddWithValue("@n", name);
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
+            return Convert.ToInt32(Scalar("SELECT CategoryId FROM mess.CategoryMaster WHERE BranchId = @0 AND CategoryName = @1", branchId, name));
         }
 
         private ResponsePurchaseMasterBO Buy(Stock s, string billNo, double quantity, double price, string date = "03-12-2026")

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using BusinessLayer.RALVINEX.API;
 using BusinessLayer.RALVINEX.BO;
-using MySqlConnector;
 using Xunit;
 
 namespace BusinessLayer.Tests
@@ -32,17 +31,6 @@ namespace BusinessLayer.Tests
                           branchId, classId, sectionId, name, parentId);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            using (var connection = new MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                var command = new MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
 
         // A login of the parents' app for the student (or a staff member) with a registered device.
         private int LoginWithDevice(string column, int id, string key)

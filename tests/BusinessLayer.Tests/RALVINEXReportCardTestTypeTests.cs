@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BusinessLayer.RALVINEX.API;
 using BusinessLayer.RALVINEX.BO;
-using MySqlConnector;
 using Xunit;
 
 namespace BusinessLayer.Tests
@@ -24,17 +23,6 @@ namespace BusinessLayer.Tests
             otherStudentId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo) VALUES (@0, @1, @2, 'Dev Menon', '2')", branchId, classId, sectionId);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            using (var connection = new MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                var command = new MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
 
         private int CreateExam(string name)
         {

@@ -191,14 +191,7 @@ namespace BusinessLayer.Tests
 
         private int FormId(string name)
         {
-            using (var connection = new MySqlConnector.MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                var command = new MySqlConnector.MySqlCommand("SELECT StudentId FROM dbo.BhatiaClassesAdmissionForm WHERE BranchId = @b AND StudentName = @n", connection);
-                command.Parameters.AddWithValue("@b", branchId);
-                command.Parameters.AddWithValue("@n", name);
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
+            return Convert.ToInt32(Scalar("SELECT StudentId FROM dbo.BhatiaClassesAdmissionForm WHERE BranchId = @0 AND StudentName = @1", branchId, name));
         }
 
         [Fact]

@@ -515,16 +515,5 @@ namespace BusinessLayer.Tests
             Assert.Equal("0", AssignPeriod(periodId, classSubject, "2").responseCode);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            using (var connection = new MySqlConnector.MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                var command = new MySqlConnector.MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
     }
 }
