@@ -378,19 +378,17 @@ BEGIN
   CALL fee.RptCode(@stRows, Rcode, Rmessage);
 END //
 
--- Statements of several students: Action 'family' = the students of StudentId's family (Acid),
--- any other value = the students of the branch with admission number up to ToAdm (0 = all).
--- [0] students, [1] fee lines, [2] receipts.
+-- Statements of several students: the students of the branch with admission number FromAdm to ToAdm
+-- (0 = open); Action is not used. [0] students, [1] fee lines, [2] receipts.
 CREATE OR REPLACE PROCEDURE fee.GetStudentFeeStatementMulti8July2024(IN Action VARCHAR(50), IN BranchId INT, IN SchoolId INT,
-  IN MonthOrderTo INT, IN ToAdm INT, IN StudentId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
+  IN MonthOrderTo INT, IN FromAdm INT, IN ToAdm INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   DROP TEMPORARY TABLE IF EXISTS tmpStmt;
   CREATE TEMPORARY TABLE tmpStmt AS
   SELECT p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassName, p.SectionName
     FROM fee.RptStudent p
    WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
-     AND IF(Action = 'family', p.Acid > 0 AND p.Acid = (SELECT s.ACID FROM dbo.StudentMaster s WHERE s.StudentMasterId = StudentId),
-            IFNULL(ToAdm, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= ToAdm);
+     AND CAST(p.AdmissionNumber AS SIGNED) >= IFNULL(FromAdm, 0) AND (IFNULL(ToAdm, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= ToAdm);
   SELECT t.* FROM tmpStmt t ORDER BY t.AdmissionNumber;
   SELECT l.StudentId, l.Months, l.MonthOrder, l.FeeName, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
     FROM fee.RptFeeLine l JOIN tmpStmt t ON t.StudentId = l.StudentId

@@ -91,6 +91,10 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", result.responseCode);
             Assert.Equal(2, Rows(result.responseObject[0].dtasstring1).Count);
             Assert.Equal(1000, (int)Rows(result.responseObject[0].dtasstring2).Single()["Paid"]);
+
+            // several students: those of an admission-number range
+            var ranged = FeeBalance._getInstance.GetStudentFeeStatementMulti(new FeeBalanceBO { BranchId = branchId, FromAdm = 102, ToAdm = 102 });
+            Assert.Equal("Ravi", (string)Rows(ranged.responseObject[0].dtasstring).Single()["StudentName"]);
         }
 
         [Fact]
