@@ -220,5 +220,66 @@ namespace BusinessLayer.Tests
             Do("block", slcId);
             Assert.Equal("0", Do("get").responseCode);
         }
+
+        [Fact]
+        public void ZenratiaFeeCertificateListsTheStudentAndPaidLines()
+        {
+            int feeId = Insert("INSERT INTO fee.FeeMaster (BranchId, FeeName) VALUES (@0, 'Tuition')", branchId);
+            int receipt = Insert("INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate, ReceiptNo, PaymentMode) VALUES (@0, @1, 2000, CURDATE(), 9, 'Cash')", branchId, studentId);
+            Insert("INSERT INTO fee.FeeReceiptDetail (ReceiptId, BranchId, StudentId, MonthId, FeeId, GrossPayable, Paid) VALUES (@0, @1, @2, 4, @3, 1000, 1000), (@0, @1, @2, 5, @3, 1000, 1000)",
+                receipt, branchId, studentId, feeId);
+            var cert = FeeCertificateZENRATIA._getInstance.GetFeeCertificateZENRATIA(new FeeCertificateGDGBO { Action = "GET", BranchId = branchId, StudentId = studentId, FromMonthValue = 4, ToMonthValue = 5 });
+            Assert.Equal("Ravi Kumar", cert.responseObject[0].feeCertificateZENRATIAList.Single().StudentName);
+            Assert.Equal(2000, cert.responseObject[0].feeDetailsZENRATIAList.Sum(d => d.Paid));
+            Assert.Equal(1000, cert.responseObject[0].feeDetailsZENRATIAList.First().PerMonthIncome);
+        }
+
+        [Fact]
+        public void BranchDetailsAndPlannedLessonDatesAreListed()
+        {
+            Scalar("UPDATE dbo.BranchMaster SET AddressLine1 = 'Mall Road' WHERE BranchId = @0", branchId);
+            int subjectId = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Maths')", branchId);
+            int lesson = Insert("INSERT INTO dbo.LessonPlanner (BranchId, ClassId, SectionId, TeacherId, SubjectId) VALUES (@0, @1, @2, @3, @4)", branchId, classId, sectionId, staffId, subjectId);
+            Insert("INSERT INTO dbo.LessonPlannerDate (LessonMasterId, LessonDate, ChapterName) VALUES (@0, CURDATE(), 'Fractions')", lesson);
+            var api = GetBranchDetails._getInstance;
+
+            Assert.Equal("Mall Road", api.GetAllBranchDetails(new GetBranchDetailsBO { BranchId = branchId }).responseObject[0].getBranchDetailsList.Single().AddressLine1);
+            var bo = new GetBranchDetailsBO { BranchId = branchId, ClassId = classId, SectionId = sectionId, TeacherId = staffId, SubjectId = subjectId, Fromdate = Today, Todate = Today };
+            Assert.Equal(Today, api.Getlistlessonplanner(bo).responseObject[0].getBranchDetailsList.Single().Date);
+            Assert.Equal("Fractions", api.Getlistlessonplannerold(bo).responseObject[0].getBranchDetailsList.Single().ChapterName);
+        }
+
+        [Fact]
+        public void SchoolCalenderListsTheDaysOfTheMonth()
+        {
+            Insert("INSERT INTO dbo.SchoolCalender (BranchId, StaffCategoryId, `Date`, Day_Status, Intime) VALUES (@0, 2, CURDATE(), 'Holiday', '08:00')", branchId);
+            var calender = GetSchoolCalender._getInstance.GetSchoolCalenderNew(new GetSchoolCalenderBO { BranchId = branchId, StaffCategoryId = 2, FromDate = Today });
+            Assert.Equal("Holiday", calender.responseObject[0].getSchoolCalenderList.Single().Day_Status);
+            Assert.Equal("0", GetSchoolCalender._getInstance.GetSchoolCalenderNew(new GetSchoolCalenderBO { BranchId = branchId, StaffCategoryId = 1, FromDate = Today }).responseCode);
+        }
+
+        [Fact]
+        public void TreatmentReportListsTodaysTreatments()
+        {
+            Insert("INSERT INTO dbo.StudentMedicalHistory (StudentId, BranchId, TodayDisease, Medician) VALUES (@0, @1, 'Fever', 'Paracetamol')", studentId, branchId);
+            var report = GetTreatmentReport._getInstance.GetTreatmentReportAPI(new TreatmentReportListBO { BranchId = branchId, Fromdate = Today });
+            var row = report.responseObject[0].TreatmentReportList.Single();
+            Assert.Equal(("Ravi Kumar", "A", "Paracetamol"), (row.StudentName, row.Section, row.Medician));
+        }
+
+        [Fact]
+        public void HostelAttendanceAndStrengthCountTheBeddedStudents()
+        {
+            Scalar("UPDATE dbo.StudentMaster SET GenderId = 1 WHERE StudentMasterId = @0", studentId);
+            int building = Insert("INSERT INTO hostel.BuildingMaster (BranchId, BuildingName) VALUES (@0, 'Tagore House')", branchId);
+            int room = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, @1, 0, 0, '101')", branchId, building);
+            int bed = Insert("INSERT INTO hostel.BedMaster (BranchId, RoomId, BedNo) VALUES (@0, @1, 1)", branchId, room);
+            Insert("INSERT INTO hostel.AssignBed (BranchId, BedId, StudentId) VALUES (@0, @1, @2)", branchId, bed, studentId);
+            Insert("INSERT INTO hostel.StudentEntry (BranchId, StudentId, EntryStatus, EntryDate) VALUES (@0, @1, 'In', CURDATE())", branchId, studentId);
+            var api = HostelStudentDailyAttendance._getInstance;
+
+            Assert.Contains("\"PresentStudent\":1", api.GetHostelStudentDailyAttendanceReport(new HostelStudentDailyAttendanceBO { BranchId = branchId }).responseObject[0].dtasstring);
+            Assert.Contains("\"Name\":\"Tagore House\",\"TotalStudent\":1,\"Boys\":1", api.GetHostelStudentHostelAndHousewiseCount(new HostelStudentDailyAttendanceBO { Action = "HOSTEL", BranchId = branchId }).responseObject[0].dtasstring);
+        }
     }
 }
