@@ -184,5 +184,77 @@ namespace BusinessLayer.Tests
             Assert.Equal("#games", renamed.responseObject.Single().Tag);
             Assert.Empty(deleted.responseObject);
         }
+
+        [Fact]
+        public void GalleryImagesAndVideosSentToTheStudentAreListedByType()
+        {
+            int Gallery(string type, string path, string on) => Insert("INSERT INTO ralvinex.Gallery (GalleryType, Path, ThumbPath, Title, CreatedOn) VALUES (@0, @1, CONCAT('t/', @1), 'Sports day', @2)", type, path, on);
+            foreach (var g in new[] { Gallery("Image", "g/1.jpg", "2024-05-02 10:00"), Gallery("Image", "g/2.jpg", "2024-06-02 10:00"), Gallery("Video", "g/3.mp4", "2024-05-02 11:00") })
+                Insert("INSERT INTO ralvinex.GalleryStudent (GalleryId, StudentId) VALUES (@0, @1)", g, studentId);
+
+            var images = GalleryMessage._getInstance.GetGalleryImageByStudentId(new GalleryBO { Action = "pageload", StudentId = studentId });
+            var may = GalleryMessage._getInstance.GetGalleryImageByStudentId(new GalleryBO { Action = "date", StudentId = studentId, FromDate = "2024-05-01", ToDate = "2024-05-31" });
+            var videos = GalleryMessage._getInstance.GetGalleryVideoByStudentId(new GalleryBO { Action = "pageload", StudentId = studentId });
+            var theirs = GalleryMessage._getInstance.GetGalleryImageByStudentId(new GalleryBO { Action = "pageload", StudentId = classmateId });
+
+            Assert.Equal(new[] { "g/2.jpg", "g/1.jpg" }, images.responseObject[0].gallerylist.Select(g => g.GalleryImagePath));
+            Assert.Equal("g/1.jpg", may.responseObject[0].gallerylist.Single().GalleryImagePath);
+            Assert.Equal("g/3.mp4", videos.responseObject[0].gallerylist.Single().VideoPath);
+            Assert.Empty(theirs.responseObject[0].gallerylist);
+        }
+
+        [Fact]
+        public void IndisciplineMessagesOfTheStudentAreListedAndFilteredByDate()
+        {
+            foreach (var (message, on) in new[] { ("Late to class", "2024-07-01 09:00"), ("No uniform", "2024-08-01 09:00") })
+                Insert("INSERT INTO ralvinex.IndisciplineHistory (BranchId, ClassId, SectionId, StudentId, Message, UploadDate) VALUES (@0, @1, @2, @3, @4, @5)", branchId, classId, sectionId, studentId, message, on);
+
+            var all = IndisciplineMessage._getInstance.GetIndisciplineMessage(new IndisciplineBO { Action = "pageload", StudentId = studentId });
+            var july = IndisciplineMessage._getInstance.GetIndisciplineMessage(new IndisciplineBO { Action = "date", StudentId = studentId, FromDate = "2024-07-01", ToDate = "2024-07-31" });
+
+            Assert.Equal(new[] { "No uniform", "Late to class" }, all.responseObject[0].indisciplineList.Select(i => i.Message));
+            Assert.Equal("Ravi Kumar", july.responseObject[0].indisciplineList.Single(i => i.Message == "Late to class").StudentName);
+            Assert.Single(july.responseObject[0].indisciplineList);
+        }
+
+        [Fact]
+        public void TeachersOfTheClassAreListedWithTheClassTeacherMarked()
+        {
+            int other = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Vikram Sen')", branchId);
+            foreach (var (staff, subject) in new[] { (staffId, "Maths"), (other, "Science") })
+                Insert("INSERT INTO dbo.StaffClassSubjectAssignment (StaffId, ClassId, SubjectId) VALUES (@0, @1, @2)", staff, classId,
+                    Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, @1)", branchId, subject));
+            Insert("INSERT INTO dbo.ClassTeacherAssign (BranchId, ClassId, SectionId, StaffId) VALUES (@0, @1, @2, @3)", branchId, classId, sectionId, staffId);
+
+            var list = Reports._getInstance.GetClassSubjectStaffList(new ReportsBO { BranchId = branchId, ClassId = classId, SectionId = sectionId });
+            var none = Reports._getInstance.GetClassSubjectStaffList(new ReportsBO { BranchId = branchId, ClassId = 0, SectionId = sectionId });
+
+            Assert.Equal(new[] { ("Asha Rao", "Maths", "Yes"), ("Vikram Sen", "Science", "No") },
+                list.responseObject[0].ClassSubjectInchargeStaffList.Select(t => (t.StaffName, t.SubjectName, t.IsClassIncharge)));
+            Assert.Equal(("0", null), (none.responseCode, none.responseObject));
+        }
+
+        [Fact]
+        public void StudentsBusRoundAndItsLatestLocationAreShown()
+        {
+            int bus = Insert("INSERT INTO transport.TransportMaster (BranchId, TransportName) VALUES (@0, 'Bus 7')", branchId);
+            int shift = Insert("INSERT INTO transport.ShiftMaster (BranchId, ShiftName) VALUES (@0, 'Morning')", branchId);
+            int route = Insert("INSERT INTO transport.RouteMaster (BranchId, RouteName) VALUES (@0, 'North loop')", branchId);
+            int round = Insert("INSERT INTO transport.TransportRouteShiftRelation (BranchId, TransportId, RouteId, ShiftId, RoundNo) VALUES (@0, @1, @2, @3, 2)", branchId, bus, route, shift);
+            Insert("INSERT INTO transport.TransportShiftRouteStudentRelation (BranchId, TransportShiftRouteRelationId, StudentId) VALUES (@0, @1, @2)", branchId, round, studentId);
+            Insert("INSERT INTO transport.TransportLiveLocation (TRSRoundId, Latitude, LongLatitude) VALUES (@0, '12.90', '77.50')", round);
+            Insert("INSERT INTO transport.TransportLiveLocation (TRSRoundId, Latitude, LongLatitude) VALUES (@0, '12.95', '77.55')", round);
+
+            var rounds = StudentTransport._getInstance.GetTransportShiftRouteAndRoundNoByStudentId(new StudentTransportBO { StudentId = studentId });
+            var live = StudentTransport._getInstance.GetTransportLiveLocationByStudentId(new StudentTransportBO { StudentId = studentId });
+            var byRound = StudentTransport._getInstance.GetTransportLiveLocationByRoundId(new StudentTransportBO { TRSRoundId = round });
+            var walker = StudentTransport._getInstance.GetTransportLiveLocationByStudentId(new StudentTransportBO { StudentId = classmateId });
+
+            var r = rounds.responseObject[0].StudentTransportRecordList.Single();
+            Assert.Equal(("Bus 7", "Morning", "North loop", 2, round), (r.TransportName, r.ShiftName, r.RouteName, r.RoundNo, r.TransportShiftRouteRelationId));
+            Assert.Equal("12.95", live.responseObject[0].TransportLiveLocation.Single().Latitude);
+            Assert.Equal("77.55", byRound.responseObject[0].TransportLiveLocation.Single().LongLatitude);
+            Assert.Equal(("0", "Transport currently not started from source"), (walker.responseCode, walker.responseMessage));
+        }
     }
 }
