@@ -377,7 +377,7 @@ DELIMITER ;
 
 DELIMITER //
 -- Action: SAVE adds a menu category (dbo.MenuCategory of VALRIVEX-School.sql), UPDATE renames
--- MenuCategoryMasterId and changes its icon, GET lists them (with their state).
+-- MenuCategoryMasterId and changes its icon and state (IsActive), GET lists them (with their state).
 CREATE OR REPLACE PROCEDURE superadmin.SaveUpdateGetMenuCategoryMaster(
   IN Action VARCHAR(30), IN MenuCategoryMasterId INT, IN MenuCategoryName VARCHAR(200), IN Icon VARCHAR(200),
   IN IsActive INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -388,11 +388,11 @@ BEGIN
     IF IFNULL(MenuCategoryName, '') = '' THEN
       SET Rcode = 0, Rmessage = 'Category name is required';
     ELSE
-      INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon) VALUES (MenuCategoryName, Icon);
+      INSERT INTO dbo.MenuCategory (CategoryName, CategoryIcon, IsActive) VALUES (MenuCategoryName, Icon, IFNULL(IsActive, 1));
       SET vId = LAST_INSERT_ID();
     END IF;
   ELSEIF Action = 'UPDATE' THEN
-    UPDATE dbo.MenuCategory c SET c.CategoryName = MenuCategoryName, c.CategoryIcon = Icon WHERE c.CategoryId = vId;
+    UPDATE dbo.MenuCategory c SET c.CategoryName = MenuCategoryName, c.CategoryIcon = Icon, c.IsActive = IFNULL(IsActive, c.IsActive) WHERE c.CategoryId = vId;
     IF NOT EXISTS (SELECT 1 FROM dbo.MenuCategory c WHERE c.CategoryId = vId) THEN
       SET Rcode = 0, Rmessage = 'Category not found';
     END IF;

@@ -181,5 +181,86 @@ namespace BusinessLayer.Tests
             Assert.Equal(1, t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryId == categoryId).SubCategoryCount);
             Assert.Equal("Category already exists", t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name }).responseMessage);
         }
+
+        [Fact]
+        public void InstructionsOfAMenuCarryTheirVideosAndState()
+        {
+            int category = Insert("INSERT INTO dbo.MenuCategory (CategoryName) VALUES ('SA2 help')");
+            int menu = Insert("INSERT INTO dbo.MenuMaster (MenuName, MenuUrl, CategoryId, IsActive) VALUES ('SA2 fees', '/f', @0, 1)", category);
+            Assert.Equal("SA2 fees", InstructionsMenu._getInstance.GetInstructionsMenu(new InstructionsMenuBO { Action = "get", CategoryId = category }).responseObject.Single().MenuName);
+
+            var master = InstructionsMaster._getInstance;
+            int plain = master.SaveUpdateGetInstructionsMaster(new InstructionsMasterBO { Action = "save", CategoryId = category, MenuId = menu, Instructions = "Pick a class", InstructionType = "Text", IsActive = "Active", CreatedBy = "1" }).responseObject.Single().InstructionsMasterId;
+            master.SaveUpdateGetInstructionsMaster(new InstructionsMasterBO { Action = "changestatus", InstructionsMasterId = plain, IsActive = "Inactive" });
+            var i = Instructions._getInstance;
+            var saved = i.SaveUpdateGetInstructions(new InstructionsBO { Action = "save", CategoryId = category, MenuId = menu, Instructions = "Watch this", InstructionType = "Video", IsActive = "Active", CreatedBy = "1",
+                VideoList = new List<VideoList> { new VideoList { VideoFilePath = "fees.mp4", Title = "Fees" } } }).responseObject.Single();
+            i.SaveUpdateGetInstructions(new InstructionsBO { Action = "changevideostatus", VideoId = saved.VideoList.Single().Id, IsActive = "Inactive", CreatedBy = "1" });
+
+            var listed = master.SaveUpdateGetInstructionsMaster(new InstructionsMasterBO { Action = "get", CategoryId = category, MenuId = menu }).responseObject;
+            var video = i.SaveUpdateGetInstructions(new InstructionsBO { Action = "get", CategoryId = category, MenuId = menu }).responseObject.Single(x => x.InstructionsMasterId == saved.InstructionsMasterId).VideoList.Single();
+            Assert.Equal(new[] { "Pick a class:Inactive:SA2 fees", "Watch this:Active:SA2 fees" }, listed.Select(x => x.Instructions + ":" + x.IsActive + ":" + x.MenuName));
+            Assert.Equal(new object[] { "fees.mp4", 0 }, new object[] { video.VideoFilePath, video.IsActive });
+        }
+
+        [Fact]
+        public void MenuMadeInANewCategoryIsListedWithItsNewIcon()
+        {
+            var categories = MenuMasterCategory._getInstance;
+            Func<string, int, string, MenuMasterCategoryBO> cat = (action, id, state) => new MenuMasterCategoryBO { Action = action, menuMasterCategoryList = new List<MenuMasterCategoryList> { new MenuMasterCategoryList { MenuCategoryMasterId = id, MenuCategoryName = "SA2 money " + branchId, Icon = "m.png", IsActive = state } } };
+            int category = categories.SaveUpdateGetMenuMasterCategory(cat("save", 0, "Active")).responseObject[0].menuMasterCategoryList.Single().MenuCategoryMasterId;
+            categories.SaveUpdateGetMenuMasterCategory(cat("update", category, "Inactive"));
+            var menus = ManageNewMenu._getInstance;
+            int menu = menus.ManageNewMenuPage(new ManageNewMenuBO { Action = "new", MenuName = "Slips", URL = "/slips", CategoryId = category.ToString(), Priority = 2, MenuAppIcon = "a.png" }).responseObject[0].NewMenulist.Single().MenuID;
+            menus.ManageNewMenuPage(new ManageNewMenuBO { Action = "update", MenuID = menu, MenuName = "Fee slips", URL = "/slips", CategoryId = category.ToString(), Priority = 2, MenuAppIcon = "a.png", MenuAppIconNew = "b.png" });
+            Insert("INSERT INTO dbo.tblMenuDescription (MenuName, Description) VALUES (@0, 'Prints slips')", "SA2 slips " + branchId);
+
+            var listed = menus.ManageNewMenuPage(new ManageNewMenuBO { Action = "get", CategoryId = category.ToString() }).responseObject[0].NewMenulist.Single();
+            Assert.Equal(new[] { "Fee slips", "b.png" }, new[] { listed.MenuName, listed.MenuAppIcon });
+            Assert.Equal("Inactive", categories.SaveUpdateGetMenuMasterCategory(new MenuMasterCategoryBO { Action = "get" }).responseObject[0].menuMasterCategoryList.Single(c => c.MenuCategoryMasterId == category).IsActive);
+            Assert.Equal("Prints slips", categories.GetGetMenuDescriptionList(new MenuMasterCategoryBO { MenuName = "SA2 slips " + branchId }).responseObject[0].menuDescription.Single().Description);
+        }
+
+        [Fact]
+        public void AppAccessTypeOfOneStaffLoginIsChanged()
+        {
+            int branch = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolCode) VALUES ('SA2 app', 'SC7')");
+            Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName, AppAccessTypeId, BrId, StaffId) VALUES ('Asha', 1, @0, 5), ('Ravi', 1, @0, 6)", branch);
+            var a = ManageAppAccess._getInstance;
+            Assert.Equal("1", a.ManageAppAccessType(new ManageAppAccessBO { Action = "update", BranchId = branch, StaffId = "5", AppAccessType = 3, UpdatedBy = 1 }).responseCode);
+            var logins = a.ManageAppAccessType(new ManageAppAccessBO { Action = "get", BranchId = branch }).responseObject.Single().NewAppAccessList;
+            Assert.Equal(new[] { "Asha:3:SC7", "Ravi:1:SC7" }, logins.Select(l => l.AppAccessDisplayName + ":" + l.AppAccessType + ":" + l.CompanyCode));
+        }
+
+        [Fact]
+        public void ThoughtOfADayIsShownAndTheLatestStandsForLaterDays()
+        {
+            var day = new DateTime(2040, 1, 1).AddDays(branchId % 3000);
+            string image = "SA2 thought " + branchId;
+            Insert("INSERT INTO dbo.ThoughtImage (ThoughtImage, ThoughtDateUser, ImgLanguage, IsActive) VALUES (@0, @1, 'Hindi', 1)", image, day);
+            var t = NotificationThought._getInstance;
+            Func<DateTime, NotificationThoughtBO> on = d => new NotificationThoughtBO { Action = "get", ThoughtDate = d.ToString("dd-MM-yyyy"), BranchId = branchId.ToString() };
+
+            Assert.Equal("Hindi", t.GetNotificationThoughtImage(on(day)).responseObject.Single(x => x.ThoughtImage == image).ImgLanguage);
+            Assert.Equal(0, t.GetNotificationThoughtImage(on(day.AddDays(1))).RecordCount);
+            Assert.Contains(t.GetNotificationThoughtImageV2(on(day.AddDays(1))).responseObject, x => x.ThoughtImage == image);
+        }
+
+        [Fact]
+        public void ParentSeesBirthdayAndAnniversaryScreensOfTheDay()
+        {
+            int birthday = Insert("INSERT INTO examptc.WishesCategory (BranchId, CategoryName, IsActive) VALUES (@0, 'Birthday', 1)", branchId);
+            int anniversary = Insert("INSERT INTO examptc.WishesCategory (BranchId, CategoryName, IsActive) VALUES (@0, 'Anniversary', 1)", branchId);
+            Insert("INSERT INTO examptc.SchoolFrame (BranchId, CategoryId, FrameImage, IsActive) VALUES (@0, @1, 'cake.png', 1), (@0, @2, 'rings.png', 1)", branchId, birthday, anniversary);
+            Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, ParentId, DOB, AnniversaryDate) VALUES (@0, @1, @2, 'Mina', @0, '2015-03-04', NULL), (@0, @1, @2, 'Tara', @0, '2016-07-08', '2005-03-04')", branchId, classId, sectionId);
+            string day = "04-03-" + DateTime.Today.Year, parent = branchId.ToString(), branch = branchId.ToString();
+
+            var born = ParentAppBirthdayNotificationScreen._getInstance.GetParentAppBirthdayNotificationScreenImage(new ParentAppBirthdayNotificationScreenBO { Action = "get", NotificationDate = day, BranchId = branch, ParentId = parent }).responseObject.Single();
+            var wed = ParentAppAnniversaryNotificationScreen._getInstance.GetParentAppAnniversaryNotificationScreenImage(new ParentAppAnniversaryNotificationScreenBO { Action = "get", NotificationDate = day, BranchId = branch, ParentId = parent }).responseObject.Single();
+            var both = ParentAppNotificationScreen._getInstance.GetParentAppNotificationScreenImage(new ParentAppNotificationScreenBO { Action = "get", NotificationDate = day, BranchId = branch, ParentId = parent }).responseObject.Single().wishScreenList;
+
+            Assert.Equal(new[] { "Mina", "cake.png", "Tara", "rings.png" }, new[] { born.StudentName, born.BirthdayFrame, wed.StudentName, wed.AnniversaryFrame });
+            Assert.Equal(new[] { "Mina:Birthday", "Tara:Anniversary" }, both.Select(w => w.StudentName + ":" + w.WishType));
+        }
     }
 }
