@@ -181,5 +181,100 @@ namespace BusinessLayer.Tests
             Assert.Equal(1, t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryId == categoryId).SubCategoryCount);
             Assert.Equal("Category already exists", t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name }).responseMessage);
         }
+    
+
+        [Fact]
+        public void RemindersOfALoginAreListedAndUpcomingOnesFiltered()
+        {
+            var r = ReminderCategory._getInstance;
+            r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "save", AppAccessId = branchId, CategoryId = 1, Date = DateTime.Today.AddDays(5).ToString("dd-MM-yyyy"), TimeChoosen = "09:00", Title = "Trip" });
+            r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "save", AppAccessId = branchId, CategoryId = 1, Date = DateTime.Today.AddDays(-5).ToString("dd-MM-yyyy"), TimeChoosen = "09:00", Title = "Gone" });
+            var upcoming = r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "getupcoming", AppAccessId = branchId }).responseObject.Single().ReminderDetailCategoryWiseBO.Single();
+            r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "deactivate", AppAccessId = branchId, Id = upcoming.Id });
+
+            Assert.Equal("Trip", upcoming.Title);
+            Assert.Equal("Gone", r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "get", AppAccessId = branchId }).responseObject.Single().ReminderDetailCategoryWiseBO.Single().Title);
+            Assert.Equal("A valid date is required", r.AddUpdateThoughtsReminder(new ReminderCategoryBO { Action = "save", AppAccessId = branchId, Date = "soon" }).responseMessage);
+        }
+
+        [Fact]
+        public void SmsCredentialOfABranchIsSavedListedAndSwitchedOff()
+        {
+            var s = SMSCredentialSetting._getInstance;
+            Func<string, int, SMSCredentialSettingBO> one = (action, key) => new SMSCredentialSettingBO { Action = action, createdBy = 1, sMSCredentialSettingList = new List<SMSCredentialSettingList> { new SMSCredentialSettingList { Id = key, tokenKey = "tok", senderId = "SCHOOL", userName = "sa2", Password = "pw", BranchId = branchId, IsActive = key == 0 ? "Active" : "Inactive" } } };
+            int id = s.SaveUpdateGetSMSSetting(one("save", 0)).responseObject[0].sMSCredentialSettingList.Single(c => c.BranchId == branchId).Id;
+            s.SaveUpdateGetSMSSetting(one("changestatus", id));
+
+            var row = s.SaveUpdateGetSMSSetting(new SMSCredentialSettingBO { Action = "get" }).responseObject[0].sMSCredentialSettingList.Single(c => c.BranchId == branchId);
+            Assert.Equal(new[] { "SCHOOL", "Inactive", "SA2 branch" }, new[] { row.senderId, row.IsActive, row.BranchName });
+            Assert.Equal("SMS credential of this branch already exists", s.SaveUpdateGetSMSSetting(one("save", 0)).responseMessage);
+        }
+
+        [Fact]
+        public void SharedThoughtsFramesAndCardsAreListedWithTheirProfile()
+        {
+            int profileId = Insert("INSERT INTO examptc.ProfileTable (BranchId, AppAccessId, Name) VALUES (@0, @0, 'Asha')", branchId);
+            int thoughtId = Insert("INSERT INTO dbo.ThoughtImage (ThoughtImage) VALUES ('sun.png')");
+            int frameId = Insert("INSERT INTO dbo.CategoryFrame (CategoryId, FrameImage) VALUES (1, 'frame.png')");
+            int assignId = Insert("INSERT INTO dbo.AssignCategoryFrame (FrameId, BranchId) VALUES (@0, @1)", frameId, branchId);
+            int designId = Insert("INSERT INTO greeting.CustomCardImage (CustomCardId, BranchId, DesignImage) VALUES (1, @0, 'card.png')", branchId);
+            string login = branchId.ToString();
+
+            ShareThoughtHistoy._getInstance.AddUpdateGetShareThoughtHistoy(new ShareThoughtHistoyBO { Action = "save", ThoughtId = thoughtId.ToString(), ProfileId = profileId.ToString(), AppAccessId = login, IsActive = 1 });
+            var frame = ShareFrameImageHistory._getInstance;
+            frame.AddUpdateGetShareFrameImageHistory(new ShareFrameImageHistoryBO { Action = "save", Id = assignId.ToString(), ProfileId = profileId.ToString(), AppAccessId = login });
+            var card = ShareCustomCardDesignHistoy._getInstance.AddUpdateGetShareCustomCardDesignHistoy(new ShareCustomCardDesignHistoyBO { Action = "share", DesignId = designId, MergedImage = "merged.png", ProfileId = profileId, AppAccessId = branchId, ImageType = "png" }).responseObject.Single();
+            var thought = ShareThoughtHistoy._getInstance.AddUpdateGetShareThoughtHistoy(new ShareThoughtHistoyBO { Action = "get", AppAccessId = login }).responseObject.Single();
+            var shared = frame.AddUpdateGetShareFrameImageHistory(new ShareFrameImageHistoryBO { Action = "get", AppAccessId = login }).responseObject.Single();
+
+            Assert.Equal(new[] { "sun.png", "frame.png", "card.png" }, new[] { thought.ThoughtImage, shared.ImagePath, card.DesignImage });
+            Assert.Equal(new[] { "Asha", "Asha", "Asha" }, new[] { thought.Name, shared.Name, card.Name });
+            frame.AddUpdateGetShareFrameImageHistory(new ShareFrameImageHistoryBO { Action = "remove", AssignFrameShareId = shared.AssignFrameShareId, AppAccessId = login });
+            Assert.Equal(0, frame.AddUpdateGetShareFrameImageHistory(new ShareFrameImageHistoryBO { Action = "get", AppAccessId = login }).RecordCount);
+        }
+
+        [Fact]
+        public void OfferImagesOfASliderAreListedAndTheirClicksCounted()
+        {
+            SliderMaster._getInstance.AddUpdateGetSliderMaster(new SliderMasterBO { Action = "Save", BranchId = branchId, SliderName = "Offers", IsActive = 1 });
+            int sliderId = SliderMaster._getInstance.AddUpdateGetSliderMaster(new SliderMasterBO { Action = "Get", BranchId = branchId }).responseObject.Single().SliderId;
+            var offers = SliderImageOffers._getInstance;
+            offers.AddUpdateGetSliderImageOffers(new SliderImageOffersBO { Action = "save", SliderId = sliderId, ImagePath = "sale.png", Link = "/sale", FromDate = "01-04-2024", ToDate = "30-04-2024", IsActive = 1, CreatedBy = 1 });
+            int offerId = offers.AddUpdateGetSliderImageOffers(new SliderImageOffersBO { Action = "get", SliderId = sliderId }).responseObject.Single().OfferImageId;
+            offers.AddUpdateGetSliderImageOffers(new SliderImageOffersBO { Action = "update", OfferImageId = offerId, SliderId = sliderId, ImagePath = "sale2.png", Link = "/sale2", CreatedBy = 1 });
+            var clicks = SliderOfferImagesClick._getInstance;
+            clicks.AddSliderOfferImagesClick(new SliderOfferImagesClickBO { Action = "save", SliderId = sliderId, OfferImageId = offerId, CreatedBy = "5" });
+            clicks.AddSliderOfferImagesClick(new SliderOfferImagesClickBO { Action = "save", SliderId = sliderId, OfferImageId = offerId, CreatedBy = "6" });
+
+            var offer = offers.AddUpdateGetSliderImageOffers(new SliderImageOffersBO { Action = "get", SliderId = sliderId }).responseObject.Single();
+            Assert.Equal(new[] { "sale2.png", "/sale2", "Offers" }, new[] { offer.ImagePath, offer.Link, offer.SliderName });
+            Assert.Equal("2", clicks.GetSliderOfferImagesClick(new SliderOfferImagesClickBO { Action = "get", SliderId = sliderId }).responseObject.Single().TotalClicks);
+        }
+
+        [Fact]
+        public void StaffWithBirthdayOrAnniversaryTodayAreListed()
+        {
+            Insert("UPDATE dbo.StaffMaster SET DOB = @0 WHERE StaffMasterId = @1", DateTime.Today.AddYears(-30), staffId);
+            Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, DOB, AnniversaryDate) VALUES (@0, 'Mohan Das', @1, @2)", branchId, DateTime.Today.AddDays(-3).AddYears(-40), DateTime.Today.AddYears(-5));
+            var today = StaffBirthday._getInstance.GetStaffBirthday(new StaffBirthdayBO { Action = "get", BranchId = branchId });
+
+            Assert.Equal("Asha Rao", today.responseObject[0].StaffBirthdayList.Single().StaffName);
+            Assert.Equal("Mohan Das", today.responseObject[0].StaffAnniversary.Single().StaffName);
+            Assert.Equal(2, today.RecordCount);
+        }
+
+        [Fact]
+        public void MenusHiddenFromAStudentAreListedAndRemoved()
+        {
+            var u = StudentUnassignMenu._getInstance;
+            int menu = Menu("SA2 exams");
+            var saved = u.SaveUnassignMenuStudentwise(new StudentUnassignMenuBO { BranchId = branchId.ToString(), CreatedBy = 1, MenuIdslist = new List<MenuIdsList> { new MenuIdsList { StudentId = studentId, MenuId = menu } } });
+            var row = u.GetUnassignMenuStudentwise(new StudentUnassignMenuBO { Action = "get", BranchId = branchId.ToString() }).responseObject.Single();
+            u.GetUnassignMenuStudentwise(new StudentUnassignMenuBO { Action = "delete", Id = row.Id, BranchId = branchId.ToString(), CreatedBy = 1 });
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal(new[] { "Ravi Kumar", "V", "A", "SA2 exams" }, new[] { row.StudentName, row.Class, row.Section, row.Menu });
+            Assert.Equal(0, u.GetUnassignMenuStudentwise(new StudentUnassignMenuBO { Action = "get", BranchId = branchId.ToString() }).recordCount);
+        }
     }
 }
