@@ -32,6 +32,7 @@ CREATE TABLE IF NOT EXISTS dbo.GenderMaster (
   GenderId INT AUTO_INCREMENT PRIMARY KEY,
   Gender VARCHAR(50) NOT NULL
 );
+INSERT IGNORE INTO dbo.GenderMaster (GenderId, Gender) VALUES (1, 'Male'), (2, 'Female');
 
 -- The branches a staff member works in.
 CREATE TABLE IF NOT EXISTS dbo.StaffBranch (
