@@ -388,7 +388,8 @@ BEGIN
   SELECT p.StudentId, p.StudentName, p.FatherName, p.AdmissionNumber, p.ClassName, p.SectionName
     FROM fee.RptStudent p
    WHERE fee.RptInBranch(p.BranchId, p.SchoolId, BranchId, SchoolId) AND p.IsActive = 1
-     AND CAST(p.AdmissionNumber AS SIGNED) >= IFNULL(FromAdm, 0) AND (IFNULL(ToAdm, 0) = 0 OR CAST(p.AdmissionNumber AS SIGNED) <= ToAdm);
+     AND (IFNULL(FromAdm, 0) = 0 OR IF(p.AdmissionNumber REGEXP '^[0-9]+$', CAST(p.AdmissionNumber AS SIGNED), NULL) >= FromAdm)
+     AND (IFNULL(ToAdm, 0) = 0 OR IF(p.AdmissionNumber REGEXP '^[0-9]+$', CAST(p.AdmissionNumber AS SIGNED), NULL) <= ToAdm);
   SELECT t.* FROM tmpStmt t ORDER BY t.AdmissionNumber;
   SELECT l.StudentId, l.Months, l.MonthOrder, l.FeeName, l.Payable, l.Concession, l.Paid, l.Discount, l.Balance
     FROM fee.RptFeeLine l JOIN tmpStmt t ON t.StudentId = l.StudentId
