@@ -35,18 +35,17 @@ namespace BusinessLayer.Tests
         /// <summary>Runs a query and returns the first column of its first row.</summary>
         protected static object Scalar(string sql, params object[] values)
         {
-            using (var connection = new MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                var command = new MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@" + i, values[i]);
-                return command.ExecuteScalar();
-            }
+            return Run(sql, values, command => command.ExecuteScalar());
         }
 
         /// <summary>Runs an INSERT and returns the new row's id.</summary>
         protected static int Insert(string sql, params object[] values)
+        {
+            return Run(sql, values, command => { command.ExecuteNonQuery(); return (int)command.LastInsertedId; });
+        }
+
+        // Runs sql with values as @0, @1, ... on a connection of its own.
+        private static T Run<T>(string sql, object[] values, Func<MySqlCommand, T> execute)
         {
             using (var connection = new MySqlConnection(ConnectionString))
             {
@@ -54,8 +53,7 @@ namespace BusinessLayer.Tests
                 var command = new MySqlCommand(sql, connection);
                 for (int i = 0; i < values.Length; i++)
                     command.Parameters.AddWithValue("@" + i, values[i]);
-                command.ExecuteNonQuery();
-                return (int)command.LastInsertedId;
+                return execute(command);
             }
         }
     }
