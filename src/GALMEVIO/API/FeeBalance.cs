@@ -501,7 +501,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@BranchId", DbType.Int32, objFeeBalanceBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objFeeBalanceBO.SchoolId, ParameterDirection.Input);
                 objSpParameters.Add("@MonthOrderTo", DbType.Int32, objFeeBalanceBO.MonthOrderTo, ParameterDirection.Input);
-                objSpParameters.Add("@FromAdm", DbType.Int32, objFeeBalanceBO.FromAdm, ParameterDirection.Input);
+                objSpParameters.Add("@FromAdm ", DbType.Int32, objFeeBalanceBO.FromAdm, ParameterDirection.Input);
                 objSpParameters.Add("@ToAdm", DbType.Int32, objFeeBalanceBO.ToAdm, ParameterDirection.Input);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
