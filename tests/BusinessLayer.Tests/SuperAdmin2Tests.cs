@@ -295,9 +295,11 @@ namespace BusinessLayer.Tests
         {
             int profileId = Insert("INSERT INTO examptc.ProfileTable (BranchId, AppAccessId, Name) VALUES (@0, @0, 'Asha')", branchId);
             int thoughtId = Insert("INSERT INTO dbo.ThoughtImage (ThoughtImage) VALUES ('sun.png')");
-            int frameId = Insert("INSERT INTO dbo.CategoryFrame (CategoryId, FrameImage) VALUES (1, 'frame.png')");
+            int categoryId = Insert("INSERT INTO dbo.ThoughtCategory (CategoryName) VALUES ('Thanks')");
+            int frameId = Insert("INSERT INTO dbo.CategoryFrame (CategoryId, FrameImage) VALUES (@0, 'frame.png')", categoryId);
             int assignId = Insert("INSERT INTO dbo.AssignCategoryFrame (FrameId, BranchId) VALUES (@0, @1)", frameId, branchId);
-            int designId = Insert("INSERT INTO greeting.CustomCardImage (CustomCardId, BranchId, DesignImage) VALUES (1, @0, 'card.png')", branchId);
+            int cardId = Insert("INSERT INTO greeting.CustomCard (BranchId, CustomCardName) VALUES (@0, 'Thanks')", branchId);
+            int designId = Insert("INSERT INTO greeting.CustomCardImage (CustomCardId, BranchId, DesignImage) VALUES (@0, @1, 'card.png')", cardId, branchId);
             string login = branchId.ToString();
 
             ShareThoughtHistoy._getInstance.AddUpdateGetShareThoughtHistoy(new ShareThoughtHistoyBO { Action = "save", ThoughtId = thoughtId.ToString(), ProfileId = profileId.ToString(), AppAccessId = login, IsActive = 1 });
