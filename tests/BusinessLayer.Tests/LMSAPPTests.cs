@@ -102,11 +102,11 @@ namespace BusinessLayer.Tests
             var listed = BookStore._getInstance.GetBook(new BookMaster { BranchId = branchId }).responseObject;
             Assert.Equal(new[] { 1, 2 }, listed.Select(b => b.AccessionNumber));
 
-            BookStore._getInstance.InsertUpdateDeleteBook(new BookMaster { Action = "update", BookID = listed[0].BookID, Title = "Train to Pakistan (2nd)", BranchId = branchId, InsertedUserID = 1 });
+            BookStore._getInstance.InsertUpdateDeleteBook(new BookMaster { Action = "update", BookID = listed[0].BookID, Title = "Train to Pakistan (2nd)", Pages = "312", BranchId = branchId, InsertedUserID = 1 });
             BookStore._getInstance.InsertUpdateDeleteBook(new BookMaster { Action = "delete", BookID = listed[1].BookID, BranchId = branchId, InsertedUserID = 1 });
 
             var after = BookStore._getInstance.GetBook(new BookMaster { BranchId = branchId }).responseObject;
-            Assert.Equal("Train to Pakistan (2nd)", after.Single().Title);
+            Assert.Equal(new[] { "Train to Pakistan (2nd)", "312" }, new[] { after.Single().Title, after.Single().Pages });
             Assert.Equal("2", BookStore._getInstance.BindLastAccessionNo(new BookMaster { BranchId = branchId }).responseObject.Single().AccessionNo);
             Assert.Equal("0", BookStore._getInstance.InsertUpdateDeleteBook(new BookMaster { Action = "update", BookID = 0, Title = "x", InsertedUserID = 1 }).responseCode);
         }
