@@ -183,6 +183,22 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void IncomeExpenseUpdateChangesTheEntry()
+        {
+            int head = Insert("INSERT INTO fee.IncomeExpenseHead (BranchId, ModeId, HeadName) VALUES (@0, 2, 'Stationery')", branchId);
+            var api = IncomeExpenseTransaction._getInstance;
+            IncomeExpenseTransactionBO Call(string action, int id, int amount) => new IncomeExpenseTransactionBO { Action = action, incomeExpenseTransactionList = new List<IncomeExpenseTransactionList> {
+                new IncomeExpenseTransactionList { TransactionId = id, BranchId = branchId, HeadId = head, HeadName = "Stationery", Amount = amount, TransactionDate = Today, Narration = "Pens", PaymentMode = "Cash", IsActive = true } } };
+
+            int id0 = api.SaveUpdateGetIncomeExpenseTransaction(Call("save", 0, 700)).responseObject[0].incomeExpenseTransactionList.Single().TransactionId;
+            var updated = api.UpdateIncomeExpenseTransaction(Call("update", id0, 750));
+            var listed = api.SaveUpdateGetIncomeExpenseTransaction(Call("get", 0, 0)).responseObject[0].incomeExpenseTransactionList.Single();
+
+            Assert.Equal("1", updated.responseCode);
+            Assert.Equal(750, listed.Amount);
+        }
+
+        [Fact]
         public void RanksAreComputedFromTheSavedPercentages()
         {
             int second = Student("Zoya");

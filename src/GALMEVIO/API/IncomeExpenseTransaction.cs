@@ -626,8 +626,6 @@ namespace BusinessLayer.GALMEVIO.API
                     param.Add("@BankName", DbType.String, BankName, ParameterDirection.Input);
                     param.Add("@ChequeTransNo", DbType.String, ChequeTransNo, ParameterDirection.Input);                    
                     param.Add("@CreatedBy", DbType.Int32, CreatedBy, ParameterDirection.Input);
-                    param.Add("@HeadName", DbType.String, HeadName, ParameterDirection.Input);
-                    param.Add("@HeadId", DbType.Int32, HeadId, ParameterDirection.Input);
                     if (isActive)
                     {
                         param.Add("@IsActive", DbType.Int32, true == true ? 1 : 0, ParameterDirection.Input);
