@@ -70,6 +70,13 @@ namespace BusinessLayer.Tests
             Assert.Equal(new[] { sectionId, otherSectionId }, result.responseObject[0].HomeworkSectionList.Select(s => s.SectionId));
         }
 
+        [Fact]
+        public void HomeworkListsTheSectionsOfAClass()
+        {
+            var result = Homework._getInstance.GetHomeworkSection(new HomeworkEntities { ClassId = classId });
+            Assert.Equal(new[] { "A", "B" }, result.responseObject.Single().HomeworkSectionList.Select(s => s.SectionName));
+        }
+
         private ResponseHomework1BO HomeworkStatus(string action, params (int student, int status)[] rows) =>
             Homework._getInstance.HomeworkIncomplete(new Homework1BO
             {

@@ -130,6 +130,7 @@ namespace BusinessLayer.RALVINEX.API
                                 objHomeworkSectionList.Add(new HomeworkSection() { SectionName = Convert.ToString(dr["SectionName"]), SectionId = Convert.ToInt32(dr["SectionId"]) });
                             }
                         }
+                        objHomeworkEntitiesList.Add(new HomeworkEntities() { HomeworkSectionList = objHomeworkSectionList });
                         objResponseHomework.RecordCount = dsSectionList.Tables[0].Rows.Count;
                         objResponseHomework.responseCode = "1";
                         objResponseHomework.responseMessage = "Success";
