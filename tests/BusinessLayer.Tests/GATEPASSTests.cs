@@ -230,6 +230,17 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void VipAndBlackListV2ListTheSavedEntries()
+        {
+            var api = Appointment._getInstance;
+            api.CreateUpdateVIP_V2(new BO.Appointment { BranchId = branchId, Name = "Judge", ContactNo = "9777" });
+            api.CreateUpdateBlackList_V2(new BO.Appointment { BranchId = branchId, Name = "Tout", ContactNo = "9888" });
+
+            Assert.Equal("Judge", api.GetDeleteVIP_V2(new BO.Appointment { BranchId = branchId, Action = "GET" }).responseObject.Single().Name);
+            Assert.Equal("9888", api.GetDeleteBlackList_V2(new BO.Appointment { BranchId = branchId, Action = "GET" }).responseObject.Single().ContactNo);
+        }
+
+        [Fact]
         public void ParentRejectsAGatePassOnlyWithAReasonAndExitPassNeedsAStudent()
         {
             Visit("Uncle", "9999", studentId.ToString());

@@ -2394,9 +2394,8 @@ namespace BusinessLayer.GATEPASS.API
         }
 
         /// <summary>
-        /// Version 2 get/delete for VIP entries, using the same procedure as GetDeleteVIP. No rows
-        /// are read back, so the list is always empty and only the code and message carry the
-        /// outcome.
+        /// Version 2 get/delete for VIP entries, using the same procedure as GetDeleteVIP and
+        /// reading its rows as GetDeleteVIP does.
         /// </summary>
         public BusinessLayer.GATEPASS.BO.ResponseVIPListing GetDeleteVIP_V2(BusinessLayer.GATEPASS.BO.Appointment objAppointment)
         {
@@ -2417,6 +2416,37 @@ namespace BusinessLayer.GATEPASS.API
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
                 objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                if(DS!=null)
+                {
+                    // Rows are read from the first result table (the VIPs listed), then from the
+                    // second (the VIP a delete removed).
+                    if (DS.Tables[0].Rows.Count > 0)
+                    {
+                        foreach (DataRow dr in DS.Tables[0].Rows)
+                        {
+                            objVIPList.Add(new BusinessLayer.GATEPASS.BO.VIPListing
+                            {
+                                VIPID = Convert.ToInt32(dr["VIPVisitorID"]),
+                                Name = Convert.ToString(dr["VisitorName"]),
+                                Email = Convert.ToString(dr["Email"]),
+                                ContactNo = Convert.ToString(dr["ContactNo"])
+                            });
+                        }
+                    }
+                    if (DS.Tables[1].Rows.Count > 0)
+                    {
+                        foreach (DataRow dr in DS.Tables[1].Rows)
+                        {
+                            objVIPList.Add(new BusinessLayer.GATEPASS.BO.VIPListing
+                            {
+                                VIPID = Convert.ToInt32(dr["VIPVisitorID"]),
+                                Name = Convert.ToString(dr["VisitorName"]),
+                                Email = Convert.ToString(dr["Email"]),
+                                ContactNo = Convert.ToString(dr["ContactNo"])
+                            });
+                        }
+                    }
+                }
                 return new BusinessLayer.GATEPASS.BO.ResponseVIPListing
                 {
                     responseCode = Rcode,
@@ -2487,8 +2517,8 @@ namespace BusinessLayer.GATEPASS.API
         }
 
         /// <summary>
-        /// Version 2 get/delete for blacklist entries. No rows are mapped, so the returned list is
-        /// always empty.
+        /// Version 2 get/delete for blacklist entries, with the rows read as GetDeleteBlackList
+        /// reads them.
         /// </summary>
         public BusinessLayer.GATEPASS.BO.ResponseBlackListing GetDeleteBlackList_V2(BusinessLayer.GATEPASS.BO.Appointment objAppointment)
         {
@@ -2509,6 +2539,21 @@ namespace BusinessLayer.GATEPASS.API
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
                 objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                if (DS != null)
+                {
+                    if (DS.Tables.Count == 1)
+                    {
+                        foreach (DataRow dr in DS.Tables[0].Rows)
+                        {
+                            objBlackList.Add(new BusinessLayer.GATEPASS.BO.BlackListing
+                            {
+                                BlackListID = Convert.ToInt32(dr["BlackListID"]),
+
+                                ContactNo = Convert.ToString(dr["MobileNo"])
+                            });
+                        }
+                    }
+                }
                 return new BusinessLayer.GATEPASS.BO.ResponseBlackListing
                 {
                     responseCode = Rcode,
