@@ -103,7 +103,7 @@ namespace BusinessLayer.Tests
 
             Assert.Equal("1", saved.responseCode);
             Assert.Equal(new[] { Today, "05-01-2031", "Change Requested", "0" }, new[] { exam.StartDate, exam.NewExamStartDate, exam.ExamFinalStatus, exam.ViewButtons });
-            Assert.Contains(ExamApi._getInstance.GetRequestedExamList(new ExamBO()).responseObject, e => e.ExamId == examId && e.StartDate == "05-01-2031");
+            Assert.Contains(ExamApi._getInstance.GetRequestedExamList(new ExamBO()).responseObject, e => e.ExamId == examId && e.StartDate == "05-01-2031" && e.EndDate == "06-01-2031");
         }
 
         [Fact]

@@ -1075,8 +1075,8 @@ namespace BusinessLayer.VALRIVEX.API
 							IsActive = Convert.ToInt32(row["IsActive"]),
 							Description = Convert.ToString(row["Description"]),
 							StartDate = Convert.ToString(row["ExamStartDate"]),
-							EndDate = Convert.ToString(row["ExamStartTime"]),
-							StartTime = Convert.ToString(row["ExamEndDate"]),
+							EndDate = Convert.ToString(row["ExamEndDate"]),
+							StartTime = Convert.ToString(row["ExamStartTime"]),
 							EndTime = Convert.ToString(row["ExamEndTime"]),
 							IsMultiModule = Convert.ToInt32(row["IsMultiModule"]),
 							ViewButtons = Convert.ToString(row["ViewButtons"])
