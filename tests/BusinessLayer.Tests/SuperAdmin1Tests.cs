@@ -41,7 +41,7 @@ namespace BusinessLayer.Tests
             });
             var row = saved.responseObject[0].fileCategoryList.Single(f => f.FileCategoryCode == "MS" + tag);
             Assert.Equal("1", saved.responseCode);
-            Assert.Equal("Active", row.IsActive);
+            Assert.Equal(new[] { "Active", Convert.ToString(Scalar("SELECT CreateOn FROM superadmin.FileCategory WHERE Id = @0", row.Id)) }, new[] { row.IsActive, row.CreateOn });
 
             SA.AddFileCategory._getInstance.SaveUpdateGetFileCategory(new AddFileCategoryBO
             {

@@ -164,7 +164,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 FileCategoryCode = Convert.ToString(row["FileCategoryCode"]),
                                 IsActive = Convert.ToString(row["IsActive"]),
                                 Id = Convert.ToInt32(row["Id"]),
-                                CreateOn = Convert.ToString(row["IsActive"])
+                                CreateOn = Convert.ToString(row["CreateOn"])
                             });
                         }
                         // All rows are wrapped in a single AddFileCategoryBO, so responseObject
