@@ -1409,8 +1409,8 @@ BEGIN
 END //
 
 -- The director's counters (students by state, attendance today, staff, enquiries and admissions,
--- fee by payment mode, concessions, as on the branch dashboard), the dashboard messages and the
--- fee chart.
+-- fee by payment mode, concessions, as on the branch dashboard), the fee chart and the dashboard
+-- messages.
 CREATE OR REPLACE PROCEDURE dbo.BindDirectorDeshboardRecord(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
@@ -1441,14 +1441,14 @@ BEGIN
     (SELECT IFNULL(SUM(r.Amount), 0) FROM fee.FeeReceipt r WHERE r.IsActive = 1 AND r.ReceiptDate = CURDATE() AND dbo.InDashboard(BranchId, SchoolId, r.BranchId)) AS TotalFee,
     0 AS Meal, 0 AS Transport, 0 AS Balance,
     (SELECT COUNT(*) FROM fee.StudentConcession c WHERE c.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, c.BranchId)) AS Concession;
-  SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
-         DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
-    FROM dbo.DashboardMessage m WHERE m.isActive = 1 ORDER BY m.Id DESC;
   SELECT DATE_FORMAT(r.ReceiptDate, '%b-%Y') AS Month, CAST(SUM(r.Amount) AS SIGNED) AS Fee
     FROM fee.FeeReceipt r
    WHERE r.IsActive = 1 AND dbo.InDashboard(BranchId, SchoolId, r.BranchId) AND r.ReceiptDate >= DATE_FORMAT(CURDATE() - INTERVAL 11 MONTH, '%Y-%m-01')
    GROUP BY DATE_FORMAT(r.ReceiptDate, '%Y-%m'), DATE_FORMAT(r.ReceiptDate, '%b-%Y')
    ORDER BY DATE_FORMAT(r.ReceiptDate, '%Y-%m');
+  SELECT IF(m.isActive = 1, 'Active', 'Inactive') AS Status, 'Admin' AS AppAccessDisplayName, m.Message,
+         DATE_FORMAT(m.CreatedOn, '%d-%m-%Y') AS sendDate
+    FROM dbo.DashboardMessage m WHERE m.isActive = 1 ORDER BY m.Id DESC;
 END //
 
 -- The operator's day in BranchId: class attendance marked or not per section, homework given

@@ -252,6 +252,8 @@ namespace BusinessLayer.Tests
             var counter = Api.Dashboard._getInstance.GetDashBoardCounterRecord(new Bo.Dashboard { BranchId = branchId });
             var operatorDay = Api.Dashboard._getInstance.GetOperatorDashBoardRecord(new Bo.OperatorDashBoard { BranchId = branchId });
             var chart = Api.Dashboard._getInstance.FeeCollectionChart2(new Bo.Dashboard { BranchId = branchId });
+            Insert("INSERT INTO dbo.DashboardMessage (Message) VALUES (@0)", "Notice " + code);
+            var director = Api.Dashboard._getInstance.BindDirectorDashboard(new Bo.Dashboard { BranchId = branchId });
 
             Bo.Dashboard exams = admin.responseObject.Single();
             Assert.Equal(new[] { 2, 1 }, new[] { exams.ExamCount, exams.StudentCount });
@@ -262,6 +264,8 @@ namespace BusinessLayer.Tests
             Assert.Equal("Today child", operatorDay.responseObject.Single().TodayStudentBirthdayList.Single().StudentName);
             Assert.Equal("Not Marked", operatorDay.responseObject.Single().TodayAttendanceStatus.Single().Status);
             Assert.Equal(1500, chart.responseObject.Single().FeeChart.Single().Fee);
+            Assert.Equal(1500, director.responseObject.Single().FeeChart.Single().Fee);
+            Assert.Contains("Notice " + code, director.responseObject.Single().CircularList.Select(c => c.Message));
         }
 
         [Fact]
