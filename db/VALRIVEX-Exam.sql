@@ -4,7 +4,7 @@
 
 -- The exams (dbo.ExamMaster) and quiz winners (quiz.QuizResult) are in Common.sql.
 
--- A module (section) of an exam. TimeType 1: time per question, 2: time for the module.
+-- A module (section) of an exam. TimeType 2: time per question, 1: time for the module.
 -- ModuleType 1: objective, 2: subjective.
 CREATE TABLE IF NOT EXISTS dbo.ModuleMaster (
   ModuleId INT AUTO_INCREMENT PRIMARY KEY,
@@ -463,8 +463,8 @@ END //
 -- The module ModuleID with its exam (the module page's header).
 CREATE OR REPLACE PROCEDURE dbo.SP_GETModuleDetails(IN ModuleID INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT e.ExamId, e.ExamName, m.ModuleTitle, m.ModuleId AS ModuleID, IF(m.TimeType = 1, 1, 0) AS IsQuestionWiseTime,
-         IF(m.TimeType = 2, 1, 0) AS IsModuleWiseTime, m.QuestionWiseTime, m.ModuleWiseTime
+  SELECT e.ExamId, e.ExamName, m.ModuleTitle, m.ModuleId AS ModuleID, IF(m.TimeType = 2, 1, 0) AS IsQuestionWiseTime,
+         IF(m.TimeType = 1, 1, 0) AS IsModuleWiseTime, m.QuestionWiseTime, m.ModuleWiseTime
     FROM dbo.ModuleMaster m JOIN dbo.ExamMaster e ON e.ExamId = m.ExamId
    WHERE m.ModuleId = ModuleID AND m.IsActive = 1;
   IF FOUND_ROWS() > 0 THEN SET Rcode = 1, Rmessage = 'Success'; ELSE SET Rcode = 0, Rmessage = 'Module not found'; END IF;
@@ -560,7 +560,7 @@ BEGIN
          IFNULL(c.ClassId, 0) AS ClassMasterId, IFNULL(sub.SubjectName, '') AS SubjectName, IFNULL(sub.SubjectId, 0) AS SubjectMasterID,
          IFNULL(e.ClassSubjectId, 0) AS ClassSubjectId, e.IsActive, e.Description,
          DATE_FORMAT(e.ExamStartDate, '%d-%m-%Y') AS ExamStartDate, m.ModuleId AS ModuleID, m.ModuleTitle,
-         IF(m.TimeType = 1, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 2, 1, 0) AS IsModuleWiseTime,
+         IF(m.TimeType = 2, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 1, 1, 0) AS IsModuleWiseTime,
          m.QuestionWiseTime, m.ModuleWiseTime
     FROM dbo.ExamEnrollment en
     JOIN dbo.ExamMaster e ON e.ExamId = en.ExamId AND e.IsActive = 1
@@ -651,7 +651,7 @@ END //
 -- The modules of examid that studentid has not completed.
 CREATE OR REPLACE PROCEDURE dbo.SP_GetModuleListExamWiseForAttemption(IN studentid INT, IN examid INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
-  SELECT m.ModuleId AS ModuleID, m.ModuleTitle, IF(m.TimeType = 1, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 2, 1, 0) AS IsModuleWiseTime,
+  SELECT m.ModuleId AS ModuleID, m.ModuleTitle, IF(m.TimeType = 2, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 1, 1, 0) AS IsModuleWiseTime,
          m.QuestionWiseTime, m.ModuleWiseTime, m.IsNegativeMarking, m.NegativeMarkingPercentage, IFNULL(c.ClassName, '') AS ClassMasterName,
          IF(m.ModuleType = 2, 'Subjective', 'Objective') AS ModuleTypeName, m.ModuleType
     FROM dbo.ModuleMaster m
@@ -876,7 +876,7 @@ BEGIN
   SELECT r.*, IF(r.IsAttempted = 1 AND r.Percent >= r.PassPercentage, 1, 0) AS IsQualified,
          IF(r.IsAttempted = 0, '', IF(r.Percent >= r.PassPercentage, 'You have qualified in this quiz', 'You have not qualified in this quiz')) AS QualifyMessage,
          IF(r.IsAttempted = 1, 'You have already attempted this quiz', '') AS AttemptMessage
-    FROM (SELECT m.ModuleId AS ModuleID, m.ModuleTitle, IF(m.TimeType = 1, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 2, 1, 0) AS IsModuleWiseTime,
+    FROM (SELECT m.ModuleId AS ModuleID, m.ModuleTitle, IF(m.TimeType = 2, 1, 0) AS IsQuestionWiseTime, IF(m.TimeType = 1, 1, 0) AS IsModuleWiseTime,
                  m.QuestionWiseTime, m.ModuleWiseTime, m.IsNegativeMarking, m.NegativeMarkingPercentage, IFNULL(c.ClassName, '') AS ClassMasterName,
                  IF(m.ModuleType = 2, 'Subjective', 'Objective') AS ModuleTypeName, m.ModuleType, e.ExamId, e.ExamName,
                  EXISTS (SELECT 1 FROM dbo.StudentModuleAttempt t WHERE t.ModuleId = m.ModuleId AND t.StudentId = studentid AND t.IsCompleted = 1) AS IsAttempted,

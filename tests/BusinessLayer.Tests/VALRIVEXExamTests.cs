@@ -81,7 +81,10 @@ namespace BusinessLayer.Tests
             Assert.Equal(new[] { "Ira Sen" }, enrolled.responseObject.Select(s => s.StudentName));
 
             var module = AddModule(examId);
-            Assert.Equal(module.module, ExamApi._getInstance.GetStudentWiseExamList(new ExamBO { StudentId = studentId }).responseObject.Single().ModuleID);
+            ExamBO listedModule = ExamApi._getInstance.GetStudentWiseExamList(new ExamBO { StudentId = studentId }).responseObject.Single();
+            Assert.Equal(new object[] { module.module, true, false }, new object[] { listedModule.ModuleID, listedModule.IsQuestionWiseTime, listedModule.IsModuleWiseTime });
+            Module details = ExamApi._getInstance.GetExamModule(new Module { StudentID = studentId, ModuleId = module.module }).responseObject.Single();
+            Assert.Equal(new[] { true, false }, new[] { details.IsQuestionWiseTime, details.IsModuleWiseTime });
             Assert.Single(ExamApi._getInstance.GetStudentWiseExamListForAttemption(new ExamBO { StudentId = studentId }).responseObject);
             Assert.Empty(ExamApi._getInstance.GetStudentWiseExamListForAttemption(new ExamBO { StudentId = otherStudentId }).responseObject);
             Assert.Single(ExamApi._getInstance.GetExamClassSubjectDateWise(new ExamBO { ClassSubjectId = classSubjectId, StartDate = Today }).responseObject);
@@ -121,6 +124,8 @@ namespace BusinessLayer.Tests
             Assert.Equal(m.q2, ExamApi._getInstance.GetModuleCurrentQuestion(new ModuleCurrentQuestion { ModuleID = m.module, StudentID = studentId }).responseObject.Single().QuestionID);
             Assert.Equal("Answered", ExamApi._getInstance.GetModuleQuestion(new Questionare { StudentID = studentId, ModuleID = m.module }, null).responseObject[1].QuestionStatus);
 
+            Module open = ExamApi._getInstance.GetExamModuleForAttemption(new Module { StudentID = studentId, ExamID = examId }).responseObject.Single();
+            Assert.Equal(new[] { true, false }, new[] { open.IsQuestionWiseTime, open.IsModuleWiseTime });
             Module done = Complete(m.module);
             var result = ExamResult._getInstance.GetExamResult(new RequestExamResult { StudentID = studentId, ModuleId = m.module }).responseObject.Single();
 
@@ -179,7 +184,7 @@ namespace BusinessLayer.Tests
             var modules = ExamApi._getInstance.GetExamModuleForAttemptionQuiz(new Module { StudentID = studentId }).responseObject.Single();
             var quizResult = ExamResult._getInstance.GetExamResultForQuiz(new RequestExamResult { StudentID = otherStudentId, ModuleId = m.module }).responseObject.Single();
             var qualified = ExamApi._getInstance.GetQuizQualifiedStudentByDate(new ExamBO { Action = "get", ExamDate = Today }).responseObject[0].ExamList.Single(e => e.ExamId == examId);
-            Assert.Equal(new object[] { (short)1, (short)1 }, new object[] { modules.IsAttempted, modules.IsQualified });
+            Assert.Equal(new object[] { (short)1, (short)1, true, false }, new object[] { modules.IsAttempted, modules.IsQualified, modules.IsQuestionWiseTime, modules.IsModuleWiseTime });
             Assert.Equal(0, quizResult.IsQualified);
             Assert.Equal(new[] { studentId }, qualified.ExamListNested.Select(s => s.StudentId));
             Assert.Equal(0, ExamApi._getInstance.Quiz_GetTotalParticipantsOfQuiz(new ExamBO { ExamId = examId, FromDate = Today, ToDate = Today }).responseObject[0].IsResultDeclare);
