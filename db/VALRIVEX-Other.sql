@@ -897,11 +897,13 @@ BEGIN
   END IF;
 END //
 
--- Clears the answers StudentId gave in ModuleId so the student can sit it again; Rcode 0 when
--- there were none.
+-- Clears StudentId's attempt at ModuleId (its start and submission, the current question) and the
+-- answers given in it so the student can sit it again; Rcode 0 when there were no answers.
 CREATE OR REPLACE PROCEDURE dbo.SP_ResetExamStudentwise(IN StudentId INT, IN ModuleId VARCHAR(20), IN InsertedUserID VARCHAR(50),
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
+  DELETE t FROM dbo.StudentModuleAttempt t WHERE t.StudentId = StudentId AND t.ModuleId = ModuleId;
+  DELETE q FROM dbo.ModuleCurrentQuestion q WHERE q.StudentID = StudentId AND q.ModuleID = ModuleId;
   DELETE a FROM dbo.StudentAnswer a WHERE a.StudentId = StudentId AND a.ModuleId = ModuleId;
   IF ROW_COUNT() = 0 THEN
     SET Rcode = 0, Rmessage = 'Student has not attempted the module';

@@ -486,11 +486,16 @@ namespace BusinessLayer.Tests
         public void StudentExamIsResetOnlyWhenTheStudentAnswered()
         {
             int moduleId = Module(Exam());
-            Insert("INSERT INTO dbo.StudentAnswer (StudentId, ModuleId, QuestionId, SelectedAnswer) VALUES (@0, @1, 1, '2')", studentId, moduleId);
+            int questionId = Insert("INSERT INTO dbo.QuestionMaster (ModuleId, Question, CorrectOption) VALUES (@0, '2+2?', '2')", moduleId);
+            Insert("INSERT INTO dbo.StudentAnswer (StudentId, ModuleId, QuestionId, SelectedAnswer) VALUES (@0, @1, @2, '2')", studentId, moduleId, questionId);
+            Insert("INSERT INTO dbo.StudentModuleAttempt (ModuleId, StudentId, IsCompleted) VALUES (@0, @1, 1)", moduleId, studentId);
+            Insert("INSERT INTO dbo.ModuleCurrentQuestion (ModuleID, QuestionID, StudentID) VALUES (@0, @1, @2)", moduleId, questionId, studentId);
             var questions = Api.Questionare._getInstance;
 
             Assert.Equal("1", questions.ResetExamStudentwise(new Bo.Questionare { StudentID = studentId, ModuleID = moduleId }).responseCode);
             Assert.Equal("0", questions.ResetExamStudentwise(new Bo.Questionare { StudentID = studentId, ModuleID = moduleId }).responseCode);
+            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM dbo.ModuleCurrentQuestion q WHERE q.StudentID = @0", studentId));
+            Assert.Equal("1", Api.Exam._getInstance.SaveQuestionAnswer(new Bo.SelectedAnswer { Enrollment = studentId, QuestionID = questionId, Answer = "2" }).responseCode);
         }
 
         [Fact]
