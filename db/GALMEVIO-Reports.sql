@@ -624,8 +624,8 @@ BEGIN
   DROP TEMPORARY TABLE IF EXISTS tmpRecon;
   CREATE TEMPORARY TABLE tmpRecon AS
   SELECT j.ChallanNo, CAST(NULLIF(j.PaidAmount, '') AS SIGNED) AS PaidAmount,
-         COALESCE(STR_TO_DATE(j.PaidDate, '%Y-%m-%d'), STR_TO_DATE(j.PaidDate, '%d-%m-%Y')) AS PaidDate,
-         COALESCE(STR_TO_DATE(j.ClearDate, '%Y-%m-%d'), STR_TO_DATE(j.ClearDate, '%d-%m-%Y')) AS ClearDate,
+         gatepass.ToDate(j.PaidDate) AS PaidDate,
+         gatepass.ToDate(j.ClearDate) AS ClearDate,
          (SELECT r.ReceiptId FROM fee.FeeReceipt r WHERE r.BranchId = BranchId AND r.ReceiptType = 'Challan' AND r.ChallanNo = j.ChallanNo
            ORDER BY r.ReceiptId DESC LIMIT 1) AS ReceiptId
     FROM JSON_TABLE(IFNULL(Feetvp, '[]'), '$[*]' COLUMNS (ChallanNo VARCHAR(50) PATH '$.ChallanNo', PaidAmount VARCHAR(20) PATH '$.PaidAmount',

@@ -130,6 +130,7 @@ namespace BusinessLayer.Tests
 
             bo.Action = "save";
             bo.FeeTVP[0].PaidAmount = 500;
+            bo.FeeTVP[0].PaidDate = "03-05-2024"; bo.FeeTVP[0].ClearDate = "04-05-2024";
             FeeConsolidate._getInstance.SaveFeeReconciliation(bo);
             var consolidate = FeeConsolidate._getInstance.GetFeeConsolidate(new FeeConsolidateBO { BranchId = branchId });
             var challan = consolidate.responseObject[0].feeConsolidateList.Single(c => c.Challan == "C-10");
