@@ -1079,7 +1079,8 @@ END //
 
 -- Action: SAVE adds one image of SubCategoryId a FileList row (itemNo, FilePath, FileType,
 -- FileThumbPath), UPDATE changes image Id, DEACTIVE sets it inactive, RANDOM lists the active images
--- in random order, other values (GET) list the active images of SubCategoryId.
+-- of the sub categories in random order, other values (GET) list the active images of SubCategoryId;
+-- each with its sub category and category.
 CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetSubCategoryImage(
   IN Action VARCHAR(30), IN SubCategoryId INT, IN FileList LONGTEXT, IN CategoryId VARCHAR(20), IN ImgLanguage VARCHAR(50),
   IN FileType VARCHAR(50), IN IsActive INT, IN CreatedBy INT, IN UploadType VARCHAR(50), IN Id INT, IN FestivalImage VARCHAR(500),
@@ -1101,8 +1102,10 @@ BEGIN
     UPDATE dbo.FestivalImage i SET i.IsActive = 0 WHERE i.Id = Id;
     IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
   END IF;
-  SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
-  FROM dbo.FestivalImage i
+  SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType, s.CategoryId, c.CategoryName, c.CategoryLogo,
+    s.SubCategoryId, s.SubCategoryName
+  FROM dbo.FestivalImage i JOIN dbo.SubCategoryMaster s ON s.SubCategoryId = i.SubCategoryId
+  JOIN dbo.ThoughtCategory c ON c.CategoryId = s.CategoryId
   WHERE i.IsActive = 1 AND (Action = 'RANDOM' OR i.SubCategoryId = SubCategoryId)
   ORDER BY IF(Action = 'RANDOM', RAND(), i.Id);
 END //

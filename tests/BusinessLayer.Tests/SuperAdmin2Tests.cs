@@ -176,8 +176,13 @@ namespace BusinessLayer.Tests
             string name = "Morning " + branchId;
             t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name, AppAccessId = "1" });
             int categoryId = t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryName == name).CategoryId;
-            SubCategoryMaster._getInstance.AddUpdateGetSubCategoryMaster(new SubCategoryMasterBO { Action = "save", BranchId = branchId, CategoryId = categoryId.ToString(), SubCategoryName = "Sun" });
+            int sun = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryMaster(new SubCategoryMasterBO { Action = "save", BranchId = branchId, CategoryId = categoryId.ToString(), SubCategoryName = "Sun" }).responseObject.Single().SubCategoryId;
+            var image = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryImage(new SubCategoryMasterBO { Action = "save", SubCategoryId = sun, IsActive = 1,
+                filePathList = new List<FilePathList> { new FilePathList { FilePath = "sun.png", FileType = "Image" } } }).responseObject.Single();
+            var listed = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryImageV1(new SubCategoryMasterBO { Action = "get", SubCategoryId = sun, filePathList = new List<FilePathList>() }).responseObject.Single();
 
+            Assert.Equal(new[] { "sun.png", "Sun", name }, new[] { image.FestivalImage, image.SubCategoryName, image.CategoryName });
+            Assert.Equal(new object[] { image.Id, categoryId.ToString() }, new object[] { listed.Id, listed.CategoryId });
             Assert.Equal(1, t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryId == categoryId).SubCategoryCount);
             Assert.Equal("Category already exists", t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name }).responseMessage);
         }
