@@ -283,8 +283,9 @@ BEGIN
   ORDER BY m.Priority, m.MenuId;
 END //
 
--- Action: SAVE / UPDATE put the menus of DashBoardmenuList (itemNo, MenuId, OrderNo) on the
--- dashboard of StaffId in BranchId in place of those it had, DELETE removes them, GET lists them.
+-- Action: SAVE puts the menus of DashBoardmenuList (itemNo, MenuId, OrderNo) on the dashboard of
+-- StaffId in BranchId in place of those it had, UPDATE gives the menu MenuAssignId to StaffId in
+-- BranchId (with CreatedBy and IpAddress), DELETE removes them, GET lists them.
 CREATE OR REPLACE PROCEDURE dbo.AssignMenuToStaff(
   IN Action VARCHAR(30), IN DashBoardmenuList LONGTEXT, IN MenuAssignId INT, IN MenuId INT, IN BranchId INT,
   IN OrderNo INT, IN StaffId VARCHAR(20), IN IsActive VARCHAR(10), IN CreatedBy INT, IN IpAddress VARCHAR(50),
@@ -294,6 +295,10 @@ BEGIN
   IF Action IN ('SAVE', 'UPDATE') THEN
     IF IFNULL(StaffId, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
       SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.StaffDashboardMenu a SET a.BranchId = BranchId, a.StaffId = StaffId, a.CreatedBy = CreatedBy, a.IpAddress = IpAddress
+      WHERE a.MenuAssignId = MenuAssignId;
+      SET Rmessage = 'Saved';
     ELSE
       DELETE FROM dbo.StaffDashboardMenu WHERE dbo.StaffDashboardMenu.StaffId = StaffId AND dbo.StaffDashboardMenu.BranchId = BranchId;
       INSERT INTO dbo.StaffDashboardMenu (BranchId, StaffId, MenuId, OrderNo, CreatedBy, IpAddress)

@@ -62,6 +62,13 @@ namespace BusinessLayer.Tests
 
             Assert.Equal(new[] { "SA2 home", "SA2 fees" }, saved.responseObject.Select(m => m.MenuName));
             Assert.Equal(1, all.responseObject.Single(m => m.MenuId == fees).IsAssigned);
+
+            int other = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Mala Iyer')", branchId);
+            var moved = MenuAssignToStaff._getInstance.AddUpdateGetMenuAssignToStaff(new MenuAssignToStaffBO { Action = "update",
+                MenuAssignId = saved.responseObject.Single(m => m.MenuId == fees).MenuAssignId, BranchId = branchId, StaffId = other, CreatedBy = 1 });
+            var kept = MenuAssignToStaff._getInstance.AddUpdateGetMenuAssignToStaff(new MenuAssignToStaffBO { Action = "get", BranchId = branchId, StaffId = staffId });
+            Assert.Equal(new[] { "SA2 fees" }, moved.responseObject.Select(m => m.MenuName));
+            Assert.Equal(new[] { "SA2 home" }, kept.responseObject.Select(m => m.MenuName));
         }
 
         [Fact]
