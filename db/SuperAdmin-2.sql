@@ -960,7 +960,7 @@ BEGIN
     IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImage t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
   END IF;
   SELECT t.ThoughtId, t.ThoughtImage, t.ThoughtDateUser, t.ImgLanguage, t.FileType, t.IsActive, IFNULL(t.CreatedBy, 0) AS CreatedBy,
-    p.ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
+    IFNULL(p.ProfileId, 0) AS ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
   FROM dbo.ThoughtImage t
   LEFT JOIN examptc.ProfileTable p ON p.AppAccessId = AppAccessId AND p.ByDefault = 1
   WHERE Action NOT IN ('GETRANDOM', 'GETTHOUGHTARCHIEVE') OR t.IsActive = 1

@@ -259,6 +259,18 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void ThoughtImageSavedIsShownToALoginWithNoProfile()
+        {
+            string image = "SA2 saying " + branchId;
+            int login = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName, AppAccessTypeId, BrId) VALUES ('Thinker', 1, @0)", branchId);
+            var t = ThoughtImage._getInstance;
+            Assert.Equal("1", t.AddUpdateGetThoughtImage(new ThoughtImageBO { Action = "save", filePathList = image, FileType = "Image", CreatedBy = 1 }).responseCode);
+
+            var shown = t.AddUpdateGetThoughtImage(new ThoughtImageBO { Action = "getrandom", AppAccessId = login.ToString() });
+            Assert.Equal(0, shown.responseObject.Single(x => x.ThoughtImage == image).ProfileId);
+        }
+
+        [Fact]
         public void ParentSeesBirthdayAndAnniversaryScreensOfTheDay()
         {
             int birthday = Insert("INSERT INTO examptc.WishesCategory (BranchId, CategoryName, IsActive) VALUES (@0, 'Birthday', 1)", branchId);
