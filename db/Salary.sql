@@ -724,15 +724,15 @@ BEGIN
     JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
    WHERE m.BranchId = BranchId AND m.Session LIKE CONCAT(Session, '%') ORDER BY s.StaffMasterId;
   SELECT m.StaffId AS Staffmasterid, m.NetSalary, salary.MonthLabel(m.MonthId) AS Months, m.ProvidentFund,
-         m.ProvidentFund - salary.Pension(m.BasicPay, m.DA) AS EpfDifference, salary.Pension(m.BasicPay, m.DA) AS PensionFund,
+         m.ProvidentFund - IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0) AS EpfDifference, IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0) AS PensionFund,
          s.StaffName, m.PFNo, s.FatherName, m.NetSalary + m.ProvidentFund AS AddingNetSandPf
     FROM salary.ModelStaffSalary m JOIN JSON_TABLE(IFNULL(StaffId, '[]'), '$[*]' COLUMNS (StaffId INT PATH '$.StaffId')) t ON t.StaffId = m.StaffId
     JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
    WHERE m.BranchId = BranchId AND m.Session LIKE CONCAT(Session, '%')
    ORDER BY m.StaffId, salary.FyPos(m.MonthId);
   SELECT m.StaffId, SUM(m.NetSalary) AS TotalNetSalary, SUM(m.ProvidentFund) AS TotalProvidentFund,
-         SUM(salary.Pension(m.BasicPay, m.DA)) AS TotalPensionFund,
-         SUM(m.ProvidentFund - salary.Pension(m.BasicPay, m.DA)) AS TotalEpfDifference
+         SUM(IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0)) AS TotalPensionFund,
+         SUM(m.ProvidentFund - IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0)) AS TotalEpfDifference
     FROM salary.ModelStaffSalary m JOIN JSON_TABLE(IFNULL(StaffId, '[]'), '$[*]' COLUMNS (StaffId INT PATH '$.StaffId')) t ON t.StaffId = m.StaffId
    WHERE m.BranchId = BranchId AND m.Session LIKE CONCAT(Session, '%')
    GROUP BY m.StaffId ORDER BY m.StaffId;
@@ -743,7 +743,7 @@ CREATE OR REPLACE PROCEDURE dbo.GetForm6ADetails(IN BranchId INT, IN Session INT
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   SELECT m.StaffId AS Staffmasterid, SUM(m.NetSalary) AS NetSalary, SUM(m.ProvidentFund) AS ProvidentFund,
-         SUM(m.ProvidentFund - salary.Pension(m.BasicPay, m.DA)) AS EpfDifference, SUM(salary.Pension(m.BasicPay, m.DA)) AS PensionFund,
+         SUM(m.ProvidentFund - IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0)) AS EpfDifference, SUM(IF(m.ProvidentFund > 0, salary.Pension(m.BasicPay, m.DA), 0)) AS PensionFund,
          s.StaffName
     FROM salary.ModelStaffSalary m JOIN dbo.StaffMaster s ON s.StaffMasterId = m.StaffId
    WHERE m.BranchId = BranchId AND m.Session LIKE CONCAT(Session, '%')

@@ -293,7 +293,8 @@ namespace BusinessLayer.Tests
         [Fact]
         public void TaxFormsComputePensionSlabsAndInvestments()
         {
-            SaveSheet("2024-25", Enumerable.Range(1, 12).ToArray(), Row(staffId, 40000, 10000, 1800, 1000, 60000));
+            int noPf = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Dev Lal')", branchId);
+            SaveSheet("2024-25", Enumerable.Range(1, 12).ToArray(), Row(staffId, 40000, 10000, 1800, 1000, 60000), Row(noPf, 12000, 0, 0, 0, 12000));
             var staff = new List<StaffIdList> { new StaffIdList { StaffId = staffId } };
 
             StaffForm16Report form16 = Salary.GetForm16Record(new AllowancesBO { BranchId = branchId, SessionId = "2024-25", StaffIdList = staff }).responseObject[0].StaffForm16Report.Single();
@@ -301,10 +302,13 @@ namespace BusinessLayer.Tests
             Assert.Equal(670000m, decimal.Parse(form16.Balance));
             Assert.Equal(12500m + 34000m, decimal.Parse(form16.Total_Payable_Tax));
 
-            var form3A = Salary.GetForm3ARecord(new AllowancesBO { BranchId = branchId, Year1 = 2024, StaffIdList = staff }).responseObject[0];
-            Assert.Equal(12, form3A.MonthWiseList.Count);
+            var form3A = Salary.GetForm3ARecord(new AllowancesBO { BranchId = branchId, Year1 = 2024, StaffIdList = staff.Append(new StaffIdList { StaffId = noPf }).ToList() }).responseObject[0];
+            Assert.Equal(24, form3A.MonthWiseList.Count);
             Assert.Equal(1250m, decimal.Parse(form3A.MonthWiseList[0].PensionFund));
-            Assert.Equal(550m * 12, decimal.Parse(form3A.StaffDetailList.Single().TotalEpfDifference));
+            Assert.Equal(550m * 12, decimal.Parse(form3A.StaffDetailList.Single(d => d.StaffId == staffId.ToString()).TotalEpfDifference));
+            Assert.Equal(new[] { 0m, 0m }, new[] { form3A.MonthWiseList[12].PensionFund, form3A.StaffDetailList.Single(d => d.StaffId == noPf.ToString()).TotalEpfDifference }.Select(decimal.Parse));
+            var form6A = Salary.GetForm6ARecord(new AllowancesBO { BranchId = branchId, Year1 = 2024 }).responseObject[0].MonthWiseList.Single(m => m.StaffId == noPf.ToString());
+            Assert.Equal(new[] { 0m, 0m }, new[] { form6A.PensionFund, form6A.EpfDifference }.Select(decimal.Parse));
 
             Salary.SaveUpdateSection80C(new AllowancesBO
             {
