@@ -283,8 +283,9 @@ BEGIN
   ORDER BY m.Priority, m.MenuId;
 END //
 
--- Action: SAVE / UPDATE put the menus of DashBoardmenuList (itemNo, MenuId, OrderNo) on the
--- dashboard of StaffId in BranchId in place of those it had, DELETE removes them, GET lists them.
+-- Action: SAVE puts the menus of DashBoardmenuList (itemNo, MenuId, OrderNo) on the dashboard of
+-- StaffId in BranchId in place of those it had, UPDATE gives the menu MenuAssignId to StaffId in
+-- BranchId (with CreatedBy and IpAddress), DELETE removes them, GET lists them.
 CREATE OR REPLACE PROCEDURE dbo.AssignMenuToStaff(
   IN Action VARCHAR(30), IN DashBoardmenuList LONGTEXT, IN MenuAssignId INT, IN MenuId INT, IN BranchId INT,
   IN OrderNo INT, IN StaffId VARCHAR(20), IN IsActive VARCHAR(10), IN CreatedBy INT, IN IpAddress VARCHAR(50),
@@ -294,6 +295,10 @@ BEGIN
   IF Action IN ('SAVE', 'UPDATE') THEN
     IF IFNULL(StaffId, '') = '' OR NOT EXISTS (SELECT 1 FROM dbo.StaffMaster s WHERE s.StaffMasterId = StaffId) THEN
       SET Rcode = 0, Rmessage = 'Staff not found';
+    ELSEIF Action = 'UPDATE' THEN
+      UPDATE dbo.StaffDashboardMenu a SET a.BranchId = BranchId, a.StaffId = StaffId, a.CreatedBy = CreatedBy, a.IpAddress = IpAddress
+      WHERE a.MenuAssignId = MenuAssignId;
+      SET Rmessage = 'Saved';
     ELSE
       DELETE FROM dbo.StaffDashboardMenu WHERE dbo.StaffDashboardMenu.StaffId = StaffId AND dbo.StaffDashboardMenu.BranchId = BranchId;
       INSERT INTO dbo.StaffDashboardMenu (BranchId, StaffId, MenuId, OrderNo, CreatedBy, IpAddress)
@@ -955,7 +960,7 @@ BEGIN
     IF NOT EXISTS (SELECT 1 FROM dbo.ThoughtImage t WHERE t.ThoughtId = ThoughtId) THEN SET Rcode = 0, Rmessage = 'Thought not found'; END IF;
   END IF;
   SELECT t.ThoughtId, t.ThoughtImage, t.ThoughtDateUser, t.ImgLanguage, t.FileType, t.IsActive, IFNULL(t.CreatedBy, 0) AS CreatedBy,
-    p.ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
+    IFNULL(p.ProfileId, 0) AS ProfileId, IFNULL(AppAccessId, 0) AS AppAccessId, p.Name, p.Designation, p.Institution, p.Photo, t.UpdatedOn, t.UpdatedBy
   FROM dbo.ThoughtImage t
   LEFT JOIN examptc.ProfileTable p ON p.AppAccessId = AppAccessId AND p.ByDefault = 1
   WHERE Action NOT IN ('GETRANDOM', 'GETTHOUGHTARCHIEVE') OR t.IsActive = 1
@@ -1079,7 +1084,8 @@ END //
 
 -- Action: SAVE adds one image of SubCategoryId a FileList row (itemNo, FilePath, FileType,
 -- FileThumbPath), UPDATE changes image Id, DEACTIVE sets it inactive, RANDOM lists the active images
--- in random order, other values (GET) list the active images of SubCategoryId.
+-- of the sub categories in random order, other values (GET) list the active images of SubCategoryId;
+-- each with its sub category and category.
 CREATE OR REPLACE PROCEDURE dbo.AddUpdateGetSubCategoryImage(
   IN Action VARCHAR(30), IN SubCategoryId INT, IN FileList LONGTEXT, IN CategoryId VARCHAR(20), IN ImgLanguage VARCHAR(50),
   IN FileType VARCHAR(50), IN IsActive INT, IN CreatedBy INT, IN UploadType VARCHAR(50), IN Id INT, IN FestivalImage VARCHAR(500),
@@ -1101,8 +1107,10 @@ BEGIN
     UPDATE dbo.FestivalImage i SET i.IsActive = 0 WHERE i.Id = Id;
     IF ROW_COUNT() = 0 THEN SET Rcode = 0, Rmessage = 'Image not found'; END IF;
   END IF;
-  SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType
-  FROM dbo.FestivalImage i
+  SELECT i.Id, i.FestivalImage, i.FileType, i.ImgLanguage, i.UploadType, s.CategoryId, c.CategoryName, c.CategoryLogo,
+    s.SubCategoryId, s.SubCategoryName
+  FROM dbo.FestivalImage i JOIN dbo.SubCategoryMaster s ON s.SubCategoryId = i.SubCategoryId
+  JOIN dbo.ThoughtCategory c ON c.CategoryId = s.CategoryId
   WHERE i.IsActive = 1 AND (Action = 'RANDOM' OR i.SubCategoryId = SubCategoryId)
   ORDER BY IF(Action = 'RANDOM', RAND(), i.Id);
 END //

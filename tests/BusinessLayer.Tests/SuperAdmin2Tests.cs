@@ -62,6 +62,13 @@ namespace BusinessLayer.Tests
 
             Assert.Equal(new[] { "SA2 home", "SA2 fees" }, saved.responseObject.Select(m => m.MenuName));
             Assert.Equal(1, all.responseObject.Single(m => m.MenuId == fees).IsAssigned);
+
+            int other = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Mala Iyer')", branchId);
+            var moved = MenuAssignToStaff._getInstance.AddUpdateGetMenuAssignToStaff(new MenuAssignToStaffBO { Action = "update",
+                MenuAssignId = saved.responseObject.Single(m => m.MenuId == fees).MenuAssignId, BranchId = branchId, StaffId = other, CreatedBy = 1 });
+            var kept = MenuAssignToStaff._getInstance.AddUpdateGetMenuAssignToStaff(new MenuAssignToStaffBO { Action = "get", BranchId = branchId, StaffId = staffId });
+            Assert.Equal(new[] { "SA2 fees" }, moved.responseObject.Select(m => m.MenuName));
+            Assert.Equal(new[] { "SA2 home" }, kept.responseObject.Select(m => m.MenuName));
         }
 
         [Fact]
@@ -176,8 +183,13 @@ namespace BusinessLayer.Tests
             string name = "Morning " + branchId;
             t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name, AppAccessId = "1" });
             int categoryId = t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryName == name).CategoryId;
-            SubCategoryMaster._getInstance.AddUpdateGetSubCategoryMaster(new SubCategoryMasterBO { Action = "save", BranchId = branchId, CategoryId = categoryId.ToString(), SubCategoryName = "Sun" });
+            int sun = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryMaster(new SubCategoryMasterBO { Action = "save", BranchId = branchId, CategoryId = categoryId.ToString(), SubCategoryName = "Sun" }).responseObject.Single().SubCategoryId;
+            var image = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryImage(new SubCategoryMasterBO { Action = "save", SubCategoryId = sun, IsActive = 1,
+                filePathList = new List<FilePathList> { new FilePathList { FilePath = "sun.png", FileType = "Image" } } }).responseObject.Single();
+            var listed = SubCategoryMaster._getInstance.AddUpdateGetSubCategoryImageV1(new SubCategoryMasterBO { Action = "get", SubCategoryId = sun, filePathList = new List<FilePathList>() }).responseObject.Single();
 
+            Assert.Equal(new[] { "sun.png", "Sun", name }, new[] { image.FestivalImage, image.SubCategoryName, image.CategoryName });
+            Assert.Equal(new object[] { image.Id, categoryId.ToString() }, new object[] { listed.Id, listed.CategoryId });
             Assert.Equal(1, t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "get" }).responseObject.Single(c => c.CategoryId == categoryId).SubCategoryCount);
             Assert.Equal("Category already exists", t.AddUpdateGetThoughtCategory(new ThoughtCategoryBO { Action = "save", CategoryName = name }).responseMessage);
         }
@@ -244,6 +256,18 @@ namespace BusinessLayer.Tests
             Assert.Equal("Hindi", t.GetNotificationThoughtImage(on(day)).responseObject.Single(x => x.ThoughtImage == image).ImgLanguage);
             Assert.Equal(0, t.GetNotificationThoughtImage(on(day.AddDays(1))).RecordCount);
             Assert.Contains(t.GetNotificationThoughtImageV2(on(day.AddDays(1))).responseObject, x => x.ThoughtImage == image);
+        }
+
+        [Fact]
+        public void ThoughtImageSavedIsShownToALoginWithNoProfile()
+        {
+            string image = "SA2 saying " + branchId;
+            int login = Insert("INSERT INTO dbo.AppAccess (AppAccessDisplayName, AppAccessTypeId, BrId) VALUES ('Thinker', 1, @0)", branchId);
+            var t = ThoughtImage._getInstance;
+            Assert.Equal("1", t.AddUpdateGetThoughtImage(new ThoughtImageBO { Action = "save", filePathList = image, FileType = "Image", CreatedBy = 1 }).responseCode);
+
+            var shown = t.AddUpdateGetThoughtImage(new ThoughtImageBO { Action = "getrandom", AppAccessId = login.ToString() });
+            Assert.Equal(0, shown.responseObject.Single(x => x.ThoughtImage == image).ProfileId);
         }
 
         [Fact]
