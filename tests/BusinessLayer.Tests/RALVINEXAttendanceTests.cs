@@ -29,6 +29,16 @@ namespace BusinessLayer.Tests
                 branchId, classId, sectionId, name, rollNo);
         }
 
+        private void SmsCredential()
+        {
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branchId);
+        }
+
+        private static bool SmsSent(string mobileNo, string text)
+        {
+            return dal.SendSMS.Outbox.Rows.Cast<System.Data.DataRow>().Any(r => (string)r["Channel"] == "SMS" && (string)r["Recipient"] == mobileNo && (string)r["Text"] == text);
+        }
+
         private AttendanceBo Marks(string action, params StudentAttendanceRecord[] marks)
         {
             return new AttendanceBo
@@ -132,6 +142,26 @@ namespace BusinessLayer.Tests
             Assert.Null(none.responseCode);
             var notices = Attendance._getInstance.GetAllNotificationReport(new AttendanceBo { Action = "GET", BranchId = branchId, StudentId = ravi });
             Assert.Equal("Ravi Das was absent", notices.responseObject[0].StudentAttendanceList.Single().Message);
+        }
+
+        [Fact]
+        public void AttendanceSmsIsRecordedOnlyForStudentsWhoTookSms()
+        {
+            SaveClass(Absent(asha), Absent(ravi));
+            SmsCredential();
+            var bo = Marks("save",
+                new StudentAttendanceRecord { StudentId = asha, MobileNo1 = "9822222222", PTCSMS = "Y", Absent = 1, SentMessageTemplate = "Asha absent", Title = "Attendance" },
+                new StudentAttendanceRecord { StudentId = ravi, MobileNo1 = "9833333333", PTCSMS = "N", Absent = 1, SentMessageTemplate = "Ravi absent", Title = "Attendance" });
+            bo.ComposeSMSOption = "Primary";
+            bo.PageName = "Attendance" + branchId;
+            bo.SentType = "SMS";
+
+            var sent = Attendance._getInstance.SendAttendanceSms(bo);
+
+            Assert.Equal("1", sent.responseCode);
+            Func<int, string> sms = id => Convert.ToString(Scalar("SELECT CONCAT(IFNULL(SentSMS, ''), ':', IFNULL(SMSResponse, '')) FROM ralvinex.StudentAttendance WHERE StudentId = @0 AND AttendanceType = 'Class'", id));
+            Assert.Equal("1:success", sms(asha));
+            Assert.Equal(":", sms(ravi));
         }
 
         // Attendance.4.cs and Attendance.5.cs (period attendance, absence report)

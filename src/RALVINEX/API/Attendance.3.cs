@@ -266,7 +266,7 @@ namespace BusinessLayer.RALVINEX.API
                 dt.Columns.Add("MobileNo2");
                 dt.Columns.Add("usedApp");
                 dt.Columns.Add("UsedSMS");
-                dt.Columns.Add("RALVINEX");
+                dt.Columns.Add("PTCSMS");
                 dt.Columns.Add("persent");
                 dt.Columns.Add("absent");
                 dt.Columns.Add("holiday");
@@ -636,7 +636,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtAttendanace.Columns.Add("MobileNo2");
                 dtAttendanace.Columns.Add("usedApp");
                 dtAttendanace.Columns.Add("UsedSMS");
-                dtAttendanace.Columns.Add("RALVINEX");
+                dtAttendanace.Columns.Add("PTCSMS");
                 dtAttendanace.Columns.Add("persent");
                 dtAttendanace.Columns.Add("absent");
                 dtAttendanace.Columns.Add("holiday");

@@ -572,12 +572,12 @@ namespace BusinessLayer.RALVINEX.API
                 dtSMSResponseMessage.Columns.Add("smsResponse");
                 dtSMSResponseMessage.Columns.Add("sentSMS");
                 dtSMSResponseMessage.Columns.Add("NotificationResponse");
-                dtSMSResponseMessage.Columns.Add("RALVINEX");
+                dtSMSResponseMessage.Columns.Add("PTCSMS");
                 dtSMSResponseMessage.Columns.Add("Amount");
 
                 foreach (BO.StudentAttendanceRecord row in objAttendanceBo.StudentAttendanceList)
                 {
-                    // RALVINEX is always set to "y" for every recipient. Amount comes from each
+                    // PTCSMS is always set to "y" for every recipient. Amount comes from each
                     // record, and an empty StudentAttendanceList sends an empty table.
                     dtSMSResponseMessage.Rows.Add(row.StudentId, row.MobileNo1, row.Message, row.SentMessageTemplate, row.Title,
                         row.SentSMS, row.SMSResponse, row.NotificationResponse,"y",row.Amount);

@@ -698,7 +698,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtAttendanceRecord.Columns.Add("MobileNo2");
                 dtAttendanceRecord.Columns.Add("usedApp");
                 dtAttendanceRecord.Columns.Add("UsedSMS");
-                dtAttendanceRecord.Columns.Add("RALVINEX");
+                dtAttendanceRecord.Columns.Add("PTCSMS");
                 dtAttendanceRecord.Columns.Add("persent");
                 dtAttendanceRecord.Columns.Add("absent");
                 dtAttendanceRecord.Columns.Add("holiday");
@@ -826,7 +826,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtAttendanceRecord.Columns.Add("MobileNo2");
                 dtAttendanceRecord.Columns.Add("usedApp");
                 dtAttendanceRecord.Columns.Add("UsedSMS");
-                dtAttendanceRecord.Columns.Add("RALVINEX");
+                dtAttendanceRecord.Columns.Add("PTCSMS");
                 dtAttendanceRecord.Columns.Add("persent");
                 dtAttendanceRecord.Columns.Add("absent");
                 dtAttendanceRecord.Columns.Add("holiday");
@@ -1811,7 +1811,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtAttendanceRecord.Columns.Add("smsResponse");
                 dtAttendanceRecord.Columns.Add("sentSMS");
                 dtAttendanceRecord.Columns.Add("NotificationResponse");
-                dtAttendanceRecord.Columns.Add("RALVINEX");
+                dtAttendanceRecord.Columns.Add("PTCSMS");
                 dtAttendanceRecord.Columns.Add("Amount");
 
 
@@ -2091,7 +2091,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtAttendanceRecord.Columns.Add("MobileNo2");
                 dtAttendanceRecord.Columns.Add("usedApp");
                 dtAttendanceRecord.Columns.Add("UsedSMS");
-                dtAttendanceRecord.Columns.Add("RALVINEX");
+                dtAttendanceRecord.Columns.Add("PTCSMS");
                 dtAttendanceRecord.Columns.Add("persent");
                 dtAttendanceRecord.Columns.Add("absent");
                 dtAttendanceRecord.Columns.Add("holiday");

@@ -108,7 +108,7 @@ namespace BusinessLayer.RALVINEX.API
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");
                     dt.Columns.Add("UsedSMS");
-                    dt.Columns.Add("RALVINEX");
+                    dt.Columns.Add("PTCSMS");
                     dt.Columns.Add("SentSMS");
                     dt.Columns.Add("SMSResponse");
                     dt.Columns.Add("SentNotification");
@@ -240,7 +240,7 @@ namespace BusinessLayer.RALVINEX.API
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");
                     dt.Columns.Add("UsedSMS");
-                    dt.Columns.Add("RALVINEX");
+                    dt.Columns.Add("PTCSMS");
                     dt.Columns.Add("SentSMS");
                     dt.Columns.Add("SMSResponse");
                     dt.Columns.Add("SentNotification");
@@ -378,7 +378,7 @@ namespace BusinessLayer.RALVINEX.API
             dtResult.Columns.Add("Title");
             dtResult.Columns.Add("UsedApp");
             dtResult.Columns.Add("UsedSMS");
-            dtResult.Columns.Add("RALVINEX");
+            dtResult.Columns.Add("PTCSMS");
             dtResult.Columns.Add("SentSMS");
             dtResult.Columns.Add("SMSResponse");
             dtResult.Columns.Add("SentNotification");

@@ -370,7 +370,7 @@ namespace BusinessLayer.RALVINEX.API
             data.Columns.Add("MobileNo2");
             data.Columns.Add("usedApp");
             data.Columns.Add("UsedSMS");
-            data.Columns.Add("RALVINEX");
+            data.Columns.Add("PTCSMS");
             data.Columns.Add("Message");
             data.Columns.Add("SentMessageTemplate");
             data.Columns.Add("NotificationKey");

@@ -171,7 +171,7 @@ namespace BusinessLayer.RALVINEX.API
                         dt.Columns.Add("Title");
                         dt.Columns.Add("UsedApp");
                         dt.Columns.Add("UsedSMS");
-                        dt.Columns.Add("RALVINEX");
+                        dt.Columns.Add("PTCSMS");
                         dt.Columns.Add("SentSMS");
                         dt.Columns.Add("SMSResponse");
                         dt.Columns.Add("SentNotification");

@@ -167,7 +167,7 @@ namespace BusinessLayer.RALVINEX.API
                     dtMessageTemplate.Columns.Add("Title");
                     dtMessageTemplate.Columns.Add("UsedApp");
                     dtMessageTemplate.Columns.Add("UsedSMS");
-                    dtMessageTemplate.Columns.Add("RALVINEX");
+                    dtMessageTemplate.Columns.Add("PTCSMS");
                     dtMessageTemplate.Columns.Add("SentSMS");
                     dtMessageTemplate.Columns.Add("SMSResponse");
                     dtMessageTemplate.Columns.Add("SentNotification");
@@ -502,7 +502,7 @@ namespace BusinessLayer.RALVINEX.API
                     dtMessageTemplate.Columns.Add("Title");
                     dtMessageTemplate.Columns.Add("UsedApp");
                     dtMessageTemplate.Columns.Add("UsedSMS");
-                    dtMessageTemplate.Columns.Add("RALVINEX");
+                    dtMessageTemplate.Columns.Add("PTCSMS");
                     dtMessageTemplate.Columns.Add("SentSMS");
                     dtMessageTemplate.Columns.Add("SMSResponse");
                     dtMessageTemplate.Columns.Add("SentNotification");

@@ -490,7 +490,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtStudentIdList.Columns.Add("Title");
                 dtStudentIdList.Columns.Add("UsedApp");
                 dtStudentIdList.Columns.Add("UsedSMS");
-                dtStudentIdList.Columns.Add("RALVINEX");
+                dtStudentIdList.Columns.Add("PTCSMS");
                 dtStudentIdList.Columns.Add("SentSMS");
                 dtStudentIdList.Columns.Add("SMSResponse");
                 dtStudentIdList.Columns.Add("SentNotification");

@@ -320,7 +320,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtRecord.Columns.Add("Title");
                 dtRecord.Columns.Add("UsedApp");
                 dtRecord.Columns.Add("UsedSMS");
-                dtRecord.Columns.Add("RALVINEX");
+                dtRecord.Columns.Add("PTCSMS");
                 dtRecord.Columns.Add("SentSMS");
                 dtRecord.Columns.Add("SMSResponse");
                 dtRecord.Columns.Add("SentNotification");
