@@ -210,6 +210,24 @@ namespace BusinessLayer.Tests
             Assert.Single(ofStaff.responseObject[0].StaffNotificationRecord);
         }
 
+        [Fact]
+        public void FeeNotificationIsRecordedOnlyForStudentsWithADevice()
+        {
+            Insert("INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey) SELECT 'ParentApp', 'sender', 'key' FROM DUAL " +
+                   "WHERE NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.AppName = 'ParentApp' AND a.IsActive = 1)");
+            int login = Insert("INSERT INTO dbo.AppAccess (UserName, BrId, StudentId, IsActive) VALUES ('asha', @0, @1, 1)", branchId, asha);
+            Insert("INSERT INTO ralvinex.NotificationDeviceKey (userId, UserNo, NotificationKey, DeviceKey) VALUES (@0, @1, 'fcm-asha', 'device-asha')", login, asha);
+            Func<int, StudentAttendanceRecord> due = id => new StudentAttendanceRecord { BranchId = branchId, StudentId = id, MobileNo1 = "9000000000", Message = "Fee due", SentMessageTemplate = "Fee due", Title = "Fee", Amount = 700 };
+
+            var sent = Attendance._getInstance.SendFeeNotification(new AttendanceBo
+            { BranchId = branchId, SentType = "App", ComposeSMSOption = "Primary", PageName = "Fee", StudentAttendanceList = new List<StudentAttendanceRecord> { due(asha), due(ravi) } });
+
+            Assert.Equal("1", sent.responseCode);
+            Func<int, string> notified = id => Convert.ToString(Scalar("SELECT CONCAT(IFNULL(SentNotification, ''), ':', IFNULL(NotificationResponse, '')) FROM examptc.FeeSMSReport WHERE StudentId = @0 AND ReportType = 'Paid'", id));
+            Assert.Equal("1:success", notified(asha));
+            Assert.Equal(":", notified(ravi));
+        }
+
         // Attendance.7.cs
         [Fact]
         public void AllPeriodMarksAndAutomaticAbsence()

@@ -169,6 +169,7 @@ namespace BusinessLayer.RALVINEX.API
                 studentRecord.Columns.Add("Amount");
                 studentRecord.Columns.Add("sentNotification");
                 studentRecord.Columns.Add("NotificationResponse");
+                studentRecord.Columns.Add("smsResponse");
 
 
                 foreach (StudentAttendanceRecord row in objAttendanceBo.StudentAttendanceList)
