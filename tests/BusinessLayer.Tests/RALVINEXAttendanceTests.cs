@@ -311,6 +311,31 @@ namespace BusinessLayer.Tests
             Assert.Equal("Present", report.Single().Attendance);
         }
 
+        [Fact]
+        public void MessNotificationAndSmsGoOnlyToStudentsWhoTookSms()
+        {
+            int mess = Insert("INSERT INTO mess.MessMaster (BranchId, MessName) VALUES (@0, 'Main mess')", branchId);
+            Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, AttendanceDate, MessId, Absent) VALUES ('Mess', @0, @1, CURDATE(), @2, 1), ('Mess', @0, @3, CURDATE(), @2, 1)", branchId, asha, mess, ravi);
+            SmsCredential();
+            Func<string, AttendanceMessBo> absent = text => new AttendanceMessBo
+            {
+                BranchId = branchId, MessId = mess, SentType = "SMS", ComposeSMSOption = "Primary", PageName = "Mess" + branchId, SectionList = new List<SectionMaster>(),
+                StudentAttendanceMessList = new List<StudentAttendanceMessRecord>
+                {
+                    new StudentAttendanceMessRecord { StudentId = asha, MobileNo1 = "9822222222", PTCSMS = "Y", Absent = 1, Message = "Asha " + text + branchId, SentMessageTemplate = "Asha " + text + branchId, Title = "Mess" },
+                    new StudentAttendanceMessRecord { StudentId = ravi, MobileNo1 = "9833333333", PTCSMS = "N", Absent = 1, Message = "Ravi " + text + branchId, SentMessageTemplate = "Ravi " + text + branchId, Title = "Mess" }
+                }
+            };
+
+            var notified = AttendanceMess._getInstance.SendAttendanceMessNotification(absent("missed lunch"));
+            var texted = AttendanceMess._getInstance.SendAttendanceMessSms(absent("missed dinner"));
+
+            Assert.Equal(new[] { "1", "1" }, new[] { notified.responseCode, texted.responseCode });
+            Assert.True(SmsSent("9822222222", "Asha missed lunch" + branchId) && SmsSent("9822222222", "Asha missed dinner" + branchId));
+            Assert.False(SmsSent("9833333333", "Ravi missed lunch" + branchId) || SmsSent("9833333333", "Ravi missed dinner" + branchId));
+            Assert.Equal("Ravi missed dinner" + branchId, Scalar("SELECT Message FROM ralvinex.StudentAttendance WHERE StudentId = @0 AND AttendanceType = 'Mess'", ravi));
+        }
+
         // AttendanceNotMarked.cs
         [Fact]
         public void NotMarkedListsOnlyStudentsWithoutAMark()

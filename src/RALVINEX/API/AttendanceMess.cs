@@ -931,7 +931,7 @@ namespace BusinessLayer.RALVINEX.API
                 StreamList.Columns.Add("usedApp");
                 StreamList.Columns.Add("UsedSMS");
                 StreamList.Columns.Add("PTCSMS");
-                StreamList.Columns.Add("persent");
+                StreamList.Columns.Add("Present");
                 StreamList.Columns.Add("absent");
                 StreamList.Columns.Add("holiday");
                 StreamList.Columns.Add("leave");
@@ -1124,7 +1124,7 @@ namespace BusinessLayer.RALVINEX.API
                 StreamList.Columns.Add("usedApp");
                 StreamList.Columns.Add("UsedSMS");
                 StreamList.Columns.Add("PTCSMS");
-                StreamList.Columns.Add("persent");
+                StreamList.Columns.Add("Present");
                 StreamList.Columns.Add("absent");
                 StreamList.Columns.Add("holiday");
                 StreamList.Columns.Add("leave");
