@@ -373,7 +373,7 @@ CREATE OR REPLACE PROCEDURE quiz.getAppSettingWithNameForQuiz() BEGIN CALL ptcsm
 CREATE OR REPLACE PROCEDURE ptcsms.getAppSettingWithAppName(IN AppName VARCHAR(200)) BEGIN CALL ptcsms.AppSettingOf(AppName); END //
 
 -- ----- Push keys of the ids of a list (studentIdTable / SIdTable: JSON rows of sid) -----
--- Students: StudentId; staff: EnrollmentNo (the staff id); parents: EnrollmentNo (the parent id);
+-- Students: StudentId; staff: EnrollmentNo and StudentId (the staff id); parents: EnrollmentNo (the parent id);
 -- the "with app name" list: UserId (the student id); the quiz list: StudentMasterId.
 CREATE OR REPLACE PROCEDURE ptcsms.GetStudentNotificationDeviceKeyByStudentIdList(IN studentIdTable LONGTEXT)
 BEGIN
@@ -398,7 +398,7 @@ END //
 
 CREATE OR REPLACE PROCEDURE ralvinex.StaffDeviceKeys(IN pList LONGTEXT)
 BEGIN
-  SELECT DISTINCT k.StaffId AS EnrollmentNo, k.NotificationKey, k.DeviceType
+  SELECT DISTINCT k.StaffId AS EnrollmentNo, k.StaffId AS StudentId, k.NotificationKey, k.DeviceType
     FROM JSON_TABLE(IFNULL(pList, '[]'), '$[*]' COLUMNS (sid VARCHAR(20) PATH '$.sid')) j
     JOIN ralvinex.vStaffDeviceKey k ON k.StaffId = ralvinex.ToInt(j.sid);
 END //

@@ -430,6 +430,13 @@ namespace BusinessLayer.Tests
 
             Assert.Equal(new[] { staffId.ToString() }, common.SendStaffNotificationOnSchoolAppPro(staff, "School App", "app", branchId, "Home").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["StaffId"]));
             Assert.Equal(1, common.SendVisitorNotification(parents, "Parents App", "app", branchId, "Visitor").Tables[0].Rows.Count);
+
+            var toStaff = new DataTable();
+            foreach (string column in new[] { "StudentId", "Title", "SentMessageTemplate", "SentNotification", "NotificationResponse" }) toStaff.Columns.Add(column);
+            toStaff.Rows.Add(staffId, "Meeting", "Staff meeting", "", "");
+            toStaff.Rows.Add(noDevice, "Meeting", "Staff meeting", "", "");
+            var marked = common.SendStaffSMSAndNotification(toStaff, "primary", "Mannual_Notification", "app", branchId, "Mannual_Notification", "Staff").Tables[0];
+            Assert.Equal(new[] { "1:success", ":" }, marked.Rows.Cast<DataRow>().Select(r => r["SentNotification"] + ":" + r["NotificationResponse"]));
         }
     }
 }
