@@ -29,6 +29,16 @@ namespace BusinessLayer.Tests
                 branchId, classId, sectionId, name, rollNo);
         }
 
+        private void SmsCredential()
+        {
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branchId);
+        }
+
+        private static bool SmsSent(string mobileNo, string text)
+        {
+            return dal.SendSMS.Outbox.Rows.Cast<System.Data.DataRow>().Any(r => (string)r["Channel"] == "SMS" && (string)r["Recipient"] == mobileNo && (string)r["Text"] == text);
+        }
+
         private AttendanceBo Marks(string action, params StudentAttendanceRecord[] marks)
         {
             return new AttendanceBo
@@ -134,6 +144,26 @@ namespace BusinessLayer.Tests
             Assert.Equal("Ravi Das was absent", notices.responseObject[0].StudentAttendanceList.Single().Message);
         }
 
+        [Fact]
+        public void AttendanceSmsIsRecordedOnlyForStudentsWhoTookSms()
+        {
+            SaveClass(Absent(asha), Absent(ravi));
+            SmsCredential();
+            var bo = Marks("save",
+                new StudentAttendanceRecord { StudentId = asha, MobileNo1 = "9822222222", PTCSMS = "Y", Absent = 1, SentMessageTemplate = "Asha absent", Title = "Attendance" },
+                new StudentAttendanceRecord { StudentId = ravi, MobileNo1 = "9833333333", PTCSMS = "N", Absent = 1, SentMessageTemplate = "Ravi absent", Title = "Attendance" });
+            bo.ComposeSMSOption = "Primary";
+            bo.PageName = "Attendance" + branchId;
+            bo.SentType = "SMS";
+
+            var sent = Attendance._getInstance.SendAttendanceSms(bo);
+
+            Assert.Equal("1", sent.responseCode);
+            Func<int, string> sms = id => Convert.ToString(Scalar("SELECT CONCAT(IFNULL(SentSMS, ''), ':', IFNULL(SMSResponse, '')) FROM ralvinex.StudentAttendance WHERE StudentId = @0 AND AttendanceType = 'Class'", id));
+            Assert.Equal("1:success", sms(asha));
+            Assert.Equal(":", sms(ravi));
+        }
+
         // Attendance.4.cs and Attendance.5.cs (period attendance, absence report)
         [Fact]
         public void PeriodMarksAreKeptPerPeriodAndAbsencesAreReported()
@@ -178,6 +208,24 @@ namespace BusinessLayer.Tests
             Assert.Equal("9000000000", fees.responseObject[0].StudentAttendanceList.Single().MobileNo1);
             Assert.Equal("Happy Diwali", staff.responseObject[0].StaffNotificationRecord.Single().Message);
             Assert.Single(ofStaff.responseObject[0].StaffNotificationRecord);
+        }
+
+        [Fact]
+        public void FeeNotificationIsRecordedOnlyForStudentsWithADevice()
+        {
+            Insert("INSERT INTO dbo.AppSetting (AppName, AppSenderId, AppSenderAuthKey) SELECT 'ParentApp', 'sender', 'key' FROM DUAL " +
+                   "WHERE NOT EXISTS (SELECT 1 FROM dbo.AppSetting a WHERE a.AppName = 'ParentApp' AND a.IsActive = 1)");
+            int login = Insert("INSERT INTO dbo.AppAccess (UserName, BrId, StudentId, IsActive) VALUES ('asha', @0, @1, 1)", branchId, asha);
+            Insert("INSERT INTO ralvinex.NotificationDeviceKey (userId, UserNo, NotificationKey, DeviceKey) VALUES (@0, @1, 'fcm-asha', 'device-asha')", login, asha);
+            Func<int, StudentAttendanceRecord> due = id => new StudentAttendanceRecord { BranchId = branchId, StudentId = id, MobileNo1 = "9000000000", Message = "Fee due", SentMessageTemplate = "Fee due", Title = "Fee", Amount = 700 };
+
+            var sent = Attendance._getInstance.SendFeeNotification(new AttendanceBo
+            { BranchId = branchId, SentType = "App", ComposeSMSOption = "Primary", PageName = "Fee", StudentAttendanceList = new List<StudentAttendanceRecord> { due(asha), due(ravi) } });
+
+            Assert.Equal("1", sent.responseCode);
+            Func<int, string> notified = id => Convert.ToString(Scalar("SELECT CONCAT(IFNULL(SentNotification, ''), ':', IFNULL(NotificationResponse, '')) FROM examptc.FeeSMSReport WHERE StudentId = @0 AND ReportType = 'Paid'", id));
+            Assert.Equal("1:success", notified(asha));
+            Assert.Equal(":", notified(ravi));
         }
 
         // Attendance.7.cs
@@ -261,6 +309,31 @@ namespace BusinessLayer.Tests
             Assert.Equal("Lunch", listed.Single().MessSlotName);
             Assert.Equal(1, listed.Single().Present);
             Assert.Equal("Present", report.Single().Attendance);
+        }
+
+        [Fact]
+        public void MessNotificationAndSmsGoOnlyToStudentsWhoTookSms()
+        {
+            int mess = Insert("INSERT INTO mess.MessMaster (BranchId, MessName) VALUES (@0, 'Main mess')", branchId);
+            Insert("INSERT INTO ralvinex.StudentAttendance (AttendanceType, BranchId, StudentId, AttendanceDate, MessId, Absent) VALUES ('Mess', @0, @1, CURDATE(), @2, 1), ('Mess', @0, @3, CURDATE(), @2, 1)", branchId, asha, mess, ravi);
+            SmsCredential();
+            Func<string, AttendanceMessBo> absent = text => new AttendanceMessBo
+            {
+                BranchId = branchId, MessId = mess, SentType = "SMS", ComposeSMSOption = "Primary", PageName = "Mess" + branchId, SectionList = new List<SectionMaster>(),
+                StudentAttendanceMessList = new List<StudentAttendanceMessRecord>
+                {
+                    new StudentAttendanceMessRecord { StudentId = asha, MobileNo1 = "9822222222", PTCSMS = "Y", Absent = 1, Message = "Asha " + text + branchId, SentMessageTemplate = "Asha " + text + branchId, Title = "Mess" },
+                    new StudentAttendanceMessRecord { StudentId = ravi, MobileNo1 = "9833333333", PTCSMS = "N", Absent = 1, Message = "Ravi " + text + branchId, SentMessageTemplate = "Ravi " + text + branchId, Title = "Mess" }
+                }
+            };
+
+            var notified = AttendanceMess._getInstance.SendAttendanceMessNotification(absent("missed lunch"));
+            var texted = AttendanceMess._getInstance.SendAttendanceMessSms(absent("missed dinner"));
+
+            Assert.Equal(new[] { "1", "1" }, new[] { notified.responseCode, texted.responseCode });
+            Assert.True(SmsSent("9822222222", "Asha missed lunch" + branchId) && SmsSent("9822222222", "Asha missed dinner" + branchId));
+            Assert.False(SmsSent("9833333333", "Ravi missed lunch" + branchId) || SmsSent("9833333333", "Ravi missed dinner" + branchId));
+            Assert.Equal("Ravi missed dinner" + branchId, Scalar("SELECT Message FROM ralvinex.StudentAttendance WHERE StudentId = @0 AND AttendanceType = 'Mess'", ravi));
         }
 
         // AttendanceNotMarked.cs
