@@ -15,7 +15,7 @@ namespace BusinessLayer.Tests
 
         public RALVINEXAttendanceTests()
         {
-            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Attendance branch', 5)");
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Attendance branch', @0)", Insert("INSERT INTO dbo.SchoolMaster (SchoolName) VALUES ('Attendance school')"));
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Meera Iyer')", branchId);

@@ -12,13 +12,14 @@ namespace BusinessLayer.Tests
     {
         private const string Session = "2025-26";
         private readonly scholasticMaster api = new scholasticMaster();
-        private readonly int branchId, classId, sectionId, girlId, boyId, mathsId, examId, staffId;
+        private readonly int schoolId, branchId, classId, sectionId, girlId, boyId, mathsId, examId, staffId;
         private readonly Dictionary<string, int> tool = new Dictionary<string, int>();
         private readonly Dictionary<string, int> assign = new Dictionary<string, int>();
 
         public ReportcardScholasticTests()
         {
-            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Report branch', 1)");
+            schoolId = Insert("INSERT INTO dbo.SchoolMaster (SchoolName) VALUES ('Report school')");
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Report branch', @0)", schoolId);
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'VI')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             girlId = Insert("INSERT INTO dbo.StudentMaster (BranchId, ClassId, SectionId, StudentName, RollNo, GenderId) VALUES (@0, @1, @2, 'Asha Rao', '1', 2)", branchId, classId, sectionId);
@@ -38,7 +39,7 @@ namespace BusinessLayer.Tests
 
         private scholasticMasterBO Query(string action = "GET") => new scholasticMasterBO
         {
-            Action = action, BranchId = branchId, SchoolId = 1, Session = Session, ClassId = classId, SectionId = sectionId, ExamId = examId
+            Action = action, BranchId = branchId, SchoolId = schoolId, Session = Session, ClassId = classId, SectionId = sectionId, ExamId = examId
         };
 
         private ScholasticMarksList Mark(string type, int studentId, string marks) => new ScholasticMarksList
@@ -241,7 +242,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", last.responseCode);
 
             var transfer = Query(); transfer.StudentIdList = new List<StudentIdList> { new StudentIdList { ExamToolName = "Exam tool" }, new StudentIdList { ExamToolName = "Project" } };
-            int other = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Sister branch', 1)");
+            int other = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Sister branch', @0)", schoolId);
             Insert("INSERT INTO reportcard.ExamTool (ToolType, BranchId, Session, ExamToolName) VALUES ('CoScholastic', @0, @1, 'Project')", other, Session);
             var moved = api.TransferTooltoCurrentBranch(transfer);
             Assert.Equal(new[] { "Exam tool", "Project" }, moved.responseObject[0].ScholasticStudentsMarksList.Select(r => r.ExamToolName));
