@@ -76,16 +76,16 @@ SELECT s.StudentMasterId, s.StudentMasterId AS StudentId, s.StudentName, s.Enrol
   s.ClassId AS ClassMasterId, s.ClassId, s.IsActive, s.IsDND, s.HaveAppacces, s.AppAccessId, s.BranchId, b.BranchName,
   se.SectionName, s.SectionId, s.RollNo, s.Remarks, s.Remarks AS SpecialRemarks, s.AdmissionNumber, s.AadharNumber,
   s.ParentsAccountNumber, s.AnniversaryDate, s.AdmissionDate, s.AWDate, s.CategoryId, cat.CategoryName,
-  s.TransportId, NULL AS TransportName, s.TerminalId, NULL AS TerminalName,
+  s.TransportId, tr.TransportName, s.TerminalId, tm.TerminalName,
   s.FatherJobName, s.FatherJobName AS FatherJob, s.FatherMaxQualificationName, s.MotherJobName, s.MotherMaxQualificationName,
-  s.AdmissionStatus, s.FeeGroupId, NULL AS FeeGroup, NULL AS ConcessionName, s.FatherAadharNo, s.MotherAadharNo, s.FamilyIdNo,
+  s.AdmissionStatus, s.FeeGroupId, fg.FeeGroup, cm.ConcessionName, s.FatherAadharNo, s.MotherAadharNo, s.FamilyIdNo,
   s.ACID, s.HouseName, s.ImagePath, s.StudentType, s.SRNNo, s.SubCategory, s.AppDownload,
   b.AddressLine1 AS BranchAddress, b.MobileNo1 AS BranchPhoneNo, b.EmailId AS BranchEmail, b.AffiliationNo, b.SchoolCode, b.UDISECode, b.BranchLogo,
   b.WebsiteUrl, b.SchoolLoginCode, b.CompanyCode,
   (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = s.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS CurrentBatch,
   (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = s.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS Session,
   (SELECT ss.SessionName FROM dbo.SessionMaster ss WHERE ss.BranchId = s.BranchId AND ss.IsActive = 1 ORDER BY ss.SessionId DESC LIMIT 1) AS BatchNo,
-  s.CBSERollNo, NULL AS TeacherSignaturePath, s.UseTransport, s.UseCafeteria, s.BusNo, s.SiblingName, s.SiblingClass,
+  s.CBSERollNo, b.TeacherSignaturePath, s.UseTransport, s.UseCafeteria, s.BusNo, s.SiblingName, s.SiblingClass,
   s.BloodGroup, s.Username, s.Password, s.EmailId, s.AnnualIncome, s.HostelNo, s.RegistrationNoix, s.RegistrationNox,
   s.RegistrationNox AS CbseRegNo, s.RegistrationNoix AS CbseRegNo2,
   s.FatherImage, s.MotherImage, s.GuardianImage1, s.GuardianImage2, s.CBSERollNoX, s.CBSERollNoXII,
@@ -94,7 +94,7 @@ SELECT s.StudentMasterId, s.StudentMasterId AS StudentId, s.StudentName, s.Enrol
   s.CheckResult, s.CheckPENNo, s.CheckSRNNo, s.Relegion, s.BplHolder, s.ChildWithSpecialNeed, s.Minority, s.Achivement,
   s.Height, s.Weight, s.RemarksTerm1, s.AnyTypeAllergy, s.AnyRemarks, s.EyeDisease, s.SufferingAnyDisease, s.AnyDisability,
   s.DeActiveStatus, s.DeActiveRemarks, s.DeactivatedBy, s.DeactivatedDateTime, s.IsViewStudentDocuments,
-  NULL AS RouteName, NULL AS RoundNo, NULL AS ShiftName, NULL AS TransportNo, s.InsertedOn AS Date
+  rm.RouteName, rd.RoundNo, sh.ShiftName, tr.TransportNo, s.InsertedOn AS Date
 FROM dbo.StudentMaster s
 LEFT JOIN dbo.BranchMaster b ON b.BranchId = s.BranchId
 LEFT JOIN dbo.ClassMaster c ON c.ClassId = s.ClassId
@@ -102,7 +102,23 @@ LEFT JOIN dbo.SectionMaster se ON se.SectionId = s.SectionId
 LEFT JOIN dbo.CityMaster ci ON ci.CityId = s.CityId
 LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
 LEFT JOIN dbo.CountryMaster co ON co.CountryMasterId = st.CountryMasterId
-LEFT JOIN dbo.CategoryMaster cat ON cat.CategoryId = s.CategoryId;
+LEFT JOIN dbo.CategoryMaster cat ON cat.CategoryId = s.CategoryId
+LEFT JOIN transport.TransportMaster tr ON tr.TransportId = s.TransportId
+LEFT JOIN transport.TerminalMaster tm ON tm.TerminalId = s.TerminalId
+LEFT JOIN fee.FeeGroup fg ON fg.FeeGroupId = s.FeeGroupId
+LEFT JOIN fee.ConcessionMaster cm ON cm.Cid = (SELECT sc.Cid FROM fee.StudentConcession sc
+  WHERE sc.StudentId = s.StudentMasterId AND sc.IsActive = 1 ORDER BY sc.Caid DESC LIMIT 1)
+-- The student's round: the active round it is put on (one of its vehicle first), else a round of its
+-- vehicle on a route through its terminal. The route is the student's own (RouteId) when it has one.
+LEFT JOIN transport.TransportRouteShiftRelation rd ON rd.Id = IFNULL(
+  (SELECT x.Id FROM transport.TransportShiftRouteStudentRelation sr
+   JOIN transport.TransportRouteShiftRelation x ON x.Id = sr.TransportShiftRouteRelationId AND x.IsActive = 1
+   WHERE sr.StudentId = s.StudentMasterId AND sr.IsActive = 1 ORDER BY x.TransportId = s.TransportId DESC, x.ShiftId, x.RoundNo LIMIT 1),
+  (SELECT x.Id FROM transport.TransportRouteShiftRelation x
+   JOIN transport.RouteTerminalRelation rt ON rt.RouteMasterId = x.RouteId AND rt.IsActive = 1
+   WHERE x.TransportId = s.TransportId AND x.IsActive = 1 AND rt.TerminalMasterId = s.TerminalId ORDER BY x.ShiftId, x.RoundNo LIMIT 1))
+LEFT JOIN transport.RouteMaster rm ON rm.RouteId = IFNULL(s.RouteId, rd.RouteId)
+LEFT JOIN transport.ShiftMaster sh ON sh.ShiftMasterId = rd.ShiftId;
 DELIMITER //
 -- Action: GET (any value lists). The active students of BranchId, narrowed by ClassId, SectionId, StudentId when not 0.
 CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilter2(
@@ -372,7 +388,8 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- Active students living in a hostel (HostelNo set), in hostel HostelId when given. BlockName belongs to the hostel module and comes back empty.
+-- Active students living in a hostel (HostelNo set), in hostel HostelId when given. BlockName: the block of the
+-- room of the student's bed, else of the room whose id HostelNo holds (the room a student save gives).
 CREATE OR REPLACE PROCEDURE dbo.GetHostelStudentDetailsForDashboard(
   IN BranchId INT,
   IN ClassId INT,
@@ -381,7 +398,11 @@ CREATE OR REPLACE PROCEDURE dbo.GetHostelStudentDetailsForDashboard(
   IN HostelId VARCHAR(50),
   OUT Rcode INT, OUT RMessage VARCHAR(500))
 BEGIN
-  SELECT v.*, NULL AS BlockName FROM dbo.StudentDetail v
+  SELECT v.*, bl.BlockName FROM dbo.StudentDetail v
+  LEFT JOIN hostel.AssignBed ab ON ab.StudentId = v.StudentId AND ab.IsActive = 1
+  LEFT JOIN hostel.BedMaster bd ON bd.BedId = ab.BedId
+  LEFT JOIN hostel.RoomMaster r ON r.RoomId = IFNULL(bd.RoomId, v.HostelNo) AND r.BranchId = v.BranchId
+  LEFT JOIN hostel.BlockMaster bl ON bl.BlockId = r.BlockId
   WHERE (IFNULL(BranchId, 0) = 0 OR v.BranchId = BranchId)
     AND (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId)
     AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)

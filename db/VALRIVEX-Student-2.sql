@@ -165,9 +165,10 @@ CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilter4(
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SELECT v.*, v.TerminalName AS BoardingPointParents, v.TerminalName AS BoardingPointOffice, NULL AS NOS,
-    NULL AS TransportChargesPM, NULL AS IcardstripColour, NULL AS SignatureTransportIncharge, v.BusNo AS RouteNo,
+    tm.FeeAmount AS TransportChargesPM, NULL AS IcardstripColour, NULL AS SignatureTransportIncharge, v.BusNo AS RouteNo,
     NULL AS ParentsSignature, v.FatherName AS ParentsName, 'Father' AS RelationWithStudent
   FROM dbo.StudentDetail v
+  LEFT JOIN transport.TerminalMaster tm ON tm.TerminalId = v.TerminalId
   WHERE (IFNULL(ClassId, 0) = 0 OR v.ClassId = ClassId)
     AND (IFNULL(SectionId, 0) = 0 OR v.SectionId = SectionId)
     AND (IFNULL(BranchId, 0) = 0 OR v.BranchId = BranchId)
@@ -831,7 +832,7 @@ proc: BEGIN
     s.SRNNo = SRNNo, s.ImagePath = ImagePath, s.UseTransport = UseTransport, s.UseCafeteria = UseCafeteria, s.BusNo = BusNo,
     s.SiblingName = IFNULL(SiblingName, (SELECT sb.StudentName FROM dbo.StudentMaster sb WHERE sb.StudentMasterId = vSibling)),
     s.SiblingClass = SiblingClass, s.FatherImage = FatherImage, s.MotherImage = MotherImage, s.GuardianImage1 = GuardianImage1,
-    s.GuardianImage2 = GuardianImage2, s.EmailId = EmailId, s.AnnualIncome = AnnualIncome, s.HostelNo = IFNULL(NULLIF(HostelNo, ''), NULLIF(RoomId, '')),
+    s.GuardianImage2 = GuardianImage2, s.EmailId = EmailId, s.AnnualIncome = AnnualIncome, s.HostelNo = IFNULL(NULLIF(HostelNo, ''), NULLIF(NULLIF(RoomId, ''), '0')),
     s.RegistrationNoix = RegistrationNoix, s.RegistrationNox = RegistrationNox, s.Remarks = Remarks, s.CBSERollNoX = CBSERollNoX,
     s.CBSERollNoXII = CBSERollNoXII, s.PermanentEducationNum = NULLIF(PermanentEducationNum, 0),
     s.CheckBirthCertificate = IFNULL(CheckBirthCertificate, 0), s.CheckFamilyId = IFNULL(CheckFamilyId, 0), s.CheckTC = IFNULL(CheckTC, 0),

@@ -908,16 +908,22 @@ BEGIN
   FROM dbo.StudentDocument d JOIN dbo.StudentMaster s ON s.StudentMasterId = d.StudentId
   LEFT JOIN dbo.DocumentTypeMaster t ON t.DocumentTypeId = d.DocumentTypeId
   WHERE d.StudentId = StudentId AND s.BranchId = BranchId AND d.IsActive = 1 ORDER BY d.Id;
-  SELECT rm.RouteName, tm.TerminalName, NULL AS TransportName, NULL AS RouteFee, NULL AS TerminalFee, NULL AS ShiftName,
-    rd.RoundNo, NULL AS DriverName, NULL AS DriverContactNo, NULL AS HelperName, NULL AS HelperContactNo
+  SELECT rm.RouteName, tm.TerminalName, tr.TransportName, rm.FeeAmount AS RouteFee, tm.FeeAmount AS TerminalFee, sh.ShiftName,
+    rd.RoundNo, dr.StaffName AS DriverName, dr.MobileNo1 AS DriverContactNo, hp.StaffName AS HelperName, hp.MobileNo1 AS HelperContactNo
   FROM transport.TransportShiftRouteStudentRelation st
   JOIN dbo.StudentMaster s ON s.StudentMasterId = st.StudentId
   LEFT JOIN transport.TransportRouteShiftRelation rd ON rd.Id = st.TransportShiftRouteRelationId
   LEFT JOIN transport.TerminalMaster tm ON tm.TerminalId = st.TerminalId
+  LEFT JOIN transport.TransportMaster tr ON tr.TransportId = rd.TransportId
+  LEFT JOIN transport.ShiftMaster sh ON sh.ShiftMasterId = rd.ShiftId
+  LEFT JOIN transport.TransportShiftRouteStaffRelation sf ON sf.Id = (SELECT MAX(x.Id) FROM transport.TransportShiftRouteStaffRelation x
+    WHERE x.TransportShiftRouteRelationId = rd.Id AND x.IsActive = 1)
+  LEFT JOIN dbo.StaffMaster dr ON dr.StaffMasterId = sf.DriverId
+  LEFT JOIN dbo.StaffMaster hp ON hp.StaffMasterId = sf.ConductorId
   LEFT JOIN transport.RouteMaster rm ON rm.RouteId = (SELECT t.RouteId FROM fee.StudentTransportFeeSetting t WHERE t.StudentId = st.StudentId ORDER BY t.MonthId DESC LIMIT 1)
   WHERE st.StudentId = StudentId AND s.BranchId = BranchId AND st.IsActive = 1;
-  SELECT r.StudentId AS Studentid, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, fg.FeeGroup, r.ReceiptId AS Receiptno,
-    r.Amount AS GrossPayable, 0 AS Concession, 0 AS DirectDiscount, r.Amount AS NetPayable, r.Amount AS Paid, 0 AS Balalnce
+  SELECT r.StudentId AS Studentid, DATE_FORMAT(r.ReceiptDate, '%d-%m-%Y') AS PaidDate, fg.FeeGroup, r.ReceiptNo AS Receiptno,
+    r.GrossPayable, r.Concession, r.DirectDiscount, r.NetPayable, r.Amount AS Paid, r.CurrentBalance AS Balalnce
   FROM fee.FeeReceipt r JOIN dbo.StudentMaster s ON s.StudentMasterId = r.StudentId
   LEFT JOIN fee.FeeGroup fg ON fg.FeeGroupId = s.FeeGroupId
   WHERE r.StudentId = StudentId AND r.BranchId = BranchId AND r.IsActive = 1 ORDER BY r.ReceiptDate, r.ReceiptId;
@@ -989,7 +995,7 @@ CREATE OR REPLACE PROCEDURE dbo.GetAutoCompleteStudentNameandACId(
   IN Name VARCHAR(200), IN BranchId INT, IN SchoolId INT, IN ClassId INT, OUT Rmessage VARCHAR(500), OUT Rcode INT)
 BEGIN
   SELECT s.ACID, s.StudentName FROM dbo.StudentMaster s
-  WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId) AND s.ACID IS NOT NULL
+  WHERE s.BranchId = BranchId AND s.IsActive = 1 AND (IFNULL(ClassId, 0) = 0 OR s.ClassId = ClassId) AND IFNULL(s.ACID, 0) <> 0
     AND s.StudentName LIKE CONCAT('%', IFNULL(Name, ''), '%')
   ORDER BY s.StudentName;
   SET Rcode = 1, Rmessage = 'Success';

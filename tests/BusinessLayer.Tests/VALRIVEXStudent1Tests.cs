@@ -197,7 +197,18 @@ namespace BusinessLayer.Tests
         [Fact]
         public void MedicalDetailsAreSavedAndListed()   // Student.6.cs
         {
-            int id = Save("Mohan", "J1");
+            int bus = Insert("INSERT INTO transport.TransportMaster (BranchId, TransportName, TransportNo) VALUES (@0, 'Bus Blue', 'HR26 1')", branchId);
+            int stop = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName) VALUES (@0, 'Sector 14')", branchId);
+            int route = Insert("INSERT INTO transport.RouteMaster (BranchId, RouteName) VALUES (@0, 'North')", branchId);
+            int shift = Insert("INSERT INTO transport.ShiftMaster (BranchId, ShiftName) VALUES (@0, 'Morning')", branchId);
+            Insert("INSERT INTO transport.RouteTerminalRelation (BranchId, RouteMasterId, TerminalMasterId) VALUES (@0, @1, @2)", branchId, route, stop);
+            Insert("INSERT INTO transport.TransportRouteShiftRelation (BranchId, TransportId, RouteId, ShiftId, RoundNo) VALUES (@0, @1, @2, @3, 2)", branchId, bus, route, shift);
+            int group = Insert("INSERT INTO fee.FeeGroup (BranchId, FeeGroup) VALUES (@0, 'Day boarder')", branchId);
+            var mohan = NewStudent("Mohan", "J1");
+            mohan.TransportId = bus;
+            mohan.TerminalId = stop;
+            mohan.FeeGroupId = group;
+            int id = api.SaveUpdateStudent(mohan).responseObject.Single().StudentId;
             var saved = api.GetSaveStudentMedicalDetails(new StudentBO { Action = "SAVE", BranchId = branchId, ClassId = classId,
                 StudentMedicalDetails = new List<BusinessLayer.VALRIVEX.BO.StudentMedicalDetails> { new BusinessLayer.VALRIVEX.BO.StudentMedicalDetails { StudentId = id, Height = "140", Weight = "35", BloodGroup = "O+" } } });
             var listed = api.GetSaveStudentMedicalDetails(new StudentBO { Action = "GET", BranchId = branchId, ClassId = classId, StudentMedicalDetails = new List<BusinessLayer.VALRIVEX.BO.StudentMedicalDetails>() });
@@ -205,7 +216,9 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", saved.responseCode);
             Assert.Equal("O+", listed.responseObject[0].StudentMedicalDetails.Single().BloodGroup);
             Assert.Equal("O+", api.GetStudentListWithFilter3(new StudentBO { BranchId = branchId }).responseObject.Single().BloodGroup);
-            Assert.Single(api.GetStudentListWithTransportDetails(new StudentBO { BranchId = branchId }).responseObject);
+            StudentBO rides = api.GetStudentListWithTransportDetails(new StudentBO { BranchId = branchId }).responseObject.Single();
+            Assert.Equal(new[] { "Bus Blue", "HR26 1", "Sector 14", "North", "Morning", "2", "Day boarder" },
+                new[] { rides.TransportName, rides.TransportNo, rides.TerminalName, rides.RouteName, rides.ShiftName, rides.RoundNo, rides.FeeGroupName });
         }
 
         [Fact]
@@ -217,6 +230,8 @@ namespace BusinessLayer.Tests
             student.ShiftRemarks = "Morning";
             student.CheckTC = true;
             var saved = api.SaveUpdateStudentNew(student);
+            int cid = Insert("INSERT INTO fee.ConcessionMaster (BranchId, ConcessionName) VALUES (@0, 'Staff ward')", branchId);
+            Insert("INSERT INTO fee.StudentConcession (BranchId, StudentId, Cid) VALUES (@0, @1, @2)", branchId, saved.responseObject.Single().StudentId, cid);
 
             var listed = api.GETStudentListWithFilterWithStudenttype(new StudentBO { BranchId = branchId, CategoryId = category, IsActive = 1 });
             var other = api.GETStudentListWithFilterWithStudenttype(new StudentBO { BranchId = branchId, CategoryId = category + 1000, IsActive = 1 });
@@ -225,7 +240,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("General", listed.responseObject.Single().CategoryName);
             Assert.Empty(other.responseObject);
             StudentBO dated = api.GetStudentListWithFilter3DateFilter(new StudentBO { BranchId = branchId, StudentStatus = 1 }).responseObject.Single();
-            Assert.Equal(new object[] { "Morning", true }, new object[] { dated.ShiftRemarks, dated.CheckTC });
+            Assert.Equal(new object[] { "Morning", true, "Staff ward" }, new object[] { dated.ShiftRemarks, dated.CheckTC, dated.ConcessionName });
         }
 
         [Fact]
@@ -304,12 +319,17 @@ namespace BusinessLayer.Tests
             int id = Save("Tara", "M1");
             Insert("INSERT INTO dbo.StudentGame (BranchId, StudentId, GameName) VALUES (@0, @1, 'Chess')", branchId, id);
             Insert("UPDATE dbo.StudentMaster SET HostelNo = 'H2' WHERE StudentMasterId = @0", id);
+            int block = Insert("INSERT INTO hostel.BlockMaster (BranchId, BlockName) VALUES (@0, 'East')", branchId);
+            int room = Insert("INSERT INTO hostel.RoomMaster (BranchId, BuildingId, BlockId, FloorId, RoomNo) VALUES (@0, 0, @1, 0, '101')", branchId, block);
+            int bed = Insert("INSERT INTO hostel.BedMaster (BranchId, RoomId, BedNo) VALUES (@0, @1, 1)", branchId, room);
+            Insert("INSERT INTO hostel.AssignBed (BranchId, BedId, StudentId) VALUES (@0, @1, @2)", branchId, bed, id);
             Assert.Equal("1", api.SaveStudentNewforgsm(new StudentBO { StudentName = "Uma", BranchId = branchId, ClassId = classId, SectionId = sectionA }).responseCode);
             Assert.Equal("0", api.SaveStudentNewforgsm(new StudentBO { StudentName = "", BranchId = branchId, ClassId = classId }).responseCode);
 
             Assert.Equal("Chess", api.GetStudentGameList(new StudentBO { Action = "GET", BranchId = branchId }).responseObject.Single().GameName);
             Assert.Equal(2, api.GetStudentAdmissionDetail(new StudentBO { BranchId = branchId }).responseObject.Count);
-            Assert.Equal("Tara", api.GetHostelStudentDetailForDashboard(new StudentBO { BranchId = branchId, HostelNo = "H2" }).responseObject.Single().StudentName);
+            StudentBO boarder = api.GetHostelStudentDetailForDashboard(new StudentBO { BranchId = branchId, HostelNo = "H2" }).responseObject.Single();
+            Assert.Equal(("Tara", "East"), (boarder.StudentName, boarder.BlockName));
             Assert.Equal(2, api.GetDetailOfStudentForIdentityCard(new StudentBO { BranchId = branchId, ClassId = classId }).responseObject.Count);
             Assert.Equal("Tara", api.GetAdmissionReport(new StudentBO { BranchId = branchId, FromDate = "01-04-2024", ToDate = "30-04-2024" }).responseObject.Single().StudentName);
             Assert.Equal("1", api.GetDatewiseStudentAdmissionCountList(new StudentBO { BranchId = branchId, FromDate = "01-04-2024", ToDate = "30-04-2024" }).responseObject.Single().Total);

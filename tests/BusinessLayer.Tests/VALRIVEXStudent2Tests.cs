@@ -39,8 +39,11 @@ namespace BusinessLayer.Tests
         [Fact]
         public void Student14ListsByFilterAndAdmissionNumber()
         {
+            int stop = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName, FeeAmount) VALUES (@0, 'Gate', 300)", branchId);
+            Insert("UPDATE dbo.StudentMaster SET TerminalId = @0 WHERE StudentMasterId = @1", stop, studentId);
             var list = api.GetStudentListWithFilter4(new StudentBO { Action = "GET", BranchId = branchId, ClassId = classId });
-            Assert.Equal("Asha Verma", list.responseObject.Single().StudentName);
+            StudentBO card = list.responseObject.Single();
+            Assert.Equal(("Asha Verma", "Gate", "300.00"), (card.StudentName, card.BoardingPointParents, card.TransportChargesPM));
             var byNo = api.GetStudentListWithFilter3DateFilterbyAdmissionNo(new StudentBO { Action = "GET", AdmissionNo = "A" + branchId, SchoolId = branchId });
             Assert.Equal(studentId, byNo.responseObject.Single().StudentId);
             Assert.Equal("A" + branchId, byNo.responseObject[0].AdmissionList.Single().AdmissionNumber);
@@ -118,6 +121,7 @@ namespace BusinessLayer.Tests
             var listed = api.GetStudentListWithFilterWithSchoolid(new StudentBO { Action = "GET", SchoolId = 0, BranchId = branchId, StudentId = newId });
             Assert.Equal("Ganga", listed.responseObject.Single().HouseName);
             Assert.Equal("1", listed.responseObject[0].AdmissionNo);
+            Assert.Empty(api.GetHostelStudentDetailForDashboard(new StudentBO { BranchId = branchId }).responseObject);
             var sibling = api.SaveUpdateStudentNewHoly(new StudentBO { StudentName = "Dev Verma", BranchId = branchId, ClassId = classId, SiblingAdmissionNo = "A" + branchId });
             Assert.Equal("1", sibling.responseCode);
             var bad = api.SaveUpdateStudentNewHoly(new StudentBO { StudentName = "Dev Verma", BranchId = branchId, ClassId = classId, SiblingAdmissionNo = "nobody" });

@@ -230,17 +230,32 @@ namespace BusinessLayer.Tests
             Insert("INSERT INTO dbo.StudentSibling (BranchId, StudentId, PartnerId) VALUES (@0, @1, @2)", branchId, id, sister);
             int docType = Insert("INSERT INTO dbo.DocumentTypeMaster (DocumentName) VALUES ('Birth certificate')");
             Insert("INSERT INTO dbo.StudentDocument (StudentId, DocumentTypeId, DocumentPath) VALUES (@0, @1, '/d/birth.pdf')", id, docType);
-            Insert("INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate) VALUES (@0, @1, 1200, '2024-06-01')", branchId, id);
+            Insert("INSERT INTO fee.FeeReceipt (BranchId, StudentId, Amount, ReceiptDate, ReceiptNo, GrossPayable, Concession, DirectDiscount, NetPayable, CurrentBalance) " +
+                   "VALUES (@0, @1, 4000, '2024-06-01', 9001, 5000, 500, 100, 4400, 400)", branchId, id);
+            int bus = Insert("INSERT INTO transport.TransportMaster (BranchId, TransportName) VALUES (@0, 'Bus Blue')", branchId);
+            int shift = Insert("INSERT INTO transport.ShiftMaster (BranchId, ShiftName) VALUES (@0, 'Morning')", branchId);
+            int stop = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName, FeeAmount) VALUES (@0, 'Gate', 300)", branchId);
+            int round = Insert("INSERT INTO transport.TransportRouteShiftRelation (BranchId, TransportId, RouteId, ShiftId) VALUES (@0, @1, 0, @2)", branchId, bus, shift);
+            int driver = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, MobileNo1) VALUES (@0, 'Dan Singh', '999')", branchId);
+            Insert("INSERT INTO transport.TransportShiftRouteStaffRelation (BranchId, TransportShiftRouteRelationId, DriverId) VALUES (@0, @1, @2)", branchId, round, driver);
+            Insert("INSERT INTO transport.TransportShiftRouteStudentRelation (BranchId, TransportShiftRouteRelationId, StudentId, TerminalId) VALUES (@0, @1, @2, @3)", branchId, round, id, stop);
+            Insert("UPDATE dbo.StudentMaster SET ACID = IF(StudentMasterId = @0, 0, 55) WHERE StudentMasterId IN (@0, @1)", id, sister);
             var p = StudentProfile._getInstance;
 
             var profile = p.GetStudentProfile(new StudentProfileBO { StudentId = id, BranchId = branchId }).responseObject.Single();
             var names = p.GetAutoCompleteStudentNameAndId(new StudentProfileBO { StudentName = "Khan", BranchId = branchId });
             var another = p.GetAnotherAutoCompleteStudentNameAndId(new StudentProfileBO { StudentName = "P-2", BranchId = branchId });
+            var accounts = p.GetAutoCompleteStudentNameAndACId(new StudentProfileBO { StudentName = "Khan", BranchId = branchId });
 
             Assert.Equal(("Zoya Khan", "Female", "A"), (profile.StudentProfileList.Single().StudentName, profile.StudentProfileList.Single().Gender, profile.StudentProfileList.Single().Section));
             Assert.Equal("Sana Khan", profile.SiblingList.Single().StudentName);
             Assert.Equal("Birth certificate", profile.StudentDocuments.Single().DocumentName);
-            Assert.Equal("1200.00", profile.StudentFeeList.Single().Paid);
+            var fee = profile.StudentFeeList.Single();
+            Assert.Equal(new object[] { 9001, "5000", "500", "100", "4400", "4000.00", "400" },
+                new object[] { fee.Receiptno, fee.GrossPayable, fee.Concession, fee.DirectDiscount, fee.NetPayable, fee.Paid, fee.Balalnce });
+            var ride = profile.StudentTransport.Single();
+            Assert.Equal(new[] { "Bus Blue", "Morning", "300.00", "Dan Singh", "999" }, new[] { ride.TransportName, ride.ShiftName, ride.TerminalFee, ride.DriverName, ride.DriverContactNo });
+            Assert.Equal("Sana Khan", accounts.responseObject.Single().StudentNameandId.Single().StudentName);
             Assert.Equal(2, names.responseObject.Single().StudentNameandId.Count);
             Assert.Equal("Sana Khan", another.responseObject.Single().StudentNameandId.Single().StudentName);
             Assert.Equal("0", p.GetStudentProfile(new StudentProfileBO { StudentId = id, BranchId = schoolId }).responseCode);
