@@ -38,9 +38,7 @@ namespace BusinessLayer.Advertisements.API
         }
 
         /// <summary>
-        /// Holds the last result of the ad methods. Each call replaces it with a fresh list before
-        /// filling it, so results never build up across calls, but the field is shared state on the
-        /// singleton.
+        /// Not filled by the ad methods, which build their own list on each call.
         /// </summary>
         List<AdMasterBO> adMasterBOs = new List<AdMasterBO>();
         /// <summary>
@@ -113,7 +111,7 @@ namespace BusinessLayer.Advertisements.API
                 // code "0".
                 obj.responseCode = rcode;
 
-                adMasterBOs = new List<AdMasterBO>();
+                List<AdMasterBO> adMasterBOs = new List<AdMasterBO>();
                 // If the procedure returns no result set at all, the response keeps only the
                 // procedure's rcode and rmessage, and responseObject and recordCount are left at
                 // their defaults.
@@ -231,7 +229,7 @@ namespace BusinessLayer.Advertisements.API
                 obj.responseMessage = rmessage;
                 obj.responseCode = rcode;
 
-                adMasterBOs = new List<AdMasterBO>();
+                List<AdMasterBO> adMasterBOs = new List<AdMasterBO>();
                 if (ds.Tables.Count > 0)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -330,7 +328,7 @@ namespace BusinessLayer.Advertisements.API
 
         /// <summary>
         /// These are instance fields shared across calls on the singleton. The click-count method
-        /// reassigns both of them on every call.
+        /// builds its own local lists instead.
         /// </summary>
         List<ClickCountOfAdDTO> clickCountofAdsBO = new List<ClickCountOfAdDTO>();
         List<ClickCountDetail> clickCountDetailBO = new List<ClickCountDetail>();
@@ -362,7 +360,7 @@ namespace BusinessLayer.Advertisements.API
                 obj.responseMessage = rmessage;
                 obj.responseCode = rcode;
 
-                clickCountofAdsBO = new List<ClickCountOfAdDTO>();
+                List<ClickCountOfAdDTO> clickCountofAdsBO = new List<ClickCountOfAdDTO>();
                 if (ds.Tables.Count > 0)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -370,9 +368,8 @@ namespace BusinessLayer.Advertisements.API
                         foreach (DataRow row in ds.Tables[0].Rows)
                         {
                             // A new detail list is created for each summary row, so no ad shares
-                            // its detail list with another. This reassigns the shared field, so
-                            // after the loop the field holds only the last ad's details.
-                            clickCountDetailBO = new List<ClickCountDetail>();
+                            // its detail list with another. The list is local to this call.
+                            List<ClickCountDetail> clickCountDetailBO = new List<ClickCountDetail>();
                             // Table 1 is accessed without checking ds.Tables.Count. If the
                             // procedure returns only one table, this throws and the whole call
                             // returns code "0".
@@ -489,7 +486,7 @@ namespace BusinessLayer.Advertisements.API
                 obj.responseMessage = rmessage;
                 obj.responseCode = rcode;
 
-                messAttendanceRecordDTO = new List<MessAttendanceRecordDTO>();
+                List<MessAttendanceRecordDTO> messAttendanceRecordDTO = new List<MessAttendanceRecordDTO>();
                 // The response list is always empty. Success is reported only through responseCode
                 // "1", and any other code is rewritten to "0" with a fixed message.
                 if (obj.responseCode == "1")
@@ -542,7 +539,7 @@ namespace BusinessLayer.Advertisements.API
                 obj.responseMessage = rmessage;
                 obj.responseCode = rcode;
 
-                winnerPopUp = new List<WinnerPopUp>();
+                List<WinnerPopUp> winnerPopUp = new List<WinnerPopUp>();
                 if (ds.Tables.Count > 0)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
