@@ -160,7 +160,8 @@ namespace BusinessLayer.Bizz.API
                 responseBizzMasterBO.responseCode = Rcode;
                 // Reset before mapping, so an empty result never leaks the previous call's offers
                 // through the shared property.
-                offerList = new List<OfferList>();
+                var offers = new List<OfferList>();
+                offerList = offers;
                 // No result set at all (as with deactivate, if the procedure selects nothing)
                 // leaves responseObject unset and RecordCount at its default. Only @Rcode and
                 // @Rmessage are filled.
@@ -174,7 +175,7 @@ namespace BusinessLayer.Bizz.API
                             // missing column throws ArgumentException, and a NULL in any
                             // Convert.ToInt32 column (Rank, ShopId, CityId, StateId) throws
                             // InvalidCastException. Either way the whole call fails as code "0".
-                            offerList.Add(new OfferList()
+                            offers.Add(new OfferList()
                             {
                                 CategoryId = Convert.ToInt32(dr["CategoryId"]),
                                 CategoryName = Convert.ToString(dr["Category"]),
@@ -206,7 +207,7 @@ namespace BusinessLayer.Bizz.API
                         // The list is returned inside a single-element BizzMasterBO list. Callers
                         // read responseObject[0].OfferList rather than the list directly.
                         List<BizzMasterBO> _lstBizzMasterBO = new List<BizzMasterBO>();
-                        _lstBizzMasterBO.Add(new BizzMasterBO { OfferList = offerList });
+                        _lstBizzMasterBO.Add(new BizzMasterBO { OfferList = offers });
                         responseBizzMasterBO.responseCode = Rcode;
                         responseBizzMasterBO.RecordCount = LabelDataSet.Tables[0].Rows.Count;
                         responseBizzMasterBO.responseObject = _lstBizzMasterBO;
@@ -291,7 +292,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                CategoryList = new List<CategoryList>();
+                List<CategoryList> CategoryList = new List<CategoryList>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -456,7 +457,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                ShopList = new List<ShopList>();
+                List<ShopList> ShopList = new List<ShopList>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -618,8 +619,8 @@ namespace BusinessLayer.Bizz.API
                 responseBizzMasterBO.responseCode = Rcode;
                 // Both lists are reset first, so either comes back empty rather than carrying
                 // earlier rows when its table has none.
-                AdvertisementList = new List<Advertisement>();
-                PopUpAdvertisementList = new List<PopUpAdvertisement>();
+                List<Advertisement> AdvertisementList = new List<Advertisement>();
+                List<PopUpAdvertisement> PopUpAdvertisementList = new List<PopUpAdvertisement>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
 
@@ -836,10 +837,10 @@ namespace BusinessLayer.Bizz.API
                 responseBizzMasterBO.responseCode = Rcode;
                 // All four lists are reset on every call, though only the one matching Action gets
                 // filled.
-                offerWiseList = new List<OfferWise>();
-                dateWiseList = new List<DateWise>();
-                offerList = new List<OfferList>();
-                selectedDateList = new List<SelectedDate>();
+                List<OfferWise> offerWiseList = new List<OfferWise>();
+                List<DateWise> dateWiseList = new List<DateWise>();
+                List<OfferList> offerList = new List<OfferList>();
+                List<SelectedDate> selectedDateList = new List<SelectedDate>();
                 List<BizzMasterBO> _lstBizzMasterBO = new List<BizzMasterBO>();
                 // Tables[0] is read without first checking Tables.Count. If the procedure returns
                 // no result set, this throws and the report comes back as code "0".
@@ -1022,9 +1023,9 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                advWiseList = new List<AdvWise>();
-                appaccessidWiseList = new List<AppaccessidWise>();
-                dateWiseAdvList = new List<DateWiseAdv>();
+                List<AdvWise> advWiseList = new List<AdvWise>();
+                List<AppaccessidWise> appaccessidWiseList = new List<AppaccessidWise>();
+                List<DateWiseAdv> dateWiseAdvList = new List<DateWiseAdv>();
                 List<BizzMasterBO> _lstBizzMasterBO = new List<BizzMasterBO>();
                 if (objBizzMasterBO.Action.ToLower() == "adv_wise")
                 {
@@ -1176,7 +1177,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                AdvertisementList = new List<Advertisement>();
+                List<Advertisement> AdvertisementList = new List<Advertisement>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1276,7 +1277,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                QuizMenuList = new List<QuizMenuList>();
+                List<QuizMenuList> QuizMenuList = new List<QuizMenuList>();
                 // The menu list is wrapped even when table 0 is empty, so responseObject is null
                 // only when no result set comes back.
                 if (LabelDataSet.Tables.Count > 0)
@@ -1337,7 +1338,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                QuizMenuList = new List<QuizMenuList>();
+                List<QuizMenuList> QuizMenuList = new List<QuizMenuList>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1459,8 +1460,8 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                AdvertisementList = new List<Advertisement>();
-                PopUpAdvertisementList = new List<PopUpAdvertisement>();
+                List<Advertisement> AdvertisementList = new List<Advertisement>();
+                List<PopUpAdvertisement> PopUpAdvertisementList = new List<PopUpAdvertisement>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1583,7 +1584,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                prizeDistributor = new List<PrizeDistributor>();
+                List<PrizeDistributor> prizeDistributor = new List<PrizeDistributor>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1693,7 +1694,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                prizeDistributor = new List<PrizeDistributor>();
+                List<PrizeDistributor> prizeDistributor = new List<PrizeDistributor>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1759,7 +1760,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                prizeDistributionStds = new List<prizeDistributionStd>();
+                List<prizeDistributionStd> prizeDistributionStds = new List<prizeDistributionStd>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1872,7 +1873,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                prizeDistributionStds = new List<prizeDistributionStd>();
+                List<prizeDistributionStd> prizeDistributionStds = new List<prizeDistributionStd>();
                 if (LabelDataSet.Tables.Count > 0)
                 {
                     if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -1972,7 +1973,7 @@ namespace BusinessLayer.Bizz.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 responseBizzMasterBO.responseMessage = Rmessage;
                 responseBizzMasterBO.responseCode = Rcode;
-                AdvertisementList = new List<Advertisement>();
+                List<Advertisement> AdvertisementList = new List<Advertisement>();
                 // Tables[0] is read without checking Tables.Count, so a call returning no result
                 // set ends in code "0".
                 if (LabelDataSet.Tables[0].Rows.Count > 0)
@@ -2036,7 +2037,7 @@ namespace BusinessLayer.Bizz.API
                 responseBizzMasterBO.responseCode = Rcode;
                 // The result carries only the procedure's code and message. The response type is
                 // ResponseClass<Advertisement>, but responseObject is always null.
-                AdvertisementList = new List<Advertisement>();
+                List<Advertisement> AdvertisementList = new List<Advertisement>();
                 responseBizzMasterBO.responseObject = null;
                 responseBizzMasterBO.responseCode = Rcode;
                 responseBizzMasterBO.recordCount = 0;
