@@ -106,7 +106,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummary", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         // These values are read only after ExecuteDataSet has run, since they come
                         // from the procedure. Convert.ToString turns a null or DBNull output into
@@ -249,7 +249,7 @@ namespace BusinessLayer
                         // throws in the mapping below.
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummarywithCancelReceipt6april2024", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -354,7 +354,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummaryTwo", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -475,7 +475,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.UserWiseCashSummary", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -589,7 +589,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummaryDayWaise", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -674,7 +674,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummaryDayWaiseTwo", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -779,7 +779,7 @@ namespace BusinessLayer
                         // throws and the call returns code "0".
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummary", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
@@ -871,7 +871,7 @@ namespace BusinessLayer
                         oparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.CashSummarywithReceiptNo", ds, table, oparam);
 
-                        objCashSummaryList = new List<CashSummaryList>();
+                        List<CashSummaryList> objCashSummaryList = this.objCashSummaryList = new List<CashSummaryList>();
 
                         string responsecode = Convert.ToString(oparam.GetOutputParamValue("@Rcode"));
                         string repsonsemessage = Convert.ToString(oparam.GetOutputParamValue("@Rmessage"));
