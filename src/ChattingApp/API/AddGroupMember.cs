@@ -67,7 +67,7 @@ namespace BusinessLayer.ChattingApp.API
                 CommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[ChattingApp].[AddGroupMember]", objData, Tablename, ObjSP);
                 String rcode = Convert.ToString(ObjSP.GetOutputParamValue("@Rcode"));
                 String rmessage = Convert.ToString(ObjSP.GetOutputParamValue("@Rmessage"));
-                objGroupMember = new List<AddGroupMemberList>();
+                List<AddGroupMemberList> objGroupMember = new List<AddGroupMemberList>();
 
 
                 if (objData != null)
@@ -96,7 +96,7 @@ namespace BusinessLayer.ChattingApp.API
 
                         }
                     }
-                    objResponse.RecordCount = objData.Tables[0].Rows.Count;
+                    objResponse.RecordCount = objData.Tables.Count > 0 ? objData.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
