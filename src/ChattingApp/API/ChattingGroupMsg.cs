@@ -58,7 +58,7 @@ namespace BusinessLayer.ChattingApp.API
                 CommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[ChattingApp].[ChattingGroupMsg]", objData, Tablename, ObjSP);
                 String rcode = Convert.ToString(ObjSP.GetOutputParamValue("@Rcode"));
                 String rmessage = Convert.ToString(ObjSP.GetOutputParamValue("@Rmessage"));
-                objGroupMember = new List<ChattingGroupMsgList>();
+                List<ChattingGroupMsgList> objGroupMember = new List<ChattingGroupMsgList>();
 
 
                 if (objData != null)
@@ -87,7 +87,7 @@ namespace BusinessLayer.ChattingApp.API
 
                         }
                     }
-                    objResponse.RecordCount = objData.Tables[0].Rows.Count;
+                    objResponse.RecordCount = objData.Tables.Count > 0 ? objData.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
@@ -96,6 +96,7 @@ namespace BusinessLayer.ChattingApp.API
                 }
                 List<ChattingGroupMsgBO> objResponseObj = new List<ChattingGroupMsgBO>();
                 objResponseObj.Add(new ChattingGroupMsgBO { ChattingGroupMsgList = objGroupMember });
+                this.objGroupMember = objGroupMember;
 
                 objResponse.responseCode = rcode;
                 objResponse.responseMessage = rmessage;
