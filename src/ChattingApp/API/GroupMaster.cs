@@ -58,7 +58,7 @@ namespace BusinessLayer.ChattingApp.API
                 objSql.ExecuteDataSet(CommandType.StoredProcedure, "[ChattingApp].[CreateChattingGroup]", objData, Tablename, casp);
                 String rcode = Convert.ToString(casp.GetOutputParamValue("@Rcode"));
                 String rmessage = Convert.ToString(casp.GetOutputParamValue("@Rmessage"));
-                objGroupMember = new List<GroupMasterList>();
+                List<GroupMasterList> groupMembers = new List<GroupMasterList>();
 
 
                 if (objData != null)
@@ -68,7 +68,7 @@ namespace BusinessLayer.ChattingApp.API
                         foreach (DataRow row in objData.Tables[0].Rows)
                         {
                            
-                            objGroupMember.Add(new GroupMasterList
+                            groupMembers.Add(new GroupMasterList
                             {
                                 GroupId = Convert.ToInt32(row["GroupId"]),
                                 BranchId = Convert.ToInt32(row["BranchId"]),
@@ -86,7 +86,7 @@ namespace BusinessLayer.ChattingApp.API
 
                         }
                     }
-                    objResponse.RecordCount = objData.Tables[0].Rows.Count;
+                    objResponse.RecordCount = objData.Tables.Count > 0 ? objData.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
@@ -94,7 +94,7 @@ namespace BusinessLayer.ChattingApp.API
 
                 }
                 List<GroupMasterBO> objResponseObj = new List<GroupMasterBO>();
-                objResponseObj.Add(new GroupMasterBO { GroupMasterList = objGroupMember });
+                objResponseObj.Add(new GroupMasterBO { GroupMasterList = groupMembers });
 
                 objResponse.responseCode = rcode;
                 objResponse.responseMessage = rmessage;
