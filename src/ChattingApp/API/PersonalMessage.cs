@@ -32,6 +32,7 @@ namespace BusinessLayer.ChattingApp.API
 
         public ResponsePersonalMessageBO getsavedeletePersonalMessage(PersonalMessageBO objPersonalMessage)
         {
+            List<PersonalMessageBO> objPersonalMessage2;
             ResponsePersonalMessageBO objResponse = new ResponsePersonalMessageBO();
             try
             {
@@ -85,7 +86,7 @@ namespace BusinessLayer.ChattingApp.API
 
                         }
                     }
-                    objResponse.RecordCount = objData.Tables[0].Rows.Count;
+                    objResponse.RecordCount = objData.Tables.Count > 0 ? objData.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
@@ -114,6 +115,7 @@ namespace BusinessLayer.ChattingApp.API
 
         public ResponsePersonalMessageBO GetStudentsListforchat(PersonalMessageBO objPersonalMessage)
         {
+            List<PersonalMessageBO> objPersonalMessage2;
             ResponsePersonalMessageBO objResponse = new ResponsePersonalMessageBO();
             try
             {
@@ -160,7 +162,7 @@ namespace BusinessLayer.ChattingApp.API
                             });
                         }
                     }
-                    objResponse.RecordCount = objData.Tables[0].Rows.Count;
+                    objResponse.RecordCount = objData.Tables.Count > 0 ? objData.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
