@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Security.Cryptography;
 using System.Web;
 
 using dal;
@@ -15,9 +16,14 @@ namespace BusinessLayer.CommonClass
         /// </summary>
         public static string GenerateToken(string username, string password, string CompanyCode)
         {
-            // The current time makes repeat calls with the same credentials give different tokens
-            // once the seconds change.
-            string token = EncodeDecode.Encode(username + password + CompanyCode + DateTime.Now.ToString());
+            // A value from a cryptographic random generator makes every call give a different,
+            // unpredictable token that carries nothing of the credentials.
+            byte[] tokenBytes = new byte[32];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(tokenBytes);
+            }
+            string token = BitConverter.ToString(tokenBytes).Replace("-", "");
 
             Hashtable objHash = new Hashtable();
             CommandExecutor objCommandExecutor = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]),true);

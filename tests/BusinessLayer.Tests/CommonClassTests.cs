@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Web.Hosting;
 using BusinessLayer.CommonClass;
 using Xunit;
@@ -21,6 +22,20 @@ namespace BusinessLayer.Tests
         public void TokenNeverCreatedIsNotValid()
         {
             Assert.False(Token.IsTokenValidGenerateToken("never-created-" + Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void GeneratedTokenCarriesNoBase64OfTheCredentials()
+        {
+            string user = "user" + Guid.NewGuid();
+            string credentials = user + "secret" + "C01";
+            // Whole 3-byte groups encode the same at the start of any longer text.
+            string encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials.Substring(0, credentials.Length / 3 * 3)));
+
+            string token = Token.GenerateToken(user, "secret", "C01");
+
+            Assert.NotEqual("", token);
+            Assert.DoesNotContain(encoded, token);
         }
     }
 
