@@ -63,9 +63,10 @@ namespace BusinessLayer.EnquiryBot.API
 
 
 
-                // Rebuilt on every call on the shared instance, so concurrent requests can replace
-                // each other's list.
-                objBatchTimingBOList = new List<BatchTimingBO>();
+                // Built locally on every call, so concurrent requests on the shared instance each
+                // fill and return their own list.
+                List<BatchTimingBO> batchTimingList = new List<BatchTimingBO>();
+                objBatchTimingBOList = batchTimingList;
                 if (ds != null)
                 {
                     // Assumes the procedure returns at least one result set; with none, Tables[0]
@@ -74,7 +75,7 @@ namespace BusinessLayer.EnquiryBot.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objBatchTimingBOList.Add(new BatchTimingBO()
+                            batchTimingList.Add(new BatchTimingBO()
                             {
 
                                 BatchTimingId = Convert.ToInt32(dr["BatchTimingId"]),
@@ -84,9 +85,9 @@ namespace BusinessLayer.EnquiryBot.API
                                 BatchTime = Convert.ToString(dr["BatchTime"]),
                             });
                         }
-                        // Only when rows exist are the procedure's code and message passed back;
-                        // with no rows the response keeps its default code and a fixed message.
-                        objResponseBatchTimingBO.responseObject = objBatchTimingBOList;
+                        // Only when rows exist is the procedure's message passed back; with no
+                        // rows the response keeps a fixed message.
+                        objResponseBatchTimingBO.responseObject = batchTimingList;
                         objResponseBatchTimingBO.responseCode = rCode;
                         objResponseBatchTimingBO.RecordCount = ds.Tables[0].Rows.Count;
                         objResponseBatchTimingBO.responseMessage = rMessage;
@@ -94,6 +95,7 @@ namespace BusinessLayer.EnquiryBot.API
                     else
                     {
                       
+                        objResponseBatchTimingBO.responseCode = rCode;
                         objResponseBatchTimingBO.responseMessage = "Data Not Available";
                         objResponseBatchTimingBO.RecordCount = 0;
                     }
