@@ -113,7 +113,8 @@ namespace BusinessLayer.EnquiryBot.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionMasterBOList = new List<QuestionMasterBO>();
+                List<QuestionMasterBO> questionList = new List<QuestionMasterBO>();
+                objQuestionMasterBOList = questionList;
                 if (ds != null)
                 {
                     // Tables[0] must exist; otherwise the exception path runs.
@@ -124,7 +125,7 @@ namespace BusinessLayer.EnquiryBot.API
                             // RelationId, ParentQuestionId and ChildQuestionId are converted as
                             // integers, so a DBNull in any of them, for example a top-level
                             // question with no parent, throws and the whole call fails.
-                            objQuestionMasterBOList.Add(new QuestionMasterBO()
+                            questionList.Add(new QuestionMasterBO()
                             {
                                 QuestionId = Convert.ToInt32(drw["QuestionId"]),
                                 BranchId = Convert.ToInt32(drw["BranchId"]),
@@ -142,14 +143,14 @@ namespace BusinessLayer.EnquiryBot.API
                                 IpAddress = Convert.ToString(drw["IpAddress"]),
                             });
                         }
-                        resQuestionMasterBO.responseObject = objQuestionMasterBOList;
+                        resQuestionMasterBO.responseObject = questionList;
                         resQuestionMasterBO.responseCode = Rcode;
                         resQuestionMasterBO.RecordCount = ds.Tables[0].Rows.Count;
                         resQuestionMasterBO.responseMessage = Rmessage;
                     }
                     else
                     {
-                        // An empty result leaves responseCode null.
+                        resQuestionMasterBO.responseCode = Rcode;
                         resQuestionMasterBO.responseMessage = "Data Not Available";
                         resQuestionMasterBO.RecordCount = 0;
                     }
