@@ -133,7 +133,8 @@ namespace BusinessLayer.EnquiryBot.API
                 string Rmessage = Convert.ToString(spparam.GetOutputParamValue("@Rmessage"));
 
 
-                objReferOurSchoolBOList = new List<ReferOurSchoolBO>();
+                List<ReferOurSchoolBO> referList = new List<ReferOurSchoolBO>();
+                objReferOurSchoolBOList = referList;
 
                 if (ds != null)
                 {
@@ -147,7 +148,7 @@ namespace BusinessLayer.EnquiryBot.API
                             // Each column name must exist in the first result set, or the indexer
                             // throws and the whole call fails. Convert.ToInt32 on a DBNull Id,
                             // BranchId or IsActive also throws.
-                            objReferOurSchoolBOList.Add(new ReferOurSchoolBO
+                            referList.Add(new ReferOurSchoolBO
                             {
                                 SchoolReferId = Convert.ToInt32(dr["SchoolReferId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -167,16 +168,15 @@ namespace BusinessLayer.EnquiryBot.API
                             });
 
                         }
-                        objResponse.responseObject = objReferOurSchoolBOList;
-                        // Rcode and Rmessage are copied only when rows come back. On an empty
-                        // result, responseCode is left at its default even if the procedure set
-                        // one.
+                        objResponse.responseObject = referList;
+                        // Rmessage is copied only when rows come back.
                         objResponse.responseCode = Rcode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = Rmessage;
                     }
                     else
                     {
+                        objResponse.responseCode = Rcode;
                         objResponse.responseMessage = "Data Not Available";
                         objResponse.RecordCount = 0;
                     }
