@@ -110,7 +110,8 @@ namespace BusinessLayer.EnquiryBot.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objSchoolCategoryBOList = new List<SchoolCategoryBO>();
+                List<SchoolCategoryBO> schoolCategoryList = new List<SchoolCategoryBO>();
+                objSchoolCategoryBOList = schoolCategoryList;
                 if (ds != null)
                 {
                     // Assumes at least one result table exists; otherwise the exception path is
@@ -121,7 +122,7 @@ namespace BusinessLayer.EnquiryBot.API
                         {
                             // SubCategoryCount must come back as a non-null integer column,
                             // otherwise conversion fails and the whole call reports failure.
-                            objSchoolCategoryBOList.Add(new SchoolCategoryBO()
+                            schoolCategoryList.Add(new SchoolCategoryBO()
                             {
                                 CategoryId = Convert.ToInt32(drw["CategoryId"]),
                                 BranchId = Convert.ToInt32(drw["BranchId"]),
@@ -137,14 +138,14 @@ namespace BusinessLayer.EnquiryBot.API
                                 SubCategoryCount = Convert.ToInt32(drw["SubCategoryCount"]),
                             });
                         }
-                        resSchoolCategoryBO.responseObject = objSchoolCategoryBOList;
+                        resSchoolCategoryBO.responseObject = schoolCategoryList;
                         resSchoolCategoryBO.responseCode = Rcode;
                         resSchoolCategoryBO.RecordCount = ds.Tables[0].Rows.Count;
                         resSchoolCategoryBO.responseMessage = Rmessage;
                     }
                     else
                     {
-                        // No responseCode is set for empty results, so it stays null.
+                        resSchoolCategoryBO.responseCode = Rcode;
                         resSchoolCategoryBO.responseMessage = "Data Not Available";
                         resSchoolCategoryBO.RecordCount = 0;
                     }
