@@ -120,7 +120,8 @@ namespace BusinessLayer.EnquiryBot.API
                 string Rmessage = Convert.ToString(spparam.GetOutputParamValue("@Rmessage"));
                 
                 
-                objSchoolFacilityImageBOList = new List<SchoolFacilityImageBO>();
+                List<SchoolFacilityImageBO> objList = new List<SchoolFacilityImageBO>();
+                objSchoolFacilityImageBOList = objList;
 
                 if (ds != null)
                 {
@@ -131,7 +132,7 @@ namespace BusinessLayer.EnquiryBot.API
                         {
                             // Any DBNull in Id, BranchId, CategoryId, SubCategoryId or IsActive
                             // throws in Convert.ToInt32 and fails the whole call.
-                            objSchoolFacilityImageBOList.Add(new SchoolFacilityImageBO
+                            objList.Add(new SchoolFacilityImageBO
                             {
                                 Id = Convert.ToInt32(dr["Id"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -152,13 +153,14 @@ namespace BusinessLayer.EnquiryBot.API
                             });
 
                         }
-                        objResponse.responseObject = objSchoolFacilityImageBOList;
+                        objResponse.responseObject = objList;
                         objResponse.responseCode = Rcode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = Rmessage;
                     }
                     else
                     {
+                        objResponse.responseCode = Rcode;
                         objResponse.responseMessage = "Data Not Available";
                         objResponse.RecordCount = 0;
                     }
