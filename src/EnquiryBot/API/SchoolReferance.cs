@@ -148,7 +148,8 @@ namespace BusinessLayer.EnquiryBot.API
                 string Rmessage = Convert.ToString(spparam.GetOutputParamValue("@Rmessage"));
 
 
-                objSchoolReferanceBOList = new List<SchoolReferanceBO>();
+                List<SchoolReferanceBO> objSchoolReferanceBOList = new List<SchoolReferanceBO>();
+                this.objSchoolReferanceBOList = objSchoolReferanceBOList;
 
                 if (ds != null)
                 {
@@ -187,14 +188,15 @@ namespace BusinessLayer.EnquiryBot.API
 
                         }
                         objResponse.responseObject = objSchoolReferanceBOList;
-                        // The response code and message come from the procedure only when rows
-                        // exist. Otherwise the message is fixed here and the code is left unset.
+                        // The message comes from the procedure only when rows exist. Otherwise
+                        // the message is fixed here.
                         objResponse.responseCode = Rcode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = Rmessage;
                     }
                     else
                     {
+                        objResponse.responseCode = Rcode;
                         objResponse.responseMessage = "Data Not Available";
                         objResponse.RecordCount = 0;
                     }
