@@ -107,7 +107,8 @@ namespace BusinessLayer.EnquiryBot.API
 
 
 
-                objSchoolSocialMediaDetailBOList = new List<SchoolSocialMediaDetailBO>();
+                List<SchoolSocialMediaDetailBO> localDetailList = new List<SchoolSocialMediaDetailBO>();
+                objSchoolSocialMediaDetailBOList = localDetailList;
                 if (ds != null)
                 {
                     // Assumes at least one result set with every column read below; missing
@@ -116,7 +117,7 @@ namespace BusinessLayer.EnquiryBot.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objSchoolSocialMediaDetailBOList.Add(new SchoolSocialMediaDetailBO()
+                            localDetailList.Add(new SchoolSocialMediaDetailBO()
                             {
                                 DetailId = Convert.ToInt32(dr["DetailId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -134,7 +135,7 @@ namespace BusinessLayer.EnquiryBot.API
 
                         // Code and message from the procedure are passed back only when rows
                         // exist.
-                        objResponseSchoolSocialMediaDetailBO.responseObject = objSchoolSocialMediaDetailBOList;
+                        objResponseSchoolSocialMediaDetailBO.responseObject = localDetailList;
                         objResponseSchoolSocialMediaDetailBO.responseCode = rCode;
                         objResponseSchoolSocialMediaDetailBO.RecordCount = ds.Tables[0].Rows.Count;
                         objResponseSchoolSocialMediaDetailBO.responseMessage = rMessage;
@@ -142,6 +143,7 @@ namespace BusinessLayer.EnquiryBot.API
                     else
                     {
                       
+                        objResponseSchoolSocialMediaDetailBO.responseCode = rCode;
                         objResponseSchoolSocialMediaDetailBO.responseMessage = "Data Not Available";
                         objResponseSchoolSocialMediaDetailBO.RecordCount = 0;
                     }
