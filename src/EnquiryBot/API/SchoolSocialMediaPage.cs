@@ -126,7 +126,8 @@ namespace BusinessLayer.EnquiryBot.API
 
 
 
-                objSchoolSocialMediaPageBOList = new List<SchoolSocialMediaPageBO>();
+                List<SchoolSocialMediaPageBO> lstSchoolSocialMediaPageBO = new List<SchoolSocialMediaPageBO>();
+                objSchoolSocialMediaPageBOList = lstSchoolSocialMediaPageBO;
                 if (ds != null)
                 {
                     // Assumes at least one result set; every column read below must be present in
@@ -137,7 +138,7 @@ namespace BusinessLayer.EnquiryBot.API
                         {
                             // Convert.ToInt32 on a database null throws, so UrlId, DetailId,
                             // BranchId and IsActive must never be null in the result.
-                            objSchoolSocialMediaPageBOList.Add(new SchoolSocialMediaPageBO()
+                            lstSchoolSocialMediaPageBO.Add(new SchoolSocialMediaPageBO()
                             {
                                 UrlId = Convert.ToInt32(dr["UrlId"]),
                                 DetailId = Convert.ToInt32(dr["DetailId"]),
@@ -155,16 +156,16 @@ namespace BusinessLayer.EnquiryBot.API
                             });
                         }
 
-                        // The procedure's code and message are only passed back when rows are
-                        // returned; a save or delete that returns no rows reports "Data Not
-                        // Available" with a default code.
-                        objResponseSchoolSocialMediaPageBO.responseObject = objSchoolSocialMediaPageBOList;
+                        // The procedure's message is only passed back when rows are returned; a
+                        // save or delete that returns no rows reports "Data Not Available".
+                        objResponseSchoolSocialMediaPageBO.responseObject = lstSchoolSocialMediaPageBO;
                         objResponseSchoolSocialMediaPageBO.responseCode = rCode;
                         objResponseSchoolSocialMediaPageBO.RecordCount = ds.Tables[0].Rows.Count;
                         objResponseSchoolSocialMediaPageBO.responseMessage = rMessage;
                     }
                     else
                     {                      
+                        objResponseSchoolSocialMediaPageBO.responseCode = rCode;
                         objResponseSchoolSocialMediaPageBO.responseMessage = "Data Not Available";
                         objResponseSchoolSocialMediaPageBO.RecordCount = 0;
                     }
