@@ -130,7 +130,8 @@ namespace BusinessLayer.EnquiryBot.API
                 // reach the response when at least one row comes back.
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objSchoolSubCategoryBOList = new List<SchoolSubCategoryBO>();
+                List<SchoolSubCategoryBO> objSchoolSubCategoryBOList = new List<SchoolSubCategoryBO>();
+                this.objSchoolSubCategoryBOList = objSchoolSubCategoryBOList;
                 if (ds != null)
                 {
                     // Indexing Tables[0] assumes the procedure always returns a result set; if it
@@ -166,9 +167,7 @@ namespace BusinessLayer.EnquiryBot.API
                     }
                     else
                     {
-                        // When there are no rows, responseCode stays unset even if the procedure
-                        // reported success, so callers cannot tell an empty list from a write that
-                        // returned nothing.
+                        resSchoolSubCategoryBO.responseCode = Rcode;
                         resSchoolSubCategoryBO.responseMessage = "Data Not Available";
                         resSchoolSubCategoryBO.RecordCount = 0;
                     }
