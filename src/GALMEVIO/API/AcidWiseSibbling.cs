@@ -29,8 +29,7 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// Result list is kept on the shared instance and replaced on every call, so concurrent
-        /// calls can overwrite each other's list before it is attached to a response.
+        /// Result list property on the shared instance; each lookup builds its own local list.
         /// </summary>
         public List<AcidWiseSibblingList> objAcidWiseSibblingList { get; set; }
 
@@ -61,7 +60,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 // A new list is made before the rows are read, so an empty result returns an empty
                 // list rather than the previous call's data.
-                objAcidWiseSibblingList = new List<AcidWiseSibblingList>();
+                List<AcidWiseSibblingList> objAcidWiseSibblingList = new List<AcidWiseSibblingList>();
                 string ResultCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dsTerm != null)
@@ -135,7 +134,7 @@ namespace BusinessLayer.GALMEVIO.API
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 ceUtil.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetSibblingwithConCessionName", dsTerm, tableNames, spParameters);
 
-                objAcidWiseSibblingList = new List<AcidWiseSibblingList>();
+                List<AcidWiseSibblingList> objAcidWiseSibblingList = new List<AcidWiseSibblingList>();
                 string ResultCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dsTerm != null)
