@@ -30,8 +30,8 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// Public and shared on the singleton. Each call replaces it, so concurrent calls can see
-        /// each other's lists.
+        /// Public and shared on the singleton. The lookups build their own local lists and do not
+        /// assign it.
         /// </summary>
         public List<AdmNoWiseChallanDetailList> objAdmNoWiseChallanDetailList { get; set; }
         /// <summary>
@@ -59,7 +59,7 @@ namespace BusinessLayer.GALMEVIO.API
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AdmNoWiseChallanDetail", ds, tableNames, spParams);
 
-                objAdmNoWiseChallanDetailList = new List<AdmNoWiseChallanDetailList>();
+                var objAdmNoWiseChallanDetailList = new List<AdmNoWiseChallanDetailList>();
                 var responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
@@ -129,9 +129,8 @@ namespace BusinessLayer.GALMEVIO.API
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AdmNoWiseChequeDetail", ds, tableNames, spParams);
 
-                // Reuses the same shared list field as the challan lookup, so the two methods
-                // overwrite each other's results.
-                objAdmNoWiseChallanDetailList = new List<AdmNoWiseChallanDetailList>();
+                // Builds its own local list, separate from the challan lookup's list.
+                var objAdmNoWiseChallanDetailList = new List<AdmNoWiseChallanDetailList>();
                 var responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
