@@ -66,7 +66,8 @@ namespace BusinessLayer.GALMEVIO.API
                 var responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objAdmitCardExamMaster = new List<BO.AdmitCardExamMaster>();
+                List<BO.AdmitCardExamMaster> objAdmitCardExamMaster = new List<BO.AdmitCardExamMaster>();
+                this.objAdmitCardExamMaster = objAdmitCardExamMaster;
                 if (ds != null)
                 {
                     // Tables[0] is read without checking Tables.Count, so a procedure that returns
@@ -173,7 +174,8 @@ namespace BusinessLayer.GALMEVIO.API
                 var responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objAdmitCardExamMaster = new List<BO.AdmitCardExamMaster>();
+                List<BO.AdmitCardExamMaster> objAdmitCardExamMaster = new List<BO.AdmitCardExamMaster>();
+                this.objAdmitCardExamMaster = objAdmitCardExamMaster;
                 if (ds != null)
                 {
                     // If the procedure returns no rows after the write, the caller gets code "0"
