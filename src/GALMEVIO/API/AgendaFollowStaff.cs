@@ -23,7 +23,7 @@ namespace BusinessLayer.GALMEVIO.API
         
         private static AgendaFollowStaff objectGetAgendaFollowUpStaff = null;
         /// <summary>
-        /// Shared instance; objFollowUpStaffList below is shared across concurrent requests.
+        /// Shared instance; GetFollowUpStaffList builds its own list per call.
         /// </summary>
         public static AgendaFollowStaff _getInstance
         {
@@ -73,7 +73,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // throws here and goes to the catch.
                 obj.RecordCount = dsInsertTrack.Tables[0].Rows.Count;
                 obj.responseMessage = message;
-                objFollowUpStaffList = new List<FollowUpStaffList>();
+                List<FollowUpStaffList> objFollowUpStaffList = new List<FollowUpStaffList>();
                 if (dsInsertTrack != null)
                 {
                     if (dsInsertTrack.Tables[0].Rows.Count > 0)
