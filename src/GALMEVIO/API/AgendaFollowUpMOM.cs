@@ -91,7 +91,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objResponseGetUpdateDeleteFollowUpBO.responseCode = Rcode;
                 objResponseGetUpdateDeleteFollowUpBO.RecordCount = ds.Tables[0].Rows.Count;
                 objResponseGetUpdateDeleteFollowUpBO.responseMessage = Rmessage;
-                objAgendaFollowUpList = new List<AgendaFollowUpList>();
+                List<AgendaFollowUpList> objAgendaFollowUpList = new List<AgendaFollowUpList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
