@@ -80,14 +80,15 @@ namespace BusinessLayer.GALMEVIO.API
                 // Tables[0] throws and the catch reports the failure.
                 objResponseGetUpdateDeleteAgenda.RecordCount = ds.Tables[0].Rows.Count;
                 objResponseGetUpdateDeleteAgenda.responseMessage = rMsg;
-                objAgendaMOMList = new List<AgendaMOMList>();
+                List<AgendaMOMList> agendaList = new List<AgendaMOMList>();
+                objAgendaMOMList = agendaList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objAgendaMOMList.Add(new AgendaMOMList()
+                            agendaList.Add(new AgendaMOMList()
                             {
                                 Id = Convert.ToInt32(dr["Id"]),
                                 Agenda = Convert.ToString(dr["Agenda"]),
@@ -100,7 +101,7 @@ namespace BusinessLayer.GALMEVIO.API
                         List<GetUpdateDeleteAgendaDetailsBO> objGetUpdateDeleteAgendaDetailsBO = new List<GetUpdateDeleteAgendaDetailsBO>();
                         objGetUpdateDeleteAgendaDetailsBO.Add(new GetUpdateDeleteAgendaDetailsBO()
                         {
-                            AgendaMOMList = objAgendaMOMList
+                            AgendaMOMList = agendaList
                         });
                         objResponseGetUpdateDeleteAgenda.responseCode = rCode;
                         objResponseGetUpdateDeleteAgenda.responseMessage = rMsg;
