@@ -116,7 +116,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objResSaveGetAssignAgendaDetailsBO.RecordCount = objDataSet.Tables[0].Rows.Count;
                 objResSaveGetAssignAgendaDetailsBO.responseMessage = ResponseMessage;
 
-                objStaffAssignList = new List<StaffAssignList>();
+                List<StaffAssignList> staffAssignList = new List<StaffAssignList>();
+                objStaffAssignList = staffAssignList;
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)
@@ -126,7 +127,7 @@ namespace BusinessLayer.GALMEVIO.API
                         // "0" failure.
                         foreach (DataRow Row in objDataSet.Tables[0].Rows)
                         {
-                            objStaffAssignList.Add(new StaffAssignList
+                            staffAssignList.Add(new StaffAssignList
                             {
                                 Id = Convert.ToInt32(Row["Id"]),
                                 BranchId = Convert.ToInt32(Row["BranchId"]),
@@ -145,7 +146,7 @@ namespace BusinessLayer.GALMEVIO.API
                         List<SaveGetAssignAgendaDetailsBO> saveGetAssignAgendaDetailsBORecord = new List<SaveGetAssignAgendaDetailsBO>();
                         saveGetAssignAgendaDetailsBORecord.Add(new SaveGetAssignAgendaDetailsBO
                         {
-                            StaffAssignList = objStaffAssignList
+                            StaffAssignList = staffAssignList
                         });
                         objResSaveGetAssignAgendaDetailsBO.responseCode = ResponseCode;
                         objResSaveGetAssignAgendaDetailsBO.responseMessage = ResponseMessage;
