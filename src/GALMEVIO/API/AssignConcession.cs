@@ -29,8 +29,8 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// This instance field is rebuilt on every call, but the instance is a shared singleton.
-        /// Concurrent requests can overwrite each other's list between assignment and use.
+        /// The instance is a shared singleton, so each call builds its own list rather than this
+        /// field.
         /// </summary>
         public List<AssignConcessionList> objAssignConcessionList { get; set; }
 
@@ -100,7 +100,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetAssignConcession", ds, Tablenames, objSpParameters);
-                objAssignConcessionList = new List<AssignConcessionList>();
+                List<AssignConcessionList> lstAssignConcession = new List<AssignConcessionList>();
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // The response is filled only inside this block. Since ds is never null it always
@@ -111,7 +111,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow row in ds.Tables[0].Rows)
                         {
-                            objAssignConcessionList.Add(new AssignConcessionList
+                            lstAssignConcession.Add(new AssignConcessionList
                             {
                                 BranchId = Convert.ToInt32(row["BranchId"]),
                                 Cid = Convert.ToInt32(row["Cid"]),
@@ -127,7 +127,7 @@ namespace BusinessLayer.GALMEVIO.API
                     List<AssignConcessionBO> assignConcessionBOs = new List<AssignConcessionBO>();
                     // The rows go back wrapped in one AssignConcessionBO, so callers read
                     // responseObject[0].assignConcessionList.
-                    assignConcessionBOs.Add(new AssignConcessionBO { assignConcessionList = objAssignConcessionList });
+                    assignConcessionBOs.Add(new AssignConcessionBO { assignConcessionList = lstAssignConcession });
                     objResponseAssignConcessionBO.responseCode = Rcode;
                     // RecordCount is the raw row count of the first table, which matches the list
                     // length.
@@ -170,7 +170,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // The procedure name is spelled "Asign" and must match the database object
                 // exactly.
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetAsignConcessionReport", ds, Tablenames, objSpParameters);
-                objAssignConcessionList = new List<AssignConcessionList>();
+                List<AssignConcessionList> objAssignConcessionList = new List<AssignConcessionList>();
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
