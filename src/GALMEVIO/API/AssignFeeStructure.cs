@@ -154,7 +154,8 @@ namespace BusinessLayer.GALMEVIO.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetAssignFeeStructure", ds, tableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objAssignFeeStructureList = new List<BO.AssignFeeStructureList>();
+                List<BO.AssignFeeStructureList> assignFeeRows = new List<BO.AssignFeeStructureList>();
+                objAssignFeeStructureList = assignFeeRows;
                 if (ds != null)
                 {
                     // Tables[0] assumes the procedure returned at least one result set. If it
@@ -166,7 +167,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // Every listed column must exist in the result set, whatever the
                             // action. A missing column throws, and a DBNull in an int column fails
                             // Convert.ToInt32.
-                            objAssignFeeStructureList.Add(new AssignFeeStructureList()
+                            assignFeeRows.Add(new AssignFeeStructureList()
                             {
                                 AssignFeeId = Convert.ToInt32(dr["AssignFeeId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -190,7 +191,7 @@ namespace BusinessLayer.GALMEVIO.API
                         // The rows go back wrapped in one AssignFeeStructureBO inside a list, not
                         // as a flat list.
                         List<AssignFeeStructureBO> objFeeStructure = new List<AssignFeeStructureBO>();
-                        objFeeStructure.Add(new AssignFeeStructureBO() { assignFeeStructureList = objAssignFeeStructureList });
+                        objFeeStructure.Add(new AssignFeeStructureBO() { assignFeeStructureList = assignFeeRows });
                         objResponseAssignFeeStructureBO.responseCode = responseCode;
                         objResponseAssignFeeStructureBO.responseMessage = responseMessage;
                         objResponseAssignFeeStructureBO.RecordCount = ds.Tables[0].Rows.Count;
