@@ -65,7 +65,8 @@ namespace BusinessLayer.GALMEVIO.API
                 sqpara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqpara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cls.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetBank", ds, tableNames, sqpara);
-                objBankMasterList = new List<BankMasterList>();
+                List<BankMasterList> objBankMasterList = new List<BankMasterList>();
+                this.objBankMasterList = objBankMasterList;
                 string code = Convert.ToString(sqpara.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sqpara.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -152,7 +153,8 @@ namespace BusinessLayer.GALMEVIO.API
                 sqpara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqpara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cls.ExecuteDataSet(CommandType.StoredProcedure, "Fee.SaveBankMaster", ds, tableNames, sqpara);
-                objBankMasterList = new List<BankMasterList>();
+                List<BankMasterList> objBankMasterList = new List<BankMasterList>();
+                this.objBankMasterList = objBankMasterList;
                 string code = Convert.ToString(sqpara.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sqpara.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
