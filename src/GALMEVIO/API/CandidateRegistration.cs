@@ -32,8 +32,8 @@ namespace BusinessLayer.GALMEVIO.API
         #region Get Method
 
         /// <summary>
-        /// Held on the shared instance and replaced on every call, so concurrent requests overwrite
-        /// each other's list.
+        /// Held on the shared instance; SaveUpdateGetCandidateRegistration builds its own list per
+        /// call and does not write it.
         /// </summary>
         public List<CandidateRegistrationList> objCandidateRegistrationList{get;set; }
 
@@ -90,7 +90,7 @@ namespace BusinessLayer.GALMEVIO.API
                 cls.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetCandidateRegistration", ds, tableNames, sqpara);
                 string code = Convert.ToString(sqpara.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sqpara.GetOutputParamValue("@Rmessage"));
-                objCandidateRegistrationList = new List<CandidateRegistrationList>();
+                List<CandidateRegistrationList> objCandidateRegistrationList = new List<CandidateRegistrationList>();
                
                 if (ds != null)
                 {
