@@ -248,7 +248,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // are set surfaces as an exception and is handled in the catch block.
                 string outputResponseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string outputResponseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objCareerVacancyList = new List<CareerVacancyList>();
+                List<CareerVacancyList> objCareerVacancyList = new List<CareerVacancyList>();
+                this.objCareerVacancyList = objCareerVacancyList;
                 // Reading Tables[0] assumes the procedure returns at least one result set for
                 // every action; if none comes back, the indexer throws and the call returns code
                 // "0".
