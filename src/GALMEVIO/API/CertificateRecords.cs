@@ -36,7 +36,7 @@ namespace BusinessLayer.GALMEVIO.API
 
         /// <summary>
         /// The list lives on the shared instance, not on the call. A concurrent request can replace
-        /// it while another request is still filling or returning it.
+        /// it at any time; each call fills and returns its own list.
         /// </summary>
         public List<CertificateRecordsList> objCertificateRecordsList { get; set; }
 
@@ -84,7 +84,8 @@ namespace BusinessLayer.GALMEVIO.API
                 string Responsemessage = Convert.ToString(objParams.GetOutputParamValue("@Rmessage"));
                 // The list is replaced on every call, so results from an earlier call never carry
                 // over.
-                objCertificateRecordsList = new List<CertificateRecordsList>();
+                List<CertificateRecordsList> objCertificateRecordsList = new List<CertificateRecordsList>();
+                this.objCertificateRecordsList = objCertificateRecordsList;
                 if (dsResult != null)
                 {
                     // When there are rows, the procedure's own code and message are passed
