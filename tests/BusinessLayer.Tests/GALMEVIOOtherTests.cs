@@ -114,6 +114,13 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void CertificateMarksKeepTheFifthSubject()
+        {
+            var marks = CertificateSubjectMarksRecords._getInstance.SaveGetCertificateSubjectMarksRecords(new CertificateSubjectMarksRecordsBO { Action = "SAVE", BranchId = branchId, StudentId = studentId, CertificateType = "Marks", Subject5 = "Science", Marks5 = "88" });
+            Assert.Equal("Science", marks.responseObject[0].certificateSubjectMarksRecordsList.Single().Subject5);
+        }
+
+        [Fact]
         public void CertificatesContactsAndMessagesAreSavedAndListed()
         {
             var cert = CertificateRecords._getInstance.SaveGetCertificateRecords(new CertificateRecordsBO { Action = "SAVE", BranchId = branchId, ClassId = classId, SectionId = sectionId, StudentId = studentId, CertificateType = "Character", DateofIssue = Today });

@@ -105,7 +105,8 @@ namespace BusinessLayer.GALMEVIO.API
                 string Resposecode = Convert.ToString(objParams.GetOutputParamValue("@Rcode"));
                 string Responsemessage = Convert.ToString(objParams.GetOutputParamValue("@Rmessage"));
                 // A fresh list on each call keeps rows from a previous call out of this response.
-                objCertificateSubjectMarksRecordsList = new List<CertificateSubjectMarksRecordsList>();
+                List<CertificateSubjectMarksRecordsList> objCertificateSubjectMarksRecordsList = new List<CertificateSubjectMarksRecordsList>();
+                this.objCertificateSubjectMarksRecordsList = objCertificateSubjectMarksRecordsList;
                 if (dsResult != null)
                 {
                     // With no rows, the procedure's own code and message are discarded and
@@ -117,9 +118,7 @@ namespace BusinessLayer.GALMEVIO.API
                         {
                             // Columns are read by name, so a missing column raises an exception
                             // that ends in the catch. Int32 columns holding DBNull also throw,
-                            // while string columns come back empty. Subject5 is not read, so it
-                            // stays at its default in every returned row, even though Subject5 is
-                            // sent on save.
+                            // while string columns come back empty.
                             objCertificateSubjectMarksRecordsList.Add(new CertificateSubjectMarksRecordsList
                             {
                                 Id = Convert.ToInt32(dr["Id"]),
@@ -143,6 +142,7 @@ namespace BusinessLayer.GALMEVIO.API
                                 Subject4 = Convert.ToString(dr["Subject4"]),
                                 Marks4 = Convert.ToString(dr["Marks4"]),
                                 SrNo5 = Convert.ToString(dr["SrNo5"]),
+                                Subject5 = Convert.ToString(dr["Subject5"]),
                                 Marks5 = Convert.ToString(dr["Marks5"]),
                                 SrNo6 = Convert.ToString(dr["SrNo6"]),
                                 Subject6 = Convert.ToString(dr["Subject6"]),

@@ -67,6 +67,7 @@ namespace BusinessLayer.GALMEVIO.BO
         public string Subject4 { get; set; }
         public string Marks4 { get; set; }
         public string SrNo5 { get; set; }
+        public string Subject5 { get; set; }
         public string Marks5 { get; set; }
         public string SrNo6 { get; set; }
         public string Subject6 { get; set; }
