@@ -65,8 +65,10 @@ namespace BusinessLayer.GALMEVIO.API
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sp.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _cmd.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.PrintAdmitCard", dsCalendarYear, arrTables, sp);
-                objStudentDetailsList = new List<StudentDetailsList>();
-                objSubjectDateList = new List<SubjectDateList>();
+                List<StudentDetailsList> objStudentDetailsList = new List<StudentDetailsList>();
+                List<SubjectDateList> objSubjectDateList = new List<SubjectDateList>();
+                this.objStudentDetailsList = objStudentDetailsList;
+                this.objSubjectDateList = objSubjectDateList;
                 // The output parameters are read after execution. A null value becomes an empty
                 // string through Convert.ToString.
                 string rCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
@@ -167,8 +169,10 @@ namespace BusinessLayer.GALMEVIO.API
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sp.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _cmd.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.PrintAdmitCardNew", dsCalendarYear, arrTables, sp);
-                objStudentDetailsList = new List<StudentDetailsList>();
-                objSubjectDateList = new List<SubjectDateList>();
+                List<StudentDetailsList> objStudentDetailsList = new List<StudentDetailsList>();
+                List<SubjectDateList> objSubjectDateList = new List<SubjectDateList>();
+                this.objStudentDetailsList = objStudentDetailsList;
+                this.objSubjectDateList = objSubjectDateList;
                 string rCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rMsg = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
                 if (dsCalendarYear != null)
@@ -374,7 +378,8 @@ namespace BusinessLayer.GALMEVIO.API
                 _cmd.ExecuteDataSet(CommandType.StoredProcedure, "dbo.FeePriorityNo", dsFeeGroup, arrTables, sp);
                 string rCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rMsg = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objPriorityNumberList = new List<PriorityNumberList>();
+                List<PriorityNumberList> objPriorityNumberList = new List<PriorityNumberList>();
+                this.objPriorityNumberList = objPriorityNumberList;
                 if (dsFeeGroup != null)
                 {
                     // Save and update also depend on the procedure returning rows here. With no
@@ -497,7 +502,8 @@ namespace BusinessLayer.GALMEVIO.API
                 _cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.ReceiptCancelCheckDetail", dsPriorityNumber, arrTables, sp);
                 string rCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rMsg = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objReceiptCancelDetailsList = new List<ReceiptCancelDetailsList>();
+                List<ReceiptCancelDetailsList> objReceiptCancelDetailsList = new List<ReceiptCancelDetailsList>();
+                this.objReceiptCancelDetailsList = objReceiptCancelDetailsList;
                 if (dsPriorityNumber != null)
                 {
                     // With no rows, the procedure's code and message are replaced by "0" and a
