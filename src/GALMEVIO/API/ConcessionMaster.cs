@@ -160,8 +160,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetConcession", Ds, tablenames, spParameters);
 
-                objConcessionMasterList = new List<ConcessionMasterList>();
-                objConcessionDetailsList = new List<ConcessionDetailsList>();
+                var objConcessionMasterList = this.objConcessionMasterList = new List<ConcessionMasterList>();
+                var objConcessionDetailsList = this.objConcessionDetailsList = new List<ConcessionDetailsList>();
                 
                 string RocdeS = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
@@ -262,7 +262,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[FeeConcessionAllMonth]", Ds, tablenames, spParameters);
 
-                objConcessionMasterListWithMonth = new List<ConcessionMasterListWithMonth>();
+                var objConcessionMasterListWithMonth = this.objConcessionMasterListWithMonth = new List<ConcessionMasterListWithMonth>();
 
 
                 string RocdeS = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
@@ -392,7 +392,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[SaveFeeConcessionAllMonth]", Ds, tablenames, spParameters);
 
-                objConcessionMasterListWithMonth = new List<ConcessionMasterListWithMonth>();
+                List<ConcessionMasterListWithMonth> objConcessionMasterListWithMonth = new List<ConcessionMasterListWithMonth>();
 
 
                 string RocdeS = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
@@ -482,8 +482,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetConcessionListForOtherConcession", Ds, tablenames, spParameters);
 
-                objConcessionMasterList = new List<ConcessionMasterList>();
-                objConcessionDetailsList = new List<ConcessionDetailsList>();
+                var objConcessionMasterList = this.objConcessionMasterList = new List<ConcessionMasterList>();
+                var objConcessionDetailsList = this.objConcessionDetailsList = new List<ConcessionDetailsList>();
 
                 string RocdeS = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
