@@ -12,8 +12,8 @@ namespace BusinessLayer.GALMEVIO.API
     {
         static ContactDetails objectSaveGetContactDetails;
         /// <summary>
-        /// The single instance is created lazily without a lock. objContactDetailsList lives on
-        /// that shared instance, so concurrent requests replace each other's list. Use the response
+        /// The single instance is created lazily without a lock. SaveGetContactNo builds its list
+        /// locally and does not set objContactDetailsList on that shared instance. Use the response
         /// object instead.
         /// </summary>
         public static ContactDetails _getInstance
@@ -95,7 +95,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objResSaveGetContactDetailsBO.RecordCount = objDataSet.Tables[0].Rows.Count;
                 objResSaveGetContactDetailsBO.responseMessage = ResponseMessage;
 
-                objContactDetailsList = new List<ContactDetailsList>();
+                List<ContactDetailsList> objContactDetailsList = new List<ContactDetailsList>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)
