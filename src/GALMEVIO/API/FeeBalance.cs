@@ -132,7 +132,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objProcedureExecute.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeBalance2", ds, dataSetTables, objSpParameters);
-                objFeeBalanceList = new List<FeeBalanceList>();
+                List<FeeBalanceList> feeBalanceRows = new List<FeeBalanceList>();
+                objFeeBalanceList = feeBalanceRows;
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -145,7 +146,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // DBNull; the other fields become empty strings through
                             // Convert.ToString. If a listed column is missing from the result set,
                             // the row indexer throws and the whole call returns code "0".
-                            objFeeBalanceList.Add(new FeeBalanceList()
+                            feeBalanceRows.Add(new FeeBalanceList()
                             {
                                 BranchId = dr["BranchId"] == DBNull.Value || dr["BranchId"] == null ? default(int?) : Convert.ToInt32(dr["BranchId"]),
                                 StudentId = dr["StudentId"] == DBNull.Value || dr["StudentId"] == null ? default(int?) : Convert.ToInt32(dr["StudentId"]),
@@ -167,7 +168,7 @@ namespace BusinessLayer.GALMEVIO.API
                     List<FeeBalanceBO> FeeList = new List<FeeBalanceBO>();
                     // The typed rows travel in feeBalanceList of a single wrapper item. dtasstring
                     // is not set here.
-                    FeeList.Add(new FeeBalanceBO { feeBalanceList = objFeeBalanceList });
+                    FeeList.Add(new FeeBalanceBO { feeBalanceList = feeBalanceRows });
                     objResponse.responseCode = responseCode;
                     objResponse.RecordCount = ds.Tables[0].Rows.Count;
                     objResponse.responseObject = FeeList;
@@ -387,7 +388,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objProcedureExecute.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[FeeBalanceSOLROTIAForHostelStudent]", ds, dataSetTables, objSpParameters);
-                objFeeBalanceList = new List<FeeBalanceList>();
+                List<FeeBalanceList> hostelRows = new List<FeeBalanceList>();
+                objFeeBalanceList = hostelRows;
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -396,7 +398,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach(DataRow dr in ds.Tables[0].Rows)
                         {
-                            objFeeBalanceList.Add(new FeeBalanceList()
+                            hostelRows.Add(new FeeBalanceList()
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["Name"]),
@@ -411,7 +413,7 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     objResponse.responseCode = responseCode;
                     objResponse.recordCount = ds.Tables[0].Rows.Count;
-                    objResponse.responseObject = objFeeBalanceList;
+                    objResponse.responseObject = hostelRows;
                     objResponse.responseMessage = responseMessage;
                 }
             }
@@ -563,7 +565,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objProcedureExecute.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetFeeReceiptCounts", ds, dataSetTables, objSpParameters);
                 // Receipt counts use their own list property, which is reset on each call.
-                objReceiptCounts = new List<ReceiptCounts>();
+                List<ReceiptCounts> receiptCountRows = new List<ReceiptCounts>();
+                objReceiptCounts = receiptCountRows;
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -572,7 +575,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objReceiptCounts.Add(new ReceiptCounts()
+                            receiptCountRows.Add(new ReceiptCounts()
                             {
                                 TotalCount = Convert.ToInt32(dr["TotalCount"]),
                                 SameDateReceipts = Convert.ToInt32(dr["SameDateReceipts"]),
@@ -584,7 +587,7 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                     }
                     List<FeeBalanceBO> FeeList = new List<FeeBalanceBO>();
-                    FeeList.Add(new FeeBalanceBO { ReceiptCounts = objReceiptCounts });
+                    FeeList.Add(new FeeBalanceBO { ReceiptCounts = receiptCountRows });
                     objResponse.responseCode = responseCode;
                     objResponse.RecordCount = ds.Tables[0].Rows.Count;
                     objResponse.responseObject = FeeList;
@@ -630,8 +633,10 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objProcedureExecute.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetFeeReceiptCountsDetailsWithBranch", ds, dataSetTables, objSpParameters);
 
-                objReceiptCountsDetails = new List<ReceiptCountsDetails>();
-                objTotalReceiptCountsDetails = new List<TotalReceiptCountsDetails>();
+                List<ReceiptCountsDetails> receiptRows = new List<ReceiptCountsDetails>();
+                List<TotalReceiptCountsDetails> totalRows = new List<TotalReceiptCountsDetails>();
+                objReceiptCountsDetails = receiptRows;
+                objTotalReceiptCountsDetails = totalRows;
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -640,7 +645,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objReceiptCountsDetails.Add(new ReceiptCountsDetails()
+                            receiptRows.Add(new ReceiptCountsDetails()
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -661,14 +666,14 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[1].Rows)
                         {
-                            objTotalReceiptCountsDetails.Add(new TotalReceiptCountsDetails()
+                            totalRows.Add(new TotalReceiptCountsDetails()
                             {
                                 Paid = Convert.ToString(dr["Paid"])
                             });
                         }
                     }
                     List<FeeBalanceBO> FeeList = new List<FeeBalanceBO>();
-                    FeeList.Add(new FeeBalanceBO { ReceiptCountsDetails = objReceiptCountsDetails, TotalReceiptCountsDetails = objTotalReceiptCountsDetails });
+                    FeeList.Add(new FeeBalanceBO { ReceiptCountsDetails = receiptRows, TotalReceiptCountsDetails = totalRows });
                     objResponse.responseCode = responseCode;
                     objResponse.RecordCount = ds.Tables[0].Rows.Count;
                     objResponse.responseObject = FeeList;
@@ -732,8 +737,10 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objProcedureExecute.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetStudentReceiptList", ds, dataSetTables, objSpParameters);
 
-                objReceiptCountsDetails = new List<ReceiptCountsDetails>();
-                objTotalReceiptCountsDetails = new List<TotalReceiptCountsDetails>();
+                List<ReceiptCountsDetails> receiptRows = new List<ReceiptCountsDetails>();
+                List<TotalReceiptCountsDetails> totalRows = new List<TotalReceiptCountsDetails>();
+                objReceiptCountsDetails = receiptRows;
+                objTotalReceiptCountsDetails = totalRows;
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -742,7 +749,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objReceiptCountsDetails.Add(new ReceiptCountsDetails()
+                            receiptRows.Add(new ReceiptCountsDetails()
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -762,14 +769,14 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[1].Rows)
                         {
-                            objTotalReceiptCountsDetails.Add(new TotalReceiptCountsDetails()
+                            totalRows.Add(new TotalReceiptCountsDetails()
                             {
                                 Paid = Convert.ToString(dr["Paid"])
                             });
                         }
                     }
                     List<FeeBalanceBO> FeeList = new List<FeeBalanceBO>();
-                    FeeList.Add(new FeeBalanceBO { ReceiptCountsDetails = objReceiptCountsDetails, TotalReceiptCountsDetails = objTotalReceiptCountsDetails });
+                    FeeList.Add(new FeeBalanceBO { ReceiptCountsDetails = receiptRows, TotalReceiptCountsDetails = totalRows });
                     objResponse.responseCode = responseCode;
                     objResponse.RecordCount = ds.Tables[0].Rows.Count;
                     objResponse.responseObject = FeeList;
