@@ -69,9 +69,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // gives an empty string if either value comes back null.
                 string Rcode = Convert.ToString(pList.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(pList.GetOutputParamValue("@Rmessage"));
-                // The field is replaced on every call, so afterwards it holds only the rows from
-                // the most recent call on this instance.
-                objFeeBalanceSMSBOList = new List<FeeBalanceSMSBO>();
+                // A new list is built for every call, so it holds only the rows from this call.
+                List<FeeBalanceSMSBO> objFeeBalanceSMSBOList = new List<FeeBalanceSMSBO>();
                 if (ds != null)
                 {
                     // If the procedure returns no result set, Tables[0] throws, and the catch
@@ -164,7 +163,7 @@ namespace BusinessLayer.GALMEVIO.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[Fee].[FeeBalanceNotification]", ds, tname, pList);
                 string Rcode = Convert.ToString(pList.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(pList.GetOutputParamValue("@Rmessage"));
-                objFeeBalanceSMSBOList = new List<FeeBalanceSMSBO>();
+                List<FeeBalanceSMSBO> objFeeBalanceSMSBOList = new List<FeeBalanceSMSBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
