@@ -27,8 +27,8 @@ namespace BusinessLayer.GALMEVIO.API
         #region Properties
 
         /// <summary>
-        /// Lazily creates the single shared instance on first access. The list properties below
-        /// live on this instance, and each method assigns fresh lists before filling them.
+        /// Lazily creates the single shared instance on first access. Each method fills lists of
+        /// its own, not the list properties below.
         /// </summary>
         public static FeeCertificate _getInstance
         {
@@ -42,8 +42,7 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// Holds the detail lines from the most recent fee certificate call made through this
-        /// instance. Each Get method replaces the list before filling it.
+        /// Detail lines of a fee certificate. The Get methods build their own list per call.
         /// </summary>
         public List<FeeCertificateDetailsList> objFeeCertificateDetailsList
         {
@@ -51,8 +50,7 @@ namespace BusinessLayer.GALMEVIO.API
             set;
         }
         /// <summary>
-        /// Holds the certificate header rows from the most recent call made through this instance.
-        /// Each Get method replaces the list before filling it.
+        /// Certificate header rows. The Get methods build their own list per call.
         /// </summary>
         public List<FeeCertificateList> objFeeCertificateList
         {
@@ -103,8 +101,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificate", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 // The output parameters are read only after ExecuteDataSet returns, because their
                 // values are not set until the procedure has run. @Rcode is an int on the database
@@ -248,8 +246,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // handling are otherwise the same.
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificate_Payable", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -369,8 +367,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // index reads below depend on that order, not on the table names.
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.HostelFeeCertificate", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -467,8 +465,8 @@ namespace BusinessLayer.GALMEVIO.API
 
 
         /// <summary>
-        /// Holds event certificate rows from the most recent event certificate call. It is replaced
-        /// on each call to GetGameEventCertificate or GameEventsCertificateNew.
+        /// Event certificate rows. GetGameEventCertificate and GameEventsCertificateNew build their
+        /// own list per call.
         /// </summary>
         public List<GameEventList> objGameEventList
         {
@@ -506,7 +504,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "GameEventsCertificate", ds, tableName, paras);
 
-                objGameEventList = new List<GameEventList>();
+                List<GameEventList> objGameEventList = new List<GameEventList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -613,8 +611,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificateBradavex", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -758,7 +756,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // match the procedure in the [examptc] schema exactly.
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[GameEventsCertificateNew]", ds, tableName, paras);
 
-                objGameEventList = new List<GameEventList>();
+                List<GameEventList> objGameEventList = new List<GameEventList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -858,8 +856,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // by index.
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificateCyteria2024", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
@@ -1217,8 +1215,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificateGalnebex", ds, tableName, paras);
 
-                objFeeCertificateList = new List<FeeCertificateList>();
-                objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
+                List<FeeCertificateList> objFeeCertificateList = new List<FeeCertificateList>();
+                List<FeeCertificateDetailsList> objFeeCertificateDetailsList = new List<FeeCertificateDetailsList>();
 
                 string rootElement = Convert.ToString(paras.GetOutputParamValue("@Rcode"));
                 string personElement = Convert.ToString(paras.GetOutputParamValue("@Rmessage"));
