@@ -62,8 +62,8 @@ namespace BusinessLayer.GALMEVIO.API
                 SP.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 // @Rcode and @Rmessage hold values only after this call returns.
                 RC.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificateLandeTia", ds, tablename, SP);
-                objFeeCertificateSouthList = new List<FeeCertificateSouthList>();
-                objFeeCertificateSouthDetailsList = new List<FeeCertificateSouthDetailsList>();
+                List<FeeCertificateSouthList> feeCertificateSouthList = new List<FeeCertificateSouthList>();
+                List<FeeCertificateSouthDetailsList> feeCertificateSouthDetailsList = new List<FeeCertificateSouthDetailsList>();
                 // A null output parameter converts to an empty string here.
                 string rescode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string resmssg = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
@@ -78,7 +78,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // BranchId and StudentId are converted without a null check, so a
                             // DBNull in either fails the whole request. String fields tolerate
                             // DBNull as empty.
-                            objFeeCertificateSouthList.Add(new FeeCertificateSouthList
+                            feeCertificateSouthList.Add(new FeeCertificateSouthList
                             {
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
                                 BranchName = Convert.ToString(dr["BranchName"]),
@@ -116,7 +116,7 @@ namespace BusinessLayer.GALMEVIO.API
                         {
                             // Only the id columns are nullable. A null amount column throws, and a
                             // fractional amount is rounded by Convert.ToInt32.
-                            objFeeCertificateSouthDetailsList.Add(new FeeCertificateSouthDetailsList
+                            feeCertificateSouthDetailsList.Add(new FeeCertificateSouthDetailsList
                             {
                                 BranchId = dr["BranchId"] != DBNull.Value && dr["BranchId"] != null ? Convert.ToInt32(dr["BranchId"]) : (int?)null,
                                 Receiptno = dr["Receiptno"] != DBNull.Value && dr["Receiptno"] != null ? Convert.ToInt32(dr["Receiptno"]) : (int?)null,
@@ -137,10 +137,12 @@ namespace BusinessLayer.GALMEVIO.API
                     List<FeeCertificateSouthBO> objlist = new List<FeeCertificateSouthBO>();
                     objlist.Add(new FeeCertificateSouthBO
                     {
-                        feeCertificateSouthList = objFeeCertificateSouthList,
-                        feeDetailsSouthList = objFeeCertificateSouthDetailsList
+                        feeCertificateSouthList = feeCertificateSouthList,
+                        feeDetailsSouthList = feeCertificateSouthDetailsList
 
                     });
+                    objFeeCertificateSouthList = feeCertificateSouthList;
+                    objFeeCertificateSouthDetailsList = feeCertificateSouthDetailsList;
                     objresponseFeeCertificateSouthBO.responseCode = rescode;
                     // The record count adds the header and detail row counts, e.g. 1 + 3 = 4.
                     objresponseFeeCertificateSouthBO.RecordCount = ds.Tables[0].Rows.Count + ds.Tables[1].Rows.Count;
