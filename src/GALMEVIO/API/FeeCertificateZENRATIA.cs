@@ -64,8 +64,8 @@ namespace BusinessLayer.GALMEVIO.API
                 SP.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 SP.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 RC.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeCertificateZENRATIA", ds, tablename, SP);
-                objFeeCertificateZENRATIAList = new List<FeeCertificateZENRATIAList>();
-                objFeeCertificateZENRATIADetailsList = new List<FeeCertificateZENRATIADetailsList>();
+                List<FeeCertificateZENRATIAList> objFeeCertificateZENRATIAList = new List<FeeCertificateZENRATIAList>();
+                List<FeeCertificateZENRATIADetailsList> objFeeCertificateZENRATIADetailsList = new List<FeeCertificateZENRATIADetailsList>();
                 // Convert.ToString turns a null output value into an empty string rather than
                 // throwing.
                 string rescode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
