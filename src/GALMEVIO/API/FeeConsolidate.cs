@@ -31,8 +31,8 @@ namespace BusinessLayer.GALMEVIO.API
 
         #endregion
         /// <summary>
-        /// These lists are filled by GetFeeConsolidate and GetFeeConsolidateClassWise and then
-        /// handed back inside the response object.
+        /// GetFeeConsolidate and GetFeeConsolidateClassWise build their own lists on each call and
+        /// hand them back inside the response object.
         /// </summary>
         public List<FeeDetailsNewList> objFeeDetailsNewList { get; set; }
         public List<FeeConsolidateList> objFeeConsolidateList { get; set; }
@@ -80,11 +80,10 @@ namespace BusinessLayer.GALMEVIO.API
 
                 #endregion
 
-                // The lists live on the shared instance and are replaced on every call, so they
-                // always reflect the most recent request.
-                objFeeConsolidateList = new List<FeeConsolidateList>();
-                objFeeDetailsNewList = new List<FeeDetailsNewList>();
-                objFeeDetailsRemarksList = new List<FeeDetailsRemarksList>();
+                // The lists are local to this call, so each request fills its own.
+                List<FeeConsolidateList> objFeeConsolidateList = new List<FeeConsolidateList>();
+                List<FeeDetailsNewList> objFeeDetailsNewList = new List<FeeDetailsNewList>();
+                List<FeeDetailsRemarksList> objFeeDetailsRemarksList = new List<FeeDetailsRemarksList>();
                 // Output parameters are read only after the procedure has run. Convert.ToString
                 // turns a null output into an empty string rather than failing.
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
@@ -286,10 +285,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                 #endregion
 
-                // Both reconciliation lists are recreated per call on the shared instance before
-                // being filled.
-                objFeeReconciliationList = new List<FeeReconciliationList>();
-                objFeeReconciliationList2 = new List<FeeReconciliationList2>();
+                // Both reconciliation lists are created locally per call before being filled.
+                List<FeeReconciliationList> objFeeReconciliationList = new List<FeeReconciliationList>();
+                List<FeeReconciliationList2> objFeeReconciliationList2 = new List<FeeReconciliationList2>();
 
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
@@ -396,9 +394,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                 #endregion
 
-                objFeeConsolidateList = new List<FeeConsolidateList>();
-                objFeeDetailsNewList = new List<FeeDetailsNewList>();
-                objFeeDetailsRemarksList = new List<FeeDetailsRemarksList>();
+                List<FeeConsolidateList> objFeeConsolidateList = new List<FeeConsolidateList>();
+                List<FeeDetailsNewList> objFeeDetailsNewList = new List<FeeDetailsNewList>();
+                List<FeeDetailsRemarksList> objFeeDetailsRemarksList = new List<FeeDetailsRemarksList>();
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
