@@ -157,9 +157,10 @@ namespace BusinessLayer.GALMEVIO.API
                 // the call. A null output converts to "".
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // This list lives on the shared instance and is replaced on every call, so it
-                // holds only the most recent result.
-                objFeeGroupList = new List<FeeGroupList>();
+                // The rows are built in a list local to this call; the shared instance keeps a
+                // reference to it, so its property holds only the most recent result.
+                List<FeeGroupList> feeGroupRows = new List<FeeGroupList>();
+                objFeeGroupList = feeGroupRows;
                 if (dsTable != null)
                 {
                     if (dsTable.Tables[0].Rows.Count > 0)
@@ -169,7 +170,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // Column names must match the procedure's result set exactly; a
                             // missing column or a DBNull in an Int32 column throws and is reported
                             // through the catch.
-                            objFeeGroupList.Add(new FeeGroupList
+                            feeGroupRows.Add(new FeeGroupList
                             {
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
                                 FeeGroupId = Convert.ToInt32(dr["FeeGroupId"]),
@@ -183,7 +184,7 @@ namespace BusinessLayer.GALMEVIO.API
                         List<FeeGroupBO> objects = new List<FeeGroupBO>();
                         objects.Add(new FeeGroupBO()
                         {
-                            feeGroupList = objFeeGroupList
+                            feeGroupList = feeGroupRows
                         });
                         objResponseFeeGroupBO.responseCode = Rcode;
                         objResponseFeeGroupBO.responseMessage = Rmessage;
