@@ -53,8 +53,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetFeeIDName", dsTable, tableName, objSpParameters);
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // This list is stored on the shared instance and rebuilt on every call.
-                objFeeIDNameList = new List<FeeIDNameList>();
+                // This list is local to the call and rebuilt on every call.
+                List<FeeIDNameList> objFeeIDNameList = new List<FeeIDNameList>();
                 if (dsTable != null)
                 {
                     if (dsTable.Tables[0].Rows.Count > 0)
@@ -123,9 +123,9 @@ namespace BusinessLayer.GALMEVIO.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[GetStaffDetailOfFeeModule]", dsTable, tableName, objSpParameters);
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // Like objFeeIDNameList, this list is held on the shared instance and replaced on
+                // Like objFeeIDNameList, this list is local to the call and replaced on
                 // each call.
-                objFeeAssignNameList = new List<FeeAssignNameList>();
+                List<FeeAssignNameList> objFeeAssignNameList = new List<FeeAssignNameList>();
                 if (dsTable != null)
                 {
                     if (dsTable.Tables[0].Rows.Count > 0)
