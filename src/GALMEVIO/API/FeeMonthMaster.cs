@@ -112,9 +112,8 @@ namespace BusinessLayer.GALMEVIO.API
                 var responseCode = Convert.ToString(sps.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(sps.GetOutputParamValue("@Rmessage"));
 
-                // This list is an instance field on the shared singleton, so concurrent requests
-                // replace each other's list.
-                objFeeMonthMasterList = new List<FeeMonthMasterList>();
+                // This list is local to the call, so concurrent requests keep their own rows.
+                List<FeeMonthMasterList> feeMonthMasterRows = new List<FeeMonthMasterList>();
                 if (ds != null)
                 {
                     // This assumes the procedure returns at least one table. With no table,
@@ -123,7 +122,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dataRowFeeMonthMaster in ds.Tables[0].Rows)
                         {
-                            objFeeMonthMasterList.Add(new FeeMonthMasterList()
+                            feeMonthMasterRows.Add(new FeeMonthMasterList()
                             {                             
                                 BranchId = Convert.ToInt32(dataRowFeeMonthMaster["BranchId"]),
                                 MonthOrder = Convert.ToInt32(dataRowFeeMonthMaster["MonthOrder"]),
@@ -133,7 +132,7 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                         var responseobject = new List<FeeMonthMasterBO>()
                         {
-                            new FeeMonthMasterBO() { feeMonthMasterList = objFeeMonthMasterList }
+                            new FeeMonthMasterBO() { feeMonthMasterList = feeMonthMasterRows }
                         };
                         responseFeeMonthMasterBO.responseCode = responseCode;
                         responseFeeMonthMasterBO.responseMessage = responseMessage;
