@@ -57,9 +57,10 @@ namespace BusinessLayer.GALMEVIO.API
                 sps.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sps.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmde.ExecuteDataSet(CommandType.StoredProcedure, "Fee.ScholarsPending", ds, TableNames, sps);
-                // This list lives on the shared instance, so overlapping requests can overwrite
-                // it.
-                objFeePendingList = new List<FeePendingList>();
+                // Rows are gathered in a list local to this call; the shared property only
+                // receives a reference to it.
+                var pendingList = new List<FeePendingList>();
+                objFeePendingList = pendingList;
                 var responseCode = Convert.ToString(sps.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(sps.GetOutputParamValue("@Rmessage"));
              
@@ -72,7 +73,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dataRowFees in ds.Tables[0].Rows)
                         {
-                            objFeePendingList.Add(new FeePendingList()
+                            pendingList.Add(new FeePendingList()
                             {
                                 StudentId = dataRowFees["StudentId"] != DBNull.Value && dataRowFees["StudentId"] != null ? Convert.ToInt32(dataRowFees["StudentId"]) : (int?)null,
                                 StudentName = Convert.ToString(dataRowFees["StudentName"]),
@@ -92,7 +93,7 @@ namespace BusinessLayer.GALMEVIO.API
                     // and message, with an empty list and RecordCount 0.
                     var Responsebject = new List<FeePendingBO>()
                     {
-                        new FeePendingBO() { feePendingList = objFeePendingList }
+                        new FeePendingBO() { feePendingList = pendingList }
                     };
                     objResponseFeePendingBO.responseCode = responseCode;
                     objResponseFeePendingBO.RecordCount = ds.Tables[0].Rows.Count;
