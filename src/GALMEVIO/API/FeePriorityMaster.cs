@@ -85,8 +85,8 @@ namespace BusinessLayer.GALMEVIO.API
                     cmde.ExecuteDataSet
                         (CommandType.StoredProcedure, "Fee.AddUpdateGetFeePriority", ds, TableNames, sps);
                 }
-                // This is an instance field of the singleton, so concurrent calls overwrite it.
-                objFeePriorityDetailsList = new List<FeePriorityDetailsList>();
+                // Kept local to this call, since the class is used through a shared instance.
+                List<FeePriorityDetailsList> feePriorityDetailsRows = new List<FeePriorityDetailsList>();
                 var responseCode = Convert.ToString(sps.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(sps.GetOutputParamValue("@Rmessage"));
 
@@ -98,7 +98,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dataRowFeePriorityMaster in ds.Tables[0].Rows)
                         {
-                            objFeePriorityDetailsList.Add(new FeePriorityDetailsList()
+                            feePriorityDetailsRows.Add(new FeePriorityDetailsList()
                             {
                                 Id = Convert.ToInt32(dataRowFeePriorityMaster["Id"]),
                                 BranchId = Convert.ToInt32(dataRowFeePriorityMaster["BranchId"]),
@@ -110,7 +110,7 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     var Responsebject = new List<FeePriorityMasterBO>()
                     {
-                        new FeePriorityMasterBO() { feePriorityDetailsList = objFeePriorityDetailsList }
+                        new FeePriorityMasterBO() { feePriorityDetailsList = feePriorityDetailsRows }
                     };
                     objResponseFeePriorityMasterBO.responseCode = responseCode;
                     objResponseFeePriorityMasterBO.RecordCount = ds.Tables[0].Rows.Count;
