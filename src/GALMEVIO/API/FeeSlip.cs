@@ -17,8 +17,7 @@ namespace BusinessLayer.GALMEVIO.API
     {
         /// <summary>
         /// One shared FeeSlip is created lazily on the first read of _getInstance and reused from
-        /// then on. The list properties below live on that instance, so each call through it
-        /// replaces the lists the previous call left there.
+        /// then on. Each call fills lists of its own, not the list properties below.
         /// </summary>
         private static FeeSlip objectFeeSlip = null;
         public static FeeSlip _getInstance
@@ -34,9 +33,7 @@ namespace BusinessLayer.GALMEVIO.API
         }
 
         /// <summary>
-        /// These lists hold the rows of the most recent call on this instance. The FeeSlipBO placed
-        /// in the response points at these same list objects rather than copies, so editing a list
-        /// taken from a response also changes the property until the next call assigns new lists.
+        /// The methods do not fill these lists; each call builds its own lists for the response.
         /// </summary>
         public List<FeeDetailsList> objFeeDetailsList { get; set; }
         public List<FeeSlipList> objFeeSlipList { get; set; }
@@ -82,9 +79,9 @@ namespace BusinessLayer.GALMEVIO.API
                 // this returns, so a failure inside the procedure leaves the previous call's lists
                 // in place.
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlip1", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 // @Rcode and @Rmessage are read only after ExecuteDataSet returns and are handed
                 // to the caller unchanged. If an output comes back null or DBNull,
                 // Convert.ToString yields an empty string, so an empty responseCode is possible on
@@ -274,9 +271,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlip1AmericanChallan", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -423,9 +420,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlip1AmericanReceipt", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -572,9 +569,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlipWithoutHead", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -732,9 +729,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlipScholar1", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -885,9 +882,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.sp_BulkPrintChallan", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -1016,8 +1013,7 @@ namespace BusinessLayer.GALMEVIO.API
 
 
         /// <summary>
-        /// Holds the payment-mode rows of the most recent GetFeeSlipMultiMode call. No other method
-        /// on this instance assigns it, so it keeps those rows across other calls.
+        /// Not filled by GetFeeSlipMultiMode, which builds its own list of payment-mode rows.
         /// </summary>
         public List<FeeMultiMode> objFeeMultiMode { get; set; }
         /// <summary>
@@ -1047,10 +1043,10 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[FeeSlipMultiMode]", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
-                objFeeMultiMode = new List<FeeMultiMode>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
+                List<FeeMultiMode> objFeeMultiMode = new List<FeeMultiMode>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -1217,9 +1213,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlip1ReceiptWise", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -1360,9 +1356,9 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlipFamilywise", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
-                objFeeDetailsList = new List<FeeDetailsList>();
-                objFeeTotalList = new List<FeeTotalList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
+                List<FeeDetailsList> objFeeDetailsList = new List<FeeDetailsList>();
+                List<FeeTotalList> objFeeTotalList = new List<FeeTotalList>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -1513,11 +1509,11 @@ namespace BusinessLayer.GALMEVIO.API
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 parameters.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);
                 _commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Fee.ViewFeeSlipTotal", ds, tableNames, parameters);
-                objFeeSlipList = new List<FeeSlipList>();
+                List<FeeSlipList> objFeeSlipList = new List<FeeSlipList>();
                 // Only the slip list and StudentFeeList2 are replaced here. objFeeDetailsList and
                 // objFeeTotalList keep whatever an earlier call on this instance left in them, and
                 // this response does not include them.
-                objStudentFeeList2 = new List<StudentFeeList2>();
+                List<StudentFeeList2> objStudentFeeList2 = new List<StudentFeeList2>();
                 string _rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string _rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
