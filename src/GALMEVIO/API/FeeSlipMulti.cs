@@ -91,9 +91,9 @@ namespace BusinessLayer.GALMEVIO.API
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 dbExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.FeeSlipMulti", mydata, tablesname, spParams);
 
-                objFeeSlipList = new List<FeeSlipListMulti>();
-                objFeeDetailsList = new List<FeeDetailsListMulti>();
-                objFeeTotalList = new List<FeeTotalListMulti>();
+                List<FeeSlipListMulti> objFeeSlipList = new List<FeeSlipListMulti>();
+                List<FeeDetailsListMulti> objFeeDetailsList = new List<FeeDetailsListMulti>();
+                List<FeeTotalListMulti> objFeeTotalList = new List<FeeTotalListMulti>();
 
                 // Convert.ToString turns a null or DBNull output into an empty string, so a
                 // missing code arrives as "" rather than null.
@@ -200,9 +200,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                     responseObject.Add(new FeeSlipMultiBO()
                     {
-                        feeSlipList = objFeeSlipList,
-                        feeDetailsList = objFeeDetailsList,
-                        feeTotalList= objFeeTotalList
+                        feeSlipList = this.objFeeSlipList = objFeeSlipList,
+                        feeDetailsList = this.objFeeDetailsList = objFeeDetailsList,
+                        feeTotalList= this.objFeeTotalList = objFeeTotalList
                     });
 
                     response.responseCode = ResponseCode;
@@ -255,9 +255,9 @@ namespace BusinessLayer.GALMEVIO.API
                 // CommandType.StoredProcedure no extra quoting is added here.
                 dbExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.generatebill2-testing", mydata, tablesname, spParams);
 
-                objFeeSlipList = new List<FeeSlipListMulti>();
-                objFeeDetailsList = new List<FeeDetailsListMulti>();
-                objFeeTotalList = new List<FeeTotalListMulti>();
+                List<FeeSlipListMulti> objFeeSlipList = new List<FeeSlipListMulti>();
+                List<FeeDetailsListMulti> objFeeDetailsList = new List<FeeDetailsListMulti>();
+                List<FeeTotalListMulti> objFeeTotalList = new List<FeeTotalListMulti>();
 
                 string ResponseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
@@ -351,9 +351,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                     responseObject.Add(new FeeSlipMultiBO()
                     {
-                        feeSlipList = objFeeSlipList,
-                        feeDetailsList = objFeeDetailsList,
-                        feeTotalList = objFeeTotalList
+                        feeSlipList = this.objFeeSlipList = objFeeSlipList,
+                        feeDetailsList = this.objFeeDetailsList = objFeeDetailsList,
+                        feeTotalList = this.objFeeTotalList = objFeeTotalList
                     });
 
                     response.responseCode = ResponseCode;
@@ -408,9 +408,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                 dbExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.generatebill2ParticularStudent", mydata, tablesname, spParams);
 
-                objFeeSlipList = new List<FeeSlipListMulti>();
-                objFeeDetailsList = new List<FeeDetailsListMulti>();
-                objFeeTotalList = new List<FeeTotalListMulti>();
+                List<FeeSlipListMulti> objFeeSlipList = new List<FeeSlipListMulti>();
+                List<FeeDetailsListMulti> objFeeDetailsList = new List<FeeDetailsListMulti>();
+                List<FeeTotalListMulti> objFeeTotalList = new List<FeeTotalListMulti>();
 
                 string ResponseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
@@ -510,9 +510,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                     responseObject.Add(new FeeSlipMultiBO()
                     {
-                        feeSlipList = objFeeSlipList,
-                        feeDetailsList = objFeeDetailsList,
-                        feeTotalList = objFeeTotalList
+                        feeSlipList = this.objFeeSlipList = objFeeSlipList,
+                        feeDetailsList = this.objFeeDetailsList = objFeeDetailsList,
+                        feeTotalList = this.objFeeTotalList = objFeeTotalList
                     });
 
                     response.responseCode = ResponseCode;
