@@ -133,6 +133,16 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void UnpaidOtherStaffChallanIsListedWithoutPaidDate()
+        {
+            var saved = FeeStructure._getInstance.SaveGetotherstaffchalaan(new FeeStructureBO { Action = "save", BranchId = branchId, Name = "Canteen", Amount = "700", CreatedBy = staffId.ToString(), ChallanDate = "01-04-2026" });
+
+            Assert.Equal("1", saved.responseCode);
+            Assert.Equal("", saved.responseObject[0].feeStructureList.Single().PaidDate);
+            Assert.Equal("01-04-2026", FeeStructure._getInstance.SaveGetotherstaffchalaanAmerican(new FeeStructureBO { Action = "get", BranchId = branchId }).responseObject[0].feeStructureList.Single().ChallanDate);
+        }
+
+        [Fact]
         public void FeePriorityReplacesTheOrder()
         {
             int a = AddFeeHead("Admission"), b = AddFeeHead("Exam");

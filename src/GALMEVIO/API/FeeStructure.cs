@@ -189,7 +189,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
                
-                objFeeStructureList = new List<FeeStructureList>();
+                List<FeeStructureList> objFeeStructureList = new List<FeeStructureList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -313,7 +313,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objFeeStructureList = new List<FeeStructureList>();
+                List<FeeStructureList> objFeeStructureList = new List<FeeStructureList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -332,8 +332,8 @@ namespace BusinessLayer.GALMEVIO.API
                                 Category = Convert.ToString(item["Category"]),
                                 Narration = Convert.ToString(item["Narration"]),
                                 BranchId = Convert.ToInt32(item["BranchId"]),
-                                ChallanDate = Convert.ToDateTime(item["ChallanDate"]).ToString("dd-MM-yyyy"),
-                                PaidDate = Convert.ToDateTime(item["PaidDate"]).ToString("dd-MM-yyyy"),
+                                ChallanDate = item["ChallanDate"] == DBNull.Value ? "" : Convert.ToDateTime(item["ChallanDate"]).ToString("dd-MM-yyyy"),
+                                PaidDate = item["PaidDate"] == DBNull.Value ? "" : Convert.ToDateTime(item["PaidDate"]).ToString("dd-MM-yyyy"),
                                 ValidUpto = (item["ValidUpto"]) == DBNull.Value || item["ValidUpto"] == "" ? "" : item["ValidUpto"].ToString(),
                                 Contact = Convert.ToString(item["Contact"]),
                                 Amount = Convert.ToString(item["Amount"]),
@@ -498,7 +498,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objFeeStructureList = new List<FeeStructureList>();
+                List<FeeStructureList> objFeeStructureList = new List<FeeStructureList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -517,8 +517,8 @@ namespace BusinessLayer.GALMEVIO.API
                                 Category = Convert.ToString(item["Category"]),
                                 Narration = Convert.ToString(item["Narration"]),
                                 BranchId = Convert.ToInt32(item["BranchId"]),
-                                ChallanDate = Convert.ToDateTime(item["ChallanDate"]).ToString("dd-MM-yyyy"),
-                                PaidDate = Convert.ToDateTime(item["PaidDate"]).ToString("dd-MM-yyyy"),
+                                ChallanDate = item["ChallanDate"] == DBNull.Value ? "" : Convert.ToDateTime(item["ChallanDate"]).ToString("dd-MM-yyyy"),
+                                PaidDate = item["PaidDate"] == DBNull.Value ? "" : Convert.ToDateTime(item["PaidDate"]).ToString("dd-MM-yyyy"),
                                 ValidUpto = (item["ValidUpto"]) == DBNull.Value || item["ValidUpto"] == "" ? "" : item["ValidUpto"].ToString(),
                                 Contact = Convert.ToString(item["Contact"]),
                                 Amount = Convert.ToString(item["Amount"]),
@@ -585,7 +585,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string Rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objFeeStructureList = new List<FeeStructureList>();
+                List<FeeStructureList> objFeeStructureList = new List<FeeStructureList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
