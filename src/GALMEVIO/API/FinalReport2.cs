@@ -33,8 +33,8 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// Held on the shared instance and replaced on every call, so concurrent requests write to
-        /// the same field.
+        /// Held on the shared instance. AddFinalReport builds its result list in a local variable
+        /// instead, so each request keeps its own rows.
         /// </summary>
         private List<AddFinalReportList> objFinalReport { get; set; }
         public ResponseFinalReport2BO AddFinalReport(FinalReport2BO objFinalReport2BO)
@@ -89,7 +89,7 @@ namespace BusinessLayer.GALMEVIO.API
                 var responseCode = Convert.ToString(collPrms.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(collPrms.GetOutputParamValue("@Rmessage"));
 
-                objFinalReport = new List<AddFinalReportList>();
+                List<AddFinalReportList> objFinalReport = new List<AddFinalReportList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
