@@ -22,8 +22,8 @@ namespace BusinessLayer.GALMEVIO.API
     {
         private static FineMaster fineMaster = null;
         /// <summary>
-        /// Shared instance; objFineMasterList below lives on it, so concurrent requests overwrite
-        /// each other's list.
+        /// Shared instance; SaveUpdateGetFineMaster builds its result rows in a local list, so
+        /// concurrent requests each keep their own.
         /// </summary>
         public static FineMaster _getInstance
         {
@@ -150,7 +150,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string status = Convert.ToString(paramGetFineMaster.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(paramGetFineMaster.GetOutputParamValue("@Rmessage"));
                 // Rebuilt on every call so rows from an earlier request do not carry over.
-                objFineMasterList = new List<FineMasterList>();
+                List<FineMasterList> fineMasterRows = new List<FineMasterList>();
                 if (dsInsertTrack != null)
                 {
                     if (dsInsertTrack.Tables[0].Rows.Count > 0)
@@ -160,7 +160,7 @@ namespace BusinessLayer.GALMEVIO.API
                         {
                             // Each column is converted directly; a null value in an Int32 column
                             // makes Convert.ToInt32 throw, and the whole call fails with code "0".
-                            objFineMasterList.Add(new FineMasterList()
+                            fineMasterRows.Add(new FineMasterList()
                             {
                                 BranchId = Convert.ToInt32(dtrw["BranchId"]),
                                 FineMasterId = Convert.ToInt32(dtrw["FineMasterId"]),
@@ -173,7 +173,7 @@ namespace BusinessLayer.GALMEVIO.API
                                 CreatedOn = Convert.ToString(dtrw["CreatedOn"])
                             });
                         }
-                        var lstresp = new List<FineMasterBO> { new FineMasterBO { fineMasterList = objFineMasterList } };
+                        var lstresp = new List<FineMasterBO> { new FineMasterBO { fineMasterList = fineMasterRows } };
                         obj.responseCode = status;
                         obj.responseMessage = message;
                         obj.RecordCount = dsInsertTrack.Tables[0].Rows.Count;
