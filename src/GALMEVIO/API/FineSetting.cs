@@ -22,7 +22,7 @@ namespace BusinessLayer.GALMEVIO.API
     {
         private static FineSetting fineSetting = null;
         /// <summary>
-        /// Shared instance; objFineSettingList below is shared across concurrent requests.
+        /// Shared instance; each call builds its own list rather than objFineSettingList below.
         /// </summary>
         public static FineSetting _getInstance
         {
@@ -134,7 +134,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetFineSetting", dsInsertTrack, aColumnName, paramGetFineSetting);
                 string status = Convert.ToString(paramGetFineSetting.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(paramGetFineSetting.GetOutputParamValue("@Rmessage"));
-                objFineSettingList = new List<FineSettingList>();
+                List<FineSettingList> objFineSettingList = new List<FineSettingList>();
                 if (dsInsertTrack != null)
                 {
                     if (dsInsertTrack.Tables[0].Rows.Count > 0)
