@@ -301,7 +301,8 @@ namespace BusinessLayer.GALMEVIO.API
                 var Responsemsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
                 // The list is replaced on every call, even when the procedure returns no rows.
-                objIncomeExpenseCategoryList = new List<IncomeExpenseCategoryList>();
+                List<IncomeExpenseCategoryList> categoryRows = new List<IncomeExpenseCategoryList>();
+                objIncomeExpenseCategoryList = categoryRows;
                 if (dsAPI != null)
                 {
                     // Zero rows gives "Record not exist in database" with code "0". This replaces
@@ -311,7 +312,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in dsAPI.Tables[0].Rows)
                         {
-                            objIncomeExpenseCategoryList.Add(new IncomeExpenseCategoryList
+                            categoryRows.Add(new IncomeExpenseCategoryList
                             {
                                 BranchId = Convert.ToInt32(dr["BranchId"]),                                
                                 CategoryId = Convert.ToInt32(dr["CategoryId"]),
@@ -326,7 +327,7 @@ namespace BusinessLayer.GALMEVIO.API
                         List<IncomeExpenseCategoryBO> objincomeExpenseCategoryBOList = new List<IncomeExpenseCategoryBO>();
                         objincomeExpenseCategoryBOList.Add(new IncomeExpenseCategoryBO
                         {
-                            incomeExpenseCategoryList = objIncomeExpenseCategoryList
+                            incomeExpenseCategoryList = categoryRows
                         });
                         response.responseCode = ResponseCode;
                         response.responseMessage = Responsemsg;
@@ -501,7 +502,8 @@ namespace BusinessLayer.GALMEVIO.API
                 var ResponseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 var Responsemsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objIncomeExpenseHeadList = new List<IncomeExpenseHeadList>();
+                List<IncomeExpenseHeadList> headRows = new List<IncomeExpenseHeadList>();
+                objIncomeExpenseHeadList = headRows;
                 if (dsAPI != null)
                 {
                     // Zero rows gives "Record not exist in database" with code "0", which replaces
@@ -510,7 +512,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in dsAPI.Tables[0].Rows)
                         {
-                            objIncomeExpenseHeadList.Add(new IncomeExpenseHeadList
+                            headRows.Add(new IncomeExpenseHeadList
                             {
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
                                 CategoryId = Convert.ToInt32(dr["CategoryId"]),
@@ -525,7 +527,7 @@ namespace BusinessLayer.GALMEVIO.API
                         List<IncomeExpenseHeadBO> objincomeExpenseHeadBOList = new List<IncomeExpenseHeadBO>();
                         objincomeExpenseHeadBOList.Add(new IncomeExpenseHeadBO
                         {
-                            incomeExpenseHeadList = objIncomeExpenseHeadList
+                            incomeExpenseHeadList = headRows
                         });
                         response.responseCode = ResponseCode;
                         response.responseMessage = Responsemsg;
