@@ -69,7 +69,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetAllBranchDetails", ds, tables, oParams);
                 string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                List<GetBranchDetailsList> objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                this.objGetBranchDetailsList = objGetBranchDetailsList;
                 if (ds != null)
                 {
                     // Only the first result table is read. Any further tables the procedure
@@ -159,7 +160,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[Getstudentlist13june2023]", ds, tables, oParams);
                 string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                List<GetBranchDetailsList> objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                this.objGetBranchDetailsList = objGetBranchDetailsList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -232,7 +234,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[Getstudentlist13june2023new]", ds, tables, oParams);
 				string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                List<GetBranchDetailsList> objGetBranchDetailsList = new List<GetBranchDetailsList>();
+                this.objGetBranchDetailsList = objGetBranchDetailsList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
