@@ -59,7 +59,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetFeeGroupDetailsNew", ds, tables, oParams);
                 string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetFeeGroupDetailsList = new List<GetFeeGroupDetailsList>();
+                List<GetFeeGroupDetailsList> rows = new List<GetFeeGroupDetailsList>();
+                objGetFeeGroupDetailsList = rows;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -69,7 +70,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // BranchId, StudentMasterId and FeeGroupId are converted with
                             // Convert.ToInt32, so a DBNull in any of them throws. Text columns
                             // become "" when null.
-                            objGetFeeGroupDetailsList.Add(new GetFeeGroupDetailsList
+                            rows.Add(new GetFeeGroupDetailsList
                             {
                                 FeeGroup = Convert.ToString(dr["FeeGroup"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -79,7 +80,7 @@ namespace BusinessLayer.GALMEVIO.API
                             });
 
                         }
-                        List<GetFeeGroupDetailsBO> p = new List<GetFeeGroupDetailsBO>(); p.Add(new GetFeeGroupDetailsBO { BranchId = objGetFeeGroupDetailsBO.BranchId, getFeeGroupDetailsList = objGetFeeGroupDetailsList });
+                        List<GetFeeGroupDetailsBO> p = new List<GetFeeGroupDetailsBO>(); p.Add(new GetFeeGroupDetailsBO { BranchId = objGetFeeGroupDetailsBO.BranchId, getFeeGroupDetailsList = rows });
 
                         objResponseGetFeeGroupDetailsBO.responseCode = Rcode;
                         objResponseGetFeeGroupDetailsBO.responseMessage = Rmessage;
