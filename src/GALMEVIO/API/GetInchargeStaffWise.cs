@@ -61,7 +61,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetInchargeStaffWise", ds, tables, oParams);
                 string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetInchargeStaffWiseList = new List<GetInchargeStaffWiseList>();
+                List<GetInchargeStaffWiseList> staffList = new List<GetInchargeStaffWiseList>();
+                objGetInchargeStaffWiseList = staffList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -70,7 +71,7 @@ namespace BusinessLayer.GALMEVIO.API
                         {
                             // InchargeStaffId and UnderStaffId must be non-null. A DBNull throws
                             // and the call returns the catch result. A null StaffName becomes "".
-                            objGetInchargeStaffWiseList.Add(new GetInchargeStaffWiseList
+                            staffList.Add(new GetInchargeStaffWiseList
                             {
                                 InchargeStaffId = Convert.ToInt32(dr["InchargeStaffId"]),
                                 UnderStaffId = Convert.ToInt32(dr["UnderStaffId"]),
@@ -78,7 +79,7 @@ namespace BusinessLayer.GALMEVIO.API
                             });
 
                         }
-                        List<GetInchargeStaffWiseBO> p = new List<GetInchargeStaffWiseBO>(); p.Add(new GetInchargeStaffWiseBO { StaffMasterId = objGetInchargeStaffWiseBO.StaffMasterId, getInchargeStaffWiseList = objGetInchargeStaffWiseList });
+                        List<GetInchargeStaffWiseBO> p = new List<GetInchargeStaffWiseBO>(); p.Add(new GetInchargeStaffWiseBO { StaffMasterId = objGetInchargeStaffWiseBO.StaffMasterId, getInchargeStaffWiseList = staffList });
 
                         objResponseGetInchargeStaffWiseBO.responseCode = Rcode;
                         objResponseGetInchargeStaffWiseBO.responseMessage = Rmessage;
