@@ -86,10 +86,10 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "dbo.IncomeExpenseLedgerReport", ds, tableName, inputOutParams);
 
-                // These lists are instance properties. When the shared _getInstance object is
-                // used, concurrent requests all write to the same two lists.
-                objBSStationaryList = new List<BSStationaryList>();
-                objCategoryList = new List<CategoryList>();
+                // These lists are local to the call, so concurrent requests through the shared
+                // _getInstance object each fill their own lists.
+                List<BSStationaryList> stationaryList = new List<BSStationaryList>();
+                List<CategoryList> categoryList = new List<CategoryList>();
                 // The output values are read only after ExecuteDataSet has run, because the
                 // procedure fills @Rcode and @Rmessage during that call.
                 string status = Convert.ToString(inputOutParams.GetOutputParamValue("@Rcode"));
@@ -103,7 +103,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objBSStationaryList.Add(new BSStationaryList
+                            stationaryList.Add(new BSStationaryList
                             {
                                 CategoryName = Convert.ToString(dr["CategoryName"]),
                                 HeadName = Convert.ToString(dr["HeadName"]),
@@ -121,7 +121,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr1 in ds.Tables[1].Rows)
                         {
-                            objCategoryList.Add(new CategoryList
+                            categoryList.Add(new CategoryList
                             {
                                 BranchId = Convert.ToInt32(dr1["BranchId"]),
                                 CategoryName = Convert.ToString(dr1["CategoryName"]),
@@ -133,9 +133,11 @@ namespace BusinessLayer.GALMEVIO.API
                     List<BSStationaryListBO> objRes = new List<BSStationaryListBO>();
                     objRes.Add(new BSStationaryListBO
                     {
-                        BSStationaryList = objBSStationaryList,
-                        CategoryList = objCategoryList
+                        BSStationaryList = stationaryList,
+                        CategoryList = categoryList
                     });
+                    objBSStationaryList = stationaryList;
+                    objCategoryList = categoryList;
 
                     obj.responseCode = status;
                     obj.responseObject = objRes;
