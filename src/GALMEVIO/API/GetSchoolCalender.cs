@@ -62,7 +62,8 @@ namespace BusinessLayer.GALMEVIO.API
                 dBUtility.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetSchoolCalenderNew", ds, tables, oParams);
                 string Rcode = Convert.ToString(oParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(oParams.GetOutputParamValue("@Rmessage"));
-                objGetSchoolCalenderList = new List<GetSchoolCalenderList>();
+                List<GetSchoolCalenderList> calenderList = new List<GetSchoolCalenderList>();
+                objGetSchoolCalenderList = calenderList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -72,7 +73,7 @@ namespace BusinessLayer.GALMEVIO.API
                             // Every column is read with Convert.ToString, so a DBNull becomes ""
                             // and never throws. A missing column name still throws and fails the
                             // call.
-                            objGetSchoolCalenderList.Add(new GetSchoolCalenderList
+                            calenderList.Add(new GetSchoolCalenderList
                             {
                                 Day_Status = Convert.ToString(dr["Day_Status"]),
                                 Date = Convert.ToString(dr["Date"]),
@@ -87,7 +88,7 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                         // The wrapper echoes only BranchId. StaffCategoryId and FromDate are not
                         // copied into the response.
-                        List<GetSchoolCalenderBO> p = new List<GetSchoolCalenderBO>(); p.Add(new GetSchoolCalenderBO { BranchId = objGetSchoolCalenderBO.BranchId, getSchoolCalenderList = objGetSchoolCalenderList });
+                        List<GetSchoolCalenderBO> p = new List<GetSchoolCalenderBO>(); p.Add(new GetSchoolCalenderBO { BranchId = objGetSchoolCalenderBO.BranchId, getSchoolCalenderList = calenderList });
 
                         objResponseGetSchoolCalenderBO.responseCode = Rcode;
                         objResponseGetSchoolCalenderBO.responseMessage = Rmessage;
