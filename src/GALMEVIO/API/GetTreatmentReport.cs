@@ -97,8 +97,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // Result tables are named by mySpNames, so the first table returned becomes
                 // "StudentMedicalHistory".
                 cmd.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.spTreatmentReport", dataSet, mySpNames, parameters);
-                // Rebuilt on every call, which replaces the list held by the shared instance.
-                objTreatmentReportList = new List<BO.TreatmentReportList>();
+                // Rebuilt on every call as a list local to this request.
+                List<BO.TreatmentReportList> objTreatmentReportList = new List<BO.TreatmentReportList>();
 
                 // Output parameters are read only after execution; an unset value becomes an empty
                 // string.
@@ -128,6 +128,7 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     // The rows are wrapped in a single-element list, so callers read
                     // responseObject[0].TreatmentReportList.
+                    this.objTreatmentReportList = objTreatmentReportList;
                     List<TreatmentReportListBO> objhostellist = new List<TreatmentReportListBO>();
                     objhostellist.Add(new TreatmentReportListBO()
                     { TreatmentReportList = objTreatmentReportList});
