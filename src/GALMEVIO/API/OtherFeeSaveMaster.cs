@@ -84,7 +84,7 @@ namespace BusinessLayer.GALMEVIO.API
                 response.RecordCount = ds.Tables[0].Rows.Count;
                 response.responseMessage = Rmessage;
 
-                objOtherFeeList = new List<OtherFeeList>();
+                List<OtherFeeList> objOtherFeeList = new List<OtherFeeList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
