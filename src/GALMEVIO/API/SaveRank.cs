@@ -112,7 +112,8 @@ namespace BusinessLayer.GALMEVIO.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "fee.Getrank", ds, aryTableName, sp);
                 string retCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string retMsg = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentRankList = new List<StudentRankList>();
+                List<StudentRankList> rankList = new List<StudentRankList>();
+                objStudentRankList = rankList;
                 if (ds != null)
                 {
                     // Every field is converted with Convert.ToString, so DBNull becomes an empty
@@ -121,7 +122,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objStudentRankList.Add(new StudentRankList()
+                            rankList.Add(new StudentRankList()
                             {
                                 StudentId = Convert.ToString(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -143,7 +144,7 @@ namespace BusinessLayer.GALMEVIO.API
                     List<SaveRankBO> objArts = new List<SaveRankBO>();
                     objArts.Add(new SaveRankBO()
                     {
-                        StudentRankList = objStudentRankList
+                        StudentRankList = rankList
                     });
 
                     objResponseSaveRankBO = new ResponseSaveRankBO();
@@ -374,15 +375,17 @@ namespace BusinessLayer.GALMEVIO.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[getStudentSubjectTotal]", ds, aryTableName, sp);
                 string retCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string retMsg = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objSubjectTotalList = new List<SubjectTotalList>();
+                List<SchoolMasterList> schoolMasterList = new List<SchoolMasterList>();
+                List<SubjectTotalList> subjectTotalList = new List<SubjectTotalList>();
+                objSchoolMasterList = schoolMasterList;
+                objSubjectTotalList = subjectTotalList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objSchoolMasterList.Add(new SchoolMasterList()
+                            schoolMasterList.Add(new SchoolMasterList()
                             {
                                 BranchId = Convert.ToString(dr["BranchId"]),
                                 DisplayBranchName = Convert.ToString(dr["DisplayBranchName"]),
@@ -412,7 +415,7 @@ namespace BusinessLayer.GALMEVIO.API
                         {
                             // The band counts (Above90 through below33) come precomputed from the
                             // procedure. Nothing here derives or checks them.
-                            objSubjectTotalList.Add(new SubjectTotalList()
+                            subjectTotalList.Add(new SubjectTotalList()
                             {
                                 Branchid = Convert.ToString(dr["Branchid"]),
                                 SubjectName = Convert.ToString(dr["SubjectName"]),
@@ -435,8 +438,8 @@ namespace BusinessLayer.GALMEVIO.API
                     List<SaveRankBO> objArts = new List<SaveRankBO>();
                     objArts.Add(new SaveRankBO()
                     {
-                        SchoolMasterList = objSchoolMasterList,
-                        SubjectTotalList = objSubjectTotalList
+                        SchoolMasterList = schoolMasterList,
+                        SubjectTotalList = subjectTotalList
                     });
 
                     objResponseSaveRankBO = new ResponseSaveRankBO();
