@@ -104,7 +104,7 @@ namespace BusinessLayer.GALMEVIO.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGetSecurityRefund", ds, tablename, sparam);
                 string Rcode = Convert.ToString(sparam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sparam.GetOutputParamValue("@Rmessage"));
-                objSecurityRefundList = new List<BO.SecurityRefund>();
+                List<BO.SecurityRefund> objSecurityRefundList = new List<BO.SecurityRefund>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
