@@ -245,6 +245,21 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void ZenratiaSlcKeepsItsPenWhenSentBackFromGet()
+        {
+            var api = Slc._getInstance;
+            api.SaveUpdateGetSlcZENRATIA(new SlcBO { Action = "save", slcList = new List<SlcList> { new SlcList { BranchId = branchId, StudentId = studentId, Name = "Ravi Kumar", PermanentEduNo = "PEN-77", Reason = "Transfer", IsActive = "Active" } } });
+            SlcBO Get() => new SlcBO { Action = "get", slcList = new List<SlcList> { new SlcList { BranchId = branchId } } };
+            SlcList got = api.SaveUpdateGetSlcZENRATIA(Get()).responseObject[0].slcList.Single();
+            got.Reason = "Shifted";
+            api.SaveUpdateGetSlcZENRATIA(new SlcBO { Action = "update", slcList = new List<SlcList> { got } });
+
+            SlcList after = api.SaveUpdateGetSlcZENRATIA(Get()).responseObject[0].slcList.Single();
+            Assert.Equal("Shifted", after.Reason);
+            Assert.Equal("PEN-77", after.PermanentEduNo);
+        }
+
+        [Fact]
         public void ZenratiaFeeCertificateListsTheStudentAndPaidLines()
         {
             int feeId = Insert("INSERT INTO fee.FeeMaster (BranchId, FeeName) VALUES (@0, 'Tuition')", branchId);

@@ -57,8 +57,7 @@ namespace BusinessLayer.GALMEVIO.API
                         TCNumber = objSlclist.TCNumber;
                         SRNNumber = objSlclist.SRNNumber;
                         // On save the number comes from PermanentEduNo. Update and block read
-                        // PermanentEducationNum instead, so the caller must fill the property that
-                        // matches the action.
+                        // PermanentEducationNum, and fall back to PermanentEduNo when it is null.
                         PEN = objSlclist.PermanentEduNo;
                         StudentId = objSlclist.StudentId;
                         Admissionno = objSlclist.Admissionno;
@@ -178,9 +177,9 @@ namespace BusinessLayer.GALMEVIO.API
                         BranchId = item.BranchId;
                         TCNumber = item.TCNumber;
                         SRNNumber = item.SRNNumber;
-                        // Update reads PermanentEducationNum, not the PermanentEduNo property that
-                        // save reads.
-                        PEN = item.PermanentEducationNum;
+                        // Update reads PermanentEducationNum, and falls back to the PermanentEduNo
+                        // property that save and get use.
+                        PEN = item.PermanentEducationNum ?? item.PermanentEduNo;
                         StudentId = item.StudentId;
                         Admissionno = item.Admissionno;
                         Name = item.Name;
@@ -289,7 +288,7 @@ namespace BusinessLayer.GALMEVIO.API
                         BranchId = item.BranchId;
                         TCNumber = item.TCNumber;
                         SRNNumber = item.SRNNumber;
-                        PEN = item.PermanentEducationNum;
+                        PEN = item.PermanentEducationNum ?? item.PermanentEduNo;
                         StudentId = item.StudentId;
                         Admissionno = item.Admissionno;
                         Name = item.Name;
@@ -448,9 +447,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // back as "1".
                 Rcode = Convert.ToString(prm.GetOutputParamValue("@Rcode"));
                 Rmessage = Convert.ToString(prm.GetOutputParamValue("@Rmessage"));
-                // objSlcList is not declared in this method, so it is a member of the class. Each
-                // call replaces it with a new list.
-                objSlcList = new List<SlcList>();
+                // objSlcList is local to this call, so each request fills its own list.
+                List<SlcList> objSlcList = new List<SlcList>();
                 // ds is created before the try block's procedure call, so this check does not
                 // stand in for a check on the result sets.
                 if (ds != null)
