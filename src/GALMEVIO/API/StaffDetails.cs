@@ -107,7 +107,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 // The list is rebuilt on every call, so an empty result leaves an empty list
                 // rather than the previous call's rows.
-                objStaffDetailsList = new List<StaffDetailsList>();
+                List<StaffDetailsList> staffDetailsList = new List<StaffDetailsList>();
+                objStaffDetailsList = staffDetailsList;
                 if (ds != null)
                     {
                         if (ds.Tables[0].Rows.Count > 0)
@@ -117,7 +118,7 @@ namespace BusinessLayer.GALMEVIO.API
                                 // Column names must match the procedure's result set exactly. A
                                 // missing column throws, and a DBNull Id or SchoolId makes
                                 // Convert.ToInt32 throw.
-                                objStaffDetailsList.Add(new StaffDetailsList()
+                                staffDetailsList.Add(new StaffDetailsList()
                                 {
                                     Id = Convert.ToInt32(dr["Id"]),
                                     SchoolId = Convert.ToInt32(dr["SchoolId"]),
@@ -134,7 +135,7 @@ namespace BusinessLayer.GALMEVIO.API
                             List<SaveGetStaffDetailsBO> objArts = new List<SaveGetStaffDetailsBO>();
                             objArts.Add(new SaveGetStaffDetailsBO()
                             {
-                                StaffDetailsList = objStaffDetailsList
+                                StaffDetailsList = staffDetailsList
                             });
 
                             objResponseSaveGetStaffDetailsBO.responseCode = retCode;
