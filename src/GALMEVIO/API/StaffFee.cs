@@ -175,7 +175,7 @@ namespace BusinessLayer.GALMEVIO.API
                     // procedure's code and message.
                     if (objStaffFeeBO.Action == "get")
                 {
-                    ObjStaffFeeCancelReport = new List<StaffFeeDetails>();
+                    List<StaffFeeDetails> ObjStaffFeeCancelReport = new List<StaffFeeDetails>();
 
                     // The code reads ds.Tables[0], so it relies on the procedure returning at
                     // least one result set for "get".
@@ -251,7 +251,7 @@ namespace BusinessLayer.GALMEVIO.API
 
 
         /// <summary>
-        /// This list is replaced on each "get" call and then handed back inside the response.
+        /// Each "get" call builds its own list and hands it back inside the response, without storing it here.
         /// </summary>
         public List<StaffFeeDetails> ObjStaffFeeCancelReport { get; set; }
     }
