@@ -62,14 +62,13 @@ namespace BusinessLayer.GALMEVIO.API
                 // lookup throws, and the caller gets responseCode "0" with the exception text.
                 objCE.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeWithAcid", objDS, tableNames, objSPForFind);
 
-                // These lists are instance fields of the partial class. They are rebuilt at each
-                // call so that rows from an earlier call on the same object do not show up in this
-                // response.
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                // These lists are local to this call, so rows from an earlier call do not show up
+                // in this response.
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 // Output parameter values can only be read after ExecuteDataSet has run. @Rcode is
                 // declared as Int16 but returned to the caller as a string.
@@ -300,7 +299,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Only the ledger list is filled and returned. The other lists are reset so that
                 // the instance fields do not keep values from an earlier call.
                 objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
                 objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
                 objStudentFeeList = new List<StudentFeeList>();
                 objPayableList = new List<PayableList>();
@@ -420,11 +419,11 @@ namespace BusinessLayer.GALMEVIO.API
                 // given in tableNames.
                 objCE.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFee13August2024", objDS, tableNames, objSPForFind);
 
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string Rcode = Convert.ToString(objSPForFind.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSPForFind.GetOutputParamValue("@Rmessage"));
@@ -653,8 +652,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 objCE.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFee13August2024", objDS, tableNames, objSPForFind);
                 // Only the fee and payable lists are reset and returned by this call.
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string Rcode = Convert.ToString(objSPForFind.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSPForFind.GetOutputParamValue("@Rmessage"));
@@ -713,14 +712,13 @@ namespace BusinessLayer.GALMEVIO.API
                         foreach (DataRow dr in objDS.Tables[1].Rows)
                         {
 
-                            // There is no DBNull guard here, unlike the payable table in the
-                            // lookups. A null total throws, and only GrossPayable, Concession and
-                            // NetPayable are filled.
+                            // As in the lookups, a null total becomes 0, and only GrossPayable,
+                            // Concession and NetPayable are filled.
                             objPayableList.Add(new PayableList
                             {
-                                GrossPayable = Convert.ToInt32(dr["GrossPayable"]),
-                                Concession = Convert.ToInt32(dr["Concession"]),
-                                NetPayable = Convert.ToInt32(dr["NetPayable"])
+                                GrossPayable = Convert.ToInt32(dr["GrossPayable"] is DBNull ? 0 : dr["GrossPayable"]),
+                                Concession = Convert.ToInt32(dr["Concession"] is DBNull ? 0 : dr["Concession"]),
+                                NetPayable = Convert.ToInt32(dr["NetPayable"] is DBNull ? 0 : dr["NetPayable"])
                             });
                         }
 
