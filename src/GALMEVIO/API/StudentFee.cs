@@ -75,8 +75,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 // The lists are recreated on every call so that rows from an earlier call on the
                 // shared instance are not carried into this response.
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<StudentFeeList> objStudentFeeList = this.objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = this.objPayableList = new List<PayableList>();
 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
@@ -188,8 +188,8 @@ namespace BusinessLayer.GALMEVIO.API
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objExec.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeWithoutHead", ds, dataTables, objParam);
 
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
@@ -296,11 +296,11 @@ namespace BusinessLayer.GALMEVIO.API
                 objExec.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFee", ds, dataTables, objParam);
 
                 // All five lists are reset here, because every one of them is filled below.
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
@@ -475,7 +475,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Only the ledger list is reset. The other list properties of the shared instance
                 // keep whatever an earlier call put there, but they are not placed in this
                 // response.
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
                 
 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
