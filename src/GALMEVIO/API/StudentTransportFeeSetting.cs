@@ -142,7 +142,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string ErrorMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 // The list is reset before mapping so that rows from an earlier call on the shared
                 // instance are not carried over.
-                objTransportFeeSettingStudentList = new List<TransportFeeSettingStudentList>();
+                List<TransportFeeSettingStudentList> objTransportFeeSettingStudentList = new List<TransportFeeSettingStudentList>();
 
                 if (ds != null)
                 {
@@ -182,6 +182,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                         }
                     }
+                    this.objTransportFeeSettingStudentList = objTransportFeeSettingStudentList;
                     // The list is wrapped even when it is empty, so callers always get a
                     // responseObject here.
                     List<StudentTransportFeeSettingBO> objststudent = new List<StudentTransportFeeSettingBO>();
@@ -265,7 +266,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string ErrorCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ErrorMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTransportFeeSettingStudentList = new List<TransportFeeSettingStudentList>();
+                List<TransportFeeSettingStudentList> objTransportFeeSettingStudentList = new List<TransportFeeSettingStudentList>();
 
                 if (ds != null)
                 {
@@ -304,6 +305,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                         }
                     }
+                    this.objTransportFeeSettingStudentList = objTransportFeeSettingStudentList;
                     List<StudentTransportFeeSettingBO> objststudent = new List<StudentTransportFeeSettingBO>();
                     objststudent.Add(new StudentTransportFeeSettingBO
                     {
