@@ -105,6 +105,15 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void TenderCompanyListDoesNotShowPasswords()
+        {
+            Insert("INSERT INTO dbo.tb_Company_Reg (Company_Name, BranchId, Status, username, Password) VALUES ('Acme', @0, 'Approved', 'acme', 'secret')", branchId);
+            var listed = TenderCompanyRegistration._getInstance.SaveUpdateGetTenderCompanyRegistration(new TenderCompanyRegistrationBO { Action = "get", Status = "Approved", tenderCompanyRegistrationList = new List<TenderCompanyRegistrationList> { new TenderCompanyRegistrationList { BranchId = branchId } } });
+            Assert.Equal("acme", listed.responseObject[0].tenderCompanyRegistrationList.Single().Username);
+            Assert.Equal("", listed.responseObject[0].tenderCompanyRegistrationList.Single().Password);
+        }
+
+        [Fact]
         public void TenderCompanyStatusChangeIsListed()
         {
             int company = Insert("INSERT INTO dbo.tb_Company_Reg (Company_Name, BranchId, Status) VALUES ('Acme', @0, 'Pending')", branchId);

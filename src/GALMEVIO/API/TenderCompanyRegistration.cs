@@ -65,7 +65,7 @@ namespace BusinessLayer.GALMEVIO.API
                 _cmdExe.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Fee.GetTender_Company_Registration", ds, tablename, _param);
                 string cd = System.Convert.ToString(_param.GetOutputParamValue("@Rcode"));
                 string cm = System.Convert.ToString(_param.GetOutputParamValue("@Rmessage"));
-                objTenderCompanyRegistrationList = new List<BO.TenderCompanyRegistrationList>();
+                List<BO.TenderCompanyRegistrationList> objTenderCompanyRegistrationList = new List<BO.TenderCompanyRegistrationList>();
 
                 if (ds != null)
                 {
@@ -88,13 +88,13 @@ namespace BusinessLayer.GALMEVIO.API
                                 Address = Convert.ToString(rdr["Address"]),
                                 HeadOffice = Convert.ToString(rdr["HeadOffice"]),
                                 Username = Convert.ToString(rdr["Username"]),
-                                Password = Convert.ToString(rdr["Password"]),
+                                Password = string.Empty,
                                 Status = Convert.ToString(rdr["Status"])
 
                             });
                         }
                         List<BO.TenderCompanyRegistrationBO> listTenderCompanyRegistrationBOs = new List<BO.TenderCompanyRegistrationBO>();
-                        listTenderCompanyRegistrationBOs.Add(new BO.TenderCompanyRegistrationBO { tenderCompanyRegistrationList = this.objTenderCompanyRegistrationList });
+                        listTenderCompanyRegistrationBOs.Add(new BO.TenderCompanyRegistrationBO { tenderCompanyRegistrationList = objTenderCompanyRegistrationList });
 
                         objResponseTenderCompanyRegistrationBO.responseCode = cd;
                         objResponseTenderCompanyRegistrationBO.responseMessage = cm;
