@@ -65,8 +65,8 @@ namespace BusinessLayer.GALMEVIO.API
                 _param.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 _param.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
                 _cmdExe.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Fee.TotalSummary", ds, tablename, _param);
-                objTotalSummaryList = new List<BO.TotalSummaryList>();
-                objTotalSummaryCounterList = new List<BO.TotalSummaryCounterList>();
+                List<BO.TotalSummaryList> summaryList = new List<BO.TotalSummaryList>();
+                List<BO.TotalSummaryCounterList> summaryCounterList = new List<BO.TotalSummaryCounterList>();
                 string resCode = System.Convert.ToString(_param.GetOutputParamValue("@Rcode"));
                 string resMessage = System.Convert.ToString(_param.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -75,7 +75,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow rdr in ds.Tables[0].Rows)
                         {
-                            this.objTotalSummaryList.Add(new BO.TotalSummaryList
+                            summaryList.Add(new BO.TotalSummaryList
                             {
                                 BranchId = rdr["BranchId"] == DBNull.Value ? (int?)null : Convert.ToInt32(rdr["BranchId"]),
                                 Receiptno = rdr["Receiptno"] == DBNull.Value ? (int?)null :  Convert.ToInt32(rdr["Receiptno"]),
@@ -109,7 +109,7 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                         foreach (DataRow rdr in ds.Tables[1].Rows)
                         {
-                            this.objTotalSummaryCounterList.Add(new BO.TotalSummaryCounterList
+                            summaryCounterList.Add(new BO.TotalSummaryCounterList
                             {
                                 Particulars = Convert.ToString(rdr["Particulars"]),
                                 Cash = rdr["Cash"]==DBNull.Value?(int?)null: Convert.ToInt32(rdr["Cash"]),
@@ -122,8 +122,8 @@ namespace BusinessLayer.GALMEVIO.API
                     List<BO.TotalSummaryBO> totalSummaryBO = new List<BO.TotalSummaryBO>();
                     totalSummaryBO.Add(new BO.TotalSummaryBO
                     {
-                        totalSummaryList = this.objTotalSummaryList,
-                        totalSummaryCounterList = this.objTotalSummaryCounterList
+                        totalSummaryList = summaryList,
+                        totalSummaryCounterList = summaryCounterList
 
                     });
                     objResponseTotalSummaryBO.responseCode = resCode;
@@ -180,8 +180,8 @@ namespace BusinessLayer.GALMEVIO.API
                 _param.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 _param.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
                 _cmdExe.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Fee.TotalSummaryScholar", ds, tablename, _param);
-                objTotalSummaryList = new List<BO.TotalSummaryList>();
-                objTotalSummaryCounterList = new List<BO.TotalSummaryCounterList>();
+                List<BO.TotalSummaryList> objTotalSummaryList = new List<BO.TotalSummaryList>();
+                List<BO.TotalSummaryCounterList> objTotalSummaryCounterList = new List<BO.TotalSummaryCounterList>();
                 string resCode = System.Convert.ToString(_param.GetOutputParamValue("@Rcode"));
                 string resMessage = System.Convert.ToString(_param.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -190,7 +190,7 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow rdr in ds.Tables[0].Rows)
                         {
-                            this.objTotalSummaryList.Add(new BO.TotalSummaryList
+                            objTotalSummaryList.Add(new BO.TotalSummaryList
                             {
                                 BranchId = rdr["BranchId"] == DBNull.Value ? (int?)null : Convert.ToInt32(rdr["BranchId"]),
                                 Receiptno = rdr["Receiptno"] == DBNull.Value ? (int?)null : Convert.ToInt32(rdr["Receiptno"]),
@@ -225,7 +225,7 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                         foreach (DataRow rdr in ds.Tables[1].Rows)
                         {
-                            this.objTotalSummaryCounterList.Add(new BO.TotalSummaryCounterList
+                            objTotalSummaryCounterList.Add(new BO.TotalSummaryCounterList
                             {
                                 Particulars = Convert.ToString(rdr["Particulars"]),
                                 Cash = rdr["Cash"] == DBNull.Value ? (int?)null : Convert.ToInt32(rdr["Cash"]),
@@ -241,8 +241,8 @@ namespace BusinessLayer.GALMEVIO.API
                     List<BO.TotalSummaryBO> totalSummaryBO = new List<BO.TotalSummaryBO>();
                     totalSummaryBO.Add(new BO.TotalSummaryBO
                     {
-                        totalSummaryList = this.objTotalSummaryList,
-                        totalSummaryCounterList = this.objTotalSummaryCounterList
+                        totalSummaryList = objTotalSummaryList,
+                        totalSummaryCounterList = objTotalSummaryCounterList
 
                     });
                     objResponseTotalSummaryBO.responseCode = resCode;
