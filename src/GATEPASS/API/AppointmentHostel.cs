@@ -74,7 +74,7 @@ namespace BusinessLayer.GATEPASS.API
                 executor.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.SP_AddUpdateHostelAppointment", spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentHostelList = new List<BO.AppointmentHostel>();
+                var objAppointmentHostelList = new List<BO.AppointmentHostel>();
                 objAppointmentHostelList.Add(new BO.AppointmentHostel
                 {
                     AppointmentID = 1
@@ -113,7 +113,7 @@ namespace BusinessLayer.GATEPASS.API
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.sp_ValidateMobileNo_Hostel", dataSet, strTableNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentHostelList = new List<BO.AppointmentHostel>();
+                var objAppointmentHostelList = new List<BO.AppointmentHostel>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count == 1)
@@ -165,7 +165,7 @@ namespace BusinessLayer.GATEPASS.API
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.sp_SearchHostelStudentGuardian", dataSet, strTableNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objHostelStudentGuardianList = new List<BO.HostelStudentGuardian>();
+                var objHostelStudentGuardianList = new List<BO.HostelStudentGuardian>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count == 1)
@@ -213,7 +213,7 @@ namespace BusinessLayer.GATEPASS.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objHostelStudentGuardianList
+                    responseObject = objHostelStudentGuardianList
                 };
             }
             catch (Exception ex)
@@ -246,7 +246,7 @@ namespace BusinessLayer.GATEPASS.API
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "[GatePass].[sp_SearchHostelStudentForGatePassForGalbelia]", dataSet, strTableNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objHostelStudentGuardianList = new List<BO.HostelStudentGuardian>();
+                var objHostelStudentGuardianList = new List<BO.HostelStudentGuardian>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count == 1)
@@ -275,7 +275,7 @@ namespace BusinessLayer.GATEPASS.API
                 }
                 objResponse.responseCode = responseCode;
                 objResponse.responseMessage = responseMessage;
-                objResponse.responseObject = this.objHostelStudentGuardianList;
+                objResponse.responseObject = objHostelStudentGuardianList;
                 return objResponse;
             }
             catch (Exception ex)
