@@ -54,7 +54,7 @@ namespace BusinessLayer.GATEPASS.API
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "[GatePass].[sp_GetGatePassDetail]", dataSet, strTableNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentNewBOList = new List<AppointmentNewBO>();
+                List<AppointmentNewBO> objAppointmentNewBOList = new List<AppointmentNewBO>();
                 if(dataSet!=null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -94,6 +94,7 @@ namespace BusinessLayer.GATEPASS.API
                     }
                     else
                     {
+                        objResponse.responseCode = responseCode;
                         objResponse.responseMessage = responseMessage;
                         objResponse.RecordCount = 0;
                     }
