@@ -82,7 +82,8 @@ namespace BusinessLayer.GATEPASS.API
                 string resCode = Convert.ToString(objSqlParams.GetOutputParamValue("@Rcode"));
                 string resMessage = Convert.ToString(objSqlParams.GetOutputParamValue("@Rmessage"));
 
-                objEventAttendanceBOList = new List<EventAttendanceBO>();
+                List<EventAttendanceBO> eventAttendanceList = new List<EventAttendanceBO>();
+                objEventAttendanceBOList = eventAttendanceList;
 
                 // With no rows, responseObject stays unset and only the code, message and a zero
                 // count are returned.
@@ -95,7 +96,7 @@ namespace BusinessLayer.GATEPASS.API
                             // Every listed column must exist in the result set or the indexer
                             // throws and the whole call returns code "0"; Id is the only numeric
                             // conversion, and a NULL there fails too.
-                            objEventAttendanceBOList.Add(new EventAttendanceBO
+                            eventAttendanceList.Add(new EventAttendanceBO
                             {
                                 Id = Convert.ToInt32(dr["Id"]),
                                 UniqueId = Convert.ToString(dr["UniqueId"]),
@@ -129,7 +130,7 @@ namespace BusinessLayer.GATEPASS.API
                             });
 
                         }
-                        responseEventAttendance.responseObject = objEventAttendanceBOList;
+                        responseEventAttendance.responseObject = eventAttendanceList;
                         responseEventAttendance.responseCode = resCode;
                         responseEventAttendance.RecordCount = objDS.Tables[0].Rows.Count;
                         responseEventAttendance.responseMessage = resMessage;
