@@ -54,7 +54,8 @@ namespace BusinessLayer.GATEPASS.API
                 string resCode = Convert.ToString(objSqlParams.GetOutputParamValue("@Rcode"));
                 string resMessage = Convert.ToString(objSqlParams.GetOutputParamValue("@Rmessage"));
 
-                objEventRegistrationBOList = new List<EventRegistrationBO>();
+                List<EventRegistrationBO> objEventRegistrationBOList = new List<EventRegistrationBO>();
+                this.objEventRegistrationBOList = objEventRegistrationBOList;
 
                 if (objDS != null)
                 {
@@ -107,8 +108,7 @@ namespace BusinessLayer.GATEPASS.API
                     }
                     else
                     {
-                        // When no rows match, responseCode is never set, so it keeps the default
-                        // of ResponseEventRegistrationBO rather than the procedure's @Rcode.
+                        responseEventRegistration.responseCode = resCode;
                         responseEventRegistration.responseMessage = resMessage;
                         responseEventRegistration.RecordCount = 0;
                     }
