@@ -18,8 +18,8 @@ namespace BusinessLayer.GATEPASS.API
         static Purpose purpose;
         /// <summary>
         /// Lazily creates one shared instance without locking, so two first requests at once can
-        /// each build one; the class keeps per-call results in instance properties, so concurrent
-        /// callers share them.
+        /// each build one; per-call results are kept in locals, so concurrent callers do not
+        /// share them.
         /// </summary>
         public static Purpose _getInstance
         {
@@ -33,8 +33,8 @@ namespace BusinessLayer.GATEPASS.API
             }
         }
         /// <summary>
-        /// Rebuilt on every call and shared by all callers of the single instance; read it only
-        /// through the returned response.
+        /// Not filled by the methods below, which build their lists locally per call; read results
+        /// only through the returned response.
         /// </summary>
         private List<PurposeList> objPurposeList { get; set; }
         private List<AppointmentWithList> objAppointmentWithList { get; set; }
@@ -100,7 +100,7 @@ namespace BusinessLayer.GATEPASS.API
                 objCE.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.AddUpdatePurposeMaster", objDS, xmlName, objSqlParams);
                 string resCode = Convert.ToString(objSqlParams.GetOutputParamValue("@Rcode"));
                 string resMessage = Convert.ToString(objSqlParams.GetOutputParamValue("@Rmessage"));
-                objPurposeList = new List<PurposeList>();
+                List<PurposeList> objPurposeList = new List<PurposeList>();
                 // Tables[0] is indexed before the row check, so if the procedure returns no result
                 // set this throws and the caller gets code "0" with the exception message.
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
@@ -198,7 +198,7 @@ namespace BusinessLayer.GATEPASS.API
                 objCE.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.AddUpdateAppointmentWithTable", objDS, xmlName, objSqlParams);
                 string resCode = Convert.ToString(objSqlParams.GetOutputParamValue("@Rcode"));
                 string resMessage = Convert.ToString(objSqlParams.GetOutputParamValue("@Rmessage"));
-                objAppointmentWithList = new List<AppointmentWithList>();
+                List<AppointmentWithList> objAppointmentWithList = new List<AppointmentWithList>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
