@@ -23,8 +23,8 @@ namespace BusinessLayer.GATEPASS.API
         private static Common common;
         /// <summary>
         /// Lazily creates one shared instance with no lock, so two first requests arriving together
-        /// can each build an instance. Instances are interchangeable here, but the objCommonList
-        /// property they share is not.
+        /// can each build an instance. Instances are interchangeable here, as each method keeps its
+        /// result list in a local variable.
         /// </summary>
         public static Common _getInstance
         {
@@ -38,9 +38,8 @@ namespace BusinessLayer.GATEPASS.API
             }
         }
         /// <summary>
-        /// This property is reassigned on every call while the instance is shared across requests,
-        /// so concurrent calls overwrite it. Each method reads it back only to return it; a caller
-        /// should use the returned list instead.
+        /// The methods below build their own local list per call and do not assign this property;
+        /// a caller should use the returned list instead.
         /// </summary>
         List<global::BusinessLayer.GATEPASS.BO.Common> objCommonList { get; set; }
         public global::BusinessLayer.GATEPASS.BO.ResponseCommon GetCountryList(global::BusinessLayer.GATEPASS.BO.Common objCommon)
@@ -65,7 +64,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETCountryList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 // Rows are mapped only when exactly one table comes back. No table, or more than
                 // one, yields an empty list, yet the procedure's code and message are still
                 // returned, so an empty list does not by itself mean failure.
@@ -110,7 +109,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStateList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResult.Tables[0].Rows)
@@ -150,7 +149,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETCityList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResult.Tables[0].Rows)
@@ -188,7 +187,7 @@ namespace BusinessLayer.GATEPASS.API
                 spParams.Add("@CommonId", DbType.String, "VED", ParameterDirection.Input);
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 // This procedure returns no rows, so the response carries an empty list; only
                 // Rcode and Rmessage report the outcome.
                 cmdExecute.ExecuteDBQuery(CommandType.StoredProcedure, "SP_UpdateImage", spParams);
@@ -229,7 +228,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETCityList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResult.Tables[0].Rows)
@@ -269,7 +268,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETCommonDataList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
+                var objCommonList = new List<global::BusinessLayer.GATEPASS.BO.Common>();
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResult.Tables[0].Rows)
