@@ -59,7 +59,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExecute.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.SP_GETDelPassStaffList", dsResult, strTableLists, spParams);
                 string rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objPassStaffList = new List<global::BusinessLayer.GATEPASS.BO.PassStaff>();
+                List<global::BusinessLayer.GATEPASS.BO.PassStaff> objPassStaffList = new List<global::BusinessLayer.GATEPASS.BO.PassStaff>();
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResult.Tables[0].Rows)
@@ -187,7 +187,7 @@ namespace BusinessLayer.GATEPASS.API
                 // procedure assigned.
                 string rPasStaffId = Convert.ToString(spParams.GetOutputParamValue("@PassStaffId"));
 
-                objPassStaffList = new List<global::BusinessLayer.GATEPASS.BO.PassStaff>();
+                List<global::BusinessLayer.GATEPASS.BO.PassStaff> objPassStaffList = new List<global::BusinessLayer.GATEPASS.BO.PassStaff>();
                 objPassStaffList.Add(new global::BusinessLayer.GATEPASS.BO.PassStaff
                 {
                     // If the procedure leaves the id null, Convert.ToString gives "".
