@@ -157,9 +157,10 @@ namespace BusinessLayer.HR.API
                 string Rcode = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // Rebuilt on every call and stored on the shared instance, so concurrent requests
-                // can overwrite each other's list.
-                objNewJobList = new List<NewJobList>();
+                // Built per call in a local list; the shared property only receives a reference
+                // to the most recent one.
+                List<NewJobList> objNewJobList = new List<NewJobList>();
+                this.objNewJobList = objNewJobList;
                 if (dsLogin != null && dsLogin.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow currentRowItem in dsLogin.Tables[0].Rows)
@@ -247,7 +248,8 @@ namespace BusinessLayer.HR.API
                 string Rcode = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objNewJobList = new List<NewJobList>();
+                List<NewJobList> objNewJobList = new List<NewJobList>();
+                this.objNewJobList = objNewJobList;
                 if (dsLogin != null && dsLogin.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow currentRowItem in dsLogin.Tables[0].Rows)
@@ -330,7 +332,8 @@ namespace BusinessLayer.HR.API
                 string Rcode = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(ObjSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objShortedUnShortedJobSeekerList = new List<ShortedUnShortedJobSeekerList>();
+                List<ShortedUnShortedJobSeekerList> objShortedUnShortedJobSeekerList = new List<ShortedUnShortedJobSeekerList>();
+                this.objShortedUnShortedJobSeekerList = objShortedUnShortedJobSeekerList;
                 if (dsLogin != null && dsLogin.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow currentRowItem in dsLogin.Tables[0].Rows)
