@@ -104,7 +104,8 @@ namespace BusinessLayer.Hostel.API
 
 
 
-                objAssignBedToStudentBOList = new List<AssignBedToStudentBO>();
+                List<AssignBedToStudentBO> resultList = new List<AssignBedToStudentBO>();
+                objAssignBedToStudentBOList = resultList;
                 // When the procedure returns rows, each row must contain BedId, StudentId,
                 // IsActive, AssignedId and BranchId; a missing column or a DBNull in any of them
                 // throws, and the whole call is reported as failed.
@@ -116,7 +117,7 @@ namespace BusinessLayer.Hostel.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objAssignBedToStudentBOList.Add(new AssignBedToStudentBO
+                            resultList.Add(new AssignBedToStudentBO
                             {
 
                                 BedId = Convert.ToInt32(dr["BedId"]),
@@ -127,7 +128,7 @@ namespace BusinessLayer.Hostel.API
                             });
                         }
 
-                        objDataResponse.responseObject = objAssignBedToStudentBOList;
+                        objDataResponse.responseObject = resultList;
                         objDataResponse.responseCode = Rcode;
                         objDataResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objDataResponse.responseMessage = Rmessage;
@@ -135,9 +136,7 @@ namespace BusinessLayer.Hostel.API
                     else
                     {
 
-                        // With no rows the response keeps the message but leaves responseCode
-                        // unset, so callers see a null code even when the procedure reported
-                        // success.
+                        objDataResponse.responseCode = Rcode;
                         objDataResponse.responseMessage = Rmessage;
                         objDataResponse.RecordCount = 0;
 
