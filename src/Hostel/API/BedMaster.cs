@@ -95,7 +95,8 @@ namespace BusinessLayer.Hostel.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
 
-                objBedMasterBOList = new List<BedMasterBO>();
+                List<BedMasterBO> bedList = new List<BedMasterBO>();
+                objBedMasterBOList = bedList;
                 if (ds != null)
                 {
                     // Every result row needs all the listed columns present and non-null for the
@@ -105,7 +106,7 @@ namespace BusinessLayer.Hostel.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objBedMasterBOList.Add(new BedMasterBO
+                            bedList.Add(new BedMasterBO
                             {
                                 FloorId = Convert.ToInt32(dr["FloorId"]),
                                 FloorName = Convert.ToString(dr["FloorName"]),
@@ -125,7 +126,7 @@ namespace BusinessLayer.Hostel.API
                             });
                         }
 
-                        objDataResponse.responseObject = objBedMasterBOList;
+                        objDataResponse.responseObject = bedList;
                         objDataResponse.responseCode = Rcode;
                         objDataResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objDataResponse.responseMessage = Rmessage;
@@ -133,8 +134,7 @@ namespace BusinessLayer.Hostel.API
                     else
                     {
 
-                        // An empty result keeps Rmessage but not Rcode, so responseCode stays
-                        // null.
+                        objDataResponse.responseCode = Rcode;
                         objDataResponse.responseMessage = Rmessage;
                         objDataResponse.RecordCount = 0;
 
@@ -203,7 +203,8 @@ namespace BusinessLayer.Hostel.API
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
 
-                objBedMasterBOList = new List<BedMasterBO>();
+                List<BedMasterBO> bedList = new List<BedMasterBO>();
+                objBedMasterBOList = bedList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -213,7 +214,7 @@ namespace BusinessLayer.Hostel.API
                             // Rows must include AssignedId and StudentId as non-null ints; a bed
                             // with no assignment that comes back with NULLs makes the conversion
                             // throw and fails the whole call.
-                            objBedMasterBOList.Add(new BedMasterBO
+                            bedList.Add(new BedMasterBO
                             {
                                
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -231,7 +232,7 @@ namespace BusinessLayer.Hostel.API
                             });
                         }
 
-                        objDataResponse.responseObject = objBedMasterBOList;
+                        objDataResponse.responseObject = bedList;
                         objDataResponse.responseCode = Rcode;
                         objDataResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objDataResponse.responseMessage = Rmessage;
@@ -239,6 +240,7 @@ namespace BusinessLayer.Hostel.API
                     else
                     {
 
+                        objDataResponse.responseCode = Rcode;
                         objDataResponse.responseMessage = Rmessage;
                         objDataResponse.RecordCount = 0;
 
