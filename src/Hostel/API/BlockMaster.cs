@@ -93,7 +93,8 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Hostel.AddBlockMaster", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objBlockMasterBOList = new List<BlockMasterBO>();
+                List<BlockMasterBO> blockList = new List<BlockMasterBO>();
+                objBlockMasterBOList = blockList;
 
                 if (ds != null)
                 {
@@ -106,7 +107,7 @@ namespace BusinessLayer.Hostel.API
                             // Each listed column must be present in the result, and every Int32
                             // column must be non-null. Convert.ToInt32 throws on DBNull, which
                             // fails the whole call.
-                            objBlockMasterBOList.Add(new BlockMasterBO
+                            blockList.Add(new BlockMasterBO
                             {
                                 SchoolId = Convert.ToInt32(dr["SchoolId"]),
                                 BlockId = Convert.ToInt32(dr["BlockId"]),
@@ -115,15 +116,14 @@ namespace BusinessLayer.Hostel.API
                                 UploadDate = Convert.ToString(dr["UploadDate"]),
                             });
                         }
-                        objResponse.responseObject = objBlockMasterBOList;
+                        objResponse.responseObject = blockList;
                         objResponse.responseCode = rCode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = rMessage;
                     }
                     else
                     {
-                        // When there are no rows, responseCode stays at its default value. The
-                        // procedure's Rcode is returned only when rows come back.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
