@@ -104,7 +104,8 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Hostel.AddBuildingMaster", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objBuildingMasterBOList = new List<BuildingMasterBO>();
+                List<BuildingMasterBO> buildingList = new List<BuildingMasterBO>();
+                objBuildingMasterBOList = buildingList;
 
                 if (ds != null)
                 {
@@ -116,7 +117,7 @@ namespace BusinessLayer.Hostel.API
                         {
                             // Every mapped column must exist. SchoolId, BuildingId and IsActive
                             // must not be NULL, because Convert.ToInt32 throws on DBNull.
-                            objBuildingMasterBOList.Add(new BuildingMasterBO
+                            buildingList.Add(new BuildingMasterBO
                             {
                                 SchoolId = Convert.ToInt32(dr["SchoolId"]),
                                 BuildingId = Convert.ToInt32(dr["BuildingId"]),
@@ -128,15 +129,14 @@ namespace BusinessLayer.Hostel.API
                                 BuildingLocation = Convert.ToString(dr["BuildingLocation"]),
                             });
                         }
-                        objResponse.responseObject = objBuildingMasterBOList;
+                        objResponse.responseObject = buildingList;
                         objResponse.responseCode = rCode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = rMessage;
                     }
                     else
                     {
-                        // With zero rows, only the message and the count are set, so responseCode
-                        // keeps its default.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
