@@ -97,7 +97,8 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.SaveUpdateGetCategoryMaster", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objCategoryMasterBOList = new List<CategoryMasterBO>();
+                List<CategoryMasterBO> categoryList = new List<CategoryMasterBO>();
+                objCategoryMasterBOList = categoryList;
 
                 if (ds != null)
                 {
@@ -108,7 +109,7 @@ namespace BusinessLayer.Hostel.API
                         {
                             // CategoryId, Amount, IsActive and SchoolId must be non-null, or
                             // Convert.ToInt32 throws and the whole list is lost.
-                            objCategoryMasterBOList.Add(new CategoryMasterBO
+                            categoryList.Add(new CategoryMasterBO
                             {
                                 CategoryId = Convert.ToInt32(dr["CategoryId"]),
                                 CategoryName = Convert.ToString(dr["CategoryName"]),
@@ -118,15 +119,14 @@ namespace BusinessLayer.Hostel.API
                                 SchoolId = Convert.ToInt32(dr["SchoolId"]),
                             });
                         }
-                        objResponse.responseObject = objCategoryMasterBOList;
+                        objResponse.responseObject = categoryList;
                         objResponse.responseCode = rCode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = rMessage;
                     }
                     else
                     {
-                        // With no rows, responseCode keeps its default and is not taken from
-                        // Rcode.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
