@@ -92,7 +92,8 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "SaveUpdateGetFloorMaster", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objFloorMasterBOList = new List<FloorMasterBO>();
+                List<FloorMasterBO> objFloorMasterBOList = new List<FloorMasterBO>();
+                this.objFloorMasterBOList = objFloorMasterBOList;
 
                 if (ds != null)
                 {
@@ -123,7 +124,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // For an empty result, responseCode keeps its default.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
