@@ -64,7 +64,7 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.GetBedForAssign2", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objGetBedForAssignBOList = new List<GetBedForAssignBO>();
+                List<GetBedForAssignBO> objBedList = new List<GetBedForAssignBO>();
 
                 if (ds != null)
                 {
@@ -76,7 +76,7 @@ namespace BusinessLayer.Hostel.API
                         {
                             // Every Int32 column must be non-null, including BedNo. A missing
                             // column or a DBNull fails the whole call.
-                            objGetBedForAssignBOList.Add(new GetBedForAssignBO
+                            objBedList.Add(new GetBedForAssignBO
                             {
                                 BedId = Convert.ToInt32(dr["BedId"]),
                                 BlockName = Convert.ToString(dr["BlockName"]),
@@ -91,14 +91,15 @@ namespace BusinessLayer.Hostel.API
                                 BedNo = Convert.ToInt32(dr["BedNo"]),
                             });
                         }
-                        objResponse.responseObject = objGetBedForAssignBOList;
+                        objGetBedForAssignBOList = objBedList;
+                        objResponse.responseObject = objBedList;
                         objResponse.responseCode = rCode;
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
                         objResponse.responseMessage = rMessage;
                     }
                     else
                     {
-                        // With no rows, responseCode is left at its default.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
