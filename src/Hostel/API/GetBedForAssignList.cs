@@ -65,7 +65,8 @@ namespace BusinessLayer.Hostel.API
                 int val = ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "dbo.GetBedForAssign2", ds, tablNames, spParams);
                 string rCode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objGetBedForAssignListBOList = new List<GetBedForAssignListBO>();
+                List<GetBedForAssignListBO> objGetBedForAssignListBOList = new List<GetBedForAssignListBO>();
+                this.objGetBedForAssignListBOList = objGetBedForAssignListBOList;
 
                 if (ds != null)
                 {
@@ -119,7 +120,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // For an empty result, responseCode keeps its default.
+                        objResponse.responseCode = rCode;
                         objResponse.responseMessage = rMessage;
                         objResponse.RecordCount = 0;
                     }
