@@ -71,7 +71,8 @@ namespace BusinessLayer.Hostel.API
                 string strResCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objGetGatePassListBOList = new List<BusinessLayer.Hostel.BO.GetGatePassListBO>();
+                List<BusinessLayer.Hostel.BO.GetGatePassListBO> gatePassList = new List<BusinessLayer.Hostel.BO.GetGatePassListBO>();
+                objGetGatePassListBOList = gatePassList;
                 if (SubjectSheetList != null)
                 {
                     // Tables[0] is assumed to exist; if the procedure returns no result set this
@@ -80,7 +81,7 @@ namespace BusinessLayer.Hostel.API
                     {
                         foreach (DataRow dr in SubjectSheetList.Tables[0].Rows)
                         {
-                            objGetGatePassListBOList.Add(new BusinessLayer.Hostel.BO.GetGatePassListBO
+                            gatePassList.Add(new BusinessLayer.Hostel.BO.GetGatePassListBO
                             {
                                 StudentMasterID = Convert.ToInt32(dr["StudentMasterId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -101,15 +102,15 @@ namespace BusinessLayer.Hostel.API
 
                             });
                         }
-                        objResponseGetGatePassListBO.responseObject = objGetGatePassListBOList;
+                        objResponseGetGatePassListBO.responseObject = gatePassList;
                         objResponseGetGatePassListBO.responseCode = strResCode;
                         objResponseGetGatePassListBO.RecordCount = SubjectSheetList.Tables[0].Rows.Count;
                         objResponseGetGatePassListBO.responseMessage = strResMessage;
                     }
                     else
                     {
-                        // With no rows, responseCode is never set and responseObject stays
-                        // unassigned; only the message and a zero count are returned.
+                        // With no rows, responseObject stays unassigned.
+                        objResponseGetGatePassListBO.responseCode = strResCode;
                         objResponseGetGatePassListBO.responseMessage = strResMessage;
                         objResponseGetGatePassListBO.RecordCount = 0;
                     }
@@ -186,7 +187,7 @@ namespace BusinessLayer.Hostel.API
                 string strResCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objGetGatePassListBOList = new List<BusinessLayer.Hostel.BO.GetGatePassListBO>();
+                List<BusinessLayer.Hostel.BO.GetGatePassListBO> objGetGatePassListBOList = new List<BusinessLayer.Hostel.BO.GetGatePassListBO>();
                 if (SubjectSheetList != null)
                 {
                     if (SubjectSheetList.Tables[0].Rows.Count > 0)
@@ -219,6 +220,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        objResponseGetGatePassListBO.responseCode = strResCode;
                         objResponseGetGatePassListBO.responseMessage = strResMessage;
                         objResponseGetGatePassListBO.RecordCount = 0;
                     }
