@@ -66,14 +66,15 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objGetLeaveStudentBOList = new List<GetLeaveStudentBO>();
+                List<GetLeaveStudentBO> lstGetLeaveStudentBO = new List<GetLeaveStudentBO>();
+                objGetLeaveStudentBOList = lstGetLeaveStudentBO;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                                objGetLeaveStudentBOList.Add(new GetLeaveStudentBO()
+                                lstGetLeaveStudentBO.Add(new GetLeaveStudentBO()
                                 {           
                                     BedId = Convert.ToInt32(dr["BedId"]),
                                     StudentId = Convert.ToInt32(dr["StudentMasterId"]),
@@ -100,7 +101,7 @@ namespace BusinessLayer.Hostel.API
                             });
                         }
 
-                        _objResponseGetLeaveStudentBO.responseObject = objGetLeaveStudentBOList;
+                        _objResponseGetLeaveStudentBO.responseObject = lstGetLeaveStudentBO;
                         _objResponseGetLeaveStudentBO.responseCode = strResponseCode;
                         _objResponseGetLeaveStudentBO.RecordCount = ds.Tables[0].Rows.Count;
                         _objResponseGetLeaveStudentBO.responseMessage = strResponseMessage;
@@ -108,6 +109,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        _objResponseGetLeaveStudentBO.responseCode = strResponseCode;
                         _objResponseGetLeaveStudentBO.responseMessage = strResponseMessage;
                         _objResponseGetLeaveStudentBO.RecordCount = 0;
                     }
