@@ -15,8 +15,7 @@ namespace BusinessLayer.Hostel.API
         private static BusinessLayer.Hostel.API.HostelDashboardAttendance hostelDashboardAttendance;
 
         /// <summary>
-        /// Lazily created shared instance without locking; the same list-overwrite concern applies
-        /// as in GetGatePassList.
+        /// Lazily created shared instance without locking; each call builds its own result list.
         /// </summary>
         public static BusinessLayer.Hostel.API.HostelDashboardAttendance _getInstance
         {
@@ -58,7 +57,7 @@ namespace BusinessLayer.Hostel.API
                 string strResCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objHostelDashboardAttendanceBOList = new List<BusinessLayer.Hostel.BO.HostelDashboardAttendanceBO>();
+                List<BusinessLayer.Hostel.BO.HostelDashboardAttendanceBO> objHostelDashboardAttendanceBOList = new List<BusinessLayer.Hostel.BO.HostelDashboardAttendanceBO>();
                 if (SubjectSheetList != null)
                 {
                     // Tables[0] must exist; a procedure that returns no result set throws here and
@@ -101,7 +100,8 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // With no rows, responseCode is left unset and no list is attached.
+                        // With no rows, no list is attached.
+                        objResponseHostelDashboardAttendanceBO.responseCode = strResCode;
                         objResponseHostelDashboardAttendanceBO.responseMessage = strResMessage;
                         objResponseHostelDashboardAttendanceBO.RecordCount = 0;
                     }
