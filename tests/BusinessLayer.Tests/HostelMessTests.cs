@@ -211,6 +211,15 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void HostelNumberNotFoundAnswersTheProceduresCode()
+        {
+            var none = HostelNo._getInstance.GetHostlNo(new HostelNoBO { Action = "GET", BranchId = branchId, HostelNo = "H-9" });
+
+            Assert.Equal("1", none.responseCode);
+            Assert.Equal(0, none.RecordCount);
+        }
+
+        [Fact]
         public void EntrySavedIsListedAndUpdatedForTheDay()
         {
             Place p = MakePlace();

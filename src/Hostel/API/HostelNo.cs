@@ -62,14 +62,15 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objHostlNoBOList = new List<HostelNoBO>();
+                List<HostelNoBO> lstHostelNo = new List<HostelNoBO>();
+                objHostlNoBOList = lstHostelNo;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            objHostlNoBOList.Add(new HostelNoBO()
+                            lstHostelNo.Add(new HostelNoBO()
                             {
                                 StudentMasterId = Convert.ToInt32(dr["StudentMasterId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -77,7 +78,7 @@ namespace BusinessLayer.Hostel.API
                             });
                         }
 
-                        _objResponseHostelNoBO.responseObject = objHostlNoBOList;
+                        _objResponseHostelNoBO.responseObject = lstHostelNo;
                         _objResponseHostelNoBO.responseCode = strResponseCode;
                         _objResponseHostelNoBO.RecordCount = ds.Tables[0].Rows.Count;
                         _objResponseHostelNoBO.responseMessage = strResponseMessage;
@@ -85,8 +86,9 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // No rows leaves responseCode unset even when the procedure reported
-                        // success, for example after a save that returns nothing.
+                        // No rows still passes on the procedure's response code, for example
+                        // after a save that returns nothing.
+                        _objResponseHostelNoBO.responseCode = strResponseCode;
                         _objResponseHostelNoBO.responseMessage = strResponseMessage;
                         _objResponseHostelNoBO.RecordCount = 0;
                     }
