@@ -35,9 +35,8 @@ namespace BusinessLayer.Hostel.API
         #endregion this class is use to CreateInstance
 
         /// <summary>
-        /// Shared by every call on the single instance and replaced on each call, so under
-        /// concurrent requests one caller can see another caller's list here; the response object
-        /// holds its own reference.
+        /// Kept on the shared instance; each method builds its own list locally and returns it in
+        /// the response object.
         /// </summary>
         public List<HostelRecordBO> objHostlNoBOList { get; set; }
         /// Gets Hostel Record By BuildingId
@@ -79,7 +78,7 @@ namespace BusinessLayer.Hostel.API
 
                 // The list is rebuilt even when no rows come back, so a stale list from an earlier
                 // call never survives.
-                objHostlNoBOList = new List<HostelRecordBO>();
+                List<HostelRecordBO> objHostlNoBOList = new List<HostelRecordBO>();
                 if (ds != null)
                 {
                     // Assumes the procedure returns at least one result set; if it returns none,
@@ -111,9 +110,8 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // With zero rows the response code is left unset and responseObject is not
-                        // assigned, so callers must check RecordCount rather than responseCode
-                        // alone.
+                        // With zero rows responseObject is not assigned.
+                        _objResponseHostelRecordBO.responseCode = strResponseCode;
                         _objResponseHostelRecordBO.responseMessage = strResponseMessage;
                         _objResponseHostelRecordBO.RecordCount = 0;
                     }
@@ -165,7 +163,7 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objHostlNoBOList = new List<HostelRecordBO>();
+                List<HostelRecordBO> objHostlNoBOList = new List<HostelRecordBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -193,6 +191,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        _objResponseHostelRecordBO.responseCode = strResponseCode;
                         _objResponseHostelRecordBO.responseMessage = strResponseMessage;
                         _objResponseHostelRecordBO.RecordCount = 0;
                     }
@@ -241,7 +240,7 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objHostlNoBOList = new List<HostelRecordBO>();
+                List<HostelRecordBO> objHostlNoBOList = new List<HostelRecordBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -273,6 +272,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        _objResponseHostelRecordBO.responseCode = strResponseCode;
                         _objResponseHostelRecordBO.responseMessage = strResponseMessage;
                         _objResponseHostelRecordBO.RecordCount = 0;
                     }
@@ -322,7 +322,7 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objHostlNoBOList = new List<HostelRecordBO>();
+                List<HostelRecordBO> objHostlNoBOList = new List<HostelRecordBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -350,6 +350,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        _objResponseHostelRecordBO.responseCode = strResponseCode;
                         _objResponseHostelRecordBO.responseMessage = strResponseMessage;
                         _objResponseHostelRecordBO.RecordCount = 0;
                     }
@@ -391,7 +392,7 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objHostlNoBOList = new List<HostelRecordBO>();
+                List<HostelRecordBO> objHostlNoBOList = new List<HostelRecordBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -415,6 +416,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        _objResponseHostelRecordBO.responseCode = strResponseCode;
                         _objResponseHostelRecordBO.responseMessage = strResponseMessage;
                         _objResponseHostelRecordBO.RecordCount = 0;
                     }
