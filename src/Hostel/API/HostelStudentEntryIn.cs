@@ -90,7 +90,8 @@ namespace BusinessLayer.Hostel.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Sp_HostelStudentEntryInOut", dataSet, Tables, command);
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                List<HostelStudentEntryInBO> objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                this.objHostelStudentEntryInBOList = objHostelStudentEntryInBOList;
                 if (dataSet != null)
                 {
                     // Tables[0] is assumed to exist. If the procedure returns no result set, the
@@ -126,9 +127,8 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // When no rows come back, responseCode is not assigned and keeps the BO's
-                        // default. Only the message and a zero count are set, and responseObject
-                        // is left unset.
+                        // When no rows come back, responseObject is left unset.
+                        objResponseHostelStudentEntryInBO.responseCode = Rcode;
                         objResponseHostelStudentEntryInBO.responseMessage = Rmessage;
                         objResponseHostelStudentEntryInBO.RecordCount = 0;
                     }
@@ -196,7 +196,8 @@ namespace BusinessLayer.Hostel.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[Sp_HostelStudentEntryInOutForGalbelia]", dataSet, Tables, command);
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                List<HostelStudentEntryInBO> objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                this.objHostelStudentEntryInBOList = objHostelStudentEntryInBOList;
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -228,6 +229,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        objResponseHostelStudentEntryInBO.responseCode = Rcode;
                         objResponseHostelStudentEntryInBO.responseMessage = Rmessage;
                         objResponseHostelStudentEntryInBO.RecordCount = 0;
                     }
@@ -269,7 +271,8 @@ namespace BusinessLayer.Hostel.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Examptc.Proc_addUpdateStaffRoomAssignment", dataSet, Tables, command);
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                List<HostelStudentEntryInBO> objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                this.objHostelStudentEntryInBOList = objHostelStudentEntryInBOList;
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -293,6 +296,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        objResponseHostelStudentEntryInBO.responseCode = Rcode;
                         objResponseHostelStudentEntryInBO.responseMessage = Rmessage;
                         objResponseHostelStudentEntryInBO.RecordCount = 0;
                     }
@@ -332,7 +336,8 @@ namespace BusinessLayer.Hostel.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Examptc.GetStudentsByHostelNo_Galbelia", dataSet, Tables, command);
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                List<HostelStudentEntryInBO> objHostelStudentEntryInBOList = new List<HostelStudentEntryInBO>();
+                this.objHostelStudentEntryInBOList = objHostelStudentEntryInBOList;
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -358,6 +363,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        objResponseHostelStudentEntryInBO.responseCode = Rcode;
                         objResponseHostelStudentEntryInBO.responseMessage = Rmessage;
                         objResponseHostelStudentEntryInBO.RecordCount = 0;
                     }
