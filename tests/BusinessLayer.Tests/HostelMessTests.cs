@@ -111,6 +111,15 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void RoomSaveRefusedWithNoRoomsListedAnswersTheProceduresCode()
+        {
+            var refused = RoomMaster._getInstance.AddUpdateGetRoomMaster(new RoomMasterBO { Action = "SAVE", BranchId = branchId, RoomNo = "" });
+
+            Assert.Equal("0", refused.responseCode);
+            Assert.Equal("Room number and floor are required", refused.responseMessage);
+        }
+
+        [Fact]
         public void BedsAreListedWithTheirPlaceAndFreeBedsUntilAssigned()
         {
             Place p = MakePlace();

@@ -88,7 +88,7 @@ namespace BusinessLayer.Hostel.API
                 // Rcode and Rmessage come from the procedure's output parameters after execution.
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objRoomMasterBOList = new List<RoomMasterBO>();
+                List<RoomMasterBO> objRoomMasterBOList = new List<RoomMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -117,6 +117,7 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
+                        objResponseRoomMasterBO.responseCode = Rcode;
                         objResponseRoomMasterBO.responseMessage = Rmessage;
                         objResponseRoomMasterBO.RecordCount = 0;
                     }
@@ -153,7 +154,7 @@ namespace BusinessLayer.Hostel.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetAssignedHostelNames", dataSet, Tables, command);
                 string Rcode = Convert.ToString(command.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(command.GetOutputParamValue("@Rmessage"));
-                objRoomMasterBOList = new List<RoomMasterBO>();
+                List<RoomMasterBO> objRoomMasterBOList = new List<RoomMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)
@@ -174,8 +175,8 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // With no rows, jsonResponse stays empty, no BO is added and responseCode
-                        // keeps its default.
+                        // With no rows, jsonResponse stays empty and no BO is added.
+                        objResponseRoomMasterBO.responseCode = Rcode;
                         objResponseRoomMasterBO.responseMessage = Rmessage;
                         objResponseRoomMasterBO.RecordCount = 0;
                     }
