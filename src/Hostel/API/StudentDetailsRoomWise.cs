@@ -58,7 +58,8 @@ namespace BusinessLayer.Hostel.API
                 string strResponseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objStudentDetailsRoomWiseBOList = new List<StudentDetailsRoomWiseBO>();
+                List<StudentDetailsRoomWiseBO> studentList = new List<StudentDetailsRoomWiseBO>();
+                objStudentDetailsRoomWiseBOList = studentList;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -67,7 +68,7 @@ namespace BusinessLayer.Hostel.API
                         {
                                 // Every column is read by name; a renamed column in the procedure
                                 // throws and the whole call returns a failure response.
-                                objStudentDetailsRoomWiseBOList.Add(new StudentDetailsRoomWiseBO()
+                                studentList.Add(new StudentDetailsRoomWiseBO()
                                 {
                                     BedId = Convert.ToInt32(dr["BedId"]),
                                     StudentId = Convert.ToInt32(dr["StudentId"]),
@@ -93,7 +94,7 @@ namespace BusinessLayer.Hostel.API
                                 });
                         }
 
-                        _objResponseStudentDetailsRoomWiseBO.responseObject = objStudentDetailsRoomWiseBOList;
+                        _objResponseStudentDetailsRoomWiseBO.responseObject = studentList;
                         _objResponseStudentDetailsRoomWiseBO.responseCode = strResponseCode;
                         _objResponseStudentDetailsRoomWiseBO.RecordCount = ds.Tables[0].Rows.Count;
                         _objResponseStudentDetailsRoomWiseBO.responseMessage = strResponseMessage;
@@ -101,8 +102,9 @@ namespace BusinessLayer.Hostel.API
                     }
                     else
                     {
-                        // An empty room returns RecordCount 0 with no list and no code, which
-                        // callers should treat as no residents rather than as an error.
+                        // An empty room returns RecordCount 0 with no list, which callers should
+                        // treat as no residents rather than as an error.
+                        _objResponseStudentDetailsRoomWiseBO.responseCode = strResponseCode;
                         _objResponseStudentDetailsRoomWiseBO.responseMessage = strResponseMessage;
                         _objResponseStudentDetailsRoomWiseBO.RecordCount = 0;
                     }
