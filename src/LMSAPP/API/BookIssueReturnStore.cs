@@ -36,8 +36,7 @@ namespace BusinessLayer.LMSAPP.API
         /// </summary>
         private static BookIssueReturnStore bookIssuereturnstore;
         /// <summary>
-        /// Lazily created shared instance. The methods keep no per-call state except
-        /// objBookIssueReturnList, which each method overwrites before it fills it.
+        /// Lazily created shared instance. The methods keep no per-call state on it.
         /// </summary>
         public static BookIssueReturnStore _getInstance
         {
@@ -51,8 +50,7 @@ namespace BusinessLayer.LMSAPP.API
             }
         }
         /// <summary>
-        /// Reassigned to a new list at the start of each method's result mapping. The response
-        /// holds that same list instance.
+        /// Not set by the methods, which build their own list for each response.
         /// </summary>
         private List<BookIssueReturn> objBookIssueReturnList { get; set; }
         /// <summary>
@@ -91,7 +89,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 // Rows are mapped only when exactly one result set comes back. With zero or
                 // several result sets the response still carries the procedure's rcode and
                 // rmessage, but an empty list.
@@ -177,7 +175,7 @@ namespace BusinessLayer.LMSAPP.API
                 var totalfine = Convert.ToDouble(parameters.GetOutputParamValue("@totalFine"));
 
                 // Always an empty list here, so callers read the result only from FineAmount.
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
 
                 ResponseBookIssueReturn responseBookIssueReturn = new ResponseBookIssueReturn()
                 {
@@ -229,7 +227,7 @@ namespace BusinessLayer.LMSAPP.API
                 var totalfine = Convert.ToDouble(parameters.GetOutputParamValue("@totalFine"));
 
                 // Empty list. The fine is in FineAmount only.
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
 
                 ResponseBookIssueReturn responseBookIssueReturn = new ResponseBookIssueReturn()
                 {
@@ -295,7 +293,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 // Only BookID is read from each returned row. The rows list the books the
                 // procedure reports back.
                 if (Ds != null && Ds.Tables.Count == 1)
@@ -348,7 +346,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -434,7 +432,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 // Only BookID is mapped from the result rows.
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
@@ -502,7 +500,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -559,7 +557,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -632,7 +630,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -714,7 +712,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -776,7 +774,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -832,7 +830,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -909,7 +907,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
@@ -1012,7 +1010,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 // Only BookID is mapped back from the procedure's result.
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
@@ -1110,7 +1108,7 @@ namespace BusinessLayer.LMSAPP.API
 
 				var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-				objBookIssueReturnList = new List<BookIssueReturn>();
+				List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
 				if (Ds != null && Ds.Tables.Count == 1)
 				{
 
@@ -1185,7 +1183,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 var rmessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
 
-                objBookIssueReturnList = new List<BookIssueReturn>();
+                List<BookIssueReturn> objBookIssueReturnList = new List<BookIssueReturn>();
                 if (Ds != null && Ds.Tables.Count == 1)
                 {
 
