@@ -38,7 +38,7 @@ namespace BusinessLayer.LMSAPP.API
                 cmdExecutor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "usp_BindPlaceUnplaceBooks", dsEntriesSingle, arSourceTables, spParam);
                 String Rcode = System.Convert.ToString(spParam.GetOutputParamValue("@rcode"));
                 String Rmessage = System.Convert.ToString(spParam.GetOutputParamValue("@rmessage"));
-                objBookRackList = new System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster>();
+                System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster> objBookRackList = new System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster>();
 
                 String BindType = bookRackMaster.BindType;
 
@@ -123,7 +123,7 @@ namespace BusinessLayer.LMSAPP.API
                 String Rcode = System.Convert.ToString(spParam.GetOutputParamValue("@rcode"));
                 String Rmessage = System.Convert.ToString(spParam.GetOutputParamValue("@rmessage"));
                 
-                objBookRackList = new System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster>();
+                System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster> objBookRackList = new System.Collections.Generic.List<BusinessLayer.LMSAPP.BO.BookRackMaster>();
                 objBookRackList.Add(new BusinessLayer.LMSAPP.BO.BookRackMaster
                 {
                     RackID = System.Convert.ToInt32(0)
