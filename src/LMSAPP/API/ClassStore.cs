@@ -35,7 +35,7 @@ namespace BusinessLayer.LMSAPP.API
             }
         }
         /// <summary>
-        /// Shared by all callers of the single instance and replaced on each call. Read the list
+        /// Not set by the calls below, which build their own lists. Read the list
         /// from the returned response, not from this property.
         /// </summary>
         private List<ClassMaster> objClassList { get; set; }
@@ -67,7 +67,7 @@ namespace BusinessLayer.LMSAPP.API
                 string code = Convert.ToString(spparam.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(spparam.GetOutputParamValue("@Rmessage"));
 
-                objClassList = new List<ClassMaster>();
+                List<ClassMaster> objClassList = new List<ClassMaster>();
                 // Any table count other than exactly one yields an empty list, not an error, while
                 // code and message still come from the procedure.
                 if (ds != null && ds.Tables.Count == 1)
@@ -136,7 +136,7 @@ namespace BusinessLayer.LMSAPP.API
                     string code = Convert.ToString(spparam.GetOutputParamValue("@rcode"));
                     string message = Convert.ToString(spparam.GetOutputParamValue("@rmessage"));
 
-                    objClassList = new List<ClassMaster>();
+                    List<ClassMaster> objClassList = new List<ClassMaster>();
 
                     objop = new ResponseClassMaster();
                     objop.responseCode = code;
