@@ -31,7 +31,7 @@ namespace BusinessLayer.LMSAPP.API
         }
 
         /// <summary>
-        /// Replaced on every lookup call and shared across requests through the singleton. Use the
+        /// Not set by the lookup calls, which build their own lists. Use the
         /// list carried in the response instead.
         /// </summary>
         private List<EnumModel> objCommonList { get; set; }
@@ -99,7 +99,7 @@ namespace BusinessLayer.LMSAPP.API
                 string code = Convert.ToString(spparam.GetOutputParamValue("@rcode"));
                 string message = Convert.ToString(spparam.GetOutputParamValue("@rmessage"));
 
-                objCommonList = new List<EnumModel>();
+                List<EnumModel> objCommonList = new List<EnumModel>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -143,7 +143,7 @@ namespace BusinessLayer.LMSAPP.API
                 string code = Convert.ToString(spparam.GetOutputParamValue("@rcode"));
                 string message = Convert.ToString(spparam.GetOutputParamValue("@rmessage"));
 
-                objCommonList = new List<EnumModel>();
+                List<EnumModel> objCommonList = new List<EnumModel>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
