@@ -32,8 +32,8 @@ namespace BusinessLayer.LMSAPP.API
         }
 
         /// <summary>
-        /// Rebuilt on every call and handed out as the response payload, so concurrent calls on the
-        /// shared instance overwrite each other's reference.
+        /// Not filled by the calls below; each call builds its own local list as the response
+        /// payload, so concurrent calls on the shared instance do not share it.
         /// </summary>
         private List<BusinessLayer.LMSAPP.BO.FineTypeMaster> objFineTypeList { get; set; }
 
@@ -58,7 +58,7 @@ namespace BusinessLayer.LMSAPP.API
                 objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindFineTypeMaster", dsType, arrTableNames, objParameters);
                 string responseCode = Convert.ToString(objParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParameters.GetOutputParamValue("@Rmessage"));
-                objFineTypeList = new List<BusinessLayer.LMSAPP.BO.FineTypeMaster>();
+                var objFineTypeList = new List<BusinessLayer.LMSAPP.BO.FineTypeMaster>();
                 // Rows are mapped only when exactly one table comes back; any other table count
                 // returns the codes with an empty list, not null.
                 if (dsType != null && dsType.Tables.Count == 1)
@@ -121,7 +121,7 @@ namespace BusinessLayer.LMSAPP.API
                 objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_UpdateFineType", dsType, arrTableNames, objParameters);
                 string responseCode = Convert.ToString(objParameters.GetOutputParamValue("@rcode"));
                 string responseMessage = Convert.ToString(objParameters.GetOutputParamValue("@rmessage"));
-                objFineTypeList = new List<BusinessLayer.LMSAPP.BO.FineTypeMaster>();
+                var objFineTypeList = new List<BusinessLayer.LMSAPP.BO.FineTypeMaster>();
                 if (dsType != null && dsType.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsType.Tables[0].Rows)
