@@ -27,8 +27,7 @@ namespace BusinessLayer.LMSAPP.API
             }
         }
         /// <summary>
-        /// Replaced on every call and returned directly, so the shared instance keeps only the last
-        /// result.
+        /// Not filled by GetFloorList, which builds and returns its own list on each call.
         /// </summary>
         private List<BusinessLayer.LMSAPP.BO.FloorMaster> objfloorList { get; set; }
 
@@ -49,7 +48,7 @@ namespace BusinessLayer.LMSAPP.API
 				objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindFloor", dsemployee, arrTableNames, objParameters);
 				string responseCode = Convert.ToString(objParameters.GetOutputParamValue("@Rcode"));
 				string responseMessage = Convert.ToString(objParameters.GetOutputParamValue("@Rmessage"));
-				objfloorList = new List<BusinessLayer.LMSAPP.BO.FloorMaster>();
+				List<BusinessLayer.LMSAPP.BO.FloorMaster> objfloorList = new List<BusinessLayer.LMSAPP.BO.FloorMaster>();
 				// Only a single returned table is mapped; otherwise the result codes come back
 				// with an empty list.
 				if (dsemployee != null && dsemployee.Tables.Count == 1)
