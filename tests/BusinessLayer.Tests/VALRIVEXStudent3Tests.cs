@@ -246,9 +246,13 @@ namespace BusinessLayer.Tests
             var names = p.GetAutoCompleteStudentNameAndId(new StudentProfileBO { StudentName = "Khan", BranchId = branchId });
             var another = p.GetAnotherAutoCompleteStudentNameAndId(new StudentProfileBO { StudentName = "P-2", BranchId = branchId });
             var accounts = p.GetAutoCompleteStudentNameAndACId(new StudentProfileBO { StudentName = "Khan", BranchId = branchId });
+            var first = p.GetStudentProfileNew(new StudentProfileBO { StudentId = id, BranchId = branchId }).responseObject.Single();
+            var next = p.GetStudentProfileNew(new StudentProfileBO { StudentId = Student("Omar Ali", "P-3", 2), BranchId = branchId }).responseObject.Single();
 
             Assert.Equal(("Zoya Khan", "Female", "A"), (profile.StudentProfileList.Single().StudentName, profile.StudentProfileList.Single().Gender, profile.StudentProfileList.Single().Section));
             Assert.Equal("Sana Khan", profile.SiblingList.Single().StudentName);
+            Assert.Equal("Sana Khan", first.SiblingList.Single().StudentName);
+            Assert.Null(next.SiblingList);   // not the previous student's siblings
             Assert.Equal("Birth certificate", profile.StudentDocuments.Single().DocumentName);
             var fee = profile.StudentFeeList.Single();
             Assert.Equal(new object[] { 9001, "5000", "500", "100", "4400", "4000.00", "400" },

@@ -20,9 +20,9 @@ namespace BusinessLayer.VALRIVEX.API
     public class ACRReport
     {
         /// <summary>
-        /// A single instance is shared by every caller in the application domain. The list
-        /// properties below are reassigned on each call, so they hold whatever the most recent call
-        /// produced, not the results of a particular request.
+        /// A single instance is shared by every caller in the application domain. Each method
+        /// builds its lists in locals, so the list properties below are not filled by these
+        /// methods.
         /// </summary>
         private static ACRReport student;
 
@@ -240,12 +240,12 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // The shared list properties are reset before reading, so results from a previous
-                // call never mix into this one.
-                objAnnualConfidentialReport = new List<AnnualConfidentialReport>();
-                objAnnualConfidentialReport13 = new List<AnnualConfidentialReport13>();
-                objAnnualConfidentialReport22 = new List<AnnualConfidentialReport22>();
-                objACRQuestion_14_a = new List<ACRQuestion_14_a>();
+                // Fresh lists are created before reading, so results from a previous call never mix
+                // into this one.
+                List<AnnualConfidentialReport> objAnnualConfidentialReport = new List<AnnualConfidentialReport>();
+                List<AnnualConfidentialReport13> objAnnualConfidentialReport13 = new List<AnnualConfidentialReport13>();
+                List<AnnualConfidentialReport22> objAnnualConfidentialReport22 = new List<AnnualConfidentialReport22>();
+                List<ACRQuestion_14_a> objACRQuestion_14_a = new List<ACRQuestion_14_a>();
                 if (dsResult != null)
                 {
                     // Tables 1 to 3 are read only when table 0 has at least one row. Classes,
@@ -440,10 +440,10 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAnnualConfidentialReport = new List<AnnualConfidentialReport>();
-                objAnnualConfidentialReport13 = new List<AnnualConfidentialReport13>();
-                objAnnualConfidentialReport22 = new List<AnnualConfidentialReport22>();
-                objACRQuestion_14_a = new List<ACRQuestion_14_a>();
+                List<AnnualConfidentialReport> objAnnualConfidentialReport = new List<AnnualConfidentialReport>();
+                List<AnnualConfidentialReport13> objAnnualConfidentialReport13 = new List<AnnualConfidentialReport13>();
+                List<AnnualConfidentialReport22> objAnnualConfidentialReport22 = new List<AnnualConfidentialReport22>();
+                List<ACRQuestion_14_a> objACRQuestion_14_a = new List<ACRQuestion_14_a>();
                 if (dsResult != null)
                 {
                     // As with the save path, child tables are ignored unless at least one main
@@ -589,8 +589,8 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Shared result list for the three status reports below. Each call replaces it, and it
-        /// holds the last call's rows.
+        /// Not filled by the three status reports below, which build and return their own list on
+        /// each call.
         /// </summary>
         public List<BO.StaffACRSubmittedorNotSubmitRecord> objStaffACRSubmittedorNotSubmitRecord { get; set; }
         /// <summary>
@@ -626,7 +626,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
+                List<StaffACRSubmittedorNotSubmitRecord> objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
                 if (dsResult != null)
                 {
                     // An empty result is reported as code "0" with "record not exist in database",
@@ -721,7 +721,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
+                List<StaffACRSubmittedorNotSubmitRecord> objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
                 if (dsResult != null)
                 {
                     // The empty-result and null-DataSet handling match the other list methods,
@@ -811,7 +811,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
+                List<StaffACRSubmittedorNotSubmitRecord> objStaffACRSubmittedorNotSubmitRecord = new List<StaffACRSubmittedorNotSubmitRecord>();
                 if (dsResult != null)
                 {
                     if (dsResult.Tables[0].Rows.Count > 0)

@@ -59,7 +59,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetAlumniRegistration", ds, tableName, sqlParams);
                 string responseCode = Convert.ToString(sqlParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sqlParams.GetOutputParamValue("@Rmessage"));
-                objAlumniRegistrationBOList = new List<AlumniRegistrationBO>();
+                List<AlumniRegistrationBO> objAlumniRegistrationBOList = new List<AlumniRegistrationBO>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -263,7 +263,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetUpdateSaveAlumniEvent", ds, tname, sqlParams);
                 responseCode = Convert.ToString(sqlParams.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(sqlParams.GetOutputParamValue("@Rmessage"));
-                objAlumniRegistrationBOList = new List<AlumniRegistrationBO>();
+                List<AlumniRegistrationBO> objAlumniRegistrationBOList = new List<AlumniRegistrationBO>();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)

@@ -64,7 +64,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objcoex.ExecuteDataSet(CommandType.StoredProcedure, "SaveGetAppSetting", ds, tableName, spParam);
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
-                objAppSettingList = new List<AppSettingBO>();
+                List<AppSettingBO> objAppSettingList = new List<AppSettingBO>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -152,7 +152,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objcoex.ExecuteDataSet(CommandType.StoredProcedure, "SaveGetAppUpdateDescription", ds, tableName, spParam);
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
-                objAppSettingList = new List<AppSettingBO>();
+                List<AppSettingBO> objAppSettingList = new List<AppSettingBO>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

@@ -41,8 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
 
         #region "Object Declaration"
         /// <summary>
-        /// This is filled by each method below and handed out as responseObject. It is overwritten
-        /// by the next call on the same instance.
+        /// Not filled by the methods below, which build and return their own list on each call.
         /// </summary>
         public List<AppraisalFormBO> objAppraisalFormBOList { get; set; }
         #endregion "Object Declaration"
@@ -148,9 +147,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
-                // The list is replaced on every call and stored on the shared instance. It holds
-                // only the records of the most recent call made through that instance.
-                objAppraisalFormBOList = new List<AppraisalFormBO>();
+                List<AppraisalFormBO> objAppraisalFormBOList = new List<AppraisalFormBO>();
                 if (oDs != null)
                 {
                     // Tables[0] must exist. If the procedure returns no result set, this index
@@ -263,7 +260,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
-                objAppraisalFormBOList = new List<AppraisalFormBO>();
+                List<AppraisalFormBO> objAppraisalFormBOList = new List<AppraisalFormBO>();
 
                 if (oDs != null)
                 {
@@ -383,7 +380,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
-                objAppraisalFormBOList = new List<AppraisalFormBO>();
+                List<AppraisalFormBO> objAppraisalFormBOList = new List<AppraisalFormBO>();
                 if (oDs != null)
                 {
                     if (oDs.Tables[0].Rows.Count > 0)
@@ -494,7 +491,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
-                objAppraisalFormBOList = new List<AppraisalFormBO>();
+                List<AppraisalFormBO> objAppraisalFormBOList = new List<AppraisalFormBO>();
                 if (oDs != null)
                 {
                     if (oDs.Tables[0].Rows.Count > 0)

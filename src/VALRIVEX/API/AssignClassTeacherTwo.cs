@@ -81,7 +81,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objcoex.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGetAssignClassTeacher", ds, tableName, spParam);
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
-                objAssignClassTwoList = new List<AssignClassTwo>();
+                List<AssignClassTwo> objAssignClassTwoList = new List<AssignClassTwo>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)

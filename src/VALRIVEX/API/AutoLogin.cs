@@ -42,7 +42,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objcoex.ExecuteDataSet(CommandType.StoredProcedure, "dbo.sp_GetAutoLoginDetails", ds, tableName, spParam);
-                objGetTerminalList = new List<AutoLoginBO>();
+                List<AutoLoginBO> objGetTerminalList = new List<AutoLoginBO>();
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)

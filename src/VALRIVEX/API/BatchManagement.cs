@@ -11,8 +11,8 @@ using System.Diagnostics;
 namespace BusinessLayer.VALRIVEX.API
 {
     /// <summary>
-    /// Singleton over the batch procedures, with the same unlocked lazy creation and a shared
-    /// objBatchList that each call reassigns.
+    /// Singleton over the batch procedures, with the same unlocked lazy creation; each call builds
+    /// its own objBatchList.
     /// </summary>
     public class BatchManagement
     {
@@ -56,7 +56,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor1.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETBatchList", dsRecords, tableNames, objSpParameters1);
                 string ResultCode = Convert.ToString(objSpParameters1.GetOutputParamValue("@Rcode"));
                 string ResultMessege = Convert.ToString(objSpParameters1.GetOutputParamValue("@Rmessage"));
-                objBatchList = new List<BO.BatchManagement>();
+                List<BO.BatchManagement> objBatchList = new List<BO.BatchManagement>();
                 if (dsRecords != null)
                 {
                     if (dsRecords.Tables.Count > 0 && dsRecords.Tables[0] != null)
@@ -114,7 +114,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // or empty, Convert.ToInt32 gives 0.
                 string BatchMasterId = Convert.ToString(objSpParameters1.GetOutputParamValue("@BatchMasterId"));
 
-                objBatchList = new List<BO.BatchManagement>();
+                List<BO.BatchManagement> objBatchList = new List<BO.BatchManagement>();
                 objBatchList.Add(new BO.BatchManagement
                 {
 
@@ -164,7 +164,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // The response object on success is always an empty list; callers have only the
                 // code and message to rely on.
-                objBatchList = new List<BO.BatchManagement>();               
+                List<BO.BatchManagement> objBatchList = new List<BO.BatchManagement>();               
 
                 ReturnResult = new BO.ResponseBatchManagement();
                 ReturnResult.responseCode = ResultCode;

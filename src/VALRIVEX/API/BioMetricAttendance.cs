@@ -93,9 +93,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGetSeasonMaster", dataSet, tableName, parameters);
                 string response_code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string response_message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                // The list is replaced on every call. It is stored on the shared instance returned
-                // by _getInstance, so concurrent requests write to the same property.
-                objSeasonMasterList = new List<SeasonMaster>();
+                List<SeasonMaster> objSeasonMasterList = new List<SeasonMaster>();
 
                 if (dataSet != null)
                 {
@@ -182,7 +180,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStaffAttendanceInOutTimeList", dataSet, tableName, parameters);
                 string response_code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string response_message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffInOutAttendanceRecord = new List<StaffInOutAttendanceRecord>();
+                List<StaffInOutAttendanceRecord> objStaffInOutAttendanceRecord = new List<StaffInOutAttendanceRecord>();
 
                 // If there is no result table, the list stays empty. However, the RecordCount line
                 // below still reads Tables[0], so that case throws and comes back as code "0".
@@ -352,7 +350,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffBiometricAttendanceList", dataSet, tableName, parameters);
                 string response_code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string response_message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffBiometricAttendanceRecordList = new List<StaffBiometricAttendanceRecordList>();
+                List<StaffBiometricAttendanceRecordList> objStaffBiometricAttendanceRecordList = new List<StaffBiometricAttendanceRecordList>();
 
                 // If no table is returned, the list stays empty, but RecordCount below still reads
                 // Tables[0], which throws and comes back as code "0".

@@ -34,8 +34,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// This list is held on the shared instance and replaced on every call. Requests that
-        /// overlap on the singleton can therefore see or return each other's rows.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         List<BranchRecordNew> objBranchRecord { get; set; }
 
@@ -69,7 +68,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // Null or missing columns become empty strings through Convert.ToString. A column
                 // that is absent from the result set throws, and the call then returns code "0".
-                objBranchRecord = new List<BranchRecordNew>();
+                List<BranchRecordNew> objBranchRecord = new List<BranchRecordNew>();
                 if (objDataset != null)
                 {
                     if (objDataset.Tables.Count > 0)
@@ -165,7 +164,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string RCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string RMsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objBranchRecord = new List<BranchRecordNew>();
+                List<BranchRecordNew> objBranchRecord = new List<BranchRecordNew>();
                 if (objDataset != null)
                 {
                     if (objDataset.Tables.Count > 0)

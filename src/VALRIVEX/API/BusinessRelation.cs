@@ -34,9 +34,7 @@ namespace BusinessLayer.VALRIVEX.API
         #endregion
 
         /// <summary>
-        /// Shared by every method and rebuilt on each call, and the class is used as one instance,
-        /// so concurrent requests reassign the same field; each method keeps its own list only
-        /// because it returns straight after building it.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.BusinessRelation> objBusinessRelationList { get; set; }
 
@@ -65,7 +63,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
+                List<BusinessLayer.VALRIVEX.BO.BusinessRelation> objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
                 // Rows are read only when the procedure returns exactly one table; with zero or
                 // several tables the response carries an empty list together with the procedure's
                 // code and message.
@@ -141,7 +139,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
+                List<BusinessLayer.VALRIVEX.BO.BusinessRelation> objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -197,7 +195,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
+                List<BusinessLayer.VALRIVEX.BO.BusinessRelation> objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -268,7 +266,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // procedure itself ran.
                 string BRId = Convert.ToString(objSpParameters.GetOutputParamValue("@BRId"));
 
-                objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
+                List<BusinessLayer.VALRIVEX.BO.BusinessRelation> objBusinessRelationList = new List<BusinessLayer.VALRIVEX.BO.BusinessRelation>();
                 // The response list always holds exactly one item with only BRId set, for example
                 // BRId 17 after the procedure saves record 17.
                 objBusinessRelationList.Add(new BusinessLayer.VALRIVEX.BO.BusinessRelation { BRId = Convert.ToInt32(BRId) });

@@ -20,8 +20,7 @@ namespace BusinessLayer.VALRIVEX.API
     {
         static CareerVacancy objectCareerVacancy;
         /// <summary>
-        /// Lazy singleton without locking. The list property below is shared by every concurrent
-        /// request.
+        /// Lazy singleton without locking.
         /// </summary>
         public static CareerVacancy _getInstance
         {
@@ -69,7 +68,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objResponseCareerVacancyBO.responseMessage = RMsg;
                 objResponseCareerVacancyBO.responseCode = RCode;
 
-                objCareerVacancyBOList = new List<CareerVacancyBO>();
+                List<CareerVacancyBO> objCareerVacancyBOList = new List<CareerVacancyBO>();
                 if (objDS != null)
                 {
                     // Tables[0] is read without checking Tables.Count, so a procedure that returns

@@ -32,8 +32,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Shared across calls on the singleton instance. Only the list returned from each call
-        /// should be relied on.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.Chapter> objChapterList { get; set; }
 

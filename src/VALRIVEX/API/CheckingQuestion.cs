@@ -29,8 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Held on the shared instance and rebuilt on every call, so calls that overlap can
-        /// interfere with each other.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         List<BO.CheckingQuestion> objCheckingQuestionDetailList { get; set; }
         public ResponseCheckingQuestion GetQuestionListModuleStudentWiseForChecking(RequestCheckingQuestion objRequestCheckingQuestion)
@@ -56,7 +55,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string RCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string RMsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCheckingQuestionDetailList = new List<BO.CheckingQuestion>();
+                List<BO.CheckingQuestion> objCheckingQuestionDetailList = new List<BO.CheckingQuestion>();
 
                 // Rows are read only when exactly one table comes back. Zero tables, or more than
                 // one, give an empty list with the procedure's code, not an error.

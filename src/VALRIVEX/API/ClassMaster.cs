@@ -35,9 +35,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
       
         /// <summary>
-        /// This is a field on the shared instance and is reassigned by every call. Concurrent
-        /// requests therefore write to the same property. Each method returns its own local list
-        /// reference, so treat this as per-call scratch state only.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.ClassMaster> objClassList { get; set; }
         /// <summary>

@@ -35,8 +35,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
         
         /// <summary>
-        /// Shared per instance, so concurrent calls overwrite this list. Only the list returned
-        /// from each call is reliable.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.Common> objCommonList { get; set; }
         /// <summary>

@@ -13,8 +13,8 @@ namespace BusinessLayer.VALRIVEX.API
     public class Dashboard
     {
         /// <summary>
-        /// Public and held on the shared instance, so the last save or message call leaves its list
-        /// here for any later reader.
+        /// Public, but not filled by the save or message calls, which build and return their own
+        /// list.
         /// </summary>
         public List<NewsMsgList> objNewsMsgList = new List<NewsMsgList>();
         #region Public Properties  
@@ -41,8 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
         #endregion 
         #region Private Properties
         /// <summary>
-        /// Reassigned at the start of each dashboard call. The response holds a reference to the
-        /// same list object.
+        /// Not filled by the dashboard calls, which build and return their own list on each call.
         /// </summary>
         private List<BO.Dashboard> objDashboardList { get; set; }
         private List<BO.Exam> objExamList { get; set; }
@@ -77,9 +76,9 @@ namespace BusinessLayer.VALRIVEX.API
                 // use "0".
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Dashboard> objDashboardList = new List<BO.Dashboard>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 // Tables.Count > 0 does not guarantee three tables. Indexing [1] or [2] on a
                 // shorter set throws and ends in the catch with code 0.
                 if (objDs != null && objDs.Tables.Count > 0)
@@ -195,9 +194,9 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "SP_BindBranchAdminDashboard", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Dashboard> objDashboardList = new List<BO.Dashboard>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     // Expired exams are loaded before the count rows that reference them.
@@ -304,9 +303,9 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Menu> menuLst = new List<Menu>();
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
-                // These exam fields are cleared but not filled by the menu query.
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                // These exam lists are created but not filled by the menu query.
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -411,8 +410,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
                 List<AdvertisementList> TopAdsLst = new List<AdvertisementList>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -532,8 +531,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Category> categoryLst = new List<Category>();
                 List<Menu> TopMenuLst = new List<Menu>();
                 List<AdvertisementList> TopAdsLst = new List<AdvertisementList>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -704,8 +703,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Menu> menu = new List<Menu>();
                 List<Menu> menuLst = new List<Menu>();
                 List<Category> categoryLst = new List<Category>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)
@@ -819,7 +818,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objDashboardList = new List<BO.Dashboard>();
+                List<BO.Dashboard> objDashboardList = new List<BO.Dashboard>();
                 // Rows are read only when exactly one table comes back. A procedure that returns a
                 // second result set yields an empty list while still passing back its code and
                 // message.
@@ -881,10 +880,10 @@ namespace BusinessLayer.VALRIVEX.API
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
                 // The list is created twice in a row. Only the second instance is used.
+                List<BO.Dashboard> objDashboardList = new List<BO.Dashboard>();
                 objDashboardList = new List<BO.Dashboard>();
-                objDashboardList = new List<BO.Dashboard>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[2] != null)
@@ -966,7 +965,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Shared across calls on the single instance. Each counter method reassigns it before use.
+        /// Not filled by the counter methods, which build and return their own list on each call.
         /// </summary>
         private List<DashBoardCountRecord> objDashBoardCountRecord { get; set; }
         private List<CircularList> objCircularList { get; set; }
@@ -990,11 +989,9 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "DeshboardShowRecord", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objDashBoardCountRecord = new List<DashBoardCountRecord>();
-                objCircularList = new List<CircularList>();
-                // objFeeChart is declared further down but shared the same way as the other list
-                // fields.
-                objFeeChart = new List<FeeChart>();
+                List<DashBoardCountRecord> objDashBoardCountRecord = new List<DashBoardCountRecord>();
+                List<CircularList> objCircularList = new List<CircularList>();
+                List<FeeChart> objFeeChart = new List<FeeChart>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     // A table with no rows is skipped, so the circular list stays empty rather
@@ -1141,7 +1138,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Reassigned at the start of each operator dashboard call.
+        /// Not filled by the operator dashboard calls, which build and return their own lists.
         /// </summary>
         private List<TodayHomeworkStatus> objTodayHomeworkStatus { get; set; }
         private List<TodayAttendanceStatus> objTodayAttendanceStatus { get; set; }
@@ -1168,10 +1165,10 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetOperatorDashBord", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objTodayHomeworkStatus = new List<BO.TodayHomeworkStatus>();
-                objTodayAttendanceStatus = new List<BO.TodayAttendanceStatus>();
-                objTodayStudentBirthdayList = new List<BO.TodayStudentBirthdayList>();
-                objTodayStaffBirthdayList = new List<BO.TodayStaffBirthdayList>();
+                List<BO.TodayHomeworkStatus> objTodayHomeworkStatus = new List<BO.TodayHomeworkStatus>();
+                List<BO.TodayAttendanceStatus> objTodayAttendanceStatus = new List<BO.TodayAttendanceStatus>();
+                List<BO.TodayStudentBirthdayList> objTodayStudentBirthdayList = new List<BO.TodayStudentBirthdayList>();
+                List<BO.TodayStaffBirthdayList> objTodayStaffBirthdayList = new List<BO.TodayStaffBirthdayList>();
                 // When the data set is non-null but has no tables, the lists stay empty and the
                 // sum below reads Tables[0], which throws into the catch.
                 if (objDs != null)
@@ -1304,10 +1301,10 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetOperatorDashBordV2", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objTodayHomeworkStatus = new List<BO.TodayHomeworkStatus>();
-                objTodayAttendanceStatus = new List<BO.TodayAttendanceStatus>();
-                objTodayStudentBirthdayList = new List<BO.TodayStudentBirthdayList>();
-                objTodayStaffBirthdayList = new List<BO.TodayStaffBirthdayList>();
+                List<BO.TodayHomeworkStatus> objTodayHomeworkStatus = new List<BO.TodayHomeworkStatus>();
+                List<BO.TodayAttendanceStatus> objTodayAttendanceStatus = new List<BO.TodayAttendanceStatus>();
+                List<BO.TodayStudentBirthdayList> objTodayStudentBirthdayList = new List<BO.TodayStudentBirthdayList>();
+                List<BO.TodayStaffBirthdayList> objTodayStaffBirthdayList = new List<BO.TodayStaffBirthdayList>();
                 if (objDs != null)
                 {
                     if (objDs.Tables.Count > 0)
@@ -1435,9 +1432,9 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "BindDirectorDeshboardRecord", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objDashBoardCountRecord = new List<DashBoardCountRecord>();
-                objCircularList = new List<CircularList>();
-                objFeeChart = new List<FeeChart>();
+                List<DashBoardCountRecord> objDashBoardCountRecord = new List<DashBoardCountRecord>();
+                List<CircularList> objCircularList = new List<CircularList>();
+                List<FeeChart> objFeeChart = new List<FeeChart>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     // Here table 1 is the fee chart, while in GetDashBoardCounterRecord table 1
@@ -1581,7 +1578,7 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateNewsDashboard", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objNewsMsgList = new List<BO.NewsMsgList>();
+                List<BO.NewsMsgList> objNewsMsgList = new List<BO.NewsMsgList>();
                 if (objDs != null)
                 {
                     // An empty result is reported as code "0" with "record not exists", replacing
@@ -1675,7 +1672,7 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "dbo.DashboardMessage", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objNewsMsgList = new List<BO.NewsMsgList>();
+                List<BO.NewsMsgList> objNewsMsgList = new List<BO.NewsMsgList>();
                 if (objDs != null)
                 {
                     // An empty result is reported as code "0" with "record not exists", replacing
@@ -1746,7 +1743,7 @@ namespace BusinessLayer.VALRIVEX.API
                 utility.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[FeeCollectionChart2]", objDs, tableNames, prms);
                 String responseCode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objFeeChart = new List<BO.FeeChart>();
+                List<BO.FeeChart> objFeeChart = new List<BO.FeeChart>();
                 // With no rows, the chart is still returned as an empty list inside a single
                 // Dashboard.
                 if (objDs != null && objDs.Tables.Count > 0 && objDs.Tables[0] != null && objDs.Tables[0].Rows.Count > 0)
@@ -1815,8 +1812,8 @@ namespace BusinessLayer.VALRIVEX.API
                 List<Menu> menu = new List<Menu>();
                 List<Menu> menuLst = new List<Menu>();
                 List<Category> categoryLst = new List<Category>();
-                objExamList = new List<BO.Exam>();
-                objExamExpiredList = new List<BO.Exam>();
+                List<BO.Exam> objExamList = new List<BO.Exam>();
+                List<BO.Exam> objExamExpiredList = new List<BO.Exam>();
                 if (objDs != null && objDs.Tables.Count > 0)
                 {
                     if (objDs.Tables[0] != null)

@@ -208,7 +208,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // procedure's code and message, and responseObject stays null.
                 if (objDesignationMasterBO.Action.ToLower() == "get" || objDesignationMasterBO.Action.ToLower() == "getbycategory")
                 {
-                    objDesignationMasterList = new List<DesignationMasterList>();
+                    List<DesignationMasterList> objDesignationMasterList = new List<DesignationMasterList>();
                     if (objDataset != null)
                     {
                         // Tables[0] is read without checking Tables.Count, so a read that returns

@@ -20,8 +20,8 @@ namespace BusinessLayer.VALRIVEX.API
 	{
 		#region "Instance"
 		/// <summary>
-		/// Single shared instance used by every caller. The list properties below live on this one
-		/// object, and each call replaces the list it uses before filling it.
+		/// Single shared instance used by every caller. Each call builds the lists it returns in
+		/// locals, not in the list properties below.
 		/// </summary>
 		static Exam exam;
 		#endregion
@@ -66,7 +66,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelExamList", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				// Rows are read only when exactly one table comes back. Otherwise the list stays
 				// empty but the procedure's codes are still returned.
 				if (ds != null && ds.Tables.Count == 1)
@@ -139,7 +139,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelExamListNew", ds, strTables, objSpParameters);
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objExamList = new List<VALRIVEX.BO.Exam>();
+                List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow row in ds.Tables[0].Rows)
@@ -277,7 +277,7 @@ namespace BusinessLayer.VALRIVEX.API
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 				// ReturnId comes from the output value of @ExamId.
 				string ReturnId = Convert.ToString(objSpParameters.GetOutputParamValue("@ExamId"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				objExamList.Add(new VALRIVEX.BO.Exam()
 				{
 					ExamId = Convert.ToInt32(ReturnId),
@@ -375,7 +375,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 string ReturnId = Convert.ToString(objSpParameters.GetOutputParamValue("@ExamId"));
-                objExamList = new List<VALRIVEX.BO.Exam>();
+                List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
                 objExamList.Add(new VALRIVEX.BO.Exam()
                 {
                     ExamId = Convert.ToInt32(ReturnId),
@@ -420,7 +420,7 @@ namespace BusinessLayer.VALRIVEX.API
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@rmessage"));
 				int DataCount = Convert.ToInt32(objSpParameters.GetOutputParamValue("@DataCount"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				objExamList.Add(new VALRIVEX.BO.Exam()
 				{
 					DataCount = Convert.ToInt32(DataCount)
@@ -456,7 +456,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStudentForExamEnrollment", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -550,7 +550,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETModuleExamWise", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objModuleList = new List<VALRIVEX.BO.Module>();
+				List<VALRIVEX.BO.Module> objModuleList = new List<VALRIVEX.BO.Module>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -662,7 +662,7 @@ namespace BusinessLayer.VALRIVEX.API
 				// MyTrackingTime. A null returned value makes Convert.ToDateTime return
 				// DateTime.MinValue.
 				string MyFinishingDateTime = Convert.ToDateTime(objSpParameters.GetOutputParamValue("@DateTime")).ToString("MM/dd/yyyy hh:mm:ss.fff tt");
-				objQuestionList = new List<VALRIVEX.BO.Questionare>();
+				List<VALRIVEX.BO.Questionare> objQuestionList = new List<VALRIVEX.BO.Questionare>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					int j = 1;
@@ -844,7 +844,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETModuleDetails", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objModuleList = new List<VALRIVEX.BO.Module>();
+				List<VALRIVEX.BO.Module> objModuleList = new List<VALRIVEX.BO.Module>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -896,7 +896,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentWiseExamList", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -962,7 +962,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetModuleCurrentQuestion", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objMCQ = new List<VALRIVEX.BO.ModuleCurrentQuestion>();
+				List<VALRIVEX.BO.ModuleCurrentQuestion> objMCQ = new List<VALRIVEX.BO.ModuleCurrentQuestion>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1056,7 +1056,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETRequestedExamList", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1121,7 +1121,7 @@ namespace BusinessLayer.VALRIVEX.API
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 				// A null output value converts to 0.
 				int IsSameTimeExamResult = Convert.ToInt32(objSpParameters.GetOutputParamValue("@SameTimeExamResult"));
-				objModuleList = new List<VALRIVEX.BO.Module>();
+				List<VALRIVEX.BO.Module> objModuleList = new List<VALRIVEX.BO.Module>();
 				// The response echoes the requested ModuleId together with the SameTimeExamResult
 				// flag returned by the procedure.
 				objModuleList.Add(new VALRIVEX.BO.Module()
@@ -1168,7 +1168,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetExamListForAttemption", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1220,7 +1220,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetModuleListExamWiseForAttemption", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objModuleList = new List<VALRIVEX.BO.Module>();
+				List<VALRIVEX.BO.Module> objModuleList = new List<VALRIVEX.BO.Module>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1288,7 +1288,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetExamClassSubjectDateWise", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1335,7 +1335,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_AttempedModuleListStudentwise", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1422,7 +1422,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetExamListForAttemptionQuiz", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1473,7 +1473,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetModuleListExamWiseForAttemptionQuiz", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objModuleList = new List<VALRIVEX.BO.Module>();
+				List<VALRIVEX.BO.Module> objModuleList = new List<VALRIVEX.BO.Module>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1537,7 +1537,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_AttempedModuleListStudentwiseQuiz", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objExamList = new List<VALRIVEX.BO.Exam>();
+				List<VALRIVEX.BO.Exam> objExamList = new List<VALRIVEX.BO.Exam>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -1932,7 +1932,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				objIsAboutTerms = new List<VALRIVEX.BO.IsAboutTerms>();
+				List<VALRIVEX.BO.IsAboutTerms> objIsAboutTerms = new List<VALRIVEX.BO.IsAboutTerms>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -2083,9 +2083,9 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Quiz].[sp_QuizReportDashboard]", result, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				ObjQuizReportDashboard = new List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard>();
-				ObjQuizReportDateWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise>();
-				ObjQuizReportList = new List<BusinessLayer.VALRIVEX.BO.QuizReportList>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard> ObjQuizReportDashboard = new List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise> ObjQuizReportDateWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportList> ObjQuizReportList = new List<BusinessLayer.VALRIVEX.BO.QuizReportList>();
 				// A new DataSet is never null, so this check always passes. The code then indexes
 				// Tables[0] and Tables[1] directly, which requires the procedure to return at
 				// least two result sets.
@@ -2186,9 +2186,9 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Quiz].[sp_QuizReportDateWise]", result, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				ObjQuizReportDashboard = new List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard>();
-				ObjQuizReportDateWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise>();
-				ObjQuizReportBranchWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportBranchWise>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard> ObjQuizReportDashboard = new List<BusinessLayer.VALRIVEX.BO.QuizReportDashboard>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise> ObjQuizReportDateWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportDateWise>();
+				List<BusinessLayer.VALRIVEX.BO.QuizReportBranchWise> ObjQuizReportBranchWise = new List<BusinessLayer.VALRIVEX.BO.QuizReportBranchWise>();
 				if (result != null)
 				{
 					if (result.Tables[0].Rows.Count > 0)
@@ -2310,7 +2310,8 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Refer].[ReferWinnersDashboard]", result, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerSchoolWises = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise> _quizWinnerSchoolWises = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise>();
+				BusinessLayer.VALRIVEX.BO.QuizWinnerDashboard _quizWinnerDashboard = null;
 				if (result != null)
 				{
 					// A fresh dashboard object is created on every call so that earlier counts do
@@ -2393,7 +2394,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Refer].[GetWinnerBySchoolBetweenDate]", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents> _quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
 				// This reads Tables[0] without a table-count check, so a procedure that returns no
 				// table throws and the catch returns code "0".
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
@@ -2436,8 +2437,7 @@ namespace BusinessLayer.VALRIVEX.API
 		#endregion
 		#region "Quiz_WinnersBetweenDateByExamType"
 		/// <summary>
-		/// Lists refer winners filtered by exam type between two dates. It shares the
-		/// _quizWinnerStudents list on the shared instance.
+		/// Lists refer winners filtered by exam type between two dates.
 		/// </summary>
 		public BusinessLayer.CommonClass.ResponseClass<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents> Refer_WinnersBetweenDateByExamType(BusinessLayer.VALRIVEX.BO.Exam objExam)
 		{
@@ -2460,7 +2460,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Refer].[GetReferWinnersBetweenDateByExamType]", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents> _quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -2527,7 +2527,8 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "[Quiz].[QuizWinnersDashboard]", result, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerSchoolWises = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise> _quizWinnerSchoolWises = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerSchoolWise>();
+				BusinessLayer.VALRIVEX.BO.QuizWinnerDashboard _quizWinnerDashboard = null;
 				if (result != null)
 				{
 					_quizWinnerDashboard = null;
@@ -2607,7 +2608,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "Quiz.GetWinnerBySchoolBetwwenDate", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents> _quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -2671,7 +2672,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "Quiz.GetAllQuizExceptDaily", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_examList = new List<BusinessLayer.VALRIVEX.BO.ExamListForResult>();
+				List<BusinessLayer.VALRIVEX.BO.ExamListForResult> _examList = new List<BusinessLayer.VALRIVEX.BO.ExamListForResult>();
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -2737,7 +2738,7 @@ namespace BusinessLayer.VALRIVEX.API
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 				// The Int16 output is widened to int. A null output gives 0.
 				int IsResultDeclare = Convert.ToInt16(objSpParameters.GetOutputParamValue("@IsResultDeclared"));
-				_quizStudentsLists = new List<BusinessLayer.VALRIVEX.BO.QuizStudentsList>();
+				List<BusinessLayer.VALRIVEX.BO.QuizStudentsList> _quizStudentsLists = new List<BusinessLayer.VALRIVEX.BO.QuizStudentsList>();
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)
@@ -2801,7 +2802,7 @@ namespace BusinessLayer.VALRIVEX.API
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "Quiz.GetQuizWinnersBetweenDateByExamType", ds, strTables, objSpParameters);
 				string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
 				string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-				_quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
+				List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents> _quizWinnerStudents = new List<BusinessLayer.VALRIVEX.BO.QuizWinnerStudents>();
 				if (ds != null && ds.Tables[0].Rows.Count > 0)
 				{
 					foreach (DataRow row in ds.Tables[0].Rows)

@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objExamMarksResultList = new List<BO.ExamMarksResult>();
+                List<BO.ExamMarksResult> objExamMarksResultList = new List<BO.ExamMarksResult>();
                 if (dsUser != null)
                 {
                     if (dsUser.Tables.Count == 1)
@@ -109,7 +109,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objExamMarksResultList = new List<BO.ExamMarksResult>();
+                List<BO.ExamMarksResult> objExamMarksResultList = new List<BO.ExamMarksResult>();
                 if (dsUser != null)
                 {
                     if (dsUser.Tables.Count == 1)

@@ -41,7 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetExamResult", ds, tableNames, objSpp);
                 string responseCode = Convert.ToString(objSpp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpp.GetOutputParamValue("@Rmessage"));
-                objExamResultList = new List<BO.ExamResult>();
+                List<BO.ExamResult> objExamResultList = new List<BO.ExamResult>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -98,7 +98,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "dbo.SP_GetExamResultForQuiz", ds, tableNames, objSpp);
                 string responseCode = Convert.ToString(objSpp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpp.GetOutputParamValue("@Rmessage"));
-                objExamResultList = new List<BO.ExamResult>();
+                List<BO.ExamResult> objExamResultList = new List<BO.ExamResult>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {

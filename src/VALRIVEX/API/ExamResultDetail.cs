@@ -41,7 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetModuleResultDetailStudentWise", ds, tableNames, objSpp);
                 string responseCode = Convert.ToString(objSpp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpp.GetOutputParamValue("@Rmessage"));
-                objExamResultDetailList = new List<BO.ExamResultDetail>();
+                List<BO.ExamResultDetail> objExamResultDetailList = new List<BO.ExamResultDetail>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -104,7 +104,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetExamResultDetailStudentWise", ds, tableNames, objSpp);
                 string responseCode = Convert.ToString(objSpp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpp.GetOutputParamValue("@Rmessage"));
-                objExamResultDetailList = new List<BO.ExamResultDetail>();
+                List<BO.ExamResultDetail> objExamResultDetailList = new List<BO.ExamResultDetail>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -167,7 +167,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetModuleResultDetailStudentWiseForQuiz", ds, tableNames, objSpp);
                 string responseCode = Convert.ToString(objSpp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpp.GetOutputParamValue("@Rmessage"));
-                objExamResultDetailList = new List<BO.ExamResultDetail>();
+                List<BO.ExamResultDetail> objExamResultDetailList = new List<BO.ExamResultDetail>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {

@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objExamResultDetailSubjectiveList = new List<BO.ExamResultDetailSubjective>();
+                List<BO.ExamResultDetailSubjective> objExamResultDetailSubjectiveList = new List<BO.ExamResultDetailSubjective>();
                 if (dsUser != null)
                 {
                     if (dsUser.Tables.Count == 1)

@@ -41,14 +41,14 @@ namespace BusinessLayer.VALRIVEX.API
         #endregion
 
         /// <summary>
-        /// Filled by SaveUpdategetExamSeatingRoom and replaced on each call. Because the instance
-        /// is shared, a concurrent request can swap this list out.
+        /// Not filled by SaveUpdategetExamSeatingRoom, which builds and returns its own list on
+        /// each call.
         /// </summary>
         public List<ExamSeatingRoomBO> objExamSeatingRoomBOList = new List<ExamSeatingRoomBO>();
 
         /// <summary>
-        /// Filled by GetExamSeatingRoomAllocation and replaced on each call, with the same sharing
-        /// as the room list above.
+        /// Not filled by GetExamSeatingRoomAllocation, which builds and returns its own list on
+        /// each call.
         /// </summary>
         public List<ExamSeatingRoomAllocationList> objExamSeatingRoomAllocationList = new List<ExamSeatingRoomAllocationList>();
         /// <summary>
@@ -119,7 +119,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(oParaCol.GetOutputParamValue("@Rcode"));
                 string responsemsg = Convert.ToString(oParaCol.GetOutputParamValue("@Rmessage"));
                 // Reset before mapping so a previous call's rows never leak into this response.
-                objExamSeatingRoomBOList = new List<ExamSeatingRoomBO>();
+                List<ExamSeatingRoomBO> objExamSeatingRoomBOList = new List<ExamSeatingRoomBO>();
                 if (ds != null)
                 {
                     // Rows are mapped only when exactly one table comes back. Zero tables, or two
@@ -252,7 +252,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetExamSeatingRoomAllocation", ds, TableNames, oParaCol);
                 string responseCode = Convert.ToString(oParaCol.GetOutputParamValue("@Rcode"));
                 string responsemsg = Convert.ToString(oParaCol.GetOutputParamValue("@Rmessage"));
-                objExamSeatingRoomAllocationList = new List<ExamSeatingRoomAllocationList>();
+                List<ExamSeatingRoomAllocationList> objExamSeatingRoomAllocationList = new List<ExamSeatingRoomAllocationList>();
                 if (ds != null)
                 {
                     // The same exactly-one-table rule as the room listing applies. Any other table

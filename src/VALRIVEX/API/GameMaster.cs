@@ -18,8 +18,7 @@ namespace BusinessLayer.VALRIVEX.API
     {
         #region Get Instance Current Data
         /// <summary>
-        /// Lazily created shared instance with no locking. objGameList is therefore shared across
-        /// requests and replaced by each call.
+        /// Lazily created shared instance with no locking.
         /// </summary>
         private static GameMaster gamemaster;
         /// <summary>
@@ -38,8 +37,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
         #endregion
         /// <summary>
-        /// Replaced by every method that reads rows. The response hands back this same list
-        /// reference inside the wrapper object.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         public List<GameList> objGameList { get; set; }
         public ResponseGameMaster BindGame(BusinessLayer.VALRIVEX.BO.GameMaster objGameMaster)
@@ -67,7 +65,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetGameNameAndId", ds, TableNames, oParaCol);
                 string Rcode = Convert.ToString(oParaCol.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(oParaCol.GetOutputParamValue("@RMessage"));
-                objGameList = new List<GameList>();
+                List<GameList> objGameList = new List<GameList>();
                 if (ds != null)
                 {
                     // Unlike the exam methods, a table count other than one still returns success
@@ -137,7 +135,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetStudentGameCertificate", ds, TableNames, oParaCol);
                 string Rcode = Convert.ToString(oParaCol.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(oParaCol.GetOutputParamValue("@RMessage"));
-                objGameList = new List<GameList>();
+                List<GameList> objGameList = new List<GameList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -279,7 +277,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGame", ds, TableNames, oParaCol);
                 string Rcode = Convert.ToString(oParaCol.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(oParaCol.GetOutputParamValue("@Rmessage"));
-                objGameList = new List<GameList>();
+                List<GameList> objGameList = new List<GameList>();
 
                 if (ds != null)
                 {
@@ -290,7 +288,7 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            this.objGameList.Add(new GameList()
+                            objGameList.Add(new GameList()
                             {
                                 GameId = Convert.ToInt32(dr["GameId"]),
                                 GameName = Convert.ToString(dr["GameName"])

@@ -13,8 +13,8 @@ namespace BusinessLayer.VALRIVEX.API
 {
     /// <summary>
     /// Singleton facade over the hostel attendance and staff stored procedures. Each call opens its
-    /// own command executor from the application-level connection string, so the only shared state
-    /// is the list fields that every method overwrites.
+    /// own command executor from the application-level connection string and builds its own result
+    /// lists.
     /// </summary>
     public class HostelStaff : BusinessLayer.VALRIVEX.API.Common
     {
@@ -22,8 +22,7 @@ namespace BusinessLayer.VALRIVEX.API
         private static HostelStaff hostelStaff;
         /// <summary>
         /// Lazy creation with no lock: two first requests arriving together can each build an
-        /// instance. Every method reassigns the list fields it fills, so concurrent calls on the
-        /// shared instance can replace each other's lists mid-request.
+        /// instance.
         /// </summary>
         public static HostelStaff _getInstance
         {
@@ -67,7 +66,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResultCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessege = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
+                List<BO.HostelStaffAttendanceRecord> objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
 
                 // Guard against an empty result: if the procedure returns no tables, the response
                 // still carries an empty list instead of failing.
@@ -216,7 +215,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResultCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessege = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
+                List<BO.HostelStaffAttendanceRecord> objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
                 if (dsRecords != null)
                 {
                     // Tables[0] is read without checking Tables.Count, so a result with no tables
@@ -328,9 +327,9 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResultCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessege = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
-                objHostelStaffHighestAbsent = new List<BO.HostelStaffHighestAbsent>();
-                objHostelStaffHighestLeave = new List<BO.HostelStaffHighestLeave>();
+                List<BO.HostelStaffAttendanceRecord> objHostelStaffAttendanceRecord = new List<BO.HostelStaffAttendanceRecord>();
+                List<BO.HostelStaffHighestAbsent> objHostelStaffHighestAbsent = new List<BO.HostelStaffHighestAbsent>();
+                List<BO.HostelStaffHighestLeave> objHostelStaffHighestLeave = new List<BO.HostelStaffHighestLeave>();
 
                 if (dsRecords != null)
                 {
@@ -441,7 +440,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResultCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResultMessege = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                schoolWiseStaffs = new List<BO.SchoolWiseStaff>();
+                List<BO.SchoolWiseStaff> schoolWiseStaffs = new List<BO.SchoolWiseStaff>();
                 if (dsRecords != null)
                 {
                     if (dsRecords.Tables.Count > 0)

@@ -18,8 +18,7 @@ namespace BusinessLayer.VALRIVEX.API
     {
         private static ICardRecord objectICardRecord;
         /// <summary>
-        /// Creates the shared instance on first access and hands the same one back afterwards. The
-        /// record lists below live on that shared instance.
+        /// Creates the shared instance on first access and hands the same one back afterwards.
         /// </summary>
         public static ICardRecord _getInstance
         {
@@ -34,8 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Every method replaces this list with a new one on each call. The response keeps a
-        /// reference to the list that was current when that call built it.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         List<BranchRecord> objBranchRecord { get; set; }
         /// <summary>
@@ -80,8 +78,8 @@ namespace BusinessLayer.VALRIVEX.API
                 // Convert.ToString returns an empty string when the output value is null.
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -249,8 +247,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -398,8 +396,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -524,8 +522,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -668,8 +666,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -807,8 +805,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
 
                 if (objDataSet != null)
                 {
@@ -956,8 +954,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 l_ErrorCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 l_ErrorMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objBranchRecord = new List<BranchRecord>();
-                objStudentRecord = new List<StudentRecord>();
+                List<BranchRecord> objBranchRecord = new List<BranchRecord>();
+                List<StudentRecord> objStudentRecord = new List<StudentRecord>();
                 
                 if (objDataSet != null)
                 {

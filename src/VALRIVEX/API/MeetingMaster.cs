@@ -31,9 +31,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// These lists live on the shared instance and each call replaces them. Concurrent requests
-        /// therefore overwrite one another's lists, so callers should read results from the
-        /// response object instead.
+        /// Not filled by the methods, which build and return their own lists on each call.
         /// </summary>
         public System.Collections.Generic.List<MeetingStaffList> objMeetingStaffList { get; set; }
         public System.Collections.Generic.List<MeetingAgendaList> objMeetingAgendaList { get; set; }
@@ -125,9 +123,9 @@ namespace BusinessLayer.VALRIVEX.API
                 // return the meeting, staff and agenda sets in that order.
                 executor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "SpAddMeetingMaster", _Ds, tableNames, spParams);
 
-                objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
-                objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
-                objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
+                System.Collections.Generic.List<MeetingAgendaList> objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
+                System.Collections.Generic.List<MeetingStaffList> objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
+                System.Collections.Generic.List<MeetingMasterList> objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
 
                 // The output parameters are read after execution, once the procedure has set them.
                 // Rcode is returned as a string.
@@ -264,9 +262,9 @@ namespace BusinessLayer.VALRIVEX.API
                 spParams.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
                 executor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Sp_GetMeetingMaster", _Ds, tableNames, spParams);
 
-                objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
-                objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
-                objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
+                System.Collections.Generic.List<MeetingAgendaList> objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
+                System.Collections.Generic.List<MeetingStaffList> objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
+                System.Collections.Generic.List<MeetingMasterList> objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
 
                 sRcode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 sRmsg = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
@@ -390,9 +388,9 @@ namespace BusinessLayer.VALRIVEX.API
 
                 executor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "SP_DeleteStaffMemberFromMeeting", _Ds, tableNames, spParams);
 
-                objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
-                objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
-                objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
+                System.Collections.Generic.List<MeetingAgendaList> objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
+                System.Collections.Generic.List<MeetingStaffList> objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
+                System.Collections.Generic.List<MeetingMasterList> objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
 
                 sRcode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 sRmsg = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
@@ -459,9 +457,9 @@ namespace BusinessLayer.VALRIVEX.API
 
                 executor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Sp_UpdateMeetingAgenda", _Ds, tableNames, spParams);
 
-                objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
-                objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
-                objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
+                System.Collections.Generic.List<MeetingAgendaList> objMeetingAgendaList = new System.Collections.Generic.List<MeetingAgendaList>();
+                System.Collections.Generic.List<MeetingStaffList> objMeetingStaffList = new System.Collections.Generic.List<MeetingStaffList>();
+                System.Collections.Generic.List<MeetingMasterList> objMeetingMasterList = new System.Collections.Generic.List<MeetingMasterList>();
 
                 sRcode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 sRmsg = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));

@@ -13,8 +13,7 @@ namespace BusinessLayer.VALRIVEX.API
     public class MeetingMasterFollow
     {
         /// <summary>
-        /// Lazy shared instance without a lock, as in MeetingMaster. The list property below is
-        /// likewise shared across requests.
+        /// Lazy shared instance without a lock, as in MeetingMaster.
         /// </summary>
         private static MeetingMasterFollow meetingMasterFollow;
         public static MeetingMasterFollow _getInstance
@@ -89,7 +88,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string sRcode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sRmsg = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objMeetingMasterFollowBOList = new System.Collections.Generic.List<MeetingMasterFollowBO>();
+                System.Collections.Generic.List<MeetingMasterFollowBO> objMeetingMasterFollowBOList = new System.Collections.Generic.List<MeetingMasterFollowBO>();
                 if (_Ds != null)
                 {
                     // When no rows come back, responseCode is left unset even though the procedure

@@ -14,8 +14,7 @@ namespace BusinessLayer.VALRIVEX.API
     {
         private static Module module;
         /// <summary>
-        /// Lazily created without locking; objModuleList is shared state on this instance and is
-        /// replaced on each list call.
+        /// Lazily created without locking.
         /// </summary>
         public static Module _getInstance
         {
@@ -57,7 +56,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
-                objModuleList = new List<BusinessLayer.VALRIVEX.BO.Module>();
+                List<BusinessLayer.VALRIVEX.BO.Module> objModuleList = new List<BusinessLayer.VALRIVEX.BO.Module>();
                 if (dsSlider != null)
                 {
                     if (dsSlider.Tables.Count == 1)

@@ -29,8 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
         /// <summary>
-        /// This is private but still shared through the single instance, so concurrent calls
-        /// replace each other's list.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private System.Collections.Generic.List<TransactionList> objTransactionList { get; set; }
 
@@ -68,7 +67,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string sRcode = System.Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sRmsg = System.Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objTransactionList = new System.Collections.Generic.List<TransactionList>();
+                System.Collections.Generic.List<TransactionList> objTransactionList = new System.Collections.Generic.List<TransactionList>();
                 if (_Ds != null)
                 {
                     // Exactly one result set is required. More sets, or no rows, both produce the

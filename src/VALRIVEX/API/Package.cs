@@ -46,7 +46,7 @@ namespace BusinessLayer.VALRIVEX.API
                );
                 String responseCode = Convert.ToString(pms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 if (DS != null && DS.Tables.Count == 1)
                 {
                     foreach (DataRow dr in DS.Tables[0].Rows)
@@ -126,7 +126,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
                 string PackageIdOut = Convert.ToString(pms.GetOutputParamValue("@PackageMasterId"));
 
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 objPackageList.Add(new BO.Package()
                 {
                     PackageId = Convert.ToInt32(PackageIdOut),
@@ -230,7 +230,7 @@ namespace BusinessLayer.VALRIVEX.API
                );
                 String responseCode = Convert.ToString(pms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 if (DS != null && DS.Tables.Count == 1)
                 {
                     foreach (DataRow dr in DS.Tables[0].Rows)
@@ -288,7 +288,7 @@ namespace BusinessLayer.VALRIVEX.API
                );
                 String responseCode = Convert.ToString(pms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 if (DS != null && DS.Tables.Count == 1)
                 {
                     foreach (DataRow dr in DS.Tables[0].Rows)
@@ -351,7 +351,7 @@ namespace BusinessLayer.VALRIVEX.API
                );
                 String responseCode = Convert.ToString(pms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 if (DS != null && DS.Tables.Count == 1)
                 {
                     foreach (DataRow dr in DS.Tables[0].Rows)
@@ -415,7 +415,7 @@ namespace BusinessLayer.VALRIVEX.API
                );
                 String responseCode = Convert.ToString(pms.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(pms.GetOutputParamValue("@Rmessage"));
-                objPackageList = new List<BO.Package>();
+                List<BO.Package> objPackageList = new List<BO.Package>();
                 if (DS != null && DS.Tables.Count == 1)
                 {
                     foreach (DataRow dr in DS.Tables[0].Rows)

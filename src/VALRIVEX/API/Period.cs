@@ -30,8 +30,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// This list sits on the shared instance, so each call replaces it and concurrent requests
-        /// overwrite each other's result.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         public List<PeriodBOList> objPeriodBOList { get; set; }
         /// <summary>
@@ -65,7 +64,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
 
-                objPeriodBOList = new List<PeriodBOList>();
+                List<PeriodBOList> objPeriodBOList = new List<PeriodBOList>();
                 if (ds != null)
                 {
                     // Tables[0] assumes the procedure returns at least one result set; if it

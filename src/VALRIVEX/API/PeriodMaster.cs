@@ -30,8 +30,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// This is stored on the shared singleton, so concurrent calls replace each other's list
-        /// between filling it and returning it.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.PeriodMaster> objPeriodMasterList { get; set; }
 
@@ -61,7 +60,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelPeriodMasterList", ds, tableNames, parameter);
                 string responseCode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-                objPeriodMasterList = new List<BusinessLayer.VALRIVEX.BO.PeriodMaster>();          
+                List<BusinessLayer.VALRIVEX.BO.PeriodMaster> objPeriodMasterList = new List<BusinessLayer.VALRIVEX.BO.PeriodMaster>();          
                 // Checking Tables.Count lets a delete that returns no result set still give an
                 // empty list instead of throwing on Tables[0].
                 if (ds != null && ds.Tables.Count > 0)
@@ -136,7 +135,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(System.Data.CommandType.StoredProcedure, "SP_AddUpdatePeriodMaster", parameter);
                 string responseCode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-                objPeriodMasterList = new List<BusinessLayer.VALRIVEX.BO.PeriodMaster>();
+                List<BusinessLayer.VALRIVEX.BO.PeriodMaster> objPeriodMasterList = new List<BusinessLayer.VALRIVEX.BO.PeriodMaster>();
 
                 objResponse = new ResponsePeriodMaster();
                 objResponse.responseCode = responseCode;

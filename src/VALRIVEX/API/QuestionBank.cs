@@ -19,8 +19,7 @@ namespace BusinessLayer.VALRIVEX.API
         private static QuestionBank questionbank;
         /// <summary>
         /// Lazily created shared instance without locking, so concurrent first requests may each
-        /// build one. The only state is objQuestionBankList, which every method replaces before
-        /// reading.
+        /// build one.
         /// </summary>
         public static QuestionBank _getInstance
         {
@@ -35,9 +34,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Shared across calls through the singleton; each method assigns a new list before filling
-        /// it, so concurrent requests can overwrite each other's reference between assignment and
-        /// return.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList { get; set; }
         /// <summary>
@@ -83,7 +80,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // The returned list holds a single item whose QuestionBankId is @Rcode converted
                 // to int. For example, @Rcode 0 gives QuestionBankId 0.
-                objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
+                List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
                 objQuestionBankList.Add(new BusinessLayer.VALRIVEX.BO.QuestionBank()
                 {
                     QuestionBankId = Convert.ToInt32(rcode),
@@ -156,7 +153,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
 
-                objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
+                List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
                 objQuestionBankList.Add(new BusinessLayer.VALRIVEX.BO.QuestionBank()
                 {
                     QuestionBankId = Convert.ToInt32(rcode),
@@ -209,7 +206,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
-                objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
+                List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
                 if (dsSlider != null)
                 {
                     if (dsSlider.Tables.Count == 1)
@@ -289,7 +286,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // As in the save method, QuestionBankId in the result is the converted @Rcode, not
                 // the id of any copied question.
-                objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
+                List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
                 objQuestionBankList.Add(new BusinessLayer.VALRIVEX.BO.QuestionBank()
                 {
                     QuestionBankId = Convert.ToInt32(rcode),

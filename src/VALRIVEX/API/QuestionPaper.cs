@@ -56,8 +56,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelQuestionPaperYearMasterList", objDataSet, strTablename, objSpParams);
                 string strRcode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string strRmessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                // This assigns the instance property, which every user of _getInstance shares.
-                objQuestionPaperList = new List<BO.QuestionPaper>();
+                List<BO.QuestionPaper> objQuestionPaperList = new List<BO.QuestionPaper>();
                 if (objDataSet != null && objDataSet.Tables.Count > 0 && objDataSet.Tables[0] != null)
                 {
                     foreach (DataRow dr in objDataSet.Tables[0].Rows)
@@ -119,7 +118,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strRmessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
                 // Each document is tagged with this id before it is saved.
                 int intQuestionPaperHeaderId = Convert.ToInt32(objSpParams.GetOutputParamValue("@QuestionPaperHeaderId"));
-                objQuestionPaperList = new List<BO.QuestionPaper>();
+                List<BO.QuestionPaper> objQuestionPaperList = new List<BO.QuestionPaper>();
                 objQuestionPaperList.Add(
                     new BO.QuestionPaper()
                     {
@@ -229,7 +228,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelQuestionPaperList", objDataSet, strTablename, objSpParams);
                 string strRcode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string strRmessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                objQuestionPaperList = new List<BO.QuestionPaper>();
+                List<BO.QuestionPaper> objQuestionPaperList = new List<BO.QuestionPaper>();
                 // When the check fails, an empty list is returned with the procedure's code and
                 // message.
                 if (objDataSet != null && objDataSet.Tables.Count > 0 && objDataSet.Tables[0] != null && objDataSet.Tables[1] != null)

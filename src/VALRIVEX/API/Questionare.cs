@@ -32,12 +32,13 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Holds the last list built by an objective-question method. The response object points at
-        /// this same list.
+        /// Not filled by the objective-question methods, which build and return their own list on
+        /// each call.
         /// </summary>
         List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList { get; set; }
         /// <summary>
-        /// Holds the last list built by ImportQuestionSubjective.
+        /// Not filled by ImportQuestionSubjective, which builds and returns its own list on each
+        /// call.
         /// </summary>
         List<BusinessLayer.VALRIVEX.BO.QuestionareSubjective> objQuestionareSubjectiveList { get; set; }
         /// <summary>
@@ -87,15 +88,15 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // QuestionID here holds the response code, not a question id. For example, @Rcode
                 // 1 gives one item with QuestionID 1. A code that cannot be parsed as an integer
                 // throws and is reported as code "0".
-                this.objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
+                objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
                 obj = new BusinessLayer.VALRIVEX.BO.ResponseQuestionare();
                 obj.responseCode = respcode;
                 obj.responseMessage = respmsg;
-                obj.responseObject = this.objQuestionareList;
+                obj.responseObject = objQuestionareList;
             }
             catch (Exception ex)
             {
@@ -134,7 +135,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Rows are mapped only when exactly one result table comes back. With no table or
                 // several tables the list is empty, but the procedure's code and message are still
                 // returned.
@@ -210,7 +211,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Rows are mapped only for a single result table. Otherwise the list stays empty
                 // and the status is still returned.
                 if (dset != null && dset.Tables.Count == 1)
@@ -280,7 +281,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Only a single result table is mapped. Any other count gives an empty list.
                 if (dset != null && dset.Tables.Count == 1)
                 {
@@ -343,7 +344,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Only a single result table is mapped. Any other count gives an empty list.
                 if (dset != null && dset.Tables.Count == 1)
                 {
@@ -422,7 +423,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Only a single result table is mapped. Any other count gives an empty list.
                 if (dset != null && dset.Tables.Count == 1)
                 {
@@ -501,15 +502,15 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // As in the save methods, the single item only carries the numeric response code
                 // in QuestionID.
-                this.objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
+                objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
                 var ResponseList = new BusinessLayer.VALRIVEX.BO.ResponseQuestionare
                 {
                     responseCode = respcode,
                     responseMessage = respmsg,
-                    responseObject = this.objQuestionareList
+                    responseObject = objQuestionareList
                 };
                 return ResponseList;
             }
@@ -578,12 +579,12 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
-                this.objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
                 obj = new BusinessLayer.VALRIVEX.BO.ResponseQuestionare();
                 obj.responseCode = respcode;
                 obj.responseMessage = respmsg;
-                obj.responseObject = this.objQuestionareList;
+                obj.responseObject = objQuestionareList;
             }
             catch (Exception ex)
             {
@@ -638,14 +639,14 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareSubjectiveList = new List<BusinessLayer.VALRIVEX.BO.QuestionareSubjective>();
+                List<BusinessLayer.VALRIVEX.BO.QuestionareSubjective> objQuestionareSubjectiveList = new List<BusinessLayer.VALRIVEX.BO.QuestionareSubjective>();
                 // The one item carries the response code as its QuestionID, as in the other write
                 // methods.
-                this.objQuestionareSubjectiveList.Add(new BusinessLayer.VALRIVEX.BO.QuestionareSubjective { QuestionID = Convert.ToInt32(respcode) });
+                objQuestionareSubjectiveList.Add(new BusinessLayer.VALRIVEX.BO.QuestionareSubjective { QuestionID = Convert.ToInt32(respcode) });
                 obj = new BusinessLayer.VALRIVEX.BO.ResponseQuestionareSubjective();
                 obj.responseCode = respcode;
                 obj.responseMessage = respmsg;
-                obj.responseObject = this.objQuestionareSubjectiveList;
+                obj.responseObject = objQuestionareSubjectiveList;
             }
             catch (Exception ex)
             {
@@ -689,12 +690,12 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
-                this.objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
                 obj = new BusinessLayer.VALRIVEX.BO.ResponseQuestionare();
                 obj.responseCode = respcode;
                 obj.responseMessage = respmsg;
-                obj.responseObject = this.objQuestionareList;
+                obj.responseObject = objQuestionareList;
             }
             catch (Exception ex)
             {
@@ -744,13 +745,13 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string respcode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string respmsg = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
-                this.objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // The one item's QuestionID is the response code, not the saved question's id.
-                this.objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
+                objQuestionareList.Add(new BusinessLayer.VALRIVEX.BO.Questionare { QuestionID = Convert.ToInt32(respcode) });
                 obj = new BusinessLayer.VALRIVEX.BO.ResponseQuestionare();
                 obj.responseCode = respcode;
                 obj.responseMessage = respmsg;
-                obj.responseObject = this.objQuestionareList;
+                obj.responseObject = objQuestionareList;
             }
             catch (Exception ex)
             {
@@ -790,7 +791,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Only a single result table is mapped. Any other count gives an empty list.
                 if (dset != null && dset.Tables.Count == 1)
                 {
@@ -871,7 +872,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oSp.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(oSp.GetOutputParamValue("@Rmessage"));
 
-                objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
+                List<BusinessLayer.VALRIVEX.BO.Questionare> objQuestionareList = new List<BusinessLayer.VALRIVEX.BO.Questionare>();
                 // Only a single result table is mapped. Any other count gives an empty list.
                 if (dset != null && dset.Tables.Count == 1)
                 {

@@ -157,9 +157,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseMessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
 
                
-               // This is a public field on the shared instance and is replaced on every call, so
-               // overlapping requests can see each other's rows.
-               objCalendarlist = new List<Calendarlist>();
+               List<Calendarlist> objCalendarlist = new List<Calendarlist>();
                 if (ds != null)
                 {
                     // Rows are mapped only when exactly one result set comes back. Zero or several
@@ -234,8 +232,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// The field initializer runs only once, when the singleton is built; GetSchoolCalander
-        /// always replaces the list before filling it.
+        /// Not filled by GetSchoolCalander, which builds and returns its own list on each call.
         /// </summary>
         public List<Calendarlist> objCalendarlist = new List<Calendarlist>();
     }

@@ -18,8 +18,7 @@ namespace BusinessLayer.VALRIVEX.API
 
         private static SectionMaster sectionmaster;
         /// <summary>
-        /// This property creates the shared instance on first access. The list properties below
-        /// belong to that instance, and every list call replaces them.
+        /// This property creates the shared instance on first access.
         /// </summary>
         public static SectionMaster _getInstance
         {
@@ -69,8 +68,8 @@ namespace BusinessLayer.VALRIVEX.API
                 // way, so a "0" code can come from the procedure or from an exception.
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objSectionMasterUnAssignList = new List<BO.SectionMaster>();
-                objSectionMasterAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterUnAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterAssignList = new List<BO.SectionMaster>();
                 // If no table comes back, both lists stay empty rather than null, so callers get
                 // empty arrays with the procedure's code and message.
                 if (ds != null && ds.Tables.Count > 0)
@@ -190,10 +189,10 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETAssingUssignSectionList", ds, resultname, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                // Only the assigned list is filled here. The unassigned list is reset but never
+                // Only the assigned list is filled here. The unassigned list is created but never
                 // returned.
-                objSectionMasterUnAssignList = new List<BO.SectionMaster>();
-                objSectionMasterAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterUnAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterAssignList = new List<BO.SectionMaster>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     foreach (DataRow row in ds.Tables[0].Rows)
@@ -288,8 +287,8 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objSectionMasterUnAssignList = new List<BO.SectionMaster>();
-                objSectionMasterAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterUnAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterAssignList = new List<BO.SectionMaster>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     json = JsonConvert.SerializeObject(ds.Tables[0]);
@@ -334,8 +333,8 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objSectionMasterUnAssignList = new List<BO.SectionMaster>();
-                objSectionMasterAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterUnAssignList = new List<BO.SectionMaster>();
+                List<BO.SectionMaster> objSectionMasterAssignList = new List<BO.SectionMaster>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     json = JsonConvert.SerializeObject(ds.Tables[0]);

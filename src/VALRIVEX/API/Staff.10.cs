@@ -115,7 +115,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParams.GetOutputParamValue("@Rmessage"));
 
-                objProfileTableList = new List<ProfileTableList>();
+                List<ProfileTableList> objProfileTableList = new List<ProfileTableList>();
 
                 // Rows are mapped only when a result set exists, but RecordCount below reads
                 // Tables[0] without that check. If the procedure returns no rows set, the
@@ -234,8 +234,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // Both lists are rebuilt on each call, so an empty result set returns empty lists
                 // rather than null or lists carrying data from an earlier call.
-                objStaffAttendanceList2 = new List<StaffAttendance>();
-                objStaffAttendanceRecord2 = new List<StaffAttendance>();
+                List<StaffAttendance> objStaffAttendanceList2 = new List<StaffAttendance>();
+                List<StaffAttendance> objStaffAttendanceRecord2 = new List<StaffAttendance>();
 
                 if (objDataSet != null)
                 {

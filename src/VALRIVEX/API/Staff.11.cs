@@ -179,9 +179,9 @@ namespace BusinessLayer.VALRIVEX.API
 
                 var responseCode = Convert.ToString(spParms.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParms.GetOutputParamValue("@Rmessage"));
-                // objProfileTableList is not declared in this method. It is replaced with a fresh
-                // list on every call, so rows from an earlier call never carry over.
-                objProfileTableList = new List<ProfileTableList>();
+                // A fresh list is made on every call, so rows from an earlier call never carry
+                // over.
+                List<ProfileTableList> objProfileTableList = new List<ProfileTableList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -307,7 +307,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddStaffAttendance2Mess", ds, tableNames, spParms);
                 var responseCode = Convert.ToString(spParms.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParms.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (ds != null)
                 {
                     // This reads Tables[0] without checking Tables.Count first. If no table comes
@@ -387,7 +387,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Mess.getstaffforAttendance", ds, tableNames, spParms);
                 var responseCode = Convert.ToString(spParms.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParms.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -478,7 +478,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetstaffforAttendanceNew", ds, tableNames, spParms);
                 var responseCode = Convert.ToString(spParms.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParms.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

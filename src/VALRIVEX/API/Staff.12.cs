@@ -77,7 +77,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // The list is rebuilt on every call, so a second call on the same instance never
                 // sees rows from the first. It stays empty when the procedure returns no table.
-                objStaffAttendanceRecord = new List<BO.StaffAttendanceRecord>();
+                List<BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BO.StaffAttendanceRecord>();
 
                 // Only the first result table is read; any further tables the procedure returns
                 // are ignored.
@@ -160,7 +160,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 if (objDataSet != null && objDataSet.Tables.Count > 0)
                 {
@@ -221,7 +221,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objProfileTableList = new List<BO.ProfileTableList>();
+                List<BO.ProfileTableList> objProfileTableList = new List<BO.ProfileTableList>();
                 if (objDataSet != null && objDataSet.Tables.Count > 0)
                 {
                     // The first table is passed back as raw JSON text rather than mapped objects,
@@ -271,7 +271,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 if (objDataSet != null && objDataSet.Tables.Count > 0)
                 {
@@ -331,7 +331,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 // Rows are mapped only when the procedure returns exactly one table. With none or
                 // with more than one, the list stays empty, while the code and message are still
@@ -369,8 +369,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Reset to an empty list by DeleteAssignedClassTeacher and not otherwise filled in this
-        /// file.
+        /// Not filled in this file; DeleteAssignedClassTeacher makes an empty list of its own.
         /// </summary>
         public List<BO.Teacherassignment> Teacherassignmentobj { get; set; }
         /// <summary>
@@ -398,10 +397,10 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                Teacherassignmentobj = new List<BO.Teacherassignment>();
+                List<BO.Teacherassignment> Teacherassignmentobj = new List<BO.Teacherassignment>();
 
                
-                // responseObject is whatever objStaffList currently holds on this instance; this
+                // responseObject is the instance\'s objStaffList, which no call fills; this
                 // method does not assign it.
                 return new ResponseStaff { responseCode = strRcode, responseMessage = strRMessage, responseObject = objStaffList };
 
@@ -449,7 +448,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string strRcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strRMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<BO.StaffAttendanceRecord>();
+                List<BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BO.StaffAttendanceRecord>();
 
                 if (objDataSet != null && objDataSet.Tables.Count > 0)
                 {

@@ -124,10 +124,9 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                // This assigns a field of the class rather than a local variable. Each call
-                // replaces the list, so a result from an earlier call on the same instance does
-                // not carry over.
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                // A fresh list is made on each call, so a result from an earlier call does not
+                // carry over.
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (ds != null)
                 {
                     // If the procedure returns no rows, the Rcode and Rmessage it produced are
@@ -343,9 +342,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Convert.ToInt32 then throws, and the response becomes code "0" with the
                 // exception message, even though the procedure may already have run.
                 string _StaffId = Convert.ToString(spParams.GetOutputParamValue("@StaffId"));
-                // This assigns a class field, replacing any list left from an earlier call on this
-                // instance.
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 objStaffList.Add(new BO.Staff()
                 {
                     StaffId = Convert.ToInt32(_StaffId)

@@ -40,7 +40,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(spParam1.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParam1.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -234,7 +234,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(spParam1.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParam1.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<VALRIVEX.BO.Staff>();
+                List<VALRIVEX.BO.Staff> objStaffList = new List<VALRIVEX.BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -338,7 +338,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rmessage = Convert.ToString(spParam1.GetOutputParamValue("@Rmessage"));
 
 
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -384,7 +384,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(spParam1.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParam1.GetOutputParamValue("@Rmessage"));
 
-                objList = new List<VALRIVEX.BO.StaffListNew>();
+                List<VALRIVEX.BO.StaffListNew> objList = new List<VALRIVEX.BO.StaffListNew>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -446,7 +446,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(spParam1.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spParam1.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

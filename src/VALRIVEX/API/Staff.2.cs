@@ -34,8 +34,8 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetPeriodListForAssign", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
-                objStaffPeriodDayIdList = new List<StaffPeriodDayIdList>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
+                List<StaffPeriodDayIdList> objStaffPeriodDayIdList = new List<StaffPeriodDayIdList>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     if (ds.Tables[1].Rows.Count > 0)
@@ -117,7 +117,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetClassSectionSubjectToAssignPeriod", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -172,7 +172,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetClassSectionSubjectToAssignPeriod", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -227,7 +227,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetClassSectionSubjectToAssignPeriod", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -311,7 +311,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 }
               }
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 objStaffList.Add(new BO.Staff { PeriodList = Convert.ToString(ResultPeriodName) });
 
                 objResStaff = new ResponseStaff();
@@ -363,7 +363,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetClasswisePeriodList", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -421,7 +421,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStaffwisePeriodList", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -483,7 +483,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 #endregion
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStaffAppAccessType", ds, strTableName, spParam);
-                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); objStaffList = new List<BO.Staff>();
+                string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage")); List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow Row in ds.Tables[0].Rows)
@@ -601,7 +601,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStaffwiseSubjectClassList", ds, strTableName, spParam);
                 string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -716,7 +716,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStaffCategoryList", ds, strTableName, spParam);
                 string strReturnCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode")); string strReturnMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {

@@ -52,7 +52,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 // Rows are mapped only when exactly one result set comes back; any other count
                 // leaves the list empty while still returning the procedure's code and message.
@@ -110,7 +110,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // an empty string and the conversion below throws; the catch then turns that into
                 // response code "0".
                 string appaccessid = Convert.ToString(spParams.GetOutputParamValue("@AppaccessId"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 // The response list always holds exactly one Staff whose only set field is
                 // AppAccessID, so callers read the identifier from the first element.
                 objStaffList.Add(new BO.Staff { AppAccessID = Convert.ToInt32(appaccessid) });
@@ -155,7 +155,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 // Unlike the designation list, any number of result sets is accepted here, and
                 // only the first is read.
@@ -239,7 +239,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (dsStaffmaster != null && dsStaffmaster.Tables.Count > 0)
                 {
@@ -303,7 +303,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (dsStaffmaster != null && dsStaffmaster.Tables.Count > 0)
                 {
@@ -400,7 +400,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (dsStaffmaster != null && dsStaffmaster.Tables.Count > 0)
                 {
@@ -497,7 +497,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (dsStaffmaster != null && dsStaffmaster.Tables.Count > 0)
                 {

@@ -45,7 +45,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ceMain.ExecuteDataSet(CommandType.StoredProcedure, "GetAttendanceListbyStudentIdandBetweendate", MainDataSet, Tables, spMainParameters);
                 string rcode = Convert.ToString(spMainParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spMainParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (MainDataSet != null)
                 {
                     if (MainDataSet.Tables.Count > 0)
@@ -123,8 +123,8 @@ namespace BusinessLayer.VALRIVEX.API
                 ceMain.ExecuteDataSet(CommandType.StoredProcedure, "GetHighestAbsentPresentStaff", MainDataSet, Tables, spMainParameters);
                 string rcode = Convert.ToString(spMainParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spMainParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
-                objStaffHighestAbsent = new List<StaffHighestAbsent>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffHighestAbsent> objStaffHighestAbsent = new List<StaffHighestAbsent>();
                 if (MainDataSet != null)
                 {
                     if (MainDataSet.Tables.Count > 0)
@@ -292,7 +292,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ceMain.ExecuteDataSet(CommandType.StoredProcedure, "SP_AddStaffAttendance", MainDataSet, Tables, spMainParameters);
                 string rcode = Convert.ToString(spMainParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spMainParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (MainDataSet != null)
                 {
@@ -438,7 +438,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ceMain.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[SP_AddStaffAttendanceByQRCode]", MainDataSet, Tables, spMainParameters);
                 string rcode = Convert.ToString(spMainParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spMainParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                 if (MainDataSet != null)
                 {
@@ -544,7 +544,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ceMain.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffWiseTotalCount", MainDataSet, Tables, spMainParameters);
                 string rcode = Convert.ToString(spMainParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(spMainParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
                 if (MainDataSet != null)
                 {
                     if (MainDataSet.Tables.Count > 0)

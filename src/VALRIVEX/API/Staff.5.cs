@@ -46,7 +46,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string responseCode = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                    List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                     if (DS != null && DS.Tables.Count > 0)
                     {
@@ -127,7 +127,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string responseCode = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                    List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                     if (DS != null && DS.Tables.Count > 0)
                     {
@@ -226,7 +226,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string responseCode = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
+                    List<StaffAttendanceRecord> objStaffAttendanceRecord = new List<StaffAttendanceRecord>();
 
                     if (DS != null && DS.Tables.Count > 0)
                     {
@@ -359,7 +359,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
                     objResponseStaff = new ResponseStaff();
-                    objImportStaffExcell = new List<ImportStaffExcell>();
+                    List<ImportStaffExcell> objImportStaffExcell = new List<ImportStaffExcell>();
                     objResponseStaff.responseCode = responseCode;
                     objResponseStaff.responseMessage = responseMessage;
 
@@ -449,7 +449,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string responseCode = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStaffList = new List<BO.Staff>();
+                    List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                     if (DS != null && DS.Tables.Count > 0)
                     {
@@ -506,7 +506,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string responseCode = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(oSqlParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStaffList = new List<BO.Staff>();
+                    List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                     if (DS != null && DS.Tables.Count > 0)
                     {

@@ -29,7 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // empty string, not "0".
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 // If the procedure returns no table, the response still carries an empty list
                 // rather than null. Only the catch path returns null.
                 if (ds != null)
@@ -96,7 +96,7 @@ namespace BusinessLayer.VALRIVEX.API
                 exe.ExecuteDataSet(CommandType.StoredProcedure, "examptc.GetSataffSectionAssignList", ds, tablenames, objSpParam);
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -197,7 +197,7 @@ namespace BusinessLayer.VALRIVEX.API
                 exe.ExecuteDataSet(CommandType.StoredProcedure, "LibraryGetParticularStaffList", ds, tablenames, objSpParam);
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -284,7 +284,7 @@ namespace BusinessLayer.VALRIVEX.API
                 exe.ExecuteDataSet(CommandType.StoredProcedure, "LibraryGetAutoCompleteParticularStaffList", ds, tablenames, objSpParam);
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -462,7 +462,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
                 obj = new ResponseStaff();
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null)
                 {
                     // Unlike the other methods, this reads Tables[0] without first checking
@@ -543,7 +543,7 @@ namespace BusinessLayer.VALRIVEX.API
                 exe.ExecuteDataSet(CommandType.StoredProcedure, "GetStaff_StaffTypeWise", ds, tablenames, objSpParam);
                 string rcode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

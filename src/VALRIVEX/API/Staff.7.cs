@@ -120,7 +120,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 // Only the first result table is read. If the procedure returns no table, the list
                 // stays empty but the procedure's codes are still returned.
@@ -200,7 +200,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
                 // Rows are read only when exactly one table comes back. With zero tables, or two
                 // or more, the list is returned empty along with the procedure's codes.
@@ -271,7 +271,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 // Only Tables.Count > 0 is checked, but tables 1 and 2 are indexed directly below.
                 // A result with fewer than three tables throws, and the catch turns that into code
                 // "0".
@@ -454,7 +454,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 /***************************************Assign Data Into Class Object List Response**************************************/
 
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
 
 
                 // DOB is passed through as the column's own string form, not reformatted to

@@ -42,7 +42,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // turns a null output into "".
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (dataSet != null && dataSet.Tables.Count > 0)
                 {
 
@@ -214,7 +214,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[dbo].[GetStaffOnCategory]", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 // With no result set, the list stays empty and the procedure's code and message
                 // are still returned.
                 if (dataSet != null && dataSet.Tables.Count > 0)
@@ -265,7 +265,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetStaffloginProfile", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (dataSet != null && dataSet.Tables.Count > 0)
                 {
                     foreach (System.Data.DataRow dataRow in dataSet.Tables[0].Rows)
@@ -324,7 +324,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetStaffloginProfileforApp", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 if (dataSet != null && dataSet.Tables.Count > 0)
                 {
                     foreach (System.Data.DataRow dataRow in dataSet.Tables[0].Rows)
@@ -429,7 +429,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "AssignClassTeacher", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 // Tables[0] is read without checking Tables.Count, so a call that returns no
                 // result set throws and ends in the catch.
                 if (dataSet != null)
@@ -492,7 +492,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "examptc.ViewClassTeacher", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 // The rows are read only when exactly one result set comes back. Zero or several
                 // result sets give an empty list, while the procedure's code and message are still
                 // returned.
@@ -587,7 +587,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[dbo].[GetAllStaffbyBranchidandStaffcategoryId]", dataSet, TableName, parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
                 // objResponseStaff is assigned only inside this block, so a null dataSet returns
                 // null rather than a ResponseStaff.
                 if (dataSet != null)

@@ -44,7 +44,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
+                List<BusinessLayer.VALRIVEX.BO.Staff> objStaffList = new List<BusinessLayer.VALRIVEX.BO.Staff>();
 
                 if (ds != null)
                 {
@@ -145,7 +145,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
+                List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
 
                 if (ds != null)
                 {
@@ -234,7 +234,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
+                List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
 
                 if (ds != null)
                 {
@@ -341,10 +341,10 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
-                objStaffHighestAbsent = new List<StaffHighestAbsent>();
+                List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
+                List<StaffHighestAbsent> objStaffHighestAbsent = new List<StaffHighestAbsent>();
 
-                objStaffHighestLeave = new List<StaffHighestLeave>();
+                List<StaffHighestLeave> objStaffHighestLeave = new List<StaffHighestLeave>();
 
 
                 if (ds != null)
@@ -508,7 +508,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string sCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
+                List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord> objStaffAttendanceRecord = new List<BusinessLayer.VALRIVEX.BO.StaffAttendanceRecord>();
 
 
 
@@ -623,7 +623,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string sCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                BusComplaintInAPPobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP>();
+                List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP> BusComplaintInAPPobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP>();
                 if (ds != null)
                 {
                     // Tables[0] is indexed without checking Tables.Count; a missing result set
@@ -735,8 +735,8 @@ namespace BusinessLayer.VALRIVEX.API
                 string sCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                BusComplaintInAPPobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP>();
-                BusComplaintInAPPCountobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPPCount>();
+                List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP> BusComplaintInAPPobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPP>();
+                List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPPCount> BusComplaintInAPPCountobj = new List<BusinessLayer.VALRIVEX.BO.BusComplaintInAPPCount>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

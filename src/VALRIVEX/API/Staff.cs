@@ -82,7 +82,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // read after the execute call. @Rcode is passed back to the caller as a string.
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 if (dsStaff != null && dsStaff.Tables.Count > 0)
                 {
                     foreach (DataRow dr in dsStaff.Tables[0].Rows)
@@ -362,7 +362,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Read back from the InputOutput parameter, so a new record returns the id the
                 // procedure assigned.
                 string StaffId = Convert.ToString(spParameters.GetOutputParamValue("@StaffId"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 objStaffList.Add(new BO.Staff { StaffId = Convert.ToInt32(StaffId) });
                 objres = new ResponseStaff();
                 objres.responseCode = Rcode;
@@ -506,7 +506,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 string StaffId = Convert.ToString(spParameters.GetOutputParamValue("@StaffId"));
                 int AppAccessID = Convert.ToInt32(spParameters.GetOutputParamValue("@AppAccessID"));
-                objStaffList = new List<BO.Staff>();
+                List<BO.Staff> objStaffList = new List<BO.Staff>();
                 // The response object carries only the two ids that the procedure returns.
                 objStaffList.Add(new BO.Staff { StaffId = Convert.ToInt32(StaffId), AppAccessID = Convert.ToInt32(AppAccessID) });
                 objres = new ResponseStaff();

@@ -322,8 +322,8 @@ namespace BusinessLayer.VALRIVEX.API
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
                
-                objSentFileList = new List<SentFileList>();
-                objRecievedFileList = new List<RecievedFileList>();
+                List<SentFileList> objSentFileList = new List<SentFileList>();
+                List<RecievedFileList> objRecievedFileList = new List<RecievedFileList>();
                 if (staffSharingDataSet != null)
                 {
                     if (staffSharingDataSet.Tables[0].Rows.Count > 0)
@@ -449,7 +449,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objResponse.responseCode = Rcode;
 
 
-                objFileList = new List<FileList>();
+                List<FileList> objFileList = new List<FileList>();
                 if (staffSharingDataSet != null)
                 {
                     if (staffSharingDataSet.Tables[0].Rows.Count > 0)
@@ -519,7 +519,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objResponse.responseCode = Rcode;
 
 
-                objFileSentStaffList = new List<FileSentStaffList>();
+                List<FileSentStaffList> objFileSentStaffList = new List<FileSentStaffList>();
                 if (staffSharingDataSet != null)
                 {
                     if (staffSharingDataSet.Tables[0].Rows.Count > 0)

@@ -48,9 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dbCommandWrapper.ExecuteDataSet(CommandType.StoredProcedure, "examptc.GetSalarySliprecordofexecel", ds, DataSetTables, dbParameters);
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                // objStaffSalaryDetails is a field of the class, not a local variable, so
-                // concurrent calls on the same instance share it and overwrite each other's list.
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
                 // An empty DataSet keeps the procedure's own @Rcode and @Rmessage. A table with no
                 // rows gets a fixed message and code "0" instead. Callers therefore see two
                 // different replies depending on whether the procedure returned a table.
@@ -180,9 +178,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dbCommandWrapper.ExecuteDBQuery(CommandType.StoredProcedure, "SP_AssignSectionStudent", dbParameters);
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                // objStudentList is a class field that is reset on every call. Overlapping calls
-                // on the same instance can therefore swap or mix each other's lists.
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
 
                 resp = new ResponseStudent();
                 resp.responseCode = rcode;
@@ -230,7 +226,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // The rows are mapped only when exactly one table comes back. With zero tables or
                 // more than one, the reply carries an empty list together with the procedure's
                 // code and message.
@@ -291,7 +287,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -352,7 +348,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -415,7 +411,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -477,7 +473,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -536,7 +532,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -603,7 +599,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -671,8 +667,8 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string rcode = Convert.ToString(dbParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(dbParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
-                objStudentSubjectList = new List<StudentSubjectList>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<StudentSubjectList> objStudentSubjectList = new List<StudentSubjectList>();
                 // This is the only reader here that accepts more than one result set. It needs the
                 // branch table at index 0 and the strength table at index 1, matching the order of
                 // the names in DataSetTables.

@@ -36,7 +36,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetStudenAssigntGameList", objGetBO, objDatatableName, objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (objGetBO != null)
                 {
                     if (objGetBO.Tables.Count > 0)
@@ -87,7 +87,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "studentadmissiondetails", objGetBO, objDatatableName, objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@RMessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (objGetBO != null)
                 {
                     if (objGetBO.Tables.Count == 1)
@@ -218,7 +218,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "GetHostelStudentDetailsForDashboard", objGetBO, objDatatableName, objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@RMessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (objGetBO != null)
                 {
                     if (objGetBO.Tables.Count == 1)
@@ -315,7 +315,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetDetailsForIdentityCard", objGetBO, objDatatableName, objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (objGetBO != null)
                 {
                     if (objGetBO.Tables.Count == 1)
@@ -378,7 +378,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDBQuery(CommandType.StoredProcedure, "SP_AddStudentNewforgsm", objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 objStudentList.Add(new BO.Student
                 {
 
@@ -437,7 +437,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "GetAdmissionReport", objGetBO, objDatatableName, objSP);
                 string c = Convert.ToString(objSP.GetOutputParamValue("@Rcode"));
                 string cm = Convert.ToString(objSP.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (objGetBO != null)
                 {
                     if (objGetBO.Tables.Count == 1)

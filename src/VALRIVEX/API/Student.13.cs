@@ -55,7 +55,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecut.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter3DateWise", dsResult, tableNames, objParam);
                 string rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (dsResult != null)
                 {
                     if (dsResult.Tables.Count == 1)
@@ -235,7 +235,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecut.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[SP_GETDatewiseStudentAdmissionCountList]", dsResult, tableNames, objParam);
                 string rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (dsResult != null)
                 {
@@ -317,7 +317,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecut.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[SP_GETDatewiseStudentAdmissionList]", dsResult, tableNames, objParam);
                 string rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (dsResult != null)
                 {

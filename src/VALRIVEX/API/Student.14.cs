@@ -34,7 +34,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CE.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter4", ds, strTable, sp);
                 string code = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -181,8 +181,8 @@ namespace BusinessLayer.VALRIVEX.API
                 CE.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter3DateWisebyAdmissioNo", ds, strTable, sp);
                 string code = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
-                objAdmissionList = new List<BO.AdmissionList>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
+                List<BO.AdmissionList> objAdmissionList = new List<BO.AdmissionList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -345,7 +345,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CE.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterForSaleBill", ds, strTable, sp);
                 string code = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -453,7 +453,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CE.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetClassWiseSubjectForToolAssignment", ds, strTable, sp);
                 string code = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)

@@ -42,9 +42,9 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // The shared list is replaced on every call, so a response never carries students
-                // left over from an earlier call on the same instance.
-                this.objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                // A new list is made on every call, so a response never carries students left over
+                // from an earlier call.
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
 
                 if (ds != null)
                 {
@@ -59,7 +59,7 @@ namespace BusinessLayer.VALRIVEX.API
                             // other integer columns go through Convert.ToInt32, which throws on
                             // DBNull, and that exception ends in the catch block. A DOB of 5 March
                             // 2010 becomes "05-03-2010".
-                            this.objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
+                            objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -78,7 +78,7 @@ namespace BusinessLayer.VALRIVEX.API
                         objResponseStudent.RecordCount = ds.Tables[0].Rows.Count;
                         objResponseStudent.responseCode = responseCode;
                         objResponseStudent.responseMessage = responseMessage;
-                        objResponseStudent.responseObject = this.objStudentList;
+                        objResponseStudent.responseObject = objStudentList;
                     }
                     else
                     {
@@ -133,7 +133,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                this.objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
 
                 if (ds != null)
                 {
@@ -144,7 +144,7 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            this.objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
+                            objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -165,7 +165,7 @@ namespace BusinessLayer.VALRIVEX.API
                 BusinessLayer.VALRIVEX.BO.ResponseStudent objResponseStudent = new BusinessLayer.VALRIVEX.BO.ResponseStudent();
                 objResponseStudent.responseCode = responseCode;
                 objResponseStudent.responseMessage = responseMessage;
-                objResponseStudent.responseObject = this.objStudentList;
+                objResponseStudent.responseObject = objStudentList;
                 // RecordCount is taken from the first table, so it matches the number of students
                 // in the list.
                 objResponseStudent.RecordCount = ds.Tables[0].Rows.Count;
@@ -252,8 +252,8 @@ namespace BusinessLayer.VALRIVEX.API
                 int nRes = objExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_AddUpdateStudentNewImage", ds, arrTables, objSpParameters);
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
-                this.objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                this.objStudentList = objStudentList;
 
                 if (ds != null)
                 {
@@ -265,7 +265,7 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            this.objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
+                            objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),
@@ -282,7 +282,7 @@ namespace BusinessLayer.VALRIVEX.API
                         objResponseStudent.RecordCount = ds.Tables[0].Rows.Count;
                         objResponseStudent.responseCode = responseCode;
                         objResponseStudent.responseMessage = responseMessage;
-                        objResponseStudent.responseObject = this.objStudentList;
+                        objResponseStudent.responseObject = objStudentList;
                     }
                     else
                     {
@@ -308,9 +308,8 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// This holds the profiles from the last call to
-        /// SaveUpdateStudentNewImagewithGuardianInformation on this instance. Each call replaces
-        /// it.
+        /// Not filled by SaveUpdateStudentNewImagewithGuardianInformation, which builds and returns
+        /// its own list on each call.
         /// </summary>
         public List<BusinessLayer.VALRIVEX.BO.studentprofiledetails> objStudentList2 { get; set; }
 
@@ -447,7 +446,7 @@ namespace BusinessLayer.VALRIVEX.API
                 
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList2 = new List<BusinessLayer.VALRIVEX.BO.studentprofiledetails>();
+                List<BusinessLayer.VALRIVEX.BO.studentprofiledetails> objStudentList2 = new List<BusinessLayer.VALRIVEX.BO.studentprofiledetails>();
                 if (ds != null)
                 {
 
@@ -459,7 +458,7 @@ namespace BusinessLayer.VALRIVEX.API
                         {
                             // DOB is copied as the procedure returns it, unlike the fixed
                             // dd-MM-yyyy format in GetStudentByAdmissionnoandClassid.
-                            this.objStudentList2.Add(new BusinessLayer.VALRIVEX.BO.studentprofiledetails
+                            objStudentList2.Add(new BusinessLayer.VALRIVEX.BO.studentprofiledetails
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 BranchId = Convert.ToInt32(dr["BranchId"]),

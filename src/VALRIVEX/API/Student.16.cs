@@ -89,7 +89,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // pass straight through to the caller.
                 string ResponseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>() { };
+                List<BO.Student> objStudentList = new List<BO.Student>() { };
                 if (ds != null)
                 {
                     // Rows are mapped only when exactly one table comes back. Any other count
@@ -203,7 +203,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string ResponseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>() { };
+                List<BO.Student> objStudentList = new List<BO.Student>() { };
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -301,7 +301,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objStudentList2 = new List<studentprofiledetails>() { };
+                List<studentprofiledetails> objStudentList2 = new List<studentprofiledetails>() { };
 
                 if (ds != null)
                 {
@@ -406,10 +406,10 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string ResponseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>() { };
+                List<BO.Student> objStudentList = new List<BO.Student>() { };
                 // Both lists are reset before mapping, so a call that fails part-way leaves them
                 // partly filled, but the catch returns no object.
-                objStudentSubjectList = new List<StudentSubjectList>() { };
+                List<StudentSubjectList> objStudentSubjectList = new List<StudentSubjectList>() { };
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

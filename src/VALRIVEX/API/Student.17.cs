@@ -126,9 +126,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // null comes back as an empty string through Convert.ToString.
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // Each call replaces the member list, so it holds only the most recent call's
-                // rows.
-                objMealList = new List<BusinessLayer.VALRIVEX.BO.MealList>();
+                List<BusinessLayer.VALRIVEX.BO.MealList> objMealList = new List<BusinessLayer.VALRIVEX.BO.MealList>();
                 if (objDataSet != null)
                 {
 
@@ -282,7 +280,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[Fee].[AddGetRequestTransport2]", objDataSet, strTableArr, objSpParameters);
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objTransportList = new List<BusinessLayer.VALRIVEX.BO.TransportList>();
+                List<BusinessLayer.VALRIVEX.BO.TransportList> objTransportList = new List<BusinessLayer.VALRIVEX.BO.TransportList>();
                 if (objDataSet != null)
                 {
 
@@ -372,9 +370,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Mess.SP_GETStudentListForMess", objDataSet, strTableArr, objSpParameters);
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // This assigns the member list, so each call replaces what an earlier call on the
-                // same instance stored.
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (objDataSet != null)
                 {
                     
@@ -509,7 +505,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GETStudentStrenth", objDataSet, strTableArr, objSpParameters);
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (objDataSet != null)
                 {
 
@@ -582,7 +578,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[getRequestAll]", objDataSet, strTableArr, objSpParameters);
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (objDataSet != null)
                 {
 
@@ -694,7 +690,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[getStudentRequestWithDatewise]", objDataSet, strTableArr, objSpParameters);
                 string strStatusCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string strStatusMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (objDataSet != null)
                 {
 

@@ -90,7 +90,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // With zero result sets or more than one, the list stays empty, but the
                 // procedure's code and message are still returned.
                 if (dsResult != null && dsResult.Tables.Count == 1)
@@ -163,7 +163,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Rows are mapped only when there is exactly one table.
                 if (dsResult != null && dsResult.Tables.Count == 1)
                 {
@@ -245,7 +245,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Tables[0] is read without checking Tables.Count, so a call that returns no table
                 // ends in the catch. With zero rows, json stays an empty string instead of "[]".
                 if (dsResult != null && dsResult.Tables[0].Rows.Count > 0)
@@ -277,8 +277,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
        /// <summary>
-       /// This property lives on the instance and each class-list call overwrites it, so calls that
-       /// share an instance also share this list.
+       /// Not filled by the class-list calls, which build and return their own list on each call.
        /// </summary>
        private List<BO.ClassSectionList> objClassSectionList { get; set; }
         /// <summary>
@@ -307,7 +306,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objClassSectionList = new List<BO.ClassSectionList>();
+                List<BO.ClassSectionList> objClassSectionList = new List<BO.ClassSectionList>();
                 // Tables[0] is accessed without checking the table count. If the procedure returns
                 // no table, that throws into the catch.
                 if (dsResult != null && dsResult.Tables[0].Rows.Count > 0)
@@ -375,7 +374,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objClassSectionList = new List<BO.ClassSectionList>();
+                List<BO.ClassSectionList> objClassSectionList = new List<BO.ClassSectionList>();
                 if (dsResult != null)
                 {
                     // This condition guards only the foreach. The check below decides the return
@@ -536,7 +535,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Tables[0] is read without checking the table count. With zero rows, json stays
                 // an empty string.
                 if (dsResult != null && dsResult.Tables[0].Rows.Count > 0)
@@ -606,7 +605,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // The response code is converted to an int and returned in StudentId. Text that is
                 // not numeric makes Convert.ToInt32 throw, and the catch then returns code "0"
                 // with a null object.
@@ -663,7 +662,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Tables[0] is read without checking the table count. With zero rows, dtasstring
                 // is an empty string.
                 if (dsResult != null && dsResult.Tables[0].Rows.Count > 0)

@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
                 
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 objStudentList.Add(new BO.Student
                 {
 
@@ -198,7 +198,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
                 string StudentId = Convert.ToString(param.GetOutputParamValue("@StudentId"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 objStudentList.Add(new BO.Student
                 {
 
@@ -249,7 +249,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterWithSchoolid", ds, tableList, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -379,7 +379,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentByStudentIdandClassid", ds, tableList, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1 && ds.Tables[0].Rows.Count>0)

@@ -40,7 +40,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
 
                 if (dsTemp != null)
@@ -177,7 +177,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oParameters.GetOutputParamValue("@Rcode")); //  Getting output paramerters of the stored procedure
                 string rMessage = Convert.ToString(oParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
 
                 if (dsTemp != null)
@@ -290,7 +290,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oParameters.GetOutputParamValue("@Rcode")); //  Getting output paramerters of the stored procedure
                 string rMessage = Convert.ToString(oParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (dsTemp != null)
                 {
                     if (dsTemp.Tables.Count == 1)
@@ -346,7 +346,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(oParameters.GetOutputParamValue("@Rcode")); //  Getting output paramerters of the stored procedure
                 string rMessage = Convert.ToString(oParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (dsTemp != null)
                 {
                     if (dsTemp.Tables.Count == 1)
@@ -400,7 +400,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
 
                 if (dsTemp != null)

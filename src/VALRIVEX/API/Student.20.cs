@@ -85,7 +85,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ResponseDescription = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dataset != null)
                 {
                     // A result is accepted only when the procedure returns exactly one table with
@@ -174,7 +174,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ResponseDescription = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dataset != null)
                 {
                     // The single-table, non-empty rule is the same as in GetStudentShiftDetail,
@@ -249,7 +249,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ResponseDescription = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // If the procedure returns no table or several tables, the response still carries
                 // the procedure's code and message, with an empty list.
                 if (dataset != null && dataset.Tables.Count == 1)
@@ -471,7 +471,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // reports the save as responseCode "0", even if the procedure had already run.
                 string StudentId = Convert.ToString(spParameters.GetOutputParamValue("@StudentId"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // The response holds one Student that carries only the resulting StudentId.
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                 {

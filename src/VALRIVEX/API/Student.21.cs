@@ -55,7 +55,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string RCODE = Convert.ToString(prm.GetOutputParamValue("@Rcode"));
                 string RMESSEAGE = Convert.ToString(prm.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count== 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -201,7 +201,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetHostelNamesOfGalbelia", ds, TableNames, prm);
                 string RCODE = Convert.ToString(prm.GetOutputParamValue("@Rcode"));
                 string RMESSEAGE = Convert.ToString(prm.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)

@@ -54,7 +54,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetDeActiveStudentListWithSchoolId", dsRes, tableName, spParameter);
                 string strResCode = Convert.ToString(spParameter.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(spParameter.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dsRes != null)
                 {
                     if (dsRes.Tables.Count == 1)
@@ -161,7 +161,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterWithSchoolID2", dsRes, tableName, spParameter);
                 string strResCode = Convert.ToString(spParameter.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(spParameter.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dsRes != null)
                 {
                     if (dsRes.Tables.Count == 1)
@@ -276,7 +276,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterFeePaidFeeNotPaidwithSchoolId", dsRes, tableName, spParameter);
                 string strResCode = Convert.ToString(spParameter.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(spParameter.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
               
                 if (dsRes != null)
                 {
@@ -330,7 +330,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[ICardReport]", dsRes, tableName, spParameter);
                 string strResCode = Convert.ToString(spParameter.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(spParameter.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
 
                 if (dsRes != null && dsRes.Tables[0].Rows.Count>0)
                 {
@@ -376,7 +376,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentBasicDetailsList", dsRes, tableName, spParameter);
                 string strResCode = Convert.ToString(spParameter.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(spParameter.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dsRes != null)
                 {
                     if (dsRes.Tables.Count == 1)

@@ -85,7 +85,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -371,7 +371,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 string StudentId = Convert.ToString(parameters.GetOutputParamValue("@StudentId"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student()
                 {
                     StudentId = Convert.ToInt32(StudentId)
@@ -427,7 +427,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responsecode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -486,7 +486,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responsecode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {

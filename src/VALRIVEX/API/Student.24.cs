@@ -56,7 +56,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 var ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
 
                 if (DSObj != null)
                 {
@@ -104,7 +104,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 var ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
 
                 if (DSObj != null)
                 {
@@ -306,7 +306,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 var ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
 
                 if (DSObj != null)
                 {
@@ -589,7 +589,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string StudentId = Convert.ToString(oSpParameters.GetOutputParamValue("@StudentId"));
                 // On success the list holds a single element whose only meaningful field is the
                 // saved StudentId.
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 objStudentList.Add(new VALRIVEX.BO.Student
                 {
                     StudentId = Convert.ToInt32(StudentId)

@@ -64,7 +64,7 @@ namespace BusinessLayer.VALRIVEX.API
             cx.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterFeePaidFeeNotPaid_8june2024", ds, tablenames, sp);
             string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
             string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-            objStudentList = new List<BO.Student>();
+            List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -139,7 +139,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter_7June2024", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -284,7 +284,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilterNewAdmissionListTwoDatewise", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -335,7 +335,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "dbo.SeachStudentAdmWise", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -462,7 +462,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddGetNotificationTemplate]", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (ds != null)
                 {
@@ -520,7 +520,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDBQuery(CommandType.StoredProcedure, "[dbo].[AddUpdateStudentBusNo]", sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 objStudentList.Add(new BO.Student()
                 {
                     StudentId = Convert.ToInt32(responseCode)
@@ -559,7 +559,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "GetSaveLetterNo", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)
@@ -613,7 +613,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetStudentofMultipleBranch]", ds, tablenames, sp);
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)

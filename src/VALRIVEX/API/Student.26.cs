@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 // An empty result leaves JasonString as the empty string. The single list entry is
                 // still added, so callers always get one Student whose dtasstring is either the
                 // table as JSON or "".
@@ -90,7 +90,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     JasonString = JsonConvert.SerializeObject(ds.Tables[0]);
@@ -127,7 +127,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     JasonString = JsonConvert.SerializeObject(ds.Tables[0]);
@@ -163,7 +163,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     JasonString = JsonConvert.SerializeObject(ds.Tables[0]);
@@ -203,7 +203,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 // This branch runs only when the procedure returns exactly one result set. Each
                 // row must carry non-null BranchId and LetterNo values, or Convert.ToInt32 throws
                 // and the catch returns code "0".
@@ -698,7 +698,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string res_cod = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string err_msg = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 // Unlike the other list methods, an empty result leaves the list empty and adds no
                 // entry with an empty string.
                 if (ds != null && ds.Tables[0].Rows.Count > 0)

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var responseCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow row in ds.Tables[0].Rows)
@@ -89,7 +89,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var responseCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
 
@@ -235,7 +235,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var responseCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 if (ds!=null)
                 {
                     dtsstring1 =JsonConvert.SerializeObject( ds.Tables[0]);

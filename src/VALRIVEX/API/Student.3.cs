@@ -139,7 +139,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // A null or empty output value converts to an empty string here. Convert.ToInt32
                 // then throws on it, and the catch reports responseCode "0".
                 string StudentId = Convert.ToString(parameters.GetOutputParamValue("@StudentId"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                 {
                     StudentId = Convert.ToInt32(StudentId),
@@ -267,7 +267,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 // Holds the id written back through the InputOutput @StudentId parameter.
                 string StudentId = Convert.ToString(parameters.GetOutputParamValue("@StudentId"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                 {
                     StudentId = Convert.ToInt32(StudentId),
@@ -377,7 +377,7 @@ namespace BusinessLayer.VALRIVEX.API
                 oDB.ExecuteDBQuery(CommandType.StoredProcedure, "sp_ImportStudent", parameters);
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // StudentId carries the numeric @Rcode value, not a student id. A non-numeric or
                 // empty code makes Convert.ToInt32 throw, which ends in responseCode "0".
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
@@ -421,7 +421,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // Rows are mapped only when exactly one table comes back. Zero or several result
                 // sets give an empty list, not an error.
                 if (objDS != null && objDS.Tables.Count == 1)
@@ -500,7 +500,7 @@ namespace BusinessLayer.VALRIVEX.API
                         responseCodes = "," + responseCodes;
                     }
                 }
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 objStudentList.Add(new BusinessLayer.VALRIVEX.BO.Student
                 {
                     RollNoList = Convert.ToString(responseCodes),

@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "SP_AssignSection", sp);
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 responseStudent = new ResponseStudent();
                 responseStudent.responseCode = rcode.ToString();
                 responseStudent.responseMessage = rmessage.ToString();
@@ -146,7 +146,7 @@ namespace BusinessLayer.VALRIVEX.API
                 _ceLogin.ExecuteDataSet(CommandType.StoredProcedure, "PrGetSaveDeleteStudentDocument", ds, TableName, sp);
                 rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentDocumentList = new List<StudentDocumentList>();
+                List<StudentDocumentList> objStudentDocumentList = new List<StudentDocumentList>();
 
 
                 // This reads ds.Tables[0] for every action, so the procedure must return a result
@@ -217,7 +217,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // This reads ds.Tables[0] before checking whether any table exists, so a call that
                 // returns no table throws and reports code "0". An empty table still yields one
                 // item with ACID 0, so callers always get exactly one entry on success.
@@ -293,7 +293,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "prDeleteStudentParmanentally", sp);
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 responseStudent = new ResponseStudent();
                 responseStudent.responseCode = rcode.ToString();
                 responseStudent.responseMessage = rmessage.ToString();
@@ -397,7 +397,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "UpdateStudentInBulk", sp);
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // The return code is parsed as the StudentId of the only result item. A code that
                 // isn't an integer string throws after the procedure has already run, and the
                 // caller then sees code "0" and the parse error.
@@ -448,7 +448,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "SP_CreateRemoveSibling", sp);
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 responseStudent = new ResponseStudent();
                 responseStudent.responseCode = rcode.ToString();
                 responseStudent.responseMessage = rmessage.ToString();
@@ -516,7 +516,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Rows are read only when exactly one table comes back. Any other count returns an
                 // empty list, still carrying the procedure's code and message.
                 if (ds != null && ds.Tables.Count == 1)
@@ -634,7 +634,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rcode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // As with the deactivated list, any table count other than one yields an empty
                 // list alongside the returned code.
                 if (ds != null && ds.Tables.Count == 1)

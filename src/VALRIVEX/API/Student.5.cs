@@ -41,7 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
                 // A new list is made on every call, so rows from an earlier call on this instance
                 // are not returned again.
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Rows are mapped only when exactly one result set comes back. Any other count
                 // gives an empty list, but the procedure's code and message are still returned.
                 if (ds != null && ds.Tables.Count == 1)
@@ -98,7 +98,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "examptc.GetClassWiseSubject", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // As above, rows are mapped only when the procedure returns exactly one table.
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -126,8 +126,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Holds the subject rows of the latest certificate call. It is replaced at the start of
-        /// each such call.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         List<BO.StudentSubjectList> objStudentSubjectList { get; set; }
         /// <summary>
@@ -154,10 +153,10 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentDetailForSLC", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // The subject list is rebuilt before any student row is mapped, so each call
                 // starts with no subjects.
-                objStudentSubjectList = new List<StudentSubjectList>();
+                List<StudentSubjectList> objStudentSubjectList = new List<StudentSubjectList>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                   
@@ -267,9 +266,9 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStudentDetailSubjectCertificate", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
-                // The shared subject list is reset here even though this method never fills it.
-                objStudentSubjectList = new List<StudentSubjectList>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
+                // A subject list is made here even though this method never fills it.
+                List<StudentSubjectList> objStudentSubjectList = new List<StudentSubjectList>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                    
@@ -364,8 +363,8 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetStudentDetailTransferCertificate", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
-                objStudentSubjectList = new List<StudentSubjectList>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
+                List<StudentSubjectList> objStudentSubjectList = new List<StudentSubjectList>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                    
@@ -468,7 +467,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "examptc.GetStudentIdandNameSessionWise", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 // Only exactly one returned table is mapped, and every other column in it is
                 // ignored.
                 if (ds != null && ds.Tables.Count == 1)
@@ -521,7 +520,7 @@ namespace BusinessLayer.VALRIVEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "UpdateStudentImage", ds, tableNames, inputParameters);
                 string Rcode = Convert.ToString(inputParameters.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(inputParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 ResponseStudent ObjResponse= new ResponseStudent();
                 if (ds != null && ds.Tables.Count == 1)
                 {

@@ -57,7 +57,7 @@ namespace BusinessLayer.VALRIVEX.API
                 _obj.ExecuteDataSet(CommandType.StoredProcedure, "GetSaveStudentMedicalDetails", dr, tableName, dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
-                objStudentMedicalDetails = new List<BO.StudentMedicalDetails>();
+                List<BO.StudentMedicalDetails> objStudentMedicalDetails = new List<BO.StudentMedicalDetails>();
                 if (dr != null)
                 {
                     if(dr.Tables[0].Rows.Count > 0)
@@ -258,7 +258,7 @@ namespace BusinessLayer.VALRIVEX.API
                 _obj.ExecuteDBQuery(CommandType.StoredProcedure, "sp_ImportStudentNew", dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
                 objStudentList.Add(new BO.Student()
                 {
                     StudentId = Convert.ToInt32(appResult)
@@ -303,7 +303,7 @@ namespace BusinessLayer.VALRIVEX.API
                 obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListTransportDetails", dr, tableName, dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BO.Student>();
+                List<BO.Student> objStudentList = new List<BO.Student>();
 
                 if (dr != null && dr.Tables.Count == 1)
                 {
@@ -441,7 +441,7 @@ namespace BusinessLayer.VALRIVEX.API
                 obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter3_15June2024", dr, tableName,dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
-                   objStudentList = new List<BO.Student>();
+                   List<BO.Student> objStudentList = new List<BO.Student>();
                 if (dr != null && dr.Tables.Count == 1)
                 {
                    

@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string resMessage = Convert.ToString(cmdParams.GetOutputParamValue("@Rmessage"));
                 // The list is rebuilt on every call, so the response never carries students from
                 // an earlier call.
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 // Format the output data
 
                 if (dsResult != null)
@@ -373,7 +373,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string resCode1 = Convert.ToString(cmdParams.GetOutputParamValue("@StudentId"));
                 // The response list always holds a single Student with only StudentId set; every
                 // other field keeps its default.
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 objStudentList.Add(new VALRIVEX.BO.Student()
                 {
                     StudentId = Convert.ToInt32(resCode1),

@@ -139,7 +139,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string strResponseMessage = Convert.ToString(objDBparms.GetOutputParamValue("@Rmessage"));
                     string strStudentId= Convert.ToString(objDBparms.GetOutputParamValue("@StudentId"));
                     
-                    objStudentList = new List<VALRIVEX.BO.Student>();
+                    List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                     objStudentList.Add(new VALRIVEX.BO.Student { StudentId = Convert.ToInt32(strStudentId) });
 
                     objResponse = new VALRIVEX.BO.ResponseStudent();
@@ -177,7 +177,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                     string strResponseCode = Convert.ToString(objDBparms.GetOutputParamValue("@Rcode"));
                     string strResponseMessage = Convert.ToString(objDBparms.GetOutputParamValue("@Rmessage"));
-                    objStudentList = new List<VALRIVEX.BO.Student>();
+                    List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
 
                     if (dsStudentDetails != null && dsStudentDetails.Tables.Count == 1)
                     {
@@ -269,7 +269,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strResponseCode = Convert.ToString(objDBparms.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(objDBparms.GetOutputParamValue("@Rmessage"));
 
-                objStudentList = new List<VALRIVEX.BO.Student>();
+                List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
                 
                 objResponse = new VALRIVEX.BO.ResponseStudent();
                 objResponse.responseCode = strResponseCode;
@@ -307,7 +307,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                     string strResponseCode = Convert.ToString(objDBparms.GetOutputParamValue("@Rcode"));
                     string strResponseMessage = Convert.ToString(objDBparms.GetOutputParamValue("@Rmessage"));
-                    objStudentList = new List<VALRIVEX.BO.Student>();
+                    List<VALRIVEX.BO.Student> objStudentList = new List<VALRIVEX.BO.Student>();
 
                     if (dsStudentDetails != null && dsStudentDetails.Tables.Count == 1)
                     {

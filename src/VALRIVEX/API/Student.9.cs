@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 int rowsAffected = myConn.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETAdmissiondetailofstudent", dsResutl, strTableNames, spParam);
                 string strCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string strMessage = Convert.ToString(spParam.GetOutputParamValue("@Message"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dsResutl != null && dsResutl.Tables.Count == 1)
                 {
                     foreach (DataRow dr in dsResutl.Tables[0].Rows)

@@ -31,8 +31,8 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// This list is replaced with a new one on every call. The returned response holds a
-        /// reference to that same list.
+        /// Each call builds its own list and returns it; the list is also kept here, as
+        /// SavedetailsShiftBranch returns this field.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.Student> objStudentList
         {
@@ -97,7 +97,7 @@ namespace BusinessLayer.VALRIVEX.API
                     string message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
 
-                    objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                    List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                     // Rows are read only when the procedure returns exactly one result set. Zero
                     // or several result sets give an empty list, but code and message are still
                     // passed through from the output parameters.
@@ -196,7 +196,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                    objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                    List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                     // Exactly one result set is expected, as in GetDeleteStudentList.
                     if (dsStudent != null && dsStudent.Tables.Count == 1)
                     {
@@ -354,7 +354,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
 
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 if (dsStudent != null && dsStudent.Tables.Count == 1)
                 {
                     foreach (DataRow objDataRows in dsStudent.Tables[0].Rows)
@@ -509,7 +509,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
+                List<BusinessLayer.VALRIVEX.BO.Student> objStudentList = new List<BusinessLayer.VALRIVEX.BO.Student>();
                 // The single-result-set rule from the other methods applies here too.
                 if (dsStudent != null && dsStudent.Tables.Count == 1)
                 {

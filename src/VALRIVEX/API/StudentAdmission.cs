@@ -29,8 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Each call replaces this list. The shared instance therefore keeps the most recent result
-        /// until the next call.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.StudentAdmission> objStudentAdmissionList { get; set; }
         /// <summary>
@@ -65,7 +64,7 @@ namespace BusinessLayer.VALRIVEX.API
                 String responseCode = System.Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = System.Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
+                List<BusinessLayer.VALRIVEX.BO.StudentAdmission> objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
                 // Rows are read only when the procedure returns exactly one result set. With none
                 // or several, the list stays empty, while the code and message from the procedure
                 // are still returned.
@@ -229,7 +228,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // as well as an edited one. It is the only field filled in the returned object.
                 String Nid = System.Convert.ToString(spParameters.GetOutputParamValue("@StudentEnquiryMasterId"));
 
-                objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
+                List<BusinessLayer.VALRIVEX.BO.StudentAdmission> objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
                 objStudentAdmissionList.Add(new BusinessLayer.VALRIVEX.BO.StudentAdmission() { StudentEnquiryMasterId = System.Convert.ToInt32(Nid) });
                 response = new ResponseStudentAdmission();
                 response.responseCode = responseCode;
@@ -334,7 +333,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String responseCode = System.Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = System.Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
+                List<BusinessLayer.VALRIVEX.BO.StudentAdmission> objStudentAdmissionList = new List<BusinessLayer.VALRIVEX.BO.StudentAdmission>();
                 // The numeric response code is stored as StudentEnquiryMasterId, so callers read
                 // the import result there rather than a real record id. @Rcode is an Int16 output,
                 // so its text normally converts cleanly.
@@ -462,7 +461,7 @@ namespace BusinessLayer.VALRIVEX.API
                 String responseCode = System.Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = System.Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentDetailPromoteList = new List<BusinessLayer.VALRIVEX.BO.StudentDetailPromote>();
+                List<BusinessLayer.VALRIVEX.BO.StudentDetailPromote> objStudentDetailPromoteList = new List<BusinessLayer.VALRIVEX.BO.StudentDetailPromote>();
                 // Only a single result set is mapped. When the count differs, response is never
                 // assigned and the method returns null instead of a ResponseStudentAdmission.
                 if (ds != null && ds.Tables.Count == 1)

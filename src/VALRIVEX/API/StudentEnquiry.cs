@@ -39,8 +39,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Rebuilt from scratch inside each method before it is filled, so it never carries rows
-        /// from an earlier call into the response being built.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BO.StudentEnquiry> objStudentEnquiryList { get; set; }
         /// <summary>
@@ -96,7 +95,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 // Starts as an empty list, so a call with no usable result set still returns a
                 // non-null, empty list together with the procedure's own code and message.
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
 
                 // Rows are read only when exactly one table comes back. With zero tables or more
                 // than one, the list stays empty and no error is raised.
@@ -244,7 +243,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[SP_GETDatewiseStudentEnquiryCountList]", dsResult, TableNames, sqlParameters);
                 var Rcode = Convert.ToString(sqlParameters.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(sqlParameters.GetOutputParamValue("@Rmessage"));
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
                 // dsResult is created just above and cannot be null here. The real guard is the
                 // row count check that follows. If the procedure returns no table at all,
                 // Tables[0] throws and the catch reports it with code "0".
@@ -335,7 +334,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetDatewiseStudentEnquiryList]",dsResult, TableNames, sqlParameters);
                 var Rcode = Convert.ToString(sqlParameters.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(sqlParameters.GetOutputParamValue("@Rmessage"));
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
 
                 if ((dsResult != null))
                 {
@@ -569,7 +568,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // exception is caught, and the response then has code "0" and no list, even though
                 // the procedure may already have written the row.
                 var StudentMasterId = Convert.ToString(sqlParameters.GetOutputParamValue("@StudentEnquiryMasterId"));
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
                 objStudentEnquiryList.Add(new BO.StudentEnquiry()
                 {
                     StudentEnquiryMasterId = Convert.ToInt32(StudentMasterId),
@@ -745,7 +744,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "sp_ImportStudentEnquiry", sqlParameters);
                 var Rcode = Convert.ToString(sqlParameters.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(sqlParameters.GetOutputParamValue("@Rmessage"));
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
                 // The StudentEnquiryMasterId slot carries the procedure's Rcode, not an enquiry
                 // id. If Rcode is not numeric text, Convert.ToInt32 throws and the response
                 // becomes code "0" after the import has already run.
@@ -855,7 +854,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDBQuery(CommandType.StoredProcedure, "sp_ImportStudentEnquiry_2", sqlParameters);
                 var Rcode = Convert.ToString(sqlParameters.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(sqlParameters.GetOutputParamValue("@Rmessage"));
-                objStudentEnquiryList = new List<BO.StudentEnquiry>();
+                List<BO.StudentEnquiry> objStudentEnquiryList = new List<BO.StudentEnquiry>();
                 // As in the first import, this slot holds Rcode converted to a number, not an
                 // enquiry id.
                 objStudentEnquiryList.Add(new BO.StudentEnquiry()

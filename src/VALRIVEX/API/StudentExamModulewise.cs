@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentExamModulewiseDetailList = new List<BO.StudentExamModulewise>();
+                List<BO.StudentExamModulewise> objStudentExamModulewiseDetailList = new List<BO.StudentExamModulewise>();
                 if (dsUser != null)
                 {
                     if (dsUser.Tables.Count == 1)

@@ -99,9 +99,7 @@ namespace BusinessLayer.VALRIVEX.API
             return objcls;
         }
         /// <summary>
-        /// This property is replaced with a new list on every list call, so it only reflects the
-        /// most recent call made on this instance. Callers should read the list from responseObject
-        /// instead.
+        /// Not filled by the list calls, which build and return their own list on each call.
         /// </summary>
         public List<StudentMigrationBO> objStudentMigrationList { get; set; }
         /// <summary>
@@ -131,7 +129,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 objcls.responseMessage = responseMessage;
                 objcls.responseCode = responseCode;
-                objStudentMigrationList = new List<StudentMigrationBO>();
+                List<StudentMigrationBO> objStudentMigrationList = new List<StudentMigrationBO>();
                 if (dsTableValues != null)
                 {
                     // Tables[0] assumes the procedure returned at least one result set. If it
@@ -211,7 +209,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 objcls.responseMessage = responseMessage;
                 objcls.responseCode = responseCode;
-                objStudentMigrationList = new List<StudentMigrationBO>();
+                List<StudentMigrationBO> objStudentMigrationList = new List<StudentMigrationBO>();
                 if (dsTableValues != null)
                 {
                     // If the procedure returned no result set, Tables[0] throws here and the
@@ -306,7 +304,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 objcls.responseMessage = responseMessage;
                 objcls.responseCode = responseCode;
-                objStudentMigrationList = new List<StudentMigrationBO>();
+                List<StudentMigrationBO> objStudentMigrationList = new List<StudentMigrationBO>();
                 if (dsTableValues != null)
                 {
                     // This assumes a first result set exists. If it is missing, the indexer throws
@@ -380,7 +378,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 objcls.responseMessage = responseMessage;
                 objcls.responseCode = responseCode;
-                objStudentMigrationList = new List<StudentMigrationBO>();
+                List<StudentMigrationBO> objStudentMigrationList = new List<StudentMigrationBO>();
                 if (dsTableValues != null)
                 {
                     // This assumes a first result set exists. If it is missing, the indexer throws
@@ -473,7 +471,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 objcls.responseMessage = responseMessage;
                 objcls.responseCode = responseCode;
-                objStudentMigrationList = new List<StudentMigrationBO>();
+                List<StudentMigrationBO> objStudentMigrationList = new List<StudentMigrationBO>();
                 if (dsTableValues != null)
                 {
                     // This assumes a first result set exists. If it is missing, the indexer throws

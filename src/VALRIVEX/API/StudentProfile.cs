@@ -38,9 +38,8 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Holds the mapped profile rows of the latest GetStudentProfile or GetStudentProfileNew
-        /// call. The methods reassign these properties; the response BO then points at the same
-        /// list objects.
+        /// Not filled by GetStudentProfile or GetStudentProfileNew, which build and return their
+        /// own lists on each call.
         /// </summary>
         public List<StudentProfileList> objStudentProfileList { get; set; }
         public List<StudentDocuments> objStudentDocuments { get; set; }
@@ -82,18 +81,18 @@ namespace BusinessLayer.VALRIVEX.API
                 objPara.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objPara.Add("@Rcode", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "SP_GETStudentListWithStudentId", dsStudent, tableNames, objPara);
-                objStudentProfileList = new List<StudentProfileList>();
+                List<StudentProfileList> objStudentProfileList = new List<StudentProfileList>();
                 // Convert.ToString turns a null or DBNull output value into an empty string, so
                 // responseCode is never null here.
                 responseCode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
                 // All five collection lists are created up front. A result set with no rows
                 // therefore still produces an empty list in the response, not null.
-                objSiblingList = new List<SiblingList>();
-                objStudentDocuments = new List<StudentDocuments>();
-                objEventList = new List<EventList>();
-                objStudentTransport = new List<StudentTransport>();
-                objStudentFeeList = new List<StudentFeeList>();
+                List<SiblingList> objSiblingList = new List<SiblingList>();
+                List<StudentDocuments> objStudentDocuments = new List<StudentDocuments>();
+                List<EventList> objEventList = new List<EventList>();
+                List<StudentTransport> objStudentTransport = new List<StudentTransport>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
                 if (dsStudent != null)
                 {
 
@@ -339,11 +338,10 @@ namespace BusinessLayer.VALRIVEX.API
                 objPara.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objPara.Add("@Rcode", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "SP_GETStudentListWithStudentId", dsStudent, tableNames, objPara);
-                // Only the profile list is recreated unconditionally here. The other list
-                // properties are created inside their "rows > 0" blocks, so a result set with no
-                // rows leaves that property at whatever value it held before this call, which is
-                // null before any earlier assignment.
-                objStudentProfileList = new List<StudentProfileList>();
+                // Only the profile list is created unconditionally here. The other lists are
+                // created inside their "rows > 0" blocks, so a result set with no rows leaves that
+                // list null.
+                List<StudentProfileList> objStudentProfileList = new List<StudentProfileList>();
                 responseCode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -414,6 +412,11 @@ namespace BusinessLayer.VALRIVEX.API
 
                     }
 
+                    List<EventList> objEventList = null;
+                    List<SiblingList> objSiblingList = null;
+                    List<StudentDocuments> objStudentDocuments = null;
+                    List<StudentTransport> objStudentTransport = null;
+                    List<StudentFeeList> objStudentFeeList = null;
                     if (dsStudent.Tables[1].Rows.Count > 0)
                     {
                         objEventList = new List<EventList>();
@@ -568,7 +571,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetAutoCompleteStudentNameandId", dsStudent, tableNames, objPara);
                 // The list is recreated on every call, so matches never carry over from an earlier
                 // search on the shared instance.
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -666,7 +669,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The procedure must return StudentId and StudentName columns, because the mapping
                 // below reads those exact names.
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetAutoCompleteStudentNameandIdHostelNo", dsStudent, tableNames, objPara);
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -752,7 +755,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The name is schema-qualified in brackets because the procedure lives in the
                 // hostel schema, not the default one.
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[hostel].[GetAutoCompleteHostelStudentNameandId]", dsStudent, tableNames, objPara);
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -837,7 +840,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objPara.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objPara.Add("@Rcode", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetAnotherAutoCompleteStudentNameandId", dsStudent, tableNames, objPara);
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -929,7 +932,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The procedure must return StudentId, StudentName and Flag. A missing Flag column
                 // fails the whole lookup, not just that field.
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetAutoCompleteAllNameandId", dsStudent, tableNames, objPara);
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
@@ -1016,7 +1019,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The procedure must return ACID and StudentName columns. Here ACID is an int, and
                 // a DBNull value in it fails the whole lookup.
                 objComm.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "GetAutoCompleteStudentNameandACId", dsStudent, tableNames, objPara);
-                objStudentNameandId = new List<StudentNameandId>();
+                List<StudentNameandId> objStudentNameandId = new List<StudentNameandId>();
                 responseCode1 = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 responseMessage1 = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 

@@ -41,8 +41,8 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Each method that builds results replaces this list, then hands the same reference back
-        /// in responseObject.
+        /// Each method that builds results makes its own list and returns it in responseObject; the
+        /// list is also kept here, as ConvertToAdmission and GenerateAdmissionNoSolrotia return it.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList { get; set; }
 
@@ -105,7 +105,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 // Rows are mapped only when exactly one table comes back. With zero or several
                 // tables the list stays empty, but the procedure's code and message are still
                 // returned.
@@ -245,7 +245,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 // Tables[0] is read without checking the table count. If the procedure returns no
                 // table, the indexer throws and the catch returns code "0" with the exception
                 // text.
@@ -496,7 +496,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strStudentEnquiryMasterId = Convert.ToString(param.GetOutputParamValue("@StudentEnquiryMasterId"));
 
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 objStudentRegistrationList.Add(new BusinessLayer.VALRIVEX.BO.StudentRegistration()
                 {
                     StudentEnquiryMasterId = Convert.ToInt32(strStudentEnquiryMasterId),
@@ -578,8 +578,8 @@ namespace BusinessLayer.VALRIVEX.API
                 // The login text is copied to responseLoginInfo exactly as returned. A NULL output
                 // becomes "".
                 obj.responseLoginInfo = strLoginInfo;
-                // No rows are read in this method. responseObject is whatever list the shared
-                // instance last held.
+                // No rows are read in this method. responseObject is the shared
+                // instance\'s list, which no call fills.
                 obj.responseObject = objStudentRegistrationList;
 
             }
@@ -686,7 +686,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 objStudentRegistrationList.Add(new BusinessLayer.VALRIVEX.BO.StudentRegistration()
                 {
                     StudentEnquiryMasterId = Convert.ToInt32(strErrorCode),
@@ -795,7 +795,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 objStudentRegistrationList.Add(new BusinessLayer.VALRIVEX.BO.StudentRegistration()
                 {
                     StudentEnquiryMasterId = Convert.ToInt32(strErrorCode),
@@ -843,7 +843,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 // Rows are mapped only when exactly one table comes back. Otherwise an empty list
                 // is returned with the procedure's code and message.
                 if (ds != null && ds.Tables.Count == 1)
@@ -1014,7 +1014,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strStudentEnquiryMasterId = Convert.ToString(param.GetOutputParamValue("@StudentEnquiryMasterId"));
 
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 objStudentRegistrationList.Add(new BusinessLayer.VALRIVEX.BO.StudentRegistration()
                 {
                     StudentEnquiryMasterId = Convert.ToInt32(strStudentEnquiryMasterId),
@@ -1089,7 +1089,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 // As in the standard listing, rows are mapped only for exactly one result table.
                 // The same non-nullable columns must hold values, and the two fee-group columns
                 // must also be present.
@@ -1209,8 +1209,8 @@ namespace BusinessLayer.VALRIVEX.API
                 obj = new ResponseStudentRegistration();
                 obj.responseCode = strErrorCode;
                 obj.responseMessage = strErrorMessage;
-                // No rows are read in this method. responseObject is whatever list the shared
-                // instance last held.
+                // No rows are read in this method. responseObject is the shared
+                // instance\'s list, which no call fills.
                 obj.responseObject = objStudentRegistrationList;
 
             }
@@ -1251,7 +1251,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strErrorCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strErrorMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
 
-                objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
+                List<BusinessLayer.VALRIVEX.BO.StudentRegistration> objStudentRegistrationList = new List<BusinessLayer.VALRIVEX.BO.StudentRegistration>();
                 // Rows are mapped only when exactly one table comes back. A NULL in either column
                 // becomes "".
                 if (ds != null && ds.Tables.Count == 1)

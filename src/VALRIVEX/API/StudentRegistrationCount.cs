@@ -66,7 +66,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentRegistrationCountList = new List<StudentRegistrationCountBO>();
+                List<StudentRegistrationCountBO> objStudentRegistrationCountList = new List<StudentRegistrationCountBO>();
                 if (dsStudentMaster != null)
                 {
                     if (dsStudentMaster.Tables[0].Rows.Count > 0)

@@ -33,8 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Holds the list built by the most recent call. Each method assigns a new list before
-        /// filling it, and the response returns that list.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BO.StudyQuestionBank> objStudyQuestionBankList { get; set; }
 
@@ -71,7 +70,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // a caller cannot tell that apart from a procedure that itself returns 0.
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 // If the procedure returns no result set, the response carries an empty list
                 // rather than null.
                 if (ds != null && ds.Tables.Count > 0)
@@ -161,7 +160,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Convert.ToInt32("") throws FormatException. The call then ends in the catch with
                 // code "0", even if the save itself went through.
                 string id = Convert.ToString(objSpParametersList.GetOutputParamValue("@StudyQuestionBankId"));
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 objStudyQuestionBankList.Add(new BO.StudyQuestionBank
                 {
                     StudyQuestionBankId = Convert.ToInt32(id)
@@ -215,7 +214,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 List<BO.Subject> subjectList = new List<BO.Subject>();
                 List<BO.ClassMaster> classList = new List<BO.ClassMaster>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null && ds.Tables[1] != null)
@@ -304,7 +303,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 var List = new List<BO.StudyQuestionBank>();
                 List<BO.Chapter> chapterList = new List<BO.Chapter>();
                 List<BO.Topic> topicList = new List<BO.Topic>();
@@ -389,7 +388,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null)
                 {
 
@@ -447,7 +446,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null)
                 {
 
@@ -517,7 +516,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // A NULL id from the procedure becomes "" here, and Convert.ToInt32 below then
                 // throws. The caller gets code "0" even if the row was written.
                 string id = Convert.ToString(objSpParametersList.GetOutputParamValue("@TopicStudentwiseStudyId"));
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 objStudyQuestionBankList.Add(new BO.StudyQuestionBank
                 {
                     TopicStudentwiseStudyId = Convert.ToInt32(id)
@@ -586,7 +585,7 @@ namespace BusinessLayer.VALRIVEX.API
                     ce.ExecuteDBQuery(CommandType.StoredProcedure, "sp_ImportQuestionForStudy", objSpParametersList);
                     string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                     string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                    objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                    List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                     // The result code is also returned as an int in ClassId. A NULL Rcode becomes
                     // "", and Convert.ToInt32("") throws, which sends the call to the outer catch.
                     objStudyQuestionBankList.Add(new BO.StudyQuestionBank
@@ -643,7 +642,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 List<BO.ClassMaster> classList = new List<BO.ClassMaster>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null)
                 {
@@ -712,7 +711,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 List<BO.Subject> subjectList = new List<BO.Subject>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null && ds.Tables[0] != null)
                 {
@@ -777,7 +776,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 List<BO.Chapter> chapterList = new List<BO.Chapter>();
                 if (ds != null && ds.Tables.Count > 0)
                 {
@@ -853,7 +852,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 List<BO.Topic> topicList = new List<BO.Topic>();
 
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null)
@@ -925,7 +924,7 @@ namespace BusinessLayer.VALRIVEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentStudyDetail", ds, tableNames, objSpParametersList);
                 string rCode = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rcode")); // Output from procedure
                 string Rmessage = Convert.ToString(objSpParametersList.GetOutputParamValue("@Rmessage"));// Output from procedure
-                objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
+                List<BO.StudyQuestionBank> objStudyQuestionBankList = new List<BO.StudyQuestionBank>();
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0] != null)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)

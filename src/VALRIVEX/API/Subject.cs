@@ -31,7 +31,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
 
         /// <summary>
-        /// Each call replaces this list before filling it, then returns it as responseObject.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BusinessLayer.VALRIVEX.BO.Subject> objSubjectList { get; set; }
 
@@ -67,7 +67,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
+                List<BusinessLayer.VALRIVEX.BO.Subject> objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
 
                 // Only a single result table is read. Zero or several tables give an empty list,
                 // not null, and the procedure's code and message are still returned.
@@ -149,7 +149,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rId = Convert.ToString(objSpParameters.GetOutputParamValue("@SubjectMasterId"));
 
 
-                objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
+                List<BusinessLayer.VALRIVEX.BO.Subject> objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
                 objSubjectList.Add(new BusinessLayer.VALRIVEX.BO.Subject
                 {
                     SubjectId = Convert.ToInt32(rId),
@@ -200,7 +200,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
+                List<BusinessLayer.VALRIVEX.BO.Subject> objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {
@@ -325,7 +325,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string rCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
+                List<BusinessLayer.VALRIVEX.BO.Subject> objSubjectList = new List<BusinessLayer.VALRIVEX.BO.Subject>();
 
                 if (ds != null && ds.Tables.Count == 1)
                 {

@@ -21,8 +21,7 @@ namespace BusinessLayer.VALRIVEX.API
         private static Tender objectTender;
         /// <summary>
         /// Lazily creates one shared instance per application domain. The null check is not locked,
-        /// so two first requests at the same moment can each build an instance. After that, all
-        /// requests share the list fields below, and those fields are reassigned on every call.
+        /// so two first requests at the same moment can each build an instance.
         /// </summary>
         public static Tender _getInstance
         {
@@ -37,9 +36,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
         #endregion
         /// <summary>
-        /// Shared across requests through the singleton. SaveUpdateGetTender replaces this list on
-        /// each call, so a list returned to one caller can be swapped out on the field by another
-        /// request.
+        /// Not filled by SaveUpdateGetTender, which builds and returns its own list on each call.
         /// </summary>
         public List<TenderBO> objTenderBOList = new List<TenderBO>();
             
@@ -181,7 +178,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string resultCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTenderBOList = new List<TenderBO>();
+                List<TenderBO> objTenderBOList = new List<TenderBO>();
                 if (dataSetTransaction != null)
                 {
                     // Rows are mapped only when the procedure returns exactly one result set. No
@@ -282,8 +279,8 @@ namespace BusinessLayer.VALRIVEX.API
                 string resultCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objTenderListWithAppliedandCompanyDetails = new List<TenderListWithAppliedandCompanyDetails>();
-                objTenderListanother = new List<TenderListanother>();
+                List<TenderListWithAppliedandCompanyDetails> objTenderListWithAppliedandCompanyDetails = new List<TenderListWithAppliedandCompanyDetails>();
+                List<TenderListanother> objTenderListanother = new List<TenderListanother>();
                 if (dataSetTransaction != null)
                 {
                     // Tables[0] and Tables[1] are indexed without a count check. If the procedure
@@ -486,7 +483,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string resultCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTenderNewsList = new List<TenderNews>();
+                List<TenderNews> objTenderNewsList = new List<TenderNews>();
 
                 if (dataSetTransaction != null)
                 {

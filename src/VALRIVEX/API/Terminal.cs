@@ -62,7 +62,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string resultMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
 
-                objTerminalList = new List<BusinessLayer.VALRIVEX.BO.Terminal>();
+                List<BusinessLayer.VALRIVEX.BO.Terminal> objTerminalList = new List<BusinessLayer.VALRIVEX.BO.Terminal>();
 
                 // Unlike the tender methods, this checks the table count first. A call with no
                 // result set returns an empty list, not null. Each row needs TerminalId and

@@ -27,8 +27,7 @@ namespace BusinessLayer.VALRIVEX.API
         public static Timetable _getInstance
         {
             // The null check and assignment are not locked, so two first requests at once can each
-            // build an instance; the class keeps per-call lists in instance properties, so
-            // concurrent calls share them.
+            // build an instance.
             get
             {
                 if (objectTimetable == null)
@@ -42,8 +41,7 @@ namespace BusinessLayer.VALRIVEX.API
 
         #region #GetStaffTimetableAPI
         /// <summary>
-        /// Overwritten on every call to GetStaffTimetableAPI; with the shared instance, a
-        /// concurrent request can replace it before this one reads it back.
+        /// Not filled by GetStaffTimetableAPI, which builds and returns its own list on each call.
         /// </summary>
         public List<TimetableBOList> objTimetableBOList { get; set; }
         public ResponseTimetableBO GetStaffTimetableAPI(TimetableBO objTimetableBO)
@@ -69,7 +67,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "spGetStaffTimetable", dataSet, array, spParameters);
                 string RspCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RspMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTimetableBOList = new List<TimetableBOList>();
+                List<TimetableBOList> objTimetableBOList = new List<TimetableBOList>();
 
                 if (dataSet != null)
                 {
@@ -129,7 +127,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
         #endregion
         /// <summary>
-        /// Per-call result list shared through the single instance, like objTimetableBOList.
+        /// Not filled by GetStaffPeriodDayAPI, which builds and returns its own list on each call.
         /// </summary>
         public List<StaffPeriodDayList> objStaffPeriodDayList { get; set; }
         /// <summary>
@@ -154,7 +152,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "spGetTimetableDetail", dataSet, array, spParameters);
                 string RspCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RspMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStaffPeriodDayList = new List<StaffPeriodDayList>();
+                List<StaffPeriodDayList> objStaffPeriodDayList = new List<StaffPeriodDayList>();
 
                 if (dataSet != null)
                 {

@@ -56,7 +56,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // converted here rather than before the call.
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objTopicList = new List<BusinessLayer.VALRIVEX.BO.Topic>();
+                List<BusinessLayer.VALRIVEX.BO.Topic> objTopicList = new List<BusinessLayer.VALRIVEX.BO.Topic>();
                 // With no rows or no table, the response still carries the procedure's code and
                 // message with an empty list, not null. Callers can tell this apart from a
                 // failure, where the list is null.
@@ -138,7 +138,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Convert.ToInt32 then throws FormatException, so a missing @TopicId ends in the
                 // catch block with code "0".
                 string topicid = Convert.ToString(objSpParameters.GetOutputParamValue("@TopicId"));
-                objTopicList = new List<BusinessLayer.VALRIVEX.BO.Topic>();
+                List<BusinessLayer.VALRIVEX.BO.Topic> objTopicList = new List<BusinessLayer.VALRIVEX.BO.Topic>();
                 objTopicList.Add(new BusinessLayer.VALRIVEX.BO.Topic
                 {
                     TopicId = Convert.ToInt32(topicid)

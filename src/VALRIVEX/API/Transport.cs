@@ -32,8 +32,7 @@ namespace BusinessLayer.VALRIVEX.API
         }
         #endregion
         /// <summary>
-        /// Per-call list kept on the shared instance, so concurrent calls can overwrite each
-        /// other's result.
+        /// Not filled by the methods, which build and return their own list on each call.
         /// </summary>
         private List<BO.Transport> objTransportList { get; set; }
         public ResponseTransport GetTransportList(BO.Transport objTransport,BO.Common objCommon)
@@ -55,7 +54,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelTransportList", dataSet, array, spParameters);
                 string RspCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RspMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTransportList = new List<BO.Transport>();
+                List<BO.Transport> objTransportList = new List<BO.Transport>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count > 0)

@@ -34,7 +34,8 @@ namespace BusinessLayer.VALRIVEX.API
 
         #region SaveUpdateGetWhatsappMessage
         /// <summary>
-        /// Public field on the shared instance, replaced by each call in both methods below.
+        /// Public field, not filled by the two methods below, which build and return their own list
+        /// on each call.
         /// </summary>
         public List<VALRIVEX.BO.Whatsapp> objWhatsappList = new List<VALRIVEX.BO.Whatsapp>();
         public ResponseWhatsappMessageBO SaveUpdateGetWhatsappMessage(WhatsappMessageBO objWhatsappMessageBO)
@@ -114,7 +115,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGetWhatsappMessage", dataSet, array, spParameters);
                 string RspCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RspMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objWhatsappList = new List<VALRIVEX.BO.Whatsapp>();
+                List<VALRIVEX.BO.Whatsapp> objWhatsappList = new List<VALRIVEX.BO.Whatsapp>();
                 if (dataSet != null)
                 {
                     // Rows are read only when exactly one result set comes back; no result set, or
@@ -196,7 +197,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetAdminWhatsappMessage", dataSet, array, spParameters);
                 string RspCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string RspMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objWhatsappList = new List<VALRIVEX.BO.Whatsapp>();
+                List<VALRIVEX.BO.Whatsapp> objWhatsappList = new List<VALRIVEX.BO.Whatsapp>();
                 if (dataSet != null)
                 {
                     // Same rule as above: rows are mapped only when exactly one result set is

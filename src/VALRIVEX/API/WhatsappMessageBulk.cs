@@ -109,9 +109,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // The public field is replaced on every call, so on the shared instance it holds
-                // whatever the latest call returned.
-                objWhatsappBulkList = new List<WhatsappBulk>();
+                List<WhatsappBulk> objWhatsappBulkList = new List<WhatsappBulk>();
                 if (objDs != null)
                 {
                     // Rows are mapped only when exactly one table comes back. With zero or several
@@ -177,7 +175,8 @@ namespace BusinessLayer.VALRIVEX.API
             }
         }
         /// <summary>
-        /// Shared by every request that uses the singleton, since the instance is static.
+        /// Not filled by SaveUpdateGetWhatsappMessageBulk, which builds and returns its own list on
+        /// each call.
         /// </summary>
         public List<WhatsappBulk> objWhatsappBulkList = new List<WhatsappBulk>();
     }

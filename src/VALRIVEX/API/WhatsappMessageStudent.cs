@@ -78,9 +78,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // The public field is replaced on every call and, on the shared instance, reflects
-                // only the latest request.
-                objWhatsappStudentList = new List<WhatsappStudent>();
+                List<WhatsappStudent> objWhatsappStudentList = new List<WhatsappStudent>();
                 if (objDs != null)
                 {
                     // Rows are mapped only when exactly one table comes back; otherwise the

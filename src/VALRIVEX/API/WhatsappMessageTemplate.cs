@@ -98,9 +98,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // Replaced on every call; with the static instance, concurrent requests can see
-                // each other's results here.
-                objWhatsappTemplateList = new List<WhatsappTemplate>();
+                List<WhatsappTemplate> objWhatsappTemplateList = new List<WhatsappTemplate>();
                 if (objDs != null)
                 {
                     // Rows are read only when exactly one table is returned. Otherwise the code
