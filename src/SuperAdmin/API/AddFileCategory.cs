@@ -28,7 +28,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// A public property on the shared singleton. It is reassigned on every call.
+        /// A public property on the shared singleton. SaveUpdateGetFileCategory builds its own list
+        /// on each call and does not set it.
         /// </summary>
         public List<FileCategoryList> objFileCategoryList { get; set; }
         public ResponseAddFileCategoryBO SaveUpdateGetFileCategory(AddFileCategoryBO objAddFileCategoryBO)
@@ -146,7 +147,7 @@ namespace BusinessLayer.SuperAdmin.API
                 myCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveUpdateGetFileCategory", objDsuser, strparameteruser, sparameteruser);
                 string ErrorCodebhk = Convert.ToString(sparameteruser.GetOutputParamValue("@Rcode"));
                 string ErrorMessagebhk = Convert.ToString(sparameteruser.GetOutputParamValue("@Rmessage"));
-                objFileCategoryList = new List<FileCategoryList>();
+                List<FileCategoryList> objFileCategoryList = new List<FileCategoryList>();
                 if (objDsuser != null)
                 {
                     // Reading Tables[0] assumes the procedure returned at least one result set,

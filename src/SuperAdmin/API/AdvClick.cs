@@ -81,9 +81,9 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // The list is rebuilt on the shared instance on every call, so concurrent requests
-                // can overwrite each other's value here. The response carries its own reference.
-                objAdvClickBOList = new List<AdvClickBO>();
+                // The list is local to the call, so concurrent requests on the shared instance keep
+                // their own rows. The response carries its reference.
+                List<AdvClickBO> objAdvClickBOList = new List<AdvClickBO>();
                 if (ds != null)
                 {
                     // Tables[0] is the single table named in arrytable. If the procedure returns

@@ -86,7 +86,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAdvertisementAssignBOList = new List<AdvertisementAssignBO>();
+                List<AdvertisementAssignBO> objAdvertisementAssignBOList = new List<AdvertisementAssignBO>();
                 if (ds != null)
                 {
                     // The assignment rows are mapped straight into the list. IsActive is read as a
@@ -180,10 +180,10 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAdvertisementAssignBOList = new List<AdvertisementAssignBO>();
-                // Both lists are rebuilt on the shared instance each call. Concurrent requests can
-                // overwrite these properties, though each response keeps its own reference.
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<AdvertisementAssignBO> objAdvertisementAssignBOList = new List<AdvertisementAssignBO>();
+                // Both lists are local to the call, so concurrent requests on the shared instance
+                // keep their own rows.
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

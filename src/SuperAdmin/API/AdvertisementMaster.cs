@@ -97,8 +97,8 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // Reset on the shared instance for each call, so it is not per-request state.
-                objAdvertisementMasterBOList = new List<AdvertisementMasterBO>();
+                // Local to the call, so it is per-request state.
+                List<AdvertisementMasterBO> objAdvertisementMasterBOList = new List<AdvertisementMasterBO>();
                 if (ds != null)
                 {
                     // The same row mapping is used for every action, so whatever the procedure

@@ -35,8 +35,8 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Rebuilt on every call and held on the shared instance, so concurrent requests overwrite
-        /// each other's list; read the returned response instead.
+        /// Not filled by SaveUpdateGetAppaccessType, which builds its own list on each call; read
+        /// the returned response instead.
         /// </summary>
         public List<AppAccessTypeList> objAppAccessTypeList { get; set; }
         public ResponseAppAccessTypeBO SaveUpdateGetAppaccessType(AppAccessTypeBO objAppAccessTypeBO)
@@ -104,7 +104,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveUpdateGetAppAccessType", ds, objStrings, parameters);
                 var code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objAppAccessTypeList = new List<AppAccessTypeList>();
+                List<AppAccessTypeList> objAppAccessTypeList = new List<AppAccessTypeList>();
 
                 if (ds != null)
                 {

@@ -59,7 +59,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAppPromoteList = new List<AppPromoteList>();
+                List<AppPromoteList> objAppPromoteList = new List<AppPromoteList>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)

@@ -37,8 +37,8 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Shared across all requests through the single instance and reset on each call;
-        /// concurrent calls can see each other's rows.
+        /// Not filled by the methods below, which build their own list on each call, so concurrent
+        /// calls keep their own rows.
         /// </summary>
         public List<AppSettingList> objAppSettingList { get; set; }
         public ResponseAppsettingBO SaveUpdateGetAppSetting(AppsettingBO objAppsettingBO)
@@ -188,7 +188,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveGetAppSetting", ds, objStrings, parameters);
                 var code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objAppSettingList = new List<AppSettingList>();
+                List<AppSettingList> objAppSettingList = new List<AppSettingList>();
 
                 if (ds != null)
                 {
@@ -320,7 +320,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.GetAdminAppVersion", ds, objStrings, parameters);
                 var code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objAppSettingList = new List<AppSettingList>();
+                List<AppSettingList> objAppSettingList = new List<AppSettingList>();
 
                 if (ds != null)
                 {
@@ -407,7 +407,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.GetAdminAppVersionBranchWise", ds, objStrings, parameters);
                 var code = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objAppSettingList = new List<AppSettingList>();
+                List<AppSettingList> objAppSettingList = new List<AppSettingList>();
 
                 if (ds != null)
                 {

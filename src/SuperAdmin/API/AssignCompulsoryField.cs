@@ -15,8 +15,8 @@ namespace BusinessLayer.SuperAdmin.API
     public class AssignCompulsoryField
     {
         /// <summary>
-        /// The instance is shared process-wide, so the list properties below are overwritten by
-        /// each call and can be seen by other requests.
+        /// The instance is shared process-wide; each call builds its result list locally, so the
+        /// list properties below are not filled by it.
         /// </summary>
         private static AssignCompulsoryField assignCompulsoryField;
         public static AssignCompulsoryField _getInstance
@@ -102,7 +102,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objAssignCompulsoryFieldBOList = new List<AssignCompulsoryFieldBO>();
+                List<AssignCompulsoryFieldBO> objAssignCompulsoryFieldBOList = new List<AssignCompulsoryFieldBO>();
                 // objDataSet is created above and never null here. When no table was filled,
                 // Tables[0] throws and the catch returns code "0".
                 if (objDataSet != null)

@@ -19,7 +19,7 @@ namespace BusinessLayer.SuperAdmin.API
         private static AssignFrameMaster assignFrameMaster;
         /// <summary>
         /// Lazily created shared instance. There is no lock, so two first calls on different
-        /// threads can each build one; the result list is also stored on this shared object.
+        /// threads can each build one; each call keeps its result list in a local.
         /// </summary>
         public static AssignFrameMaster _getInstance
         {
@@ -114,9 +114,9 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmdExec.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdategetAssignCategoryFrame]", ds, strTableNames, objSpPara);
                 string rescode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string resmessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
-                // The list is rebuilt on every call. Because the instance is shared, concurrent
-                // requests write to the same property.
-                objAssignFrameMasterBOList = new List<AssignFrameMasterBO>();   
+                // The list is rebuilt on every call, local to the call, so concurrent requests on
+                // the shared instance keep their own rows.
+                List<AssignFrameMasterBO> objAssignFrameMasterBOList = new List<AssignFrameMasterBO>();   
                 if (ds != null)
                 {
 

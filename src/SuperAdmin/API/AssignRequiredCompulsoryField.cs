@@ -15,8 +15,8 @@ namespace BusinessLayer.SuperAdmin.API
     public class AssignRequiredCompulsoryField
     {
         /// <summary>
-        /// The shared instance means the list properties hold whatever the most recent call on any
-        /// request left in them.
+        /// The instance is shared; each call builds its result list locally, so the list
+        /// properties do not hold rows of any request.
         /// </summary>
         private static AssignRequiredCompulsoryField assignRequiredCompulsoryField;
         public static AssignRequiredCompulsoryField _getInstance
@@ -113,7 +113,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objAssignRequiredCompulsoryFieldBOList = new List<AssignRequiredCompulsoryFieldBO>();
+                List<AssignRequiredCompulsoryFieldBO> objAssignRequiredCompulsoryFieldBOList = new List<AssignRequiredCompulsoryFieldBO>();
                 objCompulsoryList = new List<CompulsoryList>();
                 if (objDataSet != null)
                 {

@@ -14,8 +14,8 @@ namespace BusinessLayer.SuperAdmin.API
         #region "Refrance Variable"
 
         /// <summary>
-        /// The single instance is created lazily without locking, and its public list properties
-        /// are overwritten on every call, so concurrent requests share and replace the same lists.
+        /// The single instance is created lazily without locking; each call builds its result lists
+        /// locally, so concurrent requests keep their own.
         /// </summary>
         private static AssignThoughtCategory assignThoughtCategory = null;
 
@@ -48,7 +48,7 @@ namespace BusinessLayer.SuperAdmin.API
             ResponseAssignThoughtCategoryBO responseAssignThoughtCategory = new ResponseAssignThoughtCategoryBO();
             try
             {
-                objAssignThoughtCategoryBOList = new List<AssignThoughtCategoryBO>();
+                List<AssignThoughtCategoryBO> objAssignThoughtCategoryBOList = new List<AssignThoughtCategoryBO>();
                 objThoughtCategoryList = new List<ThoughtCategoryList>();
 
                 // The connection string is read from the application-wide "Setting" table, so this
@@ -144,7 +144,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                         // A new list is created for each category so no category shares the image
                         // list of another.
-                        objFestivalImagesList = new List<FestivalImageBO>();
+                        List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
 
                         if (dsGetAssignThoughtCategory.Tables[1].Rows.Count > 0)
                         {
@@ -227,7 +227,7 @@ namespace BusinessLayer.SuperAdmin.API
             ResponseAssignThoughtCategoryBO responseAssignThoughtCategory = new ResponseAssignThoughtCategoryBO();
             try
             {
-                objAssignThoughtCategoryBOList = new List<AssignThoughtCategoryBO>();
+                List<AssignThoughtCategoryBO> objAssignThoughtCategoryBOList = new List<AssignThoughtCategoryBO>();
                 objThoughtCategoryList = new List<ThoughtCategoryList>();
 
                 string _connectionString = (string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"];
@@ -316,7 +316,7 @@ namespace BusinessLayer.SuperAdmin.API
                     foreach (DataRow dr in dsGetAssignThoughtCategory.Tables[0].Rows)
                     {
 
-                        objFestivalImagesList = new List<FestivalImageBO>();
+                        List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
 
                         if (dsGetAssignThoughtCategory.Tables[1].Rows.Count > 0)
                         {

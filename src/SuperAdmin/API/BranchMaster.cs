@@ -52,7 +52,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SP_GETDelBranchList", ds, tblNames, sp);
                 var responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objBranchList = new List<BO.BranchMaster>();
+                List<BO.BranchMaster> objBranchList = new List<BO.BranchMaster>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -236,8 +236,8 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.GETBranchListSessionWise", ds, tblNames, sp);
                 var responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objBranchList2 = new List<BO.BranchList>();
-                objSessionList = new List<BO.SessionList>();
+                List<BusinessLayer.SuperAdmin.BO.BranchList> objBranchList2 = new List<BO.BranchList>();
+                List<SessionList> objSessionList = new List<BO.SessionList>();
 
                 if (ds != null)
                 {

@@ -85,9 +85,9 @@ namespace BusinessLayer.SuperAdmin.API
                 // only when rows come back.
                 string responseCode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                // The list is kept on the shared instance returned by _getInstance, so each call
-                // replaces the list the previous call left there.
-                objHomeworkList = new List<HomeworkList>();
+                // The list is local to the call, so concurrent calls on the shared instance from
+                // _getInstance keep their own rows.
+                List<HomeworkList> objHomeworkList = new List<HomeworkList>();
                 if (dsMain != null)
                 {
                     // An empty result overrides whatever Rcode and Rmessage the procedure
@@ -209,7 +209,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // reply below.
                 string responseCode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objHomeworkList = new List<HomeworkList>();
+                List<HomeworkList> objHomeworkList = new List<HomeworkList>();
                 if (dsMain != null)
                 {
                     // After a block or unblock, the procedure's result set is turned into the

@@ -36,9 +36,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Holds the rows mapped by the last call to SaveUpdateGetCommonMaster or
-        /// SaveUpdateGetInventoryCommonMaster. It is replaced with a new list on each call that
-        /// reaches the stored procedure.
+        /// Not filled by SaveUpdateGetCommonMaster or SaveUpdateGetInventoryCommonMaster, which
+        /// build their own list on each call that reaches the stored procedure.
         /// </summary>
         public List<CommonMasterList> objCommonMasterList { get; set; }
         public ResponseCommonMasterBO SaveUpdateGetCommonMaster(CommonMasterBO objCommonMasterBO)
@@ -174,7 +173,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // Convert.ToString turns a null or DBNull output into "", not null.
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // The list is reset before mapping, so rows from an earlier call never remain.
-                objCommonMasterList = new List<CommonMasterList>();
+                List<CommonMasterList> objCommonMasterList = new List<CommonMasterList>();
                 // objDataSet is created above and is never null here. When the procedure returns
                 // no table, Tables[0] throws and the catch returns responseCode "0".
                 if (objDataSet != null)
@@ -369,7 +368,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // A null output becomes "" through Convert.ToString.
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // The list is reset so results from an earlier call never carry over.
-                objCommonMasterList = new List<CommonMasterList>();
+                List<CommonMasterList> objCommonMasterList = new List<CommonMasterList>();
                 if (objDataSet != null)
                 {
                     //check dataset have rows
@@ -572,7 +571,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string rCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // The list is reset so an earlier call's rows never remain.
-                objCommonMasterValueList = new List<CommonMasterValueList>();
+                List<CommonMasterValueList> objCommonMasterValueList = new List<CommonMasterValueList>();
                 if (objDataSet != null)
                 {
                     //check dataset have rows
@@ -776,7 +775,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string rCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 // A null output becomes "".
                 string rMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonMasterValueList = new List<CommonMasterValueList>();
+                List<CommonMasterValueList> objCommonMasterValueList = new List<CommonMasterValueList>();
                 if (objDataSet != null)
                 {
                     //check dataset have rows

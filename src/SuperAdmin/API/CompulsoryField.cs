@@ -60,7 +60,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
             
-                objCompulsoryFieldBOList = new List<CompulsoryFieldBO>();
+                List<CompulsoryFieldBO> objCompulsoryFieldBOList = new List<CompulsoryFieldBO>();
 
 
 

@@ -162,7 +162,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string ResponseCode = Convert.ToString(oSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(oSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objCondolenceCategoryBOList = new List<CondolenceCategoryBO>();
+                List<CondolenceCategoryBO> objCondolenceCategoryBOList = new List<CondolenceCategoryBO>();
                 if (dsDropDownBranch != null)
                 {
                     if (dsDropDownBranch.Tables[0].Rows.Count > 0)

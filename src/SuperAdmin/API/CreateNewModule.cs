@@ -15,7 +15,8 @@ namespace BusinessLayer.SuperAdmin.API
     public class CreateNewModule
     {
         /// <summary>
-        /// The singleton is not thread-safe, and objNewModulelist is shared between requests.
+        /// The singleton is not thread-safe; each call builds its own list, so objNewModulelist is
+        /// not filled.
         /// </summary>
         private static CreateNewModule createNewModule;
         public static CreateNewModule _getInstance
@@ -85,7 +86,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // when the result is empty.
                 responseCer.responseMessage = responseMessage;
                 responseCer.responseCode = responseCode;
-                objNewModulelist = new List<WorkNewModule>();
+                List<WorkNewModule> objNewModulelist = new List<WorkNewModule>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)

@@ -41,8 +41,8 @@ namespace BusinessLayer.SuperAdmin.API
 
         #region Properites
         /// <summary>
-        /// Holds the rows from the most recent call. Because the instance is shared, concurrent
-        /// requests overwrite this list, so callers should read response.responseObject instead.
+        /// Not filled by AddUpdateGetCustomCardImage, which builds its own list on each call, so
+        /// callers should read response.responseObject instead.
         /// </summary>
         public List<CustomCardImageBO> objCustomCardImageBOList { get; set; }
         #endregion
@@ -141,7 +141,7 @@ namespace BusinessLayer.SuperAdmin.API
                 var responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 // The list is replaced on every call, so rows from an earlier call are never
                 // returned with a new result.
-                objCustomCardImageBOList = new List<CustomCardImageBO>();
+                List<CustomCardImageBO> objCustomCardImageBOList = new List<CustomCardImageBO>();
                 if (dataSet != null)
                 {
                     // Tables[0] is assumed to exist. If the procedure returns no result set,

@@ -36,8 +36,7 @@ namespace BusinessLayer.SuperAdmin.API
 
         #region Properites
         /// <summary>
-        /// This list is shared across requests through the single instance and is overwritten on
-        /// each call.
+        /// Not filled by AddUpdateGetCustomFrameMaster, which builds its own list on each call.
         /// </summary>
         public List<CustomFrameMasterBO> objCustomFrameMasterBOList { get; set; }
         #endregion
@@ -104,7 +103,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdategetCustomCategoryFrame]", dataSet, tableNames, spParameters);
                 var responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objCustomFrameMasterBOList = new List<CustomFrameMasterBO>();
+                List<CustomFrameMasterBO> objCustomFrameMasterBOList = new List<CustomFrameMasterBO>();
                 if (dataSet != null)
                 {
                     // Tables[0] must exist; if it does not, the failure is reported through the

@@ -61,7 +61,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[Greeting].[CustomImage]", dataSet, tableNames, spParameters);
                 var responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objCustomImageMasterBOList = new List<CustomImageMasterBO>();
+                List<CustomImageMasterBO> objCustomImageMasterBOList = new List<CustomImageMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)

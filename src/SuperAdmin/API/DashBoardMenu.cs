@@ -55,7 +55,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[DashboardMenu]", dataSet, tableNames, spParameters);
                 var responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objDashBoardMenuBOList = new List<DashBoardMenuBO>();
+                List<DashBoardMenuBO> objDashBoardMenuBOList = new List<DashBoardMenuBO>();
                 if (dataSet != null)
                 {
                     // Tables[0] must exist; if it does not, the resulting exception is turned into

@@ -16,8 +16,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static Festival festival;
         /// <summary>
         /// Lazily created shared instance with no locking, so two first calls at once may each
-        /// build one. The list properties below sit on this shared object and are replaced on every
-        /// call.
+        /// build one. Each call builds its own lists locally, so the list properties below are not
+        /// filled by it.
         /// </summary>
         public static Festival _getInstance
         {
@@ -87,7 +87,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[dbo].[AddUpdateGetFestivaMaster]", dtSet, tableNames, parameters);
                 string sReturnCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string sReturnMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objFestivalBOList = new List<FestivalBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
                 // If the procedure returns no result table, Tables[0] throws and the catch reports
                 // code "0" with the exception message.
                 if (dtSet != null)
@@ -98,7 +98,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // Each festival gets a new image list, so no images carry over from
                             // the festival before it.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             // Images arrive as one flat second table and are matched to festivals
                             // by FestivalId. This scans every image once per festival, so 10
                             // festivals and 200 images give 2,000 comparisons.

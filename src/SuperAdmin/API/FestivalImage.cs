@@ -15,8 +15,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static FestivalImage festivalImage;
         /// <summary>
-        /// Lazily created shared instance with no locking; objFestivalImageBOList is shared and
-        /// replaced on every call.
+        /// Lazily created shared instance with no locking; each call builds its own list, so
+        /// objFestivalImageBOList is not filled.
         /// </summary>
         public static FestivalImage _getInstance
         {
@@ -119,7 +119,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[dbo].[AddUpdateGetFestivaImageMaster]", dtSet, tableNames, parameters);
                 string sReturnCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string sReturnMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objFestivalImageBOList = new List<FestivalImageBO>();
+                List<FestivalImageBO> objFestivalImageBOList = new List<FestivalImageBO>();
                 if (dtSet != null)
                 {
                     if (dtSet.Tables[0].Rows.Count > 0)

@@ -17,8 +17,8 @@ namespace BusinessLayer.SuperAdmin.API
         static FileCategoryBranchAssignment objectFileCategoryBranchAssignment;
 
         /// <summary>
-        /// Lazily created shared instance with no locking; both list properties are shared and
-        /// replaced on every call.
+        /// Lazily created shared instance with no locking; each call builds its own lists, so the
+        /// two list properties are not filled.
         /// </summary>
         public static FileCategoryBranchAssignment _getInstance
         {
@@ -131,8 +131,8 @@ namespace BusinessLayer.SuperAdmin.API
                 // table second, in the order given by tableList.
                 cmdExecutor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "PTCSMS.AssignUnAssignFileCategoryToBranch", dtSet, tableList, parameters);
 
-                objBranchUnAssignFilecategory = new List<BranchUnAssignFilecategory>();
-                objBranchAssignFilecategory = new List<BranchAssignFilecategory>();
+                List<BranchUnAssignFilecategory> objBranchUnAssignFilecategory = new List<BranchUnAssignFilecategory>();
+                List<BranchAssignFilecategory> objBranchAssignFilecategory = new List<BranchAssignFilecategory>();
 
                 string sReturnCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string sReturnMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));

@@ -145,9 +145,9 @@ namespace BusinessLayer.SuperAdmin.API
                 // are never null.
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // The list lives on the shared instance from _getInstance, so each call replaces
-                // what an earlier call left there.
-                this.objFrameMasterBOList = new List<FrameMasterBO>();
+                // The list is local to the call, so concurrent calls on the shared instance from
+                // _getInstance keep their own rows.
+                List<FrameMasterBO> objFrameMasterBOList = new List<FrameMasterBO>();
                 if (dataSet != null)
                 {
                     // Tables[0] is the "FrameMaster" table named in strTables. Each row must carry
@@ -157,7 +157,7 @@ namespace BusinessLayer.SuperAdmin.API
                     {
                         foreach (DataRow dr in dataSet.Tables[0].Rows)
                         {
-                            this.objFrameMasterBOList.Add(new FrameMasterBO
+                            objFrameMasterBOList.Add(new FrameMasterBO
                             {
                                 FrameId= Convert.ToInt32(dr["FrameId"]),
                                 FrameImage = Convert.ToString(dr["FrameImage"]),
@@ -172,7 +172,7 @@ namespace BusinessLayer.SuperAdmin.API
                         }
                         // RecordCount matches the number of rows mapped. For example, 3 rows gives
                         // a list of 3 and a RecordCount of 3.
-                        objResponse.responseObject = this.objFrameMasterBOList;
+                        objResponse.responseObject = objFrameMasterBOList;
                         objResponse.responseCode = rcode;
                         objResponse.RecordCount = dataSet.Tables[0].Rows.Count; 
                         objResponse.responseMessage = rmessage;

@@ -15,8 +15,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static FramedImageHistory framedImageHistory;
         /// <summary>
-        /// Lazily created shared instance with no locking; objFramedImageHistoryBOList is shared
-        /// and replaced on every call.
+        /// Lazily created shared instance with no locking; each call builds its own list, so
+        /// objFramedImageHistoryBOList is not filled.
         /// </summary>
         public static FramedImageHistory _getInstance
         {
@@ -94,7 +94,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[examptc].[AddGetFramedImageHistory]", dtSet, tableNames, parameters);
                 string sReturnCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string sReturnMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
-                objFramedImageHistoryBOList = new List<FramedImageHistoryBO>();
+                List<FramedImageHistoryBO> objFramedImageHistoryBOList = new List<FramedImageHistoryBO>();
                 if (dtSet != null)
                 {
                     // Tables[0] is read without checking the table count; a result with no table

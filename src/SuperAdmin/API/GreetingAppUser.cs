@@ -58,9 +58,9 @@ namespace BusinessLayer.SuperAdmin.API
                 string ResposneCode = Convert.ToString(sParam.GetOutputParamValue("@Rcode"));
                 string ResponseMsg = Convert.ToString(sParam.GetOutputParamValue("@Rmessage"));
 
-                // The list is rebuilt on each call, replacing the result a previous call left on
-                // the shared instance.
-                objGreetingAppUserBOList = new List<GreetingAppUserBO>();
+                // The list is rebuilt on each call, local to the call, so concurrent calls on the
+                // shared instance keep their own rows.
+                List<BO.GreetingAppUserBO> objGreetingAppUserBOList = new List<GreetingAppUserBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

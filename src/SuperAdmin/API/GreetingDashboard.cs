@@ -40,19 +40,18 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// These lists live on the instance, and every method below replaces them with new lists at
-        /// its start. Callers that go through _getInstance share one object, so after any call
-        /// these properties hold whatever the most recent call on any thread put there. Read the
-        /// lists from the returned response rather than from these properties.
+        /// These lists live on the instance, but every method below builds its own lists locally at
+        /// its start, so callers that go through _getInstance share one object but not these
+        /// lists, which hold no call's rows. Read the lists from the returned response rather than
+        /// from these properties.
         /// </summary>
         public List<GreetingDashboardBO> objGreetingDashboardBOList { get; set; }
         public List<ThoughtImageBO> objThoughtImageBOList { get; set; }
         public List<ThoughtCategoryBO> objThoughtCategoryBOList { get; set; }
         public List<FestivalBO> objFestivalBOList { get; set; }
         /// <summary>
-        /// Reassigned once per festival row while the festival table is read. After a call it
-        /// refers only to the image list of the last festival processed, not to all festival
-        /// images. Each FestivalBO keeps its own reference from the moment it was built.
+        /// Not filled: each festival row gets its own local image list while the festival table
+        /// is read. Each FestivalBO keeps its own reference from the moment it was built.
         /// </summary>
         public List<FestivalImageBO> objFestivalImagesList { get; set; }
         public List<SubCategoryMasterBO> objSubCategoryMasterBOList { get; set; }
@@ -99,13 +98,13 @@ namespace BusinessLayer.SuperAdmin.API
                 // caller as text, so "0" and "00" are different strings.
                 string outrcode = Convert.ToString(CmdParams.GetOutputParamValue("@Rcode"));
                 string outrmsg = Convert.ToString(CmdParams.GetOutputParamValue("@Rmessage"));
-                objGreetingDashboardBOList = new List<GreetingDashboardBO>();
-                objThoughtImageBOList = new List<ThoughtImageBO>();
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
-                objFestivalBOList = new List<FestivalBO>();
-                objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
-                objRamRamJiCategoryImageBoList = new List<SubCategoryMasterBO>();
-                objTrendngCategoryImageBoList = new List<SubCategoryMasterBO>();
+                List<GreetingDashboardBO> objGreetingDashboardBOList = new List<GreetingDashboardBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
+                List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                List<SubCategoryMasterBO> objRamRamJiCategoryImageBoList = new List<SubCategoryMasterBO>();
+                List<SubCategoryMasterBO> objTrendngCategoryImageBoList = new List<SubCategoryMasterBO>();
                 if (dsresult != null)
                 {
                     // Tables[0] throws if the procedure returned no result sets, and the same
@@ -182,8 +181,8 @@ namespace BusinessLayer.SuperAdmin.API
                             // A fresh list is made for every festival row so that one festival's
                             // images are never added to another's. It has to be assigned before
                             // the FestivalBO below is built, because the initializer reads this
-                            // property at that moment and keeps that reference.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            // local at that moment and keeps that reference.
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             if (dsresult.Tables[3].Rows.Count > 0)
                             {
                                 foreach (DataRow dr1 in dsresult.Tables[3].Rows)
@@ -357,10 +356,10 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdEx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdateGetGreetingAppDashBoard_V3]", dsresult, dsTableNames, CmdParams);
                 string outrcode = Convert.ToString(CmdParams.GetOutputParamValue("@Rcode"));
                 string outrmsg = Convert.ToString(CmdParams.GetOutputParamValue("@Rmessage"));
-                objGreetingDashboardBOList = new List<GreetingDashboardBO>();
-                objThoughtImageBOList = new List<ThoughtImageBO>();
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
-                objFestivalBOList = new List<FestivalBO>();
+                List<GreetingDashboardBO> objGreetingDashboardBOList = new List<GreetingDashboardBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
 
                 if (dsresult != null)
                 {
@@ -421,7 +420,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // Same per-festival list rule as in the first method: the new list
                             // must exist before the FestivalBO below captures it.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             if (dsresult.Tables[3].Rows.Count > 0)
                             {
                                 foreach (DataRow dr1 in dsresult.Tables[3].Rows)
@@ -507,11 +506,11 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdEx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdateGetGreetingAppDashBoard_V4]", dsresult, dsTableNames, CmdParams);
                 string outrcode = Convert.ToString(CmdParams.GetOutputParamValue("@Rcode"));
                 string outrmsg = Convert.ToString(CmdParams.GetOutputParamValue("@Rmessage"));
-                objGreetingDashboardBOList = new List<GreetingDashboardBO>();
-                objThoughtImageBOList = new List<ThoughtImageBO>();
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
-                objFestivalBOList = new List<FestivalBO>();
-                objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                List<GreetingDashboardBO> objGreetingDashboardBOList = new List<GreetingDashboardBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
+                List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
 
                 if (dsresult != null)
                 {
@@ -572,7 +571,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // A new list is made per festival and must be assigned before the
                             // FestivalBO below reads it.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             if (dsresult.Tables[3].Rows.Count > 0)
                             {
                                 foreach (DataRow dr1 in dsresult.Tables[3].Rows)
@@ -681,11 +680,11 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdEx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdateGetGreetingAppDashBoard_V5]", dsresult, dsTableNames, CmdParams);
                 string outrcode = Convert.ToString(CmdParams.GetOutputParamValue("@Rcode"));
                 string outrmsg = Convert.ToString(CmdParams.GetOutputParamValue("@Rmessage"));
-                objGreetingDashboardBOList = new List<GreetingDashboardBO>();
-                objThoughtImageBOList = new List<ThoughtImageBO>();
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
-                objFestivalBOList = new List<FestivalBO>();
-                objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                List<GreetingDashboardBO> objGreetingDashboardBOList = new List<GreetingDashboardBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
+                List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
 
                 if (dsresult != null)
                 {
@@ -746,7 +745,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // A new list is made per festival and must be assigned before the
                             // FestivalBO below reads it.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             if (dsresult.Tables[3].Rows.Count > 0)
                             {
                                 foreach (DataRow dr1 in dsresult.Tables[3].Rows)
@@ -855,12 +854,12 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdEx.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdateGetGreetingAppDashBoard_V6]", dsresult, dsTableNames, CmdParams);
                 string outrcode = Convert.ToString(CmdParams.GetOutputParamValue("@Rcode"));
                 string outrmsg = Convert.ToString(CmdParams.GetOutputParamValue("@Rmessage"));
-                objGreetingDashboardBOList = new List<GreetingDashboardBO>();
-                objThoughtImageBOList = new List<ThoughtImageBO>();
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
-                objFestivalBOList = new List<FestivalBO>();
-                objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
-                objRamRamJiCategoryImageBoList = new List<SubCategoryMasterBO>();
+                List<GreetingDashboardBO> objGreetingDashboardBOList = new List<GreetingDashboardBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<FestivalBO> objFestivalBOList = new List<FestivalBO>();
+                List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                List<SubCategoryMasterBO> objRamRamJiCategoryImageBoList = new List<SubCategoryMasterBO>();
                 objTrendngCategoryImageBoList = new List<SubCategoryMasterBO>();
                 if (dsresult != null)
                 {
@@ -921,7 +920,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // A new list is made per festival and must be assigned before the
                             // FestivalBO below reads it.
-                            objFestivalImagesList = new List<FestivalImageBO>();
+                            List<FestivalImageBO> objFestivalImagesList = new List<FestivalImageBO>();
                             if (dsresult.Tables[3].Rows.Count > 0)
                             {
                                 foreach (DataRow dr1 in dsresult.Tables[3].Rows)

@@ -59,9 +59,9 @@ namespace BusinessLayer.SuperAdmin.API
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
                 #region datatable to model convert
-                // The list is rebuilt on every call and kept in a property of the shared instance.
-                // The response itself carries its own reference to it.
-                objGreetingReferralCodeBOList = new List<BO.GreetingReferralCodeBO>();
+                // The list is rebuilt on every call, local to the call, not kept on the shared
+                // instance. The response itself carries its reference to it.
+                List<BO.GreetingReferralCodeBO> objGreetingReferralCodeBOList = new List<BO.GreetingReferralCodeBO>();
                 // dsTemp is created above and never reassigned, so this check always passes.
                 // Tables[0] throws if the procedure returned no result set, and that ends in the
                 // catch block.
@@ -218,7 +218,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
                 #region datatable to model convert
-                objGreetingReferralCodeBOList = new List<BO.GreetingReferralCodeBO>();
+                List<BO.GreetingReferralCodeBO> objGreetingReferralCodeBOList = new List<BO.GreetingReferralCodeBO>();
                 if (dsTemp != null)
                 {
                     if (dsTemp.Tables[0].Rows.Count > 0)

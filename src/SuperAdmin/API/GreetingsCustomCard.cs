@@ -106,7 +106,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
                 #region datatable to model convert
-                objGreetingsCustomCardBOList = new List<BO.GreetingsCustomCardBO>();
+                List<BO.GreetingsCustomCardBO> objGreetingsCustomCardBOList = new List<BO.GreetingsCustomCardBO>();
                 if (dsTemp != null)
                 {
                     // Tables[0] throws when the procedure returns no result set. That reaches the

@@ -98,7 +98,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string rmessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
                 #region datatable to model convert
-                objGroupMasterBOList = new List<BO.GroupMasterBO>();
+                List<BO.GroupMasterBO> objGroupMasterBOList = new List<BO.GroupMasterBO>();
                 if (dsTemp != null)
                 {
                     // Tables[0] throws if the procedure returns no result set for the action, for

@@ -36,8 +36,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Holds the last call's results on the shared instance, so concurrent requests overwrite
-        /// each other's list.
+        /// Not filled by SaveUpdateGetInstructions, which builds its own lists on each call, so
+        /// concurrent requests keep their own.
         /// </summary>
         public List<InstructionsBO> objInstructionsBOList { get; set; }
         public List<VideoList> objVideoList { get; set; }
@@ -172,7 +172,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveUpdateGetInstructionsNew", Ds, SpTblName, objSPParameterCollection);
                 string responseCode = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rmessage"));
-                objInstructionsBOList = new List<InstructionsBO>();
+                List<InstructionsBO> objInstructionsBOList = new List<InstructionsBO>();
                 if (Ds != null)
                 {
                     // An empty first result set reports code "0" and a fixed message, dropping
@@ -185,7 +185,7 @@ namespace BusinessLayer.SuperAdmin.API
                             // the whole second result set, so every instruction gets the same
                             // videos. With 2 instructions and 3 video rows, each instruction
                             // carries all 3.
-                            objVideoList = new List<VideoList>();
+                            List<VideoList> objVideoList = new List<VideoList>();
                             // Reading Tables[1] assumes the procedure always returns a second
                             // result set; if it does not, the index throws and the catch block
                             // reports code "0".

@@ -32,7 +32,7 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Results are kept on the shared instance and overwritten on each call.
+        /// Not filled; each call keeps its results in its own list.
         /// </summary>
         public List<InstructionsMasterBO> objInstructionsMasterBOList { get; set; }
         public ResponseInstructionsMasterBO SaveUpdateGetInstructionsMaster(InstructionsMasterBO objInstructionsMasterBO)
@@ -130,7 +130,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveUpdateGetInstructions", Ds, SpTblName, objSPParameterCollection);
                 string responseCode = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rmessage"));
-                objInstructionsMasterBOList = new List<InstructionsMasterBO>();
+                List<InstructionsMasterBO> objInstructionsMasterBOList = new List<InstructionsMasterBO>();
                 if (Ds != null)
                 {
                     // Zero rows report code "0" with a fixed message even when the procedure set

@@ -31,7 +31,7 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Result list is stored on the shared instance, so parallel calls share it.
+        /// Not filled; each call builds its own result list, so parallel calls do not share it.
         /// </summary>
         public List<InstructionsMenuBO> objInstructionsMenuBOList { get; set; }
         public ResponseInstructionsMenuBO GetInstructionsMenu(InstructionsMenuBO objInstructionsMenuBO)
@@ -57,7 +57,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objCmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.GetMenuForInstructions", Ds, SpTblName, objSPParameterCollection);
                 string responseCode = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSPParameterCollection.GetOutputParamValue("@Rmessage"));
-                objInstructionsMenuBOList = new List<InstructionsMenuBO>();
+                List<InstructionsMenuBO> objInstructionsMenuBOList = new List<InstructionsMenuBO>();
                 if (Ds != null)
                 {
                     // No rows gives code "0" and a fixed message, overriding @Rcode and @Rmessage.

@@ -31,7 +31,7 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Overwritten on every call and shared between requests.
+        /// Not filled; each call builds its own list.
         /// </summary>
         public List<WorkAppAccess> objNewAppAccessList { get; set; }
 
@@ -83,7 +83,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // rows come back.
                 objResponse.responseMessage = responseMessage;
                 objResponse.responseCode = responseCode;
-                objNewAppAccessList = new List<WorkAppAccess>();
+                List<WorkAppAccess> objNewAppAccessList = new List<WorkAppAccess>();
                 if (Ds != null)
                 {                    
                     if (Ds.Tables[0].Rows.Count > 0)

@@ -32,8 +32,7 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Refilled on every call to ManageNewMenuPage, so it only holds the rows of the latest
-        /// call on the shared instance, whichever request made it.
+        /// Not filled by ManageNewMenuPage, which builds its own list on every call.
         /// </summary>
         public List<WorkNewMenu> objNewMenulist { get; set; }
         /// <summary>
@@ -112,7 +111,7 @@ namespace BusinessLayer.SuperAdmin.API
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
                 obj.responseMessage = Message;
                 obj.responseCode = Code;
-                objNewMenulist = new List<WorkNewMenu>();
+                List<WorkNewMenu> objNewMenulist = new List<WorkNewMenu>();
                 if (ds != null)
                 {
                     // Tables[0] exists because ExecuteDataSet was given one table name. An empty

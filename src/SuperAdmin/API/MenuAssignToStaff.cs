@@ -19,8 +19,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static MenuAssignToStaff menuAssignToStaff;
         /// <summary>
-        /// Lazily created shared instance with no locking, like the frame service. The result lists
-        /// live on this shared object.
+        /// Lazily created shared instance with no locking, like the frame service. Each call keeps
+        /// its result list in a local.
         /// </summary>
         public static MenuAssignToStaff _getInstance
         {
@@ -46,7 +46,7 @@ namespace BusinessLayer.SuperAdmin.API
             ResponseMenuAssignToStaffBO objResponseBO = new ResponseMenuAssignToStaffBO();
             try
             {
-                objMenuAssignToStaffBOList = new List<MenuAssignToStaffBO>();
+                List<MenuAssignToStaffBO> objMenuAssignToStaffBOList = new List<MenuAssignToStaffBO>();
                 objDashBoardmenuList = new List<DashBoardmenuList>(); 
                 Hashtable iHtPara = new Hashtable();
                 string connstr = (string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"];

@@ -31,8 +31,7 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Overwritten by each call on the shared instance, so it only reflects the last call made
-        /// by any request.
+        /// Not filled by SaveUpdateGetMenuMasterCategory, which builds its own list on each call.
         /// </summary>
         public List<MenuMasterCategoryList> objMenuMasterCategoryList { get; set; }
         /// <summary>
@@ -120,7 +119,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SuperAdmin.SaveUpdateGetMenuCategoryMaster", ds, tables, p);
                 var Code = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objMenuMasterCategoryList = new List<MenuMasterCategoryList>();
+                List<MenuMasterCategoryList> objMenuMasterCategoryList = new List<MenuMasterCategoryList>();
                 if (ds != null)
                 {
                     // When the procedure returns rows, its own code and message are passed
@@ -185,7 +184,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GettblMenuDescription", ds, tables, p);
                 var Code = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objMenuDescription = new List<MenuDescription>();
+                List<MenuDescription> objMenuDescription = new List<MenuDescription>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

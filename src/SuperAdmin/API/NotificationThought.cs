@@ -27,7 +27,7 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Replaced on each call on the shared instance, and it is also handed out as
+        /// Not filled by the methods below; each call builds its own list and hands it out as
         /// responseObject. A later call does not change a list already returned.
         /// </summary>
         public List<NotificationThoughtBO> objNotificationThoughtBOList { get; set; }
@@ -56,7 +56,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetNotificationThoughtImage]", ds, tables, p);
                 var Code = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objNotificationThoughtBOList = new List<NotificationThoughtBO>();
+                List<NotificationThoughtBO> objNotificationThoughtBOList = new List<NotificationThoughtBO>();
                 if (ds != null)
                 {
                     // With no rows, the message names the requested ThoughtDate. For example, "2"
@@ -126,7 +126,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetNotificationThoughtImageV2]", ds, tables, p);
                 var Code = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objNotificationThoughtBOList = new List<NotificationThoughtBO>();
+                List<NotificationThoughtBO> objNotificationThoughtBOList = new List<NotificationThoughtBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

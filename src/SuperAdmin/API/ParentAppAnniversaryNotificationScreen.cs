@@ -49,7 +49,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[OpenAnniversaryNotificationScreen]", ds, tables, p);
                 var Code = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 var Message = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objParentAppAnniversaryNotificationList = new List<ParentAppAnniversaryNotificationScreenBO>();
+                List<ParentAppAnniversaryNotificationScreenBO> objParentAppAnniversaryNotificationList = new List<ParentAppAnniversaryNotificationScreenBO>();
                 // Code is compared as text, so only an exact "0" skips the rows. A null or missing
                 // output converts to empty text, which counts as success here.
                 if (Code != "0")

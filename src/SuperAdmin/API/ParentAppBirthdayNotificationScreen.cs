@@ -21,7 +21,7 @@ namespace BusinessLayer.SuperAdmin.API
             get
             {
                 // Lazy singleton with no lock, so two first calls on different threads can each
-                // build an instance; the class keeps only the last result list as state.
+                // build an instance; the class keeps no per-call result list as state.
                 if (parentAppNotificationScreen == null)
                 {
                     parentAppNotificationScreen = new ParentAppBirthdayNotificationScreen();
@@ -31,8 +31,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Rebuilt on every call, so on the shared instance it holds whatever the most recent
-        /// request loaded.
+        /// Not filled; each call builds its own list, so the shared instance holds no request's
+        /// rows.
         /// </summary>
         public List<ParentAppBirthdayNotificationScreenBO> objParentAppBirthdayNotificationList { get; set; }
         public ResponseParentAppBirthdayNotificationScreenBO GetParentAppBirthdayNotificationScreenImage(ParentAppBirthdayNotificationScreenBO objParentAppBirthdayNotificationScreenBO)
@@ -64,7 +64,7 @@ namespace BusinessLayer.SuperAdmin.API
                 rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 rMessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
-                objParentAppBirthdayNotificationList = new List<ParentAppBirthdayNotificationScreenBO>();
+                List<ParentAppBirthdayNotificationScreenBO> objParentAppBirthdayNotificationList = new List<ParentAppBirthdayNotificationScreenBO>();
                 // The procedure's @Rcode of 0 means nothing was found; any other value, including
                 // an empty string when the output is null, goes on to read the rows.
                 if (rcode != "0")

@@ -32,7 +32,7 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Shared by every caller of the singleton and replaced on each call.
+        /// Not filled; each call builds its own list.
         /// </summary>
         public List<WishScreenList> objWishScreenList { get; set; }        
         public ResponseParentAppNotificationScreenBO GetParentAppNotificationScreenImage(ParentAppNotificationScreenBO objParentAppNotificationScreenBO)
@@ -59,7 +59,7 @@ namespace BusinessLayer.SuperAdmin.API
                 rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 rMessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
-                objWishScreenList = new List<WishScreenList>();
+                List<WishScreenList> objWishScreenList = new List<WishScreenList>();
                 // Code "0" from the procedure means no record; any other value proceeds to read
                 // both tables.
                 if (rcode != "0")

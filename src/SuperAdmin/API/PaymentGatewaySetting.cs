@@ -57,7 +57,7 @@ namespace BusinessLayer.SuperAdmin.API
                 rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 rMessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
 
-                objPGS = new List<PaymentGatewaySettingBO>();
+                List<PaymentGatewaySettingBO> objPGS = new List<PaymentGatewaySettingBO>();
                 // Unlike the notification screens, this does not check the procedure's @Rcode
                 // before reading rows; an empty or missing table alone forces code "0".
                 if (objDataSet != null)

@@ -18,8 +18,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static PopUpMaster popUpMaster;
 
         /// <summary>
-        /// Lazily creates the one instance on first access. Every caller then shares that instance,
-        /// including the objPopUpMasterBOList property it holds.
+        /// Lazily creates the one instance on first access. Every caller then shares that instance;
+        /// each call builds its own result list.
         /// </summary>
         public static PopUpMaster _getInstance
         {
@@ -35,8 +35,8 @@ namespace BusinessLayer.SuperAdmin.API
         #region Backend
 
         /// <summary>
-        /// Replaced with a new list at the start of every call's result handling, so it holds the
-        /// rows of the most recent call made on the shared instance.
+        /// Not filled; each call builds its own list at the start of its result handling, so the
+        /// shared instance holds no call's rows.
         /// </summary>
         public List<PopUpMasterBO> objPopUpMasterBOList { get; set; }
 
@@ -140,7 +140,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // Convert.ToString turns a NULL output into an empty string rather than null.
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objPopUpMasterBOList = new List<PopUpMasterBO>();
+                List<PopUpMasterBO> objPopUpMasterBOList = new List<PopUpMasterBO>();
                 if (ds != null)
                 {
                     // ds.Tables[0] assumes the procedure always returns at least one result set.
@@ -353,7 +353,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objPopUpMasterBOList = new List<PopUpMasterBO>();
+                List<PopUpMasterBO> objPopUpMasterBOList = new List<PopUpMasterBO>();
                 if (ds != null)
                 {
                     // Indexing the first table throws if the procedure returns no result set. The
@@ -568,7 +568,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objPopUpMasterBOList = new List<PopUpMasterBO>();
+                List<PopUpMasterBO> objPopUpMasterBOList = new List<PopUpMasterBO>();
                 if (ds != null)
                 {
                     // This assumes at least one result set. If there is none, the indexing throws

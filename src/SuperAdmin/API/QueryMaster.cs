@@ -28,8 +28,8 @@ namespace BusinessLayer.SuperAdmin.API
         /// </summary>
         private static QueryMaster queryMaster;
         /// <summary>
-        /// Anything stored on the instance, such as objQueryMasterBOList, is visible to every
-        /// caller of this property.
+        /// Anything stored on the instance is visible to every caller of this property; each
+        /// method keeps its result list in a local.
         /// </summary>
         public static QueryMaster _getInstance
         {
@@ -44,8 +44,7 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Each method replaces this list on every call. It holds only the rows of the most recent
-        /// call on this instance.
+        /// Not filled; each method builds its own list on every call.
         /// </summary>
         public List<QueryMasterBO> objQueryMasterBOList { get; set; }
 
@@ -170,7 +169,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objQueryMasterBOList = new List<QueryMasterBO>();
+                List<QueryMasterBO> objQueryMasterBOList = new List<QueryMasterBO>();
 
                 // dsdata is always a new DataSet here, so this check never fails. If the procedure
                 // returns no result set, Tables[0] throws and the catch reports responseCode "0".
@@ -369,7 +368,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objQueryMasterBOList = new List<QueryMasterBO>();
+                List<QueryMasterBO> objQueryMasterBOList = new List<QueryMasterBO>();
 
 
                 if (dsdata != null)
@@ -484,7 +483,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objQueryMasterBOList = new List<QueryMasterBO>();
+                List<QueryMasterBO> objQueryMasterBOList = new List<QueryMasterBO>();
 
                 objResponseQueryMasterBO.responseMessage = Rmessage;
                 objResponseQueryMasterBO.responseCode = Rcode;
@@ -570,7 +569,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objQueryMasterBOList = new List<QueryMasterBO>();
+                List<QueryMasterBO> objQueryMasterBOList = new List<QueryMasterBO>();
 
                 objResponseQueryMasterBO.responseMessage = Rmessage;
                 objResponseQueryMasterBO.responseCode = Rcode;

@@ -18,8 +18,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static ReminderCategory reminderCategory;
         /// <summary>
         /// Lazy singleton without locking, so two requests arriving at once on first use can each
-        /// build an instance. The class also keeps per-call state in
-        /// objReminderDetailCategoryWiseBOList, which every caller shares.
+        /// build an instance. Each call keeps its result list in a local, not in
+        /// objReminderDetailCategoryWiseBOList.
         /// </summary>
         public static ReminderCategory _getInstance
         {
@@ -34,8 +34,7 @@ namespace BusinessLayer.SuperAdmin.API
         }
         
         /// <summary>
-        /// Replaced on every call after the procedure runs, so it holds the rows of the most recent
-        /// call made through the shared instance.
+        /// Not filled; each call builds its own list after the procedure runs.
         /// </summary>
         public List<ReminderDetailCategoryWiseBO> objReminderDetailCategoryWiseBOList { get; set; }
 
@@ -130,7 +129,7 @@ namespace BusinessLayer.SuperAdmin.API
                 String Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 String Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objReminderDetailCategoryWiseBOList = new List<ReminderDetailCategoryWiseBO>();
+                List<ReminderDetailCategoryWiseBO> objReminderDetailCategoryWiseBOList = new List<ReminderDetailCategoryWiseBO>();
 
                 if (DsData != null)
                 {

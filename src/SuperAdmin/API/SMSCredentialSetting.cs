@@ -171,7 +171,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 // Rows are read back for every action, so save, update and status change also
                 // return whatever rows the procedure selects.
-                objSMSCredentialSettingList = new List<BO.SMSCredentialSettingList>();
+                List<SMSCredentialSettingList> objSMSCredentialSettingList = new List<BO.SMSCredentialSettingList>();
                 if (dsSMSCredential != null)
                 {
                     if (dsSMSCredential.Tables[0].Rows.Count > 0)

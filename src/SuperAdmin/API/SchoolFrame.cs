@@ -17,8 +17,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static SchoolFrame schoolFrame;
         /// <summary>
-        /// Lazy singleton without locking. objSchoolFrameBOList on it is shared by all callers and
-        /// overwritten on every call.
+        /// Lazy singleton without locking. Each call builds its own list, so objSchoolFrameBOList on
+        /// it is not filled.
         /// </summary>
         public static SchoolFrame _getInstance
         {
@@ -115,7 +115,7 @@ namespace BusinessLayer.SuperAdmin.API
                 String Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 String Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objSchoolFrameBOList = new List<SchoolFrameBO>();
+                List<SchoolFrameBO> objSchoolFrameBOList = new List<SchoolFrameBO>();
 
                 if (DsData != null)
                 {
@@ -255,7 +255,7 @@ namespace BusinessLayer.SuperAdmin.API
                 String Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 String Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
-                objSchoolFrameBOList = new List<SchoolFrameBO>();
+                List<SchoolFrameBO> objSchoolFrameBOList = new List<SchoolFrameBO>();
 
                 if (DsData != null)
                 {

@@ -325,7 +325,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
 
-                this.objSchoolMasterList = new List<SchoolMasterList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)

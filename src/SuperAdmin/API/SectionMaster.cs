@@ -159,7 +159,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 if(objSectionMasterBO.Action.ToLower() == "get")
                 {
-                    this.objSectionMasterList = new List<SectionMasterList>();
+                    List<SectionMasterList> objSectionMasterList = new List<SectionMasterList>();
                     if (objDataSet != null)
                     {
                             if (objDataSet.Tables[0].Rows.Count > 0)

@@ -132,9 +132,9 @@ namespace BusinessLayer.SuperAdmin.API
                 string responceCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responceMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                // The list is rebuilt on each call and kept on the instance, so with a shared
-                // instance a later call replaces what an earlier one left behind.
-                objShareCustomCardDesignHistoyBOList = new List<ShareCustomCardDesignHistoyBO>();
+                // The list is rebuilt on each call, local to the call, so with a shared instance a
+                // later call does not replace what an earlier one returns.
+                List<ShareCustomCardDesignHistoyBO> objShareCustomCardDesignHistoyBOList = new List<ShareCustomCardDesignHistoyBO>();
                 if (dsShareCustomCardDesignHistoy != null)
                 {
                     // Tables[0] assumes the procedure returned at least one result set; if it

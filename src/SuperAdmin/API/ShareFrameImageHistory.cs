@@ -122,7 +122,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responceCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responceMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objShareFrameImageHistoryBOList = new List<ShareFrameImageHistoryBO>();
+                List<ShareFrameImageHistoryBO> objShareFrameImageHistoryBOList = new List<ShareFrameImageHistoryBO>();
                 // A DataSet created with new is never null here; the check that matters is the
                 // Tables[0] access below, which throws when no result set is returned.
                 if (dsShareFrameImageHistoy != null)

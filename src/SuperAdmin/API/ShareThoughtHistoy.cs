@@ -113,7 +113,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responceCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responceMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objShareThoughtHistoyBOList = new List<ShareThoughtHistoyBO>();
+                List<ShareThoughtHistoyBO> objShareThoughtHistoyBOList = new List<ShareThoughtHistoyBO>();
                 // A new DataSet is never null, so in practice Tables[0] decides the outcome; a
                 // procedure that returns no result set throws there.
                 if (dsShareThoughtHistoy != null)

@@ -120,7 +120,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responceCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string responceMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objShareWishesHistoryBOList = new List<ShareWishesHistoryBO>();
+                List<ShareWishesHistoryBO> objShareWishesHistoryBOList = new List<ShareWishesHistoryBO>();
                 if (dsShareWishesHistory != null)
                 {
                     // Tables[0] throws when the procedure returns no result set, and that path

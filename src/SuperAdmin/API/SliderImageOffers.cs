@@ -17,8 +17,7 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static SliderImageOffers sliderImageOffers = null;
         /// <summary>
-        /// Replaced with a new list on every successful call, so it holds the rows from the most
-        /// recent call only.
+        /// Not filled; each successful call builds its own list.
         /// </summary>
         public List<SliderImageOffersBO> objSliderImageOffersBOList { get; set; }
   
@@ -139,7 +138,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string strResponceCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string strResponceMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objSliderImageOffersBOList = new List<SliderImageOffersBO>();
+                List<SliderImageOffersBO> objSliderImageOffersBOList = new List<SliderImageOffersBO>();
                 if (dsList != null)
                 {
                     // Tables[0] is expected to exist for every action. A procedure path that

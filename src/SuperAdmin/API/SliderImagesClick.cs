@@ -17,8 +17,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static SliderImagesClick sliderImagesClick = null;
         /// <summary>
-        /// Replaced by GetSliderImagesClick on each successful call. AddSliderImagesClick leaves it
-        /// untouched.
+        /// Not filled: GetSliderImagesClick builds its own list on each call. AddSliderImagesClick
+        /// leaves it untouched.
         /// </summary>
         public List<SliderImagesClickBO> objSliderImagesClickBOList { get; set; }
   
@@ -123,7 +123,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string strResponceCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string strResponceMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objSliderImagesClickBOList = new List<SliderImagesClickBO>();
+                List<SliderImagesClickBO> objSliderImagesClickBOList = new List<SliderImagesClickBO>();
                 if (dsList != null)
                 {
                     // An execution that returns no result set throws when Tables[0] is indexed,

@@ -11,14 +11,13 @@ namespace BusinessLayer.SuperAdmin.API
 {
     /// <summary>
     /// Lazily created single instance that every caller reaches through _getInstance; the object
-    /// itself carries no per-request state apart from objSliderImagesMasterBOList.
+    /// itself carries no per-request state.
     /// </summary>
     public class SliderImagesMaster
     {
         private static SliderImagesMaster sliderImagesMaster = null;
         /// <summary>
-        /// Replaced with a new list on every successful call, so it holds the rows from the most
-        /// recent call only.
+        /// Not filled; each successful call builds its own list.
         /// </summary>
         public List<SliderImagesMasterBO> objSliderImagesMasterBOList { get; set; }
   
@@ -155,7 +154,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string strResponceCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string strResponceMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objSliderImagesMasterBOList = new List<SliderImagesMasterBO>();
+                List<SliderImagesMasterBO> objSliderImagesMasterBOList = new List<SliderImagesMasterBO>();
                 if (dsList != null)
                 {
                     // A Save, Update or Deactive that returns no result set fails here when

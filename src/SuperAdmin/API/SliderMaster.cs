@@ -18,7 +18,7 @@ namespace BusinessLayer.SuperAdmin.API
         private static SliderMaster sliderMaster;
         /// <summary>
         /// Lazily created single instance with no locking, so two requests arriving together can
-        /// each build one; every caller then shares the list property below.
+        /// each build one; each call builds its own list, not the list property below.
         /// </summary>
         public static SliderMaster _getInstance
         {
@@ -33,8 +33,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// Overwritten on every call and shared through the single instance, so concurrent requests
-        /// can see each other's results here; read the returned response instead.
+        /// Not filled by AddUpdateGetSliderMaster, which builds its own list on every call; read the
+        /// returned response instead.
         /// </summary>
         public List<SliderMasterBO> objSliderMasterBOList { get; set; }
 
@@ -80,7 +80,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[AddUpdateGetSlider]", dsSliderMaster, strTableName, objSpParameters);
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objSliderMasterBOList = new List<SliderMasterBO>();
+                List<SliderMasterBO> objSliderMasterBOList = new List<SliderMasterBO>();
                 if (dsSliderMaster != null)
                 {
                     // Tables[0] throws if the procedure returns no result set; the catch then

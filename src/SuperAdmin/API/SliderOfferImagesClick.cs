@@ -114,7 +114,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[AddGetSliderOfferImageClicks]", dsSliderMaster, strTableName, objSpParameters);
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objSliderOfferImagesClickBOList = new List<SliderOfferImagesClickBO>();
+                List<SliderOfferImagesClickBO> objSliderOfferImagesClickBOList = new List<SliderOfferImagesClickBO>();
                 if (dsSliderMaster != null)
                 {
                     if (dsSliderMaster.Tables[0].Rows.Count > 0)

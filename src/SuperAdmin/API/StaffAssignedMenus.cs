@@ -58,7 +58,7 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[SuperAdmin].[GetAllMenusOfStaff]", dsSliderMaster, strTableName, objSpParameters);
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffAssignedMenusBOList = new List<StaffAssignedMenusBO>();
+                List<StaffAssignedMenusBO> objStaffAssignedMenusBOList = new List<StaffAssignedMenusBO>();
                 if (dsSliderMaster != null)
                 {
                     if (dsSliderMaster.Tables[0].Rows.Count > 0)

@@ -54,8 +54,8 @@ namespace BusinessLayer.SuperAdmin.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffBirthday", dsStaffBirthday, strTableName, objSpParameters);
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffBirthdayList = new List<BO.StaffBirthdayList>();
-                objStaffAnniversaryList = new List<StaffAnniversary>();
+                List<StaffBirthdayList> objStaffBirthdayList = new List<BO.StaffBirthdayList>();
+                List<StaffAnniversary> objStaffAnniversaryList = new List<StaffAnniversary>();
                 if (dsStaffBirthday != null)
                 {
                     if (dsStaffBirthday.Tables.Count > 0)

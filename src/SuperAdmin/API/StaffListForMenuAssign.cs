@@ -17,8 +17,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static StaffListForMenuAssign staffListForMenuAssign;
         /// <summary>
         /// Lazily creates one shared instance with no locking, so two first requests at once can
-        /// each build their own; the list properties on it are shared by every caller using the
-        /// instance.
+        /// each build their own; each call builds its own list rather than filling the list
+        /// properties on it.
         /// </summary>
         public static StaffListForMenuAssign _getInstance
         {
@@ -63,9 +63,9 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 
-                // The list is rebuilt on every call, replacing what an earlier call left on the
-                // shared instance.
-                objStaffListForMenuAssignBOList = new List<StaffListForMenuAssignBO>();
+                // The list is rebuilt on every call, local to the call, so concurrent calls on the
+                // shared instance keep their own rows.
+                List<StaffListForMenuAssignBO> objStaffListForMenuAssignBOList = new List<StaffListForMenuAssignBO>();
 
                 if (dsdata != null)
                 {

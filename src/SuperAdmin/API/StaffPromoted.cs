@@ -17,8 +17,8 @@ namespace BusinessLayer.SuperAdmin.API
     {
         private static StaffPromoted staffPromoted;
         /// <summary>
-        /// Same unlocked lazy singleton as the other API classes; objStaffPromotedBOList is shared
-        /// across callers of the instance.
+        /// Same unlocked lazy singleton as the other API classes; each call builds its own list, so
+        /// objStaffPromotedBOList is not filled.
         /// </summary>
         public static StaffPromoted _getInstance
         {
@@ -61,7 +61,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 
-                objStaffPromotedBOList = new List<StaffPromotedBO>();
+                List<StaffPromotedBO> objStaffPromotedBOList = new List<StaffPromotedBO>();
 
                 if (dsdata != null)
                 {
@@ -132,7 +132,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 
-                objStaffPromotedBOList = new List<StaffPromotedBO>();
+                List<StaffPromotedBO> objStaffPromotedBOList = new List<StaffPromotedBO>();
 
                 // Unlike the listing methods there is no empty-row branch: even with zero rows one
                 // item is added, holding the serialized empty table, and the code and message are

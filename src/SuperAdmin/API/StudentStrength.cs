@@ -18,8 +18,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static StudentStrength studentStrength;
 
         /// <summary>
-        /// Unlocked lazy singleton; objStudentStrengthList lives on the shared instance and is
-        /// replaced per call.
+        /// Unlocked lazy singleton; each call builds its own list, so objStudentStrengthList on the
+        /// shared instance is not filled.
         /// </summary>
         public static StudentStrength _getInstance
         {
@@ -75,7 +75,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string strResponseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string strResponseMesg = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 
-                objStudentStrengthList = new List<StudentStrengthList>();
+                List<StudentStrengthList> objStudentStrengthList = new List<StudentStrengthList>();
 
                 if (dsdata != null)
                 {

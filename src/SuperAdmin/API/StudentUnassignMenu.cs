@@ -29,8 +29,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// An instance field on the shared singleton, so concurrent requests use the same field. It
-        /// is reassigned on each Get.
+        /// An instance field on the shared singleton. It is not used; each Get builds its own list
+        /// in a local.
         /// </summary>
         List<StudentUnassignMenuBO> objStuMenu = new List<StudentUnassignMenuBO>();
 
@@ -72,7 +72,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // carries the procedure's outcome.
                 objResponse.responseMessage = responseMessage;
                 objResponse.responseCode = ErrorCode;
-                objStuMenu = new List<StudentUnassignMenuBO>();
+                List<StudentUnassignMenuBO> objStuMenu = new List<StudentUnassignMenuBO>();
                 if (sdsBhk.Tables.Count > 0)
                 {
                     if (sdsBhk.Tables[0].Rows.Count > 0)

@@ -31,9 +31,8 @@ namespace BusinessLayer.SuperAdmin.API
             }
         }
         /// <summary>
-        /// This list is shared state on the instance, and every method call replaces it. Because
-        /// the instance is shared, concurrent requests overwrite each other's list here. Read
-        /// results from responseObject rather than from this property.
+        /// Not filled; every method call builds its own list, so concurrent requests keep their own
+        /// rows. Read results from responseObject rather than from this property.
         /// </summary>
         public List<SubCategoryMasterBO> objSubCategoryMasterBOList { get; set; }
         /// <summary>
@@ -106,7 +105,7 @@ namespace BusinessLayer.SuperAdmin.API
                     string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                    objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                    List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
                     if (ds != null)
                     {
                         // Only Tables[0] is read, so the procedure's first result set must carry
@@ -260,7 +259,7 @@ namespace BusinessLayer.SuperAdmin.API
                     string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                    objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                    List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
                     if (ds != null)
                     {
                         // Only the first table is mapped here too. Besides the image columns, it
@@ -393,7 +392,7 @@ namespace BusinessLayer.SuperAdmin.API
                     string responseCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                    objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
+                    List<SubCategoryMasterBO> objSubCategoryMasterBOList = new List<SubCategoryMasterBO>();
                     if (ds != null)
                     {
                         if (ds.Tables[0].Rows.Count > 0)

@@ -42,9 +42,8 @@ namespace BusinessLayer.SuperAdmin.API
         }
 
         /// <summary>
-        /// Shared by every caller of the singleton and replaced on each "get". Concurrent requests
-        /// can therefore see another request's list here; the returned response object holds its
-        /// own reference.
+        /// Not filled; each "get" builds its own list, and the returned response object holds its
+        /// reference.
         /// </summary>
         public List<TemplateMasterList> objTemplateMasterList { get; set; }
 		#endregion
@@ -162,7 +161,7 @@ namespace BusinessLayer.SuperAdmin.API
                 
                 if (objTemplateMasterBO.Action.ToLower() == "get")
                 {
-                    objTemplateMasterList = new List<TemplateMasterList>();
+                    List<TemplateMasterList> objTemplateMasterList = new List<TemplateMasterList>();
                     if (dataSet != null)
                     {
                         // This assumes the procedure always returns at least one table. If it

@@ -20,8 +20,8 @@ namespace BusinessLayer.SuperAdmin.API
         private static ThoughtCategory thoughtCategory;
 
         /// <summary>
-        /// Same unlocked lazy singleton as the other services, so its public list properties are
-        /// shared across requests.
+        /// Same unlocked lazy singleton as the other services; each call builds its own list rather
+        /// than filling its public list properties.
         /// </summary>
         public static ThoughtCategory _getInstance
         {
@@ -93,7 +93,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string text2 = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 // Rows are read after every action, not only after get, so save and update also
                 // return whatever rows the procedure selects.
-                objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
+                List<ThoughtCategoryBO> objThoughtCategoryBOList = new List<ThoughtCategoryBO>();
               
                 if (dataSet != null)
                 {

@@ -126,7 +126,7 @@ namespace BusinessLayer.SuperAdmin.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[AddUpdateGetThoughtImageMaster]", dataSet, array, spParameters);
                 string text = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string text2 = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objThoughtImageBOList = new List<ThoughtImageBO>();
+                List<ThoughtImageBO> objThoughtImageBOList = new List<ThoughtImageBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)

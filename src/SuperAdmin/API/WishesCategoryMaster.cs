@@ -107,7 +107,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string text2 = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));                
                 // The list is rebuilt after every action, so write actions also return any rows
                 // the procedure selects.
-                objWishesCategoryMasterBOList = new List<WishesCategoryMasterBO>();
+                List<WishesCategoryMasterBO> objWishesCategoryMasterBOList = new List<WishesCategoryMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)

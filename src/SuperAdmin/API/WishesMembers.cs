@@ -44,9 +44,8 @@ namespace BusinessLayer.SuperAdmin.API
         #region Child Class Object
 
         /// <summary>
-        /// Replaced with a new list on each call of either method, so it holds the rows read by the
-        /// most recent call. The same list is also handed back as the response object when rows
-        /// were returned.
+        /// Not filled; each call of either method builds its own list and hands it back as the
+        /// response object when rows were returned.
         /// </summary>
         public List<WishesMembersBO> objWishesMembersBOList { get; set; }
 
@@ -236,7 +235,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 // The list is rebuilt on every call, so rows from an earlier call never carry
                 // over.
-                objWishesMembersBOList = new List<WishesMembersBO>();
+                List<WishesMembersBO> objWishesMembersBOList = new List<WishesMembersBO>();
                 if (dataSet != null)
                 {
                     // Tables[0] is read without first checking that the procedure returned a
@@ -467,7 +466,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objWishesMembersBOList = new List<WishesMembersBO>();
+                List<WishesMembersBO> objWishesMembersBOList = new List<WishesMembersBO>();
                 if (dataSet != null)
                 {
                     // The first table must exist, or this line throws and the call ends in the
