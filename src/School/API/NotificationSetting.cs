@@ -33,8 +33,8 @@ namespace BusinessLayer.School.API
         }
         private static NotificationSetting objNotificationSetting;
         /// <summary>
-        /// Instance field on a shared singleton, so concurrent requests overwrite each other's
-        /// list; the response keeps its own reference once assigned.
+        /// Instance field on a shared singleton, not filled: each request builds its own list,
+        /// and the response keeps its reference once assigned.
         /// </summary>
         private List<NotificationSettingBO> objNotificationSettingBOList
         { get; set; }
@@ -68,7 +68,7 @@ namespace BusinessLayer.School.API
                 // passed on only when rows come back.
                 String message = Convert.ToString(parameter.GetOutputParamValue("@rmessage"));
                 String code = Convert.ToString(parameter.GetOutputParamValue("@rcode"));
-                objNotificationSettingBOList = new List<NotificationSettingBO>();
+                List<NotificationSettingBO> objNotificationSettingBOList = new List<NotificationSettingBO>();
                 if (ds != null)
                 {
                     // Zero rows is reported as "Record not exists" even if the procedure set its

@@ -120,7 +120,7 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsOutput != null)
                 {
                     if (dsOutput.Tables[0].Rows.Count > 0)
@@ -285,7 +285,7 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsOutput != null)
                 {
                     if (dsOutput.Tables[0].Rows.Count > 0)
@@ -446,7 +446,7 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsOutput != null)
                 {
                     if (dsOutput.Tables[0].Rows.Count > 0)
