@@ -17,8 +17,8 @@ namespace BusinessLayer.SittingPlanner.API
     public class RoomMaster
     {
         /// <summary>
-        /// Shared instance behind _getInstance. Unlike RequiredData, this class carries state in
-        /// objRoomMasterBO.
+        /// Shared instance behind _getInstance. Like RequiredData, this class keeps no per-call
+        /// rows; each method builds its result list locally.
         /// </summary>
         static RoomMaster roomMaster = null;
 
@@ -40,9 +40,9 @@ namespace BusinessLayer.SittingPlanner.API
         }
 
         /// <summary>
-        /// Instance-level result list, reassigned by the layout and bench methods. Since the
-        /// instance is shared, concurrent requests overwrite each other's list. Only the reference
-        /// captured into responseObject is kept per call.
+        /// Instance-level list, not filled: the layout and bench methods build their own lists
+        /// locally, so concurrent requests on the shared instance keep their own. Only the
+        /// reference captured into responseObject is kept per call.
         /// </summary>
         public List<RoomMasterBO> objRoomMasterBO { get; set; }
 
@@ -167,7 +167,7 @@ namespace BusinessLayer.SittingPlanner.API
                 string responseCodeMessage_ = Convert.ToString(_parameters.GetOutputParamValue("@Rmessage"));
                 // This must be set before the empty-table check, so a call returning no tables
                 // still responds with an empty list rather than the previous request's list.
-                objRoomMasterBO = new List<RoomMasterBO>();
+                List<RoomMasterBO> objRoomMasterBO = new List<RoomMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count > 0)
@@ -321,7 +321,7 @@ namespace BusinessLayer.SittingPlanner.API
 
                 string responseCode_ = Convert.ToString(_parameters.GetOutputParamValue("@Rcode"));
                 string responseCodeMessage_ = Convert.ToString(_parameters.GetOutputParamValue("@Rmessage"));
-                objRoomMasterBO = new List<RoomMasterBO>();
+                List<RoomMasterBO> objRoomMasterBO = new List<RoomMasterBO>();
                 if (dataSet != null)
                 {
                     if (dataSet.Tables.Count > 0)
