@@ -11,8 +11,8 @@ using System.Web;
 namespace BusinessLayer.TimeTable.API
 {
     /// <summary>
-    /// One shared instance serves every caller through _getInstance, so the list properties below
-    /// hold whatever the most recent call on any thread put there.
+    /// One shared instance serves every caller through _getInstance; each call builds its own
+    /// result lists, so the list properties below hold no call's rows.
     /// </summary>
     public class TimeTable
     {
@@ -31,8 +31,8 @@ namespace BusinessLayer.TimeTable.API
         }
 
         /// <summary>
-        /// Replaced by a new list on each AddUpdateLecture call. Readers should use the list inside
-        /// responseObject rather than this property.
+        /// Not filled: each AddUpdateLecture call builds its own list. Readers should use the list
+        /// inside responseObject rather than this property.
         /// </summary>
         public List<LectureList> objlectureList { get; set; } = null;
 
@@ -96,7 +96,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objlectureList = new List<LectureList>();
+                List<LectureList> objlectureList = new List<LectureList>();
 
                 // ExecuteDataSet fills this instance, so it is never null here. If the procedure
                 // returns no table, Tables[0] throws, and the catch reports code "0" with the
@@ -239,7 +239,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objManageAllocationWorkList = new List<ManageAllocationWork>();
+                List<ManageAllocationWork> objManageAllocationWorkList = new List<ManageAllocationWork>();
 
                 if (dataset != null)
                 {
@@ -387,7 +387,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objManageAllocationWorkList = new List<ManageAllocationWork>();
+                List<ManageAllocationWork> objManageAllocationWorkList = new List<ManageAllocationWork>();
 
                 if (dataset != null)
                 {
@@ -532,7 +532,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objLectNotAvailList = new List<LectNotAvailList>();
+                List<LectNotAvailList> objLectNotAvailList = new List<LectNotAvailList>();
 
                 if (dataset != null)
                 {
@@ -653,7 +653,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objClassNotAvailList = new List<ClassNotAvailList>();
+                List<ClassNotAvailList> objClassNotAvailList = new List<ClassNotAvailList>();
 
                 if (dataset != null)
                 {
@@ -731,7 +731,7 @@ namespace BusinessLayer.TimeTable.API
                 objResponse.responseCode = strresponseCode;
 
                 //List is created for fetching records.
-                objManageAllocationWorkList = new List<ManageAllocationWork>();
+                List<ManageAllocationWork> objManageAllocationWorkList = new List<ManageAllocationWork>();
 
                 if (dataset != null)
                 {
