@@ -20,8 +20,8 @@ namespace BusinessLayer.Todo.API
     {
         /// <summary>
         /// The single instance is created lazily on first access and shared by every caller in the
-        /// application domain. The result lists below are instance properties, so concurrent
-        /// requests overwrite each other's lists on this shared object.
+        /// application domain. Each call builds its result lists locally, so concurrent requests
+        /// do not fill the list properties below on this shared object.
         /// </summary>
         private static Todo todo;
         /// <summary>
@@ -41,8 +41,7 @@ namespace BusinessLayer.Todo.API
         }
 
         /// <summary>
-        /// Each call replaces this list before filling it, so it only holds the rows from the most
-        /// recent call on the shared instance.
+        /// Not filled: each call builds its own list, so the shared instance holds no call's rows.
         /// </summary>
         public List<TodoWork> objTodoworklist { get; set; }
         public List<StaffAssignedTodoList> objStaffAssignedTodoList { get; set; }
@@ -130,7 +129,7 @@ namespace BusinessLayer.Todo.API
                 objResponseTodoBOManager.responseMessage = Rmessage;
                 objResponseTodoBOManager.responseCode = Rcode;
 
-                objTodoworklist = new List<TodoWork>();
+                List<TodoWork> objTodoworklist = new List<TodoWork>();
                 // A DataSet created with new is never null here, but Tables[0] throws if the
                 // procedure returns no result set. That error surfaces as code "0" through the
                 // catch.
@@ -259,7 +258,7 @@ namespace BusinessLayer.Todo.API
 
                 // When no rows come back the response still carries an empty list and a
                 // RecordCount of 0, unlike AddUpdateDeactivateWork, which returns null.
-                objStaffAssignedTodoList = new List<StaffAssignedTodoList>();
+                List<StaffAssignedTodoList> objStaffAssignedTodoList = new List<StaffAssignedTodoList>();
                 if (objPageConfigDataSet != null)
                 {
                     
@@ -380,8 +379,8 @@ namespace BusinessLayer.Todo.API
                 objResponseTodoBOManager.responseMessage = Rmessage;
                 objResponseTodoBOManager.responseCode = Rcode;
 
-                objAssignedWorkEntryList = new List<AssignworkEntry>();
-                objAssignedWorkEntry = new List<AssignworkEntry>();
+                List<AssignworkEntry> objAssignedWorkEntryList = new List<AssignworkEntry>();
+                List<AssignworkEntry> objAssignedWorkEntry = new List<AssignworkEntry>();
                 if (objPageConfigDataSet != null)
                 {
                     if (objPageConfigDataSet.Tables[0].Rows.Count > 0)
@@ -478,7 +477,7 @@ namespace BusinessLayer.Todo.API
                 //Return Output Params
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objToDoReportDetail = new List<ToDoReportDetail>();
+                List<ToDoReportDetail> objToDoReportDetail = new List<ToDoReportDetail>();
 
                 if (objPageConfigDataSet != null)
                 {
@@ -565,8 +564,8 @@ namespace BusinessLayer.Todo.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objToDoReportSingleStaff = new List<ToDoReportSingleStaff>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ToDoReportSingleStaff> objToDoReportSingleStaff = new List<ToDoReportSingleStaff>();
                 if (objPageConfigDataSet != null)
                 {
                     if (objPageConfigDataSet.Tables[0].Rows.Count > 0)
@@ -702,7 +701,7 @@ namespace BusinessLayer.Todo.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objToDoReportSingleStaff = new List<ToDoReportSingleStaff>();
+                List<ToDoReportSingleStaff> objToDoReportSingleStaff = new List<ToDoReportSingleStaff>();
 
                 if (objPageConfigDataSet != null)
                 {
