@@ -32,10 +32,6 @@ namespace BusinessLayer.Mess.API
             }
         }
 
-        /// <summary>
-        /// These lists are instance state on the shared object, so concurrent calls overwrite each
-        /// other's results.
-        /// </summary>
         public List<DietCostBO> objDietCostBOList { get; set; }
 
         public List<MessFoodConsumeList> objMessFoodConsumeList { get; set; }
@@ -86,10 +82,10 @@ namespace BusinessLayer.Mess.API
 
                 var errorCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));//Error Code
                 var errorMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));//Error Message
-                objDietCostBOList = new List<DietCostBO>();
-                objMessFoodConsumeList = new List<MessFoodConsumeList>();
-                objTotalCountList = new List<TotalCountList>();
-                objUserCostList = new List<UserCostList>();
+                List<DietCostBO> objDietCostBOList = new List<DietCostBO>();
+                List<MessFoodConsumeList> objMessFoodConsumeList = new List<MessFoodConsumeList>();
+                List<TotalCountList> objTotalCountList = new List<TotalCountList>();
+                List<UserCostList> objUserCostList = new List<UserCostList>();
                 if (dsMessFoodConsume != null)
                 {
                     // The whole report depends on the user table: with no user rows, food and

@@ -16,10 +16,6 @@ namespace BusinessLayer.Mess.API
     public class DocumentMaster
     {
         private static DocumentMaster roleMaster;
-        /// <summary>
-        /// This holds the rows from the most recent call. Because the instance is shared, a call
-        /// from another request can replace the list while it is in use.
-        /// </summary>
         public List<BO.DocumentMasterBO> objDocumentMasterBOList { get; set; }
         /// <summary>
         /// Lazy creation has no lock, so two first requests arriving together can each build an
@@ -126,7 +122,7 @@ namespace BusinessLayer.Mess.API
                 string ResMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
                 // The list is rebuilt on every call, so a call that returns no rows leaves it
                 // empty rather than holding the previous result.
-                objDocumentMasterBOList = new List<DocumentMasterBO>();
+                List<BO.DocumentMasterBO> objDocumentMasterBOList = new List<DocumentMasterBO>();
                 if (dsGetRecords != null)
                 {
                     // If the procedure returns no result set, Tables[0] throws and the caller gets

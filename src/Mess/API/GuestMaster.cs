@@ -24,8 +24,7 @@ namespace BusinessLayer.Mess.API
         private static GuestMaster guestMaster;
 
         /// <summary>
-        /// Creates the instance on first read and returns the same one afterwards. Because it is
-        /// shared, objGuestMasterBOList is shared across every caller too.
+        /// Creates the instance on first read and returns the same one afterwards.
         /// </summary>
         public static GuestMaster _getInstance
         {
@@ -39,10 +38,6 @@ namespace BusinessLayer.Mess.API
             }
         }
 
-        /// <summary>
-        /// Set again on each call, so it holds the rows of the most recent call from any caller,
-        /// not of a particular request.
-        /// </summary>
         public List<GuestMasterBO> objGuestMasterBOList { get; set; }
 
         /// <summary>
@@ -160,7 +155,7 @@ namespace BusinessLayer.Mess.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "[Mess].[SaveUpdateGetGuest]", ds, tableNames, spParameters);
                 String responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objGuestMasterBOList = new List<GuestMasterBO>();
+                List<GuestMasterBO> objGuestMasterBOList = new List<GuestMasterBO>();
                 // ds was created above and is never null here, so this else branch does not run.
                 // Tables[0] throws if the procedure returned no result set, and that lands in the
                 // catch.

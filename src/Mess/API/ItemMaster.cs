@@ -16,10 +16,6 @@ namespace BusinessLayer.Mess.API
     public class ItemMaster
     {
         private static ItemMaster itemMaster;
-        /// <summary>
-        /// This holds the rows from the last call and is shared across requests through the
-        /// singleton.
-        /// </summary>
         public List<BO.ItemMasterBO> objItemMasterBOList { get; set; }
         public static ItemMaster _getInstance
         {
@@ -124,7 +120,7 @@ namespace BusinessLayer.Mess.API
                 connecuritydb.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUpdateGetItem", dsGetRecords, tableNames, p);
                 string ResCode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string ResMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objItemMasterBOList = new List<ItemMasterBO>();
+                List<BO.ItemMasterBO> objItemMasterBOList = new List<ItemMasterBO>();
                 if (dsGetRecords != null)
                 {
                     // Each row needs every listed column. A missing column, or a DBNull in an

@@ -16,9 +16,6 @@ namespace BusinessLayer.Mess.API
     public class ItemPrice
     {
         private static ItemPrice itemPrice;
-        /// <summary>
-        /// This holds the result of the last call and is shared by all callers.
-        /// </summary>
         public List<BO.ItemPriceBO> objItemPriceBOList { get; set; }
         public static ItemPrice _getInstance
         {
@@ -53,7 +50,7 @@ namespace BusinessLayer.Mess.API
                 connecuritydb.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetItemPrice", dsGetRecords, tableNames, p);
                 string ResCode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 string ResMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
-                objItemPriceBOList = new List<ItemPriceBO>();
+                List<BO.ItemPriceBO> objItemPriceBOList = new List<ItemPriceBO>();
                 if (dsGetRecords != null)
                 {
                     if (dsGetRecords.Tables[0].Rows.Count > 0)

@@ -18,9 +18,6 @@ namespace BusinessLayer.Mess.API
     public class KitchenMaster
     {
         private static KitchenMaster objectKitchenMaster;
-        /// <summary>
-        /// Both lists live on the shared instance, so they reflect whichever request ran last.
-        /// </summary>
         public List<KitchenMasterGetBO> objKitchenMasterGetBOList { get; set; }
         public List<KitchenStockList> objKitchenStockList { get; set; }
         public static KitchenMaster _getInstance
@@ -172,7 +169,7 @@ namespace BusinessLayer.Mess.API
                 p.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 p.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);                
                 connecuritydb.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetKitchenStock", dsGetRecords, tableNames, p);
-                objKitchenMasterGetBOList = new List<KitchenMasterGetBO>();
+                List<KitchenMasterGetBO> objKitchenMasterGetBOList = new List<KitchenMasterGetBO>();
                 ResCode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 ResMessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
                 if (dsGetRecords != null)

@@ -20,8 +20,7 @@ namespace BusinessLayer.Mess.API
         private static MenuMaster menuMaster;
         /// <summary>
         /// Lazily creates one shared instance, with no lock, so two first callers at the same
-        /// moment can each build their own; the instance also holds the result lists of the last
-        /// call.
+        /// moment can each build their own.
         /// </summary>
         public static MenuMaster _getInstance
         {
@@ -35,10 +34,6 @@ namespace BusinessLayer.Mess.API
             }
         }       
 
-        /// <summary>
-        /// Overwritten on every call, so with a shared instance these hold whatever the most recent
-        /// request produced.
-        /// </summary>
         public List<MenuItemLists> objMenuItemLists { get; set; }
         public List<MenuHeadList> objMenuHeadList { get; set; }
         /// <summary>
@@ -174,8 +169,8 @@ namespace BusinessLayer.Mess.API
                     string responsecode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                     string responsemessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));                   
 
-                objMenuHeadList = new List<MenuHeadList>();
-                objMenuItemLists = new List<MenuItemLists>();
+                List<MenuHeadList> objMenuHeadList = new List<MenuHeadList>();
+                List<MenuItemLists> objMenuItemLists = new List<MenuItemLists>();
 
                 if (ds != null)
                 {

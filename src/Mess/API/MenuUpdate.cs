@@ -74,8 +74,8 @@ namespace BusinessLayer.Mess.API
                 string responsemessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
                
 
-                objRecipeList = new List<RecipeList>();
-                objMenuLists = new List<MenuItemLists>();
+                List<RecipeList> objRecipeList = new List<RecipeList>();
+                List<MenuItemLists> objMenuLists = new List<MenuItemLists>();
                 if (ds != null)
                 {
                     // Menu rows are read only when the recipe table has rows, so a mess with no

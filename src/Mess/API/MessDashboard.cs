@@ -51,7 +51,7 @@ namespace BusinessLayer.Mess.API
                 string responsemessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
 
 
-                objMessDashboardBOList = new List<MessDashboardBO>();
+                List<MessDashboardBO> objMessDashboardBOList = new List<MessDashboardBO>();
                 if (ds != null)
                 {   
                     if (ds.Tables[0].Rows.Count > 0)

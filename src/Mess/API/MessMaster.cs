@@ -99,7 +99,7 @@ namespace BusinessLayer.Mess.API
                     string responsemessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
                     
 
-                objMessMasterBOList = new List<MessMasterBO>();
+                List<MessMasterBO> objMessMasterBOList = new List<MessMasterBO>();
                 // An update or status change is reported as failed, responseCode "0", when the
                 // procedure returns no rows, whatever Rcode said.
                 if (ds != null)

@@ -34,10 +34,6 @@ namespace BusinessLayer.Mess.API
 
         #endregion
 
-        /// <summary>
-        /// Rebuilt on each call and held on the shared instance, so it always reflects the most
-        /// recent request on any thread.
-        /// </summary>
         public List<MessSlotMasterBO> objMessSlotMasterBOList { get; set; }
         public ResponseMessSlotMasterBO GetUpdateMessSlotMaster(MessSlotMasterBO objMessSlotMasterBO)
         {
@@ -103,7 +99,7 @@ namespace BusinessLayer.Mess.API
                 string rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                 // The list is reset before reading rows, so a call that returns no rows leaves it
                 // empty rather than holding the previous result.
-                objMessSlotMasterBOList = new List<MessSlotMasterBO>();
+                List<MessSlotMasterBO> objMessSlotMasterBOList = new List<MessSlotMasterBO>();
                 if (ds != null)
                 {
                     // Tables[0] assumes the procedure returned at least one result set. If it

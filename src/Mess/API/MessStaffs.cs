@@ -33,9 +33,6 @@ namespace BusinessLayer.Mess.API
         }
 
         #endregion
-        /// <summary>
-        /// Shared per instance, so overlapping requests overwrite each other's list.
-        /// </summary>
         public List<StaffsList> objStaffsList { get; set; }
 
         public ResponseMessStaffsBO SaveMessStaffs(MessStaffsBO objSaveMessStaffsBO)
@@ -115,7 +112,7 @@ namespace BusinessLayer.Mess.API
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objceExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AssignMessToStaff", ds, objTable, objParam);
-                objStaffsList = new List<StaffsList>();
+                List<StaffsList> objStaffsList = new List<StaffsList>();
                 rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                 // Only @Rcode equal to 1 counts as success. Any other value, including 2 or above,
@@ -169,7 +166,7 @@ namespace BusinessLayer.Mess.API
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objceExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetMessStaffs", ds, objTable, objParam);
-                objStaffsList = new List<StaffsList>();
+                List<StaffsList> objStaffsList = new List<StaffsList>();
                 rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 

@@ -33,9 +33,6 @@ namespace BusinessLayer.Mess.API
         }
 
         #endregion
-        /// <summary>
-        /// Held on the shared instance and replaced on each call.
-        /// </summary>
         public List<StudentsList> objStudentsList { get; set; }
 
         public ResponseMessStudentsBO SaveMessStudents(MessStudentsBO objSaveMessStudentsBO)
@@ -115,7 +112,7 @@ namespace BusinessLayer.Mess.API
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objceExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AssignMess", ds, objTable, objParam);
-                objStudentsList = new List<StudentsList>();
+                List<StudentsList> objStudentsList = new List<StudentsList>();
                 rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                 // Success requires @Rcode to be exactly 1; every other code becomes "0" with a
@@ -173,7 +170,7 @@ namespace BusinessLayer.Mess.API
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objceExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetMessStudents", ds, objTable, objParam);
-                objStudentsList = new List<StudentsList>();
+                List<StudentsList> objStudentsList = new List<StudentsList>();
                 rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
 

@@ -158,8 +158,8 @@ namespace BusinessLayer.Mess.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUpdateGetOrderMaster", ds, strTable, parameters);
 
-                objOrderDetail = new List<OrderDetail>();
-                objOrderItemList = new List<OrderItemList>();
+                List<OrderDetail> objOrderDetail = new List<OrderDetail>();
+                List<OrderItemList> objOrderItemList = new List<OrderItemList>();
 
                 Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));

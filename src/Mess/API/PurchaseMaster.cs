@@ -122,8 +122,8 @@ namespace BusinessLayer.Mess.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.SaveGetItemPurchaseBillDetail", ds, strTable, parameters);
 
-                objPurchaseItemList = new List<PurchaseItemList>();
-                objItemPurchaseOrderDetail = new List<ItemPurchaseOrderDetail>();
+                List<PurchaseItemList> objPurchaseItemList = new List<PurchaseItemList>();
+                List<ItemPurchaseOrderDetail> objItemPurchaseOrderDetail = new List<ItemPurchaseOrderDetail>();
                 Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
@@ -238,7 +238,7 @@ namespace BusinessLayer.Mess.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Mess.GetItemPurchaseBillReportByVendor", ds, strTable, parameters);
 
-                objPurchaseReportList = new List<PurchaseReportList>();
+                List<PurchaseReportList> objPurchaseReportList = new List<PurchaseReportList>();
                 string Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 

@@ -127,7 +127,7 @@ namespace BusinessLayer.Mess.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUpdateGetRecipe", ds, tableNames, spParameters);
                 String responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objRecipeMasterBOList = new List<RecipeMasterBO>();
+                List<RecipeMasterBO> objRecipeMasterBOList = new List<RecipeMasterBO>();
                 if (ds != null)
                 {
                     // A result with no rows is reported as code "0", "Record not exist in

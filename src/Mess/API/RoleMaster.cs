@@ -120,7 +120,7 @@ namespace BusinessLayer.Mess.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUpdateGetRole", ds, tableNames, spParameters);
                 String responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objRoleMasterBOList = new List<RoleMasterBO>();
+                List<RoleMasterBO> objRoleMasterBOList = new List<RoleMasterBO>();
                 if (ds != null)
                 {
                     // No rows gives code "0" even when the procedure succeeded, and its own

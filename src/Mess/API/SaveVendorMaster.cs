@@ -32,10 +32,6 @@ namespace BusinessLayer.Mess.API
             }
         }
 
-        /// <summary>
-        /// objVendorsList is instance state on the shared object, so concurrent calls overwrite
-        /// each other's list.
-        /// </summary>
         public List<VendorList> objVendorsList { get; set; }
         public List<MessDocumentList> objDocumentList { get; set; }
 
@@ -148,7 +144,7 @@ namespace BusinessLayer.Mess.API
 
                 // The list is rebuilt on every call, so a call that returns no rows leaves it
                 // empty rather than holding the previous result.
-                objVendorsList = new List<VendorList>();
+                List<VendorList> objVendorsList = new List<VendorList>();
                 errorCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));//Error Code
                 errorMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));//Error Message
 

@@ -19,7 +19,7 @@ namespace BusinessLayer.Mess.API
 
         /// <summary>
         /// Lazily creates one shared instance with no locking, so concurrent first calls can each
-        /// construct one; the instance holds no per-call state except objStoreMasterBOList.
+        /// construct one; the instance holds no per-call state.
         /// </summary>
         public static StoreMaster _getInstance
         {
@@ -34,10 +34,6 @@ namespace BusinessLayer.Mess.API
         }
         #endregion
 
-        /// <summary>
-        /// Overwritten on every call, so on the shared instance a concurrent request can replace
-        /// the list another request is still reading.
-        /// </summary>
         public List<StoreMasterBO> objStoreMasterBOList
         {
             get;
@@ -146,7 +142,7 @@ namespace BusinessLayer.Mess.API
                 string respCode = Convert.ToString(lstparam.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(lstparam.GetOutputParamValue("@Rmessage"));
 
-                objStoreMasterBOList = new List<StoreMasterBO>();
+                List<StoreMasterBO> objStoreMasterBOList = new List<StoreMasterBO>();
                 if (ds != null)
                 {
                     // Throws if the procedure returns no result set; that lands in the catch and

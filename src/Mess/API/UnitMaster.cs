@@ -125,7 +125,7 @@ namespace BusinessLayer.Mess.API
                 string respCode = Convert.ToString(lstparam.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(lstparam.GetOutputParamValue("@Rmessage"));
 
-                objUnitMasterBOList = new List<UnitMasterBO>();
+                List<UnitMasterBO> objUnitMasterBOList = new List<UnitMasterBO>();
                 if (ds != null)
                 {
                     // An empty result is reported as code "0" even when the procedure reported

@@ -35,11 +35,6 @@ namespace BusinessLayer.Mess.API
                 return objectVendorMaster;
             }
         }
-        /// <summary>
-        /// These two lists are instance state on the shared instance and are rebuilt on every call.
-        /// Concurrent requests can overwrite each other's lists, so read them only from the
-        /// returned response.
-        /// </summary>
         public List<VendorList> objVendorList { get; set; }
         public List<MessDocumentList> objMessDocumentList { get; set; }
         #region Save Vendor
@@ -183,8 +178,8 @@ namespace BusinessLayer.Mess.API
                 pList.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 pList.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdb.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddUpdateGetVendorMaster", ds, tables, pList);
-                objVendorList = new List<VendorList>();
-                objMessDocumentList = new List<MessDocumentList>();
+                List<VendorList> objVendorList = new List<VendorList>();
+                List<MessDocumentList> objMessDocumentList = new List<MessDocumentList>();
                 StatusId = Convert.ToString(pList.GetOutputParamValue("@Rcode"));
                 Message = Convert.ToString(pList.GetOutputParamValue("@Rmessage"));
                 // If the procedure returns no result set, Tables[0] throws. The catch then reports
@@ -397,8 +392,8 @@ namespace BusinessLayer.Mess.API
                 pList.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 pList.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdb.ExecuteDataSet(CommandType.StoredProcedure, "Mess.AddVendor", ds, tables, pList);
-                objVendorList = new List<VendorList>();
-                objMessDocumentList = new List<MessDocumentList>();
+                List<VendorList> objVendorList = new List<VendorList>();
+                List<MessDocumentList> objMessDocumentList = new List<MessDocumentList>();
                 StatusId = Convert.ToString(pList.GetOutputParamValue("@Rcode"));
                 Message = Convert.ToString(pList.GetOutputParamValue("@Rmessage"));
                 // Only code 1 passes the procedure's own message through. Code 2627 is mapped to a
