@@ -187,7 +187,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAssignmentGroupList = new List<AssignmentGroupList>();
+                List<AssignmentGroupList> objAssignmentGroupList = new List<AssignmentGroupList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -265,7 +265,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAssignmentList = new List<AssignmentList>();
+                List<AssignmentList> objAssignmentList = new List<AssignmentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -330,7 +330,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAssignmentGroupList = new List<AssignmentGroupList>();
+                List<AssignmentGroupList> objAssignmentGroupList = new List<AssignmentGroupList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -406,7 +406,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAssignmetNotReplyStudentList = new List<AssignmetNotReplyStudentList>();
+                List<AssignmetNotReplyStudentList> objAssignmetNotReplyStudentList = new List<AssignmetNotReplyStudentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -495,7 +495,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentAssignmentList = new List<StudentAssignmentList>();
+                List<StudentAssignmentList> objStudentAssignmentList = new List<StudentAssignmentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -565,7 +565,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentAssignmentList = new List<StudentAssignmentList>();
+                List<StudentAssignmentList> objStudentAssignmentList = new List<StudentAssignmentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -633,7 +633,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentAssignmentList = new List<StudentAssignmentList>();
+                List<StudentAssignmentList> objStudentAssignmentList = new List<StudentAssignmentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -15,9 +15,7 @@ using System.Linq;
 namespace BusinessLayer.Parent.API
 {
     /// <summary>
-    /// One shared instance serves every caller through _getInstance. Each Get method replaces the
-    /// list properties below with new lists, so after a call they hold the rows read by the most
-    /// recent call on that instance.
+    /// One shared instance serves every caller through _getInstance.
     /// </summary>
     public class AttendanceMessage
     {
@@ -37,15 +35,8 @@ namespace BusinessLayer.Parent.API
             }
         }
 
-        /// <summary>
-        /// Filled only by the two staff report methods, from the first result set of their
-        /// procedures.
-        /// </summary>
         public List<AttendanceReportlist> ObjAttendanceReportList { get; set; }
         public List<AttendanceList> objAttendanceList { get; set; }
-        /// <summary>
-        /// Filled only by GetStudentAttendanceByStaffIdForRange, from its third result set.
-        /// </summary>
         public List<AttendanceList> objAttendanceRecordList { get; set; }
         public List<Ranklist> objRankList { get; set; }
         public List<AttendanceData> objAttendanceData { get; set; }
@@ -103,7 +94,7 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Parent.GetAttendanceByStudentId", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objAttendanceList = new List<AttendanceList>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 int StudentId = objAttendanceBO.StudentId;
                 // ds is always created above, so the null test never fails. If the procedure
                 // returns no result set, Tables[0] throws and the catch handles it.
@@ -177,9 +168,9 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Parent.GetAttendanceRankByStudentId", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objRankList = new List<Ranklist>();
-                objAttendanceData = new List<AttendanceData>();
-                objAttendanceList = new List<AttendanceList>();
+                List<Ranklist> objRankList = new List<Ranklist>();
+                List<AttendanceData> objAttendanceData = new List<AttendanceData>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 // Each result set is read only if it has rows. A missing set still throws on
                 // Tables[n], and the catch reports it as "0".
                 if (ds != null)
@@ -297,9 +288,9 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, $"Parent.GetMessAttendanceRankByStudentId", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objRankList = new List<Ranklist>();
-                objAttendanceData = new List<AttendanceData>();
-                objAttendanceList = new List<AttendanceList>();
+                List<Ranklist> objRankList = new List<Ranklist>();
+                List<AttendanceData> objAttendanceData = new List<AttendanceData>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -421,8 +412,8 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "examptc.GetStudentAttendanceByStaffId", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                ObjAttendanceReportList = new List<AttendanceReportlist>();
-                objAttendanceList = new List<AttendanceList>();
+                List<AttendanceReportlist> ObjAttendanceReportList = new List<AttendanceReportlist>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -533,9 +524,9 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "examptc.GetStudentAttendanceByStaffIdForRange", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                ObjAttendanceReportList = new List<AttendanceReportlist>();
-                objAttendanceList = new List<AttendanceList>();
-                objAttendanceRecordList = new List<AttendanceList>();
+                List<AttendanceReportlist> ObjAttendanceReportList = new List<AttendanceReportlist>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
+                List<AttendanceList> objAttendanceRecordList = new List<AttendanceList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -676,7 +667,7 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "examptc.GetStudentAttendanceTotal", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objAttendanceList = new List<AttendanceList>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -753,10 +744,10 @@ namespace BusinessLayer.Parent.API
                 objCommandExec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Parent.GetAttendanceRankByClassId", ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objRankList = new List<Ranklist>();
-                objAttendanceData = new List<AttendanceData>();
+                List<Ranklist> objRankList = new List<Ranklist>();
+                List<AttendanceData> objAttendanceData = new List<AttendanceData>();
 
-                objAttendanceList = new List<AttendanceList>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -880,9 +871,9 @@ namespace BusinessLayer.Parent.API
                     ds, TableName, sPParameters);
                 string Rcode = Convert.ToString(sPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(sPParameters.GetOutputParamValue("@Rmessage"));
-                objRankList = new List<Ranklist>();
-                objAttendanceData = new List<AttendanceData>();
-                objAttendanceList = new List<AttendanceList>();
+                List<Ranklist> objRankList = new List<Ranklist>();
+                List<AttendanceData> objAttendanceData = new List<AttendanceData>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

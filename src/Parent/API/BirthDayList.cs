@@ -33,10 +33,6 @@ namespace BusinessLayer.Parent.API
                 return birthDayList;
             }
         }
-        /// <summary>
-        /// The one shared instance holds this property, so concurrent requests overwrite each
-        /// other's list.
-        /// </summary>
         public List<BO.BirthDayList> objBirthDayList { get; set; }
         public ResponseBirthDayBO GetUpcomingBirthDayList(BirthDayBO objBirthDayBO)
         {
@@ -63,7 +59,7 @@ namespace BusinessLayer.Parent.API
                 string responseMessage = Convert.ToString(sqlParameter.GetOutputParamValue("@Rmessage"));
                 // Starts empty each call, so the response carries an empty list, not null, when no
                 // rows come back.
-                objBirthDayList = new List<BO.BirthDayList>();
+                List<BO.BirthDayList> objBirthDayList = new List<BO.BirthDayList>();
 
                 if (ds != null)
                 {

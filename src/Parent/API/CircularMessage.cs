@@ -75,7 +75,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string resposneMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
 
                 if (dsRecords != null && dsRecords.Tables[0].Rows.Count > 0)
                 {

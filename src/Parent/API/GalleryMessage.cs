@@ -74,7 +74,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string resposneMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objGalleryList = new List<GalleryList>();
+                List<GalleryList> objGalleryList = new List<GalleryList>();
 
                 if (dsRecords != null && dsRecords.Tables[0].Rows.Count > 0)
                 {
@@ -181,7 +181,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string resposneMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objGalleryList = new List<GalleryList>();
+                List<GalleryList> objGalleryList = new List<GalleryList>();
 
                 if (dsRecords != null && dsRecords.Tables[0].Rows.Count > 0)
                 {

@@ -74,7 +74,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string resposneMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objHomeworkList = new List<HomeworkList>();
+                List<HomeworkList> objHomeworkList = new List<HomeworkList>();
 
                 if (dsRecords != null && dsRecords.Tables[0].Rows.Count > 0)
                 {

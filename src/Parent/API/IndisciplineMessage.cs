@@ -74,7 +74,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string resposneMessage = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
 
-                objIndisciplineList = new List<IndisciplineList>();
+                List<IndisciplineList> objIndisciplineList = new List<IndisciplineList>();
 
                 if (dsRecords != null && dsRecords.Tables[0].Rows.Count > 0)
                 {

@@ -32,9 +32,6 @@ namespace BusinessLayer.Parent.API
                 return parentAnniversary;
             }
         }
-        /// <summary>
-        /// Lives on the shared instance, so parallel callers can see or replace each other's list.
-        /// </summary>
         public List<ParentAnniversaryList> objParentAnniversaryList { get; set; }
         public ResponseParentAnniversaryBO GetUpcomingParentAnniversaryList(ParentAnniversaryBO objParentAnniversaryBO)
         {
@@ -56,7 +53,7 @@ namespace BusinessLayer.Parent.API
                 cmd.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Parent.GetParentAnniversarySMSList", ds, tablenames, sqlParameter);
                 string responseCode = Convert.ToString(sqlParameter.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sqlParameter.GetOutputParamValue("@Rmessage"));
-                objParentAnniversaryList = new List<ParentAnniversaryList>();
+                List<ParentAnniversaryList> objParentAnniversaryList = new List<ParentAnniversaryList>();
 
                 if (ds != null)
                 {

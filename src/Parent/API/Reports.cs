@@ -32,10 +32,6 @@ namespace BusinessLayer.Parent.API
             }
         }
 
-        /// <summary>
-        /// This starting list is replaced on every call, so only the newest call's staff stay on
-        /// the shared instance.
-        /// </summary>
         public List<ClassSubjectInchargeStaffList> objCSISL = new List<ClassSubjectInchargeStaffList>();
 
         //THIS FUNCTION ADDED TO GET CLASS INCHARGE,SUBJECT TEACHER,SUBJECT INCHARGE DETAILS
@@ -63,7 +59,7 @@ namespace BusinessLayer.Parent.API
                 string responseCode = Convert.ToString(sqlParameter.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sqlParameter.GetOutputParamValue("@Rmessage"));
 
-                objCSISL = new List<ClassSubjectInchargeStaffList>();
+                List<ClassSubjectInchargeStaffList> objCSISL = new List<ClassSubjectInchargeStaffList>();
 
                 if (ds != null)
                 {

@@ -284,7 +284,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentLeaveList = new List<StudentLeaveList>();
+                List<StudentLeaveList> objStudentLeaveList = new List<StudentLeaveList>();
 
                 if (objDataSet != null)
                 {
@@ -392,7 +392,7 @@ namespace BusinessLayer.Parent.API
                 string Rcode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentLeaveList = new List<StudentLeaveList>();
+                List<StudentLeaveList> objStudentLeaveList = new List<StudentLeaveList>();
 
                 if (objDataSet != null)
                 {

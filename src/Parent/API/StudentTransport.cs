@@ -14,8 +14,7 @@ namespace BusinessLayer.Parent.API
     public class StudentTransport
     {
         /// <summary>
-        /// One instance is shared by every caller of _getInstance, so the list properties below are
-        /// shared state between requests.
+        /// One instance is shared by every caller of _getInstance.
         /// </summary>
         static private StudentTransport objectStudentTransport;
         static public StudentTransport _getInstance
@@ -32,10 +31,6 @@ namespace BusinessLayer.Parent.API
                 return objectStudentTransport;
             }
         }
-        /// <summary>
-        /// Reassigned on every call and then handed out inside the response, so a later call
-        /// replaces it rather than clearing the list an earlier response holds.
-        /// </summary>
         public List<StudentTransportRecordList> objStudentTransportRecordList { get; set; }
         /// <summary>
         /// Returns the student's bus, shift, route and round rows. An empty result still yields one
@@ -66,7 +61,7 @@ namespace BusinessLayer.Parent.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTransportShiftRouteAndRoundNoByStudentId", ds, tbNames, spParameters);
                 // Created before the results are read so the response carries an empty list, not
                 // null, when no rows come back.
-                this.objStudentTransportRecordList = new List<StudentTransportRecordList>();
+                List<StudentTransportRecordList> objStudentTransportRecordList = new List<StudentTransportRecordList>();
 
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
@@ -124,10 +119,6 @@ namespace BusinessLayer.Parent.API
             return objResponseStudentTransportBO;
         }
 
-        /// <summary>
-        /// Shared by both live-location methods below, so each one replaces the other's list on the
-        /// singleton.
-        /// </summary>
         public List<TransportLiveLocation> objTransportLiveLocation { get; set; }
         /// <summary>
         /// Returns the tracked positions for the bus the student rides. Columns arrive as strings,
@@ -151,7 +142,7 @@ namespace BusinessLayer.Parent.API
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetTransportLiveLocationByStudentId", ds, tbNames, spParameters);
-                this.objTransportLiveLocation = new List<TransportLiveLocation>();
+                List<TransportLiveLocation> objTransportLiveLocation = new List<TransportLiveLocation>();
 
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
@@ -224,7 +215,7 @@ namespace BusinessLayer.Parent.API
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetTransportLiveLocationByBusId", ds, tbNames, spParameters);
-                this.objTransportLiveLocation = new List<TransportLiveLocation>();
+                List<TransportLiveLocation> objTransportLiveLocation = new List<TransportLiveLocation>();
 
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));

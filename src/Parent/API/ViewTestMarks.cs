@@ -28,10 +28,6 @@ namespace BusinessLayer.Parent.API
                 return viewTestMarks;
             }
         }
-        /// <summary>
-        /// Reset on each call and returned by reference in the response, so these lists are shared
-        /// across requests through the singleton.
-        /// </summary>
         public List<SubjectList> objSubjectList { get; set; }
         public List<TestTyleList> objTestTyleList { get; set; }
         /// <summary>
@@ -59,8 +55,8 @@ namespace BusinessLayer.Parent.API
 
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                this.objSubjectList = new List<SubjectList>();
-                this.objTestTyleList = new List<TestTyleList>();
+                List<SubjectList> objSubjectList = new List<SubjectList>();
+                List<TestTyleList> objTestTyleList = new List<TestTyleList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -186,7 +182,7 @@ namespace BusinessLayer.Parent.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Parent.GetTestMarks", ds, tbNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string  responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                this.objTestMarksList = new List<TestMarksList>();
+                List<TestMarksList> objTestMarksList = new List<TestMarksList>();
                 // This is set first so the procedure's message is kept unless no rows come back,
                 // in which case the fixed text replaces it.
                 objResponseTestMarksBO.responseMessage = responseMessage;
@@ -289,8 +285,9 @@ namespace BusinessLayer.Parent.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Parent.GetTestMarksNested", ds, tbNames, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                // Only the flat list is reset here; the nested list is rebuilt per test row below.
-                this.objTestMarksList = new List<TestMarksList>();
+                // The nested list is rebuilt per test row below.
+                List<TestMarksList> objTestMarksList = new List<TestMarksList>();
+                List<TestMarksListNested> objTestMarksListNested = null;
                 objResponseTestMarksBO.responseMessage = responseMessage;
                 if (ds != null)
                 {
@@ -300,9 +297,7 @@ namespace BusinessLayer.Parent.API
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             // A fresh nested list is built for each parent row. If the second
-                            // table is empty, no new list is made and the parent gets whatever
-                            // objTestMarksListNested last held, which is null on a fresh instance
-                            // or a previous call's list otherwise.
+                            // table is empty, no new list is made and the parent gets null.
                             if (ds.Tables[1].Rows.Count > 0)
                             {
                                 objTestMarksListNested = new List<TestMarksListNested>();
