@@ -35,10 +35,6 @@ namespace BusinessLayer.Reportcard.API
             }
         }
 
-        /// <summary>
-        /// Both lists are replaced on every call to GetAwardListZAD, so they hold only the most
-        /// recent call's data.
-        /// </summary>
         public List<StudentList> objStudentList { get; set; }
         public List<BranchList> objBranchList { get; set; }
         public ResponseAwardListBO GetAwardListZAD(AwardListZadBO objAwardListZadBO)
@@ -68,8 +64,8 @@ namespace BusinessLayer.Reportcard.API
                 dbCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "examptc.AwardlistZAD", ds, TableName, oParam);
                 string strResponseCode = Convert.ToString(oParam.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(oParam.GetOutputParamValue("@Rmessage"));
-                objStudentList = new List<StudentList>();
-                objBranchList = new List<BranchList>();
+                List<StudentList> objStudentList = new List<StudentList>();
+                List<BranchList> objBranchList = new List<BranchList>();
                 // The branch set is read only when at least one student row came back; with no
                 // students the caller gets code "0" and a null responseObject.
                 if (ds.Tables[0].Rows.Count > 0)

@@ -17,8 +17,7 @@ namespace BusinessLayer.Reportcard.API
         private static Common common;
 
         /// <summary>
-        /// The single instance is created lazily on first read and reused after that. All callers
-        /// share the objCommonList field below.
+        /// The single instance is created lazily on first read and reused after that.
         /// </summary>
         public static Common _getInstance
         {
@@ -32,10 +31,6 @@ namespace BusinessLayer.Reportcard.API
             }
         }
 
-        /// <summary>
-        /// Each call rebuilds this list before it is returned. The list handed back to a caller is
-        /// the same object this field points to at that moment.
-        /// </summary>
         private List<BO.Common> objCommonList { get; set; }
 
         public ResponseCommon GetCountryList(BO.Common objCommon)
@@ -66,7 +61,7 @@ namespace BusinessLayer.Reportcard.API
                 // throwing, so the caller may get an empty code.
                 string vern_code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string vern_msg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 // Rows are mapped only when exactly one result table comes back. With none, or
                 // with two or more, the list stays empty while the procedure's code and message
                 // are still returned.
@@ -117,7 +112,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string vern_code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string vern_msg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (objDataSet != null && objDataSet.Tables.Count == 1)
                 {
                     foreach (DataRow drrow in objDataSet.Tables[0].Rows)
@@ -161,7 +156,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string vern_code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string vern_msg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (objDataSet != null && objDataSet.Tables.Count == 1)
                 {
                     foreach (DataRow drrow in objDataSet.Tables[0].Rows)
@@ -205,7 +200,7 @@ namespace BusinessLayer.Reportcard.API
                 objSpParameters.Add("@CommonId", DbType.String, "VED", ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 // This executes without reading a result set, so the response list is always empty
                 // on success. Only @Rcode and @Rmessage report the outcome.
                 objCommandExecutor.ExecuteDBQuery(CommandType.StoredProcedure, "SP_UpdateImage", objSpParameters);
@@ -249,7 +244,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string vern_code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string vern_msg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 // The mapping rule is the same as in the other readers: exactly one table, or an
                 // empty list.
                 if (objDataSet != null && objDataSet.Tables.Count == 1)
@@ -296,7 +291,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string vern_code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string vern_msg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (objDataSet != null && objDataSet.Tables.Count == 1)
                 {
                     foreach (DataRow drrow in objDataSet.Tables[0].Rows)

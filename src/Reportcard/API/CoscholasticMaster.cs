@@ -19,8 +19,7 @@ namespace BusinessLayer.Reportcard.API
     {
         private static CoscholasticMaster objectCoscholasticMaster;
         /// <summary>
-        /// Lazily created shared instance. The list properties below live on this instance, so
-        /// every caller of _getInstance sees the lists left by the most recent Get call.
+        /// Lazily created shared instance.
         /// </summary>
         public static CoscholasticMaster _getInstance
         {
@@ -113,10 +112,6 @@ namespace BusinessLayer.Reportcard.API
             }
             return objResponseCoscholasticMasterBO;
         }
-        /// <summary>
-        /// Filled by GetCoscholasticClassAssignment and the three GetPrimaryClass* methods, and
-        /// replaced on each call.
-        /// </summary>
         public List<CoscholasticList> objCoscholasticList { get; set; }
         public ResponseCoscholasticMasterBO GetCoscholasticClassAssignment(CoscholasticMasterBO objCoscholasticMasterBO)
         {
@@ -140,7 +135,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objCoscholasticList = new List<CoscholasticList>();
+                List<CoscholasticList> objCoscholasticList = new List<CoscholasticList>();
                 CoscholasticList objCoscholasticList1;
                 if (_dsRecords != null)
                 {
@@ -211,10 +206,6 @@ namespace BusinessLayer.Reportcard.API
             return objResult;
         }
 
-        /// <summary>
-        /// Filled by GetCoscholasticStudentMarksList and GetPrimaryStudentMarksList, and replaced
-        /// on each call.
-        /// </summary>
         public List<StudentsMarksList> objStudentsMarksList { get; set; }
         /// <summary>
         /// Lists students and their marks for one co-scholastic value in a class section and term.
@@ -240,7 +231,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentsMarksList = new List<StudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
                 StudentsMarksList objStudentsMarksList1;
                 if (_dsRecords != null)
                 {
@@ -397,7 +388,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentsMarksList = new List<StudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
                 StudentsMarksList objStudentsMarksList1;
                 if (_dsRecords != null)
                 {
@@ -490,7 +481,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objCoscholasticList = new List<CoscholasticList>();
+                List<CoscholasticList> objCoscholasticList = new List<CoscholasticList>();
                 CoscholasticList objCoscholasticList1;
                 if (_dsRecords != null)
                 {
@@ -574,7 +565,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objCoscholasticList = new List<CoscholasticList>();
+                List<CoscholasticList> objCoscholasticList = new List<CoscholasticList>();
                 CoscholasticList objCoscholasticList1;
                 if (_dsRecords != null)
                 {
@@ -653,7 +644,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string _strRowNumber = Convert.ToString(_spParameters.GetOutputParamValue("@Rcode"));
                 string _strMessage = Convert.ToString(_spParameters.GetOutputParamValue("@Rmessage"));
-                objCoscholasticList = new List<CoscholasticList>();
+                List<CoscholasticList> objCoscholasticList = new List<CoscholasticList>();
                 CoscholasticList objCoscholasticList1;
                 if (_dsRecords != null)
                 {

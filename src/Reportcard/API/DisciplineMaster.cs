@@ -165,7 +165,7 @@ namespace BusinessLayer.Reportcard.API
                 string Rcode = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));
 
-                objDisciplineList = new List<DisciplineList>();
+                List<DisciplineList> objDisciplineList = new List<DisciplineList>();
 
                 if (dsData != null)
                 {
@@ -272,7 +272,7 @@ namespace BusinessLayer.Reportcard.API
                 string Rcode = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));
 
-                objStudentsMarksList = new List<StudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
 
                 if (dsData != null)
                 {

@@ -19,7 +19,7 @@ namespace BusinessLayer.Reportcard.API
     public class GenrateReportCard
     {
         /// <summary>
-        /// Lazily created single shared instance; objSchoolDetails on it is replaced on each call.
+        /// Lazily created single shared instance.
         /// </summary>
         private static GenrateReportCard objectGenrateReportCard = null;
         public static GenrateReportCard _getInstance
@@ -62,7 +62,7 @@ namespace BusinessLayer.Reportcard.API
 
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetFinalReportCard", dsData, tblNames, spCollection);
 
-                objSchoolDetails = new List<SchoolDetails>();
+                List<SchoolDetails> objSchoolDetails = new List<SchoolDetails>();
 
                 string Rcode = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));

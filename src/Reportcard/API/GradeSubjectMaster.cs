@@ -19,8 +19,7 @@ namespace BusinessLayer.Reportcard.API
     public class GradeSubjectMaster
     {
         /// <summary>
-        /// Shared by every request through _getInstance. The list properties below are instance
-        /// state on this one object, so concurrent requests overwrite each other's lists.
+        /// Shared by every request through _getInstance.
         /// </summary>
         private static GradeSubjectMaster objectGradeSubjectMaster;
 
@@ -124,10 +123,6 @@ namespace BusinessLayer.Reportcard.API
             return objResponseGradeSubjectMasterBO;
         }
 
-        /// <summary>
-        /// Holds the most recent result of GetGradeSubjectClassAssignment on the shared instance.
-        /// It is replaced on every call.
-        /// </summary>
         public List<GradeSubjectList> objGradeSubjectList
         {
             get;
@@ -160,7 +155,7 @@ namespace BusinessLayer.Reportcard.API
                 string msgCode = Convert.ToString(sqlp.GetOutputParamValue("@Rcode"));
                 string msgStatus = Convert.ToString(sqlp.GetOutputParamValue("@Rmessage"));
 
-                objGradeSubjectList = new List<GradeSubjectList>();
+                List<GradeSubjectList> objGradeSubjectList = new List<GradeSubjectList>();
                 if (ds != null)
                 {
 
@@ -228,10 +223,6 @@ namespace BusinessLayer.Reportcard.API
             return objResponseGradeSubjectMasterBO;
         }
 
-        /// <summary>
-        /// Holds the most recent result of GetGradeSubjectStudentMarks on the shared instance. It
-        /// is overwritten per call.
-        /// </summary>
         public List<StudentsMarksList> objStudentsMarksList
         {
             get;
@@ -267,7 +258,7 @@ namespace BusinessLayer.Reportcard.API
                 string msgCode = Convert.ToString(sqlp.GetOutputParamValue("@Rcode"));
                 string msgStatus = Convert.ToString(sqlp.GetOutputParamValue("@Rmessage"));
 
-                objStudentsMarksList = new List<StudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -17,8 +17,7 @@ namespace BusinessLayer.Reportcard.API
     public class ManageDatesheet
     {
         /// <summary>
-        /// Shared instance. objManageDatesheetBOList below is therefore shared across concurrent
-        /// requests.
+        /// Shared instance.
         /// </summary>
         private static ManageDatesheet manageDatesheet;
 
@@ -111,7 +110,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string msgcode = Convert.ToString(sqlp.GetOutputParamValue("@Rcode"));
                 string msgstatus = Convert.ToString(sqlp.GetOutputParamValue("@Rmessage"));
-                objManageDatesheetBOList = new List<ManageDatesheetBO>();
+                List<ManageDatesheetBO> objManageDatesheetBOList = new List<ManageDatesheetBO>();
                 if (ds != null)
                 {
                     // Rows must supply BranchId and Id as non-null integers, plus all the string

@@ -17,11 +17,6 @@ namespace BusinessLayer.Reportcard.API
         #region Private Properties
 
         private static ReportcardStaff reportcardStaff;
-        /// <summary>
-        /// This list is a field on the shared instance and is replaced on every call, so concurrent
-        /// requests write to the same field; each response keeps a reference to the list built in
-        /// its own call.
-        /// </summary>
         private List<BusinessLayer.Reportcard.BO.ReportcardStaff> objReportcardStaffList { get; set; }
         /// <summary>
         /// Lazily creates one shared instance. The check and the assignment are not locked, so two
@@ -65,7 +60,7 @@ namespace BusinessLayer.Reportcard.API
                 // procedure's own code and message, not a value decided here.
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objReportcardStaffList = new List<BusinessLayer.Reportcard.BO.ReportcardStaff>();
+                List<BusinessLayer.Reportcard.BO.ReportcardStaff> objReportcardStaffList = new List<BusinessLayer.Reportcard.BO.ReportcardStaff>();
                 if (dsReturn != null)
                 {
                     // Rows are mapped only when the procedure returns exactly one table; with no
@@ -190,7 +185,7 @@ namespace BusinessLayer.Reportcard.API
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 string ReportcardStaffId = Convert.ToString(spParameters.GetOutputParamValue("@ReportcardStaffId"));
-                objReportcardStaffList = new List<Reportcard.BO.ReportcardStaff>();
+                List<BusinessLayer.Reportcard.BO.ReportcardStaff> objReportcardStaffList = new List<Reportcard.BO.ReportcardStaff>();
                 // Convert.ToInt32 of an empty string throws, so if the procedure leaves the id
                 // output empty the call ends in the catch with code "0" even when the procedure
                 // itself succeeded.

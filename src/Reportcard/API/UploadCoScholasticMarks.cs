@@ -19,8 +19,6 @@ namespace BusinessLayer.Reportcard.API
 
         /// <summary>
         /// The lazy instance is not locked, so two requests arriving together can each create one.
-        /// The list property below lives on the shared instance, so concurrent calls overwrite each
-        /// other's list.
         /// </summary>
         private static UploadCoScholasticMarks objectUploadCoScholasticMarks;
 
@@ -87,7 +85,7 @@ namespace BusinessLayer.Reportcard.API
 
                 _exeCom.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.SaveGetTermSubbjectMarksDetails", _objDataSet, TableName, objSpParameters);
 
-                objStudentCoScholasticMarksList = new List<StudentCoScholasticMarksList>();
+                List<StudentCoScholasticMarksList> objStudentCoScholasticMarksList = new List<StudentCoScholasticMarksList>();
                 code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 

@@ -16,8 +16,7 @@ namespace BusinessLayer.Reportcard.API
     public class UploadStudentMarks
     {
         /// <summary>
-        /// The lazy instance is not locked, and objStudentMarksList is shared by every caller of
-        /// that instance, so parallel requests can replace one another's list.
+        /// The lazy instance is not locked.
         /// </summary>
         private static UploadStudentMarks objectUploadStudentMarks;
 
@@ -56,7 +55,7 @@ namespace BusinessLayer.Reportcard.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 _exeCom.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetStudentListForUploadReportCardMarks", _objDataSet, TableName, objSpParameters);
 
-                objStudentMarksList = new List<StudentMarksList>();
+                List<StudentMarksList> objStudentMarksList = new List<StudentMarksList>();
                 var code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
@@ -166,7 +165,7 @@ namespace BusinessLayer.Reportcard.API
                 // reflect the marks just written.
                 _exeCom.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.UploadReportCardTestMarksDetails", _objDataSet, TableName, objSpParameters);
 
-                objStudentMarksList = new List<StudentMarksList>();
+                List<StudentMarksList> objStudentMarksList = new List<StudentMarksList>();
                 var code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 

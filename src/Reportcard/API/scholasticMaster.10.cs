@@ -10,8 +10,7 @@ namespace BusinessLayer.Reportcard.API
     /// <summary>
     /// Business-layer entry point for report-card marks. Each method calls one stored procedure and
     /// wraps the outcome in a ResponsescholasticMasterBO. None of them throws: any exception
-    /// becomes responseCode "0" with the exception message. The list properties are refilled on
-    /// every call, so one instance should not be shared between concurrent requests.
+    /// becomes responseCode "0" with the exception message.
     /// </summary>
     public partial class scholasticMaster
     {
@@ -61,8 +60,8 @@ namespace BusinessLayer.Reportcard.API
 
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
                 // returnDS is created above and never reassigned, so this branch only guards
                 // against the executor replacing it. An empty DataSet still reaches Tables[0] and
                 // throws inside the try.
@@ -247,10 +246,10 @@ namespace BusinessLayer.Reportcard.API
 
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objRemarksList = new List<RemarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<RemarksList> objRemarksList = new List<RemarksList>();
                 if (returnDS != null)
                 {
                     if (returnDS.Tables[0].Rows.Count > 0)
@@ -445,8 +444,8 @@ namespace BusinessLayer.Reportcard.API
 
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
                 if (returnDS != null)
                 {
                     if (returnDS.Tables[0].Rows.Count > 0)

@@ -139,10 +139,8 @@ namespace BusinessLayer.Reportcard.API
                 // depends only on row counts.
                 string outputCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string outputMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                // These lists are instance properties, so each call replaces what a previous call
-                // on the same object left in them.
-                objAllCompilelist = new List<AllCompileList>();
-                objAllCompileToollist = new List<AllCompileToollist>();
+                List<AllCompileList> objAllCompilelist = new List<AllCompileList>();
+                List<AllCompileToollist> objAllCompileToollist = new List<AllCompileToollist>();
                 // Action "eval6" takes a separate path that reads only the first result table into
                 // AllCompileList and leaves AllCompileToollist out of the response.
                 if (objscholasticMasterBO.Action != "eval6")
@@ -330,10 +328,9 @@ namespace BusinessLayer.Reportcard.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard" + ".GetAttributesMarksEntry", set, tableNames, param);
                 string outputCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string outputMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                // Both lists are reset on every call even though this method returns its data as
-                // JSON strings and never fills them.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                // This method returns its data as JSON strings and never fills these lists.
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
                 if (set != null)
                 {
                     if (set.Tables[0].Rows.Count > 0)

@@ -51,20 +51,18 @@ namespace BusinessLayer.Reportcard.API
                 // message are set further down and do not use them.
                 string isValidSp = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string outputMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // These lists are fields of the partial class and are replaced on every call. This
-                // keeps the results of an earlier call out of this response.
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticHeaderList = new List<ScholasticHeaderList>();
-                objCoScholasticList = new List<CoscholasticList1>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
-                objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
-                objRemarksList = new List<RemarksList>();
-                objResultList = new List<ResultList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticHeaderList> objScholasticHeaderList = new List<ScholasticHeaderList>();
+                List<CoscholasticList1> objCoScholasticList = new List<CoscholasticList1>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
+                List<GradeSubjectMarksList> objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
+                List<RemarksList> objRemarksList = new List<RemarksList>();
+                List<ResultList> objResultList = new List<ResultList>();
                 if (dsReport != null)
                 {
                     // Convert.ToInt32 throws on a DBNull column, while Convert.ToString turns
@@ -519,9 +517,9 @@ namespace BusinessLayer.Reportcard.API
 
                 // Every field below is read with Convert.ToString, so DBNull becomes an empty
                 // string and no column here can fail a cast.
-                objCompileListMarksList = new List<CompileListMarksList>();
-                objCompileToollist = new List<CompileToollist>();
-                objCompilesubjectToolcount = new List<CompilesubjectToolcount>();
+                List<CompileListMarksList> objCompileListMarksList = new List<CompileListMarksList>();
+                List<CompileToollist> objCompileToollist = new List<CompileToollist>();
+                List<CompilesubjectToolcount> objCompilesubjectToolcount = new List<CompilesubjectToolcount>();
                 // Tables 1 and 2 are read only when table 0 has rows. With no student marks, the
                 // caller gets "Returning value is null" and no tool lists.
                 if (dsReport.Tables[0].Rows.Count > 0)

@@ -45,11 +45,8 @@ namespace BusinessLayer.Reportcard.API
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
-                // The lists are assigned to instance fields, not locals. After return, the
-                // instance still holds the lists from its most recent call, and every method here
-                // overwrites them.
-                objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
+                List<BO.ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
+                List<BO.ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
                 if (GetObjectDS != null)
                 {
                     // Result sets are read by position, not by the names in tableNames. The stored
@@ -177,7 +174,7 @@ namespace BusinessLayer.Reportcard.API
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
                 
-                objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
+                List<BO.ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
                 if (GetObjectDS != null)
                 {
                     if (GetObjectDS.Tables[0].Rows.Count > 0)
@@ -264,8 +261,8 @@ namespace BusinessLayer.Reportcard.API
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
-                objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
+                List<BO.ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
+                List<BO.ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
                 if (GetObjectDS != null)
                 {
                     if (GetObjectDS.Tables[0].Rows.Count > 0)
@@ -398,8 +395,8 @@ namespace BusinessLayer.Reportcard.API
                 string responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
 
-                objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
+                List<BO.ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<BO.ScholasticStudentsMarksList>();
+                List<BO.ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<BO.ScholasticAssignedToolsList>();
                 if (GetObjectDS != null)
                 {
                     if (GetObjectDS.Tables[0].Rows.Count > 0)

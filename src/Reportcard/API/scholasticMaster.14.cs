@@ -48,10 +48,8 @@ namespace BusinessLayer.Reportcard.API
                 _exeCom.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetOtherMarksEntryDetailsToolWise", objDataSet, TableName, objSpParameters);
                 var code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 var message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                // These lists are assigned to members of this partial class and not to locals, so
-                // each call replaces what the previous call left there.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
                 if (objDataSet != null)
                 {

@@ -51,13 +51,11 @@ namespace BusinessLayer.Reportcard.API
                 string strDBRcode2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rcode"));
                 string strDBRmsg2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rmessage"));
 
-                // These lists are fields of the partial class and are rebuilt on every call, so a
-                // response never carries rows from an earlier call on the same instance.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<GradeSubjectMarksList> objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 if (dsCMS != null)
                 {
 
@@ -295,10 +293,9 @@ namespace BusinessLayer.Reportcard.API
                 string strDBRcode2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rcode"));
                 string strDBRmsg2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rmessage"));
 
-                // Only the school list is rebuilt here. Other list fields of the class keep
-                // whatever an earlier call put in them, but they are not part of this response.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                // Only the school list is part of this response.
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 if (dsCMS != null)
                 {
 
@@ -416,12 +413,12 @@ namespace BusinessLayer.Reportcard.API
                 string strDBRcode2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rcode"));
                 string strDBRmsg2 = Convert.ToString(spCMS2.GetOutputParamValue("@Rmessage"));
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                // This list is reset but never filled or returned by this method.
-                objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                // This list is never filled or returned by this method.
+                List<GradeSubjectMarksList> objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 if (dsCMS != null)
                 {
 

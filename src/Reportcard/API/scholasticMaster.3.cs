@@ -45,16 +45,13 @@ namespace BusinessLayer.Reportcard.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetFinalReportCardReportXI", objDataSet, objTableNames, spParams1);
                 string vCode = Convert.ToString(spParams1.GetOutputParamValue("@Rcode"));
                 string vMessage = Convert.ToString(spParams1.GetOutputParamValue("@Rmessage"));
-                // These lists are members of the partial class. They are re-created on every call,
-                // so results from an earlier call do not leak in, but two calls running at once on
-                // one instance would overwrite each other's lists.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
 
                 if (objDataSet != null)
                 {
@@ -330,8 +327,8 @@ namespace BusinessLayer.Reportcard.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetScholasticMarksEntryDetails", objDataSet, objTableNames, spParams1);
                 string vCode = Convert.ToString(spParams1.GetOutputParamValue("@Rcode"));
                 string vMessage = Convert.ToString(spParams1.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
                 if (objDataSet != null)
                 {
@@ -502,10 +499,6 @@ namespace BusinessLayer.Reportcard.API
         }
 
 
-        /// <summary>
-        /// Holds the lock rows from the last call to SaveGetLockUnLockRecord. It is re-created on
-        /// each call.
-        /// </summary>
         public List<LockUnLockList> objLockUnLockList { get; set; }
         /// <summary>
         /// Saves or lists exam lock status per class and section, depending on Action. It always
@@ -563,9 +556,9 @@ namespace BusinessLayer.Reportcard.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.SaveGetLockUnLockRecord", objDataSet, objTableNames, spParams1);
                 string vCode = Convert.ToString(spParams1.GetOutputParamValue("@Rcode"));
                 string vMessage = Convert.ToString(spParams1.GetOutputParamValue("@Rmessage"));
-                objLockUnLockList = new List<LockUnLockList>();
-                // This list is reset on every call but never filled or returned by this method.
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<LockUnLockList> objLockUnLockList = new List<LockUnLockList>();
+                // This list is never filled or returned by this method.
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (objDataSet != null)
                 {

@@ -55,11 +55,8 @@ namespace BusinessLayer.Reportcard.API
                 string Rmessage = Convert.ToString(@params.GetOutputParamValue("@Rmessage"));
 
 
-                // These fields are shared members of the partial class, not locals, so they are
-                // reset on each call. Without the reset, rows from an earlier call on the same
-                // instance would carry over into this response.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
                 if (vObj_Ds != null)
                 {
@@ -281,8 +278,8 @@ namespace BusinessLayer.Reportcard.API
                 string Rmessage = Convert.ToString(@params.GetOutputParamValue("@Rmessage"));
 
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
                 if (vObj_Ds != null)
                 {
@@ -543,8 +540,8 @@ namespace BusinessLayer.Reportcard.API
                 string Rmessage = Convert.ToString(@params.GetOutputParamValue("@Rmessage"));
 
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
                 if (vObj_Ds != null)
                 {

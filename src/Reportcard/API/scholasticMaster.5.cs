@@ -42,11 +42,8 @@ namespace BusinessLayer.Reportcard.API
                 cmdMst.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetGradeSubjectsForMarksEntry", dsResult, sTableNames, spmstr);
                 string OutRCode = Convert.ToString(spmstr.GetOutputParamValue("@Rcode"));
                 string OutRMessage = Convert.ToString(spmstr.GetOutputParamValue("@Rmessage"));
-                // These lists are instance members declared outside this method. They are
-                // recreated on every call so rows from an earlier call on the same instance are
-                // not returned again.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
                 if (dsResult != null)
                 {
                     if (dsResult.Tables[0].Rows.Count > 0)
@@ -243,11 +240,9 @@ namespace BusinessLayer.Reportcard.API
                 cmdMst.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetAwardListSubjectwise", dsResult, sTableNames, spmstr);
                 string OutRCode = Convert.ToString(spmstr.GetOutputParamValue("@Rcode"));
                 string OutRMessage = Convert.ToString(spmstr.GetOutputParamValue("@Rmessage"));
-                // All three member lists are rebuilt per call so an award list never mixes rows
-                // from an earlier request.
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objScholasticStudentsMarksList = new List<BusinessLayer.Reportcard.BO.ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<BusinessLayer.Reportcard.BO.ScholasticAssignedToolsList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<BusinessLayer.Reportcard.BO.ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<BusinessLayer.Reportcard.BO.ScholasticAssignedToolsList>();
                 if (dsResult != null)
                 {
                     if (dsResult.Tables[0].Rows.Count > 0)

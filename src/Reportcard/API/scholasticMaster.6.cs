@@ -9,8 +9,7 @@ using dal;
 namespace BusinessLayer.Reportcard.API
 {
     /// <summary>
-    /// Builds the annual report card response from one stored procedure call. The result lists are
-    /// kept as public properties and hold the data from the most recent call.
+    /// Builds the annual report card response from one stored procedure call.
     /// </summary>
     public partial class scholasticMaster
     {
@@ -55,21 +54,20 @@ namespace BusinessLayer.Reportcard.API
                 // do not affect responseCode, which is set from the data set alone.
                 var Rcode = Convert.ToString(objParams.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(objParams.GetOutputParamValue("@Rmessage"));
-                // All twelve lists are recreated on each call, so a response never carries rows
-                // left on this instance by an earlier call. They are created before the tables are
-                // read, so an empty result set yields an empty list rather than null.
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticHeaderList = new List<ScholasticHeaderList>();
-                objCoScholasticList = new List<CoscholasticList1>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
-                objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
-                objRemarksList = new List<RemarksList>();
-                objResultList = new List<ResultList>();
+                // All twelve lists are created before the tables are read, so an empty result set
+                // yields an empty list rather than null.
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticHeaderList> objScholasticHeaderList = new List<ScholasticHeaderList>();
+                List<CoscholasticList1> objCoScholasticList = new List<CoscholasticList1>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList1 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
+                List<GradeSubjectMarksList> objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
+                List<RemarksList> objRemarksList = new List<RemarksList>();
+                List<ResultList> objResultList = new List<ResultList>();
                 if (ds != null)
                 {
                     // A table with no rows is skipped, leaving its list empty rather than null.

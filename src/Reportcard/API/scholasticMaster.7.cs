@@ -74,16 +74,14 @@ namespace BusinessLayer.Reportcard.API
                 Rcode = Convert.ToString(p.GetOutputParamValue("@Rcode"));
                 Rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
-                // Each list is reset before filling, so the object's fields only ever hold rows
-                // from this call and never data left over from an earlier request.
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticHeaderList = new List<ScholasticHeaderList>();
-                objCoScholasticList = new List<CoscholasticList1>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objRemarksList = new List<RemarksList>();
-                objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticHeaderList> objScholasticHeaderList = new List<ScholasticHeaderList>();
+                List<CoscholasticList1> objCoScholasticList = new List<CoscholasticList1>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<RemarksList> objRemarksList = new List<RemarksList>();
+                List<GradeSubjectMarksList> objGradeSubjectMarksList = new List<GradeSubjectMarksList>();
 
 
                 // A DataSet created with new is not null here, so the else branch below is reached
@@ -371,8 +369,8 @@ namespace BusinessLayer.Reportcard.API
                 Rmessage = Convert.ToString(p.GetOutputParamValue("@Rmessage"));
 
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
 
 
                 if (ds != null)

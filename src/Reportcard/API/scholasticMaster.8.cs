@@ -58,12 +58,9 @@ namespace BusinessLayer.Reportcard.API
                 retCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 retMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                // The lists are stored in instance properties and recreated on every call. The
-                // same list objects are then placed in the response, so after a call these
-                // properties hold the last call's data.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();            
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();            
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (objDS != null)
                 {
@@ -258,10 +255,10 @@ namespace BusinessLayer.Reportcard.API
                 retCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 retMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objRemarksList= new List<RemarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<RemarksList> objRemarksList= new List<RemarksList>();
 
                 if (objDS != null)
                 {
@@ -468,9 +465,9 @@ namespace BusinessLayer.Reportcard.API
                 retCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 retMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
 
-                objCompileListMarksList = new List<CompileListMarksList>();
-                objCompileToollist = new List<CompileToollist>();
-                objCompilesubjectToolcount = new List<CompilesubjectToolcount>();
+                List<CompileListMarksList> objCompileListMarksList = new List<CompileListMarksList>();
+                List<CompileToollist> objCompileToollist = new List<CompileToollist>();
+                List<CompilesubjectToolcount> objCompilesubjectToolcount = new List<CompilesubjectToolcount>();
 
                 // Tables 1 and 2 are read only inside this branch. When table 0 has no rows, the
                 // else branch below runs instead, so the caller gets responseCode "0", the message

@@ -44,10 +44,8 @@ namespace BusinessLayer.Reportcard.API
                 // comes from the row count, not from the procedure.
                 var rCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 var rMsg = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
-                // These lists are fields of the class, not locals, so each call replaces what an
-                // earlier call on the same instance had left there.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticAssignedToolsList> objScholasticAssignedToolsList = new List<ScholasticAssignedToolsList>();
                 if (dsResult != null)
                 {
                     // Reading Tables[0] and Tables[1] assumes the procedure always returns both
@@ -346,9 +344,9 @@ namespace BusinessLayer.Reportcard.API
                 executorOutput.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.ConsolidateReportLastPage", dsResult, tableNames, parms);
                 var rCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 var rMsg = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
-                objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList2 = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList3 = new List<ScholasticStudentsMarksList>();
                 if (dsResult != null)
                 {
                     if (dsResult.Tables[0].Rows.Count > 0)
@@ -495,7 +493,7 @@ namespace BusinessLayer.Reportcard.API
                 executorOutput.ExecuteDataSet(CommandType.StoredProcedure, "[ReportCard].[TransferTooltoCurrentBranch]", dsResult, tableNames, parms);
                 var rCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 var rMsg = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
             
                 if (dsResult != null)
                 {
@@ -574,7 +572,7 @@ namespace BusinessLayer.Reportcard.API
                 executorOutput.ExecuteDataSet(CommandType.StoredProcedure, "[ReportCard].[GetStudentDetails]", dsResult, tableNames, parms);
                 var rCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 var rMsg = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
-                objGetStudentDetails = new List<GetStudentDetails>();
+                List<GetStudentDetails> objGetStudentDetails = new List<GetStudentDetails>();
 
                 if (dsResult != null)
                 {

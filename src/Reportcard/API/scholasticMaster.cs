@@ -12,8 +12,7 @@ namespace BusinessLayer.Reportcard.API
     public partial class scholasticMaster
     {
         /// <summary>
-        /// One instance is shared by every caller. The list properties below live on it, so each
-        /// call overwrites what the previous call left there.
+        /// One instance is shared by every caller.
         /// </summary>
         private static scholasticMaster objectscholasticMaster;
 
@@ -33,10 +32,6 @@ namespace BusinessLayer.Reportcard.API
             }
         }
 
-        /// <summary>
-        /// This holds the student rows built by the most recent Get call on the shared instance.
-        /// Each Get method replaces it before filling it.
-        /// </summary>
         public List<ScholasticStudentsMarksList> objScholasticStudentsMarksList { get; set; }
         public List<ScholasticAssignedToolsList> objScholasticAssignedToolsList { get; set; }
         /// <summary>
@@ -70,9 +65,7 @@ namespace BusinessLayer.Reportcard.API
                 // from the row count instead.
                 string Rcode = Convert.ToString(spPrm.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPrm.GetOutputParamValue("@Rmessage"));
-                // A new list on each call, so rows from an earlier call on the shared instance do
-                // not pile up.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
 
 
                 if (dsrpt != null)
@@ -329,12 +322,10 @@ namespace BusinessLayer.Reportcard.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetFinalReportCardReport", dsrpt, lstTable, spPrm);
                 string Rcode = Convert.ToString(spPrm.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPrm.GetOutputParamValue("@Rmessage"));
-                // All four lists are replaced here so that GetFinalReportCardReport never mixes in
-                // rows from an earlier call.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (dsrpt != null)
                 {
@@ -544,9 +535,10 @@ namespace BusinessLayer.Reportcard.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetAwardList", dsrpt, lstTable, spPrm);
                 string Rcode = Convert.ToString(spPrm.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPrm.GetOutputParamValue("@Rmessage"));
-                // Only these two lists are reset in this method.
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                // Only these two lists are built in this method; the other two lists in the
+                // response stay null.
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
 
                 if (dsrpt != null)

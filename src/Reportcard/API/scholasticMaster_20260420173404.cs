@@ -164,11 +164,8 @@ namespace BusinessLayer.Reportcard.API
                 string ResponseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                // These lists are instance properties that are replaced on every call. A shared
-                // scholasticMaster instance would expose the most recent call's results to other
-                // users.
-                objScholasticEvaluationLockingList = new List<ScholasticEvaluationLockingList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticEvaluationLockingList> objScholasticEvaluationLockingList = new List<ScholasticEvaluationLockingList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (iDataSet != null)
                 {
@@ -298,8 +295,8 @@ namespace BusinessLayer.Reportcard.API
                 string ResponseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objScholasticEvaluationLockingList = new List<ScholasticEvaluationLockingList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<ScholasticEvaluationLockingList> objScholasticEvaluationLockingList = new List<ScholasticEvaluationLockingList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (iDataSet != null)
                 {
@@ -411,12 +408,12 @@ namespace BusinessLayer.Reportcard.API
                 string ResponseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
-                objStudentsMarksList = new List<StudentsMarksList>();
-                objDisciplineMarksList = new List<DisciplineMarksList>();
+                List<ScholasticStudentsMarksList> objScholasticStudentsMarksList = new List<ScholasticStudentsMarksList>();
+                List<StudentsMarksList> objStudentsMarksList = new List<StudentsMarksList>();
+                List<DisciplineMarksList> objDisciplineMarksList = new List<DisciplineMarksList>();
                 // All four lists are created before reading, so a section with no rows is sent as
                 // an empty list rather than null.
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
 
                 if (iDataSet != null)
                 {
