@@ -168,8 +168,8 @@ namespace BusinessLayer.Transport.API
                 dbCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddGetApplyTransport", dsHrmsDataset, TableName, oParam);
                 string strResponseCode = Convert.ToString(oParam.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(oParam.GetOutputParamValue("@Rmessage"));
-                // The property is reset on every call, even when the procedure returns no rows.
-                objApplyTransportList = new List<ApplyTransportList>();
+                // The list is created even when the procedure returns no rows.
+                List<ApplyTransportList> objApplyTransportList = new List<ApplyTransportList>();
 
                 if (dsHrmsDataset != null)
                 {

@@ -33,10 +33,6 @@ namespace BusinessLayer.Transport.API
             }
         }
 
-        /// <summary>
-        /// Filled by every call on the shared instance, so concurrent requests overwrite each
-        /// other's list here; the returned response holds its own reference.
-        /// </summary>
         public List<TransportListForAdmin> objTransportListForAdmin { get; set; }
 
         /// <summary>
@@ -66,7 +62,7 @@ namespace BusinessLayer.Transport.API
                 ex.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[Transport].[GetBusStatusByBranchId]", dataSet, tablename, param2);
                 String responseCode = Convert.ToString(param2.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(param2.GetOutputParamValue("@Rmessage"));
-                objTransportListForAdmin = new List<TransportListForAdmin>();
+                List<TransportListForAdmin> objTransportListForAdmin = new List<TransportListForAdmin>();
                 if (dataSet != null)
                 {
                     // Tables[0] is assumed to exist after ExecuteDataSet; if the procedure returns

@@ -33,10 +33,6 @@ namespace BusinessLayer.Transport.API
                 return objectComplaintBox;
             }
         }
-        /// <summary>
-        /// Reset on every call and then filled from the result rows. Because the object is shared
-        /// through _getInstance, overlapping requests write to this same property.
-        /// </summary>
         public List<ComplaintBoxList> objComplaintBoxList { get; set; }
         public ResponseComplaintBoxBO SaveUpdateGetDeleteComplaintBox(ComplaintBoxBO objComplaintBoxBO)
         {
@@ -291,7 +287,7 @@ namespace BusinessLayer.Transport.API
                 paramsRoute.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 paramsRoute.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveUpdateGetDeleteComplaintBox", dsFaqs, tableNames, paramsRoute);
-                objComplaintBoxList = new List<ComplaintBoxList>();
+                List<ComplaintBoxList> objComplaintBoxList = new List<ComplaintBoxList>();
                 // @Rcode is read as text and passed to the caller without being checked, so
                 // callers decide what success means.
                 responseCode = Convert.ToString(paramsRoute.GetOutputParamValue("@Rcode"));

@@ -17,7 +17,7 @@ namespace BusinessLayer.Transport.API
     public class GetTerminalsListByStudentId
     {
         /// <summary>
-        /// Lazy, lock-free singleton. objGetTerminalList is shared across requests in the same way.
+        /// Lazy, lock-free singleton.
         /// </summary>
         private static GetTerminalsListByStudentId objectGetTerminalList;
         public static GetTerminalsListByStudentId _getInstance
@@ -49,7 +49,7 @@ namespace BusinessLayer.Transport.API
                 paramsRoute.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 paramsRoute.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.sp_GetTerminalListByStudentId", dsFaqs, tableNames, paramsRoute);
-                objGetTerminalList = new List<ResponseGetTerminalListByStudentId>();
+                List<ResponseGetTerminalListByStudentId> objGetTerminalList = new List<ResponseGetTerminalListByStudentId>();
                 responseCode = Convert.ToString(paramsRoute.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(paramsRoute.GetOutputParamValue("@Rmessage"));
                 if (dsFaqs != null)

@@ -35,9 +35,6 @@ namespace BusinessLayer.Transport.API
             }
         }
 
-        /// <summary>
-        /// Replaced on every call, so on the shared instance it only reflects the latest request.
-        /// </summary>
         public List<LoanManagementList> objLoanManagementList { get; set; }
 
         /// <summary>
@@ -296,7 +293,7 @@ namespace BusinessLayer.Transport.API
                 param2.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 ex.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Transport.AddUpdateGetTransportLoan", dataSet, tablename, param2);
-                objLoanManagementList = new List<LoanManagementList>();
+                List<LoanManagementList> objLoanManagementList = new List<LoanManagementList>();
                 string responseCode = Convert.ToString(param2.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(param2.GetOutputParamValue("@Rmessage"));
                 // Unlike the bus status query, the response is filled even when no rows come back,

@@ -40,10 +40,6 @@ namespace BusinessLayer.Transport.API
             }
         }
 
-        /// <summary>
-        /// Filled per call and replaced on the next call. Because the instance is shared,
-        /// concurrent requests can overwrite each other's list.
-        /// </summary>
         public List<RouteMasterList> objRouteMasterList
         {
             get;
@@ -173,9 +169,7 @@ namespace BusinessLayer.Transport.API
                 objSpParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, spName, dataSet, Tables, objSpParam);
-                // The list is reset after execution but before mapping, so a failed call leaves
-                // the previous call's list in place.
-                objRouteMasterList = new List<RouteMasterList>();
+                List<RouteMasterList> objRouteMasterList = new List<RouteMasterList>();
 
                 string code = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));
@@ -267,7 +261,7 @@ namespace BusinessLayer.Transport.API
                 objSpParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, spName, dataSet, Tables, objSpParam);
-                objRouteMasterList = new List<RouteMasterList>();
+                List<RouteMasterList> objRouteMasterList = new List<RouteMasterList>();
 
                 string code = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));

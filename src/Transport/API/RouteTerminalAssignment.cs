@@ -23,8 +23,7 @@ namespace BusinessLayer.Transport.API
         #region Declarations
 
         /// <summary>
-        /// Lazy singleton without locking. The list properties below are shared across requests in
-        /// the same way.
+        /// Lazy singleton without locking.
         /// </summary>
         private static RouteTerminalAssignment objectRouteTerminalAssignment;
         public static RouteTerminalAssignment _getInstance
@@ -144,8 +143,8 @@ namespace BusinessLayer.Transport.API
                 objSpParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, spName, dataSet, Tables, objSpParam);
-                objRouteUnAssignTerminalList = new List<RouteUnAssignTerminalList>();
-                objRouteAssignTerminalList = new List<RouteAssignTerminalList>();
+                List<RouteUnAssignTerminalList> objRouteUnAssignTerminalList = new List<RouteUnAssignTerminalList>();
+                List<RouteAssignTerminalList> objRouteAssignTerminalList = new List<RouteAssignTerminalList>();
 
                 string code = Convert.ToString(objSpParam.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParam.GetOutputParamValue("@Rmessage"));

@@ -30,10 +30,6 @@ namespace BusinessLayer.Transport.API
             }
         }
 
-        /// <summary>
-        /// This holds the last call's rows on the shared instance, so concurrent requests overwrite
-        /// each other's list.
-        /// </summary>
         public List<ShiftMasterList> objShiftMasterList { get; set; }
 
         #endregion
@@ -187,7 +183,7 @@ namespace BusinessLayer.Transport.API
                     , ObjDataSet, ArrayTable, ObjSpParameters1);
                 // The list is rebuilt on every call, so a failed or empty result leaves it empty,
                 // not stale.
-                objShiftMasterList = new List<ShiftMasterList>();
+                List<ShiftMasterList> objShiftMasterList = new List<ShiftMasterList>();
 
                 string StrProcReResult1 = Convert.ToString(ObjSpParameters1.GetOutputParamValue("@Rcode"));
                 string StrProcReMsg = Convert.ToString(ObjSpParameters1.GetOutputParamValue("@Rmessage"));

@@ -33,10 +33,6 @@ namespace BusinessLayer.Transport.API
             }
         }
         #endregion
-        /// <summary>
-        /// Set by ReturnStaffList on every call. Because the instance is shared, a later call
-        /// replaces this list, so callers should read the list from the returned response instead.
-        /// </summary>
         public List<BO.StaffList> objStaffList { get; set; }
 
         /// <summary>
@@ -67,7 +63,7 @@ namespace BusinessLayer.Transport.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetStaffListbyCategory", ds, tname, objSpParameters);
 
 
-                objStaffList = new List<BO.StaffList>();
+                List<BO.StaffList> objStaffList = new List<BO.StaffList>();
                 // The output parameters are read after the call and before any row check. When
                 // rows come back, the procedure's own code and message are returned unchanged.
                 String responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
@@ -123,10 +119,6 @@ namespace BusinessLayer.Transport.API
             }
             return objResStaffBO;
         }
-        /// <summary>
-        /// Shared by ReturnStaffTransportList and ReturnRoundListByTransportId; each call replaces
-        /// it.
-        /// </summary>
         public List<BO.StaffTransportDetails> objStaffTransportDetails { get; set; }
 
         /// <summary>
@@ -152,7 +144,7 @@ namespace BusinessLayer.Transport.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffTransportDetails = new List<BO.StaffTransportDetails>();
+                List<BO.StaffTransportDetails> objStaffTransportDetails = new List<BO.StaffTransportDetails>();
 
                 if (ds != null)
                 {
@@ -220,7 +212,7 @@ namespace BusinessLayer.Transport.API
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffTransportDetails = new List<BO.StaffTransportDetails>();
+                List<BO.StaffTransportDetails> objStaffTransportDetails = new List<BO.StaffTransportDetails>();
 
                 if (ds != null)
                 {

@@ -31,10 +31,6 @@ namespace BusinessLayer.Transport.API
             }
         }
         #endregion
-        /// <summary>
-        /// Replaced on every call of either method; the returned response carries its own reference
-        /// to the list.
-        /// </summary>
         public List<BO.TransportStudentList> objTransportStudentList { get; set; }
         /// <summary>
         /// Students on one route within a branch, from Transport.GetStudentByRouteId. RouteId and
@@ -57,7 +53,7 @@ namespace BusinessLayer.Transport.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetStudentByRouteId", ds, tname, objSpParameters);
 
 
-                objTransportStudentList = new List<BO.TransportStudentList>();
+                List<BO.TransportStudentList> objTransportStudentList = new List<BO.TransportStudentList>();
                 // Rcode and Rmessage are only passed to the caller when rows exist. An empty
                 // result always reports "0" and a fixed message.
                 String responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
@@ -137,7 +133,7 @@ namespace BusinessLayer.Transport.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetStudentByRoundId", ds, tname, objSpParameters);
 
 
-                objTransportStudentList = new List<BO.TransportStudentList>();
+                List<BO.TransportStudentList> objTransportStudentList = new List<BO.TransportStudentList>();
                 String responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 

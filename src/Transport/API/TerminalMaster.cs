@@ -32,9 +32,6 @@ namespace BusinessLayer.Transport.API
         #endregion
 
         #region Get Save Update Terminal Master
-        /// <summary>
-        /// Replaced on every call of either method in this class.
-        /// </summary>
         public List<BO.TerminalMasterList> objTerminalMasterList { get; set; }
         public BO.ResponseTerminalMasterBO SaveUpdateGetTerminalMaster(BO.TerminalMasterBO objTerminalMasterBO)
         {
@@ -194,7 +191,7 @@ namespace BusinessLayer.Transport.API
                 // as a terminal list for every action.
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveUpdateGetTerminalBackup", ds, tname, objSpParameters);
 
-                objTerminalMasterList = new List<BO.TerminalMasterList>();
+                List<BO.TerminalMasterList> objTerminalMasterList = new List<BO.TerminalMasterList>();
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
@@ -272,7 +269,7 @@ namespace BusinessLayer.Transport.API
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTerminalNameTRSrelationWise", ds, tname, objSpParameters);
 
-                objTerminalMasterList = new List<BO.TerminalMasterList>();
+                List<BO.TerminalMasterList> objTerminalMasterList = new List<BO.TerminalMasterList>();
                 string responseCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 

@@ -14,8 +14,7 @@ namespace BusinessLayer.Transport.API
     public class TransportDocument
     {
         /// <summary>
-        /// A single lazily created instance is shared by every caller. The list properties on it
-        /// are replaced on each call, so they hold the result of the most recent call only.
+        /// A single lazily created instance is shared by every caller.
         /// </summary>
         private static TransportDocument objectTransportDocument = null;
         public static TransportDocument _getInstance
@@ -29,10 +28,6 @@ namespace BusinessLayer.Transport.API
                 return objectTransportDocument;
             }
         }
-        /// <summary>
-        /// The name/id list is rebuilt by GetTransportNameIdList and by SaveTransportNotMonth. It
-        /// holds whichever of the two ran last.
-        /// </summary>
         public List<TransportNameIdList> objTransportNameIdList { get; set; }
         public ResponseTransportDocumentBO GetTransportNameIdList(TransportDocumentBO objTransportDocumentBO)
         {
@@ -53,7 +48,7 @@ namespace BusinessLayer.Transport.API
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 int rowCount = command.ExecuteDataSet(CommandType.StoredProcedure, "[Transport].[GetTransportNameAndId]", ds, tables, objParam);
-                objTransportNameIdList = new List<TransportNameIdList>();
+                List<TransportNameIdList> objTransportNameIdList = new List<TransportNameIdList>();
                 // Rcode and Rmessage are read even when rows come back. The procedure's own code
                 // and message are passed through unchanged in the success path.
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
@@ -241,7 +236,7 @@ namespace BusinessLayer.Transport.API
                 // The same table label is reused. Rows are read from the first result set by
                 // column name, so a renamed column throws and fails the whole call.
                 int rowCount = command.ExecuteDataSet(CommandType.StoredProcedure, "[Transport].[AddUpdateGetTransportDocument]", ds, tables, objParam);
-                objTransportDocumnetList = new List<TransportDocumnetList>();
+                List<TransportDocumnetList> objTransportDocumnetList = new List<TransportDocumnetList>();
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -345,7 +340,7 @@ namespace BusinessLayer.Transport.API
                     int rowCount = command.ExecuteDataSet(CommandType.StoredProcedure, "[Transport].[TransportNotMonth]", ds, tables, objParam);
                     // The result reuses the name/id list type, filling MonthName, className,
                     // BranchId, MonthValue and ClassId instead of the transport fields.
-                    objTransportNameIdList = new List<TransportNameIdList>();
+                    List<TransportNameIdList> objTransportNameIdList = new List<TransportNameIdList>();
                     string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                     if (ds != null)

@@ -333,7 +333,7 @@ namespace BusinessLayer.Transport.API
                 _db.ExecuteDataSet(CommandType.StoredProcedure, "Transport.AddUpdateGetTransportExpenses", dsItems, tableName, objSpParameters);
 
 
-                objExpensesList = new List<ExpensesList>();
+                List<ExpensesList> objExpensesList = new List<ExpensesList>();
                 string code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 

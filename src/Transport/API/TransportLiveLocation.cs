@@ -41,6 +41,10 @@ namespace BusinessLayer.Transport.API
         {
 
             DataSet dsItems = new DataSet();
+            string Latitude = "";
+            string LongLatitude = "";
+            int Reached = 0;
+            int TrsRoute = 0;
             string code = "";
             string message = "";
             DataTable dt3 = new DataTable();
@@ -82,7 +86,7 @@ namespace BusinessLayer.Transport.API
 
                 _db.ExecuteDataSet(CommandType.StoredProcedure, "Transport.AddGetTransportLiveLocation", dsItems, tableName, objSpParameters);
 
-                objTransportLiveLocationList = new List<TransportLiveLocationList>();
+                List<TransportLiveLocationList> objTransportLiveLocationList = new List<TransportLiveLocationList>();
                 code = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 message = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 Reached =  Convert.ToInt16(objSpParameters.GetOutputParamValue("@Reached"));

@@ -37,10 +37,6 @@ namespace BusinessLayer.Transport.API
             }
         }
 
-        /// <summary>
-        /// Holds the list mapped by the most recent call on this instance. Each method replaces it
-        /// before reading results, so it only reflects the last call.
-        /// </summary>
         public List<TransportListForAdmin> objTransportMasterList { get; set; }
         /// <summary>
         /// The Action value picks the parameter set: "get" lists records for a company and branch,
@@ -220,7 +216,7 @@ namespace BusinessLayer.Transport.API
 
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.AddUpdateGetTransportMaster",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportListForAdmin>();
+                List<TransportListForAdmin> objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)
@@ -338,7 +334,7 @@ namespace BusinessLayer.Transport.API
 
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTerminalNameTransportWise",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportListForAdmin>();
+                List<TransportListForAdmin> objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)
@@ -439,7 +435,7 @@ namespace BusinessLayer.Transport.API
                 // apply to the listed students and months.
                 int result = objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.StudentTransportFeeSettingProc",
                            dataSet, Table_Name, objSpParameter);
-                objTransportMasterList = new List<TransportListForAdmin>();
+                List<TransportListForAdmin> objTransportMasterList = new List<TransportListForAdmin>();
                 string Response_Code = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 string Response_Message = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
                 if (dataSet != null)

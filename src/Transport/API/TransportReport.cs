@@ -16,10 +16,6 @@ namespace BusinessLayer.Transport.API
   /// Backing field for _getInstance; stays null until first access.
   /// </summary>
   private static TransportReport objectTransportReport;
-  /// <summary>
-  /// Reassigned on every call to GetStudentTransportNotUseInMonth, so it holds only the most recent
-  /// call's rows.
-  /// </summary>
   public List<StudentTransportNotUseInMonthList> objStudentTransportNotUseInMonthList { get; set; }
 
   /// <summary>
@@ -51,7 +47,7 @@ namespace BusinessLayer.Transport.API
     LanguageCommand.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetStudentTransportNotUseInMonth", ds, arrTables, parameter);
     var Rcode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
     var Rmessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-    objStudentTransportNotUseInMonthList = new List<StudentTransportNotUseInMonthList>();
+    List<StudentTransportNotUseInMonthList> objStudentTransportNotUseInMonthList = new List<StudentTransportNotUseInMonthList>();
 
     if(ds != null)
     {
@@ -156,7 +152,7 @@ namespace BusinessLayer.Transport.API
     LanguageCommand.ExecuteDataSet(CommandType.StoredProcedure, "Transport.getStudentRouteTerminalWiseWithPickupandDroptime", ds, arrTables, parameter);
     var Rcode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
     var Rmessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-    objStudentRouteTerminalWiseWithPickupandDroptimeList = new List<StudentRouteTerminalWiseWithPickupandDroptimeList>();
+    List<StudentRouteTerminalWiseWithPickupandDroptimeList> objStudentRouteTerminalWiseWithPickupandDroptimeList = new List<StudentRouteTerminalWiseWithPickupandDroptimeList>();
 
     if (ds != null)
     {
@@ -310,7 +306,7 @@ namespace BusinessLayer.Transport.API
     LanguageCommand.ExecuteDataSet(CommandType.StoredProcedure, "GetDriverDetails", ds, arrTables, parameter);
     var Rcode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
     var Rmessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-    objTransportReportBOList = new List<TransportReportBO>();
+    List<TransportReportBO> objTransportReportBOList = new List<TransportReportBO>();
 
     if (ds != null)
     {
@@ -453,7 +449,7 @@ namespace BusinessLayer.Transport.API
     LanguageCommand.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTotalActiveDeactiveNodataTransportReport", ds, arrTables, parameter);
     var Rcode = Convert.ToString(parameter.GetOutputParamValue("@Rcode"));
     var Rmessage = Convert.ToString(parameter.GetOutputParamValue("@Rmessage"));
-    objTotalTransportreportList = new List<TotalTransportreportList>();
+    List<TotalTransportreportList> objTotalTransportreportList = new List<TotalTransportreportList>();
 
     if(ds != null)
     {
@@ -509,9 +505,7 @@ namespace BusinessLayer.Transport.API
 
   /// <summary>
   /// Lazily creates one shared instance. The check is not locked, so two first requests arriving
-  /// together can each build one. The instance also carries per-call result lists as properties, so
-  /// concurrent requests through it overwrite each other's lists; each method reads back only the
-  /// list it assigned in the same call.
+  /// together can each build one.
   /// </summary>
   public static TransportReport _getInstance
   {

@@ -17,8 +17,7 @@ namespace BusinessLayer.Transport.API
 
         /// <summary>
         /// Lazily created single instance without locking, so two first requests at the same time
-        /// can each build one. The list properties on it are shared by every caller of that
-        /// instance.
+        /// can each build one.
         /// </summary>
         public static TransportRouteShiftRelation _getInstance
         {
@@ -31,10 +30,6 @@ namespace BusinessLayer.Transport.API
                 return objectTransportRouteShiftRelation;
             }
         }
-        /// <summary>
-        /// Overwritten on every call to AssignUnAssignTransportRouteShiftRelation, so concurrent
-        /// requests through the shared instance can see each other's rows.
-        /// </summary>
         public List<TransportRouteShiftRelationList> objTransportRouteShiftRelationList { get; set; }
         public List<RouteList> objRouteList { get; set; }
 
@@ -140,8 +135,8 @@ namespace BusinessLayer.Transport.API
                 //fourth parameter is an array of tablesname.
                 //if you dont want table name array then just pass "false".
 
-                objTransportRouteShiftRelationList = new List<TransportRouteShiftRelationList>();
-                objRouteList = new List<RouteList>();
+                List<TransportRouteShiftRelationList> objTransportRouteShiftRelationList = new List<TransportRouteShiftRelationList>();
+                List<RouteList> objRouteList = new List<RouteList>();
 
 
                 // Output values are read only after ExecuteDataSet has returned; reading them
@@ -244,7 +239,7 @@ namespace BusinessLayer.Transport.API
                 //fourth parameter is an array of tablesname.
                 //if you dont want table name array then just pass "false".
 
-                objTransportShiftRouteRoundNoList = new List<TransportShiftRouteRoundNoList>();
+                List<TransportShiftRouteRoundNoList> objTransportShiftRouteRoundNoList = new List<TransportShiftRouteRoundNoList>();
 
 
                 string rCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
@@ -253,8 +248,7 @@ namespace BusinessLayer.Transport.API
                 if (dsData != null)
                 {
                     // The response fields are rebuilt inside the loop on every row. The values
-                    // after the last row are the final ones, and each pass wraps the same shared
-                    // list.
+                    // after the last row are the final ones, and each pass wraps the same list.
                     if (dsData.Tables[0].Rows.Count > 0)
                     {
                         //If list record is greated then 0 then its executed and add all the data to List of object.

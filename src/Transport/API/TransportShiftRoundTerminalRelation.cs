@@ -16,8 +16,7 @@ namespace BusinessLayer.Transport.API
         private static TransportShiftRoundTerminalRelation objectTransportShiftRoundTerminalRelation = null;
 
         /// <summary>
-        /// Lazily created shared instance with no locking. objTransportShiftRoundTerminalList is
-        /// shared across requests.
+        /// Lazily created shared instance with no locking.
         /// </summary>
         public static TransportShiftRoundTerminalRelation _getInstance
         {
@@ -86,7 +85,7 @@ namespace BusinessLayer.Transport.API
                 //fourth parameter is an array of tablesname.
                 //if you dont want table name array then just pass "false".
 
-                objTransportShiftRoundTerminalList = new List<TransportShiftRoundTerminalResponse>();
+                List<TransportShiftRoundTerminalResponse> objTransportShiftRoundTerminalList = new List<TransportShiftRoundTerminalResponse>();
 
 
                 string rCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));

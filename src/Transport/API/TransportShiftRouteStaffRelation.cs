@@ -14,8 +14,7 @@ namespace BusinessLayer.Transport.API
     {
         private static TransportShiftRouteStaffRelation objectTransportShiftRouteStaffRelation;
         /// <summary>
-        /// Lazily created shared instance. The list properties on it are reassigned by each call,
-        /// so they hold whatever the most recent call produced.
+        /// Lazily created shared instance.
         /// </summary>
         public static TransportShiftRouteStaffRelation _getInstance
         {
@@ -89,7 +88,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveActiveDeActiveTransportShiftRouteStaffRelation", ds, strTableNames, sqlparam);
-                objTransportShiftRouteStaffRelationList = new List<TransportShiftRouteStaffRelationList>();
+                List<TransportShiftRouteStaffRelationList> objTransportShiftRouteStaffRelationList = new List<TransportShiftRouteStaffRelationList>();
                 // Output parameters are read only after ExecuteDataSet returns; before the call
                 // they still hold the initial "" and 0. The Int16 code is handed back as a string,
                 // so 1 becomes "1".
@@ -169,7 +168,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTransportByStaffId", ds, strTableNames, sqlparam);
-                objTransportShiftRouteList = new List<TransportShiftRouteList>();
+                List<TransportShiftRouteList> objTransportShiftRouteList = new List<TransportShiftRouteList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -236,7 +235,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GettransportWithRouteShiftByBranchId", ds, strTableNames, sqlparam);
-                objTransportShiftRouteList = new List<TransportShiftRouteList>();
+                List<TransportShiftRouteList> objTransportShiftRouteList = new List<TransportShiftRouteList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -306,7 +305,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTerminalsByrouteId", ds, strTableNames, sqlparam);
-                objTerminalList = new List<TerminalList>();
+                List<TerminalList> objTerminalList = new List<TerminalList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -372,7 +371,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.UpdateTerminallatituteRecord", ds, strTableNames, sqlparam);
-                objTerminalList = new List<TerminalList>();
+                List<TerminalList> objTerminalList = new List<TerminalList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -438,7 +437,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetTerminalsByBranchIds", ds, strTableNames, sqlparam);
-                objTerminalList = new List<TerminalList>();
+                List<TerminalList> objTerminalList = new List<TerminalList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -501,7 +500,7 @@ namespace BusinessLayer.Transport.API
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Transport.getStudentRouteTerminalWiseWithPickupandDroptimeMultiBranch", ds, strTableNames, sqlparam);
-                objTerminalList = new List<TerminalList>();
+                List<TerminalList> objTerminalList = new List<TerminalList>();
                 string rcode = Convert.ToString(sqlparam.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(sqlparam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)

@@ -18,8 +18,7 @@ namespace BusinessLayer.Transport.API
         private static TransportShiftRouteStudentRelation objectTransportShiftRouteStudentRelation;
         /// <summary>
         /// Lazily created shared instance. There is no lock, so two first requests at once can each
-        /// build one. Because the result lists below are instance fields, concurrent requests on
-        /// the shared instance overwrite each other's lists.
+        /// build one.
         /// </summary>
         public static TransportShiftRouteStudentRelation _getInstance
         {
@@ -32,10 +31,6 @@ namespace BusinessLayer.Transport.API
                 return objectTransportShiftRouteStudentRelation;
             }
         }
-        /// <summary>
-        /// Filled by the most recent call only. Every call replaces it with a new list, so it never
-        /// holds results across calls.
-        /// </summary>
         public List<StudentTransportUnAssignList> objStudentTransportUnAssignList { get; set; }
 
         public List<StudentTransportAssignList> objStudentTransportAssignList { get; set; }
@@ -186,8 +181,8 @@ namespace BusinessLayer.Transport.API
 
                 // Rebuilt on every call, so a failed call leaves empty lists rather than the
                 // previous results.
-                objStudentTransportAssignList = new List<StudentTransportAssignList>();
-                objStudentTransportUnAssignList = new List<StudentTransportUnAssignList>();
+                List<StudentTransportAssignList> objStudentTransportAssignList = new List<StudentTransportAssignList>();
+                List<StudentTransportUnAssignList> objStudentTransportUnAssignList = new List<StudentTransportUnAssignList>();
                 string Rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -274,8 +269,7 @@ namespace BusinessLayer.Transport.API
             }
             catch (Exception ex)
             {
-                // Any failure becomes responseCode "0" with the exception text. Results already
-                // built stay in the instance fields.
+                // Any failure becomes responseCode "0" with the exception text.
                 RMobj.responseCode = "0";
                 RMobj.RecordCount = 0;
                 RMobj.responseMessage = ex.Message;
@@ -318,9 +312,7 @@ namespace BusinessLayer.Transport.API
 
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "Transport.GetStudentListTerminalWise", ds, refrencedTable, spParams);
 
-                // Only the unassigned list is reset here. The assigned list keeps whatever an
-                // earlier call left in it.
-                objStudentTransportUnAssignList = new List<StudentTransportUnAssignList>();
+                List<StudentTransportUnAssignList> objStudentTransportUnAssignList = new List<StudentTransportUnAssignList>();
                 string Rcode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
