@@ -18,8 +18,7 @@ namespace BusinessLayer.Salary.API
         private static Allowances objAllowances;
 
         /// <summary>
-        /// The instance is created lazily and shared by every caller. The list properties below are
-        /// filled by each method call, so they hold whatever the most recent call assigned.
+        /// The instance is created lazily and shared by every caller.
         /// </summary>
         public static Allowances _getInstance
         {
@@ -33,10 +32,6 @@ namespace BusinessLayer.Salary.API
             }
         }
 
-        /// <summary>
-        /// The most recent single-type allowance result is kept here and replaced on every call to
-        /// SaveUpdateDeleteGetEarningDeductionAllowances.
-        /// </summary>
         public List<AllowancesList> objAllowancesList { get; set; }
 
         public List<EarningAllowancesList1> objEarningAllowancesList1 { get; set; }
@@ -135,9 +130,9 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objAllowancesList = new List<AllowancesList>();
-                objEarningAllowancesList1 = new List<EarningAllowancesList1>();
-                objDeductionAllowancesList1 = new List<DeductionAllowancesList1>();
+                List<AllowancesList> objAllowancesList = new List<AllowancesList>();
+                List<EarningAllowancesList1> objEarningAllowancesList1 = new List<EarningAllowancesList1>();
+                List<DeductionAllowancesList1> objDeductionAllowancesList1 = new List<DeductionAllowancesList1>();
                 if (ds != null)
                 {
                     // Every action except "getbothallowance" maps result set 0 into the generic
@@ -277,7 +272,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -363,8 +358,8 @@ namespace BusinessLayer.Salary.API
                 // responseCode or responseMessage on success.
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetSalarySliprecord", ds, tableNames, objSpParameters);
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetailsList = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -373,7 +368,7 @@ namespace BusinessLayer.Salary.API
                         // required.
                         foreach (DataRow dr in ds.Tables[1].Rows)
                         {
-                            objStaffSalaryDetails.Add(new StaffSalaryDetails()
+                            objStaffSalaryDetailsList.Add(new StaffSalaryDetails()
                             {
                                 StaffId = Convert.ToInt32(dr["StaffMasterId"]),
                                 GrossSalary = Convert.ToString(dr["GrossSalary"]),
@@ -421,7 +416,7 @@ namespace BusinessLayer.Salary.API
                         List<AllowancesBO> objList = new List<AllowancesBO>();
                         objList.Add(new AllowancesBO()
                         {
-                            StaffSalaryDetail = objStaffSalaryDetails,
+                            StaffSalaryDetail = objStaffSalaryDetailsList,
                             AllDetails = objAllDetails
                         });
                         // RecordCount counts header rows (set 0), not pay rows.
@@ -478,7 +473,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -565,8 +560,8 @@ namespace BusinessLayer.Salary.API
                 objSpParameters.AddSQL("@lstStaffId", SqlDbType.Structured, objStaffId, ParameterDirection.Input);
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "valbefen.GetSalarySliprecordbymonthly", ds, tableNames, objSpParameters);
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetailsList = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -576,7 +571,7 @@ namespace BusinessLayer.Salary.API
                         // holds one detail row per staff member.
                         foreach (DataRow dr in ds.Tables[1].Rows)
                         {
-                            objStaffSalaryDetails.Add(new StaffSalaryDetails()
+                            objStaffSalaryDetailsList.Add(new StaffSalaryDetails()
                             {
                                 StaffId = Convert.ToInt32(dr["StaffMasterId"]),
                                 Months = Convert.ToString(dr["months"]),
@@ -621,7 +616,7 @@ namespace BusinessLayer.Salary.API
                         List<AllowancesBO> objList = new List<AllowancesBO>();
                         objList.Add(new AllowancesBO()
                         {
-                            StaffSalaryDetail = objStaffSalaryDetails,
+                            StaffSalaryDetail = objStaffSalaryDetailsList,
                             AllDetails = objAllDetails
                         });
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
@@ -676,15 +671,15 @@ namespace BusinessLayer.Salary.API
                 objSpParameters.AddSQL("@lstStaffId", SqlDbType.Structured, objStaffId, ParameterDirection.Input);
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "valbefen.GetSalarySliprecordbyyearly", ds, tableNames, objSpParameters);
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetailsList = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[1].Rows)
                         {
-                            objStaffSalaryDetails.Add(new StaffSalaryDetails()
+                            objStaffSalaryDetailsList.Add(new StaffSalaryDetails()
                             {
                                 StaffId = Convert.ToInt32(dr["StaffMasterId"]),
                                 Months = Convert.ToString(dr["months"]),
@@ -729,7 +724,7 @@ namespace BusinessLayer.Salary.API
                         List<AllowancesBO> objList = new List<AllowancesBO>();
                         objList.Add(new AllowancesBO()
                         {
-                            StaffSalaryDetail = objStaffSalaryDetails,
+                            StaffSalaryDetail = objStaffSalaryDetailsList,
                             AllDetails = objAllDetails
                         });
                         objResponse.RecordCount = ds.Tables[0].Rows.Count;
@@ -782,7 +777,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -879,7 +874,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffForm16Report = new List<StaffForm16Report>();
+                List<StaffForm16Report> objStaffForm16Report = new List<StaffForm16Report>();
                 if (ds != null)
                 {
                     // This tests Rows on Tables[0] directly. If the procedure returns no result
@@ -975,8 +970,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -1068,7 +1063,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -1165,7 +1160,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffForm16Report = new List<StaffForm16Report>();
+                List<StaffForm16Report> objStaffForm16Report = new List<StaffForm16Report>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -1260,7 +1255,9 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffForm16Report = new List<StaffForm16Report>();
+                List<StaffForm16Report> objStaffForm16Report = new List<StaffForm16Report>();
+                List<MonthWiseList> objMonthWise = null;
+                List<StaffDetailList> objStaffDetail = null;
                 if (ds != null)
                 {
                     
@@ -1282,8 +1279,8 @@ namespace BusinessLayer.Salary.API
                         
                         if (ds.Tables[1].Rows.Count > 0)
                         {
-                            // objMonthWise is reassigned only when set 1 has rows. With none, the
-                            // previous call's list, or null, is returned.
+                            // objMonthWise is filled only when set 1 has rows. With none, the
+                            // list stays null.
                             objMonthWise = new List<MonthWiseList>();
                             foreach (DataRow dr in ds.Tables[1].Rows)
                             {
@@ -1304,8 +1301,8 @@ namespace BusinessLayer.Salary.API
                         }
                         if (ds.Tables[2].Rows.Count > 0)
                         {
-                            // objStaffDetail follows the same rule: it is kept from an earlier
-                            // call when set 2 is empty.
+                            // objStaffDetail follows the same rule: it stays null when set 2 is
+                            // empty.
                             objStaffDetail = new List<StaffDetailList>();
                             foreach (DataRow dr in ds.Tables[2].Rows)
                             {
@@ -1381,13 +1378,13 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffForm16Report = new List<StaffForm16Report>();
+                List<StaffForm16Report> objStaffForm16Report = new List<StaffForm16Report>();
+                List<MonthWiseList> objMonthWise = null;
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {
-                        // The list is only rebuilt when rows exist. Otherwise MonthWiseList
-                        // returns the list from the previous call.
+                        // The list is only built when rows exist. Otherwise MonthWiseList is null.
                         objMonthWise = new List<MonthWiseList>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
@@ -1463,10 +1460,11 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffForm16Report = new List<StaffForm16Report>();
+                List<StaffForm16Report> objStaffForm16Report = new List<StaffForm16Report>();
+                List<MonthWiseList> objMonthWise = null;
                 if (ds != null)
                 {
-                    // If there are no rows, MonthWiseList keeps the earlier call's list, as above.
+                    // If there are no rows, MonthWiseList is null, as above.
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         objMonthWise = new List<MonthWiseList>();
@@ -1623,7 +1621,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objHRAList = new List<HRAList>();
+                List<HRAList> objHRAList = new List<HRAList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -1743,7 +1741,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection80E = new List<Section80E>();
+                List<Section80E> objSection80E = new List<Section80E>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -1865,7 +1863,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection80EE = new List<Section80EE>();
+                List<Section80EE> objSection80EE = new List<Section80EE>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2011,7 +2009,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection24 = new List<Section24>();
+                List<Section24> objSection24 = new List<Section24>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2113,7 +2111,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection80TTA = new List<Section80TTA>();
+                List<Section80TTA> objSection80TTA = new List<Section80TTA>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2209,7 +2207,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objChildrenLTA = new List<ChildrenLTA>();
+                List<ChildrenLTA> objChildrenLTA = new List<ChildrenLTA>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2305,7 +2303,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection10 = new List<Section10>();
+                List<Section10> objSection10 = new List<Section10>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2400,7 +2398,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objOtherIncome = new List<OtherIncome>();
+                List<OtherIncome> objOtherIncome = new List<OtherIncome>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2481,7 +2479,7 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objSection80C = new List<Section80C>();
+                List<Section80C> objSection80C = new List<Section80C>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -2921,8 +2919,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)
@@ -3015,8 +3013,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     // This indexes Tables[0] directly, so the procedure must return at least one
@@ -3090,8 +3088,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     // Empty-result handling is the same as the salary report: the procedure's
@@ -3161,8 +3159,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -3238,8 +3236,8 @@ namespace BusinessLayer.Salary.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[salary].[GetSalarySliprecord]", ds, tableNames, objSpParameters);
 
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetailsList = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -3314,8 +3312,8 @@ namespace BusinessLayer.Salary.API
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
 
-                objStaffSalaryDetails = new List<StaffSalaryDetails>();
-                objAllDetails = new List<AllDetails>();
+                List<StaffSalaryDetails> objStaffSalaryDetails = new List<StaffSalaryDetails>();
+                List<AllDetails> objAllDetails = new List<AllDetails>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -163,10 +163,6 @@ namespace BusinessLayer.Salary.API
 
             return response;
         }
-        /// <summary>
-        /// This list lives on the shared singleton and is replaced on every renewal call, so
-        /// concurrent requests write the same field; the response carries it by reference.
-        /// </summary>
         public List<StaffContractList> objStaffContractList { get; set; }
         /// <summary>
         /// Serves both reading and saving a contract renewal through one procedure, chosen by
@@ -229,7 +225,7 @@ namespace BusinessLayer.Salary.API
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objStaffContractList = new List<StaffContractList>();
+                List<StaffContractList> objStaffContractList = new List<StaffContractList>();
                 // Reading Tables[0] throws if the procedure returns no result set, and that
                 // surfaces as a "0" response rather than an empty list.
                 if (ds != null)

@@ -21,8 +21,7 @@ namespace BusinessLayer.Salary.API
     {
         private static SalaryPaidMaster objectSalaryPaidMaster;
         /// <summary>
-        /// Same unlocked lazy singleton pattern; the list properties below sit on this shared
-        /// instance.
+        /// Same unlocked lazy singleton pattern.
         /// </summary>
         public static SalaryPaidMaster _getInstance
         {
@@ -104,10 +103,6 @@ namespace BusinessLayer.Salary.API
 
             return response;
         }
-        /// <summary>
-        /// These three lists are shared across requests on the singleton and reset at the start of
-        /// every GetStaffSalary call.
-        /// </summary>
         public List<SalaryReport> objSalaryReport { get; set; }
         public List<EarningCpmponent> objEarningCpmponent { get; set; }
         public List<DeductionCpmponent> objDeductionCpmponent { get; set; }
@@ -136,9 +131,9 @@ namespace BusinessLayer.Salary.API
                 string responseCode = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
 
-                objSalaryReport = new List<SalaryReport>();
-                objEarningCpmponent = new List<EarningCpmponent>();
-                objDeductionCpmponent = new List<DeductionCpmponent>();
+                List<SalaryReport> objSalaryReport = new List<SalaryReport>();
+                List<EarningCpmponent> objEarningCpmponent = new List<EarningCpmponent>();
+                List<DeductionCpmponent> objDeductionCpmponent = new List<DeductionCpmponent>();
                 if (ds != null)
                 {
                     // This only checks that one table exists, yet Tables[1] and Tables[2] are read

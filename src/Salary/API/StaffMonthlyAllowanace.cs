@@ -124,11 +124,6 @@ namespace BusinessLayer.Salary.API
             }
             return objResponse;
         }
-        /// <summary>
-        /// These lists are instance state on the shared singleton. Concurrent calls to
-        /// GetStaffSalaryAllownanceByMonthId overwrite them for each other, because the response
-        /// holds references to these same lists.
-        /// </summary>
         public List<StaffEarningAllowancesList> objStaffEarningAllowancesList { get; set; }
         public List<StaffDeductionAllowancesList> objStaffDeductionAllowancesList { get; set; }
 
@@ -160,8 +155,8 @@ namespace BusinessLayer.Salary.API
                 string responseCode = System.Convert.ToString(objDbParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = System.Convert.ToString(objDbParams.GetOutputParamValue("@Rmessage"));
 
-                objStaffEarningAllowancesList = new List<StaffEarningAllowancesList>();
-                objStaffDeductionAllowancesList = new List<StaffDeductionAllowancesList>();
+                List<StaffEarningAllowancesList> objStaffEarningAllowancesList = new List<StaffEarningAllowancesList>();
+                List<StaffDeductionAllowancesList> objStaffDeductionAllowancesList = new List<StaffDeductionAllowancesList>();
 
                 if (dataSet != null)
                 {
