@@ -16,8 +16,7 @@ namespace BusinessLayer.StockInventory.API
         private static AssetMasterAPI assetMaster;
         /// <summary>
         /// Lazy accessor for the shared instance. The null check and assignment are not guarded by
-        /// a lock, and every caller gets the same object, including its objAssetMasterList and
-        /// objAssetTypeDetail properties.
+        /// a lock, and every caller gets the same object.
         /// </summary>
         public static AssetMasterAPI _getInstance
         {
@@ -33,11 +32,6 @@ namespace BusinessLayer.StockInventory.API
             }
         }
 
-        /// <summary>
-        /// Instance-level list that GetAssetCategory and GetAssetType replace on each call. Because
-        /// the instance is shared through _getInstance, the list returned in one response is the
-        /// same object stored here until the next of those calls reassigns it.
-        /// </summary>
         private List<AssetMasterBO> objAssetMasterList { get; set; }
         /// <summary>
         /// Returns the categories for objAssetMaster.SchoolId as a flat list of AssetMasterBO,
@@ -73,7 +67,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetMasterList = new List<AssetMasterBO>();
+                List<AssetMasterBO> objAssetMasterList = new List<AssetMasterBO>();
 
                 // Rows are mapped only when exactly one table came back. With zero tables, or more
                 // than one, the list stays empty but the procedure's code and message are still
@@ -188,10 +182,6 @@ namespace BusinessLayer.StockInventory.API
             return objResponseEntity;
         }
         #region Get Assset Type Detail 
-        /// <summary>
-        /// Shared list reused by every detail method below. Each call reassigns it before filling,
-        /// and the list returned to a caller is this same object.
-        /// </summary>
         private List<AssetTypeDetail> objAssetTypeDetail { get; set; }
         /// <summary>
         /// Returns asset types for a school and category. The rows are wrapped in a one-element
@@ -222,7 +212,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 // ds was constructed above, so this test is always true. The response object is
                 // therefore built on every path that reaches this point without an exception.
@@ -317,8 +307,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                // Reassigns the shared objAssetMasterList also used by GetAssetCategory.
-                objAssetMasterList = new List<AssetMasterBO>();
+                List<AssetMasterBO> objAssetMasterList = new List<AssetMasterBO>();
                 // As in GetAssetCategory, rows are mapped only when exactly one table is returned;
                 // otherwise an empty list goes back with the procedure's code and message.
                 if (ds != null && ds.Tables.Count == 1)
@@ -442,7 +431,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -536,7 +525,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -683,7 +672,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -777,7 +766,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -1035,7 +1024,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -1140,7 +1129,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -1310,7 +1299,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -1400,7 +1389,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {
@@ -1509,7 +1498,7 @@ namespace BusinessLayer.StockInventory.API
                 string rMsg = Convert.ToString(sPara.GetOutputParamValue("@Rmessage"));
 
 
-                objAssetTypeDetail = new List<AssetTypeDetail>();
+                List<AssetTypeDetail> objAssetTypeDetail = new List<AssetTypeDetail>();
 
                 if (ds != null)
                 {

@@ -135,7 +135,7 @@ namespace BusinessLayer.StockInventory.API
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetFirmMaster", dsMenu_Items, sDependtables, objSpParams);
 
-                objFirmList = new List<FirmList>();
+                List<FirmList> objFirmList = new List<FirmList>();
 
 
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));

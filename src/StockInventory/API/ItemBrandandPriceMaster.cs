@@ -124,7 +124,7 @@ namespace BusinessLayer.StockInventory.API
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetItemBrandandPriceMaster", dsMenu_Items, sDependtables, objSpParams);
 
-                objItemBrandandPriceMasterList = new List<ItemBrandandPriceMasterList>();
+                List<ItemBrandandPriceMasterList> objItemBrandandPriceMasterList = new List<ItemBrandandPriceMasterList>();
 
 
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));

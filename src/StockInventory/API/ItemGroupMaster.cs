@@ -108,8 +108,8 @@ namespace BusinessLayer.StockInventory.API
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetUpdateItemGroupMaster", dsMenu_Items, sDependtables, objSpParams);
 
-                objGroupMasterList = new List<GroupMasterList>();
-                objGroupItemList = new List<GroupItemList>();
+                List<GroupMasterList> objGroupMasterList = new List<GroupMasterList>();
+                List<GroupItemList> objGroupItemList = new List<GroupItemList>();
 
 
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));

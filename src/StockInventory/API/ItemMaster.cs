@@ -13,8 +13,7 @@ using System.Dynamic;
 namespace BusinessLayer.StockInventory.API
 {
     /// <summary>
-    /// Singleton entry point for stock item operations. Results are kept in instance properties, so
-    /// concurrent requests share and overwrite the same lists.
+    /// Singleton entry point for stock item operations.
     /// </summary>
     public class ItemMaster
     {
@@ -35,10 +34,6 @@ namespace BusinessLayer.StockInventory.API
                 return objectItemMaster;
             }
         }
-        /// <summary>
-        /// Shared across calls on the singleton. Each lookup replaces this list, so a caller
-        /// holding a response may see it replaced by another request's lookup.
-        /// </summary>
         private List<ItemMasterBO> objCommonList { get; set; }
 
         /// <summary>
@@ -74,7 +69,7 @@ namespace BusinessLayer.StockInventory.API
                 //Get return parmameter 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<ItemMasterBO>();
+                List<ItemMasterBO> objCommonList = new List<ItemMasterBO>();
 
                 if (dsStudentMaster != null)
                 {
@@ -117,10 +112,6 @@ namespace BusinessLayer.StockInventory.API
             }
         }
 
-        /// <summary>
-        /// Set by AddSaveGetItemMaster on every call. It is shared through the singleton like
-        /// objCommonList.
-        /// </summary>
         public List<ItemMasterList> objItemMasterList { get; set; }
 
 
@@ -228,7 +219,7 @@ namespace BusinessLayer.StockInventory.API
 
 
                 //Get return parmameter 
-                objItemMasterList = new List<ItemMasterList>();
+                List<ItemMasterList> objItemMasterList = new List<ItemMasterList>();
 
                 responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
@@ -326,7 +317,7 @@ namespace BusinessLayer.StockInventory.API
                 //Get return parmameter 
                 string responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                objCommonList = new List<ItemMasterBO>();
+                List<ItemMasterBO> objCommonList = new List<ItemMasterBO>();
 
                 if (dsStudentMaster != null)
                 {

@@ -22,8 +22,7 @@ namespace BusinessLayer.StockInventory.API
     }
 
     /// <summary>
-    /// Singleton for purchase orders. The result lists live on the shared instance, as in
-    /// ItemMaster.
+    /// Singleton for purchase orders.
     /// </summary>
     public class PurchaseOrder
     {
@@ -42,10 +41,6 @@ namespace BusinessLayer.StockInventory.API
             }
         }
 
-        /// <summary>
-        /// Replaced on every AddSaveGetItemPurchaseOrder call and shared across requests through
-        /// the singleton.
-        /// </summary>
         public List<OrderItemList> objOrderItemList { get; set; }
 
 
@@ -189,8 +184,8 @@ namespace BusinessLayer.StockInventory.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetPurchaseOrder", output, tables, objParam);
 
                 //Get return parmameter 
-                objOrderList = new List<OrderList>();
-                objOrderItemList = new List<OrderItemList>();
+                List<OrderList> objOrderList = new List<OrderList>();
+                List<OrderItemList> objOrderItems = new List<OrderItemList>();
 
                 responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
@@ -248,7 +243,7 @@ namespace BusinessLayer.StockInventory.API
                         {
                             foreach (DataRow dr in output.Tables[1].Rows)
                             {
-                                objOrderItemList.Add(new OrderItemList()
+                                objOrderItems.Add(new OrderItemList()
                                 {
                                     Id = Convert.ToInt32(dr["Id"]),
                                     PurchaseOrderId = Convert.ToInt32(dr["PurchaseOrderId"]),
@@ -279,7 +274,7 @@ namespace BusinessLayer.StockInventory.API
 
                 objPurchasescreenlist.Add(new PurchaseOrderBO()
                 {
-                    OrderItemList = objOrderItemList,
+                    OrderItemList = objOrderItems,
                     OrderList = objOrderList
 
                 });
@@ -307,9 +302,6 @@ namespace BusinessLayer.StockInventory.API
 
 
 
-        /// <summary>
-        /// History rows from the last AddPurchageOrderHisory call, shared through the singleton.
-        /// </summary>
         public List<PurchageOrderHisory> objPurchageOrderHisory { get; set; }
 
         /// <summary>
@@ -371,7 +363,7 @@ namespace BusinessLayer.StockInventory.API
 
 
                 //Get return parmameter 
-                objPurchageOrderHisory = new List<PurchageOrderHisory>();
+                List<PurchageOrderHisory> objPurchageOrderHisory = new List<PurchageOrderHisory>();
 
                 responseCode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));

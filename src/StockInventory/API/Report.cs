@@ -49,9 +49,7 @@ namespace BusinessLayer.StockInventory.API
                 // responseCode and responseMessage come only from the row count.
                 string rcode = Convert.ToString(objpara.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objpara.GetOutputParamValue("@Rmessage"));
-                // objStockList is shared instance state on the single Report object, so concurrent
-                // requests overwrite each other's list.
-                objStockList = new List<StockList>();
+                List<StockList> objStockList = new List<StockList>();
 
                 if (objDataSet != null)
                 {

@@ -34,10 +34,6 @@ namespace BusinessLayer.StockInventory.API
             }
         }
 
-        /// <summary>
-        /// These two lists are instance state. The read methods replace them on every call, so on
-        /// the shared instance they hold whatever the most recent call loaded.
-        /// </summary>
         public List<BillMasterList> objBillMasterList { get; set; }
         public List<BillSaleItemList> objBillSaleItemList { get; set; }
         public ResponseSaleBillMasterBO SaveGetSaleBillMaster(SaleBillMasterBO objSaleBillMasterBO)
@@ -202,8 +198,8 @@ namespace BusinessLayer.StockInventory.API
                 comm.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetSaleBillMaster", ds, TNames, objPara);
                 string Rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
-                objBillMasterList = new List<BillMasterList>();
-                objBillSaleItemList = new List<BillSaleItemList>();
+                List<BillMasterList> objBillMasterList = new List<BillMasterList>();
+                List<BillSaleItemList> objBillSaleItemList = new List<BillSaleItemList>();
                 // ds is created above, so this check is true whenever execution reaches it.
                 if (ds != null)
                 {
@@ -275,8 +271,8 @@ namespace BusinessLayer.StockInventory.API
                     List<SaleBillMasterBO> objList = new List<SaleBillMasterBO>();
                     objList.Add(new SaleBillMasterBO
                     {
-                        BillMasterList = this.objBillMasterList,
-                        BillSaleItemList = this.objBillSaleItemList
+                        BillMasterList = objBillMasterList,
+                        BillSaleItemList = objBillSaleItemList
                     });
                     obj.responseCode = Rcode;
                     obj.responseObject = objList;
@@ -329,8 +325,8 @@ namespace BusinessLayer.StockInventory.API
                 comm.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.GetSaleBillMaster", ds, TNames, objPara);
                 string Rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
-                objBillMasterList = new List<BillMasterList>();
-                objBillSaleItemList = new List<BillSaleItemList>();
+                List<BillMasterList> objBillMasterList = new List<BillMasterList>();
+                List<BillSaleItemList> objBillSaleItemList = new List<BillSaleItemList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -339,7 +335,7 @@ namespace BusinessLayer.StockInventory.API
                         {
                             // ItemSaleMasterId and BillNo become null when the column is DBNull.
                             // This lets rows without a bill appear in the result.
-                            this.objBillMasterList.Add(new BillMasterList
+                            objBillMasterList.Add(new BillMasterList
                             {
                                 StudentId = Convert.ToString(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -377,7 +373,7 @@ namespace BusinessLayer.StockInventory.API
                     List<SaleBillMasterBO> objList = new List<SaleBillMasterBO>();
                     objList.Add(new SaleBillMasterBO
                     {
-                        BillMasterList = this.objBillMasterList
+                        BillMasterList = objBillMasterList
                     });
                     obj.responseCode = Rcode;
                     obj.responseObject = objList;
@@ -427,8 +423,8 @@ namespace BusinessLayer.StockInventory.API
                 comm.ExecuteDataSet(CommandType.StoredProcedure, "InventoryStudentBalance", ds, TNames, objPara);
                 string Rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
-                objBillMasterList = new List<BillMasterList>();
-                objBillSaleItemList = new List<BillSaleItemList>();
+                List<BillMasterList> objBillMasterList = new List<BillMasterList>();
+                List<BillSaleItemList> objBillSaleItemList = new List<BillSaleItemList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -437,7 +433,7 @@ namespace BusinessLayer.StockInventory.API
                         {
                             // Only identity, class, staff and Balance columns are mapped. The
                             // other BillMasterList fields stay at their defaults.
-                            this.objBillMasterList.Add(new BillMasterList
+                            objBillMasterList.Add(new BillMasterList
                             {
                                 StudentId = Convert.ToString(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -456,7 +452,7 @@ namespace BusinessLayer.StockInventory.API
                     List<SaleBillMasterBO> objList = new List<SaleBillMasterBO>();
                     objList.Add(new SaleBillMasterBO
                     {
-                        BillMasterList = this.objBillMasterList
+                        BillMasterList = objBillMasterList
 
                     });
                     obj.responseCode = Rcode;
@@ -644,8 +640,8 @@ namespace BusinessLayer.StockInventory.API
                 comm.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetSaleBillMasterMultiWithDate", ds, TNames, objPara);
                 string Rcode = Convert.ToString(objPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objPara.GetOutputParamValue("@Rmessage"));
-                objBillMasterList = new List<BillMasterList>();
-                objBillSaleItemList = new List<BillSaleItemList>();
+                List<BillMasterList> objBillMasterList = new List<BillMasterList>();
+                List<BillSaleItemList> objBillSaleItemList = new List<BillSaleItemList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -734,8 +730,8 @@ namespace BusinessLayer.StockInventory.API
                     List<SaleBillMasterBO> objList = new List<SaleBillMasterBO>();
                     objList.Add(new SaleBillMasterBO
                     {
-                        BillMasterList = this.objBillMasterList,
-                        BillSaleItemList = this.objBillSaleItemList
+                        BillMasterList = objBillMasterList,
+                        BillSaleItemList = objBillSaleItemList
                     });
                     obj.responseCode = Rcode;
                     obj.responseObject = objList;

@@ -35,10 +35,6 @@ namespace BusinessLayer.StockInventory.API
             }
         }
 
-        /// <summary>
-        /// These lists are replaced on every call, so when the shared instance is used across
-        /// requests they hold the results of whichever call ran last.
-        /// </summary>
         public List<ItemPurchaseOrderDetail> objItemPurchaseOrderDetail { get; set; }
         public List<PurchageItemList> objPurchageItemList { get; set; }    
       
@@ -159,8 +155,8 @@ namespace BusinessLayer.StockInventory.API
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 executor.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetItemPurchageBillDetails", globalDs, Tables, parameters);
 
-                objPurchageItemList = new List<PurchageItemList>();
-                objItemPurchaseOrderDetail = new List<ItemPurchaseOrderDetail>();
+                List<PurchageItemList> objPurchageItemList = new List<PurchageItemList>();
+                List<ItemPurchaseOrderDetail> objItemPurchaseOrderDetail = new List<ItemPurchaseOrderDetail>();
                 Rcode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 RMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 // An Rcode of "0" means the procedure reported failure or nothing to return, so

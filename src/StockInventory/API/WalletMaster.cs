@@ -91,8 +91,8 @@ namespace BusinessLayer.StockInventory.API
                 string responseCode = Convert.ToString(objSp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSp.GetOutputParamValue("@Rmessage"));
 
-                objWalletUnAssignList = new List<WalletUnAssignList>();
-                objWalletAssignList = new List<WalletAssignList>();
+                List<WalletUnAssignList> objWalletUnAssignList = new List<WalletUnAssignList>();
+                List<WalletAssignList> objWalletAssignList = new List<WalletAssignList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -177,7 +177,7 @@ namespace BusinessLayer.StockInventory.API
                 string responseCode = Convert.ToString(objSp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSp.GetOutputParamValue("@Rmessage"));
 
-                objWalletUserList = new List<WalletUserList>();
+                List<WalletUserList> objWalletUserList = new List<WalletUserList>();
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                   
@@ -303,8 +303,8 @@ namespace BusinessLayer.StockInventory.API
                 cmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AssignWallettoUser", ds, tableNames, objSp);
                 string responseCode = Convert.ToString(objSp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSp.GetOutputParamValue("@Rmessage"));
-                objWalletUserList = new List<WalletUserList>();
-                objStudentAndStaffListNotAssignWallet = new List<StudentAndStaffListNotAssignWallet>();
+                List<WalletUserList> objWalletUserList = new List<WalletUserList>();
+                List<StudentAndStaffListNotAssignWallet> objStudentAndStaffListNotAssignWallet = new List<StudentAndStaffListNotAssignWallet>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -501,8 +501,8 @@ namespace BusinessLayer.StockInventory.API
                 string responseCode = Convert.ToString(objSp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSp.GetOutputParamValue("@Rmessage"));
 
-                objWalletTransactionList = new List<WalletTransactionList>();
-                objWalletBalance = new List<WalletBalance>();
+                List<WalletTransactionList> objWalletTransactionList = new List<WalletTransactionList>();
+                List<WalletBalance> objWalletBalance = new List<WalletBalance>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -591,8 +591,8 @@ namespace BusinessLayer.StockInventory.API
                 string responseCode = Convert.ToString(objSp.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSp.GetOutputParamValue("@Rmessage"));
 
-                objWalletTransactionList = new List<WalletTransactionList>();
-                objWalletBalance = new List<WalletBalance>();
+                List<WalletTransactionList> objWalletTransactionList = new List<WalletTransactionList>();
+                List<WalletBalance> objWalletBalance = new List<WalletBalance>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
