@@ -12,9 +12,7 @@ using System.Web;
 namespace BusinessLayer.GATEPASS.API
 {
     /// <summary>
-    /// One shared instance serves every caller through _getInstance. Each method reassigns the list
-    /// fields it fills before filling them, so no result carries over from an earlier call on the
-    /// same field.
+    /// One shared instance serves every caller through _getInstance.
     /// </summary>
     public class Appointment
     {
@@ -34,10 +32,6 @@ namespace BusinessLayer.GATEPASS.API
                 return appointment;
             }
         }
-        /// <summary>
-        /// The list fields below are working storage for the method running at the time. Each
-        /// method builds a new list and hands it to the response object.
-        /// </summary>
         private List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList { get; set; }
 
         public List<BusinessLayer.GATEPASS.BO.Appointment2> objAppointmentList2 { get; set; }
@@ -113,7 +107,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.SP_AddUpdateAppointment", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 // This entry is a fixed marker, not the saved row. Callers must not read
                 // AppointmentID 1 as the ID the procedure stored.
                 objAppointmentList.Add(new BusinessLayer.GATEPASS.BO.Appointment
@@ -159,7 +153,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     // Rows are mapped only when exactly one table comes back. A second result set
@@ -230,7 +224,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.sp_UpdateAppointmentOutTime", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objAppointmentList.Add(new BusinessLayer.GATEPASS.BO.Appointment
                 {
                     AppointmentID = 1
@@ -273,7 +267,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.sp_ValidateMobileNo", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     // An unknown number gives an empty list, not null; null appears only after an
@@ -330,7 +324,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.sp_GenerateGatePass", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objAppointmentList.Add(new BusinessLayer.GATEPASS.BO.Appointment
                 {
                     AppointmentID = 1
@@ -373,7 +367,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objStudentGuardianList = new List<BusinessLayer.GATEPASS.BO.StudentGuardian>();
+                List<BusinessLayer.GATEPASS.BO.StudentGuardian> objStudentGuardianList = new List<BusinessLayer.GATEPASS.BO.StudentGuardian>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -452,7 +446,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objAppointmentDashboardList = new List<BusinessLayer.GATEPASS.BO.AppointmentDashboard>();
+                List<BusinessLayer.GATEPASS.BO.AppointmentDashboard> objAppointmentDashboardList = new List<BusinessLayer.GATEPASS.BO.AppointmentDashboard>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -523,7 +517,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
                 if(DS!=null)
                 {
                     // Rows are read from the first result table (the VIPs listed), then from the
@@ -597,7 +591,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
 
                 objVIPList.Add(new BusinessLayer.GATEPASS.BO.VIPListing
                 {
@@ -644,7 +638,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -700,7 +694,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
 
                 objBlackList.Add(new BusinessLayer.GATEPASS.BO.BlackListing
                 {
@@ -747,7 +741,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -824,7 +818,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.sp_GenerateExitPass", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objAppointmentList.Add(new BusinessLayer.GATEPASS.BO.Appointment
                 {
                     AppointmentID = 1
@@ -863,7 +857,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -950,7 +944,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
                 // OTP is read with ToString on the column value, so it comes back as a string,
                 // whatever the column's type.
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -1024,8 +1018,8 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.SaveUpdatetblAppointment_v2", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
-                objNotificationTable= new List<BusinessLayer.GATEPASS.BO.NotificationTable>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.NotificationTable> objNotificationTable= new List<BusinessLayer.GATEPASS.BO.NotificationTable>();
                 if (DS != null)
                 {
                     // Tables[0] and Tables[1] are indexed directly. If the procedure returns fewer
@@ -1104,7 +1098,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.GetAppointment", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables[0].Rows.Count > 0)
@@ -1192,7 +1186,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.GetAppointment_v2", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables[0].Rows.Count > 0)
@@ -1280,7 +1274,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.UpdateAppointmentLeavingDetails", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objResponse = new BusinessLayer.GATEPASS.BO.ResponseAppointment();
                 objResponse.responseCode = Rcode;
                 objResponse.responseMessage = Rmessage;
@@ -1318,7 +1312,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.UpdateAppointmentLeavingDetails_V2", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objResponse = new BusinessLayer.GATEPASS.BO.ResponseAppointment();
                 objResponse.responseCode = Rcode;
                 objResponse.responseMessage = Rmessage;
@@ -1354,7 +1348,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDBQuery(CommandType.StoredProcedure, "GatePass.UpdateIsReadStatus", objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 objResponse = new BusinessLayer.GATEPASS.BO.ResponseAppointment();
                 objResponse.responseCode = Rcode;
                 objResponse.responseMessage = Rmessage;
@@ -1496,7 +1490,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.SaveStaffAppointment", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objStaffAppointment = new List<BusinessLayer.GATEPASS.BO.StaffAppointment>();
+                List<BusinessLayer.GATEPASS.BO.StaffAppointment> objStaffAppointment = new List<BusinessLayer.GATEPASS.BO.StaffAppointment>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -1608,7 +1602,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "GatePass.GetUpdateRejectAppointment", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objGatePassAppointment = new List<BusinessLayer.GATEPASS.BO.GatePass>();
+                List<BusinessLayer.GATEPASS.BO.GatePass> objGatePassAppointment = new List<BusinessLayer.GATEPASS.BO.GatePass>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -1695,9 +1689,9 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
                 int RecordCount = 0;
-                objAppointmentList2 = new List<BusinessLayer.GATEPASS.BO.Appointment2>();
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.Appointment2> objAppointmentList2 = new List<BusinessLayer.GATEPASS.BO.Appointment2>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
 
                 if (DS != null)
                 {
@@ -1838,9 +1832,9 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "[GatePass].[VisitorCounter]", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objDashboardVisitorCount = new List<BusinessLayer.GATEPASS.BO.DashboardVisitorCount>();
-                objVisitorCount = new List<BusinessLayer.GATEPASS.BO.VisitorCount>();
-                objDetailedVisitor = new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
+                List<BusinessLayer.GATEPASS.BO.DashboardVisitorCount> objDashboardVisitorCount = new List<BusinessLayer.GATEPASS.BO.DashboardVisitorCount>();
+                List<BusinessLayer.GATEPASS.BO.VisitorCount> objVisitorCount = new List<BusinessLayer.GATEPASS.BO.VisitorCount>();
+                List<BusinessLayer.GATEPASS.BO.DetailedVisitor> objDetailedVisitor = new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
                 if (DS != null)
                 {
                     if (DS.Tables[0].Rows.Count > 0)
@@ -1977,8 +1971,8 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure,"GatePass.GetAppointmentWithReport", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objVisitorCount = new List<BusinessLayer.GATEPASS.BO.VisitorCount>();
-                objDetailedVisitor= new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
+                List<BusinessLayer.GATEPASS.BO.VisitorCount> objVisitorCount = new List<BusinessLayer.GATEPASS.BO.VisitorCount>();
+                List<BusinessLayer.GATEPASS.BO.DetailedVisitor> objDetailedVisitor= new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
                 if (DS != null)
                 {
                     if (DS.Tables[0].Rows.Count > 0)
@@ -2075,8 +2069,8 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure, "Gatepass.GetVIP_BlackLIst", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
                 if (DS != null)
                 {
                     if(objAppointment.Action.ToLower()== "vip")
@@ -2192,7 +2186,7 @@ namespace BusinessLayer.GATEPASS.API
                 cmdExec.ExecuteDataSet(CommandType.StoredProcedure,"GatePass.GetAppointmentWithDetails", DS, strGetTable, objSP_Parameters);
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
-                objDetailedVisitor = new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
+                List<BusinessLayer.GATEPASS.BO.DetailedVisitor> objDetailedVisitor = new List<BusinessLayer.GATEPASS.BO.DetailedVisitor>();
                 if (DS != null)
                 {
                     if (DS.Tables[0].Rows.Count > 0)
@@ -2279,7 +2273,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
+                List<BusinessLayer.GATEPASS.BO.Appointment> objAppointmentList = new List<BusinessLayer.GATEPASS.BO.Appointment>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
@@ -2368,7 +2362,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
 
                 objVIPList.Add(new BusinessLayer.GATEPASS.BO.VIPListing
                 {
@@ -2415,7 +2409,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
+                List<BusinessLayer.GATEPASS.BO.VIPListing> objVIPList = new List<BusinessLayer.GATEPASS.BO.VIPListing>();
                 if(DS!=null)
                 {
                     // Rows are read from the first result table (the VIPs listed), then from the
@@ -2491,7 +2485,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
 
                 objBlackList.Add(new BusinessLayer.GATEPASS.BO.BlackListing
                 {
@@ -2538,7 +2532,7 @@ namespace BusinessLayer.GATEPASS.API
                 string Rcode = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSP_Parameters.GetOutputParamValue("@Rmessage"));
 
-                objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
+                List<BusinessLayer.GATEPASS.BO.BlackListing> objBlackList = new List<BusinessLayer.GATEPASS.BO.BlackListing>();
                 if (DS != null)
                 {
                     if (DS.Tables.Count == 1)
