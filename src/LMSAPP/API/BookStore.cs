@@ -51,7 +51,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindBooks1", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));    
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -129,7 +129,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindBooksByFilter", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -236,7 +236,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -277,7 +277,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
              
                 if (dsUser != null)
                 {         
@@ -360,7 +360,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
 
                 if (dsUser != null)
                 {
@@ -474,7 +474,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 objBookList.Add(new BookMaster
                 {
                     BookID =Convert.ToInt32(rc)
@@ -542,7 +542,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryFineReport", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -607,7 +607,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryBindBookReport", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -684,7 +684,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDueDate", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -742,7 +742,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDashboardBookSummary", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -796,7 +796,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDashboardFineSummary", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -852,7 +852,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
 
                 if (dsUser != null)
                 {
@@ -924,7 +924,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDueDateStaff", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -985,7 +985,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDueDateDashboard", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1046,7 +1046,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryDueDateStaffDashboard", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1105,7 +1105,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "BindLastAccessionNumber", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1167,7 +1167,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1210,7 +1210,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1275,7 +1275,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1323,7 +1323,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1400,7 +1400,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1452,7 +1452,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1552,7 +1552,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1593,7 +1593,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "BindLastAccessionNumber2", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -1676,7 +1676,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1717,7 +1717,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
 
                 if (dsUser != null)
                 {
@@ -1800,7 +1800,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
 
                 if (dsUser != null)
                 {
@@ -1909,7 +1909,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -1969,7 +1969,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -2018,7 +2018,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -2115,7 +2115,7 @@ namespace BusinessLayer.LMSAPP.API
                     string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                     string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                    objBookList = new List<BookMaster>();
+                    List<BookMaster> objBookList = new List<BookMaster>();
                     response = new ResponseBookMaster();
                     response.responseCode = rc;
                     response.responseMessage = rm;
@@ -2176,7 +2176,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -2290,7 +2290,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objPrintedGeneralList = new List<PrintedGeneralList>();
+                List<PrintedGeneralList> objPrintedGeneralList = new List<PrintedGeneralList>();
 
                 if (dsUser != null)
                 {
@@ -2410,7 +2410,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objProjectList = new List<ProjectList>();
+                List<ProjectList> objProjectList = new List<ProjectList>();
 
                 if (dsUser != null)
                 {
@@ -2529,7 +2529,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objCDList = new List<CDList>();
+                List<CDList> objCDList = new List<CDList>();
 
                 if (dsUser != null)
                 {
@@ -2624,7 +2624,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList2 = new List<BookList2>();
+                List<BookList2> objBookList2 = new List<BookList2>();
                 if (dsUser != null)
                 {
                     if (dsUser != null)
@@ -2741,7 +2741,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
 
                 if (dsUser != null)
                 {
@@ -2845,7 +2845,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objPrintedBookBarcodeList = new List<PrintedBookBarcodeList>();
+                List<PrintedBookBarcodeList> objPrintedBookBarcodeList = new List<PrintedBookBarcodeList>();
 
                 if (dsUser != null)
                 {
@@ -2914,7 +2914,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -2971,7 +2971,7 @@ namespace BusinessLayer.LMSAPP.API
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
 
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))
@@ -3033,7 +3033,7 @@ namespace BusinessLayer.LMSAPP.API
                 objCommand.ExecuteDataSet(CommandType.StoredProcedure, "LibraryBindBookReportWithAccession", dsUser, new String[] { strTableName }, objSQLParameters);
                 string rc = Convert.ToString(objSQLParameters.GetOutputParamValue("@rcode"));
                 string rm = Convert.ToString(objSQLParameters.GetOutputParamValue("@rmessage"));
-                objBookList = new List<BookMaster>();
+                List<BookMaster> objBookList = new List<BookMaster>();
                 if (dsUser != null)
                 {
                     if ((dsUser != null) && (dsUser.Tables.Count == 1))

@@ -14,8 +14,7 @@ namespace BusinessLayer.LMSAPP.API
         private static MenuAssignmentStore menuassignmentstore;
 
         /// <summary>
-        /// The instance is created on first access and then reused. The list fields below therefore
-        /// belong to one shared object, and every call replaces them.
+        /// The instance is created on first access and then reused.
         /// </summary>
         public static MenuAssignmentStore _getInstance
         {
@@ -31,15 +30,8 @@ namespace BusinessLayer.LMSAPP.API
             }
         }
 
-        /// <summary>
-        /// This list holds the rows of the latest menu read. Each method assigns a new list before
-        /// filling it, so a reply keeps its own list even after a later call.
-        /// </summary>
         private List<MenuAccess> objMenuList { get; set; }
 
-        /// <summary>
-        /// This list plays the same role for the two assignment methods.
-        /// </summary>
         private List<MenuAssignment> objAssignmenList { get; set; }
 
         /// <summary>
@@ -79,7 +71,7 @@ namespace BusinessLayer.LMSAPP.API
                 // blocks use "0" for their own failures.
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objMenuList = new List<MenuAccess>();
+                List<MenuAccess> objMenuList = new List<MenuAccess>();
                 // Rows are read only when exactly one table comes back. With zero or several
                 // tables the list stays empty, but the procedure's rcode and rmessage are still
                 // passed through.
@@ -87,7 +79,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
                     {
-                        this.objMenuList.Add(new MenuAccess()
+                        objMenuList.Add(new MenuAccess()
                         {
                             AppAccessTypeID = Convert.ToInt32(list["AppAccessTypeID"]),
                             AppAccess = Convert.ToString(list["AppAccess"])
@@ -98,7 +90,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objMenuList
+                    responseObject = objMenuList
                 };
             }
             catch (Exception ex)
@@ -142,12 +134,12 @@ namespace BusinessLayer.LMSAPP.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "usp_GetAssignMenu", dataSet, tableNames, spParameters);
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objMenuList = new List<MenuAccess>();
+                List<MenuAccess> objMenuList = new List<MenuAccess>();
                 if (dataSet != null && dataSet.Tables.Count == 1)
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
                     {
-                        this.objMenuList.Add(new MenuAccess()
+                        objMenuList.Add(new MenuAccess()
                         {
                             MenuID = ((list["MenuID"] == DBNull.Value) ? 0 : Convert.ToInt32(list["MenuID"])),
                             AppAccessTypeID = ((list["AppAccessTypeID"] == DBNull.Value) ? 0 : Convert.ToInt32(list["AppAccessTypeID"])),
@@ -163,7 +155,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objMenuList
+                    responseObject = objMenuList
                 };
             }
             catch (Exception ex)
@@ -203,7 +195,7 @@ namespace BusinessLayer.LMSAPP.API
                 oCommand.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetAssignedMenuForNotification]", ds, tableNames, prmList);
                 var responseCode = Convert.ToString(prmList.GetOutputParamValue("@rcode"));
                 var responseMessage = Convert.ToString(prmList.GetOutputParamValue("@rmessage"));
-                objMenuList = new List<MenuAccess>();
+                List<MenuAccess> objMenuList = new List<MenuAccess>();
                 if (ds != null)
                 {
                     // If the procedure returns no table at all, Tables[0] throws. The catch below
@@ -295,12 +287,12 @@ namespace BusinessLayer.LMSAPP.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "usp_AssignMenu", dataSet, tableNames, spParameters);
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objAssignmenList = new List<MenuAssignment>();
+                List<MenuAssignment> objAssignmenList = new List<MenuAssignment>();
                 if (dataSet != null && dataSet.Tables.Count == 1)
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
                     {
-                        this.objAssignmenList.Add(new MenuAssignment()
+                        objAssignmenList.Add(new MenuAssignment()
                         {
                             MenuAccessID = Convert.ToInt32(list["MenuAccessID"]),
                             AppAccessTypeID = Convert.ToInt32(list["AppAccessTypeID"]),
@@ -313,7 +305,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objAssignmenList
+                    responseObject = objAssignmenList
                 };
             }
             catch (Exception ex)
@@ -361,12 +353,12 @@ namespace BusinessLayer.LMSAPP.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "usp_AssignTopMenus", dataSet, tableNames, spParameters);
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objAssignmenList = new List<MenuAssignment>();
+                List<MenuAssignment> objAssignmenList = new List<MenuAssignment>();
                 if (dataSet != null && dataSet.Tables.Count == 1)
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
                     {
-                        this.objAssignmenList.Add(new MenuAssignment()
+                        objAssignmenList.Add(new MenuAssignment()
                         {
                             MenuAccessID = Convert.ToInt32(list["MenuAccessID"]),
                             AppAccessTypeID = Convert.ToInt32(list["AppAccessTypeID"]),
@@ -379,7 +371,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objAssignmenList
+                    responseObject = objAssignmenList
                 };
             }
             catch (Exception ex)
@@ -423,12 +415,12 @@ namespace BusinessLayer.LMSAPP.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[usp_GetAssignMenu2]", dataSet, tableNames, spParameters);
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objMenuList = new List<MenuAccess>();
+                List<MenuAccess> objMenuList = new List<MenuAccess>();
                 if (dataSet != null && dataSet.Tables.Count == 1)
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
                     {
-                        this.objMenuList.Add(new MenuAccess()
+                        objMenuList.Add(new MenuAccess()
                         {
                             MenuID = ((list["MenuID"] == DBNull.Value) ? 0 : Convert.ToInt32(list["MenuID"])),
                             AppAccessTypeID = ((list["AppAccessTypeID"] == DBNull.Value) ? 0 : Convert.ToInt32(list["AppAccessTypeID"])),
@@ -445,7 +437,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objMenuList
+                    responseObject = objMenuList
                 };
             }
             catch (Exception ex)
@@ -486,7 +478,7 @@ namespace BusinessLayer.LMSAPP.API
                 commandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "usp_GetAppAccessMenu", dataSet, tableNames, spParameters);
                 responseCode = Convert.ToString(spParameters.GetOutputParamValue("@rcode"));
                 responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@rmessage"));
-                this.objMenuList = new List<MenuAccess>();
+                List<MenuAccess> objMenuList = new List<MenuAccess>();
                 if (dataSet != null && dataSet.Tables.Count == 1)
                 {
                     foreach (DataRow list in dataSet.Tables[0].Rows)
@@ -495,7 +487,7 @@ namespace BusinessLayer.LMSAPP.API
                         // GetMenuAccess. A null cell makes Convert throw InvalidCastException, and
                         // the catch then returns code "0" with that message instead of a partial
                         // list.
-                        this.objMenuList.Add(new MenuAccess()
+                        objMenuList.Add(new MenuAccess()
                         {
                             MenuID = Convert.ToInt32(list["MenuID"]),
                             AppAccessTypeID = Convert.ToInt32(list["AppAccessTypeID"]),
@@ -513,7 +505,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                     responseCode = responseCode,
                     responseMessage = responseMessage,
-                    responseObject = this.objMenuList
+                    responseObject = objMenuList
                 };
             }
             catch (Exception ex)

@@ -49,7 +49,7 @@ namespace BusinessLayer.LMSAPP.API
                 executer.ExecuteDataSet(CommandType.StoredProcedure, @"usp_BindRack", ds, tableNames, prms);
                 string response = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
-                objRackList = new List<RackMaster>();
+                List<RackMaster> objRackList = new List<RackMaster>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -103,7 +103,7 @@ namespace BusinessLayer.LMSAPP.API
                 string message = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
                 string attandanceId = Convert.ToString(prms.GetOutputParamValue("@RackID"));
 
-                objRackList = new List<RackMaster>();
+                List<RackMaster> objRackList = new List<RackMaster>();
                 objRackList.Add(new RackMaster { RackID = Convert.ToInt32(attandanceId) });
                 resultMessage = new ResponseRackMaster();
                 resultMessage.responseCode = response;
@@ -155,7 +155,7 @@ namespace BusinessLayer.LMSAPP.API
                     string message = Convert.ToString(prms.GetOutputParamValue("@rmessage"));
                     string attandanceId = Convert.ToString(prms.GetOutputParamValue("@rackid"));
 
-                    objRackList = new List<RackMaster>();
+                    List<RackMaster> objRackList = new List<RackMaster>();
                     objRackList.Add(new RackMaster { RackID = Convert.ToInt32(attandanceId) });
                     resultMessage = new ResponseRackMaster();
                     resultMessage.responseCode = response;

@@ -80,7 +80,7 @@ namespace BusinessLayer.LMSAPP.API
                 string response = Convert.ToString(prms.GetOutputParamValue("@rcode"));
                 string message = Convert.ToString(prms.GetOutputParamValue("@rmessage"));
 
-                objStudentBookList = new List<StudentBookRecord>();
+                List<StudentBookRecord> objStudentBookList = new List<StudentBookRecord>();
                 if (ds != null && ds.Tables.Count == 1)
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
