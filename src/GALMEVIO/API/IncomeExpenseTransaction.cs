@@ -30,8 +30,7 @@ namespace BusinessLayer.GALMEVIO.API
             }
         }
         /// <summary>
-        /// Overwritten with a new list on every call of every method here. It therefore holds the
-        /// rows of the most recent call on the shared instance.
+        /// Not written by the methods here; each call builds its own list.
         /// </summary>
         public List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList { get; set; }
         /// <summary>
@@ -223,7 +222,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetIncomeExpenseTransaction", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 // Tables[0] is indexed directly. If the procedure returns no result set, the index
                 // throws, and the call comes back as responseCode "0" carrying the exception
                 // message.
@@ -330,7 +329,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetIncomeExpenseReport", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -419,7 +418,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetIncomeExpenseReportTwo", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -511,7 +510,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetDailyCashTotalReport", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -835,7 +834,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetIncomeExpenseTransactionDalhouise", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -921,7 +920,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetIncomeTransactionReciptNo", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -982,7 +981,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objContext.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetDeleteIncomeExpenseTransaction", ds, reslimits, param);
                 string Rcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
+                List<IncomeExpenseTransactionList> objIncomeExpenseTransactionList = new List<IncomeExpenseTransactionList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

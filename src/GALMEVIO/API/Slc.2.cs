@@ -484,7 +484,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 // The list is rebuilt on every call, so rows from a previous call are never
                 // returned.
-                objSlcList = new List<SlcList>();
+                List<SlcList> objSlcList = new List<SlcList>();
                 if (ds != null)
                 {
                     // If the first result table has no rows, the else branch replaces the

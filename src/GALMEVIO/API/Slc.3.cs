@@ -66,9 +66,8 @@ namespace BusinessLayer.GALMEVIO.API
                 // codes as text, "0" included.
                 var Rcode = Convert.ToString(cmd.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(cmd.GetOutputParamValue("@Rmessage"));
-                // The property is replaced on every call, so it reflects only the latest request
-                // on this instance.
-                objSlcList = new List<SlcList>();
+                // The list is local to this call, so it holds only this request's rows.
+                List<SlcList> objSlcList = new List<SlcList>();
                 if (objDataSet != null)
                 {
                     // This assumes the procedure returns at least one result set. If none comes
@@ -153,7 +152,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetSlcforWebsite", objDataSet, tableNames, cmd);
                 var Rcode = Convert.ToString(cmd.GetOutputParamValue("@Rcode"));
                 var Rmessage = Convert.ToString(cmd.GetOutputParamValue("@Rmessage"));
-                objSlcList = new List<SlcList>();
+                List<SlcList> objSlcList = new List<SlcList>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)

@@ -464,9 +464,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 var responseCode = Convert.ToString(arSpParams.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(arSpParams.GetOutputParamValue("@Rmessage"));
-                // The list is assigned to a member of the partial class rather than to a local, so
-                // it is replaced on every call.
-                objSlcList = new List<SlcList>();
+                // The list is local to this call, so each request fills its own.
+                List<SlcList> objSlcList = new List<SlcList>();
                 if (resultds != null)
                 {
                     // Tables[0] assumes the procedure returned at least one result set; if none

@@ -420,7 +420,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string responseCode = Convert.ToString(SpParam.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(SpParam.GetOutputParamValue("@Rmessage"));
 
-                objSlcList = new List<SlcList>();
+                List<SlcList> objSlcList = new List<SlcList>();
 
                 if (objds != null)
                 {

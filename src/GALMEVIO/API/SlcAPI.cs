@@ -480,14 +480,14 @@ namespace BusinessLayer.GALMEVIO.API
 
 
 
-                objSlcList = new List<SlcList>();
+                List<SlcList> slcRows = new List<SlcList>();
                 if (ds1 != null)
                 {
                     if (ds1.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow row in ds1.Tables[0].Rows)
                         {
-                            objSlcList.Add(new SlcList
+                            slcRows.Add(new SlcList
                             {
                                 BranchId = Convert.ToInt32(row["BranchId"]),
                                 SlcId = Convert.ToInt32(row["SlcId"]),
@@ -551,7 +551,7 @@ namespace BusinessLayer.GALMEVIO.API
                         slc.Add(new SlcBO
                         {
 
-                            slcList = objSlcList
+                            slcList = slcRows
 
                         });
 

@@ -51,13 +51,12 @@ namespace BusinessLayer.GALMEVIO.API
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeWithoutHead", ds, strCommTables, objSpParams);
 
-                // The lists are instance properties and are replaced on every call, so results
-                // from an earlier call on the same object are not kept.
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                // The lists are local to this call, so results from an earlier call are not kept.
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
                 string responseCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
                 // Only the first result table decides whether anything is returned. If the
@@ -232,9 +231,7 @@ namespace BusinessLayer.GALMEVIO.API
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "GetFeeCancelReceipt", ds, strCommTables, objSpParams);
-                // The property is also filled by ModifySlip, so whichever method ran last on this
-                // instance decides its contents.
-                ObjFeeCancelReport = new List<FeeCanceDetail>();
+                List<FeeCanceDetail> ObjFeeCancelReport = new List<FeeCanceDetail>();
 
                 string responseCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
@@ -359,7 +356,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Get  slip
                 if (objStudentFeeBO.Action == "get")
                 {
-                    ObjFeeCancelReport = new List<FeeCanceDetail>();
+                    List<FeeCanceDetail> ObjFeeCancelReport = new List<FeeCanceDetail>();
                     if (ds != null)
                     {
                         if (ds.Tables[0].Rows.Count > 0)

@@ -148,9 +148,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // the code and the message.
                 if (objStudentFeeBO.Action == "get")
                 {
-                    // Assigned to a member of this partial class, so the instance keeps only the
-                    // results of its most recent "get".
-                    ObjFeeCancelReport = new List<FeeCanceDetail>();
+                    List<FeeCanceDetail> ObjFeeCancelReport = new List<FeeCanceDetail>();
                     // ds is created above and never set to null, so this check always passes. If
                     // the procedure returns no result set, Tables[0] throws and the catch handles
                     // it.
@@ -295,14 +293,12 @@ namespace BusinessLayer.GALMEVIO.API
 
                 _ce.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeChallan", ds, strTableNames, _spParams);
 
-                // These lists are members of the class and are replaced on every call. The
-                // instance therefore reflects only the latest student loaded, even when that call
-                // finds no record.
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                // These lists are local to this call, so each request gets only its own student.
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string pCODE = Convert.ToString(_spParams.GetOutputParamValue("@Rcode"));
                 string pMESSAGE = Convert.ToString(_spParams.GetOutputParamValue("@Rmessage"));
@@ -479,9 +475,9 @@ namespace BusinessLayer.GALMEVIO.API
 
                 _ce.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetAllInvoiceAmerican", ds, strTableNames, _spParams);
 
-                // The list is replaced before the rows are read, so a failed or empty call leaves
-                // an empty list on the instance, never a previous result.
-                objAllChallanList = new List<AllChallanList>();
+                // The list is made before the rows are read, so a failed or empty call returns an
+                // empty list, never a previous result.
+                List<AllChallanList> objAllChallanList = new List<AllChallanList>();
                
                 string pCODE = Convert.ToString(_spParams.GetOutputParamValue("@Rcode"));
                 string pMESSAGE = Convert.ToString(_spParams.GetOutputParamValue("@Rmessage"));

@@ -44,7 +44,7 @@ namespace BusinessLayer.GALMEVIO.API
                 spParamstudent.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParamstudent.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 ceAd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.GetAllChallanModel", ds, tablenames, spParamstudent);
-                objAllChallanList = new List<AllChallanList>();
+                List<AllChallanList> objAllChallanList = new List<AllChallanList>();
 
                 string str1 = Convert.ToString(spParamstudent.GetOutputParamValue("@Rcode"));
                 string str2 = Convert.ToString(spParamstudent.GetOutputParamValue("@Rmessage"));
@@ -254,7 +254,7 @@ namespace BusinessLayer.GALMEVIO.API
                 {
 
 
-                    ObjFeeCancelReport = new List<FeeCanceDetail>();
+                    List<FeeCanceDetail> ObjFeeCancelReport = new List<FeeCanceDetail>();
                     if (dataSetStudent != null)
                     {
                         if (dataSetStudent.Tables[0].Rows.Count > 0)
@@ -369,11 +369,11 @@ namespace BusinessLayer.GALMEVIO.API
                 // string form.
                 spParametersStudent.Add("@cancel", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeScholar", dataSetStudent, tablenames, spParametersStudent);
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string str0 = Convert.ToString(spParametersStudent.GetOutputParamValue("@cancel"));
                 string str1 = Convert.ToString(spParametersStudent.GetOutputParamValue("@Rcode"));

@@ -66,7 +66,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 // This list is reset on every call before it is filled, so rows from an earlier
                 // request do not carry over into this response.
-                objPendingRemarks = new List<PendingRemarks>();
+                List<PendingRemarks> objPendingRemarks = new List<PendingRemarks>();
                 string OutputResult = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string OutputMessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));
 
@@ -167,11 +167,11 @@ namespace BusinessLayer.GALMEVIO.API
                 cexec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeewithAdmission", dsBind, tableNames, spCollection);
 
 
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
                 string OutputResult = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string OutputMessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));
 
@@ -462,11 +462,11 @@ namespace BusinessLayer.GALMEVIO.API
                 cexec.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeForApp", dsBind, tableNames, spCollection);
 
 
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
                 string OutputResult = Convert.ToString(spCollection.GetOutputParamValue("@Rcode"));
                 string OutputMessage = Convert.ToString(spCollection.GetOutputParamValue("@Rmessage"));
 

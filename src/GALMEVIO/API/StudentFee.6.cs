@@ -37,9 +37,7 @@ namespace BusinessLayer.GALMEVIO.API
                 spa.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spa.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "GetFeedeleteReceipt", ds, tablename, spa);
-                // The shared list field is replaced on every call, so concurrent calls on the same
-                // instance can overwrite each other's results.
-                ObjFeeCancelReport = new List<FeeCanceDetail>();
+                List<FeeCanceDetail> ObjFeeCancelReport = new List<FeeCanceDetail>();
 
                 string rCode = Convert.ToString(spa.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(spa.GetOutputParamValue("@Rmessage"));
@@ -456,9 +454,9 @@ namespace BusinessLayer.GALMEVIO.API
                 // totals, student record, matching the tablename order; a missing one makes
                 // Tables[1] or Tables[2] throw.
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeeWithAcid", ds, tablename, spa);
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
 
                 string rCode = Convert.ToString(spa.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(spa.GetOutputParamValue("@Rmessage"));

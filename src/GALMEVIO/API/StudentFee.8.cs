@@ -70,11 +70,11 @@ namespace BusinessLayer.GALMEVIO.API
                 int exec = cmd.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddUpdateGetStudentFeewithAdmissionandcheckingbutton", ds, tablenames, spParameters);
                 // The lists are reset before mapping so that a repeated call on the same instance
                 // does not append to the previous student's rows.
-                objParticularStudentRecordList = new List<ParticularStudentRecordList>();
-                objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
-                objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
-                objStudentFeeList = new List<StudentFeeList>();
-                objPayableList = new List<PayableList>();
+                List<ParticularStudentRecordList> objParticularStudentRecordList = new List<ParticularStudentRecordList>();
+                List<ParticularStudentLedgerList> objParticularStudentLedgerList = new List<ParticularStudentLedgerList>();
+                List<ParticularStudentFeeMonthsList> objParticularStudentFeeMonthsList = new List<ParticularStudentFeeMonthsList>();
+                List<StudentFeeList> objStudentFeeList = new List<StudentFeeList>();
+                List<PayableList> objPayableList = new List<PayableList>();
 
                 string ErrorCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string ErrorMsg = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
