@@ -32,8 +32,7 @@ namespace BusinessLayer.RALVINEX.API
             }
         }
         /// <summary>
-        /// Kept as an instance field on the shared object, so concurrent calls write to the same
-        /// list.
+        /// Not filled by GetandUpdateAppSMSHostelSetting, which builds its own list on each call.
         /// </summary>
         private List<StudentSettingHostelList> objStudentSettingHostelList { get; set; }
         /// <summary>
@@ -144,7 +143,7 @@ namespace BusinessLayer.RALVINEX.API
                     // through unchanged.
                     if (ds.Tables[0].Rows.Count > 0)
                     {
-                        objStudentSettingHostelList = new List<StudentSettingHostelList>();
+                        List<StudentSettingHostelList> objStudentSettingHostelList = new List<StudentSettingHostelList>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             // Convert.ToInt32 on a null or non-numeric StudentId throws and fails
@@ -236,9 +235,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rcode = Convert.ToString(cmd.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(cmd.GetOutputParamValue("@Rmessage"));
 
-                // Reset on every call, but it lives on the shared instance, so concurrent calls
-                // can overwrite each other's list.
-                objUserNameHostelList = new List<UserNameHostelList>();
+                List<UserNameHostelList> objUserNameHostelList = new List<UserNameHostelList>();
                 // When the result does not have exactly one table, the response stays unset: code
                 // and message are null and the count is 0.
                 if (ds != null && ds.Tables.Count == 1)
@@ -317,7 +314,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rcode = Convert.ToString(cmd.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(cmd.GetOutputParamValue("@Rmessage"));
 
-                objUserNameHostelList = new List<UserNameHostelList>();
+                List<UserNameHostelList> objUserNameHostelList = new List<UserNameHostelList>();
                 // Exactly one result table is required. Anything else returns the default response
                 // with no code set.
                 if (ds != null && ds.Tables.Count == 1)

@@ -19,8 +19,7 @@ namespace BusinessLayer.RALVINEX.API
 
         #region instance
         /// <summary>
-        /// One shared instance serves every request, so the list properties below are shared state
-        /// that each call overwrites.
+        /// One shared instance serves every request.
         /// </summary>
         private static AppandSMSSetting appandSMSSetting;
         public static AppandSMSSetting _getInstance
@@ -39,8 +38,7 @@ namespace BusinessLayer.RALVINEX.API
         }
         #endregion
         /// <summary>
-        /// Filled on each call to GetandUpdateAppSMSSetting and handed out in the response; a later
-        /// call assigns a new list rather than clearing this one.
+        /// Not filled by GetandUpdateAppSMSSetting, which builds its own list on each call.
         /// </summary>
         private List<StudentSettingList> objStudentSettingList { get; set; }
         /// <summary>
@@ -174,9 +172,7 @@ namespace BusinessLayer.RALVINEX.API
                     // reported as responseCode "0".
                     if (ds.Tables[0].Rows.Count > 0)
                     {
-                        // The list is replaced and not appended to, so one response never carries
-                        // students from an earlier call.
-                        objStudentSettingList = new List<StudentSettingList>();
+                        List<StudentSettingList> objStudentSettingList = new List<StudentSettingList>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             // Every column named here must exist in the result or the indexer
@@ -244,7 +240,7 @@ namespace BusinessLayer.RALVINEX.API
 
 
         /// <summary>
-        /// Shared by both user name lookups and rebuilt on each call.
+        /// Not filled by the user name lookups, which build their own lists on each call.
         /// </summary>
         private List<UserNameList> objUserNameList { get; set; }
         /// <summary>
@@ -270,7 +266,7 @@ namespace BusinessLayer.RALVINEX.API
                 var RMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));//Output parameter
 
 
-                objUserNameList = new List<UserNameList>();
+                List<UserNameList> objUserNameList = new List<UserNameList>();
                 // Only exactly one result set is read. Any other count returns a response with
                 // none of its fields set here, not an error.
                 if (ds != null && ds.Tables.Count == 1)
@@ -347,7 +343,7 @@ namespace BusinessLayer.RALVINEX.API
                 var RMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));//Output parameter
 
 
-                objUserNameList = new List<UserNameList>();
+                List<UserNameList> objUserNameList = new List<UserNameList>();
                 // As in the lookup above, a result with more or fewer than one table returns an
                 // empty response.
                 if (ds != null && ds.Tables.Count == 1)

@@ -188,7 +188,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 var responseCode = Convert.ToString(obSp.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(obSp.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -511,7 +511,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 var responseCode = Convert.ToString(obSp.GetOutputParamValue("@Rcode"));
                 var responseMessage = Convert.ToString(obSp.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -152,7 +152,7 @@ namespace BusinessLayer.RALVINEX.API
                 objExe.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.AddStudentAttendance2ForBusAttendance", dsResult, ArrayName, spParam);
                 string code = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceRecord = new List<BO.StudentAttendanceRecord>();
+                List<BO.StudentAttendanceRecord> objAttendanceRecordList = new List<BO.StudentAttendanceRecord>();
 
                 if (dsResult != null)
                 {
@@ -163,7 +163,7 @@ namespace BusinessLayer.RALVINEX.API
                     {
                         foreach (DataRow dr in dsResult.Tables[0].Rows)
                         {
-                            objStudentAttendanceRecord.Add(new StudentAttendanceRecord
+                            objAttendanceRecordList.Add(new StudentAttendanceRecord
                             {
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -206,7 +206,7 @@ namespace BusinessLayer.RALVINEX.API
                         List<AttendanceBo> result = new List<AttendanceBo>();
                         result.Add(new AttendanceBo
                         {
-                            StudentAttendanceList = objStudentAttendanceRecord
+                            StudentAttendanceList = objAttendanceRecordList
                         });
                         objResponse.responseCode = code;
                         objResponse.responseMessage = message;

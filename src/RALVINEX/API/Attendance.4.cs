@@ -184,9 +184,7 @@ namespace BusinessLayer.RALVINEX.API
                     cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.getstudentforAttendanceWithSubjectIdandPeriodId", dsGetAttendanceRecord, strTableNames, objSPPara);
                     string responseCode = Convert.ToString(objSPPara.GetOutputParamValue("@Rcode"));
                     string responseMessage = Convert.ToString(objSPPara.GetOutputParamValue("@Rmessage"));
-                    // The list is a class member and is replaced on every call, so an earlier
-                    // result never carries over.
-                    objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                    List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
 
                     if (dsGetAttendanceRecord != null)
                     {
@@ -479,9 +477,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseMessage = Convert.ToString(objSPPara.GetOutputParamValue("@Rmessage"));
 
                 
-                // Replaced on every call so results from an earlier request on this instance are
-                // not returned again.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
 
                 if (dsAddAttendanceRecord != null)
                 {

@@ -194,9 +194,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rCode = Convert.ToString(objParam1.GetOutputParamValue("@Rcode"));
                 string rMesage = Convert.ToString(objParam1.GetOutputParamValue("@Rmessage"));
 
-                // This replaces the class-level list on every call. A caller keeping a reference
-                // from an earlier call still holds the old list.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
 
                 if (ds != null)
                 {
@@ -345,8 +343,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rCode = Convert.ToString(objParam1.GetOutputParamValue("@Rcode"));
                 string rMesage = Convert.ToString(objParam1.GetOutputParamValue("@Rmessage"));
 
-                // Replaces the shared class-level list, as in the save method.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
 
                 if (objDS != null)
                 {
@@ -432,8 +429,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Filled by GetStudentAbsendRecord and replaced on each call. It is shared by all calls
-        /// made on the same instance.
+        /// Not filled by GetStudentAbsendRecord, which builds its own list on each call.
         /// </summary>
         public List<AbsentStudentList> objAbsentStudentList { get; set; }
 
@@ -472,9 +468,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rCode = Convert.ToString(objParam1.GetOutputParamValue("@Rcode"));
                 string rMesage = Convert.ToString(objParam1.GetOutputParamValue("@Rmessage"));
 
-                // Always reset to a new list, so an empty or failed call leaves it empty rather
-                // than holding the previous result.
-                objAbsentStudentList = new List<AbsentStudentList>();
+                List<AbsentStudentList> objAbsentStudentList = new List<AbsentStudentList>();
 
                 if (objDS != null)
                 {

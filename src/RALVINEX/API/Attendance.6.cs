@@ -280,9 +280,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                // The instance field is replaced on every call, so a list returned earlier is no
-                // longer the one held by this object.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objDataSet != null)
                 {
                     // If the procedure returns no result set, Tables[0] throws. The catch then
@@ -365,7 +363,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)
@@ -437,7 +435,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)
@@ -510,9 +508,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                // Staff results go into a separate field from the student list, so student and
-                // staff reports do not overwrite each other's results.
-                objStaffNotificationRecord = new List<StaffNotificationRecord>();
+                List<StaffNotificationRecord> objStaffNotificationRecord = new List<StaffNotificationRecord>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)
@@ -610,7 +606,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = Convert.ToString(pr.GetOutputParamValue("@Rcode"));
                 string respMessage = Convert.ToString(pr.GetOutputParamValue("@Rmessage"));
 
-                objStaffNotificationRecord = new List<StaffNotificationRecord>();
+                List<StaffNotificationRecord> objStaffNotificationRecord = new List<StaffNotificationRecord>();
                 if (objDataSet != null)
                 {
                     if (objDataSet.Tables[0].Rows.Count > 0)

@@ -66,9 +66,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rmessage"));
 
-                // This field is replaced on every call, so a shared Attendance instance only keeps
-                // the list from its most recent load.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (ds != null)
                 {
                     // The procedure must return at least one table. An empty first table yields an
@@ -402,7 +400,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -502,7 +500,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objeSpHelper.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

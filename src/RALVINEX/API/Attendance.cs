@@ -32,9 +32,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// This list is replaced on every call and shared through the single instance, so
-        /// concurrent requests can overwrite each other's result between filling it and wrapping it
-        /// in the response.
+        /// Not filled by the attendance methods, which build their own lists on each call.
         /// </summary>
         public List<StudentAttendanceRecord> objStudentAttendanceRecord { get; set; }
 
@@ -88,7 +86,7 @@ namespace BusinessLayer.RALVINEX.API
                 // Each record maps one row of the first result table. Count columns such as
                 // RollNo, Absent or Pending that come back NULL become 0, but StudentId and
                 // classId are converted directly, so a NULL there throws and fails the whole call.
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objds != null)
                 {
                     // An empty table yields an empty list and RecordCount 0, not an error.
@@ -183,7 +181,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rcode = Convert.ToString(objSpparam.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpparam.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objds != null)
                 {
                     if (objds.Tables[0].Rows.Count > 0)
@@ -286,7 +284,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rcode = Convert.ToString(objSpparam.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(objSpparam.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
+                List<StudentAttendanceRecord> objStudentAttendanceRecord = new List<StudentAttendanceRecord>();
                 if (objds != null)
                 {
                     if (objds.Tables[0].Rows.Count > 0)

@@ -98,7 +98,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
 
 
@@ -334,7 +334,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
                 if (dsRecord != null)
                 {
@@ -586,7 +586,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
                 if (dsRecord != null)
                 {
@@ -1008,7 +1008,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
 
 
@@ -1238,7 +1238,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
                 if (dsRecord != null)
                 {
@@ -1483,7 +1483,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
                 if (dsRecord != null)
                 {
@@ -1616,7 +1616,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
 
 
@@ -1725,7 +1725,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objAbsentStudentList = new List<AbsentStudentList>();
+                List<AbsentStudentList> objAbsentStudentList = new List<AbsentStudentList>();
 
 
 
@@ -1914,7 +1914,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sqlReturnCode = Convert.ToString(parms.GetOutputParamValue("@Rcode"));
                 string sqlReturnMessage = Convert.ToString(parms.GetOutputParamValue("@Rmessage"));
 
-                objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
+                List<StudentAttendanceHostelRecord> objStudentAttendanceHostelRecord = new List<StudentAttendanceHostelRecord>();
 
 
 

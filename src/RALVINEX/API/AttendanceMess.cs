@@ -16,8 +16,7 @@ using BusinessLayer.CommonClass;
 namespace BusinessLayer.RALVINEX.API
 {
     /// <summary>
-    /// Exposes one shared instance whose result list properties are reassigned by every call.
-    /// Callers should use the returned response rather than those properties.
+    /// Exposes one shared instance. Each call returns its result lists in the response.
     /// </summary>
     public class AttendanceMess
     {
@@ -39,8 +38,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Replaced with a new list on each get or save call, and holds the rows of the most recent
-        /// call.
+        /// Not filled by the get and save calls, which build their own lists on each call.
         /// </summary>
         public List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord { get; set; }
 
@@ -101,7 +99,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 // ds is created above and never reassigned, so this check does not guard against a
                 // missing result table. ds.Tables[0] still throws when the procedure returns no
@@ -241,7 +239,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -378,7 +376,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -640,7 +638,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 // Here an empty result sets code "0" and the "not exist" message, unlike the get
                 // methods. In those, the message is always replaced afterwards.
@@ -839,7 +837,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -1365,7 +1363,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -1624,7 +1622,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -1892,7 +1890,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -2019,7 +2017,7 @@ namespace BusinessLayer.RALVINEX.API
                                         ds, aTableNames, spParams);
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
-                objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
+                List<StudentAttendanceMessRecord> objStudentAttendanceMessRecord = new List<StudentAttendanceMessRecord>();
 
                 if (ds != null)
                 {
@@ -2122,7 +2120,7 @@ namespace BusinessLayer.RALVINEX.API
                 string sCode = Convert.ToString(spParams.GetOutputParamValue("@Rcode"));
                 string sMessage = Convert.ToString(spParams.GetOutputParamValue("@Rmessage"));
 
-                objAbsentStudentList = new List<AbsentStudentList>();
+                List<AbsentStudentList> objAbsentStudentList = new List<AbsentStudentList>();
                 // An empty result returns code "0" with the "not exist" message and a zero count.
                 // Rows return the procedure's own code and message.
                 if (dsClosedStudentList != null)

@@ -59,7 +59,7 @@ namespace BusinessLayer.RALVINEX.API
                 string rcode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
 
-                objAttendanceNotMarkedBOList = new List<AttendanceNotMarkedBO>();
+                List<AttendanceNotMarkedBO> objAttendanceNotMarkedBOList = new List<AttendanceNotMarkedBO>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -17,8 +17,7 @@ namespace BusinessLayer.RALVINEX.API
         private static BirthDaySMS objectBirthDaySMS;
 
         /// <summary>
-        /// The instance is created on first access and shared by later callers. BirthDayStudentList
-        /// and objBirthDaytemplate on it are replaced on every call.
+        /// The instance is created on first access and shared by later callers.
         /// </summary>
         public static BirthDaySMS _getInstance
         {
@@ -155,9 +154,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 res.responseCode = rCode; res.responseMessage = rMessage;
 
-                // Reset on every call, so the list only ever holds the rows from the latest call
-                // on this instance.
-                BirthDayStudentList = new List<BirthDayRecord>();
+                List<BirthDayRecord> BirthDayStudentList = new List<BirthDayRecord>();
                 if (returnDs != null)
                 {
                     // A row list is built only when exactly one table comes back. Any other count
@@ -199,7 +196,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         objBirthDayBo.Add(new BirthDaySMSBO()
                         {
-                            BirthDayStudentList = this.BirthDayStudentList,
+                            BirthDayStudentList = BirthDayStudentList,
                         });
 
 
@@ -365,7 +362,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 res.responseCode = rCode; res.responseMessage = rMessage;
 
-                objBirthDaytemplate = new List<BirthDaytemplate>();
+                List<BirthDaytemplate> objBirthDaytemplate = new List<BirthDaytemplate>();
                 if (returnDs != null)
                 {
                     if (returnDs.Tables.Count == 1)
@@ -383,7 +380,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         objBirthDayBo.Add(new BirthDaySMSBO()
                         {
-                            BirthDaytemplate = this.objBirthDaytemplate,
+                            BirthDaytemplate = objBirthDaytemplate,
                         });
 
 
@@ -534,7 +531,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     res.responseCode = rCode; res.responseMessage = rMessage;
 
-                    BirthDayStudentList = new List<BirthDayRecord>();
+                    List<BirthDayRecord> BirthDayStudentList = new List<BirthDayRecord>();
                     if (returnDs != null)
                     {
                         if (returnDs.Tables.Count == 1)
@@ -572,7 +569,7 @@ namespace BusinessLayer.RALVINEX.API
 
                             objBirthDayBo.Add(new BirthDaySMSBO()
                             {
-                                BirthDayStudentList = this.BirthDayStudentList,
+                                BirthDayStudentList = BirthDayStudentList,
                             });
 
 

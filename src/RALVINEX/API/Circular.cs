@@ -20,8 +20,7 @@ namespace BusinessLayer.RALVINEX.API
     public class Circular
     {
         /// <summary>
-        /// A single lazily created instance is shared by every caller of _getInstance, together
-        /// with its list properties.
+        /// A single lazily created instance is shared by every caller of _getInstance.
         /// </summary>
         static Circular objectCircular;
         public static Circular _getInstance
@@ -38,12 +37,11 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Holds the list built by the most recent list-returning call on this instance. Each such
-        /// method replaces it before filling it.
+        /// Not filled by the list-returning calls, which build their own lists on each call.
         /// </summary>
         public List<CircularList> objCircularList { get; set; }
         /// <summary>
-        /// Replaced by each bus-list call, the same way objCircularList is.
+        /// Not filled by the bus-list calls, which build their own lists on each call.
         /// </summary>
         public List<BusList> objBusList { get; set; }
 
@@ -70,7 +68,7 @@ namespace BusinessLayer.RALVINEX.API
                 // filters narrow the result.
                 dataSet = this.returnStudentRecord(branchId, classId, sectionId, "", subjectId);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 // Tables[1] is the one-row Rcode/Rmessage table that returnStudentRecord appends,
@@ -163,7 +161,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dataSet = new DataSet();
                 dataSet = this.returnStudentRecordByStaffId(branchId, classId, sectionId, subjectId, staffId, admissionStatus);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 responseCode = dataSet.Tables[1].Rows[0]["Rcode"].ToString();
@@ -240,7 +238,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dataSet = new DataSet();
                 dataSet = this.returnStudentRecordForSchedule(branchId, classId, sectionId, "", subjectId,feeGroupId);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 responseCode = dataSet.Tables[1].Rows[0]["Rcode"].ToString();
@@ -313,7 +311,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dataSet = new DataSet();
                 dataSet = this.returnStudentRecordByRouteId(branchId, routeId);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 responseCode = dataSet.Tables[1].Rows[0]["Rcode"].ToString();
@@ -394,7 +392,7 @@ namespace BusinessLayer.RALVINEX.API
                 int? TransportShiftRouteRelationId = new int?(objCircularBo.TransportShiftRouteRelationId);
                 DataSet dataSet = new DataSet();
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
 
@@ -482,7 +480,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dataSet = new DataSet();
                 dataSet = this.returnStudentRecordByRoundId(branchId, TransportShiftRouteRelationId);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 responseCode = dataSet.Tables[1].Rows[0]["Rcode"].ToString();
@@ -908,7 +906,7 @@ namespace BusinessLayer.RALVINEX.API
                 // With no rows, RecordCount and responseObject keep their defaults.
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    objCircularList = new List<CircularList>();
+                    List<CircularList> objCircularList = new List<CircularList>();
                     foreach (DataRow row in dataSet.Tables[0].Rows)
                     {
                         objCircularList.Add(new CircularList()
@@ -1109,7 +1107,7 @@ namespace BusinessLayer.RALVINEX.API
                         // are mapped into the response with their delivery results.
                         if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                         {
-                            objCircularList = new List<CircularList>();
+                            List<CircularList> objCircularList = new List<CircularList>();
                             foreach (DataRow row in dataSet.Tables[0].Rows)
                             {
 
@@ -1255,7 +1253,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                         {
-                            objCircularList = new List<CircularList>();
+                            List<CircularList> objCircularList = new List<CircularList>();
                             foreach (DataRow row in dataSet.Tables[0].Rows)
                             {
 
@@ -1451,7 +1449,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dataSet = new DataSet();
                 dataSet = this.returnStudentRecordByBusId(branchId, busId);
 
-                objCircularList = new List<CircularList>();
+                List<CircularList> objCircularList = new List<CircularList>();
                 string responseCode = "";
                 string responseMessage = "";
                 responseCode = dataSet.Tables[1].Rows[0]["Rcode"].ToString();
@@ -1586,7 +1584,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    objCircularList = new List<CircularList>();
+                    List<CircularList> objCircularList = new List<CircularList>();
                     foreach (DataRow row in dataSet.Tables[0].Rows)
                     {
                         objCircularList.Add(new CircularList()
@@ -1665,9 +1663,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    // objBusList is replaced only when rows exist. An empty result leaves the
-                    // previous call's list on the instance.
-                    objBusList = new List<BusList>();
+                    List<BusList> objBusList = new List<BusList>();
                     foreach (DataRow row in dataSet.Tables[0].Rows)
                     {
                         objBusList.Add(new BusList()
@@ -1730,7 +1726,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    objBusList = new List<BusList>();
+                    List<BusList> objBusList = new List<BusList>();
                     foreach (DataRow row in dataSet.Tables[0].Rows)
                     {
                         objBusList.Add(new BusList()
@@ -1797,7 +1793,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    objCircularList = new List<CircularList>();
+                    List<CircularList> objCircularList = new List<CircularList>();
                     foreach (DataRow row in dataSet.Tables[0].Rows)
                     {
                         objCircularList.Add(new CircularList()
@@ -1845,7 +1841,7 @@ namespace BusinessLayer.RALVINEX.API
 
 
         /// <summary>
-        /// Holds the rows from the last TransportNotificationReport call on the shared instance.
+        /// Not filled by TransportNotificationReport, which builds its own list on each call.
         /// </summary>
         public List<TransportNotificationReport> transportNotificationReport { get; set; }
 
@@ -1898,6 +1894,7 @@ namespace BusinessLayer.RALVINEX.API
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "examptc.TransportNotificationReport", dataSet, tableNames, prms);
                 string rcode = Convert.ToString(prms.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(prms.GetOutputParamValue("@Rmessage"));
+                List<TransportNotificationReport> transportNotificationReport = null;
                 if (dataSet != null)
                 {
                     if (dataSet.Tables[0].Rows.Count > 0)

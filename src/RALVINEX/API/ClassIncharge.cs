@@ -43,7 +43,7 @@ namespace BusinessLayer.RALVINEX.API
                 obj.ExecuteDataSet(CommandType.StoredProcedure, "GetClassIncharge", ds, tableNames, objSpPara);
 
 
-                objClassInchargeList = new List<ClassInchargeBO>();
+                List<ClassInchargeBO> objClassInchargeList = new List<ClassInchargeBO>();
                 string rcode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
 

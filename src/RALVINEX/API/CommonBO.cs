@@ -9,8 +9,7 @@ using BusinessLayer.RALVINEX.BO;
 namespace BusinessLayer.RALVINEX.API
 {
     /// <summary>
-    /// Each method opens its own CommandExecutor per call; the only shared state is the result-list
-    /// properties below.
+    /// Each method opens its own CommandExecutor and builds its own result list per call.
     /// </summary>
     public class CommonBO
     {
@@ -31,8 +30,7 @@ namespace BusinessLayer.RALVINEX.API
             }
         }
         /// <summary>
-        /// Held on the shared instance, so concurrent requests overwrite each other's list; each
-        /// method reassigns it before use and returns it in the response.
+        /// Not filled by the methods, which build their own lists on each call.
         /// </summary>
         List<BranchMaster> objBranchList { get; set; }
         #region GetBranchList
@@ -52,7 +50,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetBranchNameandBranchId", objds, tables,objSpParams);
                 // The list is created before any table check, so a successful call with no rows
                 // returns an empty list, never null.
-                objBranchList = new List<BranchMaster>();
+                List<BranchMaster> objBranchList = new List<BranchMaster>();
                 if (objds != null)
                 {
                     if (objds.Tables.Count > 0)
@@ -118,7 +116,7 @@ namespace BusinessLayer.RALVINEX.API
                 // unset rather than an empty list.
                 if (objds.Rows.Count > 0)
                 {
-                    objClassList = new List<ClassEntities>();
+                    List<ClassEntities> objClassList = new List<ClassEntities>();
                     foreach (DataRow item in objds.Rows)
                     {
                         objClassList.Add(new ClassEntities()
@@ -165,7 +163,7 @@ namespace BusinessLayer.RALVINEX.API
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "RALVINEX.prGetSectionByClassIdCommon", objSpParams);
                 if (objds.Rows.Count > 0)
                 {
-                    objSectionList = new List<SectionMaster>();
+                    List<SectionMaster> objSectionList = new List<SectionMaster>();
                     foreach (DataRow item in objds.Rows)
                     {
                         objSectionList.Add(new SectionMaster()
@@ -208,8 +206,7 @@ namespace BusinessLayer.RALVINEX.API
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "[RALVINEX].[GetAllClassbySchoolId]", objSpParams);
                 if (objds.Rows.Count > 0)
                 {
-                    // Reuses the same shared objClassList property as the other class lookups.
-                    objClassList = new List<ClassEntities>();
+                    List<ClassEntities> objClassList = new List<ClassEntities>();
                     foreach (DataRow item in objds.Rows)
                     {
                         objClassList.Add(new ClassEntities()
@@ -254,7 +251,7 @@ namespace BusinessLayer.RALVINEX.API
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "[RALVINEX].[GetAllClassJalritor]", objSpParams);
                 if (objds.Rows.Count > 0)
                 {
-                    objClassList = new List<ClassEntities>();
+                    List<ClassEntities> objClassList = new List<ClassEntities>();
                     foreach (DataRow item in objds.Rows)
                     {
                         objClassList.Add(new ClassEntities()

@@ -155,7 +155,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -226,7 +226,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -294,7 +294,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -455,7 +455,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -530,7 +530,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -597,7 +597,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesReplyList = new List<DoutesReplyList>();
+                List<DoutesReplyList> objDoutesReplyList = new List<DoutesReplyList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -665,7 +665,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -726,7 +726,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -786,7 +786,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesMasterList = new List<DoutesMasterList>();
+                List<DoutesMasterList> objDoutesMasterList = new List<DoutesMasterList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -941,7 +941,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDoutesReplyList = new List<DoutesReplyList>();
+                List<DoutesReplyList> objDoutesReplyList = new List<DoutesReplyList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)
@@ -1034,7 +1034,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 objResponse.responseMessage = Rmessage;
                 objResponse.responseCode = Rcode;
-                objDouteShareList = new List<DouteShareList>();
+                List<DouteShareList> objDouteShareList = new List<DouteShareList>();
                 if (DataSetResult != null)
                 {
                     if (DataSetResult.Tables[0].Rows.Count > 0)

@@ -82,8 +82,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Instance state on a shared singleton: every GetEventCategory call replaces this list, so
-        /// concurrent requests may see each other's results if it is read from outside the method.
+        /// Not filled by GetEventCategory, which builds its own list on each call.
         /// </summary>
         public List<EventCategoryList> objEventCategoryList { get; set; }
 
@@ -110,7 +109,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 string Rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objEventCategoryList = new List<EventCategoryList>();
+                List<EventCategoryList> objEventCategoryList = new List<EventCategoryList>();
 
 
                 if (ds != null)

@@ -18,9 +18,7 @@ namespace BusinessLayer.RALVINEX.API
     {
 
         /// <summary>
-        /// One shared instance for the whole application. The instance fields below are overwritten
-        /// on every call, so concurrent requests share them. Callers should rely only on the
-        /// returned response object.
+        /// One shared instance for the whole application.
         /// </summary>
         private static FileCategory filecategory;
         public static FileCategory _getInstance
@@ -68,10 +66,10 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (dt.Rows.Count > 0)
                 {
-                    this.objCategoryList = new List<FileCategoryBO>();
+                    List<FileCategoryBO> categoryList = new List<FileCategoryBO>();
                     foreach (DataRow dr in dt.Rows)
                     {
-                        this.objCategoryList.Add(new FileCategoryBO
+                        categoryList.Add(new FileCategoryBO
                         {
                             FileId = Convert.ToInt32(dr["Id"].ToString()),
                             FileCategoryCode = Convert.ToString(dr["FileCategoryCode"].ToString()),
@@ -82,7 +80,7 @@ namespace BusinessLayer.RALVINEX.API
                     obj.responseMessage = "File Category Record show";
                     obj.responseCode = "1";
                     obj.RecordCount = dt.Rows.Count;
-                    obj.responseObject = this.objCategoryList;
+                    obj.responseObject = categoryList;
                 }
                 else
                 {
@@ -149,7 +147,7 @@ namespace BusinessLayer.RALVINEX.API
                 objSpPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 cmdStudent.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[RALVINEX].[SaveScheduleTime]", ds, sourceTable, objSpPara);
-                objScheduleTimeList = new List<ScheduleTimeList>();
+                List<ScheduleTimeList> objScheduleTimeList = new List<ScheduleTimeList>();
 
                 string RCode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
@@ -241,7 +239,7 @@ namespace BusinessLayer.RALVINEX.API
                 objSpPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 cmdStudent.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[RALVINEX].[DeleteScheduleTime]", ds, sourceTable, objSpPara);
-                objScheduleTimeList = new List<ScheduleTimeList>();
+                List<ScheduleTimeList> objScheduleTimeList = new List<ScheduleTimeList>();
 
                 string RCode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
@@ -335,7 +333,7 @@ namespace BusinessLayer.RALVINEX.API
                 // The rows are read from the first table of ds. sourceTable only names that table
                 // for the data set.
                 cmdStudent.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[RALVINEX].[GetScheduleTime]", ds, sourceTable, objSpPara);
-                objScheduleTimeList = new List<ScheduleTimeList>();
+                List<ScheduleTimeList> objScheduleTimeList = new List<ScheduleTimeList>();
 
                 string RCode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string RMessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));

@@ -29,7 +29,7 @@ namespace BusinessLayer.RALVINEX.API
             }
         }
         /// <summary>
-        /// Holds the recipients from the most recent save on this instance.
+        /// Not filled by the saves, which build their own recipient lists on each call.
         /// </summary>
         public List<GalleryList> GalleryList { get; set; }
 
@@ -167,9 +167,7 @@ namespace BusinessLayer.RALVINEX.API
                         {
                             if (studentRecord.Tables[0].Rows.Count > 0)
                             {
-                                // The list is rebuilt on each call rather than appended to, so it
-                                // only holds the rows from this save.
-                                GalleryList = new List<RALVINEX.BO.GalleryList>();
+                                List<RALVINEX.BO.GalleryList> GalleryList = new List<RALVINEX.BO.GalleryList>();
                                 foreach (DataRow dr in studentRecord.Tables[0].Rows)
                                 {
                                     GalleryList.Add(new RALVINEX.BO.GalleryList()
@@ -291,8 +289,7 @@ namespace BusinessLayer.RALVINEX.API
                         {
                             if (studentRecord.Tables[0].Rows.Count > 0)
                             {
-                                // Replaced per call, like the image list.
-                                GalleryList = new List<RALVINEX.BO.GalleryList>();
+                                List<RALVINEX.BO.GalleryList> GalleryList = new List<RALVINEX.BO.GalleryList>();
                                 foreach (DataRow dr in studentRecord.Tables[0].Rows)
                                 {
                                     GalleryList.Add(new RALVINEX.BO.GalleryList()

@@ -61,7 +61,7 @@ namespace BusinessLayer.RALVINEX.API
                 objsch.responseCode = statusCode;
                 objsch.responseMessage = statusMessage;
 
-                objHomeworkList = new List<HomeworkList>();
+                List<HomeworkList> objHomeworkList = new List<HomeworkList>();
 
                 if (dsSectionList != null)
                 {
@@ -117,8 +117,8 @@ namespace BusinessLayer.RALVINEX.API
                 spParamSection.Add("@ClassId", DbType.Int32, (objHE.ClassId), ParameterDirection.Input);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.prGetSectionByClassIdForSendHomework", dsSectionList, strTableNames, spParamSection);
-                objHomeworkSectionList = new List<HomeworkSection>();
-                objHomeworkEntitiesList = new List<HomeworkEntities>();
+                List<HomeworkSection> objHomeworkSectionList = new List<HomeworkSection>();
+                List<HomeworkEntities> objHomeworkEntitiesList = new List<HomeworkEntities>();
                 if (dsSectionList != null)
                 {
                     if (dsSectionList.Tables.Count > 0)
@@ -247,7 +247,7 @@ namespace BusinessLayer.RALVINEX.API
                         homeworkResponse.responseCode = statusCode;
                         homeworkResponse.responseMessage = statusMessage;
 
-                        objectMessageResponseStudentList = new List<HomeworkMessageStudentList1>();
+                        List<HomeworkMessageStudentList1> objectMessageResponseStudentList = new List<HomeworkMessageStudentList1>();
 
                         if (dsHomeworkRecord != null)
                         {
@@ -480,7 +480,7 @@ namespace BusinessLayer.RALVINEX.API
                 homeworkResponse.responseCode = statusCode;
                 homeworkResponse.responseMessage = statusMessage;
 
-                objectMessageResponseStudentList = new List<HomeworkMessageStudentList1>();
+                List<HomeworkMessageStudentList1> objectMessageResponseStudentList = new List<HomeworkMessageStudentList1>();
 
                 if (ds != null)
                 {
@@ -583,7 +583,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseIncompleteCounter.responseCode = statusCode;
                 responseIncompleteCounter.responseMessage = statusMessage;
 
-                objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
+                List<StudentSubjectListForHomeworkIncomplete> objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
 
                 if (ds != null)
                 {
@@ -689,7 +689,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseIncompleteCounter.responseCode = statusCode;
                 responseIncompleteCounter.responseMessage = statusMessage;
 
-                objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
+                List<StudentSubjectListForHomeworkIncomplete> objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
 
                 if (ds != null)
                 {
@@ -774,7 +774,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseIncompleteCounter.responseCode = statusCode;
                 responseIncompleteCounter.responseMessage = statusMessage;
 
-                objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
+                List<StudentSubjectListForHomeworkIncomplete> objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
 
                 if (ds != null)
                 {
@@ -867,7 +867,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseIncompleteCounter.responseCode = statusCode;
                 responseIncompleteCounter.responseMessage = statusMessage;
 
-                objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
+                List<StudentSubjectListForHomeworkIncomplete> objectStudentSubjectList = new List<StudentSubjectListForHomeworkIncomplete>();
 
                 if (ds != null)
                 {
@@ -986,7 +986,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseIncomplete.responseCode = statusCode;
                 responseIncomplete.responseMessage = statusMessage;
 
-                objectHomeworkStatusList = new List<HomeworkStatusList>();
+                List<HomeworkStatusList> objectHomeworkStatusList = new List<HomeworkStatusList>();
 
                 if (ds != null)
                 {

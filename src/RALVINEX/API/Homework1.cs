@@ -39,8 +39,8 @@ namespace BusinessLayer.RALVINEX.API
                 lstParam.Add("@ClassId", DbType.Int32, objH.ClassId, ParameterDirection.Input);
                 helper.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.prGetSectionByClassIdForSendHomework", ds, tableName, lstParam);
 
-                HSList = new List<HomeworkSection1>();
-                HomeworkList = new List<HomeworkBO>();
+                List<HomeworkSection1> HSList = new List<HomeworkSection1>();
+                List<HomeworkBO> HomeworkList = new List<HomeworkBO>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count > 0)

@@ -94,7 +94,7 @@ namespace BusinessLayer.RALVINEX.API
                     objresponse.responseCode = strCode;
                     objresponse.responseMessage = strMessage;
                     objresponse.RecordCount = table.Rows.Count;
-                    objectIndisciplineInbuiltTemplate = new List<IndisciplineInbuiltTemplate>();
+                    List<IndisciplineInbuiltTemplate> objectIndisciplineInbuiltTemplate = new List<IndisciplineInbuiltTemplate>();
                     foreach (DataRow row in table.Rows)
                     {
                         objectIndisciplineInbuiltTemplate.Add(new IndisciplineInbuiltTemplate()
@@ -168,7 +168,7 @@ namespace BusinessLayer.RALVINEX.API
                 helper.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.SPGetStudentForSendMessageCommon", ds, tblname, param);
                 string stcode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                studentRecord = new List<StudentList>();
+                List<StudentList> studentRecord = new List<StudentList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -303,7 +303,7 @@ namespace BusinessLayer.RALVINEX.API
                 helper.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.prAddIndiscipline", ds, tblName, param);
                 string stCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string strMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-                objMessageResponseStudentList = new List<MessageStudentList>();
+                List<MessageStudentList> objMessageResponseStudentList = new List<MessageStudentList>();
                 if (ds != null)
                 {
                     if (ds.Tables.Count == 1)

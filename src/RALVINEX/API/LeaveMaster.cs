@@ -46,7 +46,7 @@ namespace BusinessLayer.RALVINEX.API
                 iCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetLeaveType", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveTypeList = new List<LeaveTypeList>();
+                List<LeaveTypeList> objLeaveTypeList = new List<LeaveTypeList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -113,7 +113,7 @@ namespace BusinessLayer.RALVINEX.API
                 iCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetLeaveSetting", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveSettingList = new List<LeaveSettingList>();
+                List<LeaveSettingList> objLeaveSettingList = new List<LeaveSettingList>();
                 if (dsEmployee != null)
                 {                    
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -392,7 +392,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetApplyLeave", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objApplyLeaveList = new List<ApplyLeaveList>();
+                List<ApplyLeaveList> objApplyLeaveList = new List<ApplyLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -477,7 +477,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetApplyLeaveByStaffId", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objApplyLeaveList = new List<ApplyLeaveList>();
+                List<ApplyLeaveList> objApplyLeaveList = new List<ApplyLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -600,7 +600,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetSchoolCalender", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objSchoolCalanderList = new List<SchoolCalanderList>();
+                List<SchoolCalanderList> objSchoolCalanderList = new List<SchoolCalanderList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -677,10 +677,10 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetCheckLeaveIsAvailableOrNotNew22", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveSettingList = new List<LeaveSettingList>();
-                objEmployeeLeaveRecord = new List<EmployeeLeaveRecord>();
-                objLeaveRullList = new List<LeaveRullList>();
-                objStafftakenLeave = new List<StafftakenLeave>();
+                List<LeaveSettingList> objLeaveSettingList = new List<LeaveSettingList>();
+                List<EmployeeLeaveRecord> objEmployeeLeaveRecord = new List<EmployeeLeaveRecord>();
+                List<LeaveRullList> objLeaveRullList = new List<LeaveRullList>();
+                List<StafftakenLeave> objStafftakenLeave = new List<StafftakenLeave>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -810,10 +810,10 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "[AppDev].[GetCheckLeaveIsAvailableOrNotForAllBranch]", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveSettingList = new List<LeaveSettingList>();
-                objEmployeeLeaveRecord = new List<EmployeeLeaveRecord>();
-                objLeaveRullList = new List<LeaveRullList>();
-                objStafftakenLeave = new List<StafftakenLeave>();
+                List<LeaveSettingList> objLeaveSettingList = new List<LeaveSettingList>();
+                List<EmployeeLeaveRecord> objEmployeeLeaveRecord = new List<EmployeeLeaveRecord>();
+                List<LeaveRullList> objLeaveRullList = new List<LeaveRullList>();
+                List<StafftakenLeave> objStafftakenLeave = new List<StafftakenLeave>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -942,7 +942,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetCasualLeaveEarnedLeaveStaffIdWiseNew", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStafftakenLeave = new List<StafftakenLeave>();
+                List<StafftakenLeave> objStafftakenLeave = new List<StafftakenLeave>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1018,7 +1018,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetCasualLeaveEarnedLeaveStaffIdWiseSlip", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStafftakenLeave = new List<StafftakenLeave>();
+                List<StafftakenLeave> objStafftakenLeave = new List<StafftakenLeave>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1110,7 +1110,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetCasualLeaveEarnedLeaveStaffIdWiseSlip", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStafftakenLeave = new List<StafftakenLeave>();
+                List<StafftakenLeave> objStafftakenLeave = new List<StafftakenLeave>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1189,7 +1189,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetEarnedLeaveDaysDiffrence1", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveDiffrence = new List<LeaveDiffrence>();
+                List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1260,7 +1260,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetEarnedLeaveDaysDiffrence2", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveDiffrence = new List<LeaveDiffrence>();
+                List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1332,7 +1332,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "IsLeaveAlreadyApplyBetweenDate", dsEmployee, StrDescTablename, objSpParameters);
                 String Oppcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Oppess = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveDiffrence = new List<LeaveDiffrence>();
+                List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1400,7 +1400,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "[AppDev].[IsLeaveAlreadyApplyBetweenDateForAll]", dsEmployee, StrDescTablename, objSpParameters);
                 String Oppcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Oppess = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objLeaveDiffrence = new List<LeaveDiffrence>();
+                List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1487,7 +1487,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffLeaveList", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1612,7 +1612,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffLeaveList_AdminPanel", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1737,7 +1737,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffLeaveList_SecretaryPanel", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -1861,7 +1861,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "GetStaffLeaveReport_AdminUserPanelByAppDev", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -2024,7 +2024,7 @@ namespace BusinessLayer.RALVINEX.API
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetUpdateSaveAssignLeave", dsEmployee, StrDescTablename, objSpParameters);
                 String Reccode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 String Retmessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStaffLeaveList = new List<StaffLeaveList>();
+                List<StaffLeaveList> objStaffLeaveList = new List<StaffLeaveList>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)
@@ -2108,8 +2108,8 @@ namespace BusinessLayer.RALVINEX.API
                 int dummyCount = 0;
                 int dummyStaffId = 0;
                 string dummyDayCompare = "";
-                objLeaveReport = new List<LeaveReport>();
-                objStaffList1 = new List<StaffList1>();
+                List<LeaveReport> objLeaveReport = new List<LeaveReport>();
+                List<StaffList1> objStaffList1 = new List<StaffList1>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[1].Rows.Count > 0)
@@ -2240,8 +2240,8 @@ namespace BusinessLayer.RALVINEX.API
                 int dummyCount = 0;
                 int dummyStaffId = 0;
                 string dummyDayCompare = "";
-                objLeaveReport = new List<LeaveReport>();
-                objStaffList1 = new List<StaffList1>();
+                List<LeaveReport> objLeaveReport = new List<LeaveReport>();
+                List<StaffList1> objStaffList1 = new List<StaffList1>();
                 if (dsEmployee != null)
                 {
                     if (dsEmployee.Tables[0].Rows.Count > 0)

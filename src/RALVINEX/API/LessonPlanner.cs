@@ -22,8 +22,7 @@ namespace BusinessLayer.RALVINEX.API
         private static LessonPlanner objectLessonPlanner = null;
         /// <summary>
         /// The instance is created lazily on first access, and every later access returns that same
-        /// object. The list properties on it therefore hold whatever the most recent call, from any
-        /// caller, left there.
+        /// object.
         /// </summary>
         public static LessonPlanner _getInstance
         {
@@ -37,8 +36,8 @@ namespace BusinessLayer.RALVINEX.API
             }
         }
         /// <summary>
-        /// Holds the holiday and event dates from the most recent IsAlreadyExistLessonPlanner call.
-        /// It is replaced, not appended to, on every call.
+        /// Not filled by IsAlreadyExistLessonPlanner, which builds its own list of holiday and event
+        /// dates on each call.
         /// </summary>
         public List<HolidayEventDate> objHolidayEventDate { get; set; }
         /// <summary>
@@ -83,10 +82,7 @@ namespace BusinessLayer.RALVINEX.API
                 // therefore come back with whatever code the procedure set.
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                // The property is replaced before any rows are read. If a row fails to convert,
-                // the property keeps the rows added so far, while the returned response carries no
-                // object.
-                objHolidayEventDate = new List<HolidayEventDate>();
+                List<HolidayEventDate> objHolidayEventDate = new List<HolidayEventDate>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -216,13 +212,12 @@ namespace BusinessLayer.RALVINEX.API
 
 
         /// <summary>
-        /// Holds the plan headers from the most recent GetLessonPlanner call. It is replaced on
-        /// every call.
+        /// Not filled by GetLessonPlanner, which builds its own list of plan headers on each call.
         /// </summary>
         public List<LessonPlannerList> objLessonPlannerList { get; set; }
         /// <summary>
-        /// Shared by every method that returns dated entries or report rows. Each of those methods
-        /// replaces it, so it reflects only the last one called.
+        /// Not filled by the methods that return dated entries or report rows, which build their
+        /// own lists on each call.
         /// </summary>
         public List<LessonPlannerDateList1> objLessonPlannerDateList1 { get; set; }
         /// <summary>
@@ -251,7 +246,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "GetLessonPlannerDetailsByDate", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -448,7 +443,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
                 // Unlike the other read methods, this one fills objLessonPlannerList and puts it
                 // in LessonPlannerList, not LessonPlannerDateList1.
-                objLessonPlannerList = new List<LessonPlannerList>();
+                List<LessonPlannerList> objLessonPlannerList = new List<LessonPlannerList>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -542,7 +537,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "GetLessonPlannerDate", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -631,7 +626,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "GetLessonPlannerDetailsByDate", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -749,7 +744,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[SaveLessionPlannerTeacherResponse2]", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -861,7 +856,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[getStafflessonReportnew]", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -958,7 +953,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "GetDetailStaffLessonReport", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -1066,7 +1061,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "getdetailStafflessonReport2", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -1174,7 +1169,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[getClassWiselessonReport]", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -1267,7 +1262,7 @@ namespace BusinessLayer.RALVINEX.API
                 objDALService.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[getSubjectWiseReport]", ds, tableNames, objSPParameters);
                 string ResponseCode = Convert.ToString(objSPParameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(objSPParameters.GetOutputParamValue("@Rmessage"));
-                objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
+                List<LessonPlannerDateList1> objLessonPlannerDateList1 = new List<LessonPlannerDateList1>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -130,8 +130,8 @@ namespace BusinessLayer.RALVINEX.API
                 objresponse.responseMessage = ReturnMessage;
                 objresponse.responseCode = ReturnCode;
 
-                objSentMailList = new List<SentMail>();
-                objInboxMailList = new List<Inbox>();
+                List<SentMail> objSentMailList = new List<SentMail>();
+                List<Inbox> objInboxMailList = new List<Inbox>();
 
                 if (objResultDataSet != null)
                 {
@@ -254,7 +254,7 @@ namespace BusinessLayer.RALVINEX.API
                 objresponse.responseMessage = ReturnMessage;
                 objresponse.responseCode = ReturnCode;
 
-                objTeacherList = new List<TeacherList>();
+                List<TeacherList> objTeacherList = new List<TeacherList>();
                 if (objResultDataSet != null)
                 {
 
@@ -336,7 +336,7 @@ namespace BusinessLayer.RALVINEX.API
                 objresponse.responseMessage = ReturnMessage;
                 objresponse.responseCode = ReturnCode;
 
-                objTeacherList = new List<TeacherList>();
+                List<TeacherList> objTeacherList = new List<TeacherList>();
                 if (objResultDataSet != null)
                 {
 

@@ -127,8 +127,8 @@ namespace BusinessLayer.RALVINEX.API
                 obj.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetMailMaster]", ds, tableNames, objSpPara);
                 string rcode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
-                objAttachMentFileBoList = new List<AttachMentFile>();
-                objMailMasterList = new List<BusinessLayer.RALVINEX.BO.MailMaster>();
+                List<AttachMentFile> objAttachMentFileBoList = new List<AttachMentFile>();
+                List<BusinessLayer.RALVINEX.BO.MailMaster> objMailMasterList = new List<BusinessLayer.RALVINEX.BO.MailMaster>();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)

@@ -245,10 +245,7 @@ namespace BusinessLayer.RALVINEX.API
                     // responseObject unset.
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        // The list is an instance property and is replaced only when rows exist.
-                        // With no rows, it still holds the previous call's result if this instance
-                        // is reused. Concurrent calls on one instance overwrite each other's list.
-                        fileGrupList = new List<FileGroupList>();
+                        List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
@@ -475,7 +472,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        fileGrupList = new List<FileGroupList>();
+                        List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {

@@ -320,9 +320,7 @@ namespace BusinessLayer.RALVINEX.API
                         // sends have already happened.
                         if (ds != null && ds.Tables[0].Rows.Count > 0)
                         {
-                            // Assigns the class-level fileStudentList field, not a local variable,
-                            // so it keeps the last call's list on this instance.
-                            fileStudentList = new List<FileStudentList>();
+                            List<FileStudentList> fileStudentList = new List<FileStudentList>();
                                 foreach (DataRow row in ds.Tables[0].Rows)
                                 {
                                     fileStudentList.Add

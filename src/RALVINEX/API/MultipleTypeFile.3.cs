@@ -303,7 +303,7 @@ namespace BusinessLayer.RALVINEX.API
                             if (ds != null && ds.Tables[0].Rows.Count > 0)
                             {
                                 // OutPut Record in Required Format
-                                fileStudentList = new List<BO.FileStudentList>();
+                                List<BO.FileStudentList> fileStudentList = new List<BO.FileStudentList>();
                                 foreach (DataRow row in ds.Tables[0].Rows)
                                 {
                                     fileStudentList.Add(new BO.FileStudentList

@@ -288,9 +288,7 @@ namespace BusinessLayer.RALVINEX.API
                         {
                             if (ds.Tables[0].Rows.Count > 0)
                             {
-                                // fileStudentList is a member of the class and is replaced on
-                                // every call, not added to.
-                                fileStudentList = new List<FileStudentList>();
+                                List<FileStudentList> fileStudentList = new List<FileStudentList>();
                                 foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                                 {
                                     // Convert.ToInt32 throws on a NULL studentFileHistoryId,
@@ -616,8 +614,7 @@ namespace BusinessLayer.RALVINEX.API
                         {
                             if (ds.Tables[0].Rows.Count > 0)
                             {
-                                // This member list is rebuilt on each call.
-                                fileStudentList = new List<FileStudentList>();
+                                List<FileStudentList> fileStudentList = new List<FileStudentList>();
                                 foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                                 {
                                     // A NULL in an integer column throws here after the messages

@@ -266,14 +266,11 @@ namespace BusinessLayer.RALVINEX.API
                         // default value.
                         if (ds != null && ds.Tables[0].Rows.Count > 0)
                         {
-                            // This replaces the instance property every time a save succeeds. That
-                            // means a shared MultipleTypeFile instance will carry the last call's
-                            // students into the next call.
-                            fileStudentList = new List<FileStudentList>();
+                            List<FileStudentList> fileStudentList = new List<FileStudentList>();
                             foreach (DataRow dr in ds.Tables[0].Rows)
                             {
 
-                                this.fileStudentList.Add(
+                                fileStudentList.Add(
                             new FileStudentList
                             {
                                 studentFileHistoryId = Convert.ToInt32(dr["studentFileHistoryId"]),
@@ -473,10 +470,10 @@ namespace BusinessLayer.RALVINEX.API
                 // code leaves responseObject unset, while the code and message are still returned.
                 if (strStatusCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
-                        this.fileGrupList.Add(
+                        fileGrupList.Add(
                         new FileGroupList
                         {
                             FileCount = Convert.ToString(dr["FileCount"]),

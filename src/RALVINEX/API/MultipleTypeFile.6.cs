@@ -12,15 +12,12 @@ namespace BusinessLayer.RALVINEX.API
 {
     /// <summary>
     /// Each public method follows one pattern: it builds stored procedure parameters from a
-    /// MultiTypeFileBO, runs the procedure, and maps the first result table into the response. The
-    /// two list properties below are replaced on each successful call. An instance shared across
-    /// calls therefore keeps only the result of the latest call.
+    /// MultiTypeFileBO, runs the procedure, and maps the first result table into the response.
     /// </summary>
     public partial class MultipleTypeFile
     {
         /// <summary>
-        /// Filled by every method except GetFileStudentHistory, and only when the procedure returns
-        /// code "1" with at least one row.
+        /// Not filled by the methods, which build their own lists on each call.
         /// </summary>
         public List<FileGroupList> fileGrupList { get; set; }
 
@@ -146,7 +143,7 @@ namespace BusinessLayer.RALVINEX.API
                 // set throws and ends up as code "0".
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -231,7 +228,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -316,7 +313,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -391,7 +388,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -495,7 +492,7 @@ namespace BusinessLayer.RALVINEX.API
                 // mapped in the same way as the group lists.
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -566,7 +563,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (rCode == "1" && ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    fileStudentList = new List<FileStudentList>();
+                    List<FileStudentList> fileStudentList = new List<FileStudentList>();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {

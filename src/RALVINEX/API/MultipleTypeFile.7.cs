@@ -73,9 +73,7 @@ namespace BusinessLayer.RALVINEX.API
                     // block turns that into code "0".
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        // The instance property is replaced only when rows come back, so after a
-                        // call that returns no rows it still holds the previous list.
-                        fileStudentList = new List<FileStudentList>();
+                        List<FileStudentList> fileStudentList = new List<FileStudentList>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             // Convert.ToInt32 on a DBNull in FileId, StudentId or RollNo throws
@@ -257,7 +255,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ReturnCode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string ReturnMessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objStudentNotificationRecord = new List<StudentNotificationRecord>();
+                List<StudentNotificationRecord> objStudentNotificationRecord = new List<StudentNotificationRecord>();
                 // An empty result set is treated as a failure whatever @Rcode says, and the
                 // message uses FileCategoryName.
                 if (objds.Tables[0].Rows.Count > 0)
@@ -424,7 +422,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ReturnCode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string ReturnMessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objStudentNotificationRecord = new List<StudentNotificationRecord>();
+                List<StudentNotificationRecord> objStudentNotificationRecord = new List<StudentNotificationRecord>();
                 if (objds.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objds.Tables[0].Rows)
@@ -647,7 +645,7 @@ namespace BusinessLayer.RALVINEX.API
                     // @Rcode says. FileId and StudentFileStatus are not read here.
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        fileStudentList = new List<FileStudentList>();
+                        List<FileStudentList> fileStudentList = new List<FileStudentList>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             fileStudentList.Add(new FileStudentList

@@ -214,10 +214,7 @@ namespace BusinessLayer.RALVINEX.API
                 // returned no result set.
                 if (res == "1" && Ds != null && Ds.Tables[0].Rows.Count > 0)
                 {
-                    // fileGrupList is a member of the class, not a local variable. It is replaced
-                    // on every call that reaches this point, and it is left as it was when there
-                    // are no rows.
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
                     foreach (System.Data.DataRow dr in Ds.Tables[0].Rows)
                     {
                         // Convert.ToDateTime works with the current culture when the column comes
@@ -464,8 +461,7 @@ namespace BusinessLayer.RALVINEX.API
                 // one row are needed before any mapping happens.
                 if (res == "1" && Ds != null && Ds.Tables[0].Rows.Count > 0)
                 {
-                    // This overwrites the same member list that GetFileinGroup2New fills.
-                    fileGrupList = new List<FileGroupList>();
+                    List<FileGroupList> fileGrupList = new List<FileGroupList>();
                     foreach (DataRow dr in Ds.Tables[0].Rows)
                     {
                         fileGrupList.Add(new FileGroupList

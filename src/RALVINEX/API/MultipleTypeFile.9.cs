@@ -11,8 +11,7 @@ namespace BusinessLayer.RALVINEX.API
 {
     /// <summary>
     /// Loads multimedia file listings through stored procedures and maps each returned row to a
-    /// FileGroupList. Both methods also store the mapped rows in fileGrupList, so one instance
-    /// keeps the list from its most recent successful call.
+    /// FileGroupList.
     /// </summary>
     public partial class MultipleTypeFile
     {
@@ -115,7 +114,7 @@ namespace BusinessLayer.RALVINEX.API
                     // than holding an empty list.
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        fileGrupList = new List<FileGroupList> { };
+                        List<FileGroupList> fileGrupList = new List<FileGroupList> { };
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             fileGrupList.Add(new FileGroupList
@@ -282,7 +281,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     if (ds != null && ds.Tables[0].Rows.Count > 0)
                     {
-                        fileGrupList = new List<FileGroupList> { };
+                        List<FileGroupList> fileGrupList = new List<FileGroupList> { };
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             fileGrupList.Add(new FileGroupList

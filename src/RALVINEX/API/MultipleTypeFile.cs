@@ -42,8 +42,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Instance state on a shared instance: it is replaced only when the update procedure
-        /// returns rows, so otherwise it keeps the list from an earlier call.
+        /// Not filled by the methods, which build their own lists on each call.
         /// </summary>
         public List<FileStudentList> fileStudentList { get; set; }
 
@@ -328,7 +327,7 @@ namespace BusinessLayer.RALVINEX.API
                         // would throw and end in the catch.
                         if (dsresult != null && dsresult.Tables[0].Rows.Count > 0)
                         {
-                            fileStudentList = new List<FileStudentList>();
+                            List<FileStudentList> fileStudentList = new List<FileStudentList>();
 
                             foreach (DataRow dr in dsresult.Tables[0].Rows)
                             {

@@ -355,7 +355,7 @@ namespace BusinessLayer.RALVINEX.API
                 string RMessage = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rmessage"));
                 if (RCode == "1")
                 {
-                    objNotificationMessageList = new List<NotificationMessageBO>();
+                    List<NotificationMessageBO> objNotificationMessageList = new List<NotificationMessageBO>();
                     if (DS != null)
                     {
                         if (DS.Tables[0].Rows.Count > 0)
@@ -424,7 +424,7 @@ namespace BusinessLayer.RALVINEX.API
                 string RMessage = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rmessage"));
                 if (RCode == "1")
                 {
-                    objNotificationMessageList = new List<NotificationMessageBO>();
+                    List<NotificationMessageBO> objNotificationMessageList = new List<NotificationMessageBO>();
                     if (DS != null)
                     {
                         if (DS.Tables[0].Rows.Count > 0)
@@ -533,7 +533,7 @@ namespace BusinessLayer.RALVINEX.API
 
                                     RCode = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rcode"));
                                     RMessage = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rmessage"));
-                                    objNotificationMessageList = new List<NotificationMessageBO>();
+                                    List<NotificationMessageBO> objNotificationMessageList = new List<NotificationMessageBO>();
                                     string AppId = "";
                                     if (DS != null)
                                     {
@@ -667,7 +667,7 @@ namespace BusinessLayer.RALVINEX.API
 
                                     RCode = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rcode"));
                                     RMessage = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rmessage"));
-                                    objNotificationMessageList = new List<NotificationMessageBO>();
+                                    List<NotificationMessageBO> objNotificationMessageList = new List<NotificationMessageBO>();
                                     string AppId = "";
                                     if (DS != null)
                                     {
@@ -779,7 +779,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         RCode = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rcode"));
                         RMessage = Convert.ToString(SQLPARAM.GetOutputParamValue("@Rmessage"));
-                        objNotificationMessageList = new List<NotificationMessageBO>();
+                        List<NotificationMessageBO> objNotificationMessageList = new List<NotificationMessageBO>();
                         string AppId = "";
                         if (DS != null)
                         {

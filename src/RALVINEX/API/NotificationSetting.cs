@@ -45,7 +45,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmdExecutorObj.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.proc_AddNotificationDeviceKey", resultDatasetObj, tableNameArrObj, spParamsObj);
                 string resultCode = Convert.ToString(spParamsObj.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParamsObj.GetOutputParamValue("@Rmessage"));
-                objNotificationList = new List<NotificationList>();
+                List<NotificationList> objNotificationList = new List<NotificationList>();
                 if (resultDatasetObj != null)
                 {
                     if (resultDatasetObj.Tables[0].Rows.Count > 0)
@@ -134,7 +134,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmdExecutorObj.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetLoginuserOldorNewStatus", resultDatasetObj, tableNameArrObj, spParamsObj);
                 string resultCode = Convert.ToString(spParamsObj.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParamsObj.GetOutputParamValue("@Rmessage"));
-                objNotificationBO = new List<NotificationBO>();
+                List<NotificationBO> objNotificationBO = new List<NotificationBO>();
 
                 if (resultDatasetObj != null)
                 {
@@ -194,7 +194,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmdExecutorObj.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetLoginuserOldorNewStatusForGreetingApp", resultDatasetObj, tableNameArrObj, spParamsObj);
                 string resultCode = Convert.ToString(spParamsObj.GetOutputParamValue("@Rcode"));
                 string resultMessage = Convert.ToString(spParamsObj.GetOutputParamValue("@Rmessage"));
-                objNotificationBO = new List<NotificationBO>();
+                List<NotificationBO> objNotificationBO = new List<NotificationBO>();
 
                 if (resultDatasetObj != null)
                 {

@@ -173,7 +173,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Sp_SaveGetOnlineClassLinkMaster2", ds, TableName, spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (objOnlineClassLinkBO.Action.ToLower() != "studentdetail")
@@ -395,7 +395,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Sp_SaveGetOnlineClassLinkMaster2", ds, TableName, spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (objOnlineClassLinkBO.Action.ToLower() != "studentdetail")
@@ -548,7 +548,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetOnlineClassLinkbyClassandSectionId", ds, TableName, spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -618,7 +618,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDBQuery(CommandType.StoredProcedure, "SP_UpdateOnlineClassLinkStudentReadStatus", spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 responseOnlineClassLinkBO.responseCode = responseCode;
@@ -668,7 +668,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Sp_SaveGetOnlineClassLinkMaster1", ds, TableName, spParam);
-                objOnlineClassLinkStudentList = new List<OnlineClassLinkStudentList> { };
+                List<OnlineClassLinkStudentList> objOnlineClassLinkStudentList = new List<OnlineClassLinkStudentList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -727,7 +727,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetOnlineClassLinkbyStudentId", ds, TableName, spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -796,7 +796,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GetOnlineLinkByFilter", ds, TableName, spParam);
-                objStudentFilterList = new List<StudentFilterList> { };
+                List<StudentFilterList> objStudentFilterList = new List<StudentFilterList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -973,7 +973,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Sp_SaveGetStaffMeetingMaster", ds, TableName, spParam);
-                objOnlineClassLinkList = new List<OnlineClassLinkList> { };
+                List<OnlineClassLinkList> objOnlineClassLinkList = new List<OnlineClassLinkList> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)
@@ -1035,7 +1035,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "getStaffinOnlineClassLinkbyBranchId", ds, TableName, spParam);
-                objOnlineClassSenderllist = new List<OnlineClassSenderllist> { };
+                List<OnlineClassSenderllist> objOnlineClassSenderllist = new List<OnlineClassSenderllist> { };
                 responseCode = Convert.ToString(spParam.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(spParam.GetOutputParamValue("@Rmessage"));
                 if (ds != null)

@@ -16,8 +16,7 @@ namespace BusinessLayer.RALVINEX.API
     {
         private static PTMAttendance objPTMAttendance;
         /// <summary>
-        /// Creates one instance on first use and returns that same instance afterwards, so
-        /// objPTMList is shared by all callers.
+        /// Creates one instance on first use and returns that same instance afterwards.
         /// </summary>
         public static PTMAttendance _getInstance
         {
@@ -57,7 +56,7 @@ namespace BusinessLayer.RALVINEX.API
                 objSpPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetPTMStudentAttendance", dstResult, strTbl, objSpPara);
-                objPTMList = new List<PTMList>();
+                List<PTMList> objPTMList = new List<PTMList>();
                 string responseCode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
                 if (dstResult != null)
@@ -149,7 +148,7 @@ namespace BusinessLayer.RALVINEX.API
                 // No result set is read back; the outcome comes only from the @Rcode and @Rmessage
                 // outputs.
                 objCommandExecutor.ExecuteDBQuery(CommandType.StoredProcedure, "SaveUpdatePTMAttendance", objSpPara);
-                objPTMList = new List<PTMList>();
+                List<PTMList> objPTMList = new List<PTMList>();
                 string responseCode = Convert.ToString(objSpPara.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(objSpPara.GetOutputParamValue("@Rmessage"));
 

@@ -21,8 +21,7 @@ namespace BusinessLayer.RALVINEX.API
     {
         private static ParentAnniversary objectParentAnniversary;
         /// <summary>
-        /// Creates one instance on first use and returns that same instance afterwards, so
-        /// AnniversaryParentList is shared by all callers.
+        /// Creates one instance on first use and returns that same instance afterwards.
         /// </summary>
         public static ParentAnniversary _getInstance
         {
@@ -37,8 +36,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Replaced on every call to SaveGetParentAnniversaryMessage, so it holds the rows of the
-        /// most recent call only.
+        /// Not filled by SaveGetParentAnniversaryMessage, which builds its own list on each call.
         /// </summary>
         public List<ParentAnniversaryRecord> AnniversaryParentList { get; set; }
 
@@ -142,7 +140,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseBD.responseCode = responseCode;
                 responseBD.responseMessage = responseMessage;
 
-                AnniversaryParentList = new List<ParentAnniversaryRecord>();
+                List<ParentAnniversaryRecord> AnniversaryParentList = new List<ParentAnniversaryRecord>();
                 if (dstResult != null)
                 {
                     // Rows are mapped only when exactly one result table comes back. Any other

@@ -148,7 +148,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateDeleteEventMaster", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentNotificationList = new List<StudentEventNotificationList>();
+                List<StudentEventNotificationList> objStudentNotificationList = new List<StudentEventNotificationList>();
 
                 if (ds != null)
                 {
@@ -236,7 +236,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetEventMaster", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objEventMasterList = new List<EventMasterBO>();
+                List<EventMasterBO> objEventMasterList = new List<EventMasterBO>();
 
                 if (ds != null)
                 {
@@ -443,7 +443,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetEventFileByEventId", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objEventFilePathList = new List<EventFilePathList>();
+                List<EventFilePathList> objEventFilePathList = new List<EventFilePathList>();
 
                 if (ds != null)
                 {
@@ -527,7 +527,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentRecordSentEvent", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objEventStudentList = new List<EventStudentList>();
+                List<EventStudentList> objEventStudentList = new List<EventStudentList>();
 
                 if (ds != null)
                 {
@@ -621,7 +621,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[examptc].[ViewEventsforStudentId]", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objEventStudentList = new List<EventStudentList>();
+                List<EventStudentList> objEventStudentList = new List<EventStudentList>();
 
                 if (ds != null)
                 {
@@ -720,7 +720,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentRecordSentEvent", ds, tableName, spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objEventStudentList = new List<EventStudentList>();
+                List<EventStudentList> objEventStudentList = new List<EventStudentList>();
 
                 if (ds != null)
                 {
@@ -825,7 +825,7 @@ namespace BusinessLayer.RALVINEX.API
                 commExecutor.ExecuteDBQuery(CommandType.StoredProcedure, "Dbo.UpdateEventMaster", spParameters);
                 string responseCode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objStudentNotificationList = new List<StudentEventNotificationList>();
+                List<StudentEventNotificationList> objStudentNotificationList = new List<StudentEventNotificationList>();
                
 
                 return new ResponseEventMasterBO { responseCode = responseCode, responseMessage = responseMessage, RecordCount = 0, responseObject = null };

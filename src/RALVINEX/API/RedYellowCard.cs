@@ -24,8 +24,7 @@ namespace BusinessLayer.RALVINEX.API
             get
             {
                 // The null check and assignment are not locked, so two first requests at once can
-                // each build an instance; the class keeps per-call lists in instance properties
-                // shared by every caller.
+                // each build an instance.
                 if (objRedYellowCard == null)
                 {
                     objRedYellowCard = new RedYellowCard();
@@ -37,8 +36,8 @@ namespace BusinessLayer.RALVINEX.API
 
         #region
         /// <summary>
-        /// Rebuilt on every call to GetStudentListWithRedYellowcardStatus and shared through the
-        /// single instance, so concurrent requests can overwrite each other's list.
+        /// Not filled by GetStudentListWithRedYellowcardStatus, which builds its own list on each
+        /// call.
         /// </summary>
         public List<StudentWarningStatusList> objStudentWarningStatusList
         {
@@ -48,8 +47,7 @@ namespace BusinessLayer.RALVINEX.API
         #endregion
         #region
         /// <summary>
-        /// Rebuilt on every call to GetWarningStatusListByStudentId and shared like
-        /// objStudentWarningStatusList.
+        /// Not filled by GetWarningStatusListByStudentId, which builds its own list on each call.
         /// </summary>
         public List<Warninglist> objWarninglist
         {
@@ -86,7 +84,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "getStudentListtoSendWarningMessage", dsStudentList, strStudentTable, parameterStudentList);
                 string responseCode = Convert.ToString(parameterStudentList.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameterStudentList.GetOutputParamValue("@Rmessage"));
-                objStudentWarningStatusList = new List<StudentWarningStatusList>();
+                List<StudentWarningStatusList> objStudentWarningStatusList = new List<StudentWarningStatusList>();
                 if (dsStudentList != null)
                 {
                     // A dataset with no tables gives the "No record exist" reply; an empty first
@@ -182,7 +180,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetRedYellowWarningStatusByStudentId", dsWarningList, strWarningList, parameterWarningList);
                 string responseCode = Convert.ToString(parameterWarningList.GetOutputParamValue("@Rcode"));
                 string responseMessage = Convert.ToString(parameterWarningList.GetOutputParamValue("@Rmessage"));
-                objWarninglist = new List<Warninglist>();
+                List<Warninglist> objWarninglist = new List<Warninglist>();
                 if (dsWarningList != null)
                 {
                     if (dsWarningList.Tables.Count > 0)

@@ -23,8 +23,7 @@ namespace BusinessLayer.RALVINEX.API
         {
             get
             {
-                // Same unlocked lazy creation as RedYellowCard; objReminderList is likewise shared
-                // by every request.
+                // Same unlocked lazy creation as RedYellowCard.
                 if (objReminder == null)
                 {
                     objReminder = new Reminder();
@@ -84,7 +83,7 @@ namespace BusinessLayer.RALVINEX.API
         #endregion
         #region
         /// <summary>
-        /// Private and overwritten by every GetReminder call on the shared instance.
+        /// Private; not filled by GetReminder, which builds its own list on each call.
         /// </summary>
         private List<ReminderBO> objReminderList
         {
@@ -138,7 +137,7 @@ namespace BusinessLayer.RALVINEX.API
                     // tables throws and is reported through the catch.
                     if (ds.Tables[0].Rows.Count > 0)
                     {
-                        objReminderList = new List<ReminderBO>();
+                        List<ReminderBO> objReminderList = new List<ReminderBO>();
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             objReminderList.Add(new ReminderBO()

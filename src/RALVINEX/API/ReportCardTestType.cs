@@ -18,8 +18,7 @@ namespace BusinessLayer.RALVINEX.API
     {
         /// <summary>
         /// All callers share one instance, created on the first read of _getInstance and reused
-        /// after that. Because of this, the instance property objReportCardTestTypeList below holds
-        /// whatever the most recent reader call on this object assigned to it.
+        /// after that.
         /// </summary>
         private static ReportCardTestType objectReportCardTestType;
         public static ReportCardTestType _getInstance
@@ -197,9 +196,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Every reader method replaces this list with a new one before filling it, and then hands
-        /// the same list out through responseObject. A caller that keeps the returned list and this
-        /// property is looking at one object until the next read.
+        /// Not filled by the reader methods, which build their own lists on each call.
         /// </summary>
         public List<ReportCardTestTypeList> objReportCardTestTypeList { get; set; }
         /// <summary>
@@ -234,7 +231,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 // The response is built from the first result table only. Extra tables the
                 // procedure returns are ignored. If the procedure returns no table at all,
@@ -332,7 +329,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -488,7 +485,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -652,7 +649,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -743,7 +740,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -878,7 +875,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1035,7 +1032,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1174,7 +1171,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1337,7 +1334,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1543,7 +1540,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1677,7 +1674,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -1810,7 +1807,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2010,7 +2007,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2209,7 +2206,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2344,7 +2341,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2543,7 +2540,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2743,7 +2740,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -2829,7 +2826,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -3004,7 +3001,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
                 // Only "getsubjectwise" also reads ExamToolName and ExamToolId. For that action
                 // the result must contain both columns, and ExamToolId must not be NULL. The other
                 // actions read eight columns and leave the tool fields at their defaults.
@@ -3196,7 +3193,7 @@ namespace BusinessLayer.RALVINEX.API
 
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
                 // Only "getmodelclasses" turns result rows into the response. Every other action
                 // answers with the procedure's own code and message, whatever rows the procedure
                 // returns.
@@ -3378,7 +3375,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -3510,7 +3507,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -3641,7 +3638,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {
@@ -3722,7 +3719,7 @@ namespace BusinessLayer.RALVINEX.API
                 strReturnCode = Convert.ToString(objSpParameter.GetOutputParamValue("@Rcode"));
                 strReturnMessage = Convert.ToString(objSpParameter.GetOutputParamValue("@Rmessage"));
 
-                objReportCardTestTypeList = new List<ReportCardTestTypeList>();
+                List<ReportCardTestTypeList> objReportCardTestTypeList = new List<ReportCardTestTypeList>();
 
                 if (dsCommon != null && dsCommon.Tables[0].Rows.Count > 0)
                 {

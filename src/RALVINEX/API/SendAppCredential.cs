@@ -67,7 +67,7 @@ namespace BusinessLayer.RALVINEX.API
                 string code = Convert.ToString(sp.GetOutputParamValue("@Rcode"));
                 string message = Convert.ToString(sp.GetOutputParamValue("@Rmessage"));
                 
-                objParentList = new List<BusinessLayer.RALVINEX.BO.ParentList>();
+                List<BusinessLayer.RALVINEX.BO.ParentList> objParentList = new List<BusinessLayer.RALVINEX.BO.ParentList>();
                 if (studentWholeRecordDs != null)
                 {
                     if (studentWholeRecordDs.Tables[0].Rows.Count > 0)
@@ -277,7 +277,7 @@ namespace BusinessLayer.RALVINEX.API
                 responseObj.responseMessage = message;
                 if (reportRecord != null && reportRecord.Tables[0].Rows.Count > 0)
                 {
-                    objParentList = new List<BusinessLayer.RALVINEX.BO.ParentList>();
+                    List<BusinessLayer.RALVINEX.BO.ParentList> objParentList = new List<BusinessLayer.RALVINEX.BO.ParentList>();
                     foreach (DataRow dr in reportRecord.Tables[0].Rows)
                     {
                         objParentList.Add(new ParentList()

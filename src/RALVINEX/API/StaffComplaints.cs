@@ -199,7 +199,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 objApiResponse.responseMessage = ResponseMessage;
                 objApiResponse.responseCode = ResponseCode;
-                objStaffComplaintsList = new List<StaffComplaintsList>();
+                List<StaffComplaintsList> objStaffComplaintsList = new List<StaffComplaintsList>();
 
                 if (dsParams != null)
                 {
@@ -267,7 +267,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 objApiResponse.responseMessage = ResponseMessage;
                 objApiResponse.responseCode = ResponseCode;
-                objComplaintsReplyList = new List<ComplaintsReplyList>();
+                List<ComplaintsReplyList> objComplaintsReplyList = new List<ComplaintsReplyList>();
 
                 if (dsParams != null)
                 {
@@ -334,7 +334,7 @@ namespace BusinessLayer.RALVINEX.API
                 string ResponseMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 objApiResponse.responseMessage = ResponseMessage;
                 objApiResponse.responseCode = ResponseCode;
-                objStaffComplaintsList = new List<StaffComplaintsList>();
+                List<StaffComplaintsList> objStaffComplaintsList = new List<StaffComplaintsList>();
 
                 if (dsParams != null)
                 {

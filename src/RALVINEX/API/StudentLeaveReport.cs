@@ -23,8 +23,7 @@ namespace BusinessLayer.RALVINEX.API
     {
 
         /// <summary>
-        /// A single shared instance is created on first read of _getInstance. The two list
-        /// properties below live on it, so every caller of _getInstance sees the same lists.
+        /// A single shared instance is created on first read of _getInstance.
         /// </summary>
         private static StudentLeaveReport stdLeaveReport = null;
         public static StudentLeaveReport _getInstance
@@ -41,8 +40,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// A call assigns only the list that matches its Action. The other list keeps whatever
-        /// value it already held on this instance.
+        /// Not filled by GetStudentLeaveReport, which builds its own lists on each call.
         /// </summary>
         public List<StudentleaveReportRecord> objstdLeaveReportRecord { get; set; }
         public List<StudentleaveReportRecordStudentWise> objstdLeaveReportRecordStudentWise { get; set; }
@@ -103,6 +101,8 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
+                List<StudentleaveReportRecord> objstdLeaveReportRecord = null;
+                List<StudentleaveReportRecordStudentWise> objstdLeaveReportRecordStudentWise = null;
                 // Action is compared in lower case, so "Admin" and "admin" take the same path.
                 // "staff", "admin" and "studentdetailed" all share the detailed row shape.
                 if (objStdLeaveReport.Action.ToLower() == "staff" || objStdLeaveReport.Action.ToLower() == "admin" || objStdLeaveReport.Action.ToLower() == "studentdetailed")
@@ -182,7 +182,7 @@ namespace BusinessLayer.RALVINEX.API
                 response.responseMessage = "Student Leave Report Successfully Fetched";
                 List<StudentLeaveReportBO> objv1 = new List<StudentLeaveReportBO>();
                 // The response always wraps exactly one StudentLeaveReportBO that carries both
-                // lists. The list not built in this call holds the instance's earlier value.
+                // lists. The list not built in this call is null.
                 objv1.Add(new StudentLeaveReportBO
                 {
                     stdLeaveReportRecord = objstdLeaveReportRecord,

@@ -160,10 +160,7 @@ namespace BusinessLayer.RALVINEX.API
                 String Rcode = Convert.ToString(objParameter.GetOutputParamValue("@Rcode"));
                 String Rmessage = Convert.ToString(objParameter.GetOutputParamValue("@Rmessage"));
 
-                // The rows are kept in an instance property and rebuilt on every call. Because the
-                // class is used through one shared instance, two requests running at once can
-                // overwrite each other's list before it is wrapped into the reply.
-                objStudentWeeklyReportList = new List<StudentWeeklyReportList>();
+                List<StudentWeeklyReportList> objStudentWeeklyReportList = new List<StudentWeeklyReportList>();
                 // ds is never null here, so only the row count decides this branch; Tables[0] must
                 // exist, so a procedure that returns no result set throws and ends in the catch
                 // with code "0" and the exception message.

@@ -27,8 +27,7 @@ namespace BusinessLayer.RALVINEX.API
         private static TempratureMaster objectTempratureMaster;
         /// <summary>
         /// Creates the instance lazily on first access. Every caller that goes through _getInstance
-        /// then shares that one object, so the list properties below hold whatever the most recent
-        /// call on that instance stored.
+        /// then shares that one object.
         /// </summary>
         public static TempratureMaster _getInstance
         {
@@ -43,9 +42,8 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Filled by GetTempratureByTemrature, GetTempratureByEqualTemrature and
-        /// GetTempratureByStudentId. Each of these replaces the list with a new one rather than
-        /// appending, so it holds only the latest call's rows.
+        /// Not filled by GetTempratureByTemrature, GetTempratureByEqualTemrature and
+        /// GetTempratureByStudentId, which build their own lists on each call.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.StudentTempratureList> objStudentTempratureList { get; set; }
         public ResponseTempratureMasterBO GetTempratureByTemrature(TempratureMasterBO objTempratureMasterBO)
@@ -82,7 +80,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetTempratureByTemrature", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList = new List<StudentTempratureList>();
+                List<StudentTempratureList> objStudentTempratureList = new List<StudentTempratureList>();
                 // If the procedure returns no result set, Tables[0] throws
                 // IndexOutOfRangeException. That exception ends in the catch rather than giving an
                 // empty list.
@@ -146,7 +144,7 @@ namespace BusinessLayer.RALVINEX.API
         }
 
         /// <summary>
-        /// Filled by GetTempratureInGroup with one entry per row of the grouped result.
+        /// Not filled by GetTempratureInGroup, which builds its own list on each call.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.TempratureInGroup> objTempratureInGroup { get; set; }
         /// <summary>
@@ -177,7 +175,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetTempratureInGroup", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objTempratureInGroup = new List<TempratureInGroup>();
+                List<TempratureInGroup> objTempratureInGroup = new List<TempratureInGroup>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -247,7 +245,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetTempratureByEqualTemrature", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList = new List<StudentTempratureList>();
+                List<StudentTempratureList> objStudentTempratureList = new List<StudentTempratureList>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -347,7 +345,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetTempratureByStudentId", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList = new List<StudentTempratureList>();
+                List<StudentTempratureList> objStudentTempratureList = new List<StudentTempratureList>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -397,12 +395,13 @@ namespace BusinessLayer.RALVINEX.API
             return objRequestTokenResponse;
         }
         /// <summary>
-        /// Holds the class/section rows from the first result set of GetBothTempratureInGroup.
+        /// Not filled by GetBothTempratureInGroup, which builds its own list of the class/section
+        /// rows on each call.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.TempratureInGroupList> objTempratureInGroupList { get; set; }
         /// <summary>
-        /// Holds the branch-wide rows from the second result set of GetBothTempratureInGroup. It is
-        /// returned as TempratureInGroupListBranchWise.
+        /// Not filled by GetBothTempratureInGroup, which builds its own list of the branch-wide
+        /// rows on each call. That list is returned as TempratureInGroupListBranchWise.
         /// </summary>
         public List<TempratureInGroupList> objTempratureInGroupList1 { get; set; }
         public ResponseTempratureMasterBO GetBothTempratureInGroup(TempratureMasterBO objTempratureMasterBO)
@@ -429,8 +428,8 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetBothTempratureInGroup", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objTempratureInGroupList = new List<TempratureInGroupList>();
-                objTempratureInGroupList1 = new List<TempratureInGroupList>();
+                List<TempratureInGroupList> objTempratureInGroupList = new List<TempratureInGroupList>();
+                List<TempratureInGroupList> objTempratureInGroupList1 = new List<TempratureInGroupList>();
                 if (objDS != null)
                 {
                     if (objDS.Tables[0].Rows.Count > 0)
@@ -516,8 +515,8 @@ namespace BusinessLayer.RALVINEX.API
             return objRequestTokenResponse;
         }
         /// <summary>
-        /// Shared by the ByAction, received, pending and high-temperature methods. Each one
-        /// replaces it, and each fills a different subset of the StudentTempratureList2 fields.
+        /// Not filled by the ByAction, received, pending and high-temperature methods, which build
+        /// their own lists on each call.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.StudentTempratureList2> objStudentTempratureList2 { get; set; }
         public ResponseTempratureMasterBO GetStudentTempratureListByAction(TempratureMasterBO objTempratureMasterBO)
@@ -543,7 +542,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetTempratureByAction", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList2 = new List<StudentTempratureList2>();
+                List<StudentTempratureList2> objStudentTempratureList2 = new List<StudentTempratureList2>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -625,7 +624,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentTempretureRecievedList", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList2 = new List<StudentTempratureList2>();
+                List<StudentTempratureList2> objStudentTempratureList2 = new List<StudentTempratureList2>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -708,7 +707,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentTempreturePendingList", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList2 = new List<StudentTempratureList2>();
+                List<StudentTempratureList2> objStudentTempratureList2 = new List<StudentTempratureList2>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -781,7 +780,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetStudentTempretureListByHightemparetureandDays", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTempratureList2 = new List<StudentTempratureList2>();
+                List<StudentTempratureList2> objStudentTempratureList2 = new List<StudentTempratureList2>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -836,8 +835,9 @@ namespace BusinessLayer.RALVINEX.API
             return objRequestTokenResponse;
         }
         /// <summary>
-        /// Filled by GetLast30DaysTemparetureByStudentId. Despite the name, the window comes from
-        /// Days or the date bounds passed in.
+        /// Not filled by GetLast30DaysTemparetureByStudentId, which builds its own list on each
+        /// call.
+        /// Despite the name, the window comes from Days or the date bounds passed in.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.StudentTemparetureList> objStudentTemparetureList { get; set; }
         public ResponseTempratureMasterBO GetLast30DaysTemparetureByStudentId(TempratureMasterBO objTempratureMasterBO)
@@ -879,7 +879,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetLast30DaysTemparetureByStudentId", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objStudentTemparetureList = new List<StudentTemparetureList>();
+                List<StudentTemparetureList> objStudentTemparetureList = new List<StudentTemparetureList>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)
@@ -930,8 +930,8 @@ namespace BusinessLayer.RALVINEX.API
             return objRequestTokenResponse;
         }
         /// <summary>
-        /// Filled by GetSaveTemparetureSettingByBranchId with the branch's stored
-        /// normal-temperature rows.
+        /// Not filled by GetSaveTemparetureSettingByBranchId, which builds its own list on each
+        /// call.
         /// </summary>
         public List<BusinessLayer.RALVINEX.BO.NormalTemparetureSettingList> objNormalTemparetureSettingList { get; set; }
         public ResponseTempratureMasterBO GetSaveTemparetureSettingByBranchId(TempratureMasterBO objTempratureMasterBO)
@@ -954,7 +954,7 @@ namespace BusinessLayer.RALVINEX.API
                 oCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "GetSaveTemparetureSettingByBranchId", objDS, strTableNames, objSpParameters);
                 string rcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
                 string rmsg = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
-                objNormalTemparetureSettingList = new List<NormalTemparetureSettingList>();
+                List<NormalTemparetureSettingList> objNormalTemparetureSettingList = new List<NormalTemparetureSettingList>();
                 if (objDS != null && objDS.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dr in objDS.Tables[0].Rows)

@@ -37,8 +37,7 @@ namespace BusinessLayer.RALVINEX.API
         #endregion
 
         /// <summary>
-        /// These list properties live on the shared instance and are reassigned on every call that
-        /// fills them.
+        /// Not filled by the methods, which build their own lists on each call.
         /// </summary>
         public List<TestMarksStudentList> objStudentList { get; set; }
 
@@ -70,8 +69,8 @@ namespace BusinessLayer.RALVINEX.API
                 responseTestMarks.responseMessage = Rmessage;
                 responseTestMarks.responseCode = Rcode;
 
-                objStudentList = new List<TestMarksStudentList>();
-                objSubjectList = new List<SubjectList>();
+                List<TestMarksStudentList> objStudentList = new List<TestMarksStudentList>();
+                List<SubjectList> objSubjectList = new List<SubjectList>();
                 if (dtstResult != null)
                 {
                     // The student list is read only when at least one subject exists. With no
@@ -171,8 +170,8 @@ namespace BusinessLayer.RALVINEX.API
                 responseTestMarks.responseMessage = Rmessage;
                 responseTestMarks.responseCode = Rcode;
 
-                objStudentList = new List<TestMarksStudentList>();
-                objSubjectList = new List<SubjectList>();
+                List<TestMarksStudentList> objStudentList = new List<TestMarksStudentList>();
+                List<SubjectList> objSubjectList = new List<SubjectList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables["Subject Master"].Rows.Count > 0)
@@ -508,7 +507,7 @@ namespace BusinessLayer.RALVINEX.API
                 if (objTestMarksSMSBO.Action.ToLower() == "pageload" || objTestMarksSMSBO.Action.ToLower() == "datewise")
                 {
                     cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestMarksSMSList", dtstResult, sourceTable, spParameters);
-                    objTestMarksSMSList = new List<TestMarksSMSList>();
+                    List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                     string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                     string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                     if (dtstResult != null)
@@ -559,7 +558,7 @@ namespace BusinessLayer.RALVINEX.API
                 else
                 {
                     cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestMarksStudentList", dtstResult, sourceTable, spParameters);
-                    objTestMarksSMSList = new List<TestMarksSMSList>();
+                    List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                     string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                     string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                     if (dtstResult != null)
@@ -659,7 +658,7 @@ namespace BusinessLayer.RALVINEX.API
                 
                 
                     cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestMarksDateWise", dtstResult, sourceTable, spParameters);
-                    objTestMarksSMSList = new List<TestMarksSMSList>();
+                    List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                     string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                     string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                     if (dtstResult != null)
@@ -857,7 +856,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
 
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables[0].Rows.Count > 0)
@@ -1048,7 +1047,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestInGroup", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables[0].Rows.Count > 0)
@@ -1134,7 +1133,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestMarksSearching", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables[0].Rows.Count > 0)
@@ -1219,7 +1218,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.DeleteTestMarks", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                
                         responseTestMarksSMS.responseCode = Rcode;
                         responseTestMarksSMS.responseMessage = Rmessage;
@@ -1408,9 +1407,9 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetTestMarksStudentList3", dtstResult, sourceTable, spParameters);
 
 
-                objTestMarksSMSList = new List<TestMarksSMSList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objAttendanceList = new List<AttendanceList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<AttendanceList> objAttendanceList = new List<AttendanceList>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -1552,9 +1551,9 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetStudentsTestRecord", dtstResult, sourceTable, spParameters);
 
 
-                objTestMarksRecordList = new List<TestMarksRecordList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objTestMarksRecordList2 = new List<TestMarksRecordList2>();
+                List<TestMarksRecordList> objTestMarksRecordList = new List<TestMarksRecordList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<TestMarksRecordList2> objTestMarksRecordList2 = new List<TestMarksRecordList2>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -1692,8 +1691,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetMonthlyAttendance9feb2023", dtstResult, sourceTable, spParameters);
 
-                objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<MonthlyAttendanceList> objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -1821,7 +1820,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.UpdateTestDateAndTitle", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 responseTestMarksSMS.responseCode = Rcode;
                 responseTestMarksSMS.responseMessage = Rmessage;
             }
@@ -1868,7 +1867,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.DeleteStudentMarks", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables[0].Rows.Count > 0)
@@ -1943,7 +1942,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "UpdateLateFine", dtstResult, sourceTable, spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 responseTestMarksSMS.responseCode = Rcode;
                 responseTestMarksSMS.responseMessage = Rmessage;
             }
@@ -2006,7 +2005,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 testMarksResponse.responseMessage = Rmessage;
                 testMarksResponse.responseCode = Rcode;
-                objAttendanceEntryList = new List<AttendanceEntryList>();
+                List<AttendanceEntryList> objAttendanceEntryList = new List<AttendanceEntryList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables[0].Rows.Count > 0)
@@ -2090,8 +2089,8 @@ namespace BusinessLayer.RALVINEX.API
                 responseTestMarks.responseMessage = Rmessage;
                 responseTestMarks.responseCode = Rcode;
 
-                objStudentList = new List<TestMarksStudentList>();
-                objSubjectList = new List<SubjectList>();
+                List<TestMarksStudentList> objStudentList = new List<TestMarksStudentList>();
+                List<SubjectList> objSubjectList = new List<SubjectList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables["Subject Master"].Rows.Count > 0)
@@ -2198,8 +2197,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetScoreTestRecord", dtstResult, sourceTable, spParameters);
 
-                objMockMarksList = new List<MockMarksList>();
-                objweakMarksList = new List<weakMarksList>(); 
+                List<MockMarksList> objMockMarksList = new List<MockMarksList>();
+                List<weakMarksList> objweakMarksList = new List<weakMarksList>(); 
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -2382,9 +2381,9 @@ namespace BusinessLayer.RALVINEX.API
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetMonthlyAppraisalSheet2", dtstResult, sourceTable, spParameters);
 
-                objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
-                objTestMarksRecordList = new List<TestMarksRecordList>();
-                objRemarksAppraisal = new List<RemarksAppraisal>();
+                List<MonthlyAttendanceList> objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
+                List<TestMarksRecordList> objTestMarksRecordList = new List<TestMarksRecordList>();
+                List<RemarksAppraisal> objRemarksAppraisal = new List<RemarksAppraisal>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -2539,8 +2538,8 @@ namespace BusinessLayer.RALVINEX.API
                 responseTestMarks.responseMessage = Rmessage;
                 responseTestMarks.responseCode = Rcode;
 
-                objStudentList = new List<TestMarksStudentList>();
-                objSubjectList = new List<SubjectList>();
+                List<TestMarksStudentList> objStudentList = new List<TestMarksStudentList>();
+                List<SubjectList> objSubjectList = new List<SubjectList>();
                 if (dtstResult != null)
                 {
                     if (dtstResult.Tables["Subject Master"].Rows.Count > 0)
@@ -2635,7 +2634,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDBQuery(CommandType.StoredProcedure, "[PTCSMS].[SaveRentatiaAttendenceRemarks]", spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 responseTestMarksSMS.responseCode = Rcode;
                 responseTestMarksSMS.responseMessage = Rmessage;
             }
@@ -2793,7 +2792,7 @@ namespace BusinessLayer.RALVINEX.API
                 cmd.ExecuteDBQuery(CommandType.StoredProcedure, "[PTCSMS].[SaveGetShiftStudentRentatiaRecord]", spParameters);
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
-                objTestMarksSMSList = new List<TestMarksSMSList>();
+                List<TestMarksSMSList> objTestMarksSMSList = new List<TestMarksSMSList>();
                 responseTestMarksSMS.responseCode = Rcode;
                 responseTestMarksSMS.responseMessage = Rmessage;
             }
@@ -2838,9 +2837,9 @@ namespace BusinessLayer.RALVINEX.API
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[PTCSMS].[GetGrowthReport]", dtstResult, sourceTable, spParameters);
-                objTestMarksRecordList = new List<TestMarksRecordList>();
-                objSchoolMasterList = new List<SchoolMasterList>();
-                objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
+                List<TestMarksRecordList> objTestMarksRecordList = new List<TestMarksRecordList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
+                List<MonthlyAttendanceList> objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
 
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
@@ -3060,7 +3059,7 @@ namespace BusinessLayer.RALVINEX.API
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[Reportcard].[GetSubjectWiseResultAnalysis]", dtstResult, sourceTable, spParameters);
-                objSchoolMasterList = new List<SchoolMasterList>();
+                List<SchoolMasterList> objSchoolMasterList = new List<SchoolMasterList>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)
@@ -3206,10 +3205,10 @@ namespace BusinessLayer.RALVINEX.API
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.GetMonthlyAppraisalSheetclass", dtstResult, sourceTable, spParameters);
-                objMockMarksList = new List<MockMarksList>();
-                objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
-                objTestMarksRecordList = new List<TestMarksRecordList>();
-                objRemarksAppraisal = new List<RemarksAppraisal>();
+                List<MockMarksList> objMockMarksList = new List<MockMarksList>();
+                List<MonthlyAttendanceList> objMonthlyAttendanceList = new List<MonthlyAttendanceList>();
+                List<TestMarksRecordList> objTestMarksRecordList = new List<TestMarksRecordList>();
+                List<RemarksAppraisal> objRemarksAppraisal = new List<RemarksAppraisal>();
                 string Rcode = Convert.ToString(spParameters.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spParameters.GetOutputParamValue("@Rmessage"));
                 if (dtstResult != null)

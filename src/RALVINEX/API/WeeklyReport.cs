@@ -20,8 +20,7 @@ namespace BusinessLayer.RALVINEX.API
         #region Create Object
         private static WeeklyReport objectWeeklyReport;
         /// <summary>
-        /// The instance is created on first access and then reused. The list properties below
-        /// therefore live on that one shared object, and each call replaces them.
+        /// The instance is created on first access and then reused.
         /// </summary>
         public static WeeklyReport _getInstance
         {
@@ -38,9 +37,8 @@ namespace BusinessLayer.RALVINEX.API
 
         #region Get Question Master
         /// <summary>
-        /// This list is replaced on every call to GetQuestionMasterByBranchId and
-        /// GetStudentWeeklyReportQuestionAnswerofTopDate, so it holds the most recent result from
-        /// either method.
+        /// Not filled by GetQuestionMasterByBranchId and
+        /// GetStudentWeeklyReportQuestionAnswerofTopDate, which build their own lists on each call.
         /// </summary>
         public List<QuestionList> objQuestionList { get; set; }
 
@@ -76,7 +74,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objQuestionList = new List<QuestionList>();
+                List<QuestionList> objQuestionList = new List<QuestionList>();
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -227,7 +225,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objAnswerCountList = new List<AnswerCountList>();
+                List<AnswerCountList> objAnswerCountList = new List<AnswerCountList>();
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -312,7 +310,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objMarkAndNotMarkAnswerStudentList = new List<MarkAndNotMarkAnswerStudentList>();
+                List<MarkAndNotMarkAnswerStudentList> objMarkAndNotMarkAnswerStudentList = new List<MarkAndNotMarkAnswerStudentList>();
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -403,8 +401,8 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objQuestionList = new List<QuestionList>();
-                objStudentQuestionAnswerList = new List<StudentQuestionAnswerList>();
+                List<QuestionList> objQuestionList = new List<QuestionList>();
+                List<StudentQuestionAnswerList> objStudentQuestionAnswerList = new List<StudentQuestionAnswerList>();
                 // Only in this null-DataSet branch are the procedure's own Rcode and Rmessage
                 // surfaced.
                 if(ds !=null)
@@ -492,7 +490,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Rcode = Convert.ToString(spPara.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(spPara.GetOutputParamValue("@Rmessage"));
 
-                objReportUploadDateList = new List<ReportUploadDateList>();
+                List<ReportUploadDateList> objReportUploadDateList = new List<ReportUploadDateList>();
                 if(ds !=null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
