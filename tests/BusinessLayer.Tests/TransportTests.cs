@@ -248,6 +248,7 @@ namespace BusinessLayer.Tests
 
             at("28.5000", "77.1000");
             var reached = at("28.6002", "77.2001");
+            var failed = TransportLiveLocation._getInstance.AddGetTransportLiveLocation(new TransportLiveLocationBO { Action = "ADD", CreatedBy = 1 });
             var manual = SendTransportNotification._getInstance.SendManualNotificationToNextTerminalStudents(new SendTransportNotificationBO
             {
                 TrsRoundId = round, DelayInMinute = 10, Message = "Running late", Title = "Bus", CreatedBy = 1
@@ -258,7 +259,8 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", manual.responseCode);
             var messages = LogMessages();
             Assert.Contains("Dear User, The Bus on your route has started and will reach you at (07:20). If traffic smooth.", messages);
-            Assert.Contains("Dear User, The Bus has Reached Gate at (07:10) and will be arriving to you at (07:20). If traffic smooth.", messages);
+            Assert.Equal("0", failed.responseCode);
+            Assert.Single(messages, "Dear User, The Bus has Reached Gate at (07:10) and will be arriving to you at (07:20). If traffic smooth.");
             Assert.Contains("Running late", messages);
             ResponseGetTerminalListByStudentId first = terminals.responseObject.First();
             Assert.Equal(new[] { "Gate", "Market" }, terminals.responseObject.Select(t => t.TerminalName));
