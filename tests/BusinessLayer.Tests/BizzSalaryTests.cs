@@ -307,6 +307,9 @@ namespace BusinessLayer.Tests
             Assert.Equal(1250m, decimal.Parse(form3A.MonthWiseList[0].PensionFund));
             Assert.Equal(550m * 12, decimal.Parse(form3A.StaffDetailList.Single(d => d.StaffId == staffId.ToString()).TotalEpfDifference));
             Assert.Equal(new[] { 0m, 0m }, new[] { form3A.MonthWiseList[12].PensionFund, form3A.StaffDetailList.Single(d => d.StaffId == noPf.ToString()).TotalEpfDifference }.Select(decimal.Parse));
+            var noRows = Salary.GetForm3ARecord(new AllowancesBO { BranchId = branchId, Year1 = 2023, StaffIdList = staff }).responseObject[0];
+            Assert.Null(noRows.MonthWiseList);
+            Assert.Null(noRows.StaffDetailList);
             var form6A = Salary.GetForm6ARecord(new AllowancesBO { BranchId = branchId, Year1 = 2024 }).responseObject[0].MonthWiseList.Single(m => m.StaffId == noPf.ToString());
             Assert.Equal(new[] { 0m, 0m }, new[] { form6A.PensionFund, form6A.EpfDifference }.Select(decimal.Parse));
 

@@ -380,11 +380,13 @@ namespace BusinessLayer.Tests
             bo.Action = "admin";
             var all = StudentLeaveReport._getInstance.GetStudentLeaveReport(bo).responseObject[0].stdLeaveReportRecord;
             bo.Action = "studentwise";
-            var perStudent = StudentLeaveReport._getInstance.GetStudentLeaveReport(bo).responseObject[0].stdLeaveReportRecordStudentWise.Single();
+            var studentwise = StudentLeaveReport._getInstance.GetStudentLeaveReport(bo).responseObject[0];
+            var perStudent = studentwise.stdLeaveReportRecordStudentWise.Single();
 
             Assert.Equal(new[] { 3, 1 }, all.Select(l => l.leaveDuration).OrderByDescending(d => d));
             Assert.Equal(2, perStudent.times);
             Assert.Equal(4, perStudent.leaveDuration);
+            Assert.Null(studentwise.stdLeaveReportRecord);
         }
 
         // TempratureMaster.cs
