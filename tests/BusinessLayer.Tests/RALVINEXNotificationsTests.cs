@@ -110,9 +110,9 @@ namespace BusinessLayer.Tests
         [Fact]
         public void CommonLookUpsListTheBranchClassesAndSections()
         {
-            int schoolBranch = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('School A main', 0)");
-            Scalar("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @0", schoolBranch);
-            int sister = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('School A east', @0)", schoolBranch);
+            int school = new Random().Next(100000, 999999);
+            int schoolBranch = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('School A main', @0)", school);
+            int sister = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('School A east', @0)", school);
             int mainClass = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'I')", schoolBranch);
             int sisterClass = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'II')", sister);
             int emptyClass = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'Empty')", branchId);
