@@ -284,9 +284,9 @@ namespace BusinessLayer.Tests
         public void DashboardCountsTodaysEntries()
         {
             Place p = MakePlace();
-            AddBed(p.Room, 2);
+            int bed2 = AddBed(p.Room, 2).responseObject.Single(b => b.BedNo == 2).BedId;
             Assign(p.Bed, studentId);
-            Assign(p.Bed + 1, student2Id);
+            Assign(bed2, student2Id);
             HostelStudentEntryIn._getInstance.AddUpdateGetHostelStudentEntryIn(new HostelStudentEntryInBO { Action = "SAVE", BranchId = branchId, StudentId = studentId, EntryStatus = "Leave" });
 
             var d = HostelDashboardAttendance._getInstance.GetHostelDashboardAttendance(new HostelDashboardAttendanceBO { BranchId = branchId }).responseObject.Single();
