@@ -105,12 +105,28 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void TenderCompanyListDoesNotShowPasswords()
+        {
+            Insert("INSERT INTO dbo.tb_Company_Reg (Company_Name, BranchId, Status, username, Password) VALUES ('Acme', @0, 'Approved', 'acme', 'secret')", branchId);
+            var listed = TenderCompanyRegistration._getInstance.SaveUpdateGetTenderCompanyRegistration(new TenderCompanyRegistrationBO { Action = "get", Status = "Approved", tenderCompanyRegistrationList = new List<TenderCompanyRegistrationList> { new TenderCompanyRegistrationList { BranchId = branchId } } });
+            Assert.Equal("acme", listed.responseObject[0].tenderCompanyRegistrationList.Single().Username);
+            Assert.Equal("", listed.responseObject[0].tenderCompanyRegistrationList.Single().Password);
+        }
+
+        [Fact]
         public void TenderCompanyStatusChangeIsListed()
         {
             int company = Insert("INSERT INTO dbo.tb_Company_Reg (Company_Name, BranchId, Status) VALUES ('Acme', @0, 'Pending')", branchId);
             TenderCompanyRegistration._getInstance.SaveUpdateGetTenderCompanyRegistration(new TenderCompanyRegistrationBO { Action = "status", CompanyId = company, Status = "Approved" });
             var listed = TenderCompanyRegistration._getInstance.SaveUpdateGetTenderCompanyRegistration(new TenderCompanyRegistrationBO { Action = "get", Status = "Approved", tenderCompanyRegistrationList = new List<TenderCompanyRegistrationList> { new TenderCompanyRegistrationList { BranchId = branchId } } });
             Assert.Equal("Acme", listed.responseObject[0].tenderCompanyRegistrationList.Single().Company_Name);
+        }
+
+        [Fact]
+        public void CertificateMarksKeepTheFifthSubject()
+        {
+            var marks = CertificateSubjectMarksRecords._getInstance.SaveGetCertificateSubjectMarksRecords(new CertificateSubjectMarksRecordsBO { Action = "SAVE", BranchId = branchId, StudentId = studentId, CertificateType = "Marks", Subject5 = "Science", Marks5 = "88" });
+            Assert.Equal("Science", marks.responseObject[0].certificateSubjectMarksRecordsList.Single().Subject5);
         }
 
         [Fact]
@@ -235,6 +251,21 @@ namespace BusinessLayer.Tests
             Assert.Contains("CHQ1", api.GetSecuritySlcReportModel(new SlcBO { BranchId = branchId, ClassId = classId.ToString(), FromDate = Today, ToDate = Today }).responseObject[0].dtasstring);
             Do("block", slcId);
             Assert.Equal("0", Do("get").responseCode);
+        }
+
+        [Fact]
+        public void ZenratiaSlcKeepsItsPenWhenSentBackFromGet()
+        {
+            var api = Slc._getInstance;
+            api.SaveUpdateGetSlcZENRATIA(new SlcBO { Action = "save", slcList = new List<SlcList> { new SlcList { BranchId = branchId, StudentId = studentId, Name = "Ravi Kumar", PermanentEduNo = "PEN-77", Reason = "Transfer", IsActive = "Active" } } });
+            SlcBO Get() => new SlcBO { Action = "get", slcList = new List<SlcList> { new SlcList { BranchId = branchId } } };
+            SlcList got = api.SaveUpdateGetSlcZENRATIA(Get()).responseObject[0].slcList.Single();
+            got.Reason = "Shifted";
+            api.SaveUpdateGetSlcZENRATIA(new SlcBO { Action = "update", slcList = new List<SlcList> { got } });
+
+            SlcList after = api.SaveUpdateGetSlcZENRATIA(Get()).responseObject[0].slcList.Single();
+            Assert.Equal("Shifted", after.Reason);
+            Assert.Equal("PEN-77", after.PermanentEduNo);
         }
 
         [Fact]

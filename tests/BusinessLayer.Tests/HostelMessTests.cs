@@ -111,6 +111,15 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void RoomSaveRefusedWithNoRoomsListedAnswersTheProceduresCode()
+        {
+            var refused = RoomMaster._getInstance.AddUpdateGetRoomMaster(new RoomMasterBO { Action = "SAVE", BranchId = branchId, RoomNo = "" });
+
+            Assert.Equal("0", refused.responseCode);
+            Assert.Equal("Room number and floor are required", refused.responseMessage);
+        }
+
+        [Fact]
         public void BedsAreListedWithTheirPlaceAndFreeBedsUntilAssigned()
         {
             Place p = MakePlace();
@@ -211,6 +220,15 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void HostelNumberNotFoundAnswersTheProceduresCode()
+        {
+            var none = HostelNo._getInstance.GetHostlNo(new HostelNoBO { Action = "GET", BranchId = branchId, HostelNo = "H-9" });
+
+            Assert.Equal("1", none.responseCode);
+            Assert.Equal(0, none.RecordCount);
+        }
+
+        [Fact]
         public void EntrySavedIsListedAndUpdatedForTheDay()
         {
             Place p = MakePlace();
@@ -266,9 +284,9 @@ namespace BusinessLayer.Tests
         public void DashboardCountsTodaysEntries()
         {
             Place p = MakePlace();
-            AddBed(p.Room, 2);
+            int bed2 = AddBed(p.Room, 2).responseObject.Single(b => b.BedNo == 2).BedId;
             Assign(p.Bed, studentId);
-            Assign(p.Bed + 1, student2Id);
+            Assign(bed2, student2Id);
             HostelStudentEntryIn._getInstance.AddUpdateGetHostelStudentEntryIn(new HostelStudentEntryInBO { Action = "SAVE", BranchId = branchId, StudentId = studentId, EntryStatus = "Leave" });
 
             var d = HostelDashboardAttendance._getInstance.GetHostelDashboardAttendance(new HostelDashboardAttendanceBO { BranchId = branchId }).responseObject.Single();
