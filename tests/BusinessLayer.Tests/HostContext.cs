@@ -6,6 +6,10 @@ using System.Web.Hosting;
 using MySqlConnector;
 using WebServices;
 
+// Mono 6.8 on arm64 can crash its test host when several threads compile test code at once,
+// and tests that run side by side can meet each other's rows; so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BusinessLayer.Tests
 {
     /// <summary>
