@@ -19,8 +19,8 @@ namespace BusinessLayer.Tests
         public GALMEVIOReportsTests()
         {
             branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, BranchCode) VALUES ('Report branch', 'RB')");
-            schoolId = branchId;
-            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @0", schoolId);
+            schoolId = 600000 + branchId;
+            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @1", schoolId, branchId);
             userId = Insert("INSERT INTO dbo.UserMaster (BranchId, UserName) VALUES (@0, 'cashier')", branchId);
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'V')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);

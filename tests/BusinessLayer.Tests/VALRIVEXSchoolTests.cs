@@ -336,12 +336,13 @@ namespace BusinessLayer.Tests
         public void TwoFactorLoginGivesAnOtpThatVerifiesOnce()
         {
             int id = Login("staff" + code, "pw", is2FA: 1);
-            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @0", branchId);
+            int schoolId = 900000 + branchId;
+            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @1", schoolId, branchId);
             int staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Mrs Bedi')", branchId);
             Insert("UPDATE dbo.AppAccess SET StaffId = @0 WHERE AppAccessId = @1", staffId, id);
 
             var login = Api.Login._getInstance.ValidateUser_2FA(new Bo.AppAccessSession { CompanyCode = code, AppAccessUID = "staff" + code, AppAccessPWD = "pw" });
-            int otp = Api.Login._getInstance.GetLoginOTPforStaff(new Bo.OTP { Action = "GET", SchoolId = branchId }).responseObject.Single().LoginOTP;
+            int otp = Api.Login._getInstance.GetLoginOTPforStaff(new Bo.OTP { Action = "GET", SchoolId = schoolId }).responseObject.Single().LoginOTP;
             var wrong = Api.Login._getInstance.OTP_Verify(new Bo.AppAccessSession { AppAccessID = id.ToString(), LoginOTP = (otp + 1).ToString("D6") });
             var right = Api.Login._getInstance.OTP_Verify(new Bo.AppAccessSession { AppAccessID = id.ToString(), LoginOTP = otp.ToString("D6") });
             var again = Api.Login._getInstance.OTP_Verify(new Bo.AppAccessSession { AppAccessID = id.ToString(), LoginOTP = otp.ToString("D6") });

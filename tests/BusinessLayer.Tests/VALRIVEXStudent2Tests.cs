@@ -19,13 +19,14 @@ namespace BusinessLayer.Tests
     [Collection("Student API")]
     public class VALRIVEXStudent2Tests : HostContext
     {
-        private readonly int branchId, classId, sectionId, staffId, studentId;
+        private readonly int branchId, schoolId, classId, sectionId, staffId, studentId;
         private readonly Student api = Student._getInstance;
 
         public VALRIVEXStudent2Tests()
         {
             branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Student-2 branch', 0)");
-            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @0", branchId);
+            schoolId = 700000 + branchId;
+            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @1", schoolId, branchId);
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'VI')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             staffId = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName) VALUES (@0, 'Ravi Kumar')", branchId);
@@ -34,7 +35,7 @@ namespace BusinessLayer.Tests
 
         private int AddStudent(string name, string admissionNo, int genderId) =>
             Insert("INSERT INTO dbo.StudentMaster (BranchId, SchoolId, ClassId, SectionId, StudentName, AdmissionNumber, GenderId, FatherName, DOB, AdmissionDate) " +
-                   "VALUES (@0, @0, @1, @2, @3, @4, @5, 'Mohan', '2014-05-02', '2024-04-01')", branchId, classId, sectionId, name, admissionNo, genderId);
+                   "VALUES (@0, @6, @1, @2, @3, @4, @5, 'Mohan', '2014-05-02', '2024-04-01')", branchId, classId, sectionId, name, admissionNo, genderId, schoolId);
 
         [Fact]
         public void Student14ListsByFilterAndAdmissionNumber()
@@ -44,10 +45,10 @@ namespace BusinessLayer.Tests
             var list = api.GetStudentListWithFilter4(new StudentBO { Action = "GET", BranchId = branchId, ClassId = classId });
             StudentBO card = list.responseObject.Single();
             Assert.Equal(("Asha Verma", "Gate", "300.00"), (card.StudentName, card.BoardingPointParents, card.TransportChargesPM));
-            var byNo = api.GetStudentListWithFilter3DateFilterbyAdmissionNo(new StudentBO { Action = "GET", AdmissionNo = "A" + branchId, SchoolId = branchId });
+            var byNo = api.GetStudentListWithFilter3DateFilterbyAdmissionNo(new StudentBO { Action = "GET", AdmissionNo = "A" + branchId, SchoolId = schoolId });
             Assert.Equal(studentId, byNo.responseObject.Single().StudentId);
             Assert.Equal("A" + branchId, byNo.responseObject[0].AdmissionList.Single().AdmissionNumber);
-            Assert.Equal("0", api.GetStudentListWithFilter3DateFilterbyAdmissionNo(new StudentBO { Action = "GET", AdmissionNo = "none", SchoolId = branchId }).responseCode);
+            Assert.Equal("0", api.GetStudentListWithFilter3DateFilterbyAdmissionNo(new StudentBO { Action = "GET", AdmissionNo = "none", SchoolId = schoolId }).responseCode);
             var sale = api.GetStudentListWithFilterConcatFatherForSaleBillMaster(new StudentBO { Action = "GET", BranchId = branchId });
             Assert.Equal("Asha Verma S/O Mohan", sale.responseObject.Single().StudentName);
         }
@@ -100,7 +101,7 @@ namespace BusinessLayer.Tests
         [Fact]
         public void Student18ClassListAndBulkUpdate()
         {
-            var classes = api.GetClassListSchoolWise3(new StudentBO { SchoolId = branchId, BranchId = branchId });
+            var classes = api.GetClassListSchoolWise3(new StudentBO { SchoolId = schoolId, BranchId = branchId });
             Assert.Equal("VI", classes.responseObject.Single().ClassName);
             var bulk = api.UpdateStudentInBulk2(new StudentBO { StudentBulkUpdation2 = new List<StudentBulkUpdation2>
                 { new StudentBulkUpdation2 { StudentId = studentId, StudentName = "Asha V", AdmissionNumber = "B" + branchId } } });
