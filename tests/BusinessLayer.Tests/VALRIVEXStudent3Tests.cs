@@ -23,8 +23,9 @@ namespace BusinessLayer.Tests
 
         public VALRIVEXStudent3Tests()
         {
-            schoolId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('School of Student-3')");
-            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Student-3 branch', @0)", schoolId);
+            branchId = Insert("INSERT INTO dbo.BranchMaster (BranchName) VALUES ('Student-3 branch')");
+            schoolId = 800000 + branchId;
+            Insert("UPDATE dbo.BranchMaster SET SchoolId = @0 WHERE BranchId = @1", schoolId, branchId);
             classId = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'VI')", branchId);
             sectionId = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'A')", classId);
             sectionB = Insert("INSERT INTO dbo.SectionMaster (ClassId, SectionName) VALUES (@0, 'B')", classId);
