@@ -584,6 +584,8 @@ namespace BusinessLayer.RALVINEX.API
             }
 
 
+            try
+            {
             if (objAttendanceBo.Action != "get" && objAttendanceBo.Action != "date")
             {
 
@@ -645,6 +647,11 @@ namespace BusinessLayer.RALVINEX.API
                     }
 
                 }
+
+            }
+            }
+            catch (Exception ex)
+            {
 
             }
             return response;
