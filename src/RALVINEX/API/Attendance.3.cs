@@ -390,9 +390,9 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     ds = sendSMSandNotification(dt, objAttendanceBo.ComposeSMSOption, objAttendanceBo.PageName, objAttendanceBo.SentType, objAttendanceBo.BranchId);
                 }
-                // Reads the first table of what sendSMSandNotification returned, so the write-back
-                // only sees rows that went through the send step.
-                dtCopy = returndbExecutableColumnOnly(ds.Tables[0]);
+                // Reads the first table of what sendSMSandNotification returned, or the posted rows
+                // when no send step ran for the branch.
+                dtCopy = returndbExecutableColumnOnly(ds.Tables.Count > 0 ? ds.Tables[0] : dt);
                 // A null @ToDate goes with the table-valued parameter. The same pairing is
                 // repeated in every write-back call in this class.
                 spParam.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
