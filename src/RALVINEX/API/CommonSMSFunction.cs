@@ -132,7 +132,7 @@ namespace BusinessLayer.RALVINEX.API
         /// <summary>
         /// This is the same flow as SendSMSAndNotification, except that "app" mode uses the staff
         /// device-key lookup. That lookup matches EnrollmentNo against the StudentId column. "both"
-        /// mode still uses the student lookup for its notification step.
+        /// mode also uses the staff lookup for its notification step.
         /// </summary>
         public DataSet SendStaffSMSAndNotification(DataTable studentRecord, string composeSMSOption, string pageName, string actionResult, int BranchId, string PageName1, string PageURL)
         {
@@ -187,8 +187,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 tempDs = new DataSet();
 
-                // "both" mode here calls the student notification path, not sendStaffNotification.
-                tempDs = sendNotification(studentRecord, PageName1, PageURL);
+                // "both" mode here calls the staff notification path, sendStaffNotification.
+                tempDs = sendStaffNotification(studentRecord, PageName1, PageURL);
                 if (tempDs.Tables.Count > 0)
                 {
                     if (tempDs.Tables[0].Rows.Count > 1)
