@@ -78,8 +78,6 @@ namespace BusinessLayer.RALVINEX.API
 
                     }
 
-                    objsch.RecordCount = 0;
-
                     List<SectionHomework> lstmsp = new List<SectionHomework>();
                     lstmsp.Add(new SectionHomework()
                     {
