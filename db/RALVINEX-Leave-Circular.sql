@@ -250,11 +250,11 @@ BEGIN
   SELECT t.Id, t.LeaveTypeName FROM quaretia.LeaveType t WHERE t.BranchId = BranchId AND t.IsActive = 1 ORDER BY t.Id;
 END //
 
--- The settings of leave type LeaveTypeId (the caller reads the total as TotalTeave).
+-- The settings of leave type LeaveTypeId.
 CREATE OR REPLACE PROCEDURE dbo.GetLeaveSetting(IN LeaveTypeId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
-  SELECT ls.TotalLeave AS TotalTeave, ls.FirstHalf, ls.SecondHalf, ls.StaffType
+  SELECT ls.TotalLeave, ls.FirstHalf, ls.SecondHalf, ls.StaffType
     FROM dbo.LeaveSetting ls WHERE ls.LeaveTypeId = LeaveTypeId AND ls.IsActive = 1 ORDER BY ls.Id;
 END //
 

@@ -123,7 +123,7 @@ namespace BusinessLayer.RALVINEX.API
                         {
                             objLeaveSettingList.Add(new LeaveSettingList
                             {
-                                TotalLeave = Convert.ToString(dr["TotalTeave"]),
+                                TotalLeave = Convert.ToString(dr["TotalLeave"]),
                                 FirstHalf = Convert.ToString(dr["FirstHalf"]),
                                 SecondHalf = Convert.ToString(dr["SecondHalf"]),
                             });
