@@ -431,7 +431,7 @@ namespace BusinessLayer.RALVINEX.API
                     sp.Add("@ToDate", DbType.String, Curdate1, ParameterDirection.Input);
                     sp.Add("@SubjectId", DbType.String, objMTF.SubjectId, ParameterDirection.Input);
                 }
-                else if (objMTF.ActionResult == "sectionWithSubject")
+                else if (objMTF.ActionResult.ToLower() == "sectionwithsubject")
                 {
                     sp.Add("@BranchId", DbType.Int32, objMTF.BranchId, ParameterDirection.Input);
                     sp.Add("@ClassId", DbType.Int32, objMTF.ClassId, ParameterDirection.Input);
