@@ -418,18 +418,18 @@ namespace BusinessLayer.RALVINEX.API
                     string referenceTableName = "", referenceTablePrimaryKeyName = "", CategoryName = "", FileTitle="";
                     string fileCategoryCode = "";
                     int BranchId = 0;
+                    Dictionary<string, DataTable> sendGroups = new Dictionary<string, DataTable>();
 
                     foreach (DataRow drdr in ds.Tables[0].Rows)
                     {
                         // index is drdr's own position, so these reads come from the same row as
-                        // drdr. Each loop pass overwrites these variables, and the sender and the
-                        // switch below use what is left after the last row.
+                        // drdr. Each row is also copied into the group for its branch and category,
+                        // and each group is sent with its own settings.
                         int index = ds.Tables[0].Rows.IndexOf(drdr);
                         fileCategoryCode = ds.Tables[0].Rows[index]["fileCategoryCode"].ToString();
                         CategoryName = ds.Tables[0].Rows[index]["CategoryName"].ToString();
                         FileTitle = ds.Tables[0].Rows[index]["Title"].ToString();
-                        // BranchId is overwritten on every row, so the send at the end uses the
-                        // branch of the last pending row.
+                        // BranchId is read per row and, with the category, picks the send group.
                         BranchId = Convert.ToInt32(ds.Tables[0].Rows[index]["BranchId"]);
                         switch (fileCategoryCode)
                         {
@@ -449,11 +449,17 @@ namespace BusinessLayer.RALVINEX.API
                                 dt.Rows.Add(drdr["studentFileHistoryId"].ToString(), drdr["StudentId"].ToString(), drdr["MobileNo1"], FileTitle, CategoryName, drdr["UsedApp"].ToString(), drdr["UsedSMS"].ToString(), drdr["RALVINEX"].ToString(), "", "", "", "");
                                 break;
                         }
+                        string groupKey = BranchId + "|" + fileCategoryCode;
+                        if (!sendGroups.ContainsKey(groupKey)) { sendGroups[groupKey] = dt.Clone(); }
+                        sendGroups[groupKey].ImportRow(dt.Rows[dt.Rows.Count - 1]);
                     }
 
-                    // The reference table and key are chosen once for the whole batch, using
-                    // fileCategoryCode from the last pending row. Rows of other categories in the
-                    // same batch are sent under that last row's reference.
+                    DataTable dtUpdate = null;
+                    foreach (KeyValuePair<string, DataTable> sendGroup in sendGroups)
+                    {
+                    BranchId = Convert.ToInt32(sendGroup.Key.Split('|')[0]);
+                    fileCategoryCode = sendGroup.Key.Split('|')[1];
+                    // The reference table and key are chosen for each group from its own category.
                     switch (fileCategoryCode)
                     {
                         case "101"://Homework
@@ -515,8 +521,10 @@ namespace BusinessLayer.RALVINEX.API
                     }
                     // Scheduled sends always use the fixed option "Primary", page "Multimedia
                     // File" and type "APP", whatever the original save requested.
-                    ds = sendSMSandNotification(dt, "Primary", "Multimedia File", "APP", BranchId, referenceTableName, referenceTablePrimaryKeyName);
-                    DataTable dtUpdate = returndbExecutableColumnOnly(ds.Tables[0]);
+                    ds = sendSMSandNotification(sendGroup.Value, "Primary", "Multimedia File", "APP", BranchId, referenceTableName, referenceTablePrimaryKeyName);
+                    DataTable groupUpdate = returndbExecutableColumnOnly(ds.Tables[0]);
+                    if (dtUpdate == null) { dtUpdate = groupUpdate; } else { dtUpdate.Merge(groupUpdate); }
+                    }
                     if (dtUpdate.Rows.Count > 0)
                     {
 
