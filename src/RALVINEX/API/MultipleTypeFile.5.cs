@@ -234,16 +234,15 @@ namespace BusinessLayer.RALVINEX.API
                         PageURL = "";
                     }
 
-                    // The returned DataSet is dereferenced straight away, so when
-                    // sendSMSandNotification swallows an exception and returns null, the next line
-                    // throws. The outer catch then reports that error even though the file rows
-                    // were already saved by the first procedure.
+                    // When sendSMSandNotification swallows an exception and returns null, the
+                    // recipient rows are passed on with their send columns left empty, so the
+                    // file rows already saved by the first procedure still get their history.
                     ds = this.sendSMSandNotification(dtNotificationsent, objMultiTypeFileBO.composeSMSOption,  objMultiTypeFileBO.pageName, objMultiTypeFileBO.SentType, objMultiTypeFileBO.BranchId, PageName, PageURL);
 
                     // Only the five columns the update procedure reads are copied, in the order it
                     // expects for @NotificationSentHistory. Every value is turned into a string,
                     // and DBNull becomes an empty string.
-                    DataTable  finalDT = returndbExecutableColumnOnly(ds.Tables[0]);
+                    DataTable  finalDT = returndbExecutableColumnOnly(ds != null ? ds.Tables[0] : dtNotificationsent);
                     if (finalDT.Rows.Count > 0)
                     {
                         Hashtable objHstCommandTextSecondStep = new Hashtable();
@@ -322,7 +321,7 @@ namespace BusinessLayer.RALVINEX.API
             catch (Exception ex)
             {
                 // Every exception becomes responseCode "0" with the exception text. This includes
-                // date parsing, database errors and a null DataSet after sending, and it can
+                // date parsing and database errors, and it can
                 // happen after rows have already been written.
                 res.responseCode = "0";
                 res.responseMessage = ex.Message;
