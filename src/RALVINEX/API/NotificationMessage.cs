@@ -196,7 +196,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (structureDt.Rows.Count > 0)
                 {
-                    sendSMSandNotification(structureDt, "primary", "Mannual_Notification", "app", objNotificationMessageBO.BranchId);
+                    if (sendSMSandNotification(structureDt, "primary", "Mannual_Notification", "app", objNotificationMessageBO.BranchId) == null)
+                        throw new Exception("Notification sending failed");
 
                     objResponseNotificationMessageBO.RecordCount = 0;
                     objResponseNotificationMessageBO.responseMessage = "Notification sent successfully";
@@ -258,7 +259,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (structureDt.Rows.Count > 0)
                 {
-                    sendStaffSMSandNotification(structureDt, "primary", "Mannual_Notification", "app", objNotificationMessageBO.BranchId, objNotificationMessageBO.PageUrl);
+                    if (sendStaffSMSandNotification(structureDt, "primary", "Mannual_Notification", "app", objNotificationMessageBO.BranchId, objNotificationMessageBO.PageUrl) == null)
+                        throw new Exception("Notification sending failed");
 
                     objResponseNotificationMessageBO.RecordCount = 0;
                     objResponseNotificationMessageBO.responseMessage = "Notification sent successfully";
