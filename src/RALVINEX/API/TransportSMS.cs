@@ -272,9 +272,8 @@ namespace BusinessLayer.RALVINEX.API
                 // read next comes from what this call returns, not from the send result.
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveTerminalNotificationtoStudent", dsData, strTableName, spInputStudentNotification);
 
-                // This is the code from the lookup procedure; the output code of the save
-                // procedure is never read.
-                objResponse.responseCode = responseCode;
+                // This is the output code of the save procedure, so a failed save reaches the caller.
+                objResponse.responseCode = Convert.ToString(spInputStudentNotification.GetOutputParamValue("@Rcode"));
                 objResponse.RecordCount = dsData.Tables[0].Rows.Count;
 
             }
