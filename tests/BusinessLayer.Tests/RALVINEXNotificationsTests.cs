@@ -435,8 +435,11 @@ namespace BusinessLayer.Tests
             foreach (string column in new[] { "StudentId", "Title", "SentMessageTemplate", "SentNotification", "NotificationResponse" }) toStaff.Columns.Add(column);
             toStaff.Rows.Add(staffId, "Meeting", "Staff meeting", "", "");
             toStaff.Rows.Add(noDevice, "Meeting", "Staff meeting", "", "");
+            var toStaffBoth = toStaff.Copy();
             var marked = common.SendStaffSMSAndNotification(toStaff, "primary", "Mannual_Notification", "app", branchId, "Mannual_Notification", "Staff").Tables[0];
             Assert.Equal(new[] { "1:success", ":" }, marked.Rows.Cast<DataRow>().Select(r => r["SentNotification"] + ":" + r["NotificationResponse"]));
+            var both = common.SendStaffSMSAndNotification(toStaffBoth, "primary", "Mannual_Notification", "both", branchId, "Mannual_Notification", "Staff").Tables[0];
+            Assert.Equal(new[] { "1:success", ":" }, both.Rows.Cast<DataRow>().Select(r => r["SentNotification"] + ":" + r["NotificationResponse"]));
         }
     }
 }
