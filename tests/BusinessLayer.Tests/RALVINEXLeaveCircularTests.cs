@@ -58,6 +58,16 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void LeaveSettingOfATypeShowsItsTotalAndHalves()
+        {
+            var setting = LeaveMaster._getInstance.GetLeaveSetting(new LeaveMasterBO { LeaveTypeId = leaveTypeId });
+
+            Assert.Equal("1", setting.responseCode);
+            LeaveSettingList row = setting.responseObject[0].LeaveSettingList.Single();
+            Assert.Equal(new[] { "4.0", "2.0", "2.0" }, new[] { row.TotalLeave, row.FirstHalf, row.SecondHalf });
+        }
+
+        [Fact]
         public void LeaveIsRefusedWhenItOverlapsExceedsTheMaximumOrTheBalance()
         {
             Apply("10-05-2024", "12-05-2024");
