@@ -105,6 +105,15 @@ namespace BusinessLayer.Tests
             Assert.Equal("0", SaveClassAction("get").responseObject[0].StudentAttendanceList.Single(s => s.StudentId == asha).Persent.ToString());
         }
 
+        [Fact]
+        public void SaveWithoutSchoolCodeAnswersWithTheSavedClass()
+        {
+            var bo = Marks("save", Absent(ravi));
+            bo.SchoolCode = null;
+
+            Assert.Equal("1", Attendance._getInstance.SaveUpdateAttendanceNew(bo).Result.responseCode);
+        }
+
         // Attendance.3.cs
         [Fact]
         public void BusRoundMarksAndNotificationsAreWrittenBack()
