@@ -283,7 +283,7 @@ namespace BusinessLayer.RALVINEX.API
                     // is recorded, and the response keeps its defaults with no code, message or
                     // student list.
                     ds = sendSMSandNotification(dt, objMultiTypeFileBO.composeSMSOption, objMultiTypeFileBO.pageName, objMultiTypeFileBO.SentType, objMultiTypeFileBO.BranchId, MatchedDate, TableName);
-                    DataTable dgResposeUpdate = returndbExecutableColumnOnly(ds.Tables[0]);
+                    DataTable dgResposeUpdate = returndbExecutableColumnOnly(ds != null ? ds.Tables[0] : dt);
 
                     if (dgResposeUpdate.Rows.Count > 0)
                     {
