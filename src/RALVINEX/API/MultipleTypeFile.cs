@@ -303,7 +303,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     // Keeps only the columns the update procedure's table type accepts, so a
                     // change to that type needs this helper kept in step.
-                    DataTable dbExcutableColumn = returndbExecutableColumnOnly(dsresult.Tables[0]);
+                    DataTable dbExcutableColumn = returndbExecutableColumnOnly(dsresult != null ? dsresult.Tables[0] : dtresult);
 
                     // If no rows have a delivery result to store, nothing is updated and no
                     // recipient list is returned.
