@@ -276,7 +276,7 @@ namespace BusinessLayer.RALVINEX.API
                         ds = sendSMSandNotification(dt, objMultiTypeFileBO.composeSMSOption, objMultiTypeFileBO.pageName, objMultiTypeFileBO.SentType, objMultiTypeFileBO.BranchId, referenceTableName, referenceTablePrimaryKeyName);
                         // Only the columns the update procedure's table type accepts are kept, so
                         // the structured parameter matches it.
-                        DataTable dtUpdate = returndbExecutableColumnOnly(ds.Tables[0]);
+                        DataTable dtUpdate = returndbExecutableColumnOnly(ds != null ? ds.Tables[0] : dt);
                         if (dtUpdate.Rows.Count > 0)
                         {
 
