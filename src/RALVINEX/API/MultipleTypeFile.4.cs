@@ -261,7 +261,7 @@ namespace BusinessLayer.RALVINEX.API
                     // The send results are reduced to the columns the update procedure accepts. If
                     // no row remains, nothing is written back, and the response keeps neither code
                     // nor message from either procedure.
-                    DataTable dtnew = returndbExecutableColumnOnly(ds.Tables[0]);
+                    DataTable dtnew = returndbExecutableColumnOnly(ds != null ? ds.Tables[0] : dtMessageTemplate);
                     if (dtnew.Rows.Count > 0)
                     {
                         Hashtable ExceptionalData1 = new Hashtable();
@@ -588,7 +588,7 @@ namespace BusinessLayer.RALVINEX.API
                     ds = sendSMSandNotification(dtMessageTemplate, objMultiTypeFileBO.composeSMSOption, objMultiTypeFileBO.pageName, objMultiTypeFileBO.SentType, objMultiTypeFileBO.BranchId,notiTitle,storeProc);
                     // If no row survives the column reduction, the update is skipped and the
                     // response has no code or message.
-                    DataTable dtnew = returndbExecutableColumnOnly(ds.Tables[0]);
+                    DataTable dtnew = returndbExecutableColumnOnly(ds != null ? ds.Tables[0] : dtMessageTemplate);
                     if (dtnew.Rows.Count > 0)
                     {
                         Hashtable ExceptionalData1 = new Hashtable();
