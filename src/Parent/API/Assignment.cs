@@ -165,7 +165,7 @@ namespace BusinessLayer.Parent.API
                     objSpParameters.Add("@FromDate", DbType.String, fromDate.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                     objSpParameters.Add("@ToDate", DbType.String, toDate.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                 }
-                else if (objAssignmentBO.Action == "Subject")
+                else if (objAssignmentBO.Action.ToLower() == "subject")
                 {
                     objSpParameters.Add("@ClassId", DbType.Int32, objAssignmentBO.ClassId, ParameterDirection.Input);
                     objSpParameters.Add("@BranchId", DbType.Int32, objAssignmentBO.BranchId, ParameterDirection.Input);
