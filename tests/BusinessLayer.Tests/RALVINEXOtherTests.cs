@@ -306,6 +306,16 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void UploadWhoseSendFailsIsStillAnsweredWithItsStudents()
+        {
+            MultiTypeFileBO upload = Upload("section", "Unsent homework");
+            upload.SentType = null; // the send step throws
+            var saved = MultipleTypeFile._getInstance.SaveMultipleTypeFile2(upload);
+            Assert.Equal(("1", 4), (saved.responseCode, saved.RecordCount)); // two files, two students
+            Assert.Equal("1", MultipleTypeFile._getInstance.SaveMultipleTypeFile(upload).responseCode);
+        }
+
+        [Fact]
         public void UploadToNobodyIsNotSaved()
         {
             MultiTypeFileBO upload = Upload("student", "Lost homework");
