@@ -405,6 +405,9 @@ namespace BusinessLayer.Tests
             Assert.Single(MultipleTypeFile._getInstance.GetFileinGroupSubjectWise(bySubject).responseObject[0].filegrouplist);
             bySubject.SubjectId = "-1";
             Assert.Equal("0", MultipleTypeFile._getInstance.GetFileinGroup2SubjectWise(bySubject).responseCode);
+            MultiTypeFileBO otherSection = Listing("sectionwithsubject");
+            otherSection.SectionId = otherSectionId;
+            Assert.Equal("0", MultipleTypeFile._getInstance.GetFileinGroupAssignmentSubjectWise(otherSection).responseCode);
 
             Assert.Single(MultipleTypeFile._getInstance.GetMultimediaFileInGroup(Listing("teacherdatewise")).responseObject[0].filegrouplist);
             MultiTypeFileBO otherTeacher = Listing("teacherget");
