@@ -45,6 +45,9 @@ namespace BusinessLayer.Tests
             Assert.Equal(new[] { 2, 2 }, files.Select(f => f.FileCount));
             Assert.Equal(new[] { classmateId }, notReplied.responseObject[0].assignmetNotReplyStudentList.Select(s => s.StudentId));
             Assert.Equal(2, groups.responseObject[0].assignmentGroupList.Single().totalFile);
+            string today = DateTime.Today.ToString("dd-MM-yyyy");
+            var otherSubject = Assignment._getInstance.GetAssignmentGroupList(new AssignmentBO { Action = "subject", BranchId = branchId, ClassId = classId, SectionId = sectionId, SubjectId = "-1", FromDate = today, ToDate = today });
+            Assert.Empty(otherSubject.responseObject[0].assignmentGroupList);
 
             var check = Assignment._getInstance.SaveUpdatedCheckedAssignment(new AssignmentBO { FileId = files[0].Id, filePathList = "a/1-checked.jpg" });
             Assert.Equal("1", check.responseCode);
