@@ -77,21 +77,21 @@ namespace BusinessLayer.Mess.API
                     foreach (MenuHeadList objMHL in objMenuMasterBO.MenuHeadList)
                     {
                         
-                        if (objMenuMasterBO.Action.ToLower() == "save")
-                        {
-                            // Save passes a null MenuId so the procedure creates a new menu;
-                            // update passes the existing id. Since this Add sits inside the loop,
-                            // a list with more than one head entry adds @MenuId more than once.
-                            objSpPara.Add("@MenuId", DbType.String, DBNull.Value, ParameterDirection.Input);
-                        }
-                        else
-                        {
-                            objSpPara.Add("@MenuId", DbType.String, objMHL.MenuId, ParameterDirection.Input);
-                        }
+                        iMenuId = objMHL.MenuId;
                         iBranchId = objMHL.BranchId;
                         iMessId = objMHL.MessId;
                         iSlotId = objMHL.SlotId;
                         Isactive = objMHL.IsActive;
+                    }
+                    if (objMenuMasterBO.Action.ToLower() == "save")
+                    {
+                        // Save passes a null MenuId so the procedure creates a new menu;
+                        // update passes the existing id.
+                        objSpPara.Add("@MenuId", DbType.String, DBNull.Value, ParameterDirection.Input);
+                    }
+                    else
+                    {
+                        objSpPara.Add("@MenuId", DbType.String, iMenuId, ParameterDirection.Input);
                     }
                     // Every item row goes into the table-valued parameter, so all recipes of the
                     // week are sent in one call.
