@@ -103,7 +103,7 @@ namespace BusinessLayer.RALVINEX.API
                 else if (objG.ActionResult.ToLower() == "student")
                 {
                     dt.Columns.Add("StudentId");
-                    dt.Columns.Add("Mobile1");
+                    dt.Columns.Add("MobileNo1");
                     dt.Columns.Add("SentMessageTemplate");
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");
@@ -118,7 +118,7 @@ namespace BusinessLayer.RALVINEX.API
                     // step fills them.
                     foreach (var item in objG.galleryStudentList)
                     {
-                        dt.Rows.Add(item.StudentId, item.MobileNo1, item.Title, "Gallery Image", item.UsedApp, item.UsedSMS, item.RALVINEX, "", "", "", "");
+                        dt.Rows.Add(item.StudentId, item.MobileNo1, objG.Message, objG.Title, item.UsedApp, item.UsedSMS, item.RALVINEX, "", "", "", "");
                     }
                 }
                 // The send step returns null when it throws. In that case nothing is saved, and
@@ -233,7 +233,7 @@ namespace BusinessLayer.RALVINEX.API
                 else if (objG.ActionResult.ToLower() == "student")
                 {
                     dt.Columns.Add("StudentId");
-                    dt.Columns.Add("Mobile1");
+                    dt.Columns.Add("MobileNo1");
                     dt.Columns.Add("SentMessageTemplate");
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");
@@ -246,7 +246,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     foreach (var item in objG.galleryStudentList)
                     {
-                        dt.Rows.Add(item.StudentId, item.MobileNo1, item.Title, "Gallery Image", item.UsedApp, item.UsedSMS, item.RALVINEX, "", "", "", "");
+                        dt.Rows.Add(item.StudentId, item.MobileNo1, objG.Message, objG.Title, item.UsedApp, item.UsedSMS, item.RALVINEX, "", "", "", "");
                     }
                 }
                 // Same flow as the image save. Only the page labels, the path parameters and the
