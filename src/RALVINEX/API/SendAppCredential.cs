@@ -188,7 +188,7 @@ namespace BusinessLayer.RALVINEX.API
                     if (returnDs.Tables[0].Rows.Count > 0)
                     {
                         responseObj.responseMessage = "App Credential Sent Successfully";
-                        responseObj.RecordCount = studentWholeRecordDs.Tables[0].Rows.Count;
+                        responseObj.RecordCount = studentWholeRecordDs.Tables.Count > 0 ? studentWholeRecordDs.Tables[0].Rows.Count : returnDs.Tables[0].Rows.Count;
                         responseObj.responseCode = "1";
                     }
                     else
