@@ -71,7 +71,7 @@ namespace BusinessLayer.RALVINEX.API
                 // When this branch runs, FromDate and ToDate must both be non-null and in
                 // dd-MM-yyyy form, or ParseExact throws. The procedure receives yyyy-MM-dd, e.g.
                 // "05-03-2024" becomes "2024-03-05".
-                if ((!string.IsNullOrEmpty(objStdLeaveReport.FromDate)) || (!string.IsNullOrEmpty(objStdLeaveReport.ToDate)) || (string.IsNullOrEmpty(objStdLeaveReport.Status)))
+                if ((!string.IsNullOrEmpty(objStdLeaveReport.FromDate)) || (!string.IsNullOrEmpty(objStdLeaveReport.ToDate)))
                 {
                     DateTime dt = DateTime.ParseExact(objStdLeaveReport.FromDate, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     spParameters.Add("@FromDate", DbType.String, dt.ToString("yyyy-MM-dd"), ParameterDirection.Input);
