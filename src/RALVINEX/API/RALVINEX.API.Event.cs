@@ -315,7 +315,7 @@ namespace BusinessLayer.RALVINEX.API
                 var dtRecord = new DataTable();
                 dtRecord.Columns.Add("studentFileHistoryId");
                 dtRecord.Columns.Add("StudentId");
-                dtRecord.Columns.Add("Mobile1");
+                dtRecord.Columns.Add("MobileNo1");
                 dtRecord.Columns.Add("SentMessageTemplate");
                 dtRecord.Columns.Add("Title");
                 dtRecord.Columns.Add("UsedApp");
