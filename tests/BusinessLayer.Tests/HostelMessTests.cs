@@ -527,6 +527,22 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void MenuSavedWithTwoHeadEntriesIsSaved()
+        {
+            int messId = MakeMess();
+            int slotId = MakeSlot(messId, "Lunch");
+            var head = new MenuHeadList { BranchId = branchId, MessId = messId, SlotId = slotId, IsActive = "Active" };
+
+            var saved = MenuMaster._getInstance.AddUpdateGetMessMenuMaster(new MenuMasterBO
+            {
+                Action = "SAVE", MenuHeadList = new List<MenuHeadList> { head, head }, MenuItemLists = new List<MenuItemLists>()
+            });
+
+            Assert.Equal("Menu saved successfully", saved.responseMessage);
+            Assert.Equal("Lunch", saved.responseObject[0].MenuHeadList.Single().SlotName);
+        }
+
+        [Fact]
         public void MenuUpdateListsTheMessRecipesAndTheMenu()
         {
             int messId = MakeMess();
