@@ -226,6 +226,23 @@ namespace BusinessLayer.Tests
             Assert.Equal(("Bala Nair", "d.mp4", 8), (sent.StudentName, sent.VideoPath, sent.RollNo));
         }
 
+        [Fact]
+        public void GalleryImageSentToAChosenStudentBySmsCarriesTheMessage()
+        {
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branchId);
+            string mobileNo = "98" + branchId.ToString("D8");
+
+            var image = Gallery._getInstance.SaveGetGalleryImage(new GalleryBO
+            {
+                ActionResult = "student", BranchId = branchId, Title = "Annual day", Message = "Photos of the annual day", ImagePath = "a.jpg",
+                CreatedBy = staffId, SentType = "sms",
+                galleryStudentList = new List<GalleryList> { new GalleryList { StudentId = studentId, MobileNo1 = mobileNo, RALVINEX = "Y" } }
+            });
+
+            Assert.Equal("1", image.responseObject[0].galleryStudentList.Single().SentSMS);
+            Assert.Contains(dal.SendSMS.Outbox.Rows.Cast<System.Data.DataRow>(), r => (string)r["Recipient"] == mobileNo && (string)r["Text"] == "Photos of the annual day");
+        }
+
         // ------------------------------------------------------------------ online class links
 
         private ResponseOnlineClassLinkBO Links(string action, int id = 0, string studentIds = "") =>
