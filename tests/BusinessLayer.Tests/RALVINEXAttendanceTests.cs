@@ -398,6 +398,17 @@ namespace BusinessLayer.Tests
             Assert.Null(studentwise.stdLeaveReportRecord);
         }
 
+        [Fact]
+        public void LeaveReportWithoutDatesOrStatusListsEveryLeave()
+        {
+            Insert("INSERT INTO dbo.StudentLeaveApplication (BranchId, StudentId, StaffId, FromDate, ToDate, LeaveStatus) VALUES (@0, @1, @2, CURDATE(), CURDATE(), 'Pending')", branchId, asha, staffId);
+
+            var report = StudentLeaveReport._getInstance.GetStudentLeaveReport(new StudentLeaveReportBO { Action = "admin", BranchId = branchId });
+
+            Assert.Equal("1", report.responseCode);
+            Assert.Equal(new[] { asha }, report.responseObject[0].stdLeaveReportRecord.Select(l => l.StudentId));
+        }
+
         // TempratureMaster.cs
         [Fact]
         public void TemperaturesAreFilteredGroupedAndTheNormalValueIsSaved()
