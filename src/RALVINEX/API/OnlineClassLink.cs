@@ -526,7 +526,7 @@ namespace BusinessLayer.RALVINEX.API
             }
             catch (Exception)
             {
-                responseSMSList = null;
+                throw;
             }
             return responseSMSList;
         }
