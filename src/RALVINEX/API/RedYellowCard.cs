@@ -284,7 +284,7 @@ namespace BusinessLayer.RALVINEX.API
         #region SendRedYellowCardNotification
         /// <summary>
         /// Builds one notification row per student and hands the table to the shared SMS and app
-        /// sender. The response starts empty and gets fields only on an exception, so success
+        /// sender. The response starts empty and gets fields only on a failure, so success
         /// returns no code or message.
         /// </summary>
         public ResponseRedYellowCardBO SendRedYellowCardNotification(RedYellowCardBO objRedYellowCardBO)
@@ -334,9 +334,14 @@ namespace BusinessLayer.RALVINEX.API
                 string PageName = "RedYelloCard";
                 string PageURL = "Red_Yello_Card";
 
-                // The DataSet returned is discarded, and sendSMSandNotification turns sender
-                // exceptions into null, so a failed send does not reach the response.
-                sendSMSandNotification(dtSentNotification, objRedYellowCardBO.composeSMSOption, objRedYellowCardBO.pageName, objRedYellowCardBO.SentType, objRedYellowCardBO.BranchId, PageName, PageURL);
+                // sendSMSandNotification turns sender exceptions into null, which is reported
+                // as a failed send.
+                if (sendSMSandNotification(dtSentNotification, objRedYellowCardBO.composeSMSOption, objRedYellowCardBO.pageName, objRedYellowCardBO.SentType, objRedYellowCardBO.BranchId, PageName, PageURL) == null)
+                {
+                    response.responseCode = "0";
+                    response.responseMessage = "Notification could not be sent";
+                    response.RecordCount = 0;
+                }
             }
             catch (Exception ex)
             {
