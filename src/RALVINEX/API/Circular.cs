@@ -1040,8 +1040,8 @@ namespace BusinessLayer.RALVINEX.API
                 if (sendRecord.Rows.Count > 0)
                 {
 
-                    // sendSMSandNotification returns null if sending throws. That case fails the
-                    // check below, so no history is written and the response carries no code.
+                    // If sending throws, the exception reaches the catch block below, so no history
+                    // is written and the response carries code "0" with the exception text.
                     DataSet sentRecord = sendSMSandNotification(sendRecord, objCircularBo.ComposeSMSOption, objCircularBo.PageName, objCircularBo.SentType, objCircularBo.BranchId);
                     DataTable circularStudentHistory = new DataTable();
                     if (sentRecord != null && sentRecord.Tables[0].Rows.Count > 0)
@@ -1211,7 +1211,7 @@ namespace BusinessLayer.RALVINEX.API
                     string pageName = "Circular/Notice";
                     string pageURL = "Circular_List";
 
-                    // Returns null if sending throws, which skips the save below.
+                    // If sending throws, the exception goes to the catch block and the save is skipped.
                     DataSet sentRecord = sendSMSandNotificationRouteWise(sendRecord, objCircularBo.ComposeSMSOption, objCircularBo.PageName, objCircularBo.SentType, objCircularBo.BranchId, pageName, pageURL);
                     DataTable circularStudentHistory = new DataTable();
 
@@ -1306,7 +1306,7 @@ namespace BusinessLayer.RALVINEX.API
 
         /// <summary>
         /// Wraps CommonSMSFunction.SendSMSAndNotification and passes the caller's page name and
-        /// URL. Any exception becomes a null return instead of propagating.
+        /// URL. Any exception is passed on to the caller.
         /// </summary>
         private DataSet sendSMSandNotificationRouteWise(DataTable studentRecord, string composeSMSOption, string pageName, string SentType, int BranchId,string PageName,string PageURL)
         {
@@ -1326,6 +1326,7 @@ namespace BusinessLayer.RALVINEX.API
             catch (Exception ex)
             {
                 dt = null;
+                throw;
             }
             return dt;
         }
@@ -1413,7 +1414,7 @@ namespace BusinessLayer.RALVINEX.API
         }
         /// <summary>
         /// Like sendSMSandNotificationRouteWise, but always uses the circular page name and URL as
-        /// the last two arguments. Exceptions become a null return.
+        /// the last two arguments. Exceptions are passed on to the caller.
         /// </summary>
         private DataSet sendSMSandNotification(DataTable studentRecord, string composeSMSOption, string pageName, string SentType, int BranchId)
         {
@@ -1430,6 +1431,7 @@ namespace BusinessLayer.RALVINEX.API
             catch (Exception ex)
             {
                 dt = null;
+                throw;
             }
             return dt;
         }
