@@ -66,7 +66,14 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (Rcode == "1")
                 {
-                    sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Student Doubts", "Student Doubts Received");
+                    try
+                    {
+                        sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Student Doubts", "Student Doubts Received");
+                    }
+                    catch (System.Exception)
+                    {
+                        // the record is already stored; a failed notification does not change the result
+                    }
                 }
             }
             catch (System.Exception ex)
