@@ -878,7 +878,14 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     if (objDoutesMasterBO.StudentId > 0)
                     {
-                        sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Doubts", "Reply On Doubts");
+                        try
+                        {
+                            sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Doubts", "Reply On Doubts");
+                        }
+                        catch (System.Exception)
+                        {
+                            // the reply is already stored; a failed notification does not change the result
+                        }
                     }
                     else
                     {
