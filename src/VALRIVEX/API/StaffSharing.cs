@@ -239,7 +239,8 @@ namespace BusinessLayer.VALRIVEX.API
                 int All=0;
                 if (NotificatioSentLogInput.Rows.Count > 0)
                 {
-                    sendStaffSMSandNotification(NotificatioSentLogInput, "primary", "Mannual_Notification", "app", objStaffSharingBO.BranchId, objStaffSharingBO.PageUrl);
+                    if (sendStaffSMSandNotification(NotificatioSentLogInput, "primary", "Mannual_Notification", "app", objStaffSharingBO.BranchId, objStaffSharingBO.PageUrl) == null)
+                        throw new Exception("Notification sending failed");
                     All++;
                     objResponse.responseMessage = "Notification sent successfully";
                     objResponse.responseCode = "1";
