@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using BusinessLayer.RALVINEX.API;
 using BusinessLayer.RALVINEX.BO;
 using Xunit;
@@ -93,6 +95,21 @@ namespace BusinessLayer.Tests
             SavedDoubtId("Decimals");
             var asked = DoutesMaster._getInstance.GetTeacherList_InDoutewithBranchIdWise(new DoutesMasterBO { BranchId = branchId }).responseObject[0].DoutesMasterList;
             Assert.Equal(new[] { staffId }, asked.Select(t => t.StaffId));
+        }
+
+        [Fact]
+        public void DoubtAndReplySavedWhileTheNotificationHostIsDownAreReportedSaved()
+        {
+            ((Hashtable)HttpContext.Current.Application["Setting"])["NotificationApiHost"] = "http://127.0.0.1:1";
+
+            Assert.Equal("1", DoutesMaster._getInstance.SaveDoutes(Doubt("Ratios")).responseCode);
+            int doubtId = DoutesMaster._getInstance.GetDoutesMasterList(new DoutesMasterBO { BranchId = branchId })
+                .responseObject[0].DoutesMasterList.Single(d => d.Title == "Ratios").DoutesMasterId;
+            var reply = DoutesMaster._getInstance.SaveDoutesReply(new DoutesMasterBO
+            {
+                DoutesMasterId = doubtId, StudentId = studentId, TeacherId = staffId, Description = "Still unclear", BranchId = branchId, DouteReplyFileList = new List<DoutesReplyList>()
+            });
+            Assert.Equal("1", reply.responseCode);
         }
 
         [Fact]
