@@ -293,6 +293,16 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void OnlineClassNotificationWithNoSendTypeIsNotReportedSent()
+        {
+            var sent = OnlineClassLink._getInstance.SendNotificationToStudent(new OnlineClassLinkBO
+            {
+                BranchId = branchId, StudentNotificationList = new List<StudentNotificationList> { new StudentNotificationList { StudentId = studentId, Title = "Algebra", SentMessageTemplate = "Join at 10", UsedApp = "Y" } }
+            });
+            Assert.Equal("0", sent.responseCode);
+        }
+
+        [Fact]
         public void OnlineClassLinkForChosenStudentsAndStaffMeeting()
         {
             int linkId = Links("save", 0, secondStudentId.ToString()).responseObject[0].OnlineClassLinkList.Single().Id;
