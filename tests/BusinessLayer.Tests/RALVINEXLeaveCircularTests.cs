@@ -147,6 +147,18 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void CircularWithNoSendTypeReportsTheFailure()
+        {
+            var sent = Circular._getInstance.SaveCircular(new CircularBO
+            {
+                BranchId = branchId, ClassId = classId, ActionResult = "classid", ClassIdList = classId.ToString(), Title = "Holiday",
+                Message = "School closed on Monday", PageName = "Circular", CreatedBy = staffId
+            });
+
+            Assert.Equal("0", sent.responseCode);
+        }
+
+        [Fact]
         public void RouteStudentsAreFoundByRouteBusAndRound()
         {
             int routeId = Insert("INSERT INTO transport.RouteMaster (BranchId, RouteName) VALUES (@0, 'North')", branchId);
