@@ -105,6 +105,15 @@ namespace BusinessLayer.Tests
             Assert.Equal("0", SaveClassAction("get").responseObject[0].StudentAttendanceList.Single(s => s.StudentId == asha).Persent.ToString());
         }
 
+        [Fact]
+        public void SaveWithoutSchoolCodeAnswersWithTheSavedClass()
+        {
+            var bo = Marks("save", Absent(ravi));
+            bo.SchoolCode = null;
+
+            Assert.Equal("1", Attendance._getInstance.SaveUpdateAttendanceNew(bo).Result.responseCode);
+        }
+
         // Attendance.3.cs
         [Fact]
         public void BusRoundMarksAndNotificationsAreWrittenBack()
@@ -387,6 +396,17 @@ namespace BusinessLayer.Tests
             Assert.Equal(2, perStudent.times);
             Assert.Equal(4, perStudent.leaveDuration);
             Assert.Null(studentwise.stdLeaveReportRecord);
+        }
+
+        [Fact]
+        public void LeaveReportWithoutDatesOrStatusListsEveryLeave()
+        {
+            Insert("INSERT INTO dbo.StudentLeaveApplication (BranchId, StudentId, StaffId, FromDate, ToDate, LeaveStatus) VALUES (@0, @1, @2, CURDATE(), CURDATE(), 'Pending')", branchId, asha, staffId);
+
+            var report = StudentLeaveReport._getInstance.GetStudentLeaveReport(new StudentLeaveReportBO { Action = "admin", BranchId = branchId });
+
+            Assert.Equal("1", report.responseCode);
+            Assert.Equal(new[] { asha }, report.responseObject[0].stdLeaveReportRecord.Select(l => l.StudentId));
         }
 
         // TempratureMaster.cs

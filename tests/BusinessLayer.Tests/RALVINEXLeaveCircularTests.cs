@@ -58,6 +58,16 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void LeaveSettingOfATypeShowsItsTotalAndHalves()
+        {
+            var setting = LeaveMaster._getInstance.GetLeaveSetting(new LeaveMasterBO { LeaveTypeId = leaveTypeId });
+
+            Assert.Equal("1", setting.responseCode);
+            LeaveSettingList row = setting.responseObject[0].LeaveSettingList.Single();
+            Assert.Equal(new[] { "4.0", "2.0", "2.0" }, new[] { row.TotalLeave, row.FirstHalf, row.SecondHalf });
+        }
+
+        [Fact]
         public void LeaveIsRefusedWhenItOverlapsExceedsTheMaximumOrTheBalance()
         {
             Apply("10-05-2024", "12-05-2024");
@@ -134,6 +144,18 @@ namespace BusinessLayer.Tests
             Assert.Equal("Ravi Kumar", row.StudentName);
             Assert.Equal("School closed on Monday", row.Message);
             Assert.Equal(7, row.RollNo);
+        }
+
+        [Fact]
+        public void CircularWithNoSendTypeReportsTheFailure()
+        {
+            var sent = Circular._getInstance.SaveCircular(new CircularBO
+            {
+                BranchId = branchId, ClassId = classId, ActionResult = "classid", ClassIdList = classId.ToString(), Title = "Holiday",
+                Message = "School closed on Monday", PageName = "Circular", CreatedBy = staffId
+            });
+
+            Assert.Equal("0", sent.responseCode);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using BusinessLayer.RALVINEX.API;
 using BusinessLayer.RALVINEX.BO;
 using Xunit;
@@ -93,6 +95,21 @@ namespace BusinessLayer.Tests
             SavedDoubtId("Decimals");
             var asked = DoutesMaster._getInstance.GetTeacherList_InDoutewithBranchIdWise(new DoutesMasterBO { BranchId = branchId }).responseObject[0].DoutesMasterList;
             Assert.Equal(new[] { staffId }, asked.Select(t => t.StaffId));
+        }
+
+        [Fact]
+        public void DoubtAndReplySavedWhileTheNotificationHostIsDownAreReportedSaved()
+        {
+            ((Hashtable)HttpContext.Current.Application["Setting"])["NotificationApiHost"] = "http://127.0.0.1:1";
+
+            Assert.Equal("1", DoutesMaster._getInstance.SaveDoutes(Doubt("Ratios")).responseCode);
+            int doubtId = DoutesMaster._getInstance.GetDoutesMasterList(new DoutesMasterBO { BranchId = branchId })
+                .responseObject[0].DoutesMasterList.Single(d => d.Title == "Ratios").DoutesMasterId;
+            var reply = DoutesMaster._getInstance.SaveDoutesReply(new DoutesMasterBO
+            {
+                DoutesMasterId = doubtId, StudentId = studentId, TeacherId = staffId, Description = "Still unclear", BranchId = branchId, DouteReplyFileList = new List<DoutesReplyList>()
+            });
+            Assert.Equal("1", reply.responseCode);
         }
 
         [Fact]
@@ -226,6 +243,23 @@ namespace BusinessLayer.Tests
             Assert.Equal(("Bala Nair", "d.mp4", 8), (sent.StudentName, sent.VideoPath, sent.RollNo));
         }
 
+        [Fact]
+        public void GalleryImageSentToAChosenStudentBySmsCarriesTheMessage()
+        {
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branchId);
+            string mobileNo = "98" + branchId.ToString("D8");
+
+            var image = Gallery._getInstance.SaveGetGalleryImage(new GalleryBO
+            {
+                ActionResult = "student", BranchId = branchId, Title = "Annual day", Message = "Photos of the annual day", ImagePath = "a.jpg",
+                CreatedBy = staffId, SentType = "sms",
+                galleryStudentList = new List<GalleryList> { new GalleryList { StudentId = studentId, MobileNo1 = mobileNo, RALVINEX = "Y" } }
+            });
+
+            Assert.Equal("1", image.responseObject[0].galleryStudentList.Single().SentSMS);
+            Assert.Contains(dal.SendSMS.Outbox.Rows.Cast<System.Data.DataRow>(), r => (string)r["Recipient"] == mobileNo && (string)r["Text"] == "Photos of the annual day");
+        }
+
         // ------------------------------------------------------------------ online class links
 
         private ResponseOnlineClassLinkBO Links(string action, int id = 0, string studentIds = "") =>
@@ -256,6 +290,16 @@ namespace BusinessLayer.Tests
 
             Assert.Empty(Links("delete", link.Id).responseObject?[0].OnlineClassLinkList ?? new List<OnlineClassLinkList>());
             Assert.Equal("0", OnlineClassLink._getInstance.GetOnlineClassLinkbyClassandSectionId(new OnlineClassLinkBO { ClassId = classId, SectionId = sectionId }).responseCode);
+        }
+
+        [Fact]
+        public void OnlineClassNotificationWithNoSendTypeIsNotReportedSent()
+        {
+            var sent = OnlineClassLink._getInstance.SendNotificationToStudent(new OnlineClassLinkBO
+            {
+                BranchId = branchId, StudentNotificationList = new List<StudentNotificationList> { new StudentNotificationList { StudentId = studentId, Title = "Algebra", SentMessageTemplate = "Join at 10", UsedApp = "Y" } }
+            });
+            Assert.Equal("0", sent.responseCode);
         }
 
         [Fact]
@@ -303,6 +347,16 @@ namespace BusinessLayer.Tests
             FileGroupList group = MultipleTypeFile._getInstance.GetFileinGroup(Listing("section")).responseObject[0].filegrouplist.Single();
             Assert.Equal(("Maths homework", "2", "2", "Ravi Kumar"), (group.FileTitle, group.FileCount, group.totlaStudent, group.SentBy));
             Assert.Equal("0", MultipleTypeFile._getInstance.GetFileinGroup(new MultiTypeFileBO { ActionResult = "section", BranchId = branchId, ClassId = classId, SectionId = otherSectionId, CategoryCode = "101", FromDate = Today("dd-MM-yyyy"), ToDate = Today("dd-MM-yyyy") }).responseCode);
+        }
+
+        [Fact]
+        public void UploadWhoseSendFailsIsStillAnsweredWithItsStudents()
+        {
+            MultiTypeFileBO upload = Upload("section", "Unsent homework");
+            upload.SentType = null; // the send step throws
+            var saved = MultipleTypeFile._getInstance.SaveMultipleTypeFile2(upload);
+            Assert.Equal(("1", 4), (saved.responseCode, saved.RecordCount)); // two files, two students
+            Assert.Equal("1", MultipleTypeFile._getInstance.SaveMultipleTypeFile(upload).responseCode);
         }
 
         [Fact]
@@ -395,6 +449,9 @@ namespace BusinessLayer.Tests
             Assert.Single(MultipleTypeFile._getInstance.GetFileinGroupSubjectWise(bySubject).responseObject[0].filegrouplist);
             bySubject.SubjectId = "-1";
             Assert.Equal("0", MultipleTypeFile._getInstance.GetFileinGroup2SubjectWise(bySubject).responseCode);
+            MultiTypeFileBO otherSection = Listing("sectionwithsubject");
+            otherSection.SectionId = otherSectionId;
+            Assert.Equal("0", MultipleTypeFile._getInstance.GetFileinGroupAssignmentSubjectWise(otherSection).responseCode);
 
             Assert.Single(MultipleTypeFile._getInstance.GetMultimediaFileInGroup(Listing("teacherdatewise")).responseObject[0].filegrouplist);
             MultiTypeFileBO otherTeacher = Listing("teacherget");

@@ -165,7 +165,7 @@ namespace BusinessLayer.Parent.API
                     objSpParameters.Add("@FromDate", DbType.String, fromDate.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                     objSpParameters.Add("@ToDate", DbType.String, toDate.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                 }
-                else if (objAssignmentBO.Action == "Subject")
+                else if (objAssignmentBO.Action.ToLower() == "subject")
                 {
                     objSpParameters.Add("@ClassId", DbType.Int32, objAssignmentBO.ClassId, ParameterDirection.Input);
                     objSpParameters.Add("@BranchId", DbType.Int32, objAssignmentBO.BranchId, ParameterDirection.Input);
@@ -344,7 +344,7 @@ namespace BusinessLayer.Parent.API
                                 FatherName = Convert.ToString(dr["FatherName"]),
                                 ClassName = Convert.ToString(dr["ClassName"]),
                                 SectionName = Convert.ToString(dr["SectionName"]),
-                                RollNo = Convert.ToInt32(dr["RollNo"]),
+                                RollNo = dr["RollNo"] == DBNull.Value || dr["RollNo"] == null ? 0 : Convert.ToInt32(dr["RollNo"]),
                                 StudentFilePath = Convert.ToString(dr["StudentFilePath"]),
                                 FileId = Convert.ToInt32(dr["FileId"]),
                                 AssignmentPath = Convert.ToString(dr["AssignmentPath"]),
@@ -418,7 +418,7 @@ namespace BusinessLayer.Parent.API
                                 StudentId = Convert.ToInt32(dr["StudentId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
                                 FatherName = Convert.ToString(dr["FatherName"]),
-                                RollNo = Convert.ToInt32(dr["RollNo"]),
+                                RollNo = dr["RollNo"] == DBNull.Value || dr["RollNo"] == null ? 0 : Convert.ToInt32(dr["RollNo"]),
                                 ClassName = Convert.ToString(dr["ClassName"]),
                                 SectionName = Convert.ToString(dr["SectionName"]),
                                 AdmissionNumber = Convert.ToString(dr["AdmissionNumber"]),

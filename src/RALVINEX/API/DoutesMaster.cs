@@ -66,7 +66,14 @@ namespace BusinessLayer.RALVINEX.API
 
                 if (Rcode == "1")
                 {
-                    sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Student Doubts", "Student Doubts Received");
+                    try
+                    {
+                        sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Student Doubts", "Student Doubts Received");
+                    }
+                    catch (System.Exception)
+                    {
+                        // the record is already stored; a failed notification does not change the result
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -871,7 +878,14 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     if (objDoutesMasterBO.StudentId > 0)
                     {
-                        sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Doubts", "Reply On Doubts");
+                        try
+                        {
+                            sendCustomNotification(domainName, objDoutesMasterBO.BranchId.ToString(), "Doubts", objDoutesMasterBO.TeacherId.ToString(), "Doubts", "Reply On Doubts");
+                        }
+                        catch (System.Exception)
+                        {
+                            // the reply is already stored; a failed notification does not change the result
+                        }
                     }
                     else
                     {
