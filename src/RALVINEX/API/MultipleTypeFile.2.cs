@@ -170,7 +170,7 @@ namespace BusinessLayer.RALVINEX.API
                     // sendSMSandNotification with the delivery results.
                     dt.Columns.Add("studentFileHistoryId");
                     dt.Columns.Add("StudentId");
-                    dt.Columns.Add("Mobile1");
+                    dt.Columns.Add("MobileNo1");
                     dt.Columns.Add("SentMessageTemplate");
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");

@@ -166,7 +166,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         dt.Columns.Add("studentFileHistoryId");
                         dt.Columns.Add("StudentId");
-                        dt.Columns.Add("Mobile1");
+                        dt.Columns.Add("MobileNo1");
                         dt.Columns.Add("SentMessageTemplate");
                         dt.Columns.Add("Title");
                         dt.Columns.Add("UsedApp");
@@ -404,7 +404,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     dt.Columns.Add("studentFileHistoryId");
                     dt.Columns.Add("StudentId");
-                    dt.Columns.Add("Mobile1");
+                    dt.Columns.Add("MobileNo1");
                     dt.Columns.Add("SentMessageTemplate");
                     dt.Columns.Add("Title");
                     dt.Columns.Add("UsedApp");

@@ -162,7 +162,7 @@ namespace BusinessLayer.RALVINEX.API
                     // NotificationResponse, start blank for each row.
                     dtMessageTemplate.Columns.Add("studentFileHistoryId");
                     dtMessageTemplate.Columns.Add("StudentId");
-                    dtMessageTemplate.Columns.Add("Mobile1");
+                    dtMessageTemplate.Columns.Add("MobileNo1");
                     dtMessageTemplate.Columns.Add("SentMessageTemplate");
                     dtMessageTemplate.Columns.Add("Title");
                     dtMessageTemplate.Columns.Add("UsedApp");
@@ -495,7 +495,7 @@ namespace BusinessLayer.RALVINEX.API
                     // columns start blank.
                     dtMessageTemplate.Columns.Add("studentFileHistoryId");
                     dtMessageTemplate.Columns.Add("StudentId");
-                    dtMessageTemplate.Columns.Add("Mobile1");
+                    dtMessageTemplate.Columns.Add("MobileNo1");
                     dtMessageTemplate.Columns.Add("SentMessageTemplate");
                     dtMessageTemplate.Columns.Add("Title");
                     dtMessageTemplate.Columns.Add("UsedApp");

@@ -144,7 +144,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtNotificationsent.Columns.Add("studentFileHistoryId");
                     dtNotificationsent.Columns.Add("StudentId");
-                    dtNotificationsent.Columns.Add("Mobile1");
+                    dtNotificationsent.Columns.Add("MobileNo1");
                     dtNotificationsent.Columns.Add("SentMessageTemplate");
                     dtNotificationsent.Columns.Add("Title");
                     dtNotificationsent.Columns.Add("UsedApp");

@@ -493,7 +493,7 @@ namespace BusinessLayer.RALVINEX.API
                 // columns start empty and hold delivery results.
                 BulkdataTable.Columns.Add("studentFileHistoryId");
                 BulkdataTable.Columns.Add("StudentId");
-                BulkdataTable.Columns.Add("Mobile1");
+                BulkdataTable.Columns.Add("MobileNo1");
                 BulkdataTable.Columns.Add("SentMessageTemplate");
                 BulkdataTable.Columns.Add("Title");
                 BulkdataTable.Columns.Add("UsedApp");

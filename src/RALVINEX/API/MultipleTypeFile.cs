@@ -200,7 +200,7 @@ namespace BusinessLayer.RALVINEX.API
                     dtresult.Columns.Add("studentFileHistoryId");
                     dtresult.Columns.Add("StudentId");
 
-                    dtresult.Columns.Add("Mobile1");
+                    dtresult.Columns.Add("MobileNo1");
                     dtresult.Columns.Add("SentMessageTemplate");
                     dtresult.Columns.Add("Title");
                     dtresult.Columns.Add("UsedApp");

@@ -298,7 +298,7 @@ namespace BusinessLayer.RALVINEX.API
                 // by position; the sender reads these columns by name.
                 dtSentNotification.Columns.Add("studentFileHistoryId");
                 dtSentNotification.Columns.Add("StudentId");
-                dtSentNotification.Columns.Add("Mobile1");
+                dtSentNotification.Columns.Add("MobileNo1");
                 dtSentNotification.Columns.Add("SentMessageTemplate");
                 dtSentNotification.Columns.Add("Title");
                 dtSentNotification.Columns.Add("UsedApp");
