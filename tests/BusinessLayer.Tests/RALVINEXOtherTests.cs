@@ -350,6 +350,21 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void UploadSentBySmsReachesTheStudentsNumber()
+        {
+            Insert("INSERT INTO superadmin.SMSAPICredential (BranchId, TokenKey, SenderId, UserName, Password) VALUES (@0, 'tok', 'SCHOOL', 'smsuser', 'smspw')", branchId);
+            string mobileNo = "97" + branchId.ToString("D8");
+            Insert("UPDATE dbo.StudentMaster SET MobileNo1 = @0 WHERE StudentMasterId = @1", mobileNo, studentId);
+            MultiTypeFileBO upload = Upload("section", "Maths homework");
+            upload.SentType = "sms";
+            upload.pageName = "Homework " + branchId;
+            Insert("INSERT INTO ptcsms.PageWiseSMSSetting (PageName) VALUES (@0)", upload.pageName);
+
+            Assert.Equal("1", MultipleTypeFile._getInstance.SaveMultipleTypeFile(upload).responseCode);
+            Assert.Contains(dal.SendSMS.Outbox.Rows.Cast<System.Data.DataRow>(), r => (string)r["Recipient"] == mobileNo);
+        }
+
+        [Fact]
         public void UploadWhoseSendFailsIsStillAnsweredWithItsStudents()
         {
             MultiTypeFileBO upload = Upload("section", "Unsent homework");
