@@ -119,9 +119,8 @@ namespace BusinessLayer.SittingPlanner.API
                             FinalJSONData1 = JsonConvert.SerializeObject(Ds.Tables[1]);
                         }
                     }
-                    // Runs even when no table came back, which throws and drops into the catch,
-                    // giving code "0".
-                    objResponse.RecordCount = Ds.Tables[0].Rows.Count;
+                    // Counts the rows of the first table, or zero when no table came back.
+                    objResponse.RecordCount = Ds.Tables.Count > 0 ? Ds.Tables[0].Rows.Count : 0;
 
                 }
                 else
