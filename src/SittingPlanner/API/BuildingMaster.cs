@@ -69,9 +69,8 @@ namespace BusinessLayer.SittingPlanner.API
                     {
                         FinalJSONData = JsonConvert.SerializeObject(Ds.Tables[0]);
                     }
-                    // Runs even when no table came back, which throws and ends in the catch with
-                    // code "0".
-                    objResponse.RecordCount = Ds.Tables[0].Rows.Count;
+                    // Zero when no table came back.
+                    objResponse.RecordCount = Ds.Tables.Count > 0 ? Ds.Tables[0].Rows.Count : 0;
 
                 }
                 else
