@@ -77,9 +77,8 @@ namespace BusinessLayer.SittingPlanner.API
                         FinalJSONData = JsonConvert.SerializeObject(Ds.Tables[0]);
 
                     }
-                    // Executes even when there is no table; then it throws and the catch sets
-                    // RecordCount to 0 and code "0".
-                    objResponse.RecordCount = Ds.Tables[0].Rows.Count;
+                    // Zero when the procedure returned no table.
+                    objResponse.RecordCount = Ds.Tables.Count > 0 ? Ds.Tables[0].Rows.Count : 0;
 
                 }
                 else
