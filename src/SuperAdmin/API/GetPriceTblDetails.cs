@@ -195,10 +195,10 @@ namespace BusinessLayer.SuperAdmin.API
                             List<PositionListNested> PositionListNested = new List<PositionListNested>();
                             foreach (DataRow row in ds.Tables[0].Rows)
                             {
-                                // Compares the row's raw PrizeType with the trimmed group key.
-                                // Only rows whose stored value equals the key exactly join the
+                                // Compares the row's trimmed PrizeType with the trimmed group key.
+                                // Only rows whose trimmed value equals the key join the
                                 // group.
-                                if (Convert.ToString(row["PrizeType"]) == DistinctData[j])
+                                if (Convert.ToString(row["PrizeType"]).Trim() == DistinctData[j])
                                 {
                                     // PrizeDate must come back as a yyyy-MM-dd string and is
                                     // turned into dd/MM/yyyy for the caller. A DBNull date becomes
@@ -956,7 +956,7 @@ namespace BusinessLayer.SuperAdmin.API
                             List<PositionListNested> PositionListNested = new List<PositionListNested>();
                             foreach (DataRow row in ds.Tables[0].Rows)
                             {
-                                if (Convert.ToString(row["PrizeType"]) == DistinctData[j])
+                                if (Convert.ToString(row["PrizeType"]).Trim() == DistinctData[j])
                                 {
                                     // ItemId may be DBNull for prizes with no item and is then
                                     // returned as 0. ItemName comes back as "" in that case.
@@ -1075,7 +1075,7 @@ namespace BusinessLayer.SuperAdmin.API
                             List<PositionListNested> PositionListNested = new List<PositionListNested>();
                             foreach (DataRow row in ds.Tables[0].Rows)
                             {
-                                if (Convert.ToString(row["PrizeType"]) == DistinctData[j])
+                                if (Convert.ToString(row["PrizeType"]).Trim() == DistinctData[j])
                                 {
                                     // ReferCount is converted without a DBNull check, so a
                                     // referral prize with a null count fails the whole call.
@@ -1209,7 +1209,7 @@ namespace BusinessLayer.SuperAdmin.API
                             List<PositionListNested> PositionListNested = new List<PositionListNested>();
                             foreach (DataRow row in ds.Tables[0].Rows)
                             {
-                                if (Convert.ToString(row["PrizeType"]) == DistinctData[j])
+                                if (Convert.ToString(row["PrizeType"]).Trim() == DistinctData[j])
                                 {
                                     // ItemId is guarded against DBNull and returned as 0, but
                                     // ReferCount is not guarded. PrizeDate is read even though
