@@ -46,7 +46,7 @@ namespace BusinessLayer.Reportcard.API
         public ResponseManageDatesheetBO AddUpdateGetManageDatesheet(ManageDatesheetBO objManageDatesheetBO)
         {
             // Created before the try, so every path returns a non-null object. On the no-rows
-            // path, responseCode and responseObject stay at their defaults.
+            // path, responseObject stays at its default.
             ResponseManageDatesheetBO objResponseManageDatesheetBO = new ResponseManageDatesheetBO();
             try
             {
@@ -138,9 +138,9 @@ namespace BusinessLayer.Reportcard.API
                     }
                     else
                     {
-                        // With no rows only the message is copied. responseCode is left unset, so
-                        // callers cannot read @Rcode after a save, update or delete that returns
-                        // no rows.
+                        // With no rows the code and message are copied, so callers can read
+                        // @Rcode after a save, update or delete that returns no rows.
+                        objResponseManageDatesheetBO.responseCode = msgcode;
                         objResponseManageDatesheetBO.responseMessage = msgstatus;
                         objResponseManageDatesheetBO.RecordCount = 0;
                     }
