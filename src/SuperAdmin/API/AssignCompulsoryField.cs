@@ -107,8 +107,8 @@ namespace BusinessLayer.SuperAdmin.API
                 // Tables[0] throws and the catch returns code "0".
                 if (objDataSet != null)
                 {
-                    // With zero rows the response code is left unset and only the placeholder
-                    // message is returned, even though the procedure produced its own message.
+                    // With zero rows the procedure's own code and message are still returned,
+                    // with a record count of zero.
                     if (objDataSet.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in objDataSet.Tables[0].Rows)
@@ -141,7 +141,8 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        responseCer.responseMessage = "Message Not Available";
+                        responseCer.responseCode = responseCode;
+                        responseCer.responseMessage = responseMessage;
                         responseCer.RecordCount = 0;
                     }
                 }
