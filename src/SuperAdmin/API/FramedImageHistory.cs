@@ -123,8 +123,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {                       
-                        // With no rows, only the message and a count of 0 are set; responseCode
-                        // keeps the value from the new response object, not the procedure's Rcode.
+                        // With no rows, the procedure's Rcode and message are set with a count
+                        // of 0.
+                        objResponse.responseCode = sReturnCode;
                         objResponse.responseMessage = sReturnMessage;
                         objResponse.RecordCount = 0;
                     }
