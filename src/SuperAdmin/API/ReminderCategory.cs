@@ -176,8 +176,9 @@ namespace BusinessLayer.SuperAdmin.API
                     else
                     {
                         
-                        // With no rows, responseCode is left at its default and responseObject
-                        // stays unset, even when the procedure reported success in @Rcode.
+                        // With no rows, responseObject stays unset, and responseCode carries the
+                        // procedure's @Rcode.
+                        objResponseReminderCategoryBO.responseCode = Rcode;
                         objResponseReminderCategoryBO.responseMessage = Rmessage;
                         objResponseReminderCategoryBO.RecordCount = 0;
                     }
