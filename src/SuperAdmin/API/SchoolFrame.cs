@@ -151,8 +151,9 @@ namespace BusinessLayer.SuperAdmin.API
                     else
                     {
 
-                        // An empty result sets only the message and a count of 0. responseCode and
-                        // responseObject keep their defaults.
+                        // An empty result sets only the code, the message and a count of 0.
+                        // responseObject keeps its default.
+                        objResponseSchoolFrameBO.responseCode = Rcode;
                         objResponseSchoolFrameBO.responseMessage = Rmessage;
                         objResponseSchoolFrameBO.RecordCount = 0;
                     }
@@ -290,8 +291,9 @@ namespace BusinessLayer.SuperAdmin.API
                     else
                     {
 
-                        // With no rows, the response carries only the procedure message and a
-                        // count of 0. responseCode is not set.
+                        // With no rows, the response carries only the procedure code, message and a
+                        // count of 0.
+                        objResponseSchoolFrameBO.responseCode = Rcode;
                         objResponseSchoolFrameBO.responseMessage = Rmessage;
                         objResponseSchoolFrameBO.RecordCount = 0;
                     }
