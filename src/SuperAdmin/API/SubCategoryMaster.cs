@@ -140,9 +140,9 @@ namespace BusinessLayer.SuperAdmin.API
                         }
                         else
                         {
-                            // When no rows come back, responseCode stays unset even though the
-                            // procedure's @Rcode was read. Callers see only the message and a
-                            // RecordCount of 0, and responseObject keeps its default.
+                            // When no rows come back, callers see the procedure's code and
+                            // message with a RecordCount of 0, and responseObject keeps its default.
+                            objresponseCategoryMasterBO.responseCode = responseCode;
                             objresponseCategoryMasterBO.responseMessage = responseMessage;
                             objresponseCategoryMasterBO.RecordCount = 0;
                         }
