@@ -65,6 +65,7 @@ namespace BusinessLayer.SuperAdmin.API
                         SectionCode = item.SectionCode;
                         SectionName = item.SectionName;
                         BranchId = item.BranchId;
+                        SchoolId = item.SchoolId;
                         IsActive = item.IsActive;                 
                     }
                     objSpParameters.Add("@SectionMasterId", DbType.Int32, DBNull.Value, ParameterDirection.Input);
@@ -92,6 +93,7 @@ namespace BusinessLayer.SuperAdmin.API
                         SectionName = item.SectionName;
                         BranchId = item.BranchId;
                         IsActive = item.IsActive;
+                        SchoolId = item.SchoolId;
                         SectionMasterId = item.SectionMasterId;
 
                     }
