@@ -23,6 +23,11 @@ namespace BusinessLayer.SittingPlanner.API
         static RoomMaster roomMaster = null;
 
         /// <summary>
+        /// Joins the parts of the grouping keys built from result rows.
+        /// </summary>
+        private const char KeySeparator = '\u001F';
+
+        /// <summary>
         /// Lazily creates the shared instance with no lock. Concurrent first calls may build
         /// separate instances.
         /// </summary>
@@ -172,23 +177,22 @@ namespace BusinessLayer.SittingPlanner.API
                 {
                     if (dataSet.Tables.Count > 0)
                     {
-                        // One composite key per row:
-                        // RoomId_RoomName_BuildingId_BuildingName_FloorId_FloorName_SchoolName.
-                        // For example, 12_Lab_3_North_2_Second_X gives RoomMasterId 12 and
+                        // One composite key per row of RoomId, RoomName, BuildingId, BuildingName,
+                        // FloorId, FloorName and SchoolName, joined by KeySeparator.
+                        // For example, a key starting with 12 and Lab gives RoomMasterId 12 and
                         // RoomName "Lab".
                         string[] arr1 = new string[dataSet.Tables[0].Rows.Count];
 
                         for (int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
                         {
-                            // Keys are later split on "_", so an underscore inside any name shifts
-                            // the later positions. A numeric slot then fails Convert.ToInt32 and
-                            // the whole call fails.
-                            arr1[i] = Convert.ToString(dataSet.Tables[0].Rows[i]["RoomId"]) +  "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["RoomName"]) +"_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingId"]) + "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingName"]) + "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorId"]) + "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorName"]) + "_"
+                            // Keys are later split on KeySeparator, so underscores inside names
+                            // do not shift the later positions.
+                            arr1[i] = Convert.ToString(dataSet.Tables[0].Rows[i]["RoomId"]) +  KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["RoomName"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingId"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingName"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorId"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorName"]) + KeySeparator
                                 + Convert.ToString(dataSet.Tables[0].Rows[i]["SchoolName"]);
                         }
 
@@ -208,7 +212,7 @@ namespace BusinessLayer.SittingPlanner.API
                                 // Rows are matched on RoomId alone. If one RoomId came back with
                                 // differing names, each key variant would receive all of that
                                 // room's rows.
-                                if (Convert.ToInt32(dataSet.Tables[0].Rows[j]["RoomId"]) == Convert.ToInt32(arr1[i].Split('_')[0]))
+                                if (Convert.ToInt32(dataSet.Tables[0].Rows[j]["RoomId"]) == Convert.ToInt32(arr1[i].Split(KeySeparator)[0]))
                                 {
                                     // Every integer column must be non-null. A DBNull in any of
                                     // them makes Convert.ToInt32 throw and fails the whole
@@ -243,13 +247,13 @@ namespace BusinessLayer.SittingPlanner.API
 
                             // The number of keys times the number of rows gives quadratic work.
                             // For example, 40 rooms and 1,200 rows means 48,000 comparisons.
-                            objSettingPlannerist.Add(new BO.SittingPlanner { RoomMasterId = Convert.ToInt32(arr1[i].Split('_')[0]),
-                                RoomName = Convert.ToString(arr1[i].Split('_')[1]),
-                                BuildingMasterId = Convert.ToInt32(arr1[i].Split('_')[2]),
-                                BuildingName = Convert.ToString(arr1[i].Split('_')[3]),
-                                FloorMasterId = Convert.ToInt32(arr1[i].Split('_')[4]),
-                                FloorName = Convert.ToString(arr1[i].Split('_')[5]),
-                                SchoolName = Convert.ToString(arr1[i].Split('_')[6]),
+                            objSettingPlannerist.Add(new BO.SittingPlanner { RoomMasterId = Convert.ToInt32(arr1[i].Split(KeySeparator)[0]),
+                                RoomName = Convert.ToString(arr1[i].Split(KeySeparator)[1]),
+                                BuildingMasterId = Convert.ToInt32(arr1[i].Split(KeySeparator)[2]),
+                                BuildingName = Convert.ToString(arr1[i].Split(KeySeparator)[3]),
+                                FloorMasterId = Convert.ToInt32(arr1[i].Split(KeySeparator)[4]),
+                                FloorName = Convert.ToString(arr1[i].Split(KeySeparator)[5]),
+                                SchoolName = Convert.ToString(arr1[i].Split(KeySeparator)[6]),
                                 SittingPlannerList = objSettingListslist });
                         }
 
@@ -326,15 +330,15 @@ namespace BusinessLayer.SittingPlanner.API
                 {
                     if (dataSet.Tables.Count > 0)
                     {
-                        // Key format is BuildingId_BuildingName_FloorId_FloorName. The IDs sit at
-                        // positions 0 and 2 when split.
+                        // Key format is BuildingId, BuildingName, FloorId and FloorName joined by
+                        // KeySeparator. The IDs sit at positions 0 and 2 when split.
                         string[] arr1 = new string[dataSet.Tables[0].Rows.Count];
 
                         for (int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
                         {
-                            arr1[i] = Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingId"]) + "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingName"]) + "_"
-                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorId"]) + "_"
+                            arr1[i] = Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingId"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["BuildingName"]) + KeySeparator
+                                + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorId"]) + KeySeparator
                                 + Convert.ToString(dataSet.Tables[0].Rows[i]["FloorName"]) ;
 
                         }
@@ -352,8 +356,8 @@ namespace BusinessLayer.SittingPlanner.API
 
                                 // Matching uses both BuildingId and FloorId, because floor IDs
                                 // alone may repeat across buildings.
-                                if (Convert.ToInt32(dataSet.Tables[0].Rows[j]["BuildingId"]) == Convert.ToInt32(arr1[i].Split('_')[0])
-                                    && Convert.ToInt32(dataSet.Tables[0].Rows[j]["FloorId"]) == Convert.ToInt32(arr1[i].Split('_')[2]))
+                                if (Convert.ToInt32(dataSet.Tables[0].Rows[j]["BuildingId"]) == Convert.ToInt32(arr1[i].Split(KeySeparator)[0])
+                                    && Convert.ToInt32(dataSet.Tables[0].Rows[j]["FloorId"]) == Convert.ToInt32(arr1[i].Split(KeySeparator)[2]))
                                 {
                                     objSettingListslist.Add(new SittingPlannerList
                                     {
@@ -378,10 +382,10 @@ namespace BusinessLayer.SittingPlanner.API
 
                             objSettingPlannerist.Add(new BO.SittingPlanner
                             {
-                                BuildingMasterId = Convert.ToInt32(arr1[i].Split('_')[0]),
-                                BuildingName = Convert.ToString(arr1[i].Split('_')[1]),
-                                FloorMasterId = Convert.ToInt32(arr1[i].Split('_')[2]),
-                                FloorName = Convert.ToString(arr1[i].Split('_')[3]),
+                                BuildingMasterId = Convert.ToInt32(arr1[i].Split(KeySeparator)[0]),
+                                BuildingName = Convert.ToString(arr1[i].Split(KeySeparator)[1]),
+                                FloorMasterId = Convert.ToInt32(arr1[i].Split(KeySeparator)[2]),
+                                FloorName = Convert.ToString(arr1[i].Split(KeySeparator)[3]),
                                 SittingPlannerList = objSettingListslist
                             });
                         }
