@@ -119,6 +119,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objResponse.responseCode = Rcode;
                         objResponse.responseMessage = Rmsg;
                         objResponse.RecordCount = 0;
                     }

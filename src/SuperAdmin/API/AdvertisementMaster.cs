@@ -129,6 +129,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objResponse.responseCode = Rcode;
                         objResponse.responseMessage = Rmsg;
                         objResponse.RecordCount = 0;
                     }

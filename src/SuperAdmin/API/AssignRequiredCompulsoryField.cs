@@ -117,7 +117,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objCompulsoryList = new List<CompulsoryList>();
                 if (objDataSet != null)
                 {
-                    // An empty result gives no response code and only the placeholder message.
+                    // An empty result gives the response code and only the placeholder message.
                     if (objDataSet.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in objDataSet.Tables[0].Rows)
@@ -150,6 +150,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        responseCer.responseCode = responseCode;
                         responseCer.responseMessage = "Message Not Available";
                         responseCer.RecordCount = 0;
                     }

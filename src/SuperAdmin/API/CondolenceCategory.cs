@@ -216,6 +216,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objResponse.responseCode = ResponseCode;
                         objResponse.responseMessage = "Message Not Available";
                         objResponse.RecordCount = 0;
                     }

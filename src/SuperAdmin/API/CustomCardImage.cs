@@ -177,9 +177,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // When no rows come back, responseCode is left unset and the procedure's
-                        // message is replaced by the fixed text, so a successful delete or save
-                        // that returns no rows looks the same as an empty list.
+                        // When no rows come back, the procedure's message is replaced by the fixed
+                        // text.
+                        response.responseCode = responseCode;
                         response.responseMessage = "Message Not Available";
                         response.RecordCount = 0;
                     }

@@ -245,8 +245,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With no rows, only the procedure message and a zero count are set.
-                        // responseObject is not assigned.
+                        // With no rows, only the procedure code and message and a zero count are
+                        // set. responseObject is not assigned.
+                        objresponse.responseCode = Rcode;
                         objresponse.responseMessage = Rmessage;
                         objresponse.RecordCount = 0;
                     }
@@ -999,6 +1000,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objresponse.responseCode = Rcode;
                         objresponse.responseMessage = Rmessage;
                         objresponse.RecordCount = 0;
                     }
@@ -1115,6 +1117,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objresponse.responseCode = Rcode;
                         objresponse.responseMessage = Rmessage;
                         objresponse.RecordCount = 0;
                     }
@@ -1252,6 +1255,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objresponse.responseCode = Rcode;
                         objresponse.responseMessage = Rmessage;
                         objresponse.RecordCount = 0;
                     }

@@ -139,9 +139,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // Unlike the other methods, an empty result drops the procedure's rcode
-                        // and rmessage. responseCode stays at its default and the message is fixed
-                        // text.
+                        // Unlike the other methods, an empty result drops the procedure's rmessage,
+                        // and the message is fixed text.
+                        objResponseGreetingsCustomCardBO.responseCode = rcode;
                         objResponseGreetingsCustomCardBO.responseMessage = "Message Not Available";
                         objResponseGreetingsCustomCardBO.RecordCount = 0;
                     }

@@ -128,8 +128,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // On zero rows the procedure message is returned, but responseCode is left
-                        // at its default instead of rcode. responseObject stays null.
+                        // On zero rows the procedure code and message are returned. responseObject
+                        // stays null.
+                        objResponseGroupMasterBO.responseCode = rcode;
                         objResponseGroupMasterBO.responseMessage = rmessage;
                         objResponseGroupMasterBO.RecordCount = 0;
                     }

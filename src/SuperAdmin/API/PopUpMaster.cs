@@ -217,8 +217,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // When no rows come back, responseCode and responseObject are not assigned
-                        // here, and the procedure's @Rmessage is replaced by this fixed text.
+                        // When no rows come back, responseObject is not assigned here, and the
+                        // procedure's @Rmessage is replaced by this fixed text.
+                        objResponsePopUpMasterBO.responseCode = responseCode;
                         objResponsePopUpMasterBO.responseMessage = "Message Not Available";
                         objResponsePopUpMasterBO.RecordCount = 0;
                     }
@@ -420,8 +421,8 @@ namespace BusinessLayer.SuperAdmin.API
                                 });
                             }
                         }
-                        // Set only when rows exist. Otherwise responseCode and responseObject are
-                        // left unassigned, as in the first variant.
+                        // Set only when rows exist. Otherwise responseObject is left unassigned, as
+                        // in the first variant.
                         objResponsePopUpMasterBO.responseObject = objPopUpMasterBOList;
                         objResponsePopUpMasterBO.responseCode = responseCode;
                         objResponsePopUpMasterBO.RecordCount = ds.Tables[0].Rows.Count;
@@ -429,6 +430,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objResponsePopUpMasterBO.responseCode = responseCode;
                         objResponsePopUpMasterBO.responseMessage = "Message Not Available";
                         objResponsePopUpMasterBO.RecordCount = 0;
                     }
@@ -645,7 +647,8 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With no rows, only this message and a zero count are set.
+                        // With no rows, only the code, this message and a zero count are set.
+                        objResponsePopUpMasterBO.responseCode = responseCode;
                         objResponsePopUpMasterBO.responseMessage = "Message Not Available";
                         objResponsePopUpMasterBO.RecordCount = 0;
                     }

@@ -171,8 +171,6 @@ namespace BusinessLayer.SuperAdmin.API
                             });
                         }
                         
-                        // The status code from the procedure is copied only when rows come back;
-                        // the empty branch leaves responseCode unset.
                         classCommonResponse.responseObject = objShareCustomCardDesignHistoyBOList;
                         classCommonResponse.responseCode = responceCode;
                         classCommonResponse.RecordCount = dsShareCustomCardDesignHistoy.Tables[0].Rows.Count;
@@ -183,6 +181,7 @@ namespace BusinessLayer.SuperAdmin.API
                         // With no rows this method replaces the procedure's message with a fixed
                         // text, whereas the other history classes pass the procedure's message
                         // through.
+                        classCommonResponse.responseCode = responceCode;
                         classCommonResponse.responseMessage = "Message Not Available";
                         classCommonResponse.RecordCount = 0;
                     }

@@ -160,9 +160,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With no rows the procedure's message is returned but responseCode stays
-                        // unset, so a caller cannot tell an empty result from an error by code
-                        // alone.
+                        classCommonResponse.responseCode = responceCode;
                         classCommonResponse.responseMessage = responceMessage;
                         classCommonResponse.RecordCount = 0;
                     }

@@ -154,8 +154,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // An empty result keeps the procedure's message but leaves responseCode
-                        // unset.
+                        classCommonResponse.responseCode = responceCode;
                         classCommonResponse.responseMessage = responceMessage;
                         classCommonResponse.RecordCount = 0;
                     }

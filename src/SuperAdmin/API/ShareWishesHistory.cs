@@ -151,8 +151,9 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // No rows: the procedure's message is passed on, RecordCount is 0 and
-                        // responseCode is left unset.
+                        // No rows: the procedure's code and message are passed on and RecordCount
+                        // is 0.
+                        classCommonResponse.responseCode = responceCode;
                         classCommonResponse.responseMessage = responceMessage;
                         classCommonResponse.RecordCount = 0;
                     }

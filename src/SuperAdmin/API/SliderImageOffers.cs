@@ -177,8 +177,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With zero rows, responseCode is left unset, so callers have only the
-                        // message and RecordCount 0 to go on.
+                        ResponseSliderImageOffersBOObj.responseCode = strResponceCode;
                         ResponseSliderImageOffersBOObj.responseMessage = strResponceMessage;
                         ResponseSliderImageOffersBOObj.RecordCount = 0;
 

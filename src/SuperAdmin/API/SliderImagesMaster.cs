@@ -191,8 +191,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // When there are no rows, responseCode stays unset and only the
-                        // procedure's message is returned.
+                        ResponseSliderImagesMasterBOObj.responseCode = strResponceCode;
                         ResponseSliderImagesMasterBOObj.responseMessage = strResponceMessage;
                         ResponseSliderImagesMasterBOObj.RecordCount = 0;
 

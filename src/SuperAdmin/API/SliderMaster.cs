@@ -105,8 +105,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With no rows responseCode is left null rather than copied from @Rcode,
-                        // so callers must not assume a code on an empty result.
+                        objResponseSliderMasterBO.responseCode = responseCode;
                         objResponseSliderMasterBO.responseMessage = responseMessage;
                         objResponseSliderMasterBO.RecordCount = 0;
                     }

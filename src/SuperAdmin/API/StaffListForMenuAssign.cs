@@ -69,8 +69,6 @@ namespace BusinessLayer.SuperAdmin.API
 
                 if (dsdata != null)
                 {
-                    // With no rows, responseCode stays at its default and only the message and a
-                    // zero count are set.
                     if (dsdata.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in dsdata.Tables[0].Rows)
@@ -100,6 +98,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objresp.responseCode = responseCode;
                         objresp.responseMessage = responseMessage;
                         objresp.RecordCount = 0;
                     }

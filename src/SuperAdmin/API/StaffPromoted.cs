@@ -65,8 +65,6 @@ namespace BusinessLayer.SuperAdmin.API
 
                 if (dsdata != null)
                 {
-                    // An empty result leaves responseCode at its default and sets only the message
-                    // and a zero count.
                     if (dsdata.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in dsdata.Tables[0].Rows)
@@ -86,6 +84,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
+                        objresp.responseCode = responseCode;
                         objresp.responseMessage = responseMessage;
                         objresp.RecordCount = 0;
                     }

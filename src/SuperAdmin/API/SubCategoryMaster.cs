@@ -290,6 +290,7 @@ namespace BusinessLayer.SuperAdmin.API
                         }
                         else
                         {
+                            objresponseCategoryMasterBO.responseCode = responseCode;
                             objresponseCategoryMasterBO.responseMessage = responseMessage;
                             objresponseCategoryMasterBO.RecordCount = 0;
                         }
@@ -420,6 +421,7 @@ namespace BusinessLayer.SuperAdmin.API
                         }
                         else
                         {
+                            objresponseCategoryMasterBO.responseCode = responseCode;
                             objresponseCategoryMasterBO.responseMessage = responseMessage;
                             objresponseCategoryMasterBO.RecordCount = 0;
                         }

@@ -124,8 +124,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }                  
                     else
                     {
-                        // On an empty result, responseCode is left unset, even though the
-                        // procedure's message is passed on.
+                        objResponseThoughtCategoryBO.responseCode = text;
                         objResponseThoughtCategoryBO.responseMessage = text2;
                         objResponseThoughtCategoryBO.RecordCount = 0;
                     }

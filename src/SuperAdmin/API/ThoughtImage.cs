@@ -177,8 +177,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // An empty result leaves responseCode unset and keeps the procedure's
-                        // message.
+                        objResponseThoughtImageBO.responseCode = text;
                         objResponseThoughtImageBO.responseMessage = text2;
                         objResponseThoughtImageBO.RecordCount = 0;
                     }

@@ -137,8 +137,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // On an empty result, responseCode stays unset while the message and a
-                        // count of 0 are returned.
+                        objResponseWishesCategoryMasterBO.responseCode = text;
                         objResponseWishesCategoryMasterBO.responseMessage = text2;
                         objResponseWishesCategoryMasterBO.RecordCount = 0;
                     }

@@ -281,9 +281,9 @@ namespace BusinessLayer.SuperAdmin.API
                     else
                     {
                         // When the procedure returns no rows, for example after a save or update,
-                        // only the message is copied. responseCode and responseObject keep the
-                        // defaults of a new ResponseWishesMembersBO, and the procedure's Rcode is
-                        // not passed on.
+                        // the code and message are copied. responseObject keeps the default of a
+                        // new ResponseWishesMembersBO.
+                        objResponseWishesMembersBO.responseCode = Rcode;
                         objResponseWishesMembersBO.responseMessage = Rmessage;
                         objResponseWishesMembersBO.RecordCount = 0;
                     }
@@ -507,9 +507,7 @@ namespace BusinessLayer.SuperAdmin.API
                     }
                     else
                     {
-                        // With no rows, responseCode keeps its default value and the procedure's
-                        // Rcode is not copied. Callers must rely on responseMessage or
-                        // RecordCount.
+                        objResponseWishesMembersBO.responseCode = Rcode;
                         objResponseWishesMembersBO.responseMessage = Rmessage;
                         objResponseWishesMembersBO.RecordCount = 0;
                     }
