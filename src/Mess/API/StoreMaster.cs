@@ -181,8 +181,7 @@ namespace BusinessLayer.Mess.API
                     }
                     else
                     {
-                        // With no rows, responseCode is left unset here, unlike the other failure
-                        // paths that set "0".
+                        responseObject.responseCode = respCode;
                         responseObject.responseMessage = "Record not exist in database";
                         responseObject.RecordCount = 0;
                     }
