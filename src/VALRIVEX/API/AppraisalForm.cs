@@ -199,9 +199,9 @@ namespace BusinessLayer.VALRIVEX.API
                     }
                     else
                     {
-                        // On an empty result the message is kept, but responseCode and
-                        // responseObject are not assigned here. Callers should rely on RecordCount
-                        // 0 rather than on a code.
+                        // On an empty result the code and message are kept, but responseObject is
+                        // not assigned here.
+                        objResponseAppraisalForm.responseCode = rcode;
                         objResponseAppraisalForm.responseMessage = rmessage;
                         objResponseAppraisalForm.RecordCount = 0;
                     }

@@ -91,8 +91,6 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Collections.Generic.List<MeetingMasterFollowBO> objMeetingMasterFollowBOList = new System.Collections.Generic.List<MeetingMasterFollowBO>();
                 if (_Ds != null)
                 {
-                    // When no rows come back, responseCode is left unset even though the procedure
-                    // supplied one; only the message is passed on.
                     if (_Ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow drow in _Ds.Tables[0].Rows)
@@ -117,6 +115,7 @@ namespace BusinessLayer.VALRIVEX.API
                     }
                     else
                     {
+                        objResponse.responseCode = sRcode;
                         objResponse.responseMessage = sRmsg;
                         objResponse.RecordCount = 0;
                     }
