@@ -85,8 +85,6 @@ namespace BusinessLayer.SittingPlanner.API
                 _parameters.Add("@IpAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 _parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 _parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                // The procedure is expected to return a table even for add, delete and update.
-                // Otherwise reading RecordCount below throws and the call reports code "0".
                 _cx.ExecuteDataSet(
                    CommandType.StoredProcedure,
                    "[SittingPlanner].[AddDeleteUpdateGetRoom]",
@@ -104,7 +102,7 @@ namespace BusinessLayer.SittingPlanner.API
                     {
                         JSON = JsonConvert.SerializeObject(dataSet.Tables[0]);
                     }
-                    responseRoomMasterBO.RecordCount = dataSet.Tables[0].Rows.Count;
+                    responseRoomMasterBO.RecordCount = dataSet.Tables.Count > 0 ? dataSet.Tables[0].Rows.Count : 0;
                 }
                 else
                 {
