@@ -24,6 +24,10 @@ namespace BusinessLayer.VALRIVEX.API
 		/// locals, not in the list properties below.
 		/// </summary>
 		static Exam exam;
+		/// <summary>
+		/// Joins the parts of the grouping keys built from result rows.
+		/// </summary>
+		private const char KeySeparator = '\u001F';
 		#endregion
 
 		#region "Instance"
@@ -1611,14 +1615,14 @@ namespace BusinessLayer.VALRIVEX.API
 				List<BusinessLayer.VALRIVEX.BO.ExamList> examList = new List<BusinessLayer.VALRIVEX.BO.ExamList>();
 				if (ds != null && ds.Tables.Count == 1)
 				{
-					// Builds one key per row as ExamID_ExamName_QualifyingPercentage_ExamDate,
-					// then drops duplicates so each exam gives one group. If a row has ExamID 12,
-					// ExamName Science, QualifyingPercentage 40 and some ExamDate, its key splits
-					// back as [0]=12, [1]=Science, [2]=40, [3]=the date.
+					// Builds one key per row of ExamID, ExamName, QualifyingPercentage and ExamDate
+					// joined by KeySeparator, then drops duplicates so each exam gives one group. If
+					// a row has ExamID 12, ExamName Science, QualifyingPercentage 40 and some
+					// ExamDate, its key splits back as [0]=12, [1]=Science, [2]=40, [3]=the date.
 					string[] distinctExams = new string[ds.Tables[0].Rows.Count];
 					for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 					{
-						distinctExams[i] = ds.Tables[0].Rows[i]["ExamID"].ToString() + "_" + ds.Tables[0].Rows[i]["ExamName"].ToString() + "_" + ds.Tables[0].Rows[i]["QualifyingPercentage"].ToString() + "_" + ds.Tables[0].Rows[i]["ExamDate"].ToString();
+						distinctExams[i] = ds.Tables[0].Rows[i]["ExamID"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["ExamName"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["QualifyingPercentage"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["ExamDate"].ToString();
 					}
 					distinctExams = distinctExams.Distinct().ToArray();
 					for (int i = 0; i < distinctExams.Length; i++)
@@ -1629,7 +1633,7 @@ namespace BusinessLayer.VALRIVEX.API
 							// Rows are matched to a group by ExamID alone, which is key part [0].
 							// Two keys with the same ExamID but a different name, percentage or
 							// date would each collect every row of that exam.
-							if (Convert.ToString(row["ExamID"]) == distinctExams[i].Split('_')[0])
+							if (Convert.ToString(row["ExamID"]) == distinctExams[i].Split(KeySeparator)[0])
 							{
 								examListNested.Add(new BusinessLayer.VALRIVEX.BO.ExamListNested()
 								{
@@ -1666,10 +1670,10 @@ namespace BusinessLayer.VALRIVEX.API
 							examList.Add(new BusinessLayer.VALRIVEX.BO.ExamList()
 							{
 								ExamListNested = examListNested,
-								ExamId = Convert.ToInt32(distinctExams[i].Split('_')[0]),
-								ExamName = Convert.ToString(distinctExams[i].Split('_')[1]),
-								QualifyingPercentage = Convert.ToInt32(distinctExams[i].Split('_')[2]),
-								ExamDate = Convert.ToString(distinctExams[i].Split('_')[3])
+								ExamId = Convert.ToInt32(distinctExams[i].Split(KeySeparator)[0]),
+								ExamName = Convert.ToString(distinctExams[i].Split(KeySeparator)[1]),
+								QualifyingPercentage = Convert.ToInt32(distinctExams[i].Split(KeySeparator)[2]),
+								ExamDate = Convert.ToString(distinctExams[i].Split(KeySeparator)[3])
 							});
 						}
 					}
@@ -1751,11 +1755,11 @@ namespace BusinessLayer.VALRIVEX.API
 					string[] distinctExams = new string[ds.Tables[0].Rows.Count];
 					for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 					{
-						// The key order here is ExamID_QualifyingPercentage_ExamName_ResultDate.
+						// The key order here is ExamID, QualifyingPercentage, ExamName, ResultDate.
 						// Parts [1] and [2] are swapped compared with
 						// GetQuizQualifiedStudentByDate, and the WinnerList build below reads them
 						// in this order.
-						distinctExams[i] = ds.Tables[0].Rows[i]["ExamID"].ToString() + "_" + ds.Tables[0].Rows[i]["QualifyingPercentage"].ToString() + "_" + ds.Tables[0].Rows[i]["ExamName"].ToString() + "_" + ds.Tables[0].Rows[i]["ResultDate"].ToString();
+						distinctExams[i] = ds.Tables[0].Rows[i]["ExamID"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["QualifyingPercentage"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["ExamName"].ToString() + KeySeparator + ds.Tables[0].Rows[i]["ResultDate"].ToString();
 					}
 					distinctExams = distinctExams.Distinct().ToArray();
 
@@ -1765,7 +1769,7 @@ namespace BusinessLayer.VALRIVEX.API
 						foreach (DataRow row in ds.Tables[0].Rows)
 						{
 							// Rows are matched to a group by ExamId, which is key part [0].
-							if (Convert.ToString(row["ExamId"]) == distinctExams[i].Split('_')[0])
+							if (Convert.ToString(row["ExamId"]) == distinctExams[i].Split(KeySeparator)[0])
 							{
 								WinnerListNested.Add(new BusinessLayer.VALRIVEX.BO.WinnerListNested()
 								{
@@ -1794,10 +1798,10 @@ namespace BusinessLayer.VALRIVEX.API
 							WinnerList.Add(new BusinessLayer.VALRIVEX.BO.WinnerList()
 							{
 								WinnerListNested = WinnerListNested,
-								ExamId = Convert.ToInt32(distinctExams[i].Split('_')[0]),
-								ExamName = Convert.ToString(distinctExams[i].Split('_')[2]),
-								QualifyingPercentage = Convert.ToInt32(distinctExams[i].Split('_')[1]),
-								ResultDate = Convert.ToString(distinctExams[i].Split('_')[3])
+								ExamId = Convert.ToInt32(distinctExams[i].Split(KeySeparator)[0]),
+								ExamName = Convert.ToString(distinctExams[i].Split(KeySeparator)[2]),
+								QualifyingPercentage = Convert.ToInt32(distinctExams[i].Split(KeySeparator)[1]),
+								ResultDate = Convert.ToString(distinctExams[i].Split(KeySeparator)[3])
 							});
 						}
 					}
