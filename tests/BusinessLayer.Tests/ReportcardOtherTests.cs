@@ -237,7 +237,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(("IV", "Annual", "Main hall", "English", "10-03-2026"), (saved.Class, saved.ExaminationName, saved.ExaminationCenter, saved.Subject, saved.Date));
             Assert.Equal("Updated successfully", updated.responseMessage);
             Assert.Equal("12-03-2026", listed.Date);
-            Assert.Equal(("Deleted successfully", 0), (deleted.responseMessage, deleted.RecordCount));
+            Assert.Equal(("1", "Deleted successfully", 0), (deleted.responseCode, deleted.responseMessage, deleted.RecordCount));
             Assert.Null(Datesheet("get", 0, exam, "", null, null).responseObject);
         }
 
