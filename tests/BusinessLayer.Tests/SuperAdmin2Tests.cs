@@ -40,13 +40,13 @@ namespace BusinessLayer.Tests
         public void SectionNameIsUsedOnceABranch()
         {
             var s = SectionMaster._getInstance;
-            Func<string, SectionMasterList> one = name => new SectionMasterList { SectionName = name, SectionCode = name, BranchId = branchId, IsActive = "Active" };
+            Func<string, SectionMasterList> one = name => new SectionMasterList { SectionName = name, SectionCode = name, BranchId = branchId, SchoolId = 7, IsActive = "Active" };
             var first = s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "save", sectionMasterList = new List<SectionMasterList> { one("B") } });
             var again = s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "save", sectionMasterList = new List<SectionMasterList> { one("B") } });
 
             Assert.Equal("1", first.responseCode);
             Assert.Equal("Section already exists", again.responseMessage);
-            Assert.Single(s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "get", sectionMasterList = new List<SectionMasterList> { one(null) } }).responseObject[0].sectionMasterList);
+            Assert.Equal(7, s.SaveUpdateGetSectionMaster(new SectionMasterBO { Action = "get", sectionMasterList = new List<SectionMasterList> { one(null) } }).responseObject[0].sectionMasterList.Single().SchoolId);
         }
 
         [Fact]
