@@ -484,6 +484,8 @@ namespace BusinessLayer.Tests
             Assert.Equal("Bicycle", SA.GetPriceTblDetails._getInstance.GetPriceTblDetail_V2(new GetPriceTblDetailsBO { Action = "get", PrizeType = type }).responseObject.Single().PositionList.Single().PositionListNested.Single().ItemName);
             SA.GetPriceTblDetails._getInstance.GetPriceTblDetail(new GetPriceTblDetailsBO { Action = "deactivate", PrizeId = prize.PrizeId });
             Assert.Null(SA.GetPriceTblDetails._getInstance.GetPriceTblDetail(new GetPriceTblDetailsBO { Action = "get", PrizeType = type }).responseObject);
+            Insert("INSERT INTO examptc.PriceTbl (PrizeName, PrizeType) VALUES ('Medal', @0)", type + " ");
+            Assert.Equal("Medal", SA.GetPriceTblDetails._getInstance.GetPriceTblDetail(new GetPriceTblDetailsBO { Action = "get", PrizeType = type }).responseObject.Single().PositionList.Single().PositionListNested.Single().PrizeName);
 
             SA.GetPriceTblDetails._getInstance.GetReferPriceTblDetail_V2(new GetPriceTblDetailsBO { Action = "save", PrizeName = "Watch", PrizeType = type, ReferCount = 10, ItemId = item });
             Assert.Equal(10, SA.GetPriceTblDetails._getInstance.GetReferPriceTblDetail_V1(new GetPriceTblDetailsBO { Action = "get", PrizeType = type }).responseObject.Single().PositionList.Single().PositionListNested.Single().ReferCount);
