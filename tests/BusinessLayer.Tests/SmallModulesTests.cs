@@ -429,6 +429,11 @@ namespace BusinessLayer.Tests
             Assert.Equal("1-2", byClass.responseObject[0].SittingPlanner.Single().SittingPlannerList.Single().ToFromRollNo);
             Assert.Equal(new[] { 20, 2 }, new[] { (int)JArray.Parse(plan.responseObject[0].RequiredJSONData).Single()["Capacity"], (int)JArray.Parse(plan.responseObject[0].RequiredJSONData).Single()["Filled"] });
             Assert.Equal(2, (int)bench.Single()["Filled"]);
+
+            RoomMaster._getInstance.AddDeleteUpdateGetRoom(new RoomMasterBO { Action = "Update", RoomMasterId = roomId, BranchId = branchId, RoomName = "Lab_1" });
+            BuildingMaster._getInstance.AddDeleteUpdateGetBuilding(new BuildingMasterBO { Action = "Update", BuildingMasterId = buildingId, BranchId = branchId, BulidingName = "Main_block" });
+            Assert.Equal("Lab_1", RoomMaster._getInstance.GetStudentSittingStructure(new RoomMasterBO { BranchId = branchId, FromDate = "15-03-2030", ToDate = "15-03-2030" }).responseObject[0].SittingPlanner.Single().RoomName);
+            Assert.Equal("Main_block", RoomMaster._getInstance.GetSittingRecordForClass(new RoomMasterBO { BranchId = branchId, Shift = 1 }).responseObject[0].SittingPlanner.Single().BuildingName);
         }
 
         [Fact]
