@@ -202,6 +202,9 @@ namespace BusinessLayer.Tests
 
             ExamApi._getInstance.SaveQuizWinnerList(new ExamBO { Action = "Delete", ExamId = examId, WinnerListSave = winners });
             Assert.Empty(ExamApi._getInstance.Quiz_WinnerSchoolWise(new ExamBO { BranchId = branchId, FromDate = Today, ToDate = Today }).responseObject[0].QuizWinnerStudents);
+
+            Insert("UPDATE dbo.ExamMaster SET ExamName = 'Daily_quiz' WHERE ExamId = @0", examId);
+            Assert.Equal("Daily_quiz", ExamApi._getInstance.GetQuizQualifiedStudentByDate(new ExamBO { Action = "get", ExamDate = Today }).responseObject[0].ExamList.Single(e => e.ExamId == examId).ExamName);
         }
 
         [Fact]
