@@ -63,7 +63,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
                 #endregion
-                objChapterList = new List<BO.Chapter>();
+                List<BO.Chapter> objChapterList = new List<BO.Chapter>();
                 if (dataset != null && dataset.Tables.Count > 0 && dataset.Tables[0] != null)
                 {
                     foreach (DataRow dr in dataset.Tables[0].Rows)
@@ -132,7 +132,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // code "0" even if the procedure itself succeeded.
                 string ChapterId = Convert.ToString(parameters.GetOutputParamValue("@ChapterId"));
                 #endregion
-                objChapterList = new List<BO.Chapter>();
+                List<BO.Chapter> objChapterList = new List<BO.Chapter>();
                 objChapterList.Add(new BO.Chapter() { ChapterId = Convert.ToInt32(ChapterId) });
                 objResponse = new ResponseChapter();
                 objResponse.responseCode = ResponseCode;
