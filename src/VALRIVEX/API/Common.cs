@@ -65,7 +65,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -117,7 +117,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -167,7 +167,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -219,7 +219,7 @@ namespace BusinessLayer.VALRIVEX.API
                 #region Connection to Database and Execute SP
                 // The list is created before execution, so a successful call returns an empty list
                 // rather than null. Null appears only on failure.
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 cmd.ExecuteDBQuery(CommandType.StoredProcedure, "SP_UpdateImage", parameters);
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
@@ -263,7 +263,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -317,7 +317,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -381,7 +381,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objCommonList = new List<BO.Common>();
+                List<BO.Common> objCommonList = new List<BO.Common>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
