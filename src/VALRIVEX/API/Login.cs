@@ -57,7 +57,7 @@ namespace BusinessLayer.VALRIVEX.API
                             });
                         }
                     }
-                    if (ds.Tables.Count > 1 && ds.Tables[2].Rows.Count > 0)
+                    if (ds.Tables.Count > 2 && ds.Tables[2].Rows.Count > 0)
                     {
                         foreach (DataRow dataRow in ds.Tables[2].Rows)
                         {
@@ -148,7 +148,7 @@ namespace BusinessLayer.VALRIVEX.API
                             });
                         }
                     }
-                    if (ds.Tables.Count > 1 && ds.Tables[2].Rows.Count > 0)
+                    if (ds.Tables.Count > 2 && ds.Tables[2].Rows.Count > 0)
                     {
 
                         foreach (DataRow dataRow in ds.Tables[2].Rows)
@@ -446,7 +446,7 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         list.Add(new BO.AppAccessSession
                         {
-                            Key = BusinessLayer.CommonClass.Token.GenerateToken(objUser.UserId.ToString(), objUser.Password.ToString(), ""),
+                            Key = BusinessLayer.CommonClass.Token.GenerateToken(Convert.ToString(sp.GetOutputParamValue("@UserId")), objUser.Password.ToString(), ""),
                             AppAccessId = Convert.ToString(dataRow["AppAccessId"]),
                             AppAccessDisplayName = Convert.ToString(dataRow["AppAccessDisplayName"]),
                             AppAccessTypeID = Convert.ToInt32(dataRow["AppAccessType"]),
@@ -514,7 +514,7 @@ namespace BusinessLayer.VALRIVEX.API
                             });
                         }
                     }
-                    if (ds.Tables.Count > 1 && ds.Tables[2].Rows.Count > 0)
+                    if (ds.Tables.Count > 2 && ds.Tables[2].Rows.Count > 0)
                     {
                         foreach (DataRow dataRow in ds.Tables[2].Rows)
                         {
