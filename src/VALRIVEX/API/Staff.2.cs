@@ -490,7 +490,7 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         objStaffList.Add(new BO.Staff
                         {
-                            Password = Convert.ToString(Row["Password"]),
+                            Password = null,
                             UserName = Convert.ToString(Row["UserName"]),
                             AppAccessName = Convert.ToString(Row["AppAccess"]),
                             AppAccessID = Convert.ToInt32(Row["AppAccessID"])
