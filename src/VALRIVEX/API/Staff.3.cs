@@ -96,7 +96,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // AppaccessId is input and output: the value read back after the call may differ
                 // from the one sent in, and only the read-back value is returned to the caller.
                 spParams.Add("@AppaccessId", DbType.Int32, objStaff.AppAccessID, ParameterDirection.InputOutput);
-                spParams.Add("@Password", DbType.Int32, objStaff.Password, ParameterDirection.Input);
+                spParams.Add("@Password", DbType.String, objStaff.Password, ParameterDirection.Input);
                 spParams.Add("@InsertedUserID", DbType.Int32, objStaff.InsertedUserID, ParameterDirection.Input);
                 // The IP address is taken from the current request, not from objStaff, so this
                 // method depends on an active HTTP context as well as the application settings.
