@@ -462,7 +462,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 MobileNo1 = item["MobileNo1"] is DBNull ? "" : Convert.ToString(item["MobileNo1"]),
                                 SchoolCode = Convert.ToString(item["SchoolCode"]),
                                 UserName = Convert.ToString(item["UserName"]),
-                                Password = Convert.ToString(item["Password"]),
+                                Password = "",
                                 StaffCode = Convert.ToString(item["StaffCode"]),
                                 DesignationName = Convert.ToString(item["DesignationName"])                      
                             });
