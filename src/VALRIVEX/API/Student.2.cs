@@ -118,7 +118,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 CbseRegNo2 = Convert.ToString(drw["CbseRegNo2"]),
                                 CompanyCode = Convert.ToString(drw["CompanyCode"]),
                                 Username = Convert.ToString(drw["Username"]),
-                                Password = Convert.ToString(drw["Password"]),
+                                Password = null,
                                 IsViewDocuments = Convert.ToBoolean(drw["IsViewStudentDocuments"])
 
                             });
