@@ -409,7 +409,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 BloodGroup = Convert.ToString(row["BloodGroup"]),
                                 FamilyIdNo = Convert.ToString(row["FamilyIdNo"]),
                                 EmailId = Convert.ToString(row["EmailId"]),
-                                PermanentEducationNum = Convert.ToInt64(row["PermanentEducationNum"])
+                                PermanentEducationNum = row["PermanentEducationNum"] == DBNull.Value || row["PermanentEducationNum"] == null ? 0 : Convert.ToInt64(row["PermanentEducationNum"])
                             });
                         }
                     }
