@@ -174,7 +174,7 @@ namespace BusinessLayer.VALRIVEX.API
                             BloodGroup = Convert.ToString(dr["BloodGroup"]),
                             SchoolLoginCode = Convert.ToString(dr["SchoolLoginCode"]),
                             Username = Convert.ToString(dr["Username"]),
-                            Password = Convert.ToString(dr["Password"]),
+                            Password = null,
 
                             EmailId = Convert.ToString(dr["EmailId"]),
                             AnnualIncome = Convert.ToString(dr["annualincome"]),
