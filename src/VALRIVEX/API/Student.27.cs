@@ -173,7 +173,7 @@ namespace BusinessLayer.VALRIVEX.API
                             BloodGroup = Convert.ToString(row["BloodGroup"]),
                             SchoolLoginCode = Convert.ToString(row["SchoolLoginCode"]),
                             Username = Convert.ToString(row["Username"]),
-                            Password = Convert.ToString(row["Password"]),
+                            Password = string.Empty,
                             EmailId = Convert.ToString(row["EmailId"]),
                             AnnualIncome = Convert.ToString(row["annualincome"]),
                             HostelNo = Convert.ToString(row["hostelno"]),
