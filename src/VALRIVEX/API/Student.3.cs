@@ -434,7 +434,7 @@ namespace BusinessLayer.VALRIVEX.API
                             StudentName = Convert.ToString(oDR["StudentName"]),
                             EnrollmentNo = Convert.ToString(oDR["EnrollmentNo"]),
                             Gender = Convert.ToString(oDR["Gender"]),
-                            DOB = Convert.ToDateTime(oDR["DOB"]).ToString("dd-MM-yyyy"),
+                            DOB = oDR["DOB"] == DBNull.Value ? "" : Convert.ToDateTime(oDR["DOB"]).ToString("dd-MM-yyyy"),
                             SubjectList = Convert.ToString(oDR["ClassSubjectList"]),
                             IsActive = Convert.ToInt32(oDR["IsActive"]),
                             Session = Convert.ToString(oDR["BatchNo"]),
