@@ -204,7 +204,7 @@ namespace BusinessLayer.VALRIVEX.API
                             CityName=Convert.ToString(dr["CityName"]),
                             State=Convert.ToString(dr["StateName"]),
                             CountryName=Convert.ToString(dr["CountryName"]),
-                            PermanentEducationNum=Convert.ToInt64(dr["PEN"]),
+                            PermanentEducationNum=dr["PEN"] == DBNull.Value ? 0 : Convert.ToInt64(dr["PEN"]),
                             FatherAadharNo=Convert.ToString(dr["FatherAadharNo"]),
                             MotherAadharNo=Convert.ToString(dr["MotherAadharNo"]),
                             FamilyIdNo=Convert.ToString(dr["FamilyIdNo"]),
