@@ -60,7 +60,7 @@ namespace BusinessLayer.VALRIVEX.API
                 List<BO.StudentMedicalDetails> objStudentMedicalDetails = new List<BO.StudentMedicalDetails>();
                 if (dr != null)
                 {
-                    if(dr.Tables[0].Rows.Count > 0)
+                    if(dr.Tables.Count > 0 && dr.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow item in dr.Tables[0].Rows)    
                         {
@@ -105,8 +105,8 @@ namespace BusinessLayer.VALRIVEX.API
                     }
                     else
                     {
-                        objresponseStudent.responseCode = "0";
-                        objresponseStudent.responseMessage = "Record not found";
+                        objresponseStudent.responseCode = objStudent.Action.ToLower()=="save" ? appResult : "0";
+                        objresponseStudent.responseMessage = objStudent.Action.ToLower()=="save" ? appmsg : "Record not found";
                         objresponseStudent.RecordCount = 0;
                     }
                     objresponseStudent.responseObject = objStudentMedicalList;
