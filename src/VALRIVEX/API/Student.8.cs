@@ -323,8 +323,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 MobileNo1 = Convert.ToString(dr["MobileNo1"]),
                                 MobileNo2 = Convert.ToString(dr["MobileNo2"]),
                                 ClassName = Convert.ToString(dr["ClassName"]),
-                                UserName = Convert.ToString(dr["UserName"]),
-                                Password = Convert.ToString(dr["Password"])
+                                UserName = Convert.ToString(dr["UserName"])
                             });
                         }
 
