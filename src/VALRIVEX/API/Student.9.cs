@@ -179,7 +179,7 @@ namespace BusinessLayer.VALRIVEX.API
                             GermanMeasles = Convert.ToString(dr["GermanMeasles"]),
                             FamilyHistoryOfAllergic = Convert.ToString(dr["FamilyHistoryOfAllergic"]),
                             UserName = Convert.ToString(dr["UserName"]),
-                            Password = Convert.ToString(dr["Password"]),
+                            Password = null,
                             PrincipalVerification = Convert.ToInt32(dr["PrincipalVerification"]),
                             ClerkVerification = Convert.ToInt32(dr["ClerkVerification"]),
                             ReferToSecretary = Convert.ToInt32(dr["ReferToSecretary"]),
