@@ -371,11 +371,8 @@ namespace BusinessLayer.VALRIVEX.API
                         objResponseACRReportBO.responseCode = "0";
                         objResponseACRReportBO.responseMessage = "record not exist in database";
                         objResponseACRReportBO.RecordCount = 0;
-                        // When the first result table is empty, this method returns null, not a
-                        // response object, so callers must check for null before reading
-                        // responseCode or responseMessage. The code and message set just above are
-                        // not visible to the caller on this path.
-                        objResponseACRReportBO = null;
+                        // When the first result table is empty, the response carrying the code
+                        // and message set just above is returned to the caller.
                     }
                 }
                 else
