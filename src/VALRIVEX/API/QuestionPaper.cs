@@ -125,6 +125,7 @@ namespace BusinessLayer.VALRIVEX.API
                         QuestionPaperId = Convert.ToInt32(intQuestionPaperHeaderId)
                     });
                 //Save Documents
+                bool blnRolledBack = false;
                 if (strRcode == "1")
                 {
                     // Documents are saved only when the header returned "1". DocumentList must not
@@ -139,6 +140,7 @@ namespace BusinessLayer.VALRIVEX.API
                         {
                             strRcode = "0";
                             objCommandExecutor.RollBackTransaction();
+                            blnRolledBack = true;
                             break;
                         }
                     }
@@ -148,7 +150,10 @@ namespace BusinessLayer.VALRIVEX.API
                 objResponse.responseCode = strRcode;
                 objResponse.responseMessage = strRmessage;
                 objResponse.responseObject = objQuestionPaperList;
-                objCommandExecutor.CommitTransaction();
+                if (!blnRolledBack)
+                {
+                    objCommandExecutor.CommitTransaction();
+                }
             }
             catch (Exception ex)
             {
