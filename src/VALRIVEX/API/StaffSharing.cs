@@ -162,7 +162,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 }
 
-                int notifyCount = responseDataSet.Tables[0].Rows.Count;
+                int notifyCount = responseDataSet.Tables.Count > 0 ? responseDataSet.Tables[0].Rows.Count : 0;
                 CommandExecutor objCommExec = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 SpParameters objparam = null;
                 objparam = new SpParameters(RdbmsType.SqlServer);
