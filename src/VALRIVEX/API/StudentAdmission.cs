@@ -109,7 +109,7 @@ namespace BusinessLayer.VALRIVEX.API
                             FatherMaxQualification = System.Convert.ToString(dr["FatherMaxQualName"]),
                             FatherMaxQualificationId = System.Convert.ToInt32(dr["FatherMaxQualCode"]),
                             FatherJob = System.Convert.ToString(dr["FatherJobName"]),
-                            FatherJobId = System.Convert.ToInt32(dr["MotherJobId"]),
+                            FatherJobId = System.Convert.ToInt32(dr["FatherJobId"]),
                             MotherName = System.Convert.ToString(dr["MotherName"]),
                             MotherJob = System.Convert.ToString(dr["MotherJobName"]),
                             MotherJobId = System.Convert.ToInt32(dr["MotherJobId"]),
