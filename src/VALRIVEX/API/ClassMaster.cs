@@ -72,7 +72,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string ResponseCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string ResponseMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
                 #endregion
-                objClassList = new List<BO.ClassMaster>();
+                List<BO.ClassMaster> objClassList = new List<BO.ClassMaster>();
                 if (masterdataset != null && masterdataset.Tables.Count == 1)
                 {
                     foreach (DataRow dr in masterdataset.Tables[0].Rows)
@@ -145,7 +145,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // throws below, so the response becomes code "0".
                 string ClassId = Convert.ToString(parameters.GetOutputParamValue("@ClassId"));
                 #endregion
-                objClassList = new List<BO.ClassMaster>();
+                List<BO.ClassMaster> objClassList = new List<BO.ClassMaster>();
                 objClassList.Add(new BO.ClassMaster() { ClassId = Convert.ToInt32(ClassId) });
                 objResponse = new ResponseClassMaster();
                 objResponse.responseCode = ResponseCode;
@@ -204,7 +204,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // element carries the response code as its ClassId.
                 string ClassId = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 #endregion
-                objClassList = new List<BO.ClassMaster>();
+                List<BO.ClassMaster> objClassList = new List<BO.ClassMaster>();
                 objClassList.Add(new BO.ClassMaster() { ClassId = Convert.ToInt32(ClassId) });
                 objResponse = new ResponseClassMaster();
                 objResponse.responseCode = ResponseCode;
