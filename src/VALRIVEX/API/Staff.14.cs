@@ -461,7 +461,6 @@ namespace BusinessLayer.VALRIVEX.API
                                 MobileNo1 = Convert.ToString(row["MobileNo1"] is DBNull ? "" : row["MobileNo1"]),
                                 SchoolCode = Convert.ToString(row["SchoolCode"]),
                                 UserName = Convert.ToString(row["UserName"]),
-                                Password = Convert.ToString(row["Password"]),
                                 StaffCode = Convert.ToString(row["StaffCode"]),
                                 DesignationName = Convert.ToString(row["DesignationName"]),
 

@@ -235,7 +235,6 @@ namespace BusinessLayer.VALRIVEX.API
                                 CbseRegNo2 = Convert.ToString(row["CbseRegNo2"]),
                                 CompanyCode = Convert.ToString(row["CompanyCode"]),
                                 Username = Convert.ToString(row["Username"]),
-                                Password = Convert.ToString(row["Password"]),
 
                             });
                         }
