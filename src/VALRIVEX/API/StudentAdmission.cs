@@ -488,7 +488,7 @@ namespace BusinessLayer.VALRIVEX.API
                             MobileNo1 = System.Convert.ToString(dr["MobileNo1"]),
                             FatherName = Convert.ToString(dr["FatherName"]),
                             MotherName = Convert.ToString(dr["MotherName"]),
-                            DOB = Convert.ToDateTime(dr["DOB"]).ToString("dd-MM-yyyy"),
+                            DOB = dr["DOB"] == DBNull.Value ? "" : Convert.ToDateTime(dr["DOB"]).ToString("dd-MM-yyyy"),
                             RollNo = Convert.ToString(dr["RollNo"]),
                             AdmissionDate = Convert.ToDateTime(dr["AdmissionDate"]).ToString("dd-MM-yyyy"),
                             AdmissionNo = System.Convert.ToString(dr["AdmissionNumber"]),
