@@ -166,7 +166,8 @@ namespace BusinessLayer.Tests
         {
             int loginId = Insert("INSERT INTO dbo.StaffAppAccess (StaffMasterId, BrId, UserName, Password) VALUES (@0, @1, 'ravi', 'old')", staffId, branchId);
             Assert.Equal("1", StaffApi._getInstance.Resetpassword(new StaffBo { AppAccessID = loginId, Password = "new" }).responseCode);
-            Assert.Equal("new", StaffApi._getInstance.GetStaffAppAccessType(new StaffBo { StaffId = staffId }).responseObject.Single().Password);
+            Assert.Equal("new", Scalar("SELECT Password FROM dbo.StaffAppAccess WHERE AppAccessID = @0", loginId));
+            Assert.Null(StaffApi._getInstance.GetStaffAppAccessType(new StaffBo { StaffId = staffId }).responseObject.Single().Password);
             Assert.Equal("0", StaffApi._getInstance.Resetpassword(new StaffBo { AppAccessID = -1, Password = "x" }).responseCode);
         }
 
