@@ -293,6 +293,10 @@ namespace BusinessLayer.Tests
             Assert.Equal(new[] { staffId }, submitted.responseObject.Single().StaffACRSubmittedorNotSubmitRecord.Select(s => s.StaffId));
             var pending = ACRReport._getInstance.GetStaffRecordWithACRSubmitted(new ACRReportBO { Action = "NOTSUBMITTED", Branchid = branchId, SessionNew = "2023-24", EmployeeStatus = 1 });
             Assert.Equal(new[] { other }, pending.responseObject.Single().StaffACRSubmittedorNotSubmitRecord.Select(s => s.StaffId));
+
+            save.Action = "GET";
+            save.StaffId = other;
+            Assert.Equal("record not exist in database", ACRReport._getInstance.SaveUpdateGetAnnualConfidentialReport(save).responseMessage);
         }
 
         // AppraisalForm.cs
