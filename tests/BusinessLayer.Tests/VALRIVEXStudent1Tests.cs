@@ -94,12 +94,16 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", api.SaveUpdateStudent(update).responseCode);
             api.AssignRollNo(new StudentBO { AssignRollNoList = new List<AssignRollNo> { new AssignRollNo { StudentId = id, RollNo = 7, ClassId = classId } } }, new BusinessLayer.VALRIVEX.BO.Common());
 
+            Insert("UPDATE dbo.StudentMaster SET Password = 'pw7' WHERE StudentMasterId = @0", id);
             StudentBO listed = Listed(id).Single();
             Assert.Equal("Deepa K", listed.StudentName);
+            Assert.Null(listed.Password);
             Assert.Equal("05-03-2014", listed.DOB);
             Assert.Equal("Male", listed.Gender);
             Assert.Equal("7", listed.RollNo);
             Assert.Single(api.GETClasswiseStudentList(new StudentBO { ClassId = classId }).responseObject);
+            Insert("UPDATE dbo.StudentMaster SET DOB = NULL WHERE StudentMasterId = @0", id);
+            Assert.Equal("", api.GETClasswiseStudentList(new StudentBO { ClassId = classId }).responseObject.Single().DOB);
         }
 
         [Fact]
