@@ -235,7 +235,6 @@ namespace BusinessLayer.VALRIVEX.API
                                 CbseRegNo2 = Convert.ToString(row["CbseRegNo2"]),
                                 CompanyCode = Convert.ToString(row["CompanyCode"]),
                                 Username = Convert.ToString(row["Username"]),
-                                Password = Convert.ToString(row["Password"]),
 
                             });
                         }
@@ -409,7 +408,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 BloodGroup = Convert.ToString(row["BloodGroup"]),
                                 FamilyIdNo = Convert.ToString(row["FamilyIdNo"]),
                                 EmailId = Convert.ToString(row["EmailId"]),
-                                PermanentEducationNum = Convert.ToInt64(row["PermanentEducationNum"])
+                                PermanentEducationNum = row["PermanentEducationNum"] == DBNull.Value || row["PermanentEducationNum"] == null ? 0 : Convert.ToInt64(row["PermanentEducationNum"])
                             });
                         }
                     }

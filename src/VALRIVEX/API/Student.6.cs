@@ -60,7 +60,7 @@ namespace BusinessLayer.VALRIVEX.API
                 List<BO.StudentMedicalDetails> objStudentMedicalDetails = new List<BO.StudentMedicalDetails>();
                 if (dr != null)
                 {
-                    if(dr.Tables[0].Rows.Count > 0)
+                    if(dr.Tables.Count > 0 && dr.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow item in dr.Tables[0].Rows)    
                         {
@@ -105,8 +105,8 @@ namespace BusinessLayer.VALRIVEX.API
                     }
                     else
                     {
-                        objresponseStudent.responseCode = "0";
-                        objresponseStudent.responseMessage = "Record not found";
+                        objresponseStudent.responseCode = objStudent.Action.ToLower()=="save" ? appResult : "0";
+                        objresponseStudent.responseMessage = objStudent.Action.ToLower()=="save" ? appmsg : "Record not found";
                         objresponseStudent.RecordCount = 0;
                     }
                     objresponseStudent.responseObject = objStudentMedicalList;
@@ -386,7 +386,6 @@ namespace BusinessLayer.VALRIVEX.API
                             BloodGroup = Convert.ToString(item["BloodGroup"]),
                             SchoolLoginCode = Convert.ToString(item["SchoolLoginCode"]),
                             Username = Convert.ToString(item["Username"]),
-                            Password = Convert.ToString(item["Password"]),
                             RouteName = Convert.ToString(item["RouteName"]),
                             RoundNo = Convert.ToString(item["RoundNo"]),
                             ShiftName = Convert.ToString(item["ShiftName"]),
@@ -526,7 +525,6 @@ namespace BusinessLayer.VALRIVEX.API
                             BloodGroup = Convert.ToString(item["BloodGroup"]),
                             SchoolLoginCode = Convert.ToString(item["SchoolLoginCode"]),
                             Username = Convert.ToString(item["Username"]),
-                            Password = Convert.ToString(item["Password"]),
                             EmailId = Convert.ToString(item["EmailId"]),
                             AnnualIncome = Convert.ToString(item["annualincome"]),
                             HostelNo = Convert.ToString(item["hostelno"]),
