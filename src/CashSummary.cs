@@ -68,7 +68,7 @@ namespace BusinessLayer
                       
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -220,7 +220,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -340,7 +340,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         // Unlike GetCashSummary, both dates are required here. A null string makes
@@ -445,7 +445,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -563,7 +563,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -661,7 +661,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         // As in GetCashSummaryTwo, FromDate and ToDate must be non-empty
@@ -747,7 +747,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -857,7 +857,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -965,7 +965,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummaryWithIncomeTransaction" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);
@@ -1059,7 +1059,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "UnPaidSlipReport" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                      
@@ -1143,7 +1143,7 @@ namespace BusinessLayer
 
                         CommandExecutor cmd = new CommandExecutor(Connectionstring, true);
                         string[] table = new string[] { "CashSummary" };
-                        SpParameters oparam = new SpParameters(RdbmsType.MSSQL);
+                        SpParameters oparam = new SpParameters(RdbmsType.SqlServer);
 
                         oparam.Add("@BranchId", DbType.Int32, objCashSummaryBO.BranchId, ParameterDirection.Input);
                         oparam.Add("@SchoolId", DbType.Int32, objCashSummaryBO.SchoolId, ParameterDirection.Input);

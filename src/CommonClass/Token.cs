@@ -29,7 +29,7 @@ namespace BusinessLayer.CommonClass
             CommandExecutor objCommandExecutor = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]),true);
             DataSet ds = new DataSet();
             string[] TablesArray = { "Token" };
-            SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
             objSpParameters.Add("@Action", DbType.String, "CREATE", ParameterDirection.Input);
             objSpParameters.Add("@TokenKey", DbType.String, token, ParameterDirection.Input);
             objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -53,7 +53,7 @@ namespace BusinessLayer.CommonClass
             CommandExecutor objCommandExecutor = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]),true);
             DataSet ds = new DataSet();
             string[] TablesArray = { "Expired Exam" };
-            SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
             objSpParameters.Add("@Action", DbType.String, "ISVALID", ParameterDirection.Input);
             objSpParameters.Add("@TokenKey", DbType.String, TokenNo, ParameterDirection.Input);
             objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

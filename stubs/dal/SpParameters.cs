@@ -23,8 +23,6 @@ namespace dal
 
         public SpParameters(RdbmsType rdbmsType) { }
 
-        public SpParameters(RdbmsType rdbmsType, object[] values) { }
-
         public void Add(string ParamName, DbType DataType, object Value = null, ParameterDirection Direction = ParameterDirection.Input)
         {
             Items.Add(new Parameter { Name = ParamName, Value = Value, Direction = Direction });

@@ -59,7 +59,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Advertisement Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objAdMasterBO.Action, ParameterDirection.Input);
 
                 // "get" and "deactivate" send no content fields. Only "deactivate" sends Id and
@@ -166,7 +166,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Advertisement Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objAdMasterBO.Action, ParameterDirection.Input);
 
                 if (objAdMasterBO.Action.ToLower() == "get")
@@ -281,7 +281,7 @@ namespace BusinessLayer.Advertisements.API
             {
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objAdMasterBO.Action, ParameterDirection.Input);
                 // The Id from the BO is sent as @AssignAdvId. Here it means the id of the branch
                 // assignment, not the id of the ad.
@@ -346,7 +346,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Count Master", "Count Detail" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objClickCountOfAd.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objClickCountOfAd.BranchId, ParameterDirection.Input);
                 sp.Add("@AdId", DbType.Int32, objClickCountOfAd.AdId, ParameterDirection.Input);
@@ -461,7 +461,7 @@ namespace BusinessLayer.Advertisements.API
                 }
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objMessAtten.Action, ParameterDirection.Input);
                 // The mess parameters are added only for "savestudent" and "savestaff". Any other
                 // action calls the procedure with just @Action and the common parameters.
@@ -527,7 +527,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Popup Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objWinnerPopUp.StudentId, ParameterDirection.Input);
 
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -597,7 +597,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Tag Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objHashTagDTO.Action, ParameterDirection.Input);
                 if (objHashTagDTO.Action.ToLower() == "get")
                 {
@@ -708,7 +708,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Menu Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@AppAccessTypeId", DbType.Int32, objParentsAppActiveMenu.AppAccessTypeId, ParameterDirection.Input);
                 sp.Add("@SchoolId", DbType.Int32, objParentsAppActiveMenu.SchoolId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -772,7 +772,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objReferMaster.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -838,7 +838,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objReferMaster.BranchId, ParameterDirection.Input);
                 sp.Add("@Title", DbType.String, objReferMaster.Title, ParameterDirection.Input);
                 sp.Add("@Descriptions", DbType.String, objReferMaster.Descriptions, ParameterDirection.Input);
@@ -904,7 +904,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Id", DbType.Int32, objReferMaster.Id, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objReferMaster.BranchId, ParameterDirection.Input);
                 sp.Add("@Title", DbType.String, objReferMaster.Title, ParameterDirection.Input);
@@ -976,7 +976,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Referal Code" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReferalCodeMaster.Action, ParameterDirection.Input);
                 if (objReferalCodeMaster.Action.ToLower() == "get")
                 {
@@ -1052,7 +1052,7 @@ namespace BusinessLayer.Advertisements.API
             {
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objReferalCodeUsedUser.BranchId, ParameterDirection.Input);
                 sp.Add("@ReferalCode", DbType.String, objReferalCodeUsedUser.ReferalCode, ParameterDirection.Input);
                 sp.Add("@UserId", DbType.Int32, objReferalCodeUsedUser.UserId, ParameterDirection.Input);
@@ -1103,7 +1103,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Referal Code" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objReferalCodeUsedUser.BranchId, ParameterDirection.Input);
                 sp.Add("@UserId", DbType.Int32, objReferalCodeUsedUser.UserId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1165,7 +1165,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Prizes" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReferPrizeMaster.Action, ParameterDirection.Input);
                 if (objReferPrizeMaster.Action.ToLower() == "save")
                 {
@@ -1293,7 +1293,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Referal Code" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objStudentListForShareCode.StudentId, ParameterDirection.Input);
                 sp.Add("@AppAccessId", DbType.Int64, objStudentListForShareCode.AppAccessId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1357,7 +1357,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Referal Code" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objStudentListForShareCode.StudentId, ParameterDirection.Input);
                 sp.Add("@StudentIds", DbType.String, objStudentListForShareCode.StudentIds, ParameterDirection.Input);
                 sp.Add("@AppAccessId", DbType.Int64, objStudentListForShareCode.AppAccessId, ParameterDirection.Input);
@@ -1455,7 +1455,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Student Documents List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objStudentDocListMaster.StudentId, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objStudentDocListMaster.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1516,7 +1516,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Exam List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Year", DbType.Int32, objReferExamListMaster.Year, ParameterDirection.Input);
                 sp.Add("@PrizeType", DbType.String, objReferExamListMaster.PrizeType, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1578,7 +1578,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Exam List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@ExamId", DbType.Int32, objReferPrizeUserListMaster.ExamId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1663,7 +1663,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Exam List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.AddSQL("@TVP", SqlDbType.Structured, tvp, ParameterDirection.Input);
                 sp.Add("@ExamId", DbType.Int32, objReferPrizeWinnerUser.ExamId, ParameterDirection.Input);
                 sp.Add("@CreatedBy", DbType.Int32, objReferPrizeWinnerUser.CreatedBy, ParameterDirection.Input);
@@ -1705,7 +1705,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Winners List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReferPrizeDistributionStd.Action, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1807,7 +1807,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Winners List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReferMasterBO.Action, ParameterDirection.Input);
                 // DistributionDate is optional and is expected in dd-MM-yyyy format when present.
                 if (!string.IsNullOrEmpty(objReferMasterBO.DistributionDate))
@@ -1919,7 +1919,7 @@ namespace BusinessLayer.Advertisements.API
             {
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReferMasterBO.Action, ParameterDirection.Input);
                 sp.Add("@Id", DbType.String, objReferMasterBO.DistributionId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1958,7 +1958,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Attendance Count List", "Staff Attendance List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objStaffAttendanceStatusBO.Action, ParameterDirection.Input);
                 sp.Add("@StaffId", DbType.Int32, objStaffAttendanceStatusBO.StaffId, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objStaffAttendanceStatusBO.BranchId, ParameterDirection.Input);
@@ -2056,7 +2056,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Profile Columns", "Student Profile List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objStudentProfileDTO.Action, ParameterDirection.Input);
                 // StudentId is sent as a string.
                 sp.Add("@StudentId", DbType.String, objStudentProfileDTO.StudentId, ParameterDirection.Input);
@@ -2125,7 +2125,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Profile Columns" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objAssignProfileFieldsList.Action, ParameterDirection.Input);
                 sp.Add("@SchoolId", DbType.Int32, objAssignProfileFieldsList.SchoolId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -2184,7 +2184,7 @@ namespace BusinessLayer.Advertisements.API
                 }
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@SchoolId", DbType.Int32, objAssignedProfileColumns.SchoolId, ParameterDirection.Input);
                 sp.AddSQL("@FieldList", SqlDbType.Structured, tvp, ParameterDirection.Input);
                 sp.Add("@AppAccessId", DbType.Int64, objAssignedProfileColumns.AppAccessId, ParameterDirection.Input);
@@ -2236,7 +2236,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Session" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objSessionByBranch.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -2286,7 +2286,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Fee Balance" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objFeeBalanceBO.BranchId, ParameterDirection.Input);
                 sp.Add("@SchoolId", DbType.Int32, objFeeBalanceBO.SchoolId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objFeeBalanceBO.ClassId, ParameterDirection.Input);
@@ -2355,7 +2355,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Agenda Detail" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, obj.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, obj.BranchId, ParameterDirection.Input);
                 sp.Add("@StaffId", DbType.Int32, obj.StaffId, ParameterDirection.Input);
@@ -2428,7 +2428,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Agenda Detail" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, obj.Action, ParameterDirection.Input);
                 sp.Add("@AgendaId", DbType.Int32, obj.AgendaId, ParameterDirection.Input);
                 sp.Add("@StaffId", DbType.Int32, obj.StaffId, ParameterDirection.Input);
@@ -2502,7 +2502,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Agenda Detail" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, obj.Action, ParameterDirection.Input);
                 if(obj.Action.ToLower()== "save")
                 {
@@ -2586,7 +2586,7 @@ namespace BusinessLayer.Advertisements.API
                 Hashtable HT = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Id", DbType.Int32, obj.Id, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, obj.BranchId, ParameterDirection.Input);
                 sp.Add("@FileTitle", DbType.String, obj.FileTitle, ParameterDirection.Input);
@@ -2641,7 +2641,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Concession Detail" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, obj.BranchId, ParameterDirection.Input);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -2710,7 +2710,7 @@ namespace BusinessLayer.Advertisements.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Refer Exam List" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objQRCodeOfAttendance.BranchId, ParameterDirection.Input);
                 sp.Add("@QRContent", DbType.String, objQRCodeOfAttendance.QRContent, ParameterDirection.Input);
                 DateTime attDate = DateTime.ParseExact(objQRCodeOfAttendance.AttendanceDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);

@@ -63,7 +63,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Student Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 // Action is lower-cased for matching but sent to the procedure unchanged, so the
                 // procedure receives the caller's casing. A null Action throws here and is
@@ -244,7 +244,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Student Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -346,7 +346,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Student Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 // Only "save" adds the click details. Any other action calls the procedure with
                 // just @Action and the output parameters.
@@ -393,7 +393,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Student Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -538,7 +538,7 @@ namespace BusinessLayer.Bizz.API
                 // Two view-mode names, one per result set the procedure returns: corner first,
                 // then full-screen.
                 string[] LabelviewMode = { "For Corner Advertisement","For FullScreen Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -734,7 +734,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Bizz.AdvertiseClickCount" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if (objBizzMasterBO.Action.ToLower() == "save")
                 {
@@ -777,7 +777,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = {"ClickCount", "DateWise" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 // FromDate and ToDate bound every report shape. Either may be empty, which sends
                 // NULL. Non-empty values must be dd-MM-yyyy or ParseExact throws and the report
@@ -975,7 +975,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "ClickCount", "DateWise" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objBizzMasterBO.FromDate))
                 {
@@ -1129,7 +1129,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Student Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 parameters.Add("@ShopId", DbType.Int32, objBizzMasterBO.ShopId, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
@@ -1242,7 +1242,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "For Corner Advertisement", "For FullScreen Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                     if (objBizzMasterBO.Action.ToLower() == "get")
                     {
@@ -1328,7 +1328,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "For Corner Advertisement", "For FullScreen Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
               
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1391,7 +1391,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Assign Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -1532,7 +1532,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Assign Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -1645,7 +1645,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Distributor List" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if ((objBizzMasterBO.Action.ToLower() == "get") || (objBizzMasterBO.Action.ToLower() == "deactivate"))
                 {
@@ -1750,7 +1750,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Assign Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
               
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1836,7 +1836,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "Assign Advertisement" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 // The distribution date is sent for every action, including "getassigned", where
                 // it can act as a filter. Empty text sends NULL, and a non-empty value must be
@@ -1947,7 +1947,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "ClickCount", "DateWise" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objBizzMasterBO.FromDate))
                 {
@@ -2024,7 +2024,7 @@ namespace BusinessLayer.Bizz.API
                 CommandExecutor _objCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet LabelDataSet = new DataSet();
                 string[] LabelviewMode = { "ClickCount", "DateWise" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objBizzMasterBO.Action, ParameterDirection.Input);
                 parameters.Add("@Id", DbType.Int32, objBizzMasterBO.AssignId, ParameterDirection.Input);
                 

@@ -51,7 +51,7 @@ namespace BusinessLayer.ChattingApp.API
                 CommandExecutor CommandExecutor = new CommandExecutor(myConnectionString, true);
                 String[] Tablename = { "Group Member" };
 
-                SpParameters ObjSP = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSP = new SpParameters(RdbmsType.SqlServer);
                 ObjSP.Add("@Action", DbType.String, objAddGroupMember.Action, ParameterDirection.Input);
                 ObjSP.AddSQL("@tvp", SqlDbType.Structured, tb_AddGroupMembers, ParameterDirection.Input);
                 ObjSP.Add("@GroupId", DbType.Int32, objAddGroupMember.GroupId, ParameterDirection.Input);

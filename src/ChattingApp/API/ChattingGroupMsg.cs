@@ -40,7 +40,7 @@ namespace BusinessLayer.ChattingApp.API
                 CommandExecutor CommandExecutor = new CommandExecutor(myConnectionString, true);
                 String[] Tablename = { "Group Message" };
 
-                SpParameters ObjSP = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSP = new SpParameters(RdbmsType.SqlServer);
                 ObjSP.Add("@Action", DbType.String, objChattingGroupMsg.Action, ParameterDirection.Input);              
                 ObjSP.Add("@IsActive", DbType.Int32, objChattingGroupMsg.IsActive, ParameterDirection.Input);
                 ObjSP.Add("@BranchId ", DbType.Int32, objChattingGroupMsg.BranchId, ParameterDirection.Input);

@@ -44,7 +44,7 @@ namespace BusinessLayer.ChattingApp.API
                                           );
                 }
 
-                SpParameters casp = new SpParameters(RdbmsType.Sql);
+                SpParameters casp = new SpParameters(RdbmsType.SqlServer);
                 casp.Add("@Action", DbType.String, objGroupMaster.Action, ParameterDirection.Input); 
                 casp.AddSQL("@MessageId", SqlDbType.Structured, tb_DeleteMsg_Customer, ParameterDirection.Input);
                 casp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

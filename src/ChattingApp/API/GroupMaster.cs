@@ -38,7 +38,7 @@ namespace BusinessLayer.ChattingApp.API
                 DataSet objData = new DataSet();
                 String[] Tablename = { "Category Master" };
 
-                SpParameters casp = new SpParameters(RdbmsType.Sql);
+                SpParameters casp = new SpParameters(RdbmsType.SqlServer);
                 casp.Add("@Action", DbType.String, objGroupMaster.Action, ParameterDirection.Input);
                 casp.Add("@GroupId", DbType.Int32, objGroupMaster.GroupId, ParameterDirection.Input);
                 casp.Add("@MemberType", DbType.String, objGroupMaster.MemberType, ParameterDirection.Input);

@@ -42,7 +42,7 @@ namespace BusinessLayer.ChattingApp.API
                 DataSet objData = new DataSet();
                 String[] Tablename = { "Category Master" };
 
-                SpParameters sp = new SpParameters(RdbmsType.Sql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                  sp.Add("@Action", DbType.String, objPersonalMessage.Action, ParameterDirection.Input);
                  sp.Add("@Msg", DbType.String, objPersonalMessage.Message, ParameterDirection.Input);
                  sp.Add("@SenderType", DbType.String, objPersonalMessage.SenderType, ParameterDirection.Input);
@@ -125,7 +125,7 @@ namespace BusinessLayer.ChattingApp.API
                 DataSet objData = new DataSet();
                 String[] Tablename = { "ChatsList" };
 
-                SpParameters sp = new SpParameters(RdbmsType.Sql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StaffMasterId", DbType.String, objPersonalMessage.SenderId, ParameterDirection.Input);                
                 sp.Add("@SectionId", DbType.Int32, objPersonalMessage.SectionId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objPersonalMessage.ClassId, ParameterDirection.Input);

@@ -47,7 +47,7 @@ namespace BusinessLayer.EnquiryBot.API
                  "Batch Timing",
                 };
 
-                SpParameters param = new SpParameters(RdbmsType.MsSql);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objBatchTimingBO.Action, ParameterDirection.Input);
                 param.Add("@BranchId", DbType.Int32, objBatchTimingBO.BranchId, ParameterDirection.Input);
                 // StudentId is sent as a string here, unlike the Int32 it is in the admission

@@ -59,7 +59,7 @@ namespace BusinessLayer.EnquiryBot.API
 
 
 
-                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spparam.Add("@Action", DbType.String, objReferOurSchoolBO.Action, ParameterDirection.Input);
 
 

@@ -44,7 +44,7 @@ namespace BusinessLayer.EnquiryBot.API
                 // index 0.
                 string[] dsTbl = new string[] { "Question Master" };
 
-                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spparam.Add("@Action", DbType.String, objSchoolFacilityImageBO.Action, ParameterDirection.Input);
                 if (objSchoolFacilityImageBO.Action.ToLower() == "save" || objSchoolFacilityImageBO.Action.ToLower() == "update")
                 {

@@ -44,7 +44,7 @@ namespace BusinessLayer.EnquiryBot.API
                 DataSet ds = new DataSet();
                 string[] dsTbl = new string[] { "School Referance" };
 
-                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters spparam = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spparam.Add("@Action", DbType.String, objSchoolReferanceBO.Action, ParameterDirection.Input);
 
 

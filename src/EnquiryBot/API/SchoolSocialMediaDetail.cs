@@ -47,7 +47,7 @@ namespace BusinessLayer.EnquiryBot.API
                  "Question Master",
                 };
 
-                SpParameters param = new SpParameters(RdbmsType.MsSql);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objSchoolSocialMediaDetailBO.Action, ParameterDirection.Input);
                 // Action is compared case-insensitively; a null Action throws and comes back as
                 // code "0".

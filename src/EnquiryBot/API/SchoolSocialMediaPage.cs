@@ -51,7 +51,7 @@ namespace BusinessLayer.EnquiryBot.API
                  "Question Master",
                 };
 
-                SpParameters param = new SpParameters(RdbmsType.MsSql);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objSchoolSocialMediaPageBO.Action, ParameterDirection.Input);
                 // Action is compared case-insensitively; a null Action throws here and the catch
                 // returns code "0" with "Data Not Available".

@@ -60,7 +60,7 @@ namespace BusinessLayer.EnquiryBot.API
                  "Admission from ",
                 };
 
-                SpParameters param = new SpParameters(RdbmsType.MsSql);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@BatchTimingIds", DbType.String, objStudentAdmissionFormBO.BatchTimingIds, ParameterDirection.Input);
                 param.Add("@StudentId", DbType.Int32, objStudentAdmissionFormBO.StudentId, ParameterDirection.Input);
                 param.Add("@BranchId", DbType.Int32, objStudentAdmissionFormBO.BranchId, ParameterDirection.Input);

@@ -50,7 +50,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string[] tableNames = new string[1];
                 tableNames[0] = "AcidWiseSibbling";
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@SchoolId", DbType.Int32, objAcidWiseSibblingBO.SchoolId, ParameterDirection.Input);
                 spParameters.Add("@StudentId", DbType.Int32, objAcidWiseSibblingBO.StudentId, ParameterDirection.Input);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -128,7 +128,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string[] tableNames = new string[1];
                 tableNames[0] = "AcidWiseSibbling";
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@StudentId", DbType.Int32, objAcidWiseSibblingBO.StudentId, ParameterDirection.Input);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -49,7 +49,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "CashSummary" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@BranchId", DbType.Int32, objAdmNoWiseChallanDetailBO.BranchId, ParameterDirection.Input);
                 // The admission number is passed as a string, so it is sent to the procedure in
@@ -121,7 +121,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet ds = new DataSet();
                 // The table name "CashSummary" only labels the result table inside the DataSet.
                 string[] tableNames = { "CashSummary" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@BranchId", DbType.Int32, objAdmNoWiseChallanDetailBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@AdmissionNo", DbType.String, objAdmNoWiseChallanDetailBO.AdmissionNo, ParameterDirection.Input);

@@ -54,7 +54,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "BranchMaster" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@Action", DbType.String, objAdmitCardExamMasterBO.Action, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objAdmitCardExamMasterBO.BranchId, ParameterDirection.Input);
@@ -128,7 +128,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Exam Master" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@Action", DbType.String, objAdmitCardExamMasterBO.Action, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objAdmitCardExamMasterBO.BranchId, ParameterDirection.Input);

@@ -53,7 +53,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable hashtable = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] aColumnName = { "AssignedMomAgenda" };
-                SpParameters paramGetAgendaFollowUpStaffList = new SpParameters(RdbmsType.Sql);
+                SpParameters paramGetAgendaFollowUpStaffList = new SpParameters(RdbmsType.SqlServer);
                 paramGetAgendaFollowUpStaffList.Add("@Action", DbType.String, objGetFollowUpListBO.Action, ParameterDirection.Input);
                 // Branch and agenda are sent only for "get"; any other action calls the procedure
                 // without them.

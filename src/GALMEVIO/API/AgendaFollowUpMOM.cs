@@ -49,7 +49,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htParam = new Hashtable();
                 CommandExecutor dBUtility = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 String[] tables = new string[] { "AgendaFollowUp" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
                 oParams.Add("@Id", System.Data.DbType.Int32, Convert.ToInt32(objGetUpdateDeleteFollowUpBO.Id), ParameterDirection.Input);
                 oParams.Add("@Action", System.Data.DbType.String, Convert.ToString(objGetUpdateDeleteFollowUpBO.Action), ParameterDirection.Input);
                 // A null Action throws here on ToLower, so the call returns through the catch.

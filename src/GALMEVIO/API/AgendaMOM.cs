@@ -47,7 +47,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "MeetingAgenda" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 Parms.Add("@Id", DbType.Int32, objGetUpdateDeleteAgendaBO.Id, ParameterDirection.Input);
                 Parms.Add("@Action", DbType.String, objGetUpdateDeleteAgendaBO.Action, ParameterDirection.Input);
                 // The action is compared in lower case, so "GET" and "get" take the same branch.

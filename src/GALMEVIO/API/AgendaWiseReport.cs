@@ -50,7 +50,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "AgendaWiseReport" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objAgendaWiseReportBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@AgendaId", DbType.Int32, objAgendaWiseReportBO.AgendaId, ParameterDirection.Input);
                 spParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -46,7 +46,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "AnySummary" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@BranchId", DbType.Int32, objAnySummaryBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@CurrentClassId", DbType.Int32, objAnySummaryBO.CurrentClassId, ParameterDirection.Input);
@@ -109,7 +109,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "AnySummary" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 spParams.Add("@BranchId", DbType.Int32, objAnySummaryBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@CurrentClassId", DbType.Int32, objAnySummaryBO.CurrentClassId, ParameterDirection.Input);

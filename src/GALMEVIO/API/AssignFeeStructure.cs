@@ -51,7 +51,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmd = new CommandExecutor(sqlCon, true);
                 DataSet ds = new DataSet();
                 string[] tableName = { "Assign Fee Structure" };
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAssignFeeStructureBO.Action, ParameterDirection.Input);
                 string AdmissionStatus = "", IsActive = "";
                 // Defaults used when the list is empty. For "save", that sends zero ids and an

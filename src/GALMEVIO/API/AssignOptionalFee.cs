@@ -53,7 +53,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dtmonth.Columns.Add("IsActive");
                 CommandExecutor cmd = new CommandExecutor(sqlCon, true);
                 string[] tableName = { "AssignOptionalFee" };
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAssignOptionalFeeBO.Action, ParameterDirection.Input);
                 // IsActive is never set from the input here, so the check below always sends
                 // @IsActive 0 in both branches.
@@ -163,7 +163,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dtmonth.Columns.Add("IsActive");
                 CommandExecutor cmd = new CommandExecutor(sqlCon, true);
                 string[] tableName = { "AssignOptionalFee" };
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAssignOptionalFeeBO.Action, ParameterDirection.Input);
                 string IsActive = "";
                 // As above, IsActive stays "", so @IsActive is always 0 in both branches.
@@ -269,7 +269,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dtmonth.Columns.Add("IsActive");
                 CommandExecutor cmd = new CommandExecutor(sqlCon, true);
                 string[] tableName = { "AssignOptionalFee" };
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 // Runs for every call with no action check. A null list throws, and the caller
                 // gets code "0".

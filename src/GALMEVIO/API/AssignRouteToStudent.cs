@@ -35,7 +35,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string sqlCon = Settings["ConnectionString"].ToString();
                 DataTable dt = new DataTable();
                 CommandExecutor cmd = new CommandExecutor(sqlCon, true);
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BranchId", DbType.Int32, objAssignRouteToStudentBO.BranchId, ParameterDirection.Input);
                 parameters.Add("@StudentId", DbType.Int32, objAssignRouteToStudentBO.StudentId, ParameterDirection.Input);
                 parameters.Add("@RouteId", DbType.Int32, objAssignRouteToStudentBO.RouteId, ParameterDirection.Input);

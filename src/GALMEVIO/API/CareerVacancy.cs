@@ -64,7 +64,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Names the first table of the result set; the mapping below reads only Tables[0].
                 string[] strTableName = new string[] { "career Vacancy" };
 
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objCareerVacancyBO.Action, System.Data.ParameterDirection.Input);
                 string VacancyTitle = "";
                 string VacancyDes = "";

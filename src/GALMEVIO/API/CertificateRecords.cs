@@ -63,7 +63,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // The first result set is loaded under the table name "BranchMaster". The code
                 // still reads it by index 0, not by that name.
                 DatSetTable[0] = "BranchMaster";
-                SpParameters objParams = new SpParameters(RdbmsType.SqlServer2005);
+                SpParameters objParams = new SpParameters(RdbmsType.SqlServer);
                 objParams.Add("@Action", DbType.String, objCertificateRecordsBO.Action, ParameterDirection.Input);
                 objParams.Add("@BranchId", DbType.Int32, objCertificateRecordsBO.BranchId, ParameterDirection.Input);
                 objParams.Add("@ClassId", DbType.Int32, objCertificateRecordsBO.ClassId, ParameterDirection.Input);

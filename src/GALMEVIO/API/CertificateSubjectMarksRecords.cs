@@ -59,7 +59,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string[] DatSetTable = new string[1];
                 // The result table is named "BranchMaster" but is accessed by index 0.
                 DatSetTable[0] = "BranchMaster";
-                SpParameters objParams = new SpParameters(RdbmsType.SqlServer2005);
+                SpParameters objParams = new SpParameters(RdbmsType.SqlServer);
                 objParams.Add("@Action", DbType.String, objCertificateSubjectMarksRecordsBO.Action, ParameterDirection.Input);
                 objParams.Add("@BranchId", DbType.Int32, objCertificateSubjectMarksRecordsBO.BranchId, ParameterDirection.Input);
                 objParams.Add("@ClassId", DbType.Int32, objCertificateSubjectMarksRecordsBO.ClassId, ParameterDirection.Input);

@@ -57,7 +57,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Tables[0] and Tables[1], so the procedure must return students first and
                 // subjects second.
                 string[] arrTables = new string[] {"StudentDetailsList", "SubjectDateList"};
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objPrintAdmitBO.BranchId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objPrintAdmitBO.ClassId, ParameterDirection.Input);
                 sp.Add("@SectionId", DbType.Int32, objPrintAdmitBO.SectionId, ParameterDirection.Input);
@@ -157,7 +157,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable dt = new DataTable();
                 CommandExecutor _cmd = new CommandExecutor(_conString, true);
                 string[] arrTables = new string[] {"StudentDetailsList", "SubjectDateList"};
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objPrintAdmitBO.BranchId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objPrintAdmitBO.ClassId, ParameterDirection.Input);
 				                // StudentId is passed as a string, unlike the other ids, which are
@@ -285,7 +285,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet dsFeeGroup = new DataSet();
                 // The table name is only a label. The rows are read back from Tables[0].
                 string[] arrTables = new string[] { "Fee Group" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objPriorityNumberBO.Action, ParameterDirection.Input);
 
                 int BranchId = 0;
@@ -478,7 +478,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 DataSet dsPriorityNumber = new DataSet();
                 string[] arrTables = new string[] { "FeeGroup" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objReceiptCancelDetailsBO.Action, ParameterDirection.Input);
 
                
@@ -600,7 +600,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable dt = new DataTable();
                 CommandExecutor _cmd = new CommandExecutor(_conString, true);
 
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objRevisedTransportAmtBO.BranchId, ParameterDirection.Input);
                 sp.Add("@StudentId", DbType.Int32, objRevisedTransportAmtBO.StudentId, ParameterDirection.Input);
                 sp.Add("@MonthId", DbType.Int32, objRevisedTransportAmtBO.MonthId, ParameterDirection.Input);
@@ -642,7 +642,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable dt = new DataTable();
                 CommandExecutor _cmd = new CommandExecutor(_conString, true);
 
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objRevisedTransportAmtBO.BranchId, ParameterDirection.Input);
                 sp.Add("@StudentId", DbType.Int32, objRevisedTransportAmtBO.StudentId, ParameterDirection.Input);
                 sp.Add("@MonthIdList", DbType.String, objRevisedTransportAmtBO.MonthIdList, ParameterDirection.Input);

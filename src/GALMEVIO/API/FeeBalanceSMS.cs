@@ -51,7 +51,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // below.
                 String[] tname = { "Appraisal Form" };
 
-                SpParameters pList = new SpParameters(RdbmsType.MSSQL);
+                SpParameters pList = new SpParameters(RdbmsType.SqlServer);
                 // The parameter names must match the procedure's signature exactly.
                 pList.Add("@BranchId", DbType.Int32, objFeeBalanceSMSBO.BranchId, ParameterDirection.Input);
                 pList.Add("@SchoolId", DbType.Int32, objFeeBalanceSMSBO.SchoolId, ParameterDirection.Input);
@@ -146,7 +146,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet ds = new DataSet();
                 String[] tname = { "Appraisal Form" };
 
-                SpParameters pList = new SpParameters(RdbmsType.MSSQL);
+                SpParameters pList = new SpParameters(RdbmsType.SqlServer);
                 pList.Add("@BranchId", DbType.Int32, objFeeBalanceSMSBO.BranchId, ParameterDirection.Input);
                 pList.Add("@SchoolId", DbType.Int32, objFeeBalanceSMSBO.SchoolId, ParameterDirection.Input);
                 pList.Add("@ClassId", DbType.Int32, objFeeBalanceSMSBO.ClassId, ParameterDirection.Input);
@@ -235,7 +235,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet ds = new DataSet();
                 String[] tname = { "Appraisal Form" };
 
-                SpParameters pList = new SpParameters(RdbmsType.MSSQL);
+                SpParameters pList = new SpParameters(RdbmsType.SqlServer);
                 pList.Add("@BranchId", DbType.Int32, objFeeBalanceSMSBO.BranchId, ParameterDirection.Input);
                 pList.Add("@ClassId", DbType.Int32, objFeeBalanceSMSBO.ClassId, ParameterDirection.Input);
                 pList.Add("@SecId", DbType.Int32, objFeeBalanceSMSBO.SecId, ParameterDirection.Input);

@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Result sets are named in return order, but the code reads them by position:
                 // index 0 is the certificate header and index 1 is the fee lines.
                 string[] tablename = { "FeeDetails", "FeeCertificate" };
-                SpParameters SP = new SpParameters(RdbmsType.Sql);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
                 SP.Add("@Action", DbType.String, objFeeCertificateSouthBO.Action, ParameterDirection.Input);
                 SP.Add("@BranchId", DbType.Int32, objFeeCertificateSouthBO.BranchId, ParameterDirection.Input);
                 SP.Add("@StudentId", DbType.Int32, objFeeCertificateSouthBO.StudentId, ParameterDirection.Input);

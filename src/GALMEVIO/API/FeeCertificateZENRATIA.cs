@@ -54,7 +54,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // them by index, so the procedure must return the school and student rows first
                 // and the fee lines second.
                 string[] tablename = { "FeeDetails", "FeeCertificate" };
-                SpParameters SP = new SpParameters(RdbmsType.Sql);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
                 SP.Add("@Action", DbType.String, objFeeCertificateGDGBO.Action, ParameterDirection.Input);
                 SP.Add("@BranchId", DbType.Int32, objFeeCertificateGDGBO.BranchId, ParameterDirection.Input);
                 SP.Add("@StudentId", DbType.Int32, objFeeCertificateGDGBO.StudentId, ParameterDirection.Input);

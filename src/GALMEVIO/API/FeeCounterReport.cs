@@ -60,7 +60,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // Only the position is used below: Tables[0] holds the rows and Tables[1] holds
                 // the totals.
                 string[] strArray_StoreProc = new string[] { "Fee Counter Report", "Extra Total" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@PaymentMode", DbType.String, objFeeCounterReportBO.PaymentMode, ParameterDirection.Input);
                 spParam.Add("@Status", DbType.String, objFeeCounterReportBO.Status, ParameterDirection.Input);
@@ -386,7 +386,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objcommandExec = new CommandExecutor(Setting["ConnectionString"].ToString(), true);
                 ds = new DataSet();
                 string[] strArray_StoreProc = new string[] { "Fee Counter Report" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objFeeCounterReportBO.BranchId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -521,7 +521,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // The order here matches the indices read below: 0 is total, 1 is class-wise, 2 is
                 // section-wise.
                 string[] strArray_StoreProc = new string[] { "Total Student", "ClassWise", "SectionWise" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objFeeCounterReportBO.BranchId, ParameterDirection.Input);
                 // ClassId and SectionId are always sent. Whether a value such as 0 acts as a
@@ -669,7 +669,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objcommandExec = new CommandExecutor(Setting["ConnectionString"].ToString(), true);
                 ds = new DataSet();
                 string[] strArray_StoreProc = new string[] { "Fee Counter Report" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@SchoolId", DbType.Int32, objFeeCounterReportBO.SchoolId, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objFeeCounterReportBO.BranchId, ParameterDirection.Input);
@@ -810,7 +810,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objcommandExec = new CommandExecutor(Setting["ConnectionString"].ToString(), true);
                 ds = new DataSet();
                 string[] strArray_StoreProc = new string[] { "Fee Counter Report" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objFeeCounterReportBO.BranchId, ParameterDirection.Input);
                 // If either date is the empty string, both are sent as empty, so a half-open range
@@ -939,7 +939,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objcommandExec = new CommandExecutor(Setting["ConnectionString"].ToString(), true);
                 ds = new DataSet();
                 string[] strArray_StoreProc = new string[] { "Fee Counter Report" };
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objFeeCounterReportBO.Action, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objFeeCounterReportBO.BranchId, ParameterDirection.Input);
                 // Parameters depend on Action. "pageload" sends ClassId and SectionId with a null

@@ -46,7 +46,7 @@ namespace BusinessLayer.GALMEVIO.API
                 cmde = new dal.CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 ds = new DataSet();
                 string[] TableNames = { "Fee MonthMaster" };
-                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.mssql);
+                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 sps.Add("@Action", DbType.String, objFeeMonthMasterBO.Action, ParameterDirection.Input);
 
                 string months = ""; 

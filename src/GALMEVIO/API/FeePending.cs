@@ -47,7 +47,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable dt = new DataTable();
                 dal.CommandExecutor cmde = new dal.CommandExecutor(connectionString, true);
                 string[] TableNames = { "Pending" };
-                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.mssql);
+                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 sps.Add("@BranchId", DbType.Int32, objFeePendingBO.BranchId, ParameterDirection.Input);
                 sps.Add("@SchoolId", DbType.Int32, objFeePendingBO.SchoolId, ParameterDirection.Input);
                 sps.Add("@ClassId", DbType.Int32, objFeePendingBO.ClassId, ParameterDirection.Input);

@@ -47,7 +47,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dt.Columns.Add("PriorityOrder");
                 dal.CommandExecutor cmde = new dal.CommandExecutor(connectionString, true);
                 string[] TableNames = { "FeePriorityMaster" };
-                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.mssql);
+                dal.SpParameters sps = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 sps.Add("@Action", DbType.String, objFeePriorityMasterBO.Action, ParameterDirection.Input);
              
                 {

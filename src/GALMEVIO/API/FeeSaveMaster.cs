@@ -48,7 +48,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -143,7 +143,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -238,7 +238,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -335,7 +335,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -442,7 +442,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -560,7 +560,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -674,7 +674,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -775,7 +775,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-                SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -892,7 +892,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "FeeSaveMaster" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 _objSpParameters.Add("@Action", DbType.String, objFeeSaveMasterBO.Action, ParameterDirection.Input);
                 if (objFeeSaveMasterBO.Action.ToLower() == "save")
                 {
@@ -966,7 +966,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 CommandExecutor _objExecutor = new CommandExecutor(connectionString, true);
                 string[] tableNames = new string[] { "OtherFeeSave" };
-               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SQLServer);
+               dal.SpParameters _objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 foreach (var x in objFeeSaveMasterBO.SaveFee)
                 {

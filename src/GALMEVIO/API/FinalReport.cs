@@ -55,7 +55,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // needs a live HttpContext; outside a request it throws and lands in the catch.
                 CommandExecutor objCommandExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] aColumnName = { "FinalReport" };
-                SpParameters paramGetFinalReport = new SpParameters(RdbmsType.Sql);
+                SpParameters paramGetFinalReport = new SpParameters(RdbmsType.SqlServer);
                 paramGetFinalReport.Add("@BranchId", DbType.Int32, objFinalReportBO.BranchId, ParameterDirection.Input);
                 paramGetFinalReport.Add("@ClassId", DbType.Int32, objFinalReportBO.ClassId, ParameterDirection.Input);
                 paramGetFinalReport.Add("@SectionId", DbType.Int32, objFinalReportBO.SectionId, ParameterDirection.Input);

@@ -72,7 +72,7 @@ namespace BusinessLayer.GALMEVIO.API
                 }
                 CommandExecutor objCmdExecutor = new CommandExecutor(connectionString, true);
                 string[] arrTableNames = { "FinalReport2" };
-                SpParameters collPrms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters collPrms = new SpParameters(RdbmsType.SqlServer);
                 collPrms.AddSQL("@FinalReport", SqlDbType.Structured, tblFinalReport, ParameterDirection.Input);
                 collPrms.Add("@Action", DbType.String, objFinalReport2BO.Action, ParameterDirection.Input);
                 collPrms.Add("@BranchId", DbType.Int32, objFinalReport2BO.BranchId, ParameterDirection.Input);

@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet datasetResults = new DataSet();
                 string[] aColumnName = { "Fine Master" };
-                SpParameters paramGetFineMaster = new SpParameters(RdbmsType.Sql);
+                SpParameters paramGetFineMaster = new SpParameters(RdbmsType.SqlServer);
                 paramGetFineMaster.Add("@Action", DbType.String, objFineMasterBO.Action, ParameterDirection.Input);
                 int BranchId = 0;
                 int FineMasterId = 0;

@@ -51,7 +51,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet datasetResults = new DataSet();
                 string[] aColumnName = { "Fine Setting" };
-                SpParameters paramGetFineSetting = new SpParameters(RdbmsType.Sql);
+                SpParameters paramGetFineSetting = new SpParameters(RdbmsType.SqlServer);
                 paramGetFineSetting.Add("@Action", DbType.String, objFineSettingBO.Action, ParameterDirection.Input);
                 string FineMode = "";
                 string ApplyFor = "";

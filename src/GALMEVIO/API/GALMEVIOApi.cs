@@ -61,7 +61,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] DatasetTablename = { "InchargeWiseReport" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@BranchId", DbType.Int32, objInchargeWiseReportBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@InchargeId", DbType.Int32, objInchargeWiseReportBO.InchargeId, ParameterDirection.Input);
@@ -131,7 +131,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsdata = new DataSet();
                 string[] DatasetTablename = { "Assign" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@BranchId", DbType.Int32, objInchargeWiseReportBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffInchargeId", DbType.Int32, objInchargeWiseReportBO.StaffInchargeId, ParameterDirection.Input);
@@ -203,7 +203,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsAPI = new DataSet();
                 string[] DatasetTablename = { "Fee Group" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objIncomeExpenseCategoryBO.Action, ParameterDirection.Input);
 
                 string CategoryName = "", isActive = "";
@@ -394,7 +394,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objCmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsAPI = new DataSet();
                 string[] DatasetTablename = { "Fee Group" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objIncomeExpenseHeadBO.Action, ParameterDirection.Input);
 
                 string HeadName = "", isActive = "";

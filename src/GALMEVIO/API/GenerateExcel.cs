@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable hashtable = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] aColumnName = { "GenerateExcel" };
-                SpParameters paramGetGenerateExcel = new SpParameters(RdbmsType.Sql);
+                SpParameters paramGetGenerateExcel = new SpParameters(RdbmsType.SqlServer);
                 paramGetGenerateExcel.Add("@BranchId", DbType.Int32, objGenerateExcelBO.BranchId, ParameterDirection.Input);
                 paramGetGenerateExcel.Add("@FeegroupId", DbType.Int32, objGenerateExcelBO.FeegroupId, ParameterDirection.Input);
                 paramGetGenerateExcel.Add("@QuaterId", DbType.Int32, objGenerateExcelBO.QuaterId, ParameterDirection.Input);

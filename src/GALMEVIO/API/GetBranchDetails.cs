@@ -58,7 +58,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "BranchMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
                 // Convert.ToInt32 turns a null BranchId into 0 rather than throwing, so the
                 // procedure then runs with BranchId 0.
                 oParams.Add("@BranchId", System.Data.DbType.Int32, Convert.ToInt32(objGetBranchDetailsBO.BranchId), ParameterDirection.Input);
@@ -145,7 +145,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "BranchMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
 				
 				oParams.Add("@BranchId", System.Data.DbType.Int32, Convert.ToInt32(objGetBranchDetailsBO.BranchId), ParameterDirection.Input);
 				// Both dates go to the procedure as plain strings, unparsed. Their format must be
@@ -219,7 +219,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "BranchMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
 				// Null numeric ids become 0 through Convert.ToInt32. Whether 0 means "no filter"
 				// is decided by the procedure.
 				oParams.Add("@TeacherId", System.Data.DbType.Int32, Convert.ToInt32(objGetBranchDetailsBO.TeacherId), ParameterDirection.Input);

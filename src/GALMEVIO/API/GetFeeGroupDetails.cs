@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "FeeMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
                 oParams.Add("@BranchId", System.Data.DbType.Int32, Convert.ToInt32(objGetFeeGroupDetailsBO.BranchId), ParameterDirection.Input);
                 oParams.Add("@Rcode", System.Data.DbType.Int16, 0, ParameterDirection.Output);
                 oParams.Add("@Rmessage", System.Data.DbType.String, "", ParameterDirection.Output);

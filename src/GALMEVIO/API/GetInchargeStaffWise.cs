@@ -53,7 +53,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "BranchMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
                 // A null StaffMasterId is sent as 0, because Convert.ToInt32 maps null to 0.
                 oParams.Add("@StaffMasterId", System.Data.DbType.Int32, Convert.ToInt32(objGetInchargeStaffWiseBO.StaffMasterId), ParameterDirection.Input);
                 oParams.Add("@Rcode", System.Data.DbType.Int16, 0, ParameterDirection.Output);

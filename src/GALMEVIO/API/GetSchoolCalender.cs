@@ -50,7 +50,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 ds = new DataSet();
                 String[] tables = new string[] { "BranchMaster" };
-                SpParameters oParams = new SpParameters((RdbmsType.SQLSERVER));
+                SpParameters oParams = new SpParameters(RdbmsType.SqlServer);
                 oParams.Add("@BranchId", System.Data.DbType.Int32, Convert.ToInt32(objGetSchoolCalenderBO.BranchId), ParameterDirection.Input);
                 // A null StaffCategoryId becomes 0 through Convert.ToInt32.
                 oParams.Add("@StaffCategoryId", System.Data.DbType.Int32, Convert.ToInt32(objGetSchoolCalenderBO.StaffCategoryId), ParameterDirection.Input);

@@ -60,7 +60,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dal.CommandExecutor cmd = new dal.CommandExecutor(constr, true);
 
                 string[] mySpNames = { "StudentMedicalHistory" };
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 // A parameter goes to the stored procedure for every branch, so the procedure
                 // always receives the full set of inputs.

@@ -45,7 +45,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "HeadwiseBalance" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 Parms.Add("@BranchId", DbType.Int32, objHeadWisePendingBO.BranchId, ParameterDirection.Input);
                 // TillMonth is sent as an Int32 month value. Its range is left for the procedure
                 // to check.
@@ -102,7 +102,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "HeadwiseBalance" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 Parms.Add("@BranchId", DbType.Int32, objHeadWisePendingBO.BranchId, ParameterDirection.Input);
                 Parms.Add("@ClassId", DbType.Int32, objHeadWisePendingBO.ClassId, ParameterDirection.Input);
                 Parms.Add("@SectionId", DbType.Int32, objHeadWisePendingBO.SectionId, ParameterDirection.Input);
@@ -156,7 +156,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "HeadwiseBalance" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 Parms.Add("@BranchId", DbType.Int32, objHeadWisePendingBO.BranchId, ParameterDirection.Input);
                 Parms.Add("@ClassId", DbType.Int32, objHeadWisePendingBO.ClassId, ParameterDirection.Input);
                 Parms.Add("@SectionId", DbType.Int32, objHeadWisePendingBO.SectionId, ParameterDirection.Input);
@@ -209,7 +209,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "HeadwiseBalance" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 Parms.Add("@BranchId", DbType.Int32, objHeadWisePendingBO.BranchId, ParameterDirection.Input);
                 Parms.Add("@ClassId", DbType.Int32, objHeadWisePendingBO.ClassId, ParameterDirection.Input);
                 Parms.Add("@SectionId", DbType.Int32, objHeadWisePendingBO.SectionId, ParameterDirection.Input);
@@ -261,7 +261,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 // The two labels map to the result sets in the order the procedure returns them.
                 string[] TableNameArray = { "HeadwiseBalance", "Ids" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 // Every filter is sent from the string-typed BO properties, not the Int32 ones
                 // used by the other methods. Their format is read by the procedure.
                 Parms.Add("@BranchId", DbType.String, objHeadWisePendingBO.BranchIdString, ParameterDirection.Input);
@@ -325,7 +325,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 string[] TableNameArray = { "HeadwiseBalance" };
-                SpParameters Parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters Parms = new SpParameters(RdbmsType.SqlServer);
                 // The integer ids are declared as DbType.String here, so the provider sends them
                 // as text. The procedure receives strings such as "12".
                 Parms.Add("@BranchId", DbType.String, objHeadWisePendingBO.BranchId, ParameterDirection.Input);

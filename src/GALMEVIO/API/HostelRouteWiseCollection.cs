@@ -54,7 +54,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // The table name only labels the DataSet table; it is the same across the report
                 // methods here.
                 strTableNamesTerm[0] = "RouteWiseCollection";
-                SpParameters spParametersTerm = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParametersTerm = new SpParameters(RdbmsType.SqlServer);
                 spParametersTerm.Add("@BranchId", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.BranchId, ParameterDirection.Input);
 
                 spParametersTerm.Add("@ClassId", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.ClassId, ParameterDirection.Input);
@@ -122,7 +122,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 String[] strTableNamesTerm = new String[1];
                 strTableNamesTerm[0] = "RouteWiseCollection";
-                SpParameters spParametersTerm = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParametersTerm = new SpParameters(RdbmsType.SqlServer);
                 spParametersTerm.Add("@BranchId", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.BranchId, ParameterDirection.Input);
 
                 spParametersTerm.Add("@Month", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.Month, ParameterDirection.Input);
@@ -177,7 +177,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 String[] strTableNamesTerm = new String[1];
                 strTableNamesTerm[0] = "RouteWiseCollection";
-                SpParameters spParametersTerm = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParametersTerm = new SpParameters(RdbmsType.SqlServer);
                 spParametersTerm.Add("@BranchId", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.BranchId, ParameterDirection.Input);
 
                 spParametersTerm.Add("@ClassId", System.Data.DbType.Int32, objHostelRouteWiseCollectionBO.ClassId, ParameterDirection.Input);

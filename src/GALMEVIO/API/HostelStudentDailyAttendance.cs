@@ -51,7 +51,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 String[] strTableNamesTerm = new String[1];
                 strTableNamesTerm[0] = "RouteWiseCollection";
-                SpParameters spParametersTerm = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParametersTerm = new SpParameters(RdbmsType.SqlServer);
 
 
                 spParametersTerm.Add("@BranchId", System.Data.DbType.Int32, objHostelStudentDailyAttendanceBO.BranchId, ParameterDirection.Input);
@@ -110,7 +110,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 String[] strTableNamesTerm = new String[1];
                 strTableNamesTerm[0] = "RouteWiseCollection";
-                SpParameters spParametersTerm = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParametersTerm = new SpParameters(RdbmsType.SqlServer);
 
                 spParametersTerm.Add("@Action", System.Data.DbType.String, objHostelStudentDailyAttendanceBO.Action, ParameterDirection.Input);
                 spParametersTerm.Add("@BranchId", System.Data.DbType.Int32, objHostelStudentDailyAttendanceBO.BranchId, ParameterDirection.Input);

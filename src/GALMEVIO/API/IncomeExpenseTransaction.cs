@@ -50,7 +50,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet ds = new DataSet();
                 // Table name handed to ExecuteDataSet for the result it fills.
                 string[] reslimits = {"Income Expense"};
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objIncomeExpenseTransactionBO.Action, ParameterDirection.Input);
                 bool isActive = true;
                 string transactiondate = string.Empty, BillNo = string.Empty, BillDocument = string.Empty, PaymentMode = string.Empty, BankName = string.Empty,
@@ -309,7 +309,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 // For any Action other than get, only the output parameters reach the procedure.
                 if (objIncomeExpenseTransactionBO.Action.ToLower() == "get")
                 {
@@ -400,7 +400,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);                
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);                
                 if (objIncomeExpenseTransactionBO.Action.ToLower() == "get")
                 {
                     param.Add("@Action", DbType.String, objIncomeExpenseTransactionBO.Action, ParameterDirection.Input);                    
@@ -493,7 +493,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 if (objIncomeExpenseTransactionBO.Action.ToLower() == "get")
                 {
                     param.Add("@Action", DbType.String, objIncomeExpenseTransactionBO.Action, ParameterDirection.Input);
@@ -575,7 +575,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objIncomeExpenseTransactionBO.Action, ParameterDirection.Input);
                 bool isActive = true;
                 string transactiondate = string.Empty, Narration = string.Empty, BillNo = string.Empty, BillDocument = string.Empty, PaymentMode = string.Empty,
@@ -667,7 +667,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Action", DbType.String, objIncomeExpenseTransactionBO.Action, ParameterDirection.Input);
                 bool isActive = true;
                 string transactiondate = string.Empty, BillNo = string.Empty, BillDocument = string.Empty, PaymentMode = string.Empty, BankName = string.Empty,
@@ -913,7 +913,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@BranchId", DbType.Int32, objIncomeExpenseTransactionBO.BranchId, ParameterDirection.Input);
                 param.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 param.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -973,7 +973,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objContext = new CommandExecutor((string)(((Hashtable)(((System.Web.HttpContext.Current.Application["Setting"]))))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] reslimits = { "Income Expense" };
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@Schoolid", DbType.Int32, objIncomeExpenseTransactionBO.Schoolid, ParameterDirection.Input);
                 param.Add("@BranchId", DbType.Int32, objIncomeExpenseTransactionBO.BranchId, ParameterDirection.Input);
                 param.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

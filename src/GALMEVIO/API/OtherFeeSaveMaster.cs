@@ -33,7 +33,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmd = new CommandExecutor((string)settings["ConnectionString"], true);
 
                 string[] tablenames = { "SaveStaffOtherFee" };
-                SpParameters sparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sparam = new SpParameters(RdbmsType.SqlServer);
                 sparam.Add("@Action", DbType.String, objOtherFeeSaveBO.Action, ParameterDirection.Input);
                 if (objOtherFeeSaveBO.Action.ToLower() == "save")
                 {

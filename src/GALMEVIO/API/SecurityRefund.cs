@@ -33,7 +33,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tablename = { "SecurityRefund" };
-                SpParameters sparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sparam = new SpParameters(RdbmsType.SqlServer);
                 sparam.Add("@Action", DbType.String, objSecurityRefundBO.Action, ParameterDirection.Input);
                 if (objSecurityRefundBO.Action.ToLower() == "save")
                 {

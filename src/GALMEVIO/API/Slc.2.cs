@@ -31,7 +31,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dal.CommandExecutor cmd = new dal.CommandExecutor((string)((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsList = new DataSet();
                 String[] tableNames = { "Slc" };
-                dal.SpParameters prms = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters prms = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 prms.Add("@Action", DbType.String, objSlcBO.Action, ParameterDirection.Input);
                 string SRNNumber = "";

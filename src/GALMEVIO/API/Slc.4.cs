@@ -23,7 +23,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmdExtr = new CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "Slc" };
-                SpParameters arSpParams = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters arSpParams = new SpParameters(RdbmsType.SqlServer);
                 arSpParams.Add("@Action", DbType.String, objSlcBO.Action, ParameterDirection.Input);
                 string SRNNumber = "", ChallanNo = "", IsActive = "", DobInWords = "", LastclassInWords = "", Lastschool = "", Failedclass = "", Subjects = "", QualifiedPromotion = "", PromotionclassInFigures = "", PromotionclassInWords = "", MonthUptoPaid = "", Concessionname = "", Workingdays = "", Presentdays = "", Nccdetail = "", Games = "", Generalconduct = "", Reason = "", Remarks = "", Admissionno = "", Name = "", Mname = "", Fname = "", Nationality = "", ScheduleCaste = "", FirstAdmissiondateWithClass = "", Dob = "", Lastclass = "";
                 string TCNumber = "", Applicationdate = "", Issuedate = "", AadharNumber = "", RegistrationXI = "", RegistrationNoix = "", DeactivateDate = "", Religion = "", PermanentEduNo = "";

@@ -34,7 +34,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor _cmdExecuter = new CommandExecutor((string)htSetting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = new[] { "Slc" };
-                SpParameters prm = new SpParameters(RdbmsType.MsSql);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@Action", DbType.String, objSlcBO.Action, ParameterDirection.Input);
                 // Every string field starts as an empty string. If slcList is empty, save, update
                 // and block still send these empty values, and send 0 for the ids.

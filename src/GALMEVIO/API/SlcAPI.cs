@@ -31,7 +31,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataSet ds1 = new DataSet();
                 String[] tables = { "Slc" };
 
-                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.MSSQL);
+                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objSlcBO.Action, ParameterDirection.Input);
 
                 string SRNNumber = "";

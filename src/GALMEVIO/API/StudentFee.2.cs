@@ -28,7 +28,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable objHashTable = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmd = new CommandExecutor(objHashTable["ConnectionString"].ToString(), true);
                 string[] strCommTables = new string[] { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 // The comparison ignores case. For any other action, only @Action and the output
                 // parameters are sent, and the procedure must accept that.
@@ -225,7 +225,7 @@ namespace BusinessLayer.GALMEVIO.API
                 Hashtable objHashTable = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor cmd = new CommandExecutor(objHashTable["ConnectionString"].ToString(), true);
                 string[] strCommTables = new string[] { "StudentRecord" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@BranchId", DbType.Int32, objStudentFeeBO.BranchId, ParameterDirection.Input);
                 objSpParams.Add("@SchoolId", DbType.Int32, objStudentFeeBO.SchoolId, ParameterDirection.Input);
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -307,7 +307,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor cmd = new CommandExecutor(objHashTable["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 string[] strCommTables = new string[] { "StudentMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 // This comparison is case sensitive, unlike the one in
                 // GetParticularStudentRecordWithoutHead. "Get" would go down the update path, with

@@ -36,7 +36,7 @@ namespace BusinessLayer.GALMEVIO.API
                                                     };
 
                 #region SP_Parameter
-                SpParameters spCollection = new SpParameters(RdbmsType.PgSql);
+                SpParameters spCollection = new SpParameters(RdbmsType.SqlServer);
                 spCollection.Add("@Action", System.Data.DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
 
                 // The parameter list depends on Action, compared case-sensitively. Only "Get" and
@@ -138,7 +138,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string[] tableNames = new string[] { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList" };
 
                 #region SP_Parameter
-                SpParameters spCollection = new SpParameters(RdbmsType.PgSql);
+                SpParameters spCollection = new SpParameters(RdbmsType.SqlServer);
 
                 spCollection.Add("@Action", System.Data.DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 // Action is lowercased before the compare, so a null Action throws here and is
@@ -367,7 +367,7 @@ namespace BusinessLayer.GALMEVIO.API
                                                     };
 
                 #region SP_Parameter
-                SpParameters spCollection = new SpParameters(RdbmsType.PgSql);
+                SpParameters spCollection = new SpParameters(RdbmsType.SqlServer);
                 spCollection.Add("@BranchId", System.Data.DbType.Int32, objStudentFeeBO.BranchId, ParameterDirection.Input);
                 spCollection.Add("@StudentId", System.Data.DbType.Int32, objStudentFeeBO.StudentId, ParameterDirection.Input);
                 spCollection.Add("@Rmessage", System.Data.DbType.String, "", ParameterDirection.Output);
@@ -438,7 +438,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string[] tableNames = new string[] { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList" };
 
                 #region SP_Parameter
-                SpParameters spCollection = new SpParameters(RdbmsType.PgSql);
+                SpParameters spCollection = new SpParameters(RdbmsType.SqlServer);
 
                 spCollection.Add("@Action", System.Data.DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 // This mirrors the admission-number lookup but identifies the student by StudentId
@@ -649,7 +649,7 @@ namespace BusinessLayer.GALMEVIO.API
                                                     };
 
                 #region SP_Parameter
-                SpParameters spCollection = new SpParameters(RdbmsType.PgSql);
+                SpParameters spCollection = new SpParameters(RdbmsType.SqlServer);
                 spCollection.Add("@Action", System.Data.DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
 
                 // Only the exact lowercase "get" takes the read branch. Any other Action,

@@ -41,7 +41,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // months, assigned fees, payable totals.
                 string[] tablenames = { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // Action is always sent. It is lowercased before the comparison, so a null Action
                 // throws here and ends up in the catch block.

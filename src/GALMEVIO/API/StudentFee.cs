@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
                 string[] dataTables = { "StudentFee", "PayableFee", "MOnthWiseConcession" };
                 // The RDBMS type is parsed from the string "3". SpParameters takes its parameter
                 // handling from this value.
-                SpParameters objParam = new SpParameters((RdbmsType)Enum.Parse(typeof(RdbmsType), "3"));
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 // The Action comparison ignores case. For any other action, only @Action and the
                 // two output parameters are sent. A null Action throws here and ends up in the
@@ -173,7 +173,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objExec = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 // Only two table names are supplied, matching the two result sets read below.
                 string[] dataTables = { "StudentFee", "PayableFee" };
-                SpParameters objParam = new SpParameters((RdbmsType)Enum.Parse(typeof(RdbmsType), "3"));
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 if (objStudentFeeBO.Action.ToLower() == "get student fee")
                 {
@@ -278,7 +278,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // The order of these names must match the order of the procedure's result sets.
                 // Tables[0] to Tables[4] below depend on it.
                 string[] dataTables = { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList"};
-                SpParameters objParam = new SpParameters((RdbmsType)Enum.Parse(typeof(RdbmsType), "3"));
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objStudentFeeBO.Action, ParameterDirection.Input);
                 if (objStudentFeeBO.Action.ToLower() == "get student record")
                 {
@@ -462,7 +462,7 @@ namespace BusinessLayer.GALMEVIO.API
                 CommandExecutor objExec = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 // Five names are supplied, but only the first result set is read.
                 string[] dataTables = { "StudentRecord", "StudentLedger", "FeeMonths", "StudentFee", "PayableList" };
-                SpParameters objParam = new SpParameters((RdbmsType)Enum.Parse(typeof(RdbmsType), "3"));
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                
                     objParam.Add("@BranchId", DbType.Int32, objStudentFeeBO.BranchId, ParameterDirection.Input);
                     objParam.Add("@StudentId", DbType.Int32, objStudentFeeBO.StudentId, ParameterDirection.Input);

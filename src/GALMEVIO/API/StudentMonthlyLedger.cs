@@ -54,7 +54,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string[] tablenames = { "StudentMonthlyLedger" };
           
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objStudentMonthlyLedgerBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.Int32, objStudentMonthlyLedgerBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objStudentMonthlyLedgerBO.SectionId, ParameterDirection.Input);

@@ -66,7 +66,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 }
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // The structured parameter is added through AddSQL with SqlDbType, because DbType
                 // has no table-valued type.
                 spParameters.AddSQL("@StudentTransportFeeSettingList", SqlDbType.Structured, AlltheMonthsMasterBo, ParameterDirection.Input);
@@ -126,7 +126,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string[] tablenames = { "CategoryList" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objStudentTransportFeeSettingBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objStudentTransportFeeSettingBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objStudentTransportFeeSettingBO.BranchId, ParameterDirection.Input);
@@ -251,7 +251,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 string[] tablenames = { "CategoryList" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objStudentTransportFeeSettingBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objStudentTransportFeeSettingBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objStudentTransportFeeSettingBO.BranchId, ParameterDirection.Input);
@@ -392,7 +392,7 @@ namespace BusinessLayer.GALMEVIO.API
 
                 }
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objStudentTransportFeeSettingBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@StudentId", DbType.Int32, StudentId, ParameterDirection.Input);
                 spParameters.Add("@RouteId", DbType.Int32, RouteId, ParameterDirection.Input);

@@ -40,7 +40,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dal.CommandExecutor _cmdExe = new dal.CommandExecutor(connectionString, true);
                 DataSet dsStatus = new DataSet();
                 string[] tablename = { "Fee Group" };
-                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SQL_SERVER);
+                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 _param.Add("@Action", System.Data.DbType.String, objTenderCompanyRegistrationBO.Action, System.Data.ParameterDirection.Input);
                 int fetchBranchId = 0;
                 if (objTenderCompanyRegistrationBO.Action.ToLower() == "get")

@@ -41,7 +41,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable objDataTable = new DataTable();
                 dal.CommandExecutor _cmdExe = new dal.CommandExecutor(connectionString, true);
                 string[] tablename = { "TotalSummary", "TotalSummaryCounter" };
-                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SQL_SERVER);
+                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 _param.Add("@BranchId", System.Data.DbType.Int32, objTotalSummaryBO.BranchId, System.Data.ParameterDirection.Input);
                 _param.Add("@SchoolId", System.Data.DbType.Int32, objTotalSummaryBO.SchoolId, System.Data.ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objTotalSummaryBO.FromDate))
@@ -156,7 +156,7 @@ namespace BusinessLayer.GALMEVIO.API
                 DataTable objDataTable = new DataTable();
                 dal.CommandExecutor _cmdExe = new dal.CommandExecutor(connectionString, true);
                 string[] tablename = { "TotalSummary", "TotalSummaryCounter" };
-                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SQL_SERVER);
+                dal.SpParameters _param = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 _param.Add("@BranchId", System.Data.DbType.Int32, objTotalSummaryBO.BranchId, System.Data.ParameterDirection.Input);
                 _param.Add("@SchoolId", System.Data.DbType.Int32, objTotalSummaryBO.SchoolId, System.Data.ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objTotalSummaryBO.FromDate))

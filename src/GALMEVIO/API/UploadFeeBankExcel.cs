@@ -70,7 +70,7 @@ namespace BusinessLayer.GALMEVIO.API
                 {
                     dt.Rows.Add(index, studentFees.StudentID, studentFees.PaymentDate, studentFees.CourseTerm, studentFees.LateFeePaid, studentFees.TotalAmount,
                         studentFees.SCHOOLFEE, studentFees.SCHOOLFEEPREVIOUSBALANCE, studentFees.SCHOOLFEETUITIONFEE, studentFees.Status, studentFees.BankName);
-                    dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                    dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                     var uploaddatess = DateTime.Now.ToString();
                     parameters.Add("@StudentId", DbType.Int64, studentFees.StudentID, ParameterDirection.Input);
                     parameters.Add("@PaymentDate", DbType.String, studentFees.PaymentDate, ParameterDirection.Input);

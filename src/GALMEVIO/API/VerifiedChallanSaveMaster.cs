@@ -51,7 +51,7 @@ namespace BusinessLayer.GALMEVIO.API
                 // different; any result sets are ignored.
                 string[] mySpNames = { "VerifiedModelChallan" };
                 DataTable dt = new DataTable();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objVerifiedChallanSaveMasterBO.BranchId, System.Data.ParameterDirection.Input);
                 parameters.Add("@StudentId", System.Data.DbType.Int32, objVerifiedChallanSaveMasterBO.StudentId, System.Data.ParameterDirection.Input);
@@ -106,7 +106,7 @@ namespace BusinessLayer.GALMEVIO.API
                     index = index + 1;
                 }
 
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objVerifiedChallanSaveMasterBO.Action, System.Data.ParameterDirection.Input);
 
                 // Branch, class, student list, quarter and creator are sent only for the "save"
@@ -174,7 +174,7 @@ namespace BusinessLayer.GALMEVIO.API
                     index = index + 1;
                 }
 
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objVerifiedChallanSaveMasterBO.Action, System.Data.ParameterDirection.Input);
 
                 // As in VerifiedChallanSave, the full parameter set is sent only when Action is

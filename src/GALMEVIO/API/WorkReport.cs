@@ -52,7 +52,7 @@ namespace BusinessLayer.GALMEVIO.API
                 dal.CommandExecutor cmd = new dal.CommandExecutor(constr, true);
 
                 string[] mySpNames = { "WorkReport" };
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objWorkReportBO.BranchId, System.Data.ParameterDirection.Input);
                 parameters.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 parameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);

@@ -58,7 +58,7 @@ namespace BusinessLayer.GATEPASS.API
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
 
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@AppointmentFor", DbType.String, objAppointment.AppointmentFor, ParameterDirection.Input);
@@ -143,7 +143,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblAppointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
@@ -215,7 +215,7 @@ namespace BusinessLayer.GATEPASS.API
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
 
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -259,7 +259,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@MobileNo", DbType.String, objAppointment.ContactNo, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -315,7 +315,7 @@ namespace BusinessLayer.GATEPASS.API
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
 
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -357,7 +357,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@ClassID", DbType.Int32, objStudentGuardian.ClassID, ParameterDirection.Input);
                 objSP_Parameters.Add("@SectionID", DbType.Int32, objStudentGuardian.SectionID, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
@@ -438,7 +438,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Dashboard", "tblAppointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSP_Parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -507,7 +507,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblVIP" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@VIPID", DbType.Int32, objVIP.VIPID, ParameterDirection.Input);
@@ -579,7 +579,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblVIP" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@VIPID", DbType.Int32, objVIP.VIPID, ParameterDirection.Input);
                 objSP_Parameters.Add("@Name", DbType.String, objVIP.Name, ParameterDirection.Input);
@@ -628,7 +628,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblBlackList" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@BlackListID", DbType.Int32, objBlack.BlackListID, ParameterDirection.Input);
@@ -684,7 +684,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblBlackList" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@BlackListID", DbType.Int32, objBlack.BlackListID, ParameterDirection.Input);
                 objSP_Parameters.Add("@ContactNo", DbType.String, objBlack.ContactNo, ParameterDirection.Input);
@@ -731,7 +731,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblAppointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@FromDate", DbType.String, objCommon.FromDate, ParameterDirection.Input);
                 objSP_Parameters.Add("@ToDate", DbType.String, objCommon.ToDate, ParameterDirection.Input);
@@ -808,7 +808,7 @@ namespace BusinessLayer.GATEPASS.API
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
 
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@Remarks", DbType.String, objAppointment.Remarks, ParameterDirection.Input);
@@ -847,7 +847,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblAppointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@secondsparam", DbType.Int32, objAppointment.Second, ParameterDirection.Input);
@@ -920,7 +920,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@AppointmentFor", DbType.String, objAppointment.AppointmentFor, ParameterDirection.Input);
                 objSP_Parameters.Add("@ContactPerson", DbType.String, objAppointment.ContactPerson, ParameterDirection.Input);
@@ -990,7 +990,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment", "Notification Table" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 DS = new DataSet();
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@AppointmentFor", DbType.String, objAppointment.AppointmentFor, ParameterDirection.Input);
@@ -1085,7 +1085,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchID", DbType.String, objAppointment.Branch, ParameterDirection.Input);
                 objSP_Parameters.Add("@OTP", DbType.String, objAppointment.OTP, ParameterDirection.Input);
@@ -1173,7 +1173,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@AppointmentID", DbType.Int32, objAppointment.AppointmentID, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchID", DbType.String, objAppointment.Branch, ParameterDirection.Input);
                 objSP_Parameters.Add("@OTP", DbType.String, objAppointment.OTP, ParameterDirection.Input);
@@ -1261,7 +1261,7 @@ namespace BusinessLayer.GATEPASS.API
             {
                 Hashtable SqlHash = new Hashtable();
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@OutTimeImagePath", DbType.String, objAppointment.OutTimeImagePath, ParameterDirection.Input);
                 objSP_Parameters.Add("@MeetingOutTime", DbType.String, objAppointment.MeetingOutTime, ParameterDirection.Input);
                 objSP_Parameters.Add("@OutTime", DbType.String, objAppointment.OutTime, ParameterDirection.Input);
@@ -1301,7 +1301,7 @@ namespace BusinessLayer.GATEPASS.API
             {
                 Hashtable SqlHash = new Hashtable();
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@OutTimeImagePath", DbType.String, objAppointment.OutTimeImagePath, ParameterDirection.Input);
                 objSP_Parameters.Add("@MeetingOutTime", DbType.String, objAppointment.MeetingOutTime, ParameterDirection.Input);
                 objSP_Parameters.Add("@OutTime", DbType.String, objAppointment.OutTime, ParameterDirection.Input);
@@ -1339,7 +1339,7 @@ namespace BusinessLayer.GATEPASS.API
             {
                 Hashtable SqlHash = new Hashtable();
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@IsRead", DbType.String, objAppointment.IsRead, ParameterDirection.Input);
                 objSP_Parameters.Add("@OTP", DbType.String, objAppointment.OTP, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.String, objAppointment.Branch, ParameterDirection.Input);
@@ -1379,7 +1379,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
 
                 // Save: no Id, because the row is new. IsActive is forced to 1, and StaffId, date,
@@ -1567,7 +1567,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 if (objAppointment.Action == "Get")
                 {
@@ -1673,7 +1673,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Appointment", "Blacklist", "VIPList" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 if(objAppointment.Action.ToLower()== "get")
                 {
@@ -1798,7 +1798,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Dashboard","Visitor", "Detailed" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 if (objAppointment.Action.ToLower() == "get")
                 {
@@ -1940,7 +1940,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Dashboard", "Visitor", "Detailed" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.String, objAppointment.BranchId, ParameterDirection.Input);
                 // Same date rule as VisitorCount: "dd-MM-yyyy" in, "yyyy-MM-dd" out, and empty
@@ -2061,7 +2061,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Dashboard", "Visitor", "Detailed" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.String, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -2160,7 +2160,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "Dashboard", "Visitor", "Detailed" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.String, objAppointment.BranchId, ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objAppointment.FromDate))
@@ -2263,7 +2263,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblAppointment" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@SchoolId", DbType.Int32, objAppointment.SchoolId, ParameterDirection.Input);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
@@ -2349,7 +2349,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblVIP" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@VIPID", DbType.Int32, objAppointment.VIPID, ParameterDirection.Input);
                 objSP_Parameters.Add("@Name", DbType.String, objAppointment.Name, ParameterDirection.Input);
@@ -2399,7 +2399,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblVIP" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@VIPID", DbType.Int32, objAppointment.VIPID, ParameterDirection.Input);
@@ -2472,7 +2472,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblBlackList" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Name", DbType.String, objAppointment.Name, ParameterDirection.Input);
                 objSP_Parameters.Add("@BlackListID", DbType.Int32, objAppointment.BlackListID, ParameterDirection.Input);
@@ -2522,7 +2522,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor cmdExec = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet DS = new DataSet();
                 string[] strGetTable = { "tblBlackList" };
-                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSP_Parameters = new SpParameters(RdbmsType.SqlServer);
                 objSP_Parameters.Add("@BranchId", DbType.Int32, objAppointment.BranchId, ParameterDirection.Input);
                 objSP_Parameters.Add("@Action", DbType.String, objAppointment.Action, ParameterDirection.Input);
                 objSP_Parameters.Add("@BlackListID", DbType.Int32, objAppointment.BlackListID, ParameterDirection.Input);

@@ -46,7 +46,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor objCE = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] xmlName = { "Event Attendance" };
-                SpParameters objSqlParams = new SpParameters(RdbmsType.MySql);
+                SpParameters objSqlParams = new SpParameters(RdbmsType.SqlServer);
                 objSqlParams.Add("@Action", DbType.String, objEventAttendanceBO.Action, ParameterDirection.Input);
 
                 if (objEventAttendanceBO.Action.ToLower() == "save")

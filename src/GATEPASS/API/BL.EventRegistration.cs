@@ -40,7 +40,7 @@ namespace BusinessLayer.GATEPASS.API
                 CommandExecutor objCE = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] xmlName = { "Event Registration" };
-                SpParameters objSqlParams = new SpParameters(RdbmsType.MySql);
+                SpParameters objSqlParams = new SpParameters(RdbmsType.SqlServer);
                 // Only the action and UniqueId are sent; the procedure decides what each action
                 // does with them.
                 objSqlParams.Add("@Action", DbType.String, objEventRegistrationBO.Action, ParameterDirection.Input);

@@ -52,7 +52,7 @@ namespace BusinessLayer.GATEPASS.API
                 // One table name per expected result set; the rows are always read from Tables[0].
                 string[] xmlName = { "PurposeList" };
 
-                SpParameters objSqlParams = new SpParameters(RdbmsType.MySql);
+                SpParameters objSqlParams = new SpParameters(RdbmsType.SqlServer);
                 objSqlParams.Add("@Action", DbType.String, objPurpose.Action, ParameterDirection.Input);
                 // A new purpose has no id yet, so @PurposeId goes as DBNull and the procedure
                 // assigns it.
@@ -161,7 +161,7 @@ namespace BusinessLayer.GATEPASS.API
                 // position from Tables[0].
                 string[] xmlName = { "PurposeList" };
 
-                SpParameters objSqlParams = new SpParameters(RdbmsType.MySql);
+                SpParameters objSqlParams = new SpParameters(RdbmsType.SqlServer);
                 objSqlParams.Add("@Action", DbType.String, ObjAppointmentWith.Action, ParameterDirection.Input);
                 // A new entry leaves @AppointmentwithId as DBNull so the procedure assigns the id.
                 if (ObjAppointmentWith.Action.ToLower() == "new")

@@ -55,7 +55,7 @@ namespace BusinessLayer.GATEPASS.API
                 // This name only labels the table that comes back in the DataSet. The procedure
                 // decides which rows are returned.
                 string[] strTableLists = { "CountryMaster" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spParams.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
                 // Rcode and Rmessage are output parameters the procedure fills in. The returned
                 // code and message come from the database itself, not from this method.
@@ -100,7 +100,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "State Master" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // The country id goes in as DbType.String although the property is mapped from an
                 // Int32 column elsewhere. The procedure receives the id as text.
                 spParams.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
@@ -140,7 +140,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "City Master" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // The state to filter by is taken from StageId, matching how GetStateList returns
                 // state ids.
                 spParams.Add("@StateId", DbType.String, objCommon.StageId, ParameterDirection.Input);
@@ -179,7 +179,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "StudentMaster" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 spParams.Add("@Path", DbType.String, objCommon.Path, ParameterDirection.Input);
                 // The @CommonId value is a fixed literal and does not come from the input object.
@@ -218,7 +218,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "City Master" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // Despite its name, this calls SP_GETCityList with the same fixed @CommonId
                 // literal and no @StateId, and then maps city columns. What it returns depends
                 // entirely on how that procedure treats these parameters.
@@ -257,7 +257,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "CountryMaster" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // The master code picks which group of common values comes back. Each row carries
                 // a code and a display name as strings.
                 spParams.Add("@CommonMasterCode", DbType.String, objCommon.CommonMasterCode, ParameterDirection.Input);

@@ -48,7 +48,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "StaffMaster" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 spParams.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 spParams.Add("@PassStaffId", DbType.Int32, objPassStaff.PassStaffId, ParameterDirection.Input);
@@ -127,7 +127,7 @@ namespace BusinessLayer.GATEPASS.API
                 dal.CommandExecutor cmdExecute = new dal.CommandExecutor(Convert.ToString(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsResult = new DataSet();
                 string[] strTableLists = { "PassStaffMaster" };
-                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.MySql);
+                dal.SpParameters spParams = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objCommon.BranchId, ParameterDirection.Input);
                 // Because this parameter is InputOutput, the procedure can both read the id and
                 // return the assigned one. Presumably an input of 0 means insert, but that rule

@@ -57,7 +57,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor cmd = new CommandExecutor((String)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 String[] tableNames = { "AssignBedToStudent" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@Action", DbType.String, objAssignBedToStudentBO.Action, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objAssignBedToStudentBO.BranchId, ParameterDirection.Input);

@@ -50,7 +50,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor cmd = new CommandExecutor((String)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 String[] tableNames = { "Bed Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BedId", DbType.Int32, objBedMasterBO.BedId, ParameterDirection.Input);
                 parameters.Add("@BuildingId", DbType.Int32,objBedMasterBO.BuildingId, ParameterDirection.Input);
                 parameters.Add("@BlockId", DbType.Int32, objBedMasterBO.BlockId, ParameterDirection.Input);
@@ -167,7 +167,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor cmd = new CommandExecutor((String)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 String[] tableNames = { "Bed Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@Action", DbType.String, objBedMasterBO.Action, ParameterDirection.Input);
 

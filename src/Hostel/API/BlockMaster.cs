@@ -56,7 +56,7 @@ namespace BusinessLayer.Hostel.API
                 DataSet ds = new DataSet();
                 string[] tablNames = new string[] { "Block Master" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@SchoolId", DbType.Int32, objBlockMasterBO.SchoolId, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objBlockMasterBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@Action", DbType.String, objBlockMasterBO.Action, ParameterDirection.Input);

@@ -59,7 +59,7 @@ namespace BusinessLayer.Hostel.API
                 // so the name does not affect the result.
                 string[] tablNames = new string[] { "Student Master" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@SchoolId", DbType.Int32, objBuildingMasterBO.SchoolId, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objBuildingMasterBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@Action", DbType.String, objBuildingMasterBO.Action, ParameterDirection.Input);

@@ -55,7 +55,7 @@ namespace BusinessLayer.Hostel.API
                 DataSet ds = new DataSet();
                 string[] tablNames = new string[] { "Category Master" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@SchoolId", DbType.Int32, objCategoryMasterBO.SchoolId, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objCategoryMasterBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@Action", DbType.String, objCategoryMasterBO.Action, ParameterDirection.Input);

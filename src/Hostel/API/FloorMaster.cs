@@ -54,7 +54,7 @@ namespace BusinessLayer.Hostel.API
                 DataSet ds = new DataSet();
                 string[] tablNames = new string[] { "Floor Master" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@SchoolId", DbType.Int32, objFloorMasterBO.SchoolId, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objFloorMasterBO.BranchId, ParameterDirection.Input);
                 // BlockId and BuildingId are sent for every action, listing included, unlike the

@@ -54,7 +54,7 @@ namespace BusinessLayer.Hostel.API
                 DataSet ds = new DataSet();
                 string[] tablNames = new string[] { "GetBedForAssign" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objGetBedForAssignBO.Action, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objGetBedForAssignBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

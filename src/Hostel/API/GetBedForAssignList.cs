@@ -55,7 +55,7 @@ namespace BusinessLayer.Hostel.API
                 DataSet ds = new DataSet();
                 string[] tablNames = new string[] { "GetBedForAssign" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objGetBedForAssignListBO.Action, ParameterDirection.Input);
                 spParams.Add("@BranchId", DbType.Int32, objGetBedForAssignListBO.BranchId, ParameterDirection.Input);
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -53,7 +53,7 @@ namespace BusinessLayer.Hostel.API
             
                 DataSet SubjectSheetList = new DataSet();
                 string[] TablesName = { "Gatepass.tblAppointment" };
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 parameters.Add("@Action", DbType.String, objGetGatePassListBO.Action, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objGetGatePassListBO.BranchId, ParameterDirection.Input);
@@ -144,7 +144,7 @@ namespace BusinessLayer.Hostel.API
 
                 DataSet SubjectSheetList = new DataSet();
                 string[] TablesName = { "Gatepass.tblAppointment" };
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 parameters.Add("@StaffId", DbType.Int32, objGetGatePassListBO.StaffId, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objGetGatePassListBO.BranchId, ParameterDirection.Input);

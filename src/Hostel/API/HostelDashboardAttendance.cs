@@ -46,7 +46,7 @@ namespace BusinessLayer.Hostel.API
 
                 DataSet SubjectSheetList = new DataSet();
                 string[] TablesName = { "GetHostelDashboardAttendance" };
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 parameters.Add("@BranchId", DbType.Int32, objHostelDashboardAttendanceBO.BranchId, ParameterDirection.Input);
                 parameters.Add("@SchoolId", DbType.Int32, objHostelDashboardAttendanceBO.SchoolId, ParameterDirection.Input);

@@ -52,7 +52,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "HostelStudentEntry" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@BranchId", DbType.Int32, objHostelStudentEntryInBO.BranchId, ParameterDirection.Input);
                 command.Add("@Action", DbType.String, objHostelStudentEntryInBO.Action, ParameterDirection.Input);
                 // FromDate and ToDate are passed as strings exactly as received. The procedure
@@ -159,7 +159,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "HostelStudentEntry" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@BranchId", DbType.Int32, objHostelStudentEntryInBO.BranchId, ParameterDirection.Input);
                 command.Add("@StaffId", DbType.Int32, objHostelStudentEntryInBO.StaffId, ParameterDirection.Input);
                 // An empty or null date is sent as DBNull. The procedure treats that bound as
@@ -257,7 +257,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "HostelStudentEntry" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@Action", DbType.String, objHostelStudentEntryInBO.Action, ParameterDirection.Input);
                 command.Add("@BranchId", DbType.Int32, objHostelStudentEntryInBO.BranchId, ParameterDirection.Input);
                 command.Add("@StaffId", DbType.Int32, objHostelStudentEntryInBO.StaffId, ParameterDirection.Input);
@@ -323,7 +323,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "HostelStudentEntry" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@Action", DbType.String, objHostelStudentEntryInBO.Action, ParameterDirection.Input);
 
                 // Only Action and RoomId are sent. A RoomId of 0 goes through as 0 and is not

@@ -46,7 +46,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "Room Master" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@SchoolId", DbType.Int32, objRoomMasterBO.SchoolId, ParameterDirection.Input);
                 command.Add("@BranchId", DbType.Int32, objRoomMasterBO.BranchId, ParameterDirection.Input);
                 command.Add("@Action", DbType.String, objRoomMasterBO.Action, ParameterDirection.Input);
@@ -146,7 +146,7 @@ namespace BusinessLayer.Hostel.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] Tables = { "Room Master" };
-                SpParameters command = new SpParameters(RdbmsType.SqlServer2008);
+                SpParameters command = new SpParameters(RdbmsType.SqlServer);
                 command.Add("@BranchId", DbType.Int32, objRoomMasterBO.BranchId, ParameterDirection.Input);
                 command.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 command.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

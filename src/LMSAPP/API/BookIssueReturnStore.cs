@@ -28,7 +28,7 @@ namespace BusinessLayer.LMSAPP.API
         /// Handed to every SpParameters built here, so all calls in this class use the same
         /// database type setting.
         /// </summary>
-        private const dal.RdbmsType DatabaseType = (dal.RdbmsType)3;
+        private const dal.RdbmsType DatabaseType = dal.RdbmsType.SqlServer;
 
         /// <summary>
         /// Backing field for _getInstance. It is created on first read and then reused for the life

@@ -42,7 +42,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);                
@@ -118,7 +118,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);
@@ -201,7 +201,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@calltype", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
                     objSQLParameters.Add("@title", DbType.String, bookMaster.Title, ParameterDirection.Input);
@@ -265,7 +265,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@IsbnBarcode", DbType.String, bookMaster.ISBNBarcode, ParameterDirection.Input);
                 objSQLParameters.Add("@Schoolid", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -347,7 +347,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@IsbnBarcodeStart", DbType.String, bookMaster.ISBNBarcodeStart, ParameterDirection.Input);
                 objSQLParameters.Add("@IsbnBarcodeEnd", DbType.String, bookMaster.ISBNBarcodeEnd, ParameterDirection.Input);
@@ -463,7 +463,7 @@ namespace BusinessLayer.LMSAPP.API
                     });
                     indId++;
                 }
-                objSQLParameters = new SpParameters((RdbmsType)3);
+                objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.AddSQL("@lstExcel2", SqlDbType.Structured, dt, ParameterDirection.Input);
                 objSQLParameters.Add("@BookBranchID", DbType.Int64, bookMaster.BookIssueBranchId, ParameterDirection.Input);
                 objSQLParameters.Add("@BookSchoolid ", DbType.Int64, bookMaster.BookIssueSchoolId, ParameterDirection.Input);                
@@ -529,7 +529,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -594,7 +594,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -671,7 +671,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -733,7 +733,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);
 
@@ -787,7 +787,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);
 
@@ -840,7 +840,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@IsbnBarcode", DbType.String, bookMaster.ISBNBarcode, ParameterDirection.Input);
                 objSQLParameters.Add("@Schoolid", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -911,7 +911,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -974,7 +974,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1035,7 +1035,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1094,7 +1094,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1151,7 +1151,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@VendorId", DbType.Int64, bookMaster.VendorId, ParameterDirection.Input);
                     objSQLParameters.Add("@VendorName", DbType.String, bookMaster.VendorName, ParameterDirection.Input);
@@ -1193,7 +1193,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@VendorId", DbType.Int64, bookMaster.VendorId, ParameterDirection.Input);
@@ -1256,7 +1256,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@NewspaperId", DbType.Int64, bookMaster.NewspaperId, ParameterDirection.Input);
                     objSQLParameters.Add("@NewsPaperName", DbType.String, bookMaster.NewsPaperName, ParameterDirection.Input);
@@ -1300,7 +1300,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@NewspaperId", DbType.Int64, bookMaster.NewspaperId, ParameterDirection.Input);
@@ -1377,7 +1377,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@MagazineId", DbType.Int64, bookMaster.MagazineId, ParameterDirection.Input);
                     objSQLParameters.Add("@MagazineName", DbType.String, bookMaster.MagazineName, ParameterDirection.Input);
@@ -1425,7 +1425,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@MagazineId", DbType.Int64, bookMaster.MagazineId, ParameterDirection.Input);
@@ -1512,7 +1512,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@calltype", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
                     objSQLParameters.Add("@title", DbType.String, bookMaster.Title, ParameterDirection.Input);
@@ -1582,7 +1582,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1639,7 +1639,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@calltype", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
                     objSQLParameters.Add("@title", DbType.String, bookMaster.Title, ParameterDirection.Input);
@@ -1706,7 +1706,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@AccessionNo", DbType.String, bookMaster.AccessionNo, ParameterDirection.Input);
                 objSQLParameters.Add("@Schoolid", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1789,7 +1789,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@AccessionNo", DbType.String, bookMaster.AccessionNo, ParameterDirection.Input);
                 objSQLParameters.Add("@Schoolid", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -1871,7 +1871,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@calltype", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@StudentId", DbType.Int64, bookMaster.StudentID, ParameterDirection.Input);
                     objSQLParameters.Add("@bookid", DbType.Int64, bookMaster.BookID, ParameterDirection.Input);
@@ -1945,7 +1945,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@NewspaperId", DbType.Int64, bookMaster.NewspaperId, ParameterDirection.Input);
                     objSQLParameters.Add("@NewsPaperName", DbType.String, bookMaster.NewsPaperName, ParameterDirection.Input);
@@ -1994,7 +1994,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@NewspaperId", DbType.Int64, bookMaster.NewspaperId, ParameterDirection.Input);
@@ -2079,7 +2079,7 @@ namespace BusinessLayer.LMSAPP.API
                 bookMaster.CreatedBy = Convert.ToInt64(bookMaster.InsertedUserID);
                 using (SqlConnection conn = new SqlConnection(constr))
                 {
-                    SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                    SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                     objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                     objSQLParameters.Add("@MagazineId", DbType.Int64, bookMaster.MagazineId, ParameterDirection.Input);
                     objSQLParameters.Add("@MagazineName", DbType.String, bookMaster.MagazineName, ParameterDirection.Input);
@@ -2140,7 +2140,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@MagazineId", DbType.Int64, bookMaster.MagazineId, ParameterDirection.Input);
@@ -2252,7 +2252,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblPrintedGeneral";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@PrintedGeneralId", DbType.Int64, bookMaster.PrintedGeneralId, ParameterDirection.Input);
@@ -2372,7 +2372,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblProject";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@ProjectId", DbType.Int64, bookMaster.ProjectId, ParameterDirection.Input);
@@ -2492,7 +2492,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblCD";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action.ToLower(), ParameterDirection.Input);
                 objSQLParameters.Add("@CDId", DbType.Int64, bookMaster.CDId, ParameterDirection.Input);
@@ -2612,7 +2612,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "SubjectCountList";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@Subject", DbType.String, bookMaster.Subject, ParameterDirection.Input);
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);
@@ -2729,7 +2729,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@IsbnBarcode", DbType.String, bookMaster.ISBNBarcode, ParameterDirection.Input);
                 objSQLParameters.Add("@Schoolid", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);
@@ -2833,7 +2833,7 @@ namespace BusinessLayer.LMSAPP.API
                     });
 
                 }
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.AddSQL("@Barcode", SqlDbType.Structured, dt, ParameterDirection.Input);
                 objSQLParameters.Add("@BranchId", DbType.Int64, bookMaster.BranchId, ParameterDirection.Input);
@@ -2900,7 +2900,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@NewsPaper", DbType.String, bookMaster.NewsPaperName, ParameterDirection.Input);
                 objSQLParameters.Add("@VenderId", DbType.Int64, bookMaster.VendorId, ParameterDirection.Input);
@@ -2958,7 +2958,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "tblBooks";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@magazine", DbType.String, bookMaster.magazine, ParameterDirection.Input);
                 objSQLParameters.Add("@VenderId", DbType.Int64, bookMaster.VendorId, ParameterDirection.Input);
@@ -3020,7 +3020,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor objCommand = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string strTableName = "AppAccess";
-                SpParameters objSQLParameters = new SpParameters((RdbmsType)3);
+                SpParameters objSQLParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSQLParameters.Add("@Action", DbType.String, bookMaster.Action, ParameterDirection.Input);
                 objSQLParameters.Add("@SchoolId", DbType.Int64, bookMaster.SchoolId, ParameterDirection.Input);

@@ -54,7 +54,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor cmd = new CommandExecutor(dal, true);
                 System.Data.DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "AppAccess" };
-                SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spparam = new SpParameters(RdbmsType.SqlServer);
 
                 spparam.Add("@classid", DbType.Int64, classmaster.ClassId, ParameterDirection.Input);
                 spparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -120,7 +120,7 @@ namespace BusinessLayer.LMSAPP.API
 
                 using (SqlConnection connection = new SqlConnection(dal))
                 {
-                    SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
+                    SpParameters spparam = new SpParameters(RdbmsType.SqlServer);
                     spparam.Add("@calltype", DbType.String, classmaster.Action.ToLower(), ParameterDirection.Input);
                     spparam.Add("@classid", DbType.Int32, classmaster.ClassId, ParameterDirection.Input);
                     spparam.Add("@securityAmount", DbType.Decimal, classmaster.SecurityAmount, ParameterDirection.Input);

@@ -50,7 +50,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor cmd = new CommandExecutor(dal, true);
                 System.Data.DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "CommonMaster" };
-                SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spparam = new SpParameters(RdbmsType.SqlServer);
 
                 spparam.Add("@CallFor", DbType.String, common.CallFor.ToLower(), ParameterDirection.Input);
                 spparam.Add("@MasterRecordID", DbType.Int64, common.MasterRecordID, ParameterDirection.Input);
@@ -87,7 +87,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor cmd = new CommandExecutor(dal, true);
                 System.Data.DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "AppAccess" };
-                SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spparam = new SpParameters(RdbmsType.SqlServer);
 
                 // No issue type id is given here, so 0 asks the procedure for every type.
                 spparam.Add("@bookIssueTypeID", DbType.AnsiString, 0, ParameterDirection.Input);
@@ -132,7 +132,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor cmd = new CommandExecutor(dal, true);
                 System.Data.DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "tblBookStatus" };
-                SpParameters spparam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spparam = new SpParameters(RdbmsType.SqlServer);
 
                 spparam.Add("@statusID", DbType.Int32, 0, ParameterDirection.Input);
                 spparam.Add("@rcode", DbType.Int32, 0, ParameterDirection.Output);

@@ -57,7 +57,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, menuAccess.Action, ParameterDirection.Input);
                 // The type id goes in as DbType.String, while the menu procedures take it as
                 // Int32. An id of 3 is sent as the text "3", and the procedure converts it.
@@ -125,7 +125,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@appAccessTypeID", DbType.Int32, menuAccess.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@SchoolId", DbType.Int32, menuAccess.SchoolId, ParameterDirection.Input);
                 spParameters.Add("@CategoryId", DbType.Int32, menuAccess.CategoryId, ParameterDirection.Input);
@@ -184,7 +184,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor oCommand = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "AppAccess" };
-                SpParameters prmList = new SpParameters(RdbmsType.MSSql);
+                SpParameters prmList = new SpParameters(RdbmsType.SqlServer);
                 prmList.Add("@appAccessTypeID", DbType.Int32, objmenu.AppAccessTypeID, ParameterDirection.Input);
                 prmList.Add("@SchoolId", DbType.Int32, objmenu.SchoolId, ParameterDirection.Input);
                 prmList.Add("@CategoryId", DbType.Int32, objmenu.CategoryId, ParameterDirection.Input);
@@ -273,7 +273,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@appAccessTypeID", DbType.Int32, menuAssignment.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@SchoolId", DbType.Int32, menuAssignment.SchoolId, ParameterDirection.Input);
                 spParameters.Add("@CategoryId", DbType.Int32, menuAssignment.CategoryId, ParameterDirection.Input);
@@ -339,7 +339,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@appAccessTypeID", DbType.Int32, menuAssignment.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@SchoolId", DbType.Int32, menuAssignment.SchoolId, ParameterDirection.Input);
                 spParameters.Add("@CategoryId", DbType.Int32, menuAssignment.CategoryId, ParameterDirection.Input);
@@ -406,7 +406,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@appAccessTypeID", DbType.Int32, menuAccess.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@SchoolId", DbType.Int32, menuAccess.SchoolId, ParameterDirection.Input);
                 spParameters.Add("@CategoryId", DbType.Int32, menuAccess.CategoryId, ParameterDirection.Input);
@@ -471,7 +471,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@appAccessTypeID", DbType.Int32, menuAccess.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@rcode", DbType.Int32, 0, ParameterDirection.Output);
                 spParameters.Add("@rmessage", DbType.String, "", ParameterDirection.Output);
@@ -540,7 +540,7 @@ namespace BusinessLayer.LMSAPP.API
                 {
                 "AppAccess"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, menuAccess.Action, ParameterDirection.Input);
                 spParameters.Add("@AppAccessTypeId", DbType.String, menuAccess.AppAccessTypeID, ParameterDirection.Input);
                 spParameters.Add("@rcode", DbType.Int32, 0, ParameterDirection.Output);

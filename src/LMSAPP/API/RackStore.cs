@@ -41,7 +41,7 @@ namespace BusinessLayer.LMSAPP.API
                 CommandExecutor executer = new CommandExecutor(tableConnection, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "AppAccess" };
-                SpParameters prms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@rackid", DbType.Int64, rackMaster.RackID, ParameterDirection.Input);
                 prms.Add("@floorID", DbType.Int32, rackMaster.FloorID, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -88,7 +88,7 @@ namespace BusinessLayer.LMSAPP.API
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "RackMaster" };
 
-                SpParameters prms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@calltype", DbType.String, rackMaster.Action.ToLower(), ParameterDirection.Input);
                 prms.Add("@rackid", DbType.Int32, rackMaster.RackID, ParameterDirection.Input);
                 prms.Add("@rackno", DbType.String, rackMaster.RackNo, ParameterDirection.Input);
@@ -139,7 +139,7 @@ namespace BusinessLayer.LMSAPP.API
                 using (SqlConnection con = new SqlConnection(tableConnection))
                 {
 
-                    SpParameters prms = new SpParameters(RdbmsType.SQLServer);
+                    SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                     prms.Add("@calltype", DbType.String, rackMaster.Action.ToLower(), ParameterDirection.Input);
                     prms.Add("@rackid", DbType.Int32, rackMaster.RackID, ParameterDirection.Input);
                     prms.Add("@rackno", DbType.String, rackMaster.RackNo, ParameterDirection.Input);

@@ -71,7 +71,7 @@ namespace BusinessLayer.LMSAPP.API
                         whereCondition = whereCondition + " like '%" + filterText + "%'";
                         break;
                 }
-                SpParameters prms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@whereCondition", DbType.String, whereCondition, ParameterDirection.Input);
                 prms.Add("@rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@rmessage", DbType.String, "", ParameterDirection.Output);

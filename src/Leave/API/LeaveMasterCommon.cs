@@ -44,7 +44,7 @@ namespace BusinessLayer.Leave.API
                 CommandExecutor cmDB = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Leave Type List" };
-                dal.SpParameters pList = new dal.SpParameters((dal.RdbmsType)3);
+                dal.SpParameters pList = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 //ID Param
                 pList.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
@@ -125,7 +125,7 @@ namespace BusinessLayer.Leave.API
                 CommandExecutor cmDB = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Leave Count List" };
-                dal.SpParameters pList = new dal.SpParameters((dal.RdbmsType)3);
+                dal.SpParameters pList = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 //ID Param
                 pList.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
@@ -211,7 +211,7 @@ namespace BusinessLayer.Leave.API
                 Hashtable Setting = (Hashtable)System.Web.HttpContext.Current.Application["Setting"];
                 CommandExecutor cmDB = new CommandExecutor((string)Setting["ConnectionString"], true);
 
-                dal.SpParameters pList = new dal.SpParameters((dal.RdbmsType)3);
+                dal.SpParameters pList = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 pList.Add("@LeaveTypeId", DbType.Int32, objStaffCommonLeave.LeaveTypeId, ParameterDirection.Input);
                 pList.Add("@BranchId", DbType.Int32, objStaffCommonLeave.BranchId, ParameterDirection.Input);

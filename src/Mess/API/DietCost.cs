@@ -54,7 +54,7 @@ namespace BusinessLayer.Mess.API
                 string[] tableNames = { "Consume List", "Total List","User List" };
                 #endregion
 
-                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objDietCostBO.Action, ParameterDirection.Input);
                 // Only "get" (any casing) sends the filters; other actions call the procedure
                 // without branch, mess or dates.

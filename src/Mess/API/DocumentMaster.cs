@@ -45,7 +45,7 @@ namespace BusinessLayer.Mess.API
                 var connecuritydb = new CommandExecutor(conString, true);
                 DataSet dsGetRecords = new DataSet();
                 string[] tableNames = new string[1] { "Doc Master" };
-                var p = new SpParameters(RdbmsType.SqlClient);
+                var p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objDocumentMasterBO.Action, ParameterDirection.Input);
                 // Every branch adds the same six parameters. Only the values differ, so the
                 // procedure always receives a full argument list.

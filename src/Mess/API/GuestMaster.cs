@@ -57,7 +57,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Guest Master"};
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objGuestMasterBO.Action, ParameterDirection.Input);
                 // The check passes when either date is filled, but both are then parsed, so a
                 // request with only one date throws inside ParseExact and comes back as code "0"

@@ -40,7 +40,7 @@ namespace BusinessLayer.Mess.API
                 var connecuritydb = new CommandExecutor(conString, true);
                 DataSet dsGetRecords = new DataSet();
                 string[] tableNames = new string[1] { "Item Master" };
-                var p = new SpParameters(RdbmsType.SqlClient);
+                var p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objItemMasterBO.Action, ParameterDirection.Input);
                 if (objItemMasterBO.Action.ToLower() == "get")
                 {

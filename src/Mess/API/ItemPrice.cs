@@ -38,7 +38,7 @@ namespace BusinessLayer.Mess.API
                 var connecuritydb = new CommandExecutor(conString, true);
                 DataSet dsGetRecords = new DataSet();
                 string[] tableNames = new string[1] { "Item Price Master" };
-                var p = new SpParameters(RdbmsType.SqlClient);
+                var p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objItemPriceBO.Action, ParameterDirection.Input);
                 if (objItemPriceBO.Action.ToLower() == "get")
                 {

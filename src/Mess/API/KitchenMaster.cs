@@ -58,7 +58,7 @@ namespace BusinessLayer.Mess.API
                 var connecuritydb = new CommandExecutor(conString, true);
                 DataSet dsGetRecords = new DataSet();
                 string[] tableNames = new string[1] { "KitchenStockList" };
-                var p = new SpParameters(RdbmsType.SqlClient);
+                var p = new SpParameters(RdbmsType.SqlServer);
                 if (objKitchenMasterBO.Action.ToLower() == "save" || objKitchenMasterBO.Action.ToLower()== "consume")
                 {
                     // A null KitchenStockList throws here, and the caller then gets code "0" with
@@ -136,7 +136,7 @@ namespace BusinessLayer.Mess.API
                 var conString = (string)((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"];
                 var connecuritydb = new CommandExecutor(conString, true);                
                 string[] tableNames = new string[1] { "KitchenStockMaster" };
-                var p = new SpParameters(RdbmsType.SqlClient);               
+                var p = new SpParameters(RdbmsType.SqlServer);               
                 if (objKitchenMasterGetBO.Action.ToLower() == "get" || objKitchenMasterGetBO.Action.ToLower() == "getreport")
                 {
                     p.Add("@BranchId", DbType.Int32, objKitchenMasterGetBO.BranchId, ParameterDirection.Input);

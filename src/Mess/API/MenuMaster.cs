@@ -68,7 +68,7 @@ namespace BusinessLayer.Mess.API
                 Hashtable htspGetValuesStrings = new Hashtable();                
                 CommandExecutor objSQLControl1 = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] StrTableName = { "Menu Master",  "Menu List" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMenuMasterBO.Action, ParameterDirection.Input);
                 // For save and update, each head entry overwrites the previous values, so only the
                 // last entry in MenuHeadList reaches the procedure.

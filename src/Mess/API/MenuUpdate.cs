@@ -46,7 +46,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor objSQLControl1 = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] StrTableName = { "Recipe List", "Menu List" };                   
                 
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMenuUpdateBO.Action, ParameterDirection.Input);
                 if (objMenuUpdateBO.Action.ToLower() == "get")
                 {

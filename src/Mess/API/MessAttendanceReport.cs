@@ -43,7 +43,7 @@ namespace BusinessLayer.Mess.API
 
                 CommandExecutor objSQLControl1 = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] StrTableName = { "StudentWise Attendance" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMessAttendanceReportBO.Action, ParameterDirection.Input);
 
                 if (objMessAttendanceReportBO.Action.ToLower() == "get")

@@ -39,7 +39,7 @@ namespace BusinessLayer.Mess.API
                 DataSet ds = new DataSet();
                 string[] StrTableName = { "Dashboard Master" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@BranchId", DbType.Int32, objMessDashboardBO.BranchId, ParameterDirection.Input);
                 objSpPara.Add("@MessId", DbType.Int32, objMessDashboardBO.MessId, ParameterDirection.Input);               
                 objSpPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

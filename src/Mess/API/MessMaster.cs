@@ -40,7 +40,7 @@ namespace BusinessLayer.Mess.API
                 DataSet ds = new DataSet();
                 string[] StrTableName = { "Mess Master" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMessMasterBO.Action, ParameterDirection.Input);
                 // Get filters by branch only; the other inputs are null.
                 if (objMessMasterBO.Action.ToLower() == "get")

@@ -59,7 +59,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor objceExecutor = new CommandExecutor((string)objSetting["ConnectionString"], true);
 
                 string[] objTable = { "Mess Master" };
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 //Add Parameter
                 objParam.Add("@Action", DbType.String, objMessMasterSaveBO.Action, ParameterDirection.Input);

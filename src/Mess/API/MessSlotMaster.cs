@@ -47,7 +47,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor objceExecutor = new CommandExecutor((string)objSetting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] objTable = { "Mess Slots" };
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 //Add Parameter
                 objParam.Add("@Action", DbType.String, objMessSlotMasterBO.Action, ParameterDirection.Input);

@@ -55,7 +55,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor objceExecutor = new CommandExecutor((string)objSetting["ConnectionString"], true);
 
                 string[] objTable = { "MessStaffs" };
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 //Add Parameter
                 if (objSaveMessStaffsBO.Action.ToLower() == "save")
@@ -153,7 +153,7 @@ namespace BusinessLayer.Mess.API
 
                 string[] objTable = { "MessStaffsList" };
 
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 
                 //Add Parameter
                 if (objGetMessStaffsBO.Action.ToLower() == "get" || objGetMessStaffsBO.Action.ToLower() == "getdeactive")

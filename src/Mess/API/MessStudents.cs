@@ -55,7 +55,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor objceExecutor = new CommandExecutor((string)objSetting["ConnectionString"], true);
 
                 string[] objTable = { "MessStudents" };
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 //Add Parameter
                 if (objSaveMessStudentsBO.Action.ToLower() == "save")
@@ -157,7 +157,7 @@ namespace BusinessLayer.Mess.API
 
                 string[] objTable = { "MessStudentsList" };
 
-                SpParameters objParam = new SpParameters(RdbmsType.MySql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 //Add Parameter
                 if (objGetMessStudentsBO.Action.ToLower() == "get" || objGetMessStudentsBO.Action.ToLower() == "getdeactive")

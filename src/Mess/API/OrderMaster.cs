@@ -50,7 +50,7 @@ namespace BusinessLayer.Mess.API
                 Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] strTable = { "OrderMaster", "OrderItemList" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 if (objSaveOrderMasterBO.Action.ToLower() == "save")
                 {
                     foreach (OrderDetail Order in objSaveOrderMasterBO.OrderDetail)
@@ -139,7 +139,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor cmdExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] strTable = { "OrderMasters", "OrderItemList" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 if (objGetOrderMasterBO.Action.ToLower() == "get")
                 {
                     parameters.Add("@BranchId", DbType.Int32, objGetOrderMasterBO.BranchId, ParameterDirection.Input);

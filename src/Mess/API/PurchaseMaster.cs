@@ -57,7 +57,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor cmdExecutor = new CommandExecutor(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 string[] strTable = { "MessOrderMaster", "MessOrderItemList" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 if (objPurchaseMasterBO.Action.ToLower() == "save")
                 {
                     foreach (ItemPurchaseOrderDetail Order in objPurchaseMasterBO.ItemPurchaseOrderDetail)
@@ -215,7 +215,7 @@ namespace BusinessLayer.Mess.API
                 DataSet ds = new DataSet();
                 string[] strTable = { "MessOrderMaster", "MessOrderItemList" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 if (objPurchaseMasterBO.Action.ToLower() == "get")
                 {
                     DateTime FromDate = DateTime.ParseExact(objPurchaseMasterBO.FromDate, "dd-MM-yyyy",

@@ -50,7 +50,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Recipe Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objRecipeMasterBO.Action, ParameterDirection.Input);
                 // Action is matched without case. An unknown Action sends only @Action and the
                 // outputs. A null Action throws and comes back as code "0".

@@ -49,7 +49,7 @@ namespace BusinessLayer.Mess.API
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Role Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objRoleMasterBO.Action, ParameterDirection.Input);
                 // Action is compared without case. A null Action throws and is reported as code
                 // "0".

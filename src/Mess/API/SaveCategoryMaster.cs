@@ -49,7 +49,7 @@ namespace BusinessLayer.Mess.API
                 Hashtable ht = new Hashtable();
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] tableNames = { "Category List" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objSaveCategoryMasterBO.Action, ParameterDirection.Input);
                 if (objSaveCategoryMasterBO.Action.ToLower() == "save")
                 {

@@ -58,7 +58,7 @@ namespace BusinessLayer.Mess.API
                 var conStr = (String)htSetting["ConnectionString"];
                 CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
                 string[] tableNames = { "Item List" };
-                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objSaveItemMasterBO.Action, ParameterDirection.Input);
                 // Only "save" (any casing) sends the item list and audit fields; other actions
                 // send just @Action and the output parameters.

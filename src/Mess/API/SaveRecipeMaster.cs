@@ -56,7 +56,7 @@ namespace BusinessLayer.Mess.API
                 var conStr = (String)htSetting["ConnectionString"];
                 CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
                 string[] tableNames = { "Recipe List" };
-                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objSaveRecipeMasterBO.Action, ParameterDirection.Input);
                 // Only "save" (any casing) sends the recipe list and audit fields; other actions
                 // send just @Action and the output parameters.

@@ -56,7 +56,7 @@ namespace BusinessLayer.Mess.API
                 var conStr = (String)htSetting["ConnectionString"];
                 CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
                 string[] tableNames = { "Unit List" };
-                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objSaveUnitMasterBO.Action, ParameterDirection.Input);
                 // Only "save" (any casing) sends the unit list and audit fields; other actions
                 // send just @Action and the output parameters.

@@ -111,7 +111,7 @@ namespace BusinessLayer.Mess.API
 
                 CommandExecutor objCmdExecutor = new CommandExecutor(conStr, true);
                 string[] tableNames = { "SaveVendorMaster" };
-                SpParameters spParams = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objSaveVendorMasterBO.Action, ParameterDirection.Input);
                 spParams.Add("@CreatedBy", DbType.Int32, objSaveVendorMasterBO.CreatedBy, ParameterDirection.Input);
                 spParams.Add("@Id", DbType.Int32, Id, ParameterDirection.Input);

@@ -57,7 +57,7 @@ namespace BusinessLayer.Mess.API
 
                 DataSet ds = new DataSet();
                 String[] sTableNames = new String[] { "Store Master" };
-                SpParameters lstparam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters lstparam = new SpParameters(RdbmsType.SqlServer);
                 lstparam.Add("@Action", DbType.String, objStoreMasterBO.Action, ParameterDirection.Input);
                 // Each branch supplies every filter parameter, passing DBNull for the ones it does
                 // not use, so the procedure always receives the same parameter set.

@@ -57,7 +57,7 @@ namespace BusinessLayer.Mess.API
 
                 DataSet ds = new DataSet();
                 String[] sTableNames = new String[] { "Unit Master" };
-                SpParameters lstparam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters lstparam = new SpParameters(RdbmsType.SqlServer);
                 lstparam.Add("@Action", DbType.String, objUnitMasterBO.Action, ParameterDirection.Input);
                 // Every branch adds the full parameter set, using DBNull for values the action
                 // does not need.

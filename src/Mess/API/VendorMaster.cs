@@ -143,7 +143,7 @@ namespace BusinessLayer.Mess.API
                 // These names label the result sets in order. Row reading below expects vendors in
                 // table 0 and documents in table 1.
                 string[] tables = { "VendorMaster", "VendorDocuments" };
-                SpParameters pList = new SpParameters((RdbmsType)3);
+                SpParameters pList = new SpParameters(RdbmsType.SqlServer);
                 pList.Add("@Action", DbType.String, objVendorMasterBO.Action, ParameterDirection.Input);
                 pList.Add("@CreatedBy", DbType.Int32, objVendorMasterBO.CreatedBy, ParameterDirection.Input);
                 pList.Add("@Id", DbType.Int32, Id, ParameterDirection.Input);
@@ -358,7 +358,7 @@ namespace BusinessLayer.Mess.API
                 }
                 CommandExecutor cmdb = new CommandExecutor(ConnectionString, true);
                 string[] tables = { "VendorsMaster", "VendorsDocuments" };
-                SpParameters pList = new SpParameters((RdbmsType)3);
+                SpParameters pList = new SpParameters(RdbmsType.SqlServer);
                 pList.Add("@Action", DbType.String, objSaveVendorMasterBO.Action, ParameterDirection.Input);
                 pList.Add("@CreatedBy", DbType.Int32, objSaveVendorMasterBO.CreatedBy, ParameterDirection.Input);
                 // The structured parameter goes through AddSQL, not Add, since DbType has no

@@ -71,7 +71,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Master" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@Action", DbType.String, objAttendanceBO.Action, ParameterDirection.Input);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 // For any other Action the range is sent as database null rather than left out, so
@@ -152,7 +152,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Rank", "Student Attendance Data", "Student Attendance List", "DashboardAccess" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@Action", DbType.String, objAttendanceBO.Action, ParameterDirection.Input);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 sPParameters.Add("@BranchId", DbType.Int32, objAttendanceBO.BranchId, ParameterDirection.Input);
@@ -275,7 +275,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Rank", "Student Attendance Data", "Student Attendance List", "DashboardAccess" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@Action", DbType.String, objAttendanceBO.Action, ParameterDirection.Input);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 sPParameters.Add("@BranchId", DbType.Int32, objAttendanceBO.BranchId, ParameterDirection.Input);
@@ -391,7 +391,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Report", "Student Attendance List" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 // An empty Type is sent as 1. The value is still passed through a string-typed
                 // parameter, the same as a caller-supplied Type.
@@ -504,7 +504,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Report", "Student Attendance List", "Student Attendance Record List" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 // As in the single-day method, an empty Type is sent as 1.
                 if (objAttendanceBO.Type == "")
@@ -644,7 +644,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Report" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
 
                 sPParameters.Add("@BranchId", DbType.Int32, objAttendanceBO.BranchId, ParameterDirection.Input);
                 sPParameters.Add("@ClassId", DbType.String, objAttendanceBO.ClassId, ParameterDirection.Input);
@@ -726,7 +726,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Rank", "Student Attendance Data", "Student Attendance List" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@Action", DbType.String, objAttendanceBO.Action, ParameterDirection.Input);
                 sPParameters.Add("@BranchId", DbType.Int32, objAttendanceBO.BranchId, ParameterDirection.Input);               
                 sPParameters.Add("@Category", DbType.String, objAttendanceBO.Category, ParameterDirection.Input);
@@ -856,7 +856,7 @@ namespace BusinessLayer.Parent.API
                 CommandExecutor objCommandExec = new CommandExecutor(ConnString, true);
                 DataSet ds = new DataSet();
                 string[] TableName = new string[] { "Student Attendance Rank", "Student Attendance Data", "Student Attendance List", "DashboardAccess" };
-                SpParameters sPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sPParameters = new SpParameters(RdbmsType.SqlServer);
                 sPParameters.Add("@Action", DbType.String, objAttendanceBO.Action, ParameterDirection.Input);
                 sPParameters.Add("@StudentId", DbType.Int32, objAttendanceBO.StudentId, ParameterDirection.Input);
                 sPParameters.Add("@BranchId", DbType.Int32, objAttendanceBO.BranchId, ParameterDirection.Input);

@@ -55,7 +55,7 @@ namespace BusinessLayer.Parent.API
                 DataSet dsRecords = new DataSet();
                 string[] viewdetails = { "Student Master" };
 
-                SpParameters objSpParam = new SpParameters(RdbmsType.MySqlDB);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", System.Data.DbType.String, objHomeworkBO.Action, System.Data.ParameterDirection.Input);
                 objSpParam.Add("@StudentId", System.Data.DbType.Int32, objHomeworkBO.StudentId, System.Data.ParameterDirection.Input);
                 if (actiontype == "date")

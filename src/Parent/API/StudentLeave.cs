@@ -43,7 +43,7 @@ namespace BusinessLayer.Parent.API
 
                 CommandExecutor objCmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSPParameters.Add("@StudentId", DbType.String, objStudentLeaveBO.StudentLeaveList[0].StudentId, ParameterDirection.Input);
@@ -88,7 +88,7 @@ namespace BusinessLayer.Parent.API
             DataSet objDataSet = new DataSet();
             string[] tableRefrences = { "Student Master" };
 
-            SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+            SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
             objSPParameters.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
@@ -112,7 +112,7 @@ namespace BusinessLayer.Parent.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor objCmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSPParameters.Add("@StudentId", DbType.String, objStudentLeaveBO.StudentLeaveList[0].StudentId, ParameterDirection.Input);
@@ -191,7 +191,7 @@ namespace BusinessLayer.Parent.API
 
                 CommandExecutor objCmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSPParameters.Add("@Action", DbType.String, objStudentLeaveBO.Action, ParameterDirection.Input);
                 objSPParameters.Add("@StudentId", DbType.String, objStudentLeaveBO.StudentId, ParameterDirection.Input);
@@ -271,7 +271,7 @@ namespace BusinessLayer.Parent.API
                 DataSet objDataSet = new DataSet();
                 string[] tableRefrences = { "StudentMaster" };
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSPParameters.Add("@StudentId", DbType.Int32, objStudentLeaveBO.StudentId, ParameterDirection.Input);
@@ -367,7 +367,7 @@ namespace BusinessLayer.Parent.API
                 DataSet objDataSet = new DataSet();
                 string[] tableRefrences = { "StudentMaster" };
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSPParameters.Add("@StaffId", DbType.Int32, objStudentLeaveBO.StaffId, ParameterDirection.Input);
@@ -488,7 +488,7 @@ namespace BusinessLayer.Parent.API
 
                 CommandExecutor objCmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
 
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSPParameters.Add("@ApprovedBy", DbType.Int32, objStudentLeaveBO.CreatedBy, ParameterDirection.Input);

@@ -120,7 +120,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor dc = new CommandExecutor((string)configureSetting["ConnectionString"], true);
                 string[] sqlTableName = new string[] { "Student Master" };
                 DataSet ds = new DataSet();
-                SpParameters cmd = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters cmd = new SpParameters(RdbmsType.SqlServer);
                 cmd.Add("@ClassId", DbType.Int32, objAppSMSBo.ClassId, ParameterDirection.Input);
                 cmd.Add("@SectionId", DbType.Int32, objAppSMSBo.SectionId, ParameterDirection.Input);
                 cmd.Add("@BranchId", DbType.Int32, objAppSMSBo.BranchId, ParameterDirection.Input);
@@ -225,7 +225,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor dc = new CommandExecutor((string)configureSetting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] sqlTableName = new string[] { "User" };
-                SpParameters cmd = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters cmd = new SpParameters(RdbmsType.SqlServer);
                 cmd.Add("@AppaccessId", DbType.String, objAppSMSBo.AppaccessId, ParameterDirection.Input);
                 cmd.Add("@BranchId", DbType.Int32, objAppSMSBo.BranchId, ParameterDirection.Input);
                 cmd.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -304,7 +304,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor dc = new CommandExecutor((string)configureSetting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] sqlTableName = new string[] { "User" };
-                SpParameters cmd = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters cmd = new SpParameters(RdbmsType.SqlServer);
                 cmd.Add("@AppaccessId", DbType.String, objAppSMSBo.AppaccessId, ParameterDirection.Input);
                 cmd.Add("@BranchId", DbType.Int32, objAppSMSBo.BranchId, ParameterDirection.Input);
                 cmd.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

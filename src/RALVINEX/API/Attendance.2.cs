@@ -106,7 +106,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDB = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 var dsS = new DataSet();
                 string[] TablesNames = { "Student Master" };
-                SpParameters obSp = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters obSp = new SpParameters(RdbmsType.SqlServer);
                 obSp.Add("@Action", DbType.String, objectAttendanceBo.Action, ParameterDirection.Input);
 
                 if (objectAttendanceBo.Action == "save")
@@ -421,7 +421,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDB = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 var dsS = new DataSet();
                 string[] TablesNames = { "Student Master" };
-                SpParameters obSp = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters obSp = new SpParameters(RdbmsType.SqlServer);
                 obSp.Add("@Action", DbType.String, objAttendanceBo.Action, ParameterDirection.Input);
 
                 if (objAttendanceBo.Action == "save")

@@ -105,7 +105,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objAttendanceBo.Action, ParameterDirection.Input);
 
                 if (objAttendanceBo.Action == "save")
@@ -381,7 +381,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
 
                 // This list is checked against the branch id. Only branches outside it call
                 // sendSMSandNotification; for branches in it, ds stays the empty DataSet created
@@ -427,7 +427,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
                 objExe.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[GetSchoolIdByBranchId]", dsResult, ArrayName, spParam);
                 // A direct cast, so the column must come back as an int.
@@ -457,7 +457,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor(connectionString, true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 // BranchId is passed as a string here, while the other lookups pass it as Int32.
                 spParam.Add("@BranchId", DbType.String, objAttendanceBo.BranchId, ParameterDirection.Input);
                 objExe.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.getStudentAttendanceRecordToSendNotification", dsResult, ArrayName, spParam);
@@ -471,7 +471,7 @@ namespace BusinessLayer.RALVINEX.API
                     // A new executor and parameter set are created, so no parameters from the
                     // lookup call carry over into the write-back.
                     objExe = new CommandExecutor(connectionString, true);
-                    spParam = new SpParameters(RdbmsType.SQLServer);
+                    spParam = new SpParameters(RdbmsType.SqlServer);
                     spParam.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
                     spParam.AddSQL("@tpMarkAttendanceHistory", SqlDbType.Structured, dt, ParameterDirection.Input);
                     spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -512,7 +512,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor(connectionString, true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@BranchId", DbType.Int32, objAttendanceBo.BranchId, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objAttendanceBo.ClassId, ParameterDirection.Input);
                 spParam.Add("@ClassIds", DbType.String, objAttendanceBo.ClassIds, ParameterDirection.Input);
@@ -528,7 +528,7 @@ namespace BusinessLayer.RALVINEX.API
                     ds = sendSMSandNotification(dsResult.Tables[0], "Primary", "Attendance_List", "App", objAttendanceBo.BranchId);
                     dt = returndbExecutableColumnOnly1(ds.Tables[0]);
                     objExe = new CommandExecutor(connectionString, true);
-                    spParam = new SpParameters(RdbmsType.SQLServer);
+                    spParam = new SpParameters(RdbmsType.SqlServer);
                     spParam.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
                     spParam.AddSQL("@tpMarkAttendanceHistory", SqlDbType.Structured, dt, ParameterDirection.Input);
                     spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -569,7 +569,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor(connectionString, true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@BranchId", DbType.Int32, objAttendanceBo.BranchId, ParameterDirection.Input);
                 spParam.Add("@StudentIds", DbType.String, objAttendanceBo.StudentIds, ParameterDirection.Input);
                 spParam.Add("@NotificationforStatus", DbType.String, objAttendanceBo.NotificationforStatus, ParameterDirection.Input);
@@ -582,7 +582,7 @@ namespace BusinessLayer.RALVINEX.API
                     ds = sendSMSandNotification(dsResult.Tables[0], "Primary", "Attendance_List", "App", objAttendanceBo.BranchId);
                     dt = returndbExecutableColumnOnly1(ds.Tables[0]);
                     objExe = new CommandExecutor(connectionString, true);
-                    spParam = new SpParameters(RdbmsType.SQLServer);
+                    spParam = new SpParameters(RdbmsType.SqlServer);
                     spParam.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
                     spParam.AddSQL("@tpMarkAttendanceHistory", SqlDbType.Structured, dt, ParameterDirection.Input);
                     spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -700,7 +700,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExe = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsResult = new DataSet();
                 string[] ArrayName = new string[] { "Student Master" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                
                     // Always runs, for every branch. ds.Tables[0] below depends on this call
                     // returning at least one table.

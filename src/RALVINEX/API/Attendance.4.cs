@@ -168,7 +168,7 @@ namespace BusinessLayer.RALVINEX.API
 
                     DataSet dsGetAttendanceRecord = new DataSet();
                     string[] strTableNames = { "Student Master" };
-                    SpParameters objSPPara = new SpParameters(RdbmsType.MsSql);
+                    SpParameters objSPPara = new SpParameters(RdbmsType.SqlServer);
                     if (iClassId.HasValue) { objSPPara.Add("@ClassId", DbType.Int32, iClassId, ParameterDirection.Input); }
                     else { objSPPara.Add("@ClassId", DbType.Int32, DBNull.Value, ParameterDirection.Input); }
 
@@ -361,7 +361,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 dsAddAttendanceRecord = new DataSet();
                 string[] strTableNames = { "Student Master" };
-                SpParameters objSPPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSPPara = new SpParameters(RdbmsType.SqlServer);
                 // Action is compared case-sensitively below. Any value other than "save", "get" or
                 // "date" sends only @Action and the output parameters.
                 objSPPara.Add("@Action", DbType.String, objAttendanceBo.Action, ParameterDirection.Input);

@@ -86,7 +86,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet objDS = new DataSet();
                 string[] strTable = new string[1] { "Student Master" };
 
-                SpParameters objParam1 = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam1 = new SpParameters(RdbmsType.SqlServer);
                 objParam1.Add("@Action", DbType.String, objAttendanceBo.Action, ParameterDirection.Input);
                 if (objAttendanceBo.Action == "save")
                 {
@@ -315,7 +315,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet objDS = new DataSet();
                 string[] strTable = new string[1] { "Student Master" };
 
-                SpParameters objParam1 = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam1 = new SpParameters(RdbmsType.SqlServer);
                 if (classId.HasValue)
                 {
                     objParam1.Add("@ClassId", DbType.Int32, classId, ParameterDirection.Input);
@@ -448,7 +448,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet objDS = new DataSet();
                 string[] strTable = new string[1] { "Student Master" };
 
-                SpParameters objParam1 = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam1 = new SpParameters(RdbmsType.SqlServer);
 
                 objParam1.Add("@ClassId", DbType.Int32, objAttendanceBo.ClassId, ParameterDirection.Input);                
                 // Reads the lowercase sectionId member of AttendanceBo, which is separate from the
@@ -585,7 +585,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet objDS = new DataSet();
                 string[] strTable = new string[1] { "Student Master" };
 
-                SpParameters objParam1 = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam1 = new SpParameters(RdbmsType.SqlServer);
 
                 // Messages are sent before anything is logged. If the logging below fails, the
                 // messages have already gone out and the caller still receives code "0" with the

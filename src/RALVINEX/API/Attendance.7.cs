@@ -34,7 +34,7 @@ namespace BusinessLayer.RALVINEX.API
                 dal.CommandExecutor objCmdExecutor = new dal.CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] objArry = { "Student Master" };
-                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 // A missing class id is sent as an explicit DBNull, so the parameter is always
                 // present in the call.
@@ -283,7 +283,7 @@ namespace BusinessLayer.RALVINEX.API
                 var Parameters = new Hashtable();
                 dal.CommandExecutor objCmdExecutor = new dal.CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
-                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // Only the sixteen columns copied by returndbExecutableColumnOnly2 reach the
                 // procedure. Names, class and section details stay in AttendanceRecordDt and are
                 // not sent.
@@ -334,7 +334,7 @@ namespace BusinessLayer.RALVINEX.API
                 dal.CommandExecutor objCmdExecutor = new dal.CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] objArry = { "Student Master" };
-                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objeSpHelper.Add("@Action", DbType.String, objAttendanceBo.Action, ParameterDirection.Input);
                 objeSpHelper.Add("@BranchId", DbType.Int32, objAttendanceBo.BranchId, ParameterDirection.Input);
                 objeSpHelper.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -375,7 +375,7 @@ namespace BusinessLayer.RALVINEX.API
                 dal.CommandExecutor objCmdExecutor = new dal.CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] objArry = { "Student Master" };
-                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 if (classid.HasValue)
                 {
@@ -476,7 +476,7 @@ namespace BusinessLayer.RALVINEX.API
                 dal.CommandExecutor objCmdExecutor = new dal.CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] objArry = { "Student Master" };
-                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters objeSpHelper = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
               
                 // BranchId is added first here. Parameters are matched by name, so the order

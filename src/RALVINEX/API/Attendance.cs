@@ -61,7 +61,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExcecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objds = new DataSet();
                 string[] strdatasettable = { "Student Master" };
-                SpParameters objSpparam = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpparam = new SpParameters(RdbmsType.SqlServer);
                 // A missing class is sent as DBNull so the procedure receives SQL NULL rather than
                 // 0.
                 if (iClassId != null)
@@ -168,7 +168,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExcecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objds = new DataSet();
                 string[] strdatasettable = { "Student Master" };
-                SpParameters objSpparam = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpparam = new SpParameters(RdbmsType.SqlServer);
 
                 // RoundId and BranchId go to the procedure unchecked, with no DBNull substitution
                 // for missing values.
@@ -268,7 +268,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExcecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objds = new DataSet();
                 string[] strdatasettable = { "Student Master" };
-                SpParameters objSpparam = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpparam = new SpParameters(RdbmsType.SqlServer);
                 // A null class is sent as SQL NULL, as in the class-based method.
                 if (iClassId != null)
                 {

@@ -51,7 +51,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 if (ClassId != null)
                 {
                     parms.Add("@ClassId", DbType.Int32, ClassId, ParameterDirection.Input);
@@ -240,7 +240,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objAttendanceHostelBo.Action, ParameterDirection.Input);
 
 
@@ -486,7 +486,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objAttendanceHostelBo.Action, ParameterDirection.Input);
 
 
@@ -732,7 +732,7 @@ namespace BusinessLayer.RALVINEX.API
                 string spName = "RALVINEX.AddStudentAttendance";
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 
                 dsRecord = sendSMSandNotification(dtAttendanceRecord, objAttendanceHostelBo.ComposeSMSOption, objAttendanceHostelBo.PageName, objAttendanceHostelBo.SentType, objAttendanceHostelBo.BranchId);
                 dtAttendanceDb = returndbExecutableColumnOnly(dsRecord.Tables[0]);
@@ -769,7 +769,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(constr, true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@BranchId", DbType.String, objAttendanceHostelBo.BranchId, ParameterDirection.Input);
                 cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.getStudentAttendanceHostelRecordToSendNotification", tempds, resetFromTable, parms);
 
@@ -778,7 +778,7 @@ namespace BusinessLayer.RALVINEX.API
                     tempds = sendSMSandNotification(tempds.Tables[0], "Primary", "AttendanceHostel_List", "App", objAttendanceHostelBo.BranchId);
                     dsRecord = returndbExecutableColumnOnly1(tempds.Tables[0]);
                     cmdExecutor = new CommandExecutor(constr, true);
-                    parms = new SpParameters(RdbmsType.MSSQL);
+                    parms = new SpParameters(RdbmsType.SqlServer);
 
                     parms.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
                     parms.AddSQL("@tpMarkAttendanceHistory", SqlDbType.Structured, dsRecord, ParameterDirection.Input);
@@ -860,7 +860,7 @@ namespace BusinessLayer.RALVINEX.API
                 string spName = "RALVINEX.AddStudentAttendance";
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 
                 dsRecord = sendSMSandNotification(dtAttendanceRecord, objAttendanceHostelBo.ComposeSMSOption, objAttendanceHostelBo.PageName, objAttendanceHostelBo.SentType, objAttendanceHostelBo.BranchId);
                 dtAttendanceDb = returndbExecutableColumnOnly(dsRecord.Tables[0]);
@@ -987,7 +987,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 if (ClassId != null)
                 {
                     parms.Add("@ClassId", DbType.Int32, ClassId, ParameterDirection.Input);
@@ -1145,7 +1145,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objAttendanceHostelBo.Action, ParameterDirection.Input);
 
 
@@ -1386,7 +1386,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objAttendanceHostelBo.Action, ParameterDirection.Input);
 
 
@@ -1593,7 +1593,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 if (ClassId != null)
                 {
                     parms.Add("@ClassId", DbType.Int32, ClassId, ParameterDirection.Input);
@@ -1706,7 +1706,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 
                 parms.Add("@ClassId", DbType.Int32, objAttendanceHostelBo.ClassId, ParameterDirection.Input);
                 parms.Add("@SectionId", DbType.Int32, objAttendanceHostelBo.sectionId, ParameterDirection.Input);
@@ -1826,7 +1826,7 @@ namespace BusinessLayer.RALVINEX.API
                 string spName = "";
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 
                 dsRecord = sendSMSandNotificationFee(dtAttendanceRecord, objAttendanceHostelBo.ComposeSMSOption, objAttendanceHostelBo.PageName, objAttendanceHostelBo.SentType, objAttendanceHostelBo.BranchId);
                 dtAttendanceDb = returndbExecutableColumnOnlyFee(dsRecord.Tables[0]);
@@ -1904,7 +1904,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 string[] resetFromTable = { "Student Master" };
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@StaffId", DbType.Int32, objAttendanceHostelBo.StaffId, ParameterDirection.Input);
                 parms.Add("@BranchId", DbType.Int32, BranchId, ParameterDirection.Input);
                 parms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -2032,7 +2032,7 @@ namespace BusinessLayer.RALVINEX.API
                 string spName = "RALVINEX.SaveUpdateAttendanceHostel_V3";
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objAttendanceHostelBo.Action, ParameterDirection.Input);
 
 
@@ -2119,7 +2119,7 @@ namespace BusinessLayer.RALVINEX.API
                 string spName = "RALVINEX.AddStudentAttendance";
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters parms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 
                 dsRecord = sendSMSandNotification(dtAttendanceRecord, objAttendanceHostelBo.ComposeSMSOption, objAttendanceHostelBo.PageName, objAttendanceHostelBo.SentType, objAttendanceHostelBo.BranchId);
                 dtAttendanceDb = returndbExecutableColumnOnly(dsRecord.Tables[0]);

@@ -36,7 +36,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor obj = new CommandExecutor((string)setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Category Master" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objAttendanceNotMarkedBO.Action, ParameterDirection.Input);
 
 

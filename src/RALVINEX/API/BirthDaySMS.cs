@@ -64,7 +64,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExec = new CommandExecutor(connectionString, true);
                 DataSet returnDs = new DataSet();
                 string[] tableName = { "Student Master" };
-                SpParameters cmdprms = new SpParameters(RdbmsType.sqlServer);
+                SpParameters cmdprms = new SpParameters(RdbmsType.SqlServer);
                 cmdprms.Add("@ActionResult", DbType.String, objBdSMS.ActionResult, ParameterDirection.Input);
                 // ActionResult is compared in lower case, so "GET" and "get" take the same branch.
                 // A value that matches no branch still calls the procedure, but only with
@@ -346,7 +346,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExec = new CommandExecutor(connectionString, true);
                 DataSet returnDs = new DataSet();
                 string[] tableName = { "Student Master" };
-                SpParameters cmdprms = new SpParameters(RdbmsType.sqlServer);
+                SpParameters cmdprms = new SpParameters(RdbmsType.SqlServer);
 
                 cmdprms.Add("@BranchId", DbType.Int32, objBdSMS.BranchId, ParameterDirection.Input);
 
@@ -429,7 +429,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet returnDsTemplate = new DataSet();
                 string[] tableNameTempalte = { "Student Master" };
 
-                SpParameters cmdPrmsTemplate = new SpParameters(RdbmsType.sqlServer);
+                SpParameters cmdPrmsTemplate = new SpParameters(RdbmsType.SqlServer);
                 DataTable BirthDayStudentDT = new DataTable();
                 BirthDayStudentDT.Columns.Add("StudentId");
                 BirthDayStudentDT.Columns.Add("Title");
@@ -510,7 +510,7 @@ namespace BusinessLayer.RALVINEX.API
                     SentBirthdayMessageDT = returnDatabaseStructureType(SMSAndNotificationResult.Tables[0], BirthDayStudentDT);
 
                     CommandExecutor cmdExec = new CommandExecutor(connectionString, true);
-                    SpParameters cmdprms = new SpParameters(RdbmsType.sqlServer);
+                    SpParameters cmdprms = new SpParameters(RdbmsType.SqlServer);
                     // The automatic path always records its sends under the "post" action of the
                     // same procedure that SaveGetBirthDayMessage uses.
                     cmdprms.Add("@ActionResult", DbType.String, "post", ParameterDirection.Input);

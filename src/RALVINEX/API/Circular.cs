@@ -396,7 +396,7 @@ namespace BusinessLayer.RALVINEX.API
                 string responseCode = "";
                 string responseMessage = "";
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
                 // studentidList is sent as a single string. How it is split is up to the
                 // procedure; no parsing happens here.
@@ -571,7 +571,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             // Because classId is a nullable int, the lifted comparison is false for null, zero and
             // negative values. Every one of those sends DBNull, so the procedure gets NULL instead
@@ -638,7 +638,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             if (classId > 0)
             {
@@ -717,7 +717,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             if (classId > 0)
             {
@@ -786,7 +786,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             prms.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
             prms.Add("@TransportShiftRouteRelationId", DbType.Int32, TransportShiftRouteRelationId, ParameterDirection.Input);
@@ -819,7 +819,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             prms.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
             prms.Add("@RouteId", DbType.Int32, routeId, ParameterDirection.Input); 
@@ -858,7 +858,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] tableNames = new string[]
                 {"Student Master"};
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@Action", DbType.String, objCircularBo.Action, ParameterDirection.Input);
                 // ToLower makes "Date", "DATE" and "date" equivalent. A null Action throws here
                 // and ends in the catch block with responseCode "0".
@@ -1055,7 +1055,7 @@ namespace BusinessLayer.RALVINEX.API
                         string[] tableNames = new string[]
                         {"Student Master"};
 
-                        SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                        SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
                         // The save uses the request's class and section, with zero or less sent as
                         // NULL, whatever ActionResult was chosen.
@@ -1224,7 +1224,7 @@ namespace BusinessLayer.RALVINEX.API
                         string[] tableNames = new string[]
                         {"Student Master"};
 
-                        SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                        SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
                         prms.Add("@BranchId", DbType.Int32, objCircularBo.BranchId, ParameterDirection.Input);
                        
@@ -1525,7 +1525,7 @@ namespace BusinessLayer.RALVINEX.API
             string[] tableNames = new string[]
             {"Student Master"};
 
-            SpParameters prms = new SpParameters(RdbmsType.MsSql);
+            SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
             prms.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
             prms.Add("@BusId", DbType.Int32, busId, ParameterDirection.Input);
@@ -1564,7 +1564,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] tableNames = new string[]
                 {"Student Master"};
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
                
                 prms.Add("@BusNo", DbType.String, objCircularBo.BusNo, ParameterDirection.Input);
                 // BranchId is bound as a string for this procedure.
@@ -1647,7 +1647,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] tableNames = new string[]
                 {"Student Master"};
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
                 prms.Add("@BranchId", DbType.Int32, objCircularBo.BranchId, ParameterDirection.Input);
                 prms.Add("@Rmessage", DbType.String, objCircularBo.Message, ParameterDirection.Output);
@@ -1710,7 +1710,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] tableNames = new string[]
                 {"Student Master"};
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
                 prms.Add("@BranchId", DbType.Int32, objCircularBo.BranchId, ParameterDirection.Input);
                 prms.Add("@Rmessage", DbType.String, objCircularBo.Message, ParameterDirection.Output);
@@ -1775,7 +1775,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] tableNames = new string[]
                 {"Student Master"};
 
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
                 prms.Add("@BusName", DbType.String, objCircularBo.BusName, ParameterDirection.Input);
                 // Bound as a string, like the other bus-lookup procedures.
@@ -1860,7 +1860,7 @@ namespace BusinessLayer.RALVINEX.API
                 string connectionStr = (string)settings["ConnectionString"];
                 CommandExecutor ce = new CommandExecutor(connectionStr, true);
                 string[] tableNames = new string[]{"StudentMaster"};
-                SpParameters prms = new SpParameters(RdbmsType.MsSql);
+                SpParameters prms = new SpParameters(RdbmsType.SqlServer);
 
 
                 prms.Add("@Action", DbType.String, objCircularBo.Action, ParameterDirection.Input);

@@ -36,7 +36,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor obj = new CommandExecutor((string)setting["ConnectionString"], true);
 
                 string[] tableNames = { "StudentMaster" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@BranchId", System.Data.DbType.Int32, objClassInchargeBO.BranchId, ParameterDirection.Input);
                 objSpPara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -99,7 +99,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
                 Hashtable setting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor obj = new CommandExecutor((string)setting["ConnectionString"], true);
-                SpParameters objSpPara = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@ClassId", System.Data.DbType.Int32, objClassInchargeBO.ClassId, ParameterDirection.Input);
                 objSpPara.Add("@BranchId", System.Data.DbType.Int32, objClassInchargeBO.BranchId, ParameterDirection.Input);
                 objSpPara.Add("@SectionId", System.Data.DbType.Int32, objClassInchargeBO.SectionId, ParameterDirection.Input);

@@ -46,7 +46,7 @@ namespace BusinessLayer.RALVINEX.API
                 var cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objds = new DataSet();
                 string[] tables = { "Branch Master" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.GetBranchNameandBranchId", objds, tables,objSpParams);
                 // The list is created before any table check, so a successful call with no rows
                 // returns an empty list, never null.
@@ -109,7 +109,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 Hashtable httable = new Hashtable();
                 var cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.AddSQL("@BranchId", SqlDbType.Int, objectClassEntities.BranchId, ParameterDirection.Input);
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "RALVINEX.GetAllClassbyBranchId", objSpParams);                
                 // The list is built only when rows exist, so an empty result leaves responseObject
@@ -158,7 +158,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 Hashtable httable = new Hashtable();
                 var cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLSERVER);//add dabase params
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);//add dabase params
                 objSpParams.AddSQL("@ClassId", SqlDbType.Int, objectSectionMaster.ClassId, ParameterDirection.Input);
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "RALVINEX.prGetSectionByClassIdCommon", objSpParams);
                 if (objds.Rows.Count > 0)
@@ -201,7 +201,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 Hashtable httable = new Hashtable();
                 var cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.AddSQL("@BranchId", SqlDbType.Int, objectClassEntities.BranchId, ParameterDirection.Input);
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "[RALVINEX].[GetAllClassbySchoolId]", objSpParams);
                 if (objds.Rows.Count > 0)
@@ -246,7 +246,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 Hashtable httable = new Hashtable();
                 var cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.AddSQL("@BranchId", SqlDbType.Int, objectClassEntities.BranchId, ParameterDirection.Input);
                 objds = cmd.ExecuteDataTable(CommandType.StoredProcedure, "[RALVINEX].[GetAllClassJalritor]", objSpParams);
                 if (objds.Rows.Count > 0)

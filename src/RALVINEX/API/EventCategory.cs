@@ -45,7 +45,7 @@ namespace BusinessLayer.RALVINEX.API
                 // otherwise the lookup throws and the catch below reports the exception message.
                 CommandExecutor DBHelper = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", System.Data.DbType.Int32, objEventCategoryBO.BranchId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@Id", System.Data.DbType.Int32, objEventCategoryBO.Id, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", System.Data.DbType.Int32, objEventCategoryBO.CreatedBy, System.Data.ParameterDirection.Input);
@@ -96,7 +96,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
                 string[] tableNames1 = {"CategoryList"
                                        };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objEventCategoryBO.BranchId, ParameterDirection.Input);
 
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -201,7 +201,7 @@ namespace BusinessLayer.RALVINEX.API
                     empDt.Rows.Add(BO.StaffId);
                 }
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@EventId", System.Data.DbType.Int32, objEventCategoryBO.EventId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@Results", System.Data.DbType.String, objEventCategoryBO.Results, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@OverAllResult", System.Data.DbType.String, objEventCategoryBO.OverAllResult, System.Data.ParameterDirection.Input);

@@ -58,7 +58,7 @@ namespace BusinessLayer.RALVINEX.API
                 // and reported as code "0".
                 CommandExecutor cmdStudent = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
 
                 objSpPara.AddSQL("@BranchId", SqlDbType.Int, objCategoryList.BranchId, ParameterDirection.Input);
 
@@ -122,7 +122,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdStudent = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = { "Schedule Master" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
 
 
                 // A null scheduleTimeLists throws here and is reported as code "0". An empty list
@@ -224,7 +224,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdStudent = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = { "Schedule Master" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSpPara.Add("@Action", DbType.String, "Delete", ParameterDirection.Input);
@@ -312,7 +312,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
                 string[] sourceTable = { "Schedule Master" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
 
                 objSpPara.Add("@Action", DbType.String, "Get", ParameterDirection.Input);
                 objSpPara.Add("@BranchId", DbType.Int32, objCategoryList.BranchId, ParameterDirection.Input);

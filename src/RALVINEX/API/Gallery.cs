@@ -43,7 +43,7 @@ namespace BusinessLayer.RALVINEX.API
 
             String[] Tables = { "Student Master" };
 
-            SpParameters sp = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters sp = new SpParameters(dal.RdbmsType.SqlServer);
 
             if (classId != null || classId == 0)
             {
@@ -138,7 +138,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         dal.CommandExecutor objExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                         String[] Tables = { "Student Master" };
-                        SpParameters objSqlParameter = new SpParameters(dal.RdbmsType.MsSql);
+                        SpParameters objSqlParameter = new SpParameters(dal.RdbmsType.SqlServer);
                         objSqlParameter.Add("@ImagePath", DbType.String, objG.ImagePath, ParameterDirection.Input);
                         objSqlParameter.Add("@ImageThumbPath", DbType.String, objG.ImageThumbPath, ParameterDirection.Input);
                         objSqlParameter.Add("@Title", DbType.String, objG.Title, ParameterDirection.Input);
@@ -263,7 +263,7 @@ namespace BusinessLayer.RALVINEX.API
                         // step and the save.
                         dal.CommandExecutor objExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                         String[] Tables = { "Student Master" };
-                        SpParameters objSqlParameter = new SpParameters(dal.RdbmsType.MsSql);
+                        SpParameters objSqlParameter = new SpParameters(dal.RdbmsType.SqlServer);
                         objSqlParameter.Add("@VideoPath", DbType.String, objG.VideoPath, ParameterDirection.Input);
                         objSqlParameter.Add("@VideoThumbPath", DbType.String, objG.VideoThumbPath, ParameterDirection.Input);
                         objSqlParameter.Add("@Title", DbType.String, objG.Title, ParameterDirection.Input);

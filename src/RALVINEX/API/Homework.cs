@@ -48,7 +48,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 String[] strTableNames = new String[] { "Section Master" };
 
-                SpParameters spParamSection = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamSection = new SpParameters(RdbmsType.SqlServer);
                 spParamSection.Add("@ClassId", DbType.Int32, (objSH.ClassId), ParameterDirection.Input);
                 spParamSection.Add("@BranchId", DbType.Int32, (objSH.BranchId), ParameterDirection.Input);
                 spParamSection.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -111,7 +111,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 String[] strTableNames = new String[] { "Section Master" };
 
-                SpParameters spParamSection = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamSection = new SpParameters(RdbmsType.SqlServer);
                 spParamSection.Add("@ClassId", DbType.Int32, (objHE.ClassId), ParameterDirection.Input);
 
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "RALVINEX.prGetSectionByClassIdForSendHomework", dsSectionList, strTableNames, spParamSection);
@@ -228,7 +228,7 @@ namespace BusinessLayer.RALVINEX.API
 
                         String[] strTableNames = new String[] { "Student Master" };
 
-                        SpParameters spParamHomework = new SpParameters(RdbmsType.SQLClient);
+                        SpParameters spParamHomework = new SpParameters(RdbmsType.SqlServer);
                         spParamHomework.Add("@ClassId", DbType.Int32, (objHomework1BO.ClassId), ParameterDirection.Input);
                         spParamHomework.AddSQL("@TpSectionWiseHomework", SqlDbType.Structured, dtSectionWiseHomework, ParameterDirection.Input);
                         spParamHomework.Add("@BranchId", DbType.Int32, (objHomework1BO.BranchId), ParameterDirection.Input);
@@ -353,7 +353,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet dtStudentRecord = new DataSet();
 
                 String[] strTableNames = new String[] { "Student Master" };
-                SpParameters spParamHomework = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamHomework = new SpParameters(RdbmsType.SqlServer);
 
                 spParamHomework.Add("@ClassId", DbType.Int32, (classId), ParameterDirection.Input);
                 spParamHomework.Add("@branchId", DbType.String, branchId, ParameterDirection.Input);
@@ -420,7 +420,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 String[] strTableNames = new String[] { "Student Master"};
 
-                SpParameters spParamHomework = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamHomework = new SpParameters(RdbmsType.SqlServer);
 
                 if (objHomework1BO.ActionResult.ToLower() == "pageload")
                 {
@@ -563,7 +563,7 @@ namespace BusinessLayer.RALVINEX.API
                 string pageAction = objHomework1BO.Action;
 
                 String[] strTableNames = new String[] { "Student Master", "DashboardAccess" };
-                SpParameters spParamMonthly = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamMonthly = new SpParameters(RdbmsType.SqlServer);
 
                 spParamMonthly.Add("@BranchId", DbType.Int32, objHomework1BO.BranchId, ParameterDirection.Input);
                 spParamMonthly.Add("@Action", DbType.String, objHomework1BO.Action, ParameterDirection.Input);
@@ -672,7 +672,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((htsetting["ConnectionString"].ToString()), true);
 
                 String[] strTableNames = new String[] { "Student Master" };
-                SpParameters spParamMonthly = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamMonthly = new SpParameters(RdbmsType.SqlServer);
 
                 spParamMonthly.Add("@BranchId", DbType.Int32, objHomework1BO.BranchId, ParameterDirection.Input);
                 spParamMonthly.Add("@StaffId", DbType.Int32, objHomework1BO.StaffId, ParameterDirection.Input);
@@ -756,7 +756,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((htsetting["ConnectionString"].ToString()), true);
 
                 String[] strTableNames = new String[] { "Student Master" };
-                SpParameters spParamMonthly = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamMonthly = new SpParameters(RdbmsType.SqlServer);
 
                 spParamMonthly.Add("@BranchId", DbType.Int32, objHomework1BO.BranchId, ParameterDirection.Input);
                 spParamMonthly.Add("@SubjectId", DbType.Int32, objHomework1BO.SubjectId, ParameterDirection.Input);
@@ -848,7 +848,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((htsetting["ConnectionString"].ToString()), true);
 
                 String[] strTableNames = new String[] { "Student Master" };
-                SpParameters spParamMonthly = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamMonthly = new SpParameters(RdbmsType.SqlServer);
 
                 spParamMonthly.Add("@BranchId", DbType.Int32, objHomework1BO.BranchId, ParameterDirection.Input);
                 spParamMonthly.Add("@ClassId", DbType.Int32, objHomework1BO.ClassId, ParameterDirection.Input);
@@ -940,7 +940,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((htsetting["ConnectionString"].ToString()), true);
 
                 String[] strTableNames = new String[] { "Student Master" };
-                SpParameters spParamMonthly = new SpParameters(RdbmsType.SQLClient);
+                SpParameters spParamMonthly = new SpParameters(RdbmsType.SqlServer);
 
                 DataTable tblHomework = new DataTable();
                 tblHomework.Columns.Add("BranchId");

@@ -39,7 +39,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor iCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -106,7 +106,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor iCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -174,7 +174,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -218,7 +218,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -259,7 +259,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -302,7 +302,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTablename = new string[] { "LeaveReport" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffCategoryId", DbType.Int32, objLeaveMasterBO.StaffCategoryid, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -342,7 +342,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -385,7 +385,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -470,7 +470,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -555,7 +555,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@Id", DbType.Int32, objLeaveMasterBO.Id, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatusRemarks", DbType.String, objLeaveMasterBO.Remarks, ParameterDirection.Input);
@@ -590,7 +590,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -668,7 +668,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveSetting", "LeaveRull", "EmployeeLeave", "StaffTakenLeave" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -801,7 +801,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveSetting", "LeaveRull", "EmployeeLeave", "StaffTakenLeave" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -934,7 +934,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveDetail" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1008,7 +1008,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveDetail" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -1084,7 +1084,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveDetail" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 if (!string.IsNullOrEmpty(objLeaveMasterBO.FromDate))
@@ -1180,7 +1180,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -1251,7 +1251,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -1321,7 +1321,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -1389,7 +1389,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@FromDate", DbType.String, objLeaveMasterBO.FromDate, ParameterDirection.Input);
@@ -1458,7 +1458,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objLeaveMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatus", DbType.String, objLeaveMasterBO.LeaveStatus, ParameterDirection.Input);
                 if (objLeaveMasterBO.Action.ToLower() == "bystaff")
@@ -1565,7 +1565,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Action", DbType.String, objLeaveMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatus", DbType.String, objLeaveMasterBO.LeaveStatus, ParameterDirection.Input);
@@ -1690,7 +1690,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Action", DbType.String, objLeaveMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatus", DbType.String, objLeaveMasterBO.LeaveStatus, ParameterDirection.Input);
@@ -1815,7 +1815,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Action", DbType.String, objLeaveMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatus", DbType.String, objLeaveMasterBO.LeaveStatus, ParameterDirection.Input);
@@ -1947,7 +1947,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtLeaveId.Rows.Add(item.Id);
                 }
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.AddSQL("@lstLeaveId", SqlDbType.Structured, dtLeaveId, ParameterDirection.Input);
                 objSpParameters.Add("@CreatedBy", DbType.Int32, objLeaveMasterBO.CreatedBy, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveStatusRemarks", DbType.String, objLeaveMasterBO.Remarks, ParameterDirection.Input);
@@ -1981,7 +1981,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "CategoryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objLeaveMasterBO.Action, ParameterDirection.Input);
                 if (objLeaveMasterBO.Action.ToLower() == "save")
                 {
@@ -2093,7 +2093,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "StaffList", "LeaveList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objLeaveMasterBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@LeaveTypeId", DbType.Int32, objLeaveMasterBO.LeaveTypeId, ParameterDirection.Input);
@@ -2223,7 +2223,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsEmployee = new DataSet();
                 string[] StrDescTablename = new string[] { "LeaveList", "StaffList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objLeaveMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.AddSQL("@StaffId", SqlDbType.Structured, dt, ParameterDirection.Input);                
                 objSpParameters.Add("@Stafftype", DbType.String, objLeaveMasterBO.Stafftype, ParameterDirection.Input);

@@ -61,7 +61,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -167,7 +167,7 @@ namespace BusinessLayer.RALVINEX.API
                     dtLessonPlannerDate.Rows.Add(rowno, lp.LessonDate, lp.ChapterName, lp.Description, lp.Remarks, lp.Status, lp.IsEvent, lp.IsHoliday);
                     rowno = rowno + 1;
                 }
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -234,7 +234,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 // FromDate is sent under the name @Date, and it is the only date this method
                 // passes.
@@ -373,7 +373,7 @@ namespace BusinessLayer.RALVINEX.API
                     dtLessonPlannerDate.Rows.Add(rowno, lp.LessonDate, lp.ChapterName, lp.Description, lp.Remarks, lp.Status, lp.IsEvent, lp.IsHoliday, lp.Id);
                     rowno = rowno + 1;
                 }
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -428,7 +428,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -528,7 +528,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 // Only Id is sent. BranchId and every other key on the request have no effect on
                 // the result.
                 objSPParameters.Add("@Id", DbType.Int32, objLessonPlannerBO.Id, ParameterDirection.Input);
@@ -614,7 +614,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@FromDate", DbType.String, objLessonPlannerBO.FromDate, ParameterDirection.Input);
                 objSPParameters.Add("@ToDate", DbType.String, objLessonPlannerBO.ToDate, ParameterDirection.Input);
@@ -722,7 +722,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 // Only the first entry of LessonPlannerDateList1 is read, and any further entries
                 // are ignored. An empty list throws ArgumentOutOfRangeException and a null list
                 // throws NullReferenceException. Both come back as code "0" with the exception
@@ -844,7 +844,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@FromDate", DbType.String, objLessonPlannerBO.FromDate, ParameterDirection.Input);
                 objSPParameters.Add("@ToDate", DbType.String, objLessonPlannerBO.ToDate, ParameterDirection.Input);
@@ -941,7 +941,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -1049,7 +1049,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@ClassId", DbType.Int32, objLessonPlannerBO.ClassId, ParameterDirection.Input);
                 objSPParameters.Add("@SectionId", DbType.Int32, objLessonPlannerBO.SectionId, ParameterDirection.Input);
@@ -1158,7 +1158,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@FromDate", DbType.String, objLessonPlannerBO.FromDate, ParameterDirection.Input);
                 objSPParameters.Add("@ToDate", DbType.String, objLessonPlannerBO.ToDate, ParameterDirection.Input);
@@ -1252,7 +1252,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objDALService = new CommandExecutor((string)clientConnections["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "LessonPlanDateList" };
-                SpParameters objSPParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSPParameters = new SpParameters(RdbmsType.SqlServer);
                 objSPParameters.Add("@BranchId", DbType.Int32, objLessonPlannerBO.BranchId, ParameterDirection.Input);
                 objSPParameters.Add("@FromDate", DbType.String, objLessonPlannerBO.FromDate, ParameterDirection.Input);
                 objSPParameters.Add("@ToDate", DbType.String, objLessonPlannerBO.ToDate, ParameterDirection.Input);

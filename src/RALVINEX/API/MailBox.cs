@@ -61,7 +61,7 @@ namespace BusinessLayer.RALVINEX.API
                     }
                 }
 
-                SpParameters objParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.AddSQL("@mailSentUserId", SqlDbType.Structured, dtMailSentUserId, ParameterDirection.Input);
                 objParam.AddSQL("@MailBoxAttachmentFile", SqlDbType.Structured, dtMailBoxAttachmentFile, ParameterDirection.Input);
                 objParam.Add("@MailBoxMasterId", DbType.Int32, objMailBox.MailBoxMasterId, ParameterDirection.Input);
@@ -118,7 +118,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] resultingDataTableName = new string[] { "SentMail", "InboxMail" };
 
 
-                SpParameters objParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@UserId", DbType.Int32, objMailBox.UserId, ParameterDirection.Input);
                 objParam.Add("@StudentId", DbType.Int32, objMailBox.StudentId, ParameterDirection.Input);
 
@@ -243,7 +243,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] resultingDataTableName = new string[] { "TeacherList" };
 
 
-                SpParameters objParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@ClassId", DbType.Int32, objMailBox.ClassId, ParameterDirection.Input);
                 objParam.Add("@BranchId", DbType.Int32, objMailBox.BranchId, ParameterDirection.Input);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -326,7 +326,7 @@ namespace BusinessLayer.RALVINEX.API
                 string[] resultingDataTableName = new string[] { "TeacherList" };
 
 
-                SpParameters objParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@StudentId", DbType.Int32, objMailBox.StudentId, ParameterDirection.Input);
                 objParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -38,7 +38,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Mail Master", "Mail Attachment", "MailSender" };
 
-                SpParameters objSpPara = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
 
                 objSpPara.Add("@MailId", DbType.Int32, DBNull.Value, ParameterDirection.Input);
                 objSpPara.Add("@FileId", DbType.Int32, DBNull.Value, ParameterDirection.Input);
@@ -89,7 +89,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor obj = new CommandExecutor((string)setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Mail Master", "AttachMentFile" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.Sqlserver);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMailMaster.Action, ParameterDirection.Input);
                 if (objMailMaster.Action.ToLower() == "getmaildeatilbybranchid")
                 {

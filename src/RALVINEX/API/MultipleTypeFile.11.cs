@@ -18,7 +18,7 @@ namespace BusinessLayer.RALVINEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 dal.CommandExecutor objCE;
                 objCE = new dal.CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                string[] str = { "Student Master" }; dal.SpParameters objSPP = new dal.SpParameters(dal.RdbmsType.PgSql);
+                string[] str = { "Student Master" }; dal.SpParameters objSPP = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSPP.Add("@BranchId", System.Data.DbType.Int32, objMTF.BranchId, System.Data.ParameterDirection.Input);
                 objSPP.Add("@ClassId", System.Data.DbType.Int32, objMTF.ClassId, System.Data.ParameterDirection.Input);
                 objSPP.Add("@SectionId", System.Data.DbType.Int32, objMTF.SectionId, System.Data.ParameterDirection.Input);

@@ -89,7 +89,7 @@ namespace BusinessLayer.RALVINEX.API
                 Tables = new string[1] { "Student Master" };
                 //Parameters setup
 
-                spParams = new SpParameters(RdbmsType.MsSql);
+                spParams = new SpParameters(RdbmsType.SqlServer);
 
                 // The three DataTables go as table-valued parameters, so their column order must
                 // match the table types the stored procedure expects. An empty list still sends an
@@ -297,7 +297,7 @@ namespace BusinessLayer.RALVINEX.API
                         Tables = new string[1] { "Student Master" };
                         //Parameters setup
 
-                        spParams = new SpParameters(RdbmsType.MsSql);
+                        spParams = new SpParameters(RdbmsType.SqlServer);
 
                         spParams.AddSQL("@NotificationSentHistory", SqlDbType.Structured, dgResposeUpdate, ParameterDirection.Input);
                         spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

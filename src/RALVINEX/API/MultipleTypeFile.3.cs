@@ -81,7 +81,7 @@ namespace BusinessLayer.RALVINEX.API
                 hsAppSettings = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor CmdEx = new CommandExecutor((string)hsAppSettings["ConnectionString"], true);
                 string[] TableNames = { "Student Master" };
-                SpParameters pr = new SpParameters(RdbmsType.MsSql); // use RdbmsType.MySql instead for MySql
+                SpParameters pr = new SpParameters(RdbmsType.SqlServer); // use RdbmsType.SqlServer instead for MySql
                 pr.AddSQL("@ClassIdList", SqlDbType.Structured, ClassList, ParameterDirection.Input);
                 pr.AddSQL("@StudentIdList", SqlDbType.Structured, StudentIdList, ParameterDirection.Input);
                 pr.AddSQL("@FileList", SqlDbType.Structured, fileDt, ParameterDirection.Input);
@@ -284,7 +284,7 @@ namespace BusinessLayer.RALVINEX.API
                             hsAppSettings13 = (Hashtable)HttpContext.Current.Application["Setting"];
                             CommandExecutor CmdEx1 = new CommandExecutor((string)hsAppSettings13["ConnectionString"], true);
                             string[] TableNames1 = { "Student Master" };
-                            SpParameters pr1 = new SpParameters(RdbmsType.MsSql); // use RdbmsType.MySql instead for MySql 
+                            SpParameters pr1 = new SpParameters(RdbmsType.SqlServer); // use RdbmsType.SqlServer instead for MySql 
                             pr1.AddSQL("@NotificationSentHistory", SqlDbType.Structured, dtUpdate, ParameterDirection.Input);
                             pr1.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                             pr1.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -389,7 +389,7 @@ namespace BusinessLayer.RALVINEX.API
                 hsAppSettings3 = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor CmdEx3 = new CommandExecutor((string)hsAppSettings3["ConnectionString"], true);
                 string[] TableNames3 = { "Student Master" };
-                SpParameters pr3 = new SpParameters(RdbmsType.MsSql); // use RdbmsType.MySql instead for MySql
+                SpParameters pr3 = new SpParameters(RdbmsType.SqlServer); // use RdbmsType.SqlServer instead for MySql
                 pr3.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 pr3.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 CmdEx3.ExecuteDataSet(System.Data.CommandType.StoredProcedure, "[RALVINEX].[CheckScheduleWisePending]", ds, TableNames3, pr3);
@@ -532,7 +532,7 @@ namespace BusinessLayer.RALVINEX.API
                         hsAppSettings13 = (Hashtable)HttpContext.Current.Application["Setting"];
                         CommandExecutor CmdEx1 = new CommandExecutor((string)hsAppSettings13["ConnectionString"], true);
                         string[] TableNames1 = { "Student Master" };
-                        SpParameters pr1 = new SpParameters(RdbmsType.MsSql); // use RdbmsType.MySql instead for MySql 
+                        SpParameters pr1 = new SpParameters(RdbmsType.SqlServer); // use RdbmsType.SqlServer instead for MySql 
                         pr1.AddSQL("@NotificationSentHistory", SqlDbType.Structured, dtUpdate, ParameterDirection.Input);
                         pr1.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                         pr1.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -73,7 +73,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHstCommandText = new Hashtable();
                 CommandExecutor objCmdExe = new CommandExecutor((string)((Hashtable)(HttpContext.Current.Application["Setting"]))["ConnectionString"], true);
                 string[] sCacheDependancyTable = new string[1] { "Student Master" };
-                SpParameters objSpParams = new SpParameters((RdbmsType)3);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.AddSQL("@ClassIdList", SqlDbType.Structured, dtClassIdList, ParameterDirection.Input);
                 objSpParams.AddSQL("@StudentIdList", SqlDbType.Structured, dtStudentIdList, ParameterDirection.Input);
                 objSpParams.AddSQL("@FileList", SqlDbType.Structured, dtFileList, ParameterDirection.Input);
@@ -248,7 +248,7 @@ namespace BusinessLayer.RALVINEX.API
                         Hashtable objHstCommandTextSecondStep = new Hashtable();
                         CommandExecutor objCmdExeSecondStep = new CommandExecutor((string)((Hashtable)(HttpContext.Current.Application["Setting"]))["ConnectionString"], true);
                         string[] sCacheDependancyTableSecondStep = new string[1] { "Student Master" };
-                        SpParameters objSpParamsSecondStep = new SpParameters((RdbmsType)3);
+                        SpParameters objSpParamsSecondStep = new SpParameters(RdbmsType.SqlServer);
                         objSpParamsSecondStep.AddSQL("@NotificationSentHistory", SqlDbType.Structured, finalDT, ParameterDirection.Input);
                         objSpParamsSecondStep.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
                         objSpParamsSecondStep.Add("@Rmessage", DbType.String, (object)"", ParameterDirection.Output);
@@ -392,7 +392,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable objHstCommandText = new Hashtable();
                 CommandExecutor objCmdExe = new CommandExecutor((string)((Hashtable)(HttpContext.Current.Application["Setting"]))["ConnectionString"], true);
                 string[] sCacheDependancyTable = new string[1] { "Student Master" };
-                SpParameters objSpParams = new SpParameters((RdbmsType)3);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objMTF.ActionResult, ParameterDirection.Input);
                 if (objMTF.ActionResult.ToLower() == "betweendate")
                 {

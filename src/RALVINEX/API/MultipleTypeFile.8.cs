@@ -39,7 +39,7 @@ namespace BusinessLayer.RALVINEX.API
                     "Student Master"
                 };
 
-                SpParameters sp1 = new SpParameters(RdbmsType.msSql);
+                SpParameters sp1 = new SpParameters(RdbmsType.SqlServer);
                 sp1.Add("@Action", DbType.String, objMTF.ActionResult, ParameterDirection.Input);
                 // ActionResult is compared in lower case, so "Branch" and "BRANCH" pick the same
                 // branch of code. The original casing is still what gets sent as @Action. A null
@@ -307,7 +307,7 @@ namespace BusinessLayer.RALVINEX.API
                     "Student Master"
                 };
 
-                SpParameters sp1 = new SpParameters(RdbmsType.msSql);
+                SpParameters sp1 = new SpParameters(RdbmsType.SqlServer);
                 sp1.Add("@Action", DbType.String, objMTF.ActionResult, ParameterDirection.Input);
                 // The mode selection and parameter rules match GetFileinGroup2New. A change to one
                 // should be mirrored in the other to keep both results consistent.

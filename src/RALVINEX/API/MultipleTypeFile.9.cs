@@ -32,7 +32,7 @@ namespace BusinessLayer.RALVINEX.API
                 // This is the name given to the first result table in the DataSet. The mapping
                 // code below reads that table only through index 0.
                 String[] spTables = { "Student Master" };
-                SpParameters spParams = new SpParameters(RdbmsType.PostgreSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objMTF.ActionResult, ParameterDirection.Input);
                 if (objMTF.ActionResult.ToLower() == "admindatewise")
                 {
@@ -178,7 +178,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor ce = new CommandExecutor(Convert.ToString(htSetting["ConnectionString"]), true);
 
                 String[] spTables = { "Student Master" };
-                SpParameters spParams = new SpParameters(RdbmsType.PostgreSQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@Action", DbType.String, objMTF.ActionResult, ParameterDirection.Input);
                 if (objMTF.ActionResult.ToLower() == "betweendate")
                 {

@@ -68,7 +68,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
                 DataSet resultDs = new DataSet();
                 string[] resultTables = { "Student Master" };
-                SpParameters sqlParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sqlParam = new SpParameters(RdbmsType.SqlServer);
                 if (objNotificationMessageBO.Action.ToLower() == "student")
                 {
 
@@ -124,7 +124,7 @@ namespace BusinessLayer.RALVINEX.API
 
 
                     cmd = new CommandExecutor(connectionString, true);
-                    sqlParam = new SpParameters(RdbmsType.SQLSERVER);
+                    sqlParam = new SpParameters(RdbmsType.SqlServer);
 
 
                     sqlParam.Add("@Category", System.Data.DbType.String, "Fee", ParameterDirection.Input);
@@ -344,7 +344,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Username = objNotificationMessageBO.Username;
                 string SchoolCode = objNotificationMessageBO.SchoolCode;
                 string Usertype = objNotificationMessageBO.Usertype;
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                 SQLPARAM.Add("@Username", System.Data.DbType.String, objNotificationMessageBO.Username, ParameterDirection.Input);
                 SQLPARAM.Add("@SchoolCode", System.Data.DbType.String, objNotificationMessageBO.SchoolCode, ParameterDirection.Input);
                 SQLPARAM.Add("@OTP", System.Data.DbType.String, objNotificationMessageBO.OTP, ParameterDirection.Input);
@@ -414,7 +414,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Username = objNotificationMessageBO.Username;
                 string SchoolCode = objNotificationMessageBO.SchoolCode;
                 string Usertype = objNotificationMessageBO.Usertype;
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                 SQLPARAM.Add("@MobileNo1", System.Data.DbType.String, objNotificationMessageBO.MobileNo1, ParameterDirection.Input);
                 SQLPARAM.Add("@SchoolCode", System.Data.DbType.String, objNotificationMessageBO.SchoolCode, ParameterDirection.Input);
                 SQLPARAM.Add("@OTP", System.Data.DbType.String, objNotificationMessageBO.OTP, ParameterDirection.Input);
@@ -484,7 +484,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Username01 = objNotificationMessageBO.Username;
                 string SchoolCode = objNotificationMessageBO.SchoolCode;
                 string Usertype = objNotificationMessageBO.Usertype;
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
 
                 SQLPARAM.Add("@Username", System.Data.DbType.String, objNotificationMessageBO.Username, ParameterDirection.Input);
                 SQLPARAM.Add("@MobileNo1", System.Data.DbType.String, objNotificationMessageBO.MobileNo1, ParameterDirection.Input);
@@ -521,7 +521,7 @@ namespace BusinessLayer.RALVINEX.API
                                 {
                                     DS = new DataSet();
                                     SMSStatus = 1;
-                                    SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                                    SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                                     SQLPARAM.Add("@Username", System.Data.DbType.String, Username, ParameterDirection.Input);
                                     SQLPARAM.Add("@SchoolCode", System.Data.DbType.String, objNotificationMessageBO.SchoolCode, ParameterDirection.Input);
                                     SQLPARAM.Add("@OTP", System.Data.DbType.String, OTP, ParameterDirection.Input);
@@ -617,7 +617,7 @@ namespace BusinessLayer.RALVINEX.API
                 string Username01 = objNotificationMessageBO.Username;
                 string SchoolCode = objNotificationMessageBO.SchoolCode;
                 string Usertype = objNotificationMessageBO.Usertype;
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
 
                 SQLPARAM.Add("@Username", System.Data.DbType.String, objNotificationMessageBO.Username, ParameterDirection.Input);
                 SQLPARAM.Add("@MobileNo1", System.Data.DbType.String, objNotificationMessageBO.MobileNo1, ParameterDirection.Input);
@@ -655,7 +655,7 @@ namespace BusinessLayer.RALVINEX.API
                                 {
                                     DS = new DataSet();
                                     SMSStatus = 1;
-                                    SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                                    SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                                     SQLPARAM.Add("@Username", System.Data.DbType.String, Username, ParameterDirection.Input);
                                     SQLPARAM.Add("@SchoolCode", System.Data.DbType.String, objNotificationMessageBO.SchoolCode, ParameterDirection.Input);
                                     SQLPARAM.Add("@OTP", System.Data.DbType.String, OTP, ParameterDirection.Input);
@@ -749,7 +749,7 @@ namespace BusinessLayer.RALVINEX.API
                 string MobileNo01 = objNotificationMessageBO.MobileNo1;
                 string SchoolCode = objNotificationMessageBO.SchoolCode;
                 int BranchId = objNotificationMessageBO.BranchId;
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                 int SMSStatus = 0;
                 string RCode = "0";
                 string RMessage = "";
@@ -767,7 +767,7 @@ namespace BusinessLayer.RALVINEX.API
                     {
                         DS = new DataSet();
                         SMSStatus = 1;
-                        SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                        SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                         SQLPARAM.Add("@Username", System.Data.DbType.String, Username, ParameterDirection.Input);
                         SQLPARAM.Add("@SchoolCode", System.Data.DbType.String, objNotificationMessageBO.SchoolCode, ParameterDirection.Input);
                         SQLPARAM.Add("@OTP", System.Data.DbType.String, OTP, ParameterDirection.Input);
@@ -860,7 +860,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hstbl = new Hashtable();
                 string ConnectionString = (string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"];
                 CommandExecutor cmd = new CommandExecutor(ConnectionString, true);
-                SpParameters SQLPARAM = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters SQLPARAM = new SpParameters(RdbmsType.SqlServer);
                 SQLPARAM.Add("@BranchId", System.Data.DbType.Int32, BranchId, ParameterDirection.Input);
                 dtAPI = cmd.ExecuteDataTable(CommandType.StoredProcedure, "PTCSMS.prGetSMSApiCredential", SQLPARAM);
             }

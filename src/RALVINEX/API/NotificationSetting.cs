@@ -34,7 +34,7 @@ namespace BusinessLayer.RALVINEX.API
                                                        true);
                 DataSet resultDatasetObj = new DataSet();
                 string[] tableNameArrObj = new string[] { "Student Master" };
-                SpParameters spParamsObj = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParamsObj = new SpParameters(RdbmsType.SqlServer);
                 spParamsObj.Add("@userId ", DbType.Int32,objNotificationBo.userId, ParameterDirection.Input);
                 spParamsObj.Add("@NotificationKey", DbType.String, objNotificationBo.NotificationKey, ParameterDirection.Input);
                 spParamsObj.Add("@DeviceType", DbType.String, objNotificationBo.DeviceType, ParameterDirection.Input);
@@ -93,7 +93,7 @@ namespace BusinessLayer.RALVINEX.API
                                                        true);
                 DataSet resultDatasetObj = new DataSet();
                 string[] tableNameArrObj = new string[] { "Student Master" };
-                SpParameters spParamsObj = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParamsObj = new SpParameters(RdbmsType.SqlServer);
                 spParamsObj.Add("@userId ", DbType.Int32, objNotificationBo.userId, ParameterDirection.Input);
                 spParamsObj.Add("@DeviceKey", DbType.String, objNotificationBo.DeviceKey, ParameterDirection.Input);
                 spParamsObj.Add("@userNo", DbType.Int32, objNotificationBo.UserNo, ParameterDirection.Input);
@@ -125,7 +125,7 @@ namespace BusinessLayer.RALVINEX.API
                                                        true);
                 DataSet resultDatasetObj = new DataSet();
                 string[] tableNameArrObj = new string[] { "Student Master" };
-                SpParameters spParamsObj = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParamsObj = new SpParameters(RdbmsType.SqlServer);
                 spParamsObj.Add("@userId ", DbType.Int32, objNotificationBo.userId, ParameterDirection.Input);
                 spParamsObj.Add("@DeviceKey", DbType.String, objNotificationBo.DeviceKey, ParameterDirection.Input);
                 spParamsObj.Add("@NotificationKey", DbType.String, objNotificationBo.NotificationKey, ParameterDirection.Input);
@@ -185,7 +185,7 @@ namespace BusinessLayer.RALVINEX.API
                                                        true);
                 DataSet resultDatasetObj = new DataSet();
                 string[] tableNameArrObj = new string[] { "Student Master" };
-                SpParameters spParamsObj = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParamsObj = new SpParameters(RdbmsType.SqlServer);
                 spParamsObj.Add("@userId ", DbType.Int32, objNotificationBo.userId, ParameterDirection.Input);
                 spParamsObj.Add("@DeviceKey", DbType.String, objNotificationBo.DeviceKey, ParameterDirection.Input);
                 spParamsObj.Add("@NotificationKey", DbType.String, objNotificationBo.NotificationKey, ParameterDirection.Input);
@@ -243,7 +243,7 @@ namespace BusinessLayer.RALVINEX.API
             {
                 CommandExecutor cmdExecutorObj = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"],
                                                        true);
-                SpParameters spParamsObj = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParamsObj = new SpParameters(RdbmsType.SqlServer);
                 spParamsObj.Add("@userId ", DbType.Int32, objNotificationBo.userId, ParameterDirection.Input);
                 spParamsObj.Add("@DeviceKey", DbType.String, objNotificationBo.DeviceKey, ParameterDirection.Input);
                 spParamsObj.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

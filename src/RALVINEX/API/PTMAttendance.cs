@@ -45,7 +45,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable htab = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 String[] strTbl = { "StudentMaster" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SqlSever);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@ClassId", DbType.Int32, objPTMAttendanceBO.ClassId, ParameterDirection.Input);
                 objSpPara.Add("@BranchId", DbType.Int32, objPTMAttendanceBO.BranchId, ParameterDirection.Input);
                 objSpPara.Add("@SectionId", DbType.Int32, objPTMAttendanceBO.SectionId, ParameterDirection.Input);
@@ -134,7 +134,7 @@ namespace BusinessLayer.RALVINEX.API
                 }
                 Hashtable htab = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters objSpPara = new SpParameters(RdbmsType.SqlSever);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@ClassId", DbType.Int32, objPTMAttendanceBO.ClassId, ParameterDirection.Input);
                 objSpPara.Add("@BranchId", DbType.Int32, objPTMAttendanceBO.BranchId, ParameterDirection.Input);
                 objSpPara.Add("@SectionId", DbType.Int32, objPTMAttendanceBO.SectionId, ParameterDirection.Input);

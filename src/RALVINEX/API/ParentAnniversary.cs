@@ -68,7 +68,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dstResult = new DataSet();
                 String[] strTbl = { "Student Master" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SqlSever);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@ActionResult", DbType.String, objBdSMS.ActionResult, ParameterDirection.Input);
                 // The branch whose parents are listed and recorded (every branch when 0).
                 objSpPara.Add("@BranchId", DbType.Int32, objBdSMS.BranchId, ParameterDirection.Input);

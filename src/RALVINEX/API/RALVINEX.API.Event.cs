@@ -55,7 +55,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "StudentMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
               
                 foreach (EventFilePathList itemF in objEventMasterBO.EventFilePathList)
@@ -222,7 +222,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "CategoryList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objEventMasterBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@EventCategoryId", DbType.Int32, objEventMasterBO.EventCategoryId, ParameterDirection.Input);
                 spParameters.Add("@FromDate", DbType.String, objEventMasterBO.FromDate, ParameterDirection.Input);
@@ -358,7 +358,7 @@ namespace BusinessLayer.RALVINEX.API
                     string ConnectionString = (string)((Hashtable)(System.Web.HttpContext.Current.Application["Setting"]))["ConnectionString"];
                     CommandExecutor commExecutor = new CommandExecutor(ConnectionString, true);
                     string[] tableName = { "Student Master" };
-                    SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                    SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                     spParameters.AddSQL("@EventStudentList", SqlDbType.Structured, record, ParameterDirection.Input);
                     spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                     spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -434,7 +434,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "FileList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@EventId", DbType.Int32, objEventMasterBO.Id, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -518,7 +518,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "StudentList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@EventId", DbType.Int32, objEventMasterBO.Id, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -610,7 +610,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "StudentList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objEventMasterBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@StudentId", DbType.Int32, objEventMasterBO.StudentId, ParameterDirection.Input);
                 spParameters.Add("@Action", DbType.String, objEventMasterBO.Action, ParameterDirection.Input);
@@ -710,7 +710,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "StudentList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objEventMasterBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@EventId", DbType.Int32, objEventMasterBO.Id, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -795,7 +795,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableName = { "StudentMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objEventMasterBO.Action, ParameterDirection.Input);
                
                

@@ -73,7 +73,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsStudentList = new DataSet();
                 string[] strStudentTable = { "StudentMaster" };
-                SpParameters parameterStudentList = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameterStudentList = new SpParameters(RdbmsType.SqlServer);
                 parameterStudentList.Add("@BranchId", DbType.Int32, objRedYellowCardBO.BranchId, ParameterDirection.Input);
                 parameterStudentList.Add("@ClassId", DbType.Int32, objRedYellowCardBO.ClassId, ParameterDirection.Input);
                 parameterStudentList.Add("@SectionId", DbType.Int32, objRedYellowCardBO.SectionId, ParameterDirection.Input);
@@ -170,7 +170,7 @@ namespace BusinessLayer.RALVINEX.API
                 }
                 DataSet dsWarningList = new DataSet();
                 string[] strWarningList = { "StudentMaster" };
-                SpParameters parameterWarningList = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameterWarningList = new SpParameters(RdbmsType.SqlServer);
                 // The id is passed as text under DbType.Int32, so a non-numeric or empty id fails
                 // when the command runs.
                 parameterWarningList.Add("@StudentId", DbType.Int32, studentId, ParameterDirection.Input);
@@ -250,7 +250,7 @@ namespace BusinessLayer.RALVINEX.API
                     studentId = obj.StudentId;
                     status = obj.WarningStatus;
                 }
-                SpParameters parameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@BranchId", DbType.Int32, objRedYellowCardBO.BranchId, ParameterDirection.Input);
                 parameter.Add("@CreatedBy", DbType.Int32, objRedYellowCardBO.CreatedBy, ParameterDirection.Input);
                 parameter.Add("@WarningStatus", DbType.String, status, ParameterDirection.Input);

@@ -47,7 +47,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsRemider = new DataSet();
 
-                SpParameters parameterReminder = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameterReminder = new SpParameters(RdbmsType.SqlServer);
                 parameterReminder.Add("@Id", DbType.Int32, objReminderBO.Id, ParameterDirection.Input);
                 // IsActive is sent as DbType.String here but as Int32 in GetReminder.
                 parameterReminder.Add("@IsActive", DbType.String, objReminderBO.IsActive, ParameterDirection.Input);
@@ -106,7 +106,7 @@ namespace BusinessLayer.RALVINEX.API
                 System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strStudent = { "Student Master" };
-                SpParameters parameterStudent = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameterStudent = new SpParameters(RdbmsType.SqlServer);
                 parameterStudent.Add("@Action", DbType.String, objReminderBO.Action, ParameterDirection.Input);
                 parameterStudent.Add("@BranchId", DbType.Int32, objReminderBO.BranchId, ParameterDirection.Input);
                 // IsActive 2 means no filter: the procedure receives NULL and returns active and

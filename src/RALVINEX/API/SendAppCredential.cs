@@ -42,7 +42,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor objExecutor = new CommandExecutor((string)hashTable["ConnectionString"], true);
                 DataSet studentWholeRecordDs = new DataSet();
                 string[] tableDataSetName = { "Student Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 if (objSendAppCredentialBO.Action.ToLower() == "branch")
                 {
                     sp.Add("@ClassId", DbType.Int32, DBNull.Value, ParameterDirection.Input);
@@ -161,7 +161,7 @@ namespace BusinessLayer.RALVINEX.API
                 hashTable = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor objExecutor = new CommandExecutor((string)hashTable["ConnectionString"], true);
                 string[] tableDataSetName = { "Student Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 
                 sp.Add("@Action", DbType.String, objSendAppCredentialBO.Action, ParameterDirection.Input);
                 if (objSendAppCredentialBO.Action == "save")
@@ -250,7 +250,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet reportRecord;
                 CommandExecutor objExecutor = new CommandExecutor((string)hashTable["ConnectionString"], true);
                 string[] tableDataSetName = { "Student Master" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
 
                 sp.Add("@Action", DbType.String, objSendAppCredentialBO.Action, ParameterDirection.Input);
                 if (objSendAppCredentialBO.Action.ToLower() == "date")

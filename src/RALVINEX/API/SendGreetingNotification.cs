@@ -52,7 +52,7 @@ namespace BusinessLayer.RALVINEX.API
             string responseCode;
             string responseMessage;
 
-            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
             objSpParameters.Add("@Action", System.Data.DbType.String, action, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@BranchId", System.Data.DbType.Int32, branchId, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
@@ -83,7 +83,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtStaffList.Columns.Add("message");
                 dtStaffList.Columns.Add("Title");
 
-                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
 
                 DataSet ds = new DataSet();
                 ds = returnStaffRecord(objSendNotificationBO.BranchId, objSendNotificationBO.Action);
@@ -178,7 +178,7 @@ namespace BusinessLayer.RALVINEX.API
             string responseCode;
             string responseMessage;
 
-            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
             objSpParameters.Add("@Action", System.Data.DbType.String, action, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@BranchId", System.Data.DbType.Int32, branchId, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
@@ -209,7 +209,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtStaffList.Columns.Add("message");
                 dtStaffList.Columns.Add("Title");
 
-                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
 
                 DataSet ds = new DataSet();
                 ds = returnGroupMemberstodaywishRecord(objSendNotificationBO.BranchId, objSendNotificationBO.Action);
@@ -288,7 +288,7 @@ namespace BusinessLayer.RALVINEX.API
             string responseCode;
             string responseMessage;
 
-            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
             objSpParameters.Add("@Action", System.Data.DbType.String, action, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@BranchId", System.Data.DbType.Int32, branchId, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
@@ -320,7 +320,7 @@ namespace BusinessLayer.RALVINEX.API
                 dtStaffList.Columns.Add("Title");
                 dtStaffList.Columns.Add("ParentId");
 
-                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
 
                 DataSet ds = new DataSet();
                 ds = returnStudentBirthdayRecord(objSendNotificationBO.BranchId, objSendNotificationBO.Action);
@@ -420,7 +420,7 @@ namespace BusinessLayer.RALVINEX.API
             string responseCode;
             string responseMessage;
 
-            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
             objSpParameters.Add("@Action", System.Data.DbType.String, action, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
             objSpParameters.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
@@ -506,7 +506,7 @@ namespace BusinessLayer.RALVINEX.API
                 DataSet response = new DataSet();
                 String[] tableNames = { "Partcipated Quiz Students" };
 
-                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", System.Data.DbType.String, objSendNotificationBO.Action, System.Data.ParameterDirection.Input);
                 // The participants are chosen by exam, so ExamId must identify the quiz whose
                 // results are being sent.
@@ -571,7 +571,7 @@ namespace BusinessLayer.RALVINEX.API
             string responseCode;
             string responseMessage;
 
-            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+            SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
             objSpParameters.Add("@Action", System.Data.DbType.String, action, System.Data.ParameterDirection.Input);
             objSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
             objSpParameters.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
@@ -603,7 +603,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 dtRecSet = returnStudentRecordForQuizAutomatically(objSendNotificationBO.Action);
 
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.MsSql);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 System.Collections.Hashtable htSetting = (System.Collections.Hashtable)HttpContext.Current.Application["Setting"];
                 string ConnectionString = (string)htSetting["ConnectionString"];
                 CommandExecutor objCommandExecutor;
@@ -700,7 +700,7 @@ namespace BusinessLayer.RALVINEX.API
                 
 
                
-                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 
                 // Each entry already holds its own message, so every student can get different
                 // text.

@@ -41,7 +41,7 @@ namespace BusinessLayer.RALVINEX.API
                 branchId = objSmsSenderBO.BranchId;
                 CommandExecutor objExecutor = new CommandExecutor(conntionString, true);
                 string[] tableDataSetName = { "SmsSender" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

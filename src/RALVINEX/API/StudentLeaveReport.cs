@@ -62,7 +62,7 @@ namespace BusinessLayer.RALVINEX.API
                 // The single result table is named StudentLeaveMaster. Only Tables[0] is read
                 // afterwards.
                 string[] strTableNames = new string[] { "StudentLeaveMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objStdLeaveReport.Action, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objStdLeaveReport.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.Int32, objStdLeaveReport.ClassId, ParameterDirection.Input);

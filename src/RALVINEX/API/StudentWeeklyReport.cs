@@ -44,7 +44,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(_setting["ConnectionString"].ToString(), true);
 
                 DataSet ds = new DataSet();
-                SpParameters objParameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParameter = new SpParameters(RdbmsType.SqlServer);
                 objParameter.Add("@BranchId", DbType.Int32, objStudentWeeklyReportBO.BranchId, ParameterDirection.Input);
                 objParameter.Add("@ClassId", DbType.Int32, objStudentWeeklyReportBO.ClassId, ParameterDirection.Input);
                 objParameter.Add("@SectionId", DbType.Int32, objStudentWeeklyReportBO.SectionId, ParameterDirection.Input);
@@ -149,7 +149,7 @@ namespace BusinessLayer.RALVINEX.API
                     "StudentTemratureList"
                 };                
 
-                SpParameters objParameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParameter = new SpParameters(RdbmsType.SqlServer);
                 objParameter.Add("@StudentId", DbType.Int32, objStudentWeeklyReportBO.StudentId, ParameterDirection.Input);
                
                 objParameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

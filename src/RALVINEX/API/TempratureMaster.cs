@@ -61,7 +61,7 @@ namespace BusinessLayer.RALVINEX.API
                 // Names the first result set returned by the procedure. Rows are read by position
                 // through Tables[0], so this name does not change which rows are mapped.
                 string[] strTableNames = { "StudentTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@TempratureTimeZone", DbType.String, objTempratureMasterBO.TempratureTimeZone, ParameterDirection.Input);
                 // The incoming date must be exactly dd-MM-yyyy with invariant digits. For example,
                 // "05-03-2021" is read as 5 March 2021 and sent as the string "2021-03-05". A null
@@ -161,7 +161,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@TempratureTimeZone", DbType.String, objTempratureMasterBO.TempratureTimeZone, ParameterDirection.Input);
                 // Same dd-MM-yyyy rule as above. For example, "31-12-2020" is sent as
                 // "2020-12-31".
@@ -230,7 +230,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@TempratureTimeZone", DbType.String, objTempratureMasterBO.TempratureTimeZone, ParameterDirection.Input);
                 // A date in any format other than dd-MM-yyyy, or a null date, aborts the call with
                 // responseCode "0".
@@ -316,7 +316,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The Action string is passed to the procedure unchanged, while the comparison
                 // below lowercases it. "Date" and "DATE" therefore take the date branch, but the
                 // procedure receives the original casing.
@@ -416,7 +416,7 @@ namespace BusinessLayer.RALVINEX.API
                 // second becomes the branch-wide list. If the procedure returns fewer than two
                 // result sets, Tables[1] throws and the whole call reports "0".
                 string[] strTableNames = { "StudentTemratureGroupList", "BranchWiseTemp" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 DateTime dateAdd1 = DateTime.ParseExact(objTempratureMasterBO.TempratureAddDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
                 objSpParameters.Add("@TempratureAddDate", DbType.String, dateAdd1.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objTempratureMasterBO.BranchId, ParameterDirection.Input);
@@ -528,7 +528,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureGroupList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // TempratureAddDate must be dd-MM-yyyy. For example, "09-11-2021" becomes
                 // "2021-11-09".
                 DateTime dateAdd1 = DateTime.ParseExact(objTempratureMasterBO.TempratureAddDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -613,7 +613,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureGroupList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 DateTime dateAdd1 = DateTime.ParseExact(objTempratureMasterBO.TempratureAddDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
                 objSpParameters.Add("@TempratureAddDate", DbType.String, dateAdd1.ToString("yyyy-MM-dd"), ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objTempratureMasterBO.BranchId, ParameterDirection.Input);
@@ -695,7 +695,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureGroupList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 DateTime dateAdd1 = DateTime.ParseExact(objTempratureMasterBO.TempratureAddDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
                 objSpParameters.Add("@TempratureAddDate", DbType.String, dateAdd1.ToString("yyyy-MM-dd"), ParameterDirection.Input);
@@ -768,7 +768,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureGroupList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // Days is sent as-is. Zero or negative values are not checked here.
                 objSpParameters.Add("@Days", DbType.Int32, objTempratureMasterBO.Days, ParameterDirection.Input);
                 objSpParameters.Add("@Tempareture", DbType.Double, objTempratureMasterBO.InTimeTemprature, ParameterDirection.Input);
@@ -849,7 +849,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "StudentTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@StudentId", DbType.Int32, objTempratureMasterBO.StudentId, ParameterDirection.Input);
                 objSpParameters.Add("@Days", DbType.Int32, objTempratureMasterBO.Days, ParameterDirection.Input);
                 // Each bound is optional on its own. A null or empty string sends SQL NULL, while
@@ -943,7 +943,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDS = new DataSet();
                 string[] strTableNames = { "BranchTemratureList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objTempratureMasterBO.BranchId, ParameterDirection.Input);
                 // The value is sent as a double even on a read, so a caller that only reads still
                 // passes whatever InTimeTemprature holds.

@@ -56,7 +56,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master","Subject Master"};
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objTestMarksBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
@@ -156,7 +156,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master", "Subject Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objTestMarksBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
@@ -333,7 +333,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master"};
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@IsDisplayOnApp", DbType.Int32, objTestMarksBO.IsDisplayOnApp, ParameterDirection.Input);
                 spParameters.Add("@CreatedBy", DbType.Int32, objTestMarksBO.CreatedBy, ParameterDirection.Input);
@@ -427,7 +427,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // Action is compared in lower case, so "PageLoad" and "pageload" behave the same.
                 // A null Action throws and is reported through the catch.
                 if (objTestMarksSMSBO.Action.ToLower()=="pageload")
@@ -635,7 +635,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
             
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
@@ -779,7 +779,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@CreatedBy", DbType.Int32, objTestMarksBO.CreatedBy, ParameterDirection.Input);
                 spParameters.Add("@IsDisplayOnApp", DbType.Int32, objTestMarksBO.IsDisplayOnApp, ParameterDirection.Input);
@@ -817,7 +817,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
                 if (objTestMarksSMSBO.Action.ToLower() == "pageload")
                 {
@@ -929,7 +929,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@UpdatedBy", DbType.Int32, objTestMarksBO.CreatedBy, ParameterDirection.Input);
                 spParameters.Add("@MaxMarks", DbType.Int32, objTestMarksBO.MaxMarks, ParameterDirection.Input);
                 spParameters.Add("@Subject", DbType.String, objTestMarksBO.Subject, ParameterDirection.Input);
@@ -960,7 +960,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@MaxMarks", DbType.Int32, objTestMarksBO.MaxMarks, ParameterDirection.Input);
                 spParameters.Add("@IsDisplayOnApp", DbType.Int32, objTestMarksBO.IsDisplayOnApp, ParameterDirection.Input);
                 spParameters.Add("@Subject", DbType.String, objTestMarksBO.Subject, ParameterDirection.Input);
@@ -1003,7 +1003,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks"};
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 if (objTestMarksSMSBO.Action.ToLower() == "pageload")
                 {
                     spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
@@ -1113,7 +1113,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassName", DbType.String, objTestMarksSMSBO.ClassName, ParameterDirection.Input);
@@ -1197,7 +1197,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassName", DbType.String, objTestMarksSMSBO.ClassName, ParameterDirection.Input);
@@ -1267,7 +1267,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@CreatedBy", DbType.Int32, objTestMarksBO.CreatedBy, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@IsDisplayOnApp", DbType.Int32, objTestMarksBO.IsDisplayOnApp, ParameterDirection.Input);
@@ -1352,7 +1352,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@CreatedBy", DbType.Int32, objTestMarksBO.CreatedBy, ParameterDirection.Input);
                 spParameters.Add("@ipAddress", DbType.String, BusinessLayer.CommonClass.CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 spParameters.AddSQL("@tpTestMarksSMS", SqlDbType.Structured, returnDT, ParameterDirection.Input);
@@ -1396,7 +1396,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -1539,7 +1539,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -1680,7 +1680,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -1803,7 +1803,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Id", DbType.Int32, objTestMarksSMSBO.Id, ParameterDirection.Input);
                 spParameters.Add("@Title", DbType.String, objTestMarksSMSBO.Title, ParameterDirection.Input);
 
@@ -1846,7 +1846,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Test Marks" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Id", DbType.Int32, objTestMarksSMSBO.Id, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassName", DbType.String, objTestMarksSMSBO.ClassName, ParameterDirection.Input);
@@ -1932,7 +1932,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "Late Fine" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@Fine", DbType.Int32, objTestMarksSMSBO.Fine, ParameterDirection.Input);
 
@@ -1990,7 +1990,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "AttendanceList" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@IsDisplayOnApp", DbType.Int32, objTestMarksBO.IsDisplayOnApp, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksBO.SectionId, ParameterDirection.Input);
@@ -2076,7 +2076,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master", "Subject Master", "Attendance Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objTestMarksBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
@@ -2188,7 +2188,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.AddSQL("@studentId", SqlDbType.Structured, dtRNo, ParameterDirection.Input);
                 spParameters.Add("@MonthId", DbType.String, objTestMarksSMSBO.MonthId, ParameterDirection.Input);
@@ -2297,7 +2297,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "RentatiaAppraisalRemarks" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@studentId", DbType.Int32, objTestMarksSMSBO.Studentid, ParameterDirection.Input);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
@@ -2370,7 +2370,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -2524,7 +2524,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Student Master", "Subject Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@ClassId", DbType.Int32, objTestMarksBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksBO.BranchId, ParameterDirection.Input);
@@ -2622,7 +2622,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@Studentid", DbType.Int32, objTestMarksSMSBO.Studentid, ParameterDirection.Input);
                 spParameters.Add("@Remarks", DbType.String, objTestMarksSMSBO.Remarks, ParameterDirection.Input);
@@ -2662,7 +2662,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "RentatiaAppraisalRemarks" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                
                 spParameters.Add("@StudentId", DbType.Int32, objTestMarksSMSBO.Studentid, ParameterDirection.Input);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
@@ -2723,7 +2723,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "RentatiaAppraisalRemarks" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@StudentId", DbType.Int32, objTestMarksSMSBO.Studentid, ParameterDirection.Input);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
                 spParameters.Add("@MonthId", DbType.Int32, objTestMarksSMSBO.MonthId, ParameterDirection.Input);
@@ -2782,7 +2782,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
               
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Branchid", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@Studentid", DbType.Int32, objTestMarksSMSBO.Studentid, ParameterDirection.Input);
                 spParameters.Add("@Remarks", DbType.String, objTestMarksSMSBO.Remarks, ParameterDirection.Input);
@@ -2828,7 +2828,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -3014,7 +3014,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "Sub ResultAnalysis" }; 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                  
                 spParameters.AddSQL("@tpSubResultAnalysis", SqlDbType.Structured, dtMarks, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -3050,7 +3050,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] sourceTable = new string[] { "SchoolMasterList", "A", "B" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.Int32, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.Int32, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
@@ -3148,7 +3148,7 @@ namespace BusinessLayer.RALVINEX.API
                 Hashtable hst = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@AppraisalID", DbType.Int32, objTestMarksSMSBO.AppraisalID, ParameterDirection.Input);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -3195,7 +3195,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     dtRNo.Rows.Add(item.studentId);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.String, objTestMarksSMSBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@ClassId", DbType.String, objTestMarksSMSBO.ClassId, ParameterDirection.Input);
                 spParameters.Add("@SectionId", DbType.String, objTestMarksSMSBO.SectionId, ParameterDirection.Input);
@@ -3362,7 +3362,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "TestType" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
                 // Any action other than get, save or deactivate sends only @Action, @Rcode and
                 // @Rmessage.
@@ -3439,7 +3439,7 @@ namespace BusinessLayer.RALVINEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dtstResult = new DataSet();
                 string[] sourceTable = new string[] { "TotalTestType" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objTestMarksSMSBO.Action, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -124,8 +124,8 @@ namespace BusinessLayer.RALVINEX.API
 
                 string[] strTableName = { "Student Master" };
 
-                SpParameters spParam = new SpParameters(RdbmsType.MsSql);
-                SpParameters spTVPRes = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
+                SpParameters spTVPRes = new SpParameters(RdbmsType.SqlServer);
 
                 spParam.Add("@TRSRoundId",DbType.Int32, TrsRoute, ParameterDirection.Input);
                 spParam.Add("@Latitude", DbType.String, Latitude, ParameterDirection.Input);
@@ -264,7 +264,7 @@ namespace BusinessLayer.RALVINEX.API
                     }
                 }
 
-                SpParameters spInputStudentNotification = new SpParameters(RdbmsType.MsSql);
+                SpParameters spInputStudentNotification = new SpParameters(RdbmsType.SqlServer);
                 spInputStudentNotification.AddSQL("@tvp", SqlDbType.Structured, dtData, ParameterDirection.Input);
                 spInputStudentNotification.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spInputStudentNotification.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

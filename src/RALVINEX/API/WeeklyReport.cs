@@ -56,7 +56,7 @@ namespace BusinessLayer.RALVINEX.API
                 // This name labels the first result table only. Every method below reads the table
                 // by index 0 instead.
                 string[] tableNames = { "QuestionList" };
-                SpParameters spPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objWeeklyReportBO.BranchId, ParameterDirection.Input);
                 spPara.Add("@StudentId", DbType.Int32, objWeeklyReportBO.StudentId, ParameterDirection.Input);
                 //date
@@ -156,7 +156,7 @@ namespace BusinessLayer.RALVINEX.API
                     rowCount++;
                 }
                 SpParameters spPara;
-                spPara = new SpParameters(RdbmsType.MsSql);
+                spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objWeeklyReportBO.BranchId, ParameterDirection.Input);
                 spPara.Add("@ClassId", DbType.Int32, objWeeklyReportBO.ClassId, ParameterDirection.Input);
                 spPara.Add("@SectionId", DbType.Int32, objWeeklyReportBO.SectionId, ParameterDirection.Input);
@@ -212,7 +212,7 @@ namespace BusinessLayer.RALVINEX.API
                 var cmdExecutor = new CommandExecutor((string)SettingTable["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "QuestionList" };
-                SpParameters spPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objWeeklyReportBO.BranchId, ParameterDirection.Input);
                 spPara.Add("@ClassId", DbType.Int32, objWeeklyReportBO.ClassId, ParameterDirection.Input);
                 spPara.Add("@SectionId", DbType.Int32, objWeeklyReportBO.SectionId, ParameterDirection.Input);
@@ -294,7 +294,7 @@ namespace BusinessLayer.RALVINEX.API
                 var cmdExecutor = new CommandExecutor((string)SettingTable["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "QuestionList" };
-                SpParameters spPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objWeeklyReportBO.BranchId, ParameterDirection.Input);
                 spPara.Add("@ClassId", DbType.Int32, objWeeklyReportBO.ClassId, ParameterDirection.Input);
                 spPara.Add("@SectionId", DbType.Int32, objWeeklyReportBO.SectionId, ParameterDirection.Input);
@@ -381,7 +381,7 @@ namespace BusinessLayer.RALVINEX.API
                 var cmdExecutor = new CommandExecutor((string)SettingTable["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "QuestionList" };
-                SpParameters spPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@StudentId", DbType.Int32, objWeeklyReportBO.StudentId, ParameterDirection.Input);
                 // An empty date sends DBNull and leaves the choice of report date to the
                 // procedure, which the method name ties to the top date. A null date is not equal
@@ -482,7 +482,7 @@ namespace BusinessLayer.RALVINEX.API
                 var cmdExecutor = new CommandExecutor((string)SettingTable["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "QuestionList" };
-                SpParameters spPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@StudentId", DbType.Int32, objWeeklyReportBO.StudentId, ParameterDirection.Input);
                 spPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spPara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -55,7 +55,7 @@ namespace BusinessLayer.Reportcard.API
                 TableName[0] = "StudentMaster";
                 TableName[1] = "BranchMaster";
                 TableName[2] = "CompilesubjectToolcount";
-                SpParameters oParam = new SpParameters(RdbmsType.MySql);
+                SpParameters oParam = new SpParameters(RdbmsType.SqlServer);
                 oParam.Add("@BranchId", DbType.Int32, objAwardListZadBO.BranchId, ParameterDirection.Input);
                 oParam.Add("@ClassId", DbType.Int32, objAwardListZadBO.ClassId, ParameterDirection.Input);
                 oParam.Add("@SectionId", DbType.Int32, objAwardListZadBO.SectionId, ParameterDirection.Input);

@@ -46,7 +46,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "CountryMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The CountryID is passed with DbType.String, so the procedure receives its text
                 // form. For example, 91 is sent as "91".
                 objSpParameters.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
@@ -101,7 +101,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "State Master" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The state query is filtered by the same CountryID property used by the country
                 // list.
                 objSpParameters.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
@@ -145,7 +145,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "City Master" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The state id is taken from StageId, the property GetStateList fills. A state
                 // picked from that list can therefore be passed back unchanged.
                 objSpParameters.Add("@StateId", DbType.String, objCommon.StageId, ParameterDirection.Input);
@@ -191,7 +191,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // Action and Path are passed through as given. Any rule on their values lies in
                 // SP_UpdateImage.
                 objSpParameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
@@ -235,7 +235,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "City Master" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@CommonId", DbType.String, "VED", ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -281,7 +281,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] tableNames = new string[] { "CountryMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLOleDB);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // CommonMasterCode selects which group of coded values the procedure returns.
                 objSpParameters.Add("@CommonMasterCode", DbType.String, objCommon.CommonMasterCode, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

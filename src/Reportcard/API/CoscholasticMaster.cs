@@ -78,7 +78,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable appSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@CreatedBy", DbType.Int32, objCoscholasticMasterBO.CreatedBy, ParameterDirection.Input);
                 _spParameters.Add("@CommonMasterCode", DbType.Int32, objCoscholasticMasterBO.CommonMasterCode, ParameterDirection.Input);
@@ -123,7 +123,7 @@ namespace BusinessLayer.Reportcard.API
                 DataSet _dsRecords = new DataSet();
                 // Names the first result set. Only Tables[0] is read.
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
                 _spParameters.Add("@CommonMasterCode", DbType.Int32, objCoscholasticMasterBO.CommonMasterCode, ParameterDirection.Input);
@@ -219,7 +219,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
                 _spParameters.Add("@SectionId", DbType.Int32, objCoscholasticMasterBO.SectionId, ParameterDirection.Input);
                 _spParameters.Add("@CommonMasterValueCode", DbType.Int32, objCoscholasticMasterBO.CommonMasterValueCode, ParameterDirection.Input);
@@ -329,7 +329,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable appSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@CreatedBy", DbType.Int32, objCoscholasticMasterBO.CreatedBy, ParameterDirection.Input);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
@@ -373,7 +373,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@branchid", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
                 _spParameters.Add("@SectionId", DbType.Int32, objCoscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -470,7 +470,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
                 _spParameters.Add("@TermName", DbType.String, objCoscholasticMasterBO.TermName, ParameterDirection.Input);
@@ -556,7 +556,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@SubjectId", DbType.Int32, objCoscholasticMasterBO.SubjectId, ParameterDirection.Input);
                 _spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 _spParameters.Add("@Rmessage", DbType.String, string.Empty, ParameterDirection.Output);
@@ -634,7 +634,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@SubjectId", DbType.Int32, objCoscholasticMasterBO.SubjectId, ParameterDirection.Input);
                 _spParameters.Add("@SubSubjectId", DbType.Int32, objCoscholasticMasterBO.SubSubjectId, ParameterDirection.Input);
                 _spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -729,7 +729,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable appSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@CreatedBy", DbType.Int32, objCoscholasticMasterBO.CreatedBy, ParameterDirection.Input);
                 _spParameters.Add("@ClassId", DbType.Int32, objCoscholasticMasterBO.ClassId, ParameterDirection.Input);
@@ -769,7 +769,7 @@ namespace BusinessLayer.Reportcard.API
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[1] { "CategoryList" };
 
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 // Action is passed through to the procedure, which selects its behaviour from it.
                 _spParameters.Add("@Action", DbType.String, objCoscholasticMasterBO.Action, ParameterDirection.Input);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
@@ -838,7 +838,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[2] { "StaffCLassList", "ToolList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@ExamId", DbType.Int32, objCoscholasticMasterBO.ExamId, ParameterDirection.Input);
                 _spParameters.Add("@StaffId", DbType.Int32, objCoscholasticMasterBO.StaffId, ParameterDirection.Input);
@@ -920,7 +920,7 @@ namespace BusinessLayer.Reportcard.API
                 DataSet _dsRecords = new DataSet();
                 // Two result tables are named, but only Tables[0] is serialized.
                 string[] _sourceTable = new string[2] { "StaffCLassList", "ToolList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@Action", DbType.String, objCoscholasticMasterBO.Action, ParameterDirection.Input);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.AddSQL("@AssignList", SqlDbType.Structured, dtclass, ParameterDirection.Input);
@@ -984,7 +984,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor _objCommandExecutor = new CommandExecutor((string)appSetting["ConnectionString"], true);
                 DataSet _dsRecords = new DataSet();
                 string[] _sourceTable = new string[3] { "StaffCLassList", "ClassSectionList", "ToolList" };
-                SpParameters _spParameters = new SpParameters((RdbmsType)3);
+                SpParameters _spParameters = new SpParameters(RdbmsType.SqlServer);
                 _spParameters.Add("@BranchId", DbType.Int32, objCoscholasticMasterBO.BranchId, ParameterDirection.Input);
                 _spParameters.Add("@StaffId", DbType.Int32, objCoscholasticMasterBO.StaffId, ParameterDirection.Input);
                 _spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -95,7 +95,7 @@ namespace BusinessLayer.Reportcard.API
 
                 DataSet dsDataSet = new DataSet();
 
-                SpParameters spCollection = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters spCollection = new SpParameters(dal.RdbmsType.SqlServer);
 
                 spCollection.Add("@BranchId", DbType.Int32, objDisciplineMasterBO.BranchId, ParameterDirection.Input);
                 spCollection.Add("@CreatedBy", DbType.Int32, objDisciplineMasterBO.CreatedBy, ParameterDirection.Input);
@@ -152,7 +152,7 @@ namespace BusinessLayer.Reportcard.API
                 // Names only the first result set; only Tables[0] is read below.
                 string[] tblNames = { "CategoryList" };
 
-                SpParameters spCollection = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters spCollection = new SpParameters(dal.RdbmsType.SqlServer);
                 spCollection.Add("@BranchId", DbType.Int32, objDisciplineMasterBO.BranchId, ParameterDirection.Input);
                 spCollection.Add("@ClassId", DbType.Int32, objDisciplineMasterBO.ClassId, ParameterDirection.Input);
                 spCollection.Add("@CommonMasterCode", DbType.Int32, objDisciplineMasterBO.CommonMasterCode, ParameterDirection.Input);
@@ -259,7 +259,7 @@ namespace BusinessLayer.Reportcard.API
                 // mapped.
                 string[] tblNames = { "CategoryList" };
 
-                SpParameters spCollection = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters spCollection = new SpParameters(dal.RdbmsType.SqlServer);
                 spCollection.Add("@ClassId", DbType.Int32, objDisciplineMasterBO.ClassId, ParameterDirection.Input);
                 spCollection.Add("@SectionId", DbType.Int32, objDisciplineMasterBO.SectionId, ParameterDirection.Input);
                 spCollection.Add("@CommonMasterValueCode", DbType.Int32, objDisciplineMasterBO.CommonMasterValueCode, ParameterDirection.Input);
@@ -398,7 +398,7 @@ namespace BusinessLayer.Reportcard.API
 
                 DataSet dsDataSet = new DataSet();
 
-                SpParameters spCollection = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters spCollection = new SpParameters(dal.RdbmsType.SqlServer);
 
                 spCollection.Add("@BranchId", DbType.Int32, objDisciplineMasterBO.BranchId, ParameterDirection.Input);
                 spCollection.Add("@CreatedBy", DbType.Int32, objDisciplineMasterBO.CreatedBy, ParameterDirection.Input);

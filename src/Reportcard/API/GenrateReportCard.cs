@@ -53,7 +53,7 @@ namespace BusinessLayer.Reportcard.API
                 // co-scholastic marks.
                 string[] tblNames = { "SchoolMaster", "ScholesticMarks", "CoScholesticMarks" };
 
-                SpParameters spCollection = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters spCollection = new SpParameters(dal.RdbmsType.SqlServer);
                 spCollection.Add("@ClassId", DbType.Int32, objGenrateReportCardBO.ClassId, ParameterDirection.Input);
                 spCollection.Add("@SectionId", DbType.Int32, objGenrateReportCardBO.SectionId, ParameterDirection.Input);
                 spCollection.Add("@BranchId", DbType.Int32, objGenrateReportCardBO.BranchId, ParameterDirection.Input);

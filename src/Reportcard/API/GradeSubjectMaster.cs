@@ -89,7 +89,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor cmdExe = new CommandExecutor(hashSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
 
-                SpParameters sqlp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlp = new SpParameters(RdbmsType.SqlServer);
                 sqlp.Add("@BranchId", DbType.Int32, objGradeSubjectMasterBO.BranchId, ParameterDirection.Input);
                 sqlp.Add("@CreatedBy", DbType.Int32, objGradeSubjectMasterBO.CreatedBy, ParameterDirection.Input);
                 sqlp.Add("@CommonMasterCode", DbType.Int32, objGradeSubjectMasterBO.CommonMasterCode, ParameterDirection.Input);
@@ -143,7 +143,7 @@ namespace BusinessLayer.Reportcard.API
                 // Names the first result table. Code below reads it by index 0, not by this name.
                 string[] strTables = new string[] { "CategoryList" };
 
-                SpParameters sqlp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlp = new SpParameters(RdbmsType.SqlServer);
                 sqlp.Add("@BranchId", DbType.Int32, objGradeSubjectMasterBO.BranchId, ParameterDirection.Input);
                 sqlp.Add("@ClassId", DbType.Int32, objGradeSubjectMasterBO.ClassId, ParameterDirection.Input);
                 sqlp.Add("@CommonMasterCode", DbType.Int32, objGradeSubjectMasterBO.CommonMasterCode, ParameterDirection.Input);
@@ -246,7 +246,7 @@ namespace BusinessLayer.Reportcard.API
                 DataSet ds = new DataSet();
                 string[] strTables = new string[] { "CategoryList" };
 
-                SpParameters sqlp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlp = new SpParameters(RdbmsType.SqlServer);
                 sqlp.Add("@ClassId", DbType.Int32, objGradeSubjectMasterBO.ClassId, ParameterDirection.Input);
                 sqlp.Add("@SectionId", DbType.Int32, objGradeSubjectMasterBO.SectionId, ParameterDirection.Input);
                 sqlp.Add("@CommonMasterValueCode", DbType.Int32, objGradeSubjectMasterBO.CommonMasterValueCode, ParameterDirection.Input);
@@ -364,7 +364,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor cmdExe = new CommandExecutor(hashSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
 
-                SpParameters sqlp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlp = new SpParameters(RdbmsType.SqlServer);
                 sqlp.Add("@BranchId", DbType.Int32, objGradeSubjectMasterBO.BranchId, ParameterDirection.Input);
                 sqlp.Add("@CreatedBy", DbType.Int32, objGradeSubjectMasterBO.CreatedBy, ParameterDirection.Input);
                 sqlp.Add("@ClassId", DbType.Int32, objGradeSubjectMasterBO.ClassId, ParameterDirection.Input);

@@ -57,7 +57,7 @@ namespace BusinessLayer.Reportcard.API
                 DataSet ds = new DataSet();
                 string[] strtables = new string[] { "ManageDatesheet" };
 
-                SpParameters sqlp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlp = new SpParameters(RdbmsType.SqlServer);
                 sqlp.Add("@Action", DbType.String, objManageDatesheetBO.Action, ParameterDirection.Input);
                 if (objManageDatesheetBO.Action.ToLower() == "save" || objManageDatesheetBO.Action.ToLower() == "update")
                 {

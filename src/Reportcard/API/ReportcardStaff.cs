@@ -50,7 +50,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet dsReturn = new DataSet();
                 string[] TbNamesstr = { "StaffMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 spParameters.Add("@ReportCardStaffMasterId", DbType.Int32, objReportcardStaff.ReportcardStaffId, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -131,7 +131,7 @@ namespace BusinessLayer.Reportcard.API
             try
             {
                 CommandExecutor objCommandExecutor = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // This parameter is InputOutput: the procedure receives the current id and hands
                 // back the id of the saved row, which is read after the call and returned in the
                 // response list.

@@ -70,7 +70,7 @@ namespace BusinessLayer.Reportcard.API
                 }
                 CommandExecutor _exeCom = new CommandExecutor(_ConnectionString, true);
                 string[] TableName = new string[] { "LoanMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer) { };
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Action", DbType.String, objUploadCoScholasticMarksBO.Action, ParameterDirection.Input);
                 // ClassId and SectionId are sent as strings here, while UploadStudentMarks sends

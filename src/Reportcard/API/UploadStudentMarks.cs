@@ -46,7 +46,7 @@ namespace BusinessLayer.Reportcard.API
                 var _settings = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor _exeCom = new CommandExecutor((string)_settings["ConnectionString"], true);
                 string[] TableName = new string[] { "LoanMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer) { };
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Action", DbType.String, objUploadStudentMarksBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objUploadStudentMarksBO.ClassId, ParameterDirection.Input);
@@ -151,7 +151,7 @@ namespace BusinessLayer.Reportcard.API
                 }
                 CommandExecutor _exeCom = new CommandExecutor(_ConnectionString, true);
                 string[] TableName = new string[] { "LoanMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer) { };
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Action", DbType.String, objUploadStudentMarksBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objUploadStudentMarksBO.ClassId, ParameterDirection.Input);

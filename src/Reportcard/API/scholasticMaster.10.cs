@@ -35,7 +35,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet returnDS = new DataSet();
                 string[] tbl_names = new string[] { "StudentList", "AssignedToolsList" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 sp.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
@@ -183,7 +183,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable ht = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet returnDS = new DataSet();
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.AddSQL("@ReMarksTableList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 // The client IP address is sent with every save alongside the marks.
                 sp.Add("@IpAddress", DbType.String, BusinessLayer.CommonClass.CommonMethods.GetIPAddress(), ParameterDirection.Input);
@@ -232,7 +232,7 @@ namespace BusinessLayer.Reportcard.API
                 {
                     dt.Rows.Add(c.studentId);
                 }
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 sp.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
@@ -428,7 +428,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet returnDS = new DataSet();
                 string[] tbl_names = new string[] { "StudentList", "AssignedToolsList" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 sp.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
@@ -550,7 +550,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable ht = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet returnDS = new DataSet();
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.AddSQL("@ReMarksTableList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 sp.Add("@IpAddress", DbType.String, BusinessLayer.CommonClass.CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -596,7 +596,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet returnDS = new DataSet();
                 string[] tbl_names = new string[] { "SchoolMaster", "CompileTool", "CompilesubjectToolcount" };
-                SpParameters sp = new SpParameters(RdbmsType.MsSql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);

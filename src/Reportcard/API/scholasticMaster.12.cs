@@ -34,7 +34,7 @@ namespace BusinessLayer.Reportcard.API
                 // returns. Every Tables[n] index below depends on this order, so adding or moving
                 // a result set shifts every later index.
                 string[] TieTable = new string[] { "SchoolMaster", "ScholasticStudentList", "ScholasticHeader", "CoscholasticStudentList", "DisciplineStudentList", "OtherDetailStudentList", "GradeSubjectStudentList", "Top5", "Last5", "AllStudent", "RemarksList", "ResultList", "AttributeList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, (object)objscholasticMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, (object)objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@SchoolId", DbType.Int32, (object)objscholasticMasterBO.SchoolId, ParameterDirection.Input);
@@ -446,7 +446,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable reportParameter = new Hashtable();
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsReport = new DataSet();
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // A Structured parameter is specific to SQL Server, which is why AddSQL takes
                 // SqlDbType rather than DbType.
@@ -497,7 +497,7 @@ namespace BusinessLayer.Reportcard.API
                 // These three names must follow the order of the result sets the procedure
                 // returns.
                 string[] TieTable = new string[] { "SchoolMaster", "CompileTool", "CompilesubjectToolcount" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, (object)objscholasticMasterBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, (object)objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@SchoolId", DbType.Int32, (object)objscholasticMasterBO.SchoolId, ParameterDirection.Input);

@@ -35,7 +35,7 @@ namespace BusinessLayer.Reportcard.API
                 // discipline. A missing result set makes Tables[n] throw, and the whole call then
                 // returns code "0".
                 string[] strTableNames_2 = new string[] { "SchoolMaster", "ScholasticStudentList", "CoscholasticStudentList", "GradeSubjectMarksList", "DisciplineStudentList" };
-                SpParameters spCMS2 = new SpParameters(RdbmsType.MicroSoftSql);
+                SpParameters spCMS2 = new SpParameters(RdbmsType.SqlServer);
                 spCMS2.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spCMS2.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spCMS2.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -279,7 +279,7 @@ namespace BusinessLayer.Reportcard.API
                 // Two result sets are expected, in this order: school first, then the award rows.
                 // Fewer than two throws on Tables[1], and the call returns code "0".
                 string[] strTableNames_2 = new string[] { "SchoolMaster", "ScholasticStudentList" };
-                SpParameters spCMS2 = new SpParameters(RdbmsType.MicroSoftSql);
+                SpParameters spCMS2 = new SpParameters(RdbmsType.SqlServer);
                 spCMS2.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spCMS2.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spCMS2.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -401,7 +401,7 @@ namespace BusinessLayer.Reportcard.API
                 // here is co-scholastic and index 3 is discipline, which differs from the dynamic
                 // report, so mappings cannot be copied across unchanged.
                 string[] strTableNames_2 = new string[] { "SchoolMaster", "ScholasticStudentList", "CoscholasticStudentList", "DisciplineStudentList" };
-                SpParameters spCMS2 = new SpParameters(RdbmsType.MicroSoftSql);
+                SpParameters spCMS2 = new SpParameters(RdbmsType.SqlServer);
                 spCMS2.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spCMS2.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spCMS2.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);

@@ -36,7 +36,7 @@ namespace BusinessLayer.Reportcard.API
                 // the wrong list. If fewer than twelve sets come back, indexing throws, and the
                 // catch block returns code "0" with the exception message.
                 string[] TableName = { "SchoolMaster", "ScholasticStudentList", "ScholasticHeader", "CoscholasticStudentList", "DisciplineStudentList", "OtherDetailStudentList", "GradeSubjectStudentList", "Top5", "Last5", "AllStudent", "RemarksList", "ResultList" };
-                SpParameters objParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objParams = new SpParameters(RdbmsType.SqlServer);
                 objParams.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 objParams.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objParams.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);

@@ -44,7 +44,7 @@ namespace BusinessLayer.Reportcard.API
                 string retCode;
                 string retMessage;
 
-                SpParameters objSpParams = new SpParameters(RdbmsType.MSSqlServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 objSpParams.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);    
                 objSpParams.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
@@ -243,7 +243,7 @@ namespace BusinessLayer.Reportcard.API
                 string retCode;
                 string retMessage;
 
-                SpParameters objSpParams = new SpParameters(RdbmsType.MSSqlServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 objSpParams.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParams.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
@@ -450,7 +450,7 @@ namespace BusinessLayer.Reportcard.API
                 string retCode;
                 string retMessage;
 
-                SpParameters objSpParams = new SpParameters(RdbmsType.MSSqlServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 objSpParams.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParams.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);

@@ -30,7 +30,7 @@ namespace BusinessLayer.Reportcard.API
                 // as the student marks rows and Tables[1] as the tools assigned to them, so the
                 // two result sets must come back in that order.
                 string[] tableNames = new string[] { "StudentList", "AssignedToolsList" };
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
 				parms.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 parms.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
@@ -196,7 +196,7 @@ namespace BusinessLayer.Reportcard.API
                 Hashtable htParams = new Hashtable();
                 CommandExecutor executorOutput = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet dsResult = new DataSet();
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.AddSQL("@ScholasticMarksList", System.Data.SqlDbType.Structured, dtScholasticMarksList, ParameterDirection.Input);
                 parms.Add("@IpAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 parms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -263,7 +263,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor executorOutput = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet dsResult = new DataSet();
                 string[] tableNames = new string[] { "StudentList" };
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
 				parms.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
                 // BranchId, ClassId and SectionId are sent as Int16, while the other procedures
                 // receive them as Int32. Values above 32767 would overflow when the parameter is
@@ -332,7 +332,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor executorOutput = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet dsResult = new DataSet();
                 string[] tableNames = new string[] { "Top5", "Last5", "AllStudent" };
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 parms.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 parms.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 parms.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -481,7 +481,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor executorOutput = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet dsResult = new DataSet();
                 string[] tableNames = new string[] { "StudentList" };
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 // BranchId, Session and SchoolId are all sent as strings, so the procedure
                 // converts them to its own parameter types.
                 parms.Add("@BranchId", DbType.String, objscholasticMasterBO.BranchId, ParameterDirection.Input);
@@ -563,7 +563,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor executorOutput = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
                 DataSet dsResult = new DataSet();
                 string[] tableNames = new string[] { "StudentList" };
-                SpParameters parms = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parms = new SpParameters(RdbmsType.SqlServer);
                 // StudentId is sent as a string. Conversion to the procedure's parameter type
                 // happens on the server.
                 parms.Add("@StudentId", DbType.String, objscholasticMasterBO.StudentId, ParameterDirection.Input);

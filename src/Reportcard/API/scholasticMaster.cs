@@ -51,7 +51,7 @@ namespace BusinessLayer.Reportcard.API
                 // Result sets are named in the order the procedure returns them. The code below
                 // reads them by position, so this order must match the procedure.
                 string[] lstTable = new string[] { "StudentList" };
-                SpParameters spPrm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spPrm = new SpParameters(RdbmsType.SqlServer);
                 spPrm.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spPrm.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
                 spPrm.Add("@SubjectId", DbType.Int32, objscholasticMasterBO.SubjectId, ParameterDirection.Input);
@@ -178,7 +178,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor
                     ((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsrpt = new DataSet();
-                SpParameters spPrm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spPrm = new SpParameters(RdbmsType.SqlServer);
                 spPrm.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spPrm.Add("@CreatedBy", DbType.Int32, objscholasticMasterBO.CreatedBy, ParameterDirection.Input);
                 spPrm.Add("@CommonMasterValueCode", DbType.Int32, objscholasticMasterBO.CommonMasterValueCode, ParameterDirection.Input);
@@ -254,7 +254,7 @@ namespace BusinessLayer.Reportcard.API
                 CommandExecutor objCommandExecutor = new CommandExecutor
                     ((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dsrpt = new DataSet();
-                SpParameters spPrm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spPrm = new SpParameters(RdbmsType.SqlServer);
                 spPrm.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spPrm.Add("@CreatedBy", DbType.Int32, objscholasticMasterBO.CreatedBy, ParameterDirection.Input);
                 spPrm.Add("@TermName", DbType.String, objscholasticMasterBO.TermName, ParameterDirection.Input);
@@ -310,7 +310,7 @@ namespace BusinessLayer.Reportcard.API
                 // reports code "0".
                 string[] lstTable = new string[] { "SchoolMaster","ScholasticStudentList","CoscholasticStudentList","DisciplineStudentList" 
                 };
-                SpParameters spPrm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spPrm = new SpParameters(RdbmsType.SqlServer);
                 spPrm.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spPrm.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spPrm.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -523,7 +523,7 @@ namespace BusinessLayer.Reportcard.API
                 string[] lstTable = new string[] { "SchoolMaster", "ScholasticStudentList"
 
                 };
-                SpParameters spPrm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters spPrm = new SpParameters(RdbmsType.SqlServer);
                 spPrm.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 spPrm.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 spPrm.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);

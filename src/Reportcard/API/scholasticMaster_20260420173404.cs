@@ -32,7 +32,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] TableNames = { "StudentList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSqlServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
                 objSpParameters.Add("@SubjectId", DbType.Int32, objscholasticMasterBO.SubjectId, ParameterDirection.Input);
@@ -143,7 +143,7 @@ namespace BusinessLayer.Reportcard.API
                     count++;
                 }
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSqlServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Branchd", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
@@ -274,7 +274,7 @@ namespace BusinessLayer.Reportcard.API
                     count++;
                 }
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSqlServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Branchd", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
@@ -393,7 +393,7 @@ namespace BusinessLayer.Reportcard.API
                 // read below by index from 0 to 3.
                 string[] TableNames = { "SchoolMaster","ScholasticStudentList", "CoscholasticStudentList", "DisciplineStudentList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSqlServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
@@ -622,7 +622,7 @@ namespace BusinessLayer.Reportcard.API
 
                 string[] TableNames = { "StudentList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSqlServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // ClassId is converted to a string and sent as a string parameter, unlike the
                 // Int32 ClassId in the other calls.
                 objSpParameters.Add("@ClassId", DbType.String, Convert.ToString(objscholasticMasterBO.ClassId), ParameterDirection.Input);

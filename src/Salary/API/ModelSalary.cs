@@ -126,7 +126,7 @@ namespace BusinessLayer.Salary.API
                 // hashtable, so this needs a live HttpContext and will throw outside a web
                 // request.
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MSSQL);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
 
                 sp.Add("@BranchId", DbType.Int32, objModelSalaryBO.BranchId, ParameterDirection.Input);
                 sp.Add("@CreatedBy", DbType.Int32, objModelSalaryBO.CreatedBy, ParameterDirection.Input);
@@ -181,7 +181,7 @@ namespace BusinessLayer.Salary.API
                 // has no effect on mapping.
                 string[] tables = { "SaleMaster" };
 
-                SpParameters sp = new SpParameters(dal.RdbmsType.MSSQL);
+                SpParameters sp = new SpParameters(dal.RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objModelSalaryBO.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objModelSalaryBO.BranchId, ParameterDirection.Input);
                 sp.Add("@IpAdress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);

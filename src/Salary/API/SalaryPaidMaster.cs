@@ -45,7 +45,7 @@ namespace BusinessLayer.Salary.API
             try
             {
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.MSSQL);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
 
                 sp.Add("@Remarks", DbType.String, objSalaryPaidMasterBO.Remarks, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objSalaryPaidMasterBO.BranchId, ParameterDirection.Input);
@@ -120,7 +120,7 @@ namespace BusinessLayer.Salary.API
                 DataSet ds = new DataSet();
                 string[] tables = { "StaffSalaryList", "EarningList", "DeductionList" };
 
-                SpParameters sp = new SpParameters(RdbmsType.MSSQL);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objSalaryPaidMasterBO.BranchId, ParameterDirection.Input);
                 sp.Add("@StaffId", DbType.Int32, objSalaryPaidMasterBO.StaffId, ParameterDirection.Input);
                 sp.Add("@MonthId", DbType.Int32, objSalaryPaidMasterBO.MonthId, ParameterDirection.Input);

@@ -86,7 +86,7 @@ namespace BusinessLayer.Salary.API
                 // tableName is not passed to ExecuteDBQuery below, which returns no result sets.
                 string[] tableName = { "AppSettingList" };
 
-                SpParameters objDbParams = new SpParameters(RdbmsType.SQLServer);                
+                SpParameters objDbParams = new SpParameters(RdbmsType.SqlServer);                
                 objDbParams.Add("@BranchId", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.BranchId, System.Data.ParameterDirection.Input);               
                 objDbParams.Add("@CreatedBy", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.CreatedBy, System.Data.ParameterDirection.Input);
                 objDbParams.Add("@StaffId", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.StaffId, System.Data.ParameterDirection.Input);
@@ -142,7 +142,7 @@ namespace BusinessLayer.Salary.API
                 DataSet dataSet = new DataSet();
                 string[] tableName = { "EarningList", "DeductionList" };
 
-                SpParameters objDbParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objDbParams = new SpParameters(RdbmsType.SqlServer);
                 objDbParams.Add("@BranchId", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.BranchId, System.Data.ParameterDirection.Input);
                 objDbParams.Add("@StaffId", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.StaffId, System.Data.ParameterDirection.Input);
                 objDbParams.Add("@MonthId", System.Data.DbType.Int32, objStaffMonthlyAllowanaceBO.MonthId, System.Data.ParameterDirection.Input);

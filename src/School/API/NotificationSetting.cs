@@ -56,7 +56,7 @@ namespace BusinessLayer.School.API
                 DataSet ds = new DataSet();
                 // One table name, so only the first result set of the procedure is read.
                 String[] tableName = { "Notification Setting" };
-                SpParameters parameter = new SpParameters(RdbmsType.SQL);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@SchoolId", DbType.Int32, objNotificationSettingBO.SchoolId, ParameterDirection.Input);
                 parameter.Add("@BranchId", DbType.Int32, objNotificationSettingBO.BranchId, ParameterDirection.Input);
                 parameter.Add("@StaffId", DbType.Int32, objNotificationSettingBO.StaffId, ParameterDirection.Input);

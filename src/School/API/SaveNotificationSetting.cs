@@ -67,7 +67,7 @@ namespace BusinessLayer.School.API
                 Hashtable objHashTablereq = new Hashtable();
                 CommandExecutor cmdExc = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 SpParameters parameter;
-                parameter = new SpParameters(RdbmsType.SQL);
+                parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@CreatedBy", DbType.Int32, objSaveNotificationSettingBO.CreatedBy, ParameterDirection.Input);
                 parameter.Add("@SchoolId", DbType.Int32, objSaveNotificationSettingBO.SchoolId, ParameterDirection.Input);
                 parameter.Add("@BranchId", DbType.Int32, objSaveNotificationSettingBO.BranchId, ParameterDirection.Input);

@@ -43,7 +43,7 @@ namespace BusinessLayer.School.API
                 comExec = new dal.CommandExecutor(ConnectionString, true);
 
                 // //set sp parameter
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@StaffId", DbType.String, objStaffLeaveBO.StaffLeaveList[0].StaffId, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.StaffLeaveList[0].BranchId, ParameterDirection.Input);
                 objSparametrs.Add("@CreatedBy", DbType.Int32, objStaffLeaveBO.CreatedBy, ParameterDirection.Input);
@@ -107,7 +107,7 @@ namespace BusinessLayer.School.API
 
                 DataSet dsOutput = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@StaffId", DbType.Int32, objStaffLeaveBO.StaffId, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
 
@@ -200,7 +200,7 @@ namespace BusinessLayer.School.API
                 comExec = new dal.CommandExecutor(ConnectionString, true);
 
                 // //set sp parameter
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@Action", DbType.String, objStaffLeaveBO.Action, ParameterDirection.Input);
                 objSparametrs.Add("@StaffId", DbType.String, objStaffLeaveBO.StaffId, ParameterDirection.Input);
                 objSparametrs.Add("@LeaveId", DbType.Int32, objStaffLeaveBO.LeaveId, ParameterDirection.Input);
@@ -258,7 +258,7 @@ namespace BusinessLayer.School.API
 
                 DataSet dsOutput = new DataSet();
                 string[] TableNames = new string[] { "StaffDetail" };
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@AdminId", DbType.Int32, objStaffLeaveBO.AdminId, ParameterDirection.Input);
                 objSparametrs.Add("@StaffId", DbType.Int32, objStaffLeaveBO.StaffId, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
@@ -371,7 +371,7 @@ namespace BusinessLayer.School.API
                 comExec = new dal.CommandExecutor(ConnectionString, true);
 
                 // //set sp parameter
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@ApprovedBy", DbType.Int32, objStaffLeaveBO.CreatedBy, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
                 objSparametrs.Add("@LeaveStatus", DbType.String, objStaffLeaveBO.StaffLeaveList[0].LeaveStatus, ParameterDirection.Input);
@@ -421,7 +421,7 @@ namespace BusinessLayer.School.API
 
                 DataSet dsOutput = new DataSet();
                 string[] TableNames = new string[] { "StaffDetail" };
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@AdminId", DbType.Int32, objStaffLeaveBO.AdminId, ParameterDirection.Input);
                 objSparametrs.Add("@StaffId", DbType.Int32, objStaffLeaveBO.StaffId, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
@@ -540,7 +540,7 @@ namespace BusinessLayer.School.API
 
 
                 // //set sp parameter
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@ApprovedBy", DbType.Int32, objStaffLeaveBO.CreatedBy, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
                 objSparametrs.Add("@LeaveStatus", DbType.String, objStaffLeaveBO.Status, ParameterDirection.Input);
@@ -596,7 +596,7 @@ namespace BusinessLayer.School.API
 
                 // //set sp parameter
 
-                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.Postgres);
+                dal.SpParameters objSparametrs = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSparametrs.Add("@ApprovedBy", DbType.Int32, objStaffLeaveBO.CreatedBy, ParameterDirection.Input);
                 objSparametrs.Add("@BranchId", DbType.Int32, objStaffLeaveBO.BranchId, ParameterDirection.Input);
                 objSparametrs.Add("@LeaveStatus", DbType.String, objStaffLeaveBO.Status, ParameterDirection.Input);

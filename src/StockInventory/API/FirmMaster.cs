@@ -102,7 +102,7 @@ namespace BusinessLayer.StockInventory.API
 
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
                 string[] sDependtables = new string[] { "LoanMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParams.Add("@Action", DbType.String, objFirmMasterBO.Action, ParameterDirection.Input);
                 objSpParams.Add("@CreatedBy", DbType.Int32, objFirmMasterBO.CreatedBy, ParameterDirection.Input);

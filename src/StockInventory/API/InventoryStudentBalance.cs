@@ -36,7 +36,7 @@ namespace BusinessLayer.StockInventory.API
                 string connectionString = (string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"];
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
                 string[] sDependtables = new string[] { "InventoryStudentBalance" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
 
                 objSpParams.Add("@BranchId", DbType.Int32, objInventoryStudentBalanceBO.BranchId, ParameterDirection.Input);

@@ -95,7 +95,7 @@ namespace BusinessLayer.StockInventory.API
                 }
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
                 string[] sDependtables = new string[] { "ItemPriceMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParams.Add("@Action", DbType.String, objItemBrandandPriceMasterBO.Action, ParameterDirection.Input);
                 objSpParams.Add("@CreatedBy", DbType.Int32, objItemBrandandPriceMasterBO.CreatedBy, ParameterDirection.Input);

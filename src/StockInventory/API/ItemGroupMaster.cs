@@ -90,7 +90,7 @@ namespace BusinessLayer.StockInventory.API
 
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
                 string[] sDependtables = new string[] { "GroupMaster", "GroupItemList" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParams.Add("@GroupName", DbType.String, groupname, ParameterDirection.Input);
                 objSpParams.Add("@Remarks", DbType.String, remarks, ParameterDirection.Input);

@@ -55,7 +55,7 @@ namespace BusinessLayer.StockInventory.API
                 // The table name only labels the returned table. The stored procedure decides the
                 // columns read below.
                 string[] tables = { "CountryMaster" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 objParam.Add("@BranchId", DbType.Int32, objCommon.CommonBranchId, ParameterDirection.Input);
                 objParam.Add("@CommonMasterCode", DbType.String, objCommon.CommonMasterCode, ParameterDirection.Input);
@@ -189,7 +189,7 @@ namespace BusinessLayer.StockInventory.API
                 string[] tables = { "LoanMaster" };
 
                 //Recieve Parameter
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objItemMasterBO.Action, ParameterDirection.Input);
                 objParam.Add("@CreatedBy", DbType.Int32, objItemMasterBO.CreatedBy, ParameterDirection.Input);
                 objParam.Add("@ItemMasterId", DbType.Int32, ItemMasterId, ParameterDirection.Input);
@@ -305,7 +305,7 @@ namespace BusinessLayer.StockInventory.API
                 DataSet dsStudentMaster = new DataSet();
 
                 string[] tables = { "CountryMaster" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 objParam.Add("@BranchId", DbType.Int32, objCommon.CommonBranchId, ParameterDirection.Input);
                 objParam.Add("@ItemId", DbType.Int32, objCommon.ItemId, ParameterDirection.Input);
@@ -402,7 +402,7 @@ namespace BusinessLayer.StockInventory.API
                 string[] tables = { "LoanMaster" };
 
                 //Recieve Parameter
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@BranchId", DbType.Int32, branchid, ParameterDirection.Input);
                 objParam.Add("@ItemName", DbType.String, ItemName, ParameterDirection.Input);
                 objParam.Add("@CreatedBy", DbType.Int32, objItemMasterBO.CreatedBy, ParameterDirection.Input);

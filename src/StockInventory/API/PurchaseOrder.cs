@@ -97,7 +97,7 @@ namespace BusinessLayer.StockInventory.API
                 string[] tables = { "OrderMaster", "OrderItemList" };
 
                 //Recieve Parameter
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 if (objPurchaseOrderBO.Action.ToLower() == "save")
                 {
@@ -349,7 +349,7 @@ namespace BusinessLayer.StockInventory.API
                 string[] tables = { "OrderHistory" };
 
                 //Recieve Parameter
-                SpParameters objParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objPurchaseOrderBO.Action, ParameterDirection.Input);
                 objParam.Add("@PurchaseOrderId", DbType.Int32, PurchaseOrderId, ParameterDirection.Input);
                 objParam.Add("@Remarks", DbType.String, Remark, ParameterDirection.Input);

@@ -38,7 +38,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor objCommandexecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objDataSet = new DataSet();
                 string[] tablenames = new string[] { "StockList" };
-                SpParameters objpara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objpara = new SpParameters(RdbmsType.SqlServer);
 
                 objpara.Add("@BranchId", DbType.Int32, objReportBO.BranchId, ParameterDirection.Input);
                 objpara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

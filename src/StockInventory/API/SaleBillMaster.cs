@@ -65,7 +65,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Action", DbType.String, objSaleBillMasterBO.Action, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@CreatedBy", DbType.Int32, objSaleBillMasterBO.CreatedBy, ParameterDirection.Input);
@@ -314,7 +314,7 @@ namespace BusinessLayer.StockInventory.API
                 DataSet ds = new DataSet();
                 // Two table names are given, but only the first result set is mapped here.
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 DateTime dates = DateTime.ParseExact(objSaleBillMasterBO.FromDate, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 objPara.Add("@FromDate", DbType.String, dates.ToString("yyyy-MM-dd"), ParameterDirection.Input);
@@ -414,7 +414,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@ClassId", DbType.Int32, objSaleBillMasterBO.ClassId, ParameterDirection.Input);
                 objPara.Add("@SectionId", DbType.Int32, objSaleBillMasterBO.SectionId, ParameterDirection.Input);
@@ -511,7 +511,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Action", DbType.String, objSaleBillMasterBO.Action, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@CreatedBy", DbType.Int32, objSaleBillMasterBO.CreatedBy, ParameterDirection.Input);
@@ -771,7 +771,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Action", DbType.String, objSaleBillMasterBO.Action, ParameterDirection.Input);
                 objPara.Add("@TotalItem", DbType.Int32, objSaleBillMasterBO.TotalItem, ParameterDirection.Input);
                 objPara.Add("@PreviousBalance", DbType.Int32, objSaleBillMasterBO.PreviousBalance, ParameterDirection.Input);
@@ -833,7 +833,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@SaleId", DbType.Int32, objSaleBillMasterBO.SaleId, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -872,7 +872,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@StudentId", DbType.Int32, objSaleBillMasterBO.StudentId, ParameterDirection.Input);
                 // An empty date sends DBNull. A null date passes this check and then throws in
@@ -943,7 +943,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Id", DbType.Int32, objSaleBillMasterBO.SaleId, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@Action", DbType.String, objSaleBillMasterBO.Action, ParameterDirection.Input);
@@ -1000,7 +1000,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList", "StudentList" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 if (objSaleBillMasterBO.FromDate != "")
                 {
@@ -1089,7 +1089,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList", "StudentList" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 if (objSaleBillMasterBO.FromDate != "")
                 {
@@ -1201,7 +1201,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList", "StudentList" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                 objPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objPara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1258,7 +1258,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList", "StudentList" };   
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@BranchId", DbType.Int32, objSaleBillMasterBO.BranchId, ParameterDirection.Input);
                  objPara.Add("@StudentId", DbType.Int32, objSaleBillMasterBO.StudentId, ParameterDirection.Input);
                 objPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1310,7 +1310,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleMaster", "SaleMasterItem" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 // rownum is pre-incremented, so rows are numbered from 1 in upload order. The
                 // procedure can use it to point at the failing spreadsheet row.
                 int rowno = 0;
@@ -1369,7 +1369,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor comm = new CommandExecutor((string)htableSettings["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] TNames = new string[] { "SaleList", "StudentList" };
-                SpParameters objPara = new SpParameters((RdbmsType)RdbmsType.MSSQL);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@ItemBrandId", DbType.Int32, objSaleBillMasterBO.ItemBrandId, ParameterDirection.Input);
                 objPara.Add("@Action", DbType.String, objSaleBillMasterBO.Action, ParameterDirection.Input);
                 objPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -117,7 +117,7 @@ namespace BusinessLayer.StockInventory.API
                 // item table stay empty and the procedure decides what to return from @Action.
                 CommandExecutor executor = new CommandExecutor(DBString, true);
                 string[] Tables = new string[] { "OrderMaster", "OrderItemList" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
 
                 parameters.Add("@FirmId", DbType.Int32, FirmId, ParameterDirection.Input);

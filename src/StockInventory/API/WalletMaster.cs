@@ -40,7 +40,7 @@ namespace BusinessLayer.StockInventory.API
                 Hashtable htReturn = new Hashtable();
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
-                SpParameters objSP = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSP = new SpParameters(RdbmsType.SqlServer);
 
                 objSP.AddSQL("@WalletNoList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 objSP.Add("@BranchId", DbType.Int32, objWalletMasterBO.BranchId, ParameterDirection.Input);
@@ -81,7 +81,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "WalletUnAssignList", "WalletAssignList" };
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
 
                 objSp.Add("@BranchId", DbType.Int32, objWalletMasterBO.BranchId, ParameterDirection.Input);
                 objSp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -167,7 +167,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "WalletUserList" };
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
 
                 objSp.Add("@WalletId", DbType.Int32, objWalletMasterBO.WalletId, ParameterDirection.Input);
                 objSp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -244,7 +244,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "WalletUserList", "UserList" };
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
                 objSp.Add("@Action", DbType.String, objWalletMasterBO.Action, ParameterDirection.Input);
                 objSp.Add("@AccountType", DbType.String, objWalletMasterBO.AccountType, ParameterDirection.Input);
                 objSp.Add("@BranchId", DbType.Int32, objWalletMasterBO.BranchId, ParameterDirection.Input);
@@ -392,7 +392,7 @@ namespace BusinessLayer.StockInventory.API
                 Hashtable htReturn = new Hashtable();
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
               
                 objSp.Add("@WalletId", DbType.Int32, objWalletMasterBO.WalletId, ParameterDirection.Input);
                 objSp.Add("@IsLocked", DbType.Int32, objWalletMasterBO.IsLocked, ParameterDirection.Input);
@@ -431,7 +431,7 @@ namespace BusinessLayer.StockInventory.API
                 Hashtable htReturn = new Hashtable();
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
 
                 objSp.Add("@Remarks", DbType.String, objWalletMasterBO.Remarks, ParameterDirection.Input);
                 objSp.Add("@WalletId", DbType.Int32, objWalletMasterBO.WalletId, ParameterDirection.Input);
@@ -474,7 +474,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "WalletTransactionList", "WalletBalance" };
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
                 objSp.Add("@Action", DbType.String, objWalletMasterBO.Action, ParameterDirection.Input);
                 if(objWalletMasterBO.Action.ToLower() == "bywalletid")
                 {
@@ -579,7 +579,7 @@ namespace BusinessLayer.StockInventory.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = new string[] { "WalletTransactionList"};
-                SpParameters objSp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSp = new SpParameters(RdbmsType.SqlServer);
                 objSp.Add("@Action", DbType.String, objWalletMasterBO.Action, ParameterDirection.Input);
                 objSp.Add("@StudentId", DbType.Int32, objWalletMasterBO.StudentId, ParameterDirection.Input);
                 objSp.Add("@StaffId", DbType.Int32, objWalletMasterBO.StaffId, ParameterDirection.Input);

@@ -65,7 +65,7 @@ namespace BusinessLayer.SuperAdmin.API
                     dt.Rows.Add(num, item.MemberName, item.MemberDate, item.MemberImage, item.FramedImage);
                     num++;
                 }
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objWishesMembersMultiBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objWishesMembersMultiBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objWishesMembersMultiBO.SchoolId, ParameterDirection.Input);

@@ -41,7 +41,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet ds = new DataSet();
                 String[] arrytable = { "AdvClick" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAdvClickBO.Action, ParameterDirection.Input);
                 if (objAdvClickBO.Action.ToLower() == "save" || objAdvClickBO.Action.ToLower() == "update")
                 {

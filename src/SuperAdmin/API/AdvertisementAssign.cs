@@ -45,7 +45,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet ds = new DataSet();
                 String[] arrytable = { "AdvertisementAssign" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAdvertisementAssignBO.Action, ParameterDirection.Input);
                 if (objAdvertisementAssignBO.Action.ToLower() == "save" || objAdvertisementAssignBO.Action.ToLower() == "update")
                 {
@@ -150,7 +150,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // table, and reads go through Tables[0].
                 String[] arrytable = { "CompanyMaster " };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAdvertisementAssignBO.Action, ParameterDirection.Input);
                 // For any other action, only @Action, @ipAddress and the outputs are sent, so the
                 // call depends on the procedure's defaults for everything else.

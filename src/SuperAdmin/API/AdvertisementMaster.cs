@@ -41,7 +41,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet ds = new DataSet();
                 String[] arrytable = { "AdvertisementMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAdvertisementMasterBO.Action, ParameterDirection.Input);
                 if (objAdvertisementMasterBO.Action.ToLower() == "save" || objAdvertisementMasterBO.Action.ToLower() == "update")
                 {

@@ -54,7 +54,7 @@ namespace BusinessLayer.SuperAdmin.API
                    {
                  "Student Master"                     
                 };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAppAccessTypeBO.Action, ParameterDirection.Input);
                 string AppAccess = "";
                 string DashboardURL = "";

@@ -45,7 +45,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet dataSet = new DataSet();
                 string[] strTableNames = new string[] { "Condolence Category" };
                 //For DB
-                SpParameters oSpParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objAppPromote.Action, ParameterDirection.Input);
                 oSpParameters.Add("@SchoolId", DbType.Int32, objAppPromote.SchoolId, ParameterDirection.Input);
                 oSpParameters.Add("@BranchId", DbType.Int32, objAppPromote.BranchId, ParameterDirection.Input);

@@ -56,7 +56,7 @@ namespace BusinessLayer.SuperAdmin.API
                    {
                  "Student Master"
                 };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAppsettingBO.Action, ParameterDirection.Input);
                 string AppName = "";
                 string AppSenderId = "";
@@ -267,7 +267,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                     dt.Rows.Add(list.AppAccessId, list.SchoolCode, list.UserName);
                 }
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.AddSQL("@tpAppAccessUserNameandSchoolCode", SqlDbType.Structured, dt, ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -306,7 +306,7 @@ namespace BusinessLayer.SuperAdmin.API
                    {
                  "AppMaster"
                 };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 string AppName = "";
                 // Only the last item's AppName is used; an empty list sends an empty string.
                 foreach (var list in objAppsettingBO.appSettingList)
@@ -387,7 +387,7 @@ namespace BusinessLayer.SuperAdmin.API
                    {
                  "AppMaster"
                 };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 string AppName = "";
                 int branchId = 0;
                 // The last item supplies both the app name and the branch. An empty list sends ""
@@ -477,7 +477,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                     dt.Rows.Add(list.BranchId);
                 }
-                SpParameters parameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objAppsettingBO.Action, ParameterDirection.Input);
                 parameters.AddSQL("@BranchList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 // The list must hold at least one item, or indexing throws and the call returns

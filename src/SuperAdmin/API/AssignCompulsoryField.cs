@@ -53,7 +53,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor objDBFactory = new CommandExecutor(connectionString, true);
                 DataSet objDataSet = new DataSet();
                 string[] DataSetTableNames = new string[] { "tblAssignCompulsoryField" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objAssignCompulsoryFieldBO.Action, ParameterDirection.Input);
                 // The Action comparisons use ToLower, so "Save" and "SAVE" match; a null Action
                 // throws and ends in the catch.

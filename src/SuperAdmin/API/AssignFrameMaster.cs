@@ -51,7 +51,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor objCmdExec = new CommandExecutor(connstr, true);
                 DataSet ds = new DataSet();
                 string[] strTableNames = { "AssignFrameMaster" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objAssignFrameMasterBO.Action, ParameterDirection.Input);
                 
                 // The comparisons use ToLower, so "Save" and "SAVE" both take this branch.

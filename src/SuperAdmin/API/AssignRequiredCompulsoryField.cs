@@ -65,7 +65,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 CommandExecutor objDBFactory = new CommandExecutor(connectionString, true);
                 string[] DataSetTableNames = new string[] { "AssignCompulsoryField" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objAssignRequiredCompulsoryFieldBO.Action, ParameterDirection.Input);
                 // The structured parameter uses the SQL-specific AddSQL, which ties this call to
                 // SQL Server.

@@ -79,7 +79,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // Tables[0] is read as categories and Tables[1] as images, and these names only
                 // label them in that order.
                 string[] tables = new string[] { "TblAssignThoughtCategory", "FestivalImage" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MySQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAssignThoughtCategoryBO.Action, ParameterDirection.Input);
                 // The structured list is added through AddSQL even though the parameter set is
                 // built for MySQL.
@@ -248,7 +248,7 @@ namespace BusinessLayer.SuperAdmin.API
                 }
                 CommandExecutor objCommand = new CommandExecutor(_connectionString, true);
                 string[] tables = new string[] { "DashBoardTrendingCategory", "FestivalImage" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MySQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAssignThoughtCategoryBO.Action, ParameterDirection.Input);
                 objSpParameters.AddSQL("@ThoughtCategoryList", SqlDbType.Structured, (object)dtThoughtCategoryList, ParameterDirection.Input);
                 if (objAssignThoughtCategoryBO.Action.ToLower() == "save" || objAssignThoughtCategoryBO.Action.ToLower() == "update")

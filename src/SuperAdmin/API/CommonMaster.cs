@@ -54,7 +54,7 @@ namespace BusinessLayer.SuperAdmin.API
                 //table name for response 
                 string[] objTableIDs = { "Student Master" };
                 //create object for sp prameter
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 //add action paramter
                 objSpParameters.Add("@Action", DbType.String, objCommonMasterBO.Action, ParameterDirection.Input);
                 //commonmaster  parameter
@@ -246,7 +246,7 @@ namespace BusinessLayer.SuperAdmin.API
                 //table name for response 
                 string[] objTableIDs = { "Student Master" };
                 //create object for sp prameter
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 //add action paramter
                 objSpParameters.Add("@Action", DbType.String, objCommonMasterBO.Action, ParameterDirection.Input);
                 //commonmaster  parameter
@@ -440,7 +440,7 @@ namespace BusinessLayer.SuperAdmin.API
                 //table name for response 
                 string[] objTableIDs = { "Student Master" };
                 //create object for sp prameter
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 //add action paramter
                 objSpParameters.Add("@Action", DbType.String, objCommonMasterBO.Action, ParameterDirection.Input);
                 //commonmaster  parameter
@@ -647,7 +647,7 @@ namespace BusinessLayer.SuperAdmin.API
                 //table name for response 
                 string[] objTableIDs = { "Student Master" };
                 //create object for sp prameter
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 //add action paramter
                 objSpParameters.Add("@Action", DbType.String, objCommonMasterBO.Action, ParameterDirection.Input);
                 //commonmaster  parameter

@@ -49,7 +49,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string[] strTableNames = new string[] { "tblCompulsoryField" };
 
                 //For DB
-                SpParameters oSpParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objCompulsoryFieldBO.Action, ParameterDirection.Input);
                 oSpParameters.Add("@ColumnType", DbType.String, objCompulsoryFieldBO.ColumnType, ParameterDirection.Input);
                 oSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -48,7 +48,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet dsDropDownBranch = new DataSet();
                 string[] strTableNames = new string[] { "Condolence Category" };
                 //For DB
-                SpParameters oSpParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objCondolenceCategoryBO.Action, ParameterDirection.Input);
 
                 if (objCondolenceCategoryBO.Action.ToLower() == "save" || objCondolenceCategoryBO.Action.ToLower() == "update")

@@ -42,7 +42,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor objDBFactory = new CommandExecutor(connectionString, true);
                 DataSet objDataSet = new DataSet();
                 string[] DataSetTableNames = new string[] { "MenuCategoryMaster" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objNewModule.Action, ParameterDirection.Input);
                 // "new" sends a null MenuCategoryMasterId so the procedure assigns the id.
                 if (objNewModule.Action.ToLower()=="new")

@@ -64,7 +64,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)AppSettings["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableNames = new string[] {"CustomCardImage" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objCustomCardImageBO.Action, ParameterDirection.Input);
 
                 // Every branch sends the procedure the same core parameter names, filling unused

@@ -52,7 +52,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)AppSettings["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableNames = new string[] { "FrameMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objCustomFrameMasterBO.Action, ParameterDirection.Input);
 
                 // Action must not be null. The value "custom", rather than "save", is what marks a

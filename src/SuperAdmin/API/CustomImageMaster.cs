@@ -48,7 +48,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)AppSettings["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableNames = new string[] { "CustomImageMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@Action", DbType.String, objCustomImageMasterBO.Action, ParameterDirection.Input);
                 if (objCustomImageMasterBO.Action.ToLower() == "customimage".ToLower() || objCustomImageMasterBO.Action.ToLower() == "customframe".ToLower())

@@ -47,7 +47,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor commandExecutor = new CommandExecutor((string)AppSettings["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableNames = new string[] { "tblDashBoardMenu" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // Action is passed through unchanged, with no null check or case handling here.
                 spParameters.Add("@Action", DbType.String, objDashBoardMenuBO.Action, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output); ;

@@ -47,7 +47,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
                 DataSet dtSet = new DataSet();
                 string[] tableNames = { "Festival Master", "Festival Image" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objFestivalBO.Action, ParameterDirection.Input);
                 // A null Action throws here and ends in the catch block, which sets response code
                 // "0".

@@ -69,7 +69,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
                 DataSet dtSet = new DataSet();
                 string[] tableNames = { "FestivalImage Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objFestivalImageBO.Action, ParameterDirection.Input);
                 parameters.Add("@AppAccessId", DbType.String, objFestivalImageBO.AppAccessId, ParameterDirection.Input);
                 parameters.Add("@FestivalId", DbType.Int32, objFestivalImageBO.FestivalId, ParameterDirection.Input);

@@ -63,7 +63,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(sProcName, true);
                 string[] tableList = { "AssignFileCategory", "UnFileCategory" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objFileCategoryBranchAssignmentBO.Action, ParameterDirection.Input);
                 if (objFileCategoryBranchAssignmentBO.Action.ToLower() == "get")
                 {

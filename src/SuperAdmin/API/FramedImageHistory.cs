@@ -44,7 +44,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htSetting["ConnectionString"].ToString(), true);
                 DataSet dtSet = new DataSet();
                 string[] tableNames = { "Framed Image" };
-                SpParameters parameters = new SpParameters(RdbmsType.MSSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objFramedImageHistoryBO.Action, ParameterDirection.Input);
                 if (objFramedImageHistoryBO.Action.ToLower() == "save")
                 {

@@ -61,7 +61,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // This name only labels the filled table. Everything below reads the result by
                 // index (Tables[0]), so renaming it changes no mapping.
                 string[] strTables = { "Quiz.PriceTbl" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 // Action goes to the procedure exactly as the caller sent it. Only the branch
                 // choice below lowers its case.
                 objParam.Add("@Action", DbType.String, objPriceTblBO.Action, ParameterDirection.Input);
@@ -278,7 +278,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Quiz.PriceTbl" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 // The code travels as an Int32 parameter, so it must be numeric.
                 objParam.Add("@OTP", DbType.Int32, objOTPBO.VerifyOTP, ParameterDirection.Input);
                 objParam.Add("@SchoolId", DbType.Int32, objOTPBO.SchoolId, ParameterDirection.Input);
@@ -385,7 +385,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@AssignId", DbType.Int32, objPrizeBO.AssignId, ParameterDirection.Input);
                 // Photo is passed as a string, unchanged and unchecked. A null Photo reaches the
                 // procedure as null.
@@ -494,7 +494,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 // StudentId is the only input. No branch or app-access filter is passed.
                 objParam.Add("@StudentId", DbType.Int32, objPrizeBO.StudentId, ParameterDirection.Input);
 
@@ -597,7 +597,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 objParam.Add("@BranchId", DbType.Int32, objPrizeBO.BranchId, ParameterDirection.Input);
                 objParam.Add("@AppAccessId", DbType.Int32, objPrizeBO.AppAccessId, ParameterDirection.Input);
@@ -727,7 +727,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@BranchId", DbType.Int32, objPrizeBO.BranchId, ParameterDirection.Input);
                 objParam.Add("@AppAccessId", DbType.Int32, objPrizeBO.AppAccessId, ParameterDirection.Input);
 
@@ -849,7 +849,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Quiz.PriceTbl" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objPriceTblBO.Action, ParameterDirection.Input);
                 // Matched case-insensitively like the first version. Unknown actions send only
                 // @Action plus the outputs.
@@ -1028,7 +1028,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Quiz.PriceTbl" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objPriceTblBO.Action, ParameterDirection.Input);
                 // No PrizeDate or ItemId parameter is sent here. The other descriptive inputs are
                 // always DBNull, so this call can only read.
@@ -1144,7 +1144,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Quiz.PriceTbl" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@Action", DbType.String, objPriceTblBO.Action, ParameterDirection.Input);
                 // Any other action, including "update" and "deactivate", falls through and sends
                 // only @Action plus the outputs.
@@ -1282,7 +1282,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@BranchId", DbType.Int32, objPrizeBO.BranchId, ParameterDirection.Input);
                 objParam.Add("@AppAccessId", DbType.Int32, objPrizeBO.AppAccessId, ParameterDirection.Input);
 
@@ -1405,7 +1405,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@AssignId", DbType.Int32, objPrizeBO.AssignId, ParameterDirection.Input);
                 objParam.Add("@Photo", DbType.String, objPrizeBO.Photo, ParameterDirection.Input);
                 // WinnerImage is passed as a string, unchanged. A null value reaches the procedure
@@ -1509,7 +1509,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
 
                 objParam.Add("@BranchId", DbType.Int32, objPrizeBO.BranchId, ParameterDirection.Input);
                 objParam.Add("@AppAccessId", DbType.Int32, objPrizeBO.AppAccessId, ParameterDirection.Input);
@@ -1632,7 +1632,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)Setting["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "Prize" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 // No branch or app-access filter is passed, only StudentId.
                 objParam.Add("@StudentId", DbType.Int32, objPrizeBO.StudentId, ParameterDirection.Input);
 

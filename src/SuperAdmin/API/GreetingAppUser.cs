@@ -42,7 +42,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet ds = new DataSet();
                 string[] _tables = { "Users" };
 
-                SpParameters sParam = new SpParameters(RdbmsType.SQLServer);
+                SpParameters sParam = new SpParameters(RdbmsType.SqlServer);
                 sParam.Add("@Action", DbType.String, objGreetingAppUserBO.Action, ParameterDirection.Input);
                 // MobileNo is passed only when Action is "get", compared without regard to case;
                 // any other action calls the procedure without it. A null Action throws here and

@@ -36,7 +36,7 @@ namespace BusinessLayer.SuperAdmin.API
                 System.Data.DataSet dsTemp = new System.Data.DataSet();
 
                 string[] tableNames = { "tblGreetingReferralCode" };
-                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.MSSQL);
+                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // Unlike the V1 method, every parameter is sent whatever the Action is. The stored
                 // procedure alone decides which of them matter for each action.
                 sp.Add("@Action", System.Data.DbType.String, objGreetingReferralCodeBO.Action, System.Data.ParameterDirection.Input);
@@ -127,7 +127,7 @@ namespace BusinessLayer.SuperAdmin.API
                 System.Data.DataSet dsTemp = new System.Data.DataSet();
 
                 string[] tableNames = { "tblGreetingReferralCode" };
-                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.MSSQL);
+                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 sp.Add("@Action", System.Data.DbType.String, objGreetingReferralCodeBO.Action, System.Data.ParameterDirection.Input);
 
                 // A null Action throws NullReferenceException here. It is caught below and

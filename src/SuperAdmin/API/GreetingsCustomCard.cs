@@ -34,7 +34,7 @@ namespace BusinessLayer.SuperAdmin.API
                 System.Data.DataSet dsTemp = new System.Data.DataSet();
 
                 string[] tableNames = { "Greetings Custom Card" };
-                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.MSSQL);
+                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // A null Action throws on ToLower below, which is caught and returned as code "0".
                 sp.Add("@Action", System.Data.DbType.String, objGreetingsCustomCardBO.Action, System.Data.ParameterDirection.Input);
 

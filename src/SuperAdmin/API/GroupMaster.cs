@@ -30,7 +30,7 @@ namespace BusinessLayer.SuperAdmin.API
                 System.Data.DataSet dsTemp = new System.Data.DataSet();
 
                 string[] tableNames = { "Group Image" };
-                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.MSSQL);
+                dal.SpParameters sp = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // A null Action throws at ToLower. It is caught and returned as code "0" with the
                 // exception message.
                 sp.Add("@Action", System.Data.DbType.String, objGroupMasterBO.Action, System.Data.ParameterDirection.Input);

@@ -51,7 +51,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "tblMenuMaster" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objNewMenu.Action, ParameterDirection.Input);
                 // Action is compared case-insensitively. A null Action throws here and is reported
                 // through the catch. Any value other than new, update or get sends only @Action

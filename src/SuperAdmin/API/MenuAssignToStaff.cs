@@ -68,7 +68,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor objCmdExec = new CommandExecutor(connstr, true);
                 
                 string[] strTableNames = { "TblMenuAssignToStaff" };
-                SpParameters objSpPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters objSpPara = new SpParameters(RdbmsType.SqlServer);
                 objSpPara.Add("@Action", DbType.String, objMenuAssignToStaffBO.Action, ParameterDirection.Input);
                 // The structured parameter is added for every action, because the procedure takes
                 // it on every call.

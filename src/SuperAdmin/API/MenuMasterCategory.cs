@@ -49,7 +49,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "Student Master" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objMenuMasterCategoryBO.Action, ParameterDirection.Input);
                 var MenuCategoryName = "";
                 var Icon = "";
@@ -176,7 +176,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "MenuDescriptionList" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@MenuName", DbType.String, objMenuMasterCategoryBO.MenuName, ParameterDirection.Input);
                 p.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 p.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

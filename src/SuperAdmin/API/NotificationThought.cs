@@ -41,7 +41,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "TodayThoughts" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objNotificationThoughtBO.Action, ParameterDirection.Input);
                 // Dates and ids all go as strings, so the procedure does its own conversion. A
                 // value it cannot parse surfaces as an exception message with code "0".
@@ -113,7 +113,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "TodayThoughts" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objNotificationThoughtBO.Action, ParameterDirection.Input);
                 p.Add("@ThoughtDate", DbType.String, objNotificationThoughtBO.ThoughtDate, ParameterDirection.Input);
                 p.Add("@CreatedBy", DbType.String, objNotificationThoughtBO.CreatedBy, ParameterDirection.Input);

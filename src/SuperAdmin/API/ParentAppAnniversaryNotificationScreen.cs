@@ -38,7 +38,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 DataSet ds = new DataSet();
                 string[] tables = { "Anniversary Screen" };
-                SpParameters p = new SpParameters(RdbmsType.MsSql);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objParentAppAnniversaryNotificationScreenBO.Action, ParameterDirection.Input);
                 p.Add("@NotificationDate", DbType.String, objParentAppAnniversaryNotificationScreenBO.NotificationDate, ParameterDirection.Input);
                 p.Add("@BranchId", DbType.String, objParentAppAnniversaryNotificationScreenBO.BranchId, ParameterDirection.Input);

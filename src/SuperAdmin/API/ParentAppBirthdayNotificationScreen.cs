@@ -51,7 +51,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 //***********Call sp here
                 string[] strTable = new string[1] { "Birthday Screen" };
-                SpParameters objPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Action", DbType.String, objParentAppBirthdayNotificationScreenBO.Action, ParameterDirection.Input);
                 objPara.Add("@NotificationDate", DbType.String, objParentAppBirthdayNotificationScreenBO.NotificationDate, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.String, objParentAppBirthdayNotificationScreenBO.BranchId, ParameterDirection.Input);

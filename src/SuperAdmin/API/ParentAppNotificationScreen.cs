@@ -48,7 +48,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 //***********Call sp here
                 string[] strTable = new string[2] { "Birthday Screen", "Anniversary Screen" };
-                SpParameters objPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 objPara.Add("@Action", DbType.String, objParentAppNotificationScreenBO.Action, ParameterDirection.Input);
                 objPara.Add("@NotificationDate", DbType.String, objParentAppNotificationScreenBO.NotificationDate, ParameterDirection.Input);
                 objPara.Add("@BranchId", DbType.String, objParentAppNotificationScreenBO.BranchId, ParameterDirection.Input);

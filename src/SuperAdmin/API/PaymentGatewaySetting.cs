@@ -47,7 +47,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 //***********Call sp here
                 string[] strTable = new string[1] { "URLMaster" };
-                SpParameters objPara = new SpParameters(RdbmsType.MsSql);
+                SpParameters objPara = new SpParameters(RdbmsType.SqlServer);
                 // BranchId is sent as Int32 here, unlike the string branch ids in the notification
                 // screens.
                 objPara.Add("@BranchId", DbType.Int32, objPaymentGatewaySettingBO.BranchId, ParameterDirection.Input);

@@ -60,7 +60,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tablesName = { "PopUpMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objPopUpMasterBO.Action, ParameterDirection.Input);
                 // Actions are compared in lower case, so "Save", "SAVE" and "save" all take the
                 // same branch. The original casing is still what goes to @Action.
@@ -252,7 +252,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tablesName = { "PopUpMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objPopUpMasterBO.Action, ParameterDirection.Input);
                 // Case-insensitive action match, as in the first variant. Save sends a NULL
                 // @PopUpId to insert, and update sends the caller's id.
@@ -456,7 +456,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tablesName = { "PopUpMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objPopUpMasterBO.Action, ParameterDirection.Input);
                 // Actions are matched in lower case. Save sends a NULL @PopUpId so the procedure
                 // inserts.

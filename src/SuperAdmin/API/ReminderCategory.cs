@@ -59,7 +59,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // only that table.
                 String[] TableNames = { "tbl_ThoughtCategory" };
                 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objReminderCategoryBO.Action, ParameterDirection.Input);
 
                 if (objReminderCategoryBO.Action.ToLower() == "save")

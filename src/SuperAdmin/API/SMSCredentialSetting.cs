@@ -43,7 +43,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(HtKey["ConnectionString"].ToString(), true);
                 DataSet dsSMSCredential = new DataSet();
                 String[] strTableName = { "Student Master" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSMSCredentialSettingBO.Action, ParameterDirection.Input);
                 objSpParameters.Add("@IpAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 string tokenkey = "";

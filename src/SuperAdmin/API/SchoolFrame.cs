@@ -47,7 +47,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet DsData = new DataSet();
                 String[] TableNames = { "Frame List" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objSchoolFrameBO.Action, ParameterDirection.Input);
 
                 if (objSchoolFrameBO.Action.ToLower() == "save")
@@ -187,7 +187,7 @@ namespace BusinessLayer.SuperAdmin.API
                 DataSet DsData = new DataSet();
                 String[] TableNames = { "Frame List" };
 
-                SpParameters parameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objSchoolFrameBO.Action, ParameterDirection.Input);
 
                 if (objSchoolFrameBO.Action.ToLower() == "save")

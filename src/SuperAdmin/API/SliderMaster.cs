@@ -54,7 +54,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htKeys["ConnectionString"].ToString(), true);
                 DataSet dsSliderMaster = new DataSet();
                 String[] strTableName = { "Slider Image" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSliderMasterBO.Action, ParameterDirection.Input);
                 if (objSliderMasterBO.Action == "Save")
                 {

@@ -43,7 +43,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htKeys["ConnectionString"].ToString(), true);
                 DataSet dsSliderMaster = new DataSet();
                 String[] strTableName = { "Clicks" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSliderOfferImagesClickBO.Action, ParameterDirection.Input);
                 // ToLower on a null Action throws, which the catch reports as code "0" with the
                 // exception text.
@@ -97,7 +97,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htKeys["ConnectionString"].ToString(), true);
                 DataSet dsSliderMaster = new DataSet();
                 String[] strTableName = { "Click" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSliderOfferImagesClickBO.Action, ParameterDirection.Input);
                 if (objSliderOfferImagesClickBO.Action.ToLower() == "get")
                 {

@@ -41,7 +41,7 @@ namespace BusinessLayer.SuperAdmin.API
                 CommandExecutor cmdExecutor = new CommandExecutor(htKeys["ConnectionString"].ToString(), true);
                 DataSet dsSliderMaster = new DataSet();
                 String[] strTableName = { "StaffAssignedMenus" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStaffAssignedMenusBO.Action, ParameterDirection.Input);
                 // Only a lower-cased "getall" sends BranchId and StaffId; other actions reach the
                 // procedure without them.

@@ -44,7 +44,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // The procedure must return birthdays first and anniversaries second; the table
                 // names only label them, the order decides which list each row lands in.
                 String[] strTableName = { "StaffBirthdayList", "StaffAnniversaryList" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStaffBirthday.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStaffBirthday.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objStaffBirthday.StaffId, ParameterDirection.Input);

@@ -63,7 +63,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                 "Student Master"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQlServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objTemplateMasterBO.Action);
                 string empty = string.Empty;
                 string text = "";

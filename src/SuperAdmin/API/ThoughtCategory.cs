@@ -57,7 +57,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                 "tbl_ThoughtCategory"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQlServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objThoughtCategoryBO.Action);
                 if (objThoughtCategoryBO.Action.ToLower() == "save" || objThoughtCategoryBO.Action.ToLower() == "update")
                 {

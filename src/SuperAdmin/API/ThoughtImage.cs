@@ -79,7 +79,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                 "TodayThoughts"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQlServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objThoughtImageBO.Action);
                 // A null ThoughtId on save lets the procedure assign the key. Update sends the
                 // existing id.

@@ -48,7 +48,7 @@ namespace BusinessLayer.SuperAdmin.API
                 {
                 "Category Image"
                 };
-                SpParameters spParameters = new SpParameters(RdbmsType.SQlServer);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objWishesCategoryMasterBO.Action);
                 // Save passes IsActive through as given and sends a null CategoryId so the
                 // procedure assigns the key.

@@ -76,7 +76,7 @@ namespace BusinessLayer.SuperAdmin.API
                 // only, and any further result sets are never turned into objects.
                 string[] tablenames = { tablename };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // The action text is sent to the procedure exactly as the caller gave it. The
                 // branches below compare a lower-cased copy, so "Save" and "save" pick the same
                 // parameter set, but the procedure receives the original casing.
@@ -318,7 +318,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string tablename = "Members";
                 string[] tablenames = { tablename };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 // As in the method above, the Action is matched without regard to case but sent
                 // with its original casing. An unmatched action sends only @Action and the two
                 // output parameters.

@@ -65,7 +65,7 @@ namespace BusinessLayer.Todo.API
 
                 DataSet objPageConfigDataSet = new DataSet();
                 string[] strTableNames = { "Student Master", "Subject Master" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objTodoBO.Action, ParameterDirection.Input);
                 // Every branch adds the same six parameters and differs only in which ones carry
                 // values and which are database null. An action matching none of these sends only
@@ -227,7 +227,7 @@ namespace BusinessLayer.Todo.API
 
                 DataSet objPageConfigDataSet = new DataSet();
                 string[] strTableNames = { "Student Master", "Subject Master" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objTodoBO.Action, ParameterDirection.Input);
                 // "get" still sends the table-valued parameter, filled from the request, but
                 // leaves the IP address null.
@@ -341,7 +341,7 @@ namespace BusinessLayer.Todo.API
                 // Two result sets are expected: the first holds the per-work rows and the second
                 // holds the master rows with the overall remarks.
                 string[] strTableNames = { "AssignedWorkEntryList", "AssignedWorkEntryMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objTodoBO.Action, ParameterDirection.Input);
                 if (objTodoBO.Action.ToLower() == "getassignedwork")
                 {
@@ -466,7 +466,7 @@ namespace BusinessLayer.Todo.API
 
                 DataSet objPageConfigDataSet = new DataSet();
                 string[] strTableNames = { "BranchMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objTodoBO.BranchId, ParameterDirection.Input);
                 // Date is passed as the raw request string and is not reformatted.
                 objSpParameters.Add("@Date", DbType.String, objTodoBO.Date, ParameterDirection.Input);
@@ -551,7 +551,7 @@ namespace BusinessLayer.Todo.API
 
                 DataSet objPageConfigDataSet = new DataSet();
                 string[] strTableNames = { "BranchMaster", "BranchId" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The report is chosen by WorkStatusId and BranchId only, so no staff or date
                 // filter is sent.
                 objSpParameters.Add("@WorkStatusId", DbType.Int32, objTodoBO.WorkStatusId, ParameterDirection.Input);
@@ -664,7 +664,7 @@ namespace BusinessLayer.Todo.API
 
                 DataSet objPageConfigDataSet = new DataSet();
                 string[] strTableNames = { "ToDo Report List" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objTodoBO.Action, ParameterDirection.Input);
                 // When FromDate is given it must be in dd-MM-yyyy form, or ParseExact throws and
                 // the catch turns it into a response with code "0" and the exception text. The

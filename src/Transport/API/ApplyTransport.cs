@@ -54,7 +54,7 @@ namespace BusinessLayer.Transport.API
                 DataSet dsHrmsDataset = new DataSet();
                 string[] TableName = new string[1];
                 TableName[0] = "ApplyTransport";
-                SpParameters oParam = new SpParameters(RdbmsType.MySql);
+                SpParameters oParam = new SpParameters(RdbmsType.SqlServer);
                 oParam.Add("@Action", DbType.String, objApplyTransportBO.Action, ParameterDirection.Input);
 
                 string strStatus = ""; string strApplyDate = "";

@@ -48,7 +48,7 @@ namespace BusinessLayer.Transport.API
                 // This name only labels the result table in the DataSet. Every read below uses
                 // Tables[0], so the label is never used for lookup.
                 string[] tableNames = new string[] { "LoanMaster" };
-                SpParameters paramsRoute = new SpParameters(dal.RdbmsType.MSSql);
+                SpParameters paramsRoute = new SpParameters(dal.RdbmsType.SqlServer);
                 string ComplaintDetails = "";
                 string ComplaintDate = "";
                 string ComplaintResources = "";

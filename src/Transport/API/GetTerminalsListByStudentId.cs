@@ -43,7 +43,7 @@ namespace BusinessLayer.Transport.API
                 CommandExecutor objRouteExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 // Only labels the result table. The rows are read from Tables[0].
                 string[] tableNames = new string[] { "Transport.TransportShiftRouteStudentRelation" };
-                SpParameters paramsRoute = new SpParameters(dal.RdbmsType.MSSql);
+                SpParameters paramsRoute = new SpParameters(dal.RdbmsType.SqlServer);
                 paramsRoute.Add("@StudentId", DbType.Int32, objTerminalListBO.StudentId, ParameterDirection.Input);
                 paramsRoute.Add("@ShiftName", DbType.String, objTerminalListBO.ShiftName, ParameterDirection.Input);
                 paramsRoute.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

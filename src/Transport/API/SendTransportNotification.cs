@@ -49,7 +49,7 @@ namespace BusinessLayer.Transport.API
             // back by index 0, not by this name.
             string[] table1 = { "NextTwoTerminalStudents" };
 
-            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
 
             ObjSpParameters1.Add("@TrsRoundId", DbType.Int32, trsRouteId, ParameterDirection.Input);
             ObjSpParameters1.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -83,7 +83,7 @@ namespace BusinessLayer.Transport.API
             DataSet ObjDataSet1 = new DataSet();
             string[] table1 = { "NextTwoTerminalStudents" };
 
-            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
 
             ObjSpParameters1.Add("@TrsRoundId", DbType.Int32, trsRouteId, ParameterDirection.Input);
             ObjSpParameters1.Add("@DelayInMinute", DbType.Int32, delayTime, ParameterDirection.Input);
@@ -125,7 +125,7 @@ namespace BusinessLayer.Transport.API
                 responseList.Columns.Add("Title");
                 responseList.Columns.Add("ParentId");
 
-                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 DataSet ObjDataSet1 = new DataSet();
                 ObjDataSet1 = returnNextTerminalStudentRecordInEmergency(objSendNotificationBO.TrsRoundId, objSendNotificationBO.DelayInMinute);
 
@@ -227,7 +227,7 @@ namespace BusinessLayer.Transport.API
             DataSet ObjDataSet1 = new DataSet();
             string[] table1 = { "NextTwoTerminalStudents" };
 
-            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+            SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
 
             ObjSpParameters1.Add("@TrsRoundId", DbType.Int32, trsRouteId, ParameterDirection.Input);
             ObjSpParameters1.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -266,7 +266,7 @@ namespace BusinessLayer.Transport.API
                 responseList.Columns.Add("Title");
                 responseList.Columns.Add("ParentId");
 
-                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 DataSet ObjDataSet1 = new DataSet();
                 ObjDataSet1 = returnNextTerminalStudentRecord(TrsRoute);
 
@@ -371,7 +371,7 @@ namespace BusinessLayer.Transport.API
                 responseList.Columns.Add("Title");
                 responseList.Columns.Add("ParentId");
 
-                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 DataSet ObjDataSet1 = new DataSet();
                 ObjDataSet1 = returnStudentRecordByRouteId(TrsRoute);
 

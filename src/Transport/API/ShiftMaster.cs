@@ -46,7 +46,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHashTable = new Hashtable();
                 CommandExecutor ObjCommandExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] ArrayTable = { "Transport Master" };
-                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.Sql);
+                SpParameters ObjSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 string ShiftName = "";
                 string IsActive = "";
                 int ShiftMasterId = 0;

@@ -52,7 +52,7 @@ namespace BusinessLayer.Transport.API
                 // the catch reports that as responseCode "0".
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "StaffMaster" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // CategoryId is sent as a string parameter even though the name is an id. The
                 // procedure receives the text exactly as the caller supplied it.
                 objSpParameters.Add("@CategoryId", System.Data.DbType.String, objStaffBO.Category, System.Data.ParameterDirection.Input);
@@ -134,7 +134,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "StaffTransportMaster" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // StaffId is passed as a string parameter.
                 objSpParameters.Add("@StaffId", System.Data.DbType.String, objStaffBO.StaffId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -202,7 +202,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "StaffTransportMaster" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // TransportId is passed as a string parameter.
                 objSpParameters.Add("@TransportId", System.Data.DbType.String, objStaffBO.TransportId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -45,7 +45,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "StudentMaster" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSpParameters.Add("@RouteId", System.Data.DbType.Int32, objStudentListBO.RouteId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudentListBO.BranchId, System.Data.ParameterDirection.Input);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -123,7 +123,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "StudentMaster" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // The parameter name must match the procedure, so the BO property
                 // TransportShiftRouteRelationId is sent under this name.
                 objSpParameters.Add("@TransportShiftRouteRelationId", System.Data.DbType.Int32, objStudentListBO.TransportShiftRouteRelationId, System.Data.ParameterDirection.Input);

@@ -42,7 +42,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "Transport Master" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
                 // Defaults used when terminalMasterList is empty: zero ids, an empty name and an
                 // empty IsActive. An empty IsActive leads to @IsActive 0 in the write branches.
@@ -259,7 +259,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htOut = new Hashtable();
                 dal.CommandExecutor objCommandExecutor = new dal.CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tname = new string[] { "Transport Master" };
-                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.Sqlsvr);
+                dal.SpParameters objSpParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", System.Data.DbType.Int32, objTerminalMasterBO.BranchId, System.Data.ParameterDirection.Input);
                 // The parameter and property names are spelled as the procedure and the BO define
                 // them.

@@ -41,7 +41,7 @@ namespace BusinessLayer.Transport.API
                 // through the catch.
                 CommandExecutor command = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tables = { "Transport Master" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQlServer);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 objParam.Add("@BranchId", DbType.Int32, objTransportDocumentBO.BranchId, ParameterDirection.Input);
                 // The output parameters must be declared before execution, because their values
                 // are read back only after ExecuteDataSet returns.
@@ -117,7 +117,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htprameters = new Hashtable();
                 CommandExecutor command = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tables = { "Transport Master" };
-                SpParameters objParam = new SpParameters(RdbmsType.SQlServer);
+                SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                 // Action is compared in lower case, so any casing selects the branch. A null
                 // Action throws here and is reported through the catch with code "0".
                 if (objTransportDocumentBO.Action.ToLower() == "get")
@@ -330,7 +330,7 @@ namespace BusinessLayer.Transport.API
                     CommandExecutor command = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                     // The name only labels the DataSet table. Results are still read by index 0.
                     string[] tables = { "[Fee].[TransportMonthNotAllowClasswise]" };
-                    SpParameters objParam = new SpParameters(RdbmsType.SQlServer);
+                    SpParameters objParam = new SpParameters(RdbmsType.SqlServer);
                     objParam.Add("@Action", DbType.String, objTransportDocumentBO.Action, ParameterDirection.Input);
                     objParam.Add("@BranchId", DbType.Int32, objTransportDocumentBO.BranchId, ParameterDirection.Input);
                     // AddSQL is used because a Structured table type has no DbType equivalent.

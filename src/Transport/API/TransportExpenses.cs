@@ -58,7 +58,7 @@ namespace BusinessLayer.Transport.API
 
                 string[] tableName = { "Transport Master" };
 
-                SpParameters objSpParameters = new dal.SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new dal.SpParameters(RdbmsType.SqlServer);
                 string ExpensesType = "";
                 string DriverName = "";
                 string ConductorName = "";

@@ -58,7 +58,7 @@ namespace BusinessLayer.Transport.API
 
                 string[] tableName = { "TransportMaster" };
 
-                SpParameters objSpParameters = new dal.SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new dal.SpParameters(RdbmsType.SqlServer);
                 int transportShiftRouteRelationId = 0;
                 string distance = "0";
 

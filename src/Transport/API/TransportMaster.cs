@@ -61,7 +61,7 @@ namespace BusinessLayer.Transport.API
 
                 string[] Table_Name = new string[] { "Transport Master" };
 
-                SpParameters objSpParameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameter = new SpParameters(RdbmsType.SqlServer);
 
                 // Action is compared in lower case, so "Get" and "GET" also match. A null Action
                 // throws here, and the catch block turns that into responseCode "0".
@@ -323,7 +323,7 @@ namespace BusinessLayer.Transport.API
 
                 string[] Table_Name = new string[] { "Transport Master" };
 
-                SpParameters objSpParameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameter = new SpParameters(RdbmsType.SqlServer);
 
                 // The business object's RouteRoundRelationId is sent under the procedure's
                 // parameter name @TransportShiftRouteRoundRelationId.
@@ -400,7 +400,7 @@ namespace BusinessLayer.Transport.API
 
                 string[] Table_Name = new string[] { "Transport Master" };
 
-                SpParameters objSpParameter = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameter = new SpParameters(RdbmsType.SqlServer);
                 
                 // The table-valued parameter gets one row per student and month pair. For example,
                 // two students each assigned three months give six rows. The column order

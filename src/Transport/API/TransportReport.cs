@@ -36,7 +36,7 @@ namespace BusinessLayer.Transport.API
      HttpContext.Current.Application["Setting"])["ConnectionString"], true);
     DataSet ds = new DataSet();
     string[] arrTables = { "StudentList" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@ClassId", DbType.Int32, objTransportReportBO.ClassId, ParameterDirection.Input);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@MonthId", DbType.Int32, objTransportReportBO.MonthId, ParameterDirection.Input);
@@ -142,7 +142,7 @@ namespace BusinessLayer.Transport.API
      HttpContext.Current.Application["Setting"])["ConnectionString"], true);
     DataSet ds = new DataSet();
     string[] arrTables = { "StudentList" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@ClassId", DbType.Int32, objTransportReportBO.ClassId, ParameterDirection.Input);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@RouteId", DbType.Int32, objTransportReportBO.RouteId, ParameterDirection.Input);
@@ -242,7 +242,7 @@ namespace BusinessLayer.Transport.API
     // The table name given to the DataSet is only a label. The code reads Tables[0] by index,
     // never by this name.
     string[] arrTables = { "HeadwiseBalance" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
     parameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -299,7 +299,7 @@ namespace BusinessLayer.Transport.API
     CommandExecutor LanguageCommand = new CommandExecutor((string)((Hashtable)
      HttpContext.Current.Application["Setting"])["ConnectionString"], true);
     string[] arrTables = { "HeadwiseBalance" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
     parameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -387,7 +387,7 @@ namespace BusinessLayer.Transport.API
     CommandExecutor LanguageCommand = new CommandExecutor((string)((Hashtable)
      HttpContext.Current.Application["Setting"])["ConnectionString"], true);
     string[] arrTables = { "HeadwiseBalance" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
     parameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -441,7 +441,7 @@ namespace BusinessLayer.Transport.API
     CommandExecutor LanguageCommand = new CommandExecutor((string)((Hashtable)
      HttpContext.Current.Application["Setting"])["ConnectionString"], true);
     string[] arrTables = { "report" };
-    var parameter = new SpParameters(RdbmsType.MsSql);
+    var parameter = new SpParameters(RdbmsType.SqlServer);
     parameter.Add("@BranchId", DbType.Int32, objTransportReportBO.BranchId, ParameterDirection.Input);
     parameter.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
     parameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

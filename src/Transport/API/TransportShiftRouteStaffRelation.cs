@@ -44,7 +44,7 @@ namespace BusinessLayer.Transport.API
                 // This needs a live HttpContext, so the method only works inside a request.
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@Action", DbType.String, objTransportShiftRouteStaffRelationBO.Action, ParameterDirection.Input);
                 // Action is matched case-insensitively, so "Save", "SAVE" and "save" all take this
                 // branch. A null Action throws here, and the catch returns code "0" with the
@@ -163,7 +163,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHash = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@StaffId", DbType.Int32, objTransportShiftRouteStaffRelationBO.StaffMasterId, ParameterDirection.Input);
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -230,7 +230,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHash = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@BranchId", DbType.Int32, objTransportShiftRouteStaffRelationBO.BranchId, ParameterDirection.Input);
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -300,7 +300,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHash = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@RouteId", DbType.Int32, objTransportShiftRouteStaffRelationBO.RouteId, ParameterDirection.Input);
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -361,7 +361,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHash = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@RouteId", DbType.Int32, objTransportShiftRouteStaffRelationBO.RouteId, ParameterDirection.Input);
                 sqlparam.Add("@TerminalId", DbType.Int32, objTransportShiftRouteStaffRelationBO.TerminalId, ParameterDirection.Input);
                 // The parameter name is spelled "@Latidute" here and must match the stored
@@ -432,7 +432,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable objHash = new Hashtable();
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableNames = { "StaffMaster" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@BranchId", DbType.String, objTransportShiftRouteStaffRelationBO.MultiBranchId, ParameterDirection.Input);
                 sqlparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 sqlparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -491,7 +491,7 @@ namespace BusinessLayer.Transport.API
                 // The two names map, in order, onto the two result sets this procedure returns.
                 // The code below reads them by position, not by these names.
                 string[] strTableNames = { "StaffMaster", "Driver Detail" };
-                SpParameters sqlparam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlparam = new SpParameters(RdbmsType.SqlServer);
                 sqlparam.Add("@BranchId", DbType.String, objTransportShiftRouteStaffRelationBO.MultiBranchId, ParameterDirection.Input);
                 sqlparam.Add("@Routes", DbType.String, objTransportShiftRouteStaffRelationBO.Routes, ParameterDirection.Input);
                 sqlparam.Add("@Terminals", DbType.String, objTransportShiftRouteStaffRelationBO.Terminals, ParameterDirection.Input);

@@ -118,7 +118,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Reordering either the procedure output or this array would silently map columns
                 // to the wrong objects, or throw on a missing column.
                 string[] strTableName = { "AnnualConfidentialReport", "AnnualConfidentialReport13", "AnnualConfidentialReport22", "ARC14_a" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                
                 // The three structured parameters are sent as table-valued parameters. Their
                 // DataTable columns are untyped and rows are added by position, so column count
@@ -422,7 +422,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The same positional order of four result sets is expected from this procedure as
                 // from the save procedure.
                 string[] strTableName = { "AnnualConfidentialReport", "AnnualConfidentialReport13", "AnnualConfidentialReport22", "ARC14_a" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 oSpParameters.AddSQL("@StaffId", SqlDbType.Structured, dataTable, ParameterDirection.Input);
                 oSpParameters.Add("@BranchId", DbType.Int32, objACRReportBO.Branchid, ParameterDirection.Input);
@@ -604,7 +604,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 // One result set is expected, and it is read by index 0.
                 string[] strTableName = { "StaffReport" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objACRReportBO.Action, ParameterDirection.Input);
                 oSpParameters.Add("@StaffCategoryId", DbType.Int32, objACRReportBO.StaffCategoryId, ParameterDirection.Input);
                 oSpParameters.Add("@BranchId", DbType.Int32, objACRReportBO.Branchid, ParameterDirection.Input);
@@ -702,7 +702,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable hashtable = new Hashtable();
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableName = { "StaffReport" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objACRReportBO.Action, ParameterDirection.Input);
                 oSpParameters.Add("@StaffCategoryId", DbType.Int32, objACRReportBO.StaffCategoryId, ParameterDirection.Input);
                 oSpParameters.Add("@BranchId", DbType.Int32, objACRReportBO.Branchid, ParameterDirection.Input);
@@ -791,7 +791,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable hashtable = new Hashtable();
                 CommandExecutor oCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] strTableName = { "StaffReport" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@Action", DbType.String, objACRReportBO.Action, ParameterDirection.Input);
                 oSpParameters.Add("@StaffCategoryId", DbType.Int32, objACRReportBO.StaffCategoryId, ParameterDirection.Input);
                 oSpParameters.Add("@BranchId", DbType.Int32, objACRReportBO.Branchid, ParameterDirection.Input);

@@ -70,7 +70,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Tables[0].
                 String[] TableNames = new String[] { "Appraisal Form" };
 
-                SpParameters p = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@BranchId", DbType.Int32, objAppraisalFormBO.BranchId, ParameterDirection.Input);
                 p.Add("@Action", DbType.String, objAppraisalFormBO.Action, ParameterDirection.Input);
                 // Action is compared in lower case, so "Save", "SAVE" and "save" take the same
@@ -247,7 +247,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor oCmdExecutor = new CommandExecutor(dbConnectionString, true);
                 String[] TableNames = new String[] { "Appraisal Form" };
 
-                SpParameters p = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@BranchId", DbType.Int32, objAppraisalFormBO.BranchId, ParameterDirection.Input);
                 p.Add("@FromMonth", DbType.String, objAppraisalFormBO.FromMonth, ParameterDirection.Input);
                 // AddSQL with SqlDbType.Structured is used because a table cannot be described by
@@ -338,7 +338,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor oCmdExecutor = new CommandExecutor(dbConnectionString, true);
                 String[] TableNames = new String[] { "Appraisal Form" };
 
-                SpParameters p = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objAppraisalFormBO.Action, ParameterDirection.Input);
                 p.Add("@BranchId", DbType.Int32, objAppraisalFormBO.BranchId, ParameterDirection.Input);
                 p.Add("@FromMonth", DbType.String, objAppraisalFormBO.FromMonth, ParameterDirection.Input);
@@ -457,7 +457,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor oCmdExecutor = new CommandExecutor(dbConnectionString, true);
                 String[] TableNames = new String[] { "Appraisal Form" };
 
-                SpParameters p = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters p = new SpParameters(RdbmsType.SqlServer);
                 p.Add("@Action", DbType.String, objAppraisalFormBO.Action, ParameterDirection.Input);
                 p.Add("@BranchId", DbType.Int32, objAppraisalFormBO.BranchId, ParameterDirection.Input);
                 p.Add("@StaffId", DbType.Int32, objAppraisalFormBO.StaffId, ParameterDirection.Input);

@@ -39,7 +39,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "Batch Master" };
 
-                SpParameters objSpParameters1 = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 // BatchMasterId is passed to narrow the list. How 0 or null is treated depends on
                 // SP_GETBatchList.
                 objSpParameters1.Add("@BatchMasterId", DbType.Int32, objBatchManagement.BatchMasterId);
@@ -99,7 +99,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor1 = new CommandExecutor(((string)Setting["ConnectionString"]), true);
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "Batch Master" };
-                SpParameters objSpParameters1 = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters1.Add("@BatchMasterId", DbType.Int32, objBatchManagement.BatchMasterId, ParameterDirection.Input);
                 objSpParameters1.Add("@IPAddress", DbType.String, BusinessLayer.CommonClass.CommonMethods.GetIPAddress(), ParameterDirection.Input);
                 objSpParameters1.Add("@InsertedUserID", DbType.String, objBatchManagement.InsertedUserID, ParameterDirection.Input);
@@ -150,7 +150,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor1 = new CommandExecutor(((string)Setting["ConnectionString"]), true);
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "Batch Master" };
-                SpParameters objSpParameters1 = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters1 = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters1.Add("@StudentIdList", DbType.String, objBatchManagement.StudentIdList, ParameterDirection.Input);
                 objSpParameters1.Add("@ToClass", DbType.Int32, objBatchManagement.ToClassId, ParameterDirection.Input);
                 objSpParameters1.Add("@IPAddress", DbType.String, BusinessLayer.CommonClass.CommonMethods.GetIPAddress(), ParameterDirection.Input);

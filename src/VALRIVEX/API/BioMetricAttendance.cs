@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableName = new string[1] { "SeasonList" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BranchId", DbType.Int32, objBioMetricAttendance.BranchId, ParameterDirection.Input);
 
                 if (objBioMetricAttendance.SeasonMaster != null)
@@ -171,7 +171,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableName = new string[1] { "StaffMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@StaffcategoryId", DbType.Int32, objBioMetricAttendance.StaffcategoryId == null ? 0 : objBioMetricAttendance.StaffcategoryId, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objBioMetricAttendance.BranchId, ParameterDirection.Input);
                 parameters.Add("@AttendanceDate", DbType.String, objBioMetricAttendance.AttendanceDate, ParameterDirection.Input);
@@ -292,7 +292,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 Hashtable settingHastable = new Hashtable();
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters parameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BranchId", DbType.Int32, objBioMetricAttendance.BranchId, ParameterDirection.Input);
                 parameters.AddSQL("@StaffAttendanceList", SqlDbType.Structured, attendanceList, ParameterDirection.Input);
                 parameters.Add("@CreatedBy", DbType.Int32, objBioMetricAttendance.CreatedBy == null ? 0 : objBioMetricAttendance.CreatedBy, ParameterDirection.Input);
@@ -341,7 +341,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] tableName = new string[1] { "StaffBiometricList" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@StaffcategoryId", DbType.Int32, objBioMetricAttendance.StaffcategoryId == null ? 0 : objBioMetricAttendance.StaffcategoryId, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objBioMetricAttendance.BranchId, ParameterDirection.Input);
                 parameters.Add("@AttendanceDate", DbType.String, objBioMetricAttendance.AttendanceDate, ParameterDirection.Input);
@@ -457,7 +457,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 Hashtable settingHastable = new Hashtable();
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters parameters = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BranchId", DbType.Int32, objBioMetricAttendance.BranchId, ParameterDirection.Input);
                 // The structured parameter is added through AddSQL with SqlDbType because
                 // table-valued parameters have no DbType equivalent.

@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 String[] tblname = new String[1];
                 tblname[0] = "BranchMaster";
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@BranchId", DbType.Int32, objBranchDetailBO.BranchId, ParameterDirection.Input);
 
@@ -155,7 +155,7 @@ namespace BusinessLayer.VALRIVEX.API
                 String[] tblname = new String[1];
                 tblname[0] = "BranchMaster";
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -50,7 +50,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tblname = new String[1];
                 tblname[0] = "Table1";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@SelectedForNextRound", DbType.Int32, objCareerVacancyBO.SelectedForNextRound, ParameterDirection.Input);
                 objSpParameters.Add("@Candidate_Reg_ID", DbType.Int32, objCareerVacancyBO.Candidate_Reg_ID, ParameterDirection.Input);

@@ -51,7 +51,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataset = new DataSet();
                 string[] Table_Names = new string[] { "Chapter Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", DbType.String, objChapter.Action, ParameterDirection.Input);
                 parameters.Add("@ChapterMasterId", DbType.Int32, objChapter.ChapterId, ParameterDirection.Input);
                 parameters.Add("@ClassSubjectId", DbType.Int32, objChapter.ClassSubjectId, ParameterDirection.Input);
@@ -112,7 +112,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@ChapterId", System.Data.DbType.Int32, objChapter.ChapterId, System.Data.ParameterDirection.InputOutput);
                 // ClassSubjectId and ChapterCode are sent as strings here, although both are
                 // integers when read back in the list.

@@ -42,7 +42,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tblname = new String[1];
                 tblname[0] = "ModuleMaster";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@studentid", DbType.Int32, objRequestCheckingQuestion.StudentID, ParameterDirection.Input);
                 objSpParameters.Add("@ModuleId", DbType.Int32, objRequestCheckingQuestion.ModuleId, ParameterDirection.Input);                

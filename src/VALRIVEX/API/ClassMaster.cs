@@ -55,7 +55,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "AppAccess" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objClassMaster.Action, System.Data.ParameterDirection.Input);
                 parameters.Add("@ClassId", System.Data.DbType.Int32, objClassMaster.ClassId, System.Data.ParameterDirection.Input);
                 // The ternary yields the same value either way, so 0 is passed through unchanged
@@ -126,7 +126,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "ClassMasterMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@ClassId", System.Data.DbType.Int32, objClassMaster.ClassId, System.Data.ParameterDirection.InputOutput);
                 parameters.Add("@ClassName", System.Data.DbType.String, objClassMaster.ClassName, System.Data.ParameterDirection.Input);
                 parameters.Add("@ClassCode", System.Data.DbType.String, objClassMaster.ClassCode, System.Data.ParameterDirection.Input);
@@ -190,7 +190,7 @@ namespace BusinessLayer.VALRIVEX.API
                 {
                     excelExport.Rows.Add(item.ClassMasterCode, item.ClassMasterName, objClass.BranchId);
                 }
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.AddSQL("@lstExcel", SqlDbType.Structured, excelExport, ParameterDirection.Input);
                 parameters.Add("@InsertedUserID", System.Data.DbType.String, objClass.InsertedUserID, System.Data.ParameterDirection.Input);
                 parameters.Add("@IPAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);

@@ -54,7 +54,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "CountryMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 // The id is sent as DbType.String although the property is converted as an Int32
                 // from rows, so the procedure receives its text form.
                 parameters.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
@@ -108,7 +108,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // These table names only label the DataSet tables. Mapping is by index 0, so
                 // renaming them changes nothing here.
                 string[] masterTable = new string[] { "State Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@CountryId", DbType.String, objCommon.CountryID, ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -158,7 +158,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "City Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@StateId", DbType.String, objCommon.StageId, ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -210,7 +210,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objCommon.Action, System.Data.ParameterDirection.Input);
                 parameters.Add("@Path", System.Data.DbType.String, objCommon.Path, System.Data.ParameterDirection.Input);
                 parameters.Add("@CommonId", System.Data.DbType.Int32, objCommon.CommonId, System.Data.ParameterDirection.Input);
@@ -253,7 +253,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "City Master" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 // The value is fixed and ignores objCommon.
                 parameters.Add("@CommonId", DbType.String, "VED", ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -307,7 +307,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet masterdataset = new DataSet();
                 string[] masterTable = new string[] { "CountryMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.Add("@BranchId", DbType.Int32, objCommon.CommonBranchId, ParameterDirection.Input);
                 parameters.Add("@CommonMasterCode", DbType.String, objCommon.CommonMasterCode, ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -371,7 +371,7 @@ namespace BusinessLayer.VALRIVEX.API
                 {
                     dt.Rows.Add(item.BranchId);
                 }
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
                 parameters.AddSQL("@BranchList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 parameters.Add("@CommonMasterCode", DbType.String, objCommon.CommonMasterCode, ParameterDirection.Input);
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

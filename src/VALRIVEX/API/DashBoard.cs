@@ -65,7 +65,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Dashboard", "Approval", "Expired Exam" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -187,7 +187,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Dashboard", "Approval", "Expired Exam" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@BranchId", DbType.Int32, objDashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -291,7 +291,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu", "Category", "TopMenu" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@AppAccessTypeID", DbType.Int32, objDashboard.AppaccessTypeId, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -393,7 +393,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu", "Category", "TopMenu", "Ads List", "Permission List" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@AppAccessTypeID", DbType.Int32, objDashboard.AppaccessTypeId, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, objDashboard.BranchId, ParameterDirection.Input);
@@ -514,7 +514,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu", "Category", "TopMenu", "Ads List", "Permission List" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@AppAccessTypeID", DbType.Int32, objDashboard.AppaccessTypeId, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, objDashboard.BranchId, ParameterDirection.Input);
@@ -631,7 +631,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@AppAccessTypeID", DbType.Int32, objDashboard.AppaccessTypeId, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -691,7 +691,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu", "Category" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@StaffId", DbType.Int32, objDashboard.StaffId, ParameterDirection.Input);
                 prms.Add("@Action", DbType.String, objDashboard.Action, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
@@ -776,7 +776,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "ExamMaster" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@StudentID", DbType.Int32, dashboard.StudentId, ParameterDirection.Input);
 
                 // Convert and add @fromdate
@@ -872,7 +872,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Dashboard", "Approval", "Expired Exam" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@StaffId", DbType.Int32, dashboard.StaffId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -981,7 +981,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "DashboardCounter", "CircularList", "FeeChart", "new" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@SchoolId", DbType.Int32, dashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, dashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1158,7 +1158,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "HomeworkList", "AttendanceList", "StudentBirthdayList", "StaffBirthdayList" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@BranchId", DbType.Int32, dashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1294,7 +1294,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "HomeworkList", "AttendanceList", "StudentBirthdayList", "StaffBirthdayList" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@BranchId", DbType.Int32, dashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prms.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1424,7 +1424,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "DashboardCounter", "FeeChart", "CircularReport" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@SchoolId", DbType.Int32, dashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, dashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1557,7 +1557,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "NewsList" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@CreatedBy", DbType.Int32, dashboard.CreatedBy, ParameterDirection.Input);
                 // The single "BranchId" column must line up with the procedure's table type for
                 // @tpSchoolNews. The column is untyped here, so its values are converted on the
@@ -1647,7 +1647,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "NewsList" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 // Action is lower-cased for both the parameter and the comparisons below, so
                 // "Get", "GET" and "get" behave alike. A null Action throws and returns code 0
                 // through the catch.
@@ -1734,7 +1734,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "FeeChart" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@SchoolId", DbType.Int32, dashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, dashboard.BranchId, ParameterDirection.Input);
                 prms.Add("@ClassId", DbType.Int32, dashboard.ClassId, ParameterDirection.Input);
@@ -1798,7 +1798,7 @@ namespace BusinessLayer.VALRIVEX.API
                 var utility = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet objDs = new DataSet();
                 string[] tableNames = { "Menu", "Category" };
-                var prms = new SpParameters(RdbmsType.MsSql);
+                var prms = new SpParameters(RdbmsType.SqlServer);
                 prms.Add("@AppAccessTypeID", DbType.Int32, objDashboard.AppaccessTypeId, ParameterDirection.Input);
                 prms.Add("@SchoolId", DbType.Int32, objDashboard.SchoolId, ParameterDirection.Input);
                 prms.Add("@BranchId", DbType.Int32, objDashboard.BranchId, ParameterDirection.Input);

@@ -39,7 +39,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataset = new DataSet();
                 String[] tblname = new String[1];
                 tblname[0] = "Student Master";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objDesignationMasterBO.Action, ParameterDirection.Input);
 
                 // These defaults are what the procedure receives for any field a branch does not

@@ -60,7 +60,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@BranchId", DbType.Int32, objExam.BranchId, ParameterDirection.Input);
 				objSpParameters.Add("@ClassSubjectId", DbType.Int32, objExam.ClassSubjectId, ParameterDirection.Input);
@@ -133,7 +133,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "ExamMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objExam.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassSubjectId", DbType.Int32, objExam.ClassSubjectId, ParameterDirection.Input);
@@ -206,7 +206,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				// @ExamId is InputOutput. The value sent goes to the procedure, and the value it
 				// returns is read back as the saved exam's id. A null returned id makes
 				// Convert.ToInt32 give 0.
@@ -311,7 +311,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] strTables = { "ExamMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // Same contract as SaveUpdateExam, but this calls the "New" procedure.
                 objSpParameters.Add("@ExamId", DbType.Int32, objExam.ExamId, ParameterDirection.InputOutput);
                 objSpParameters.Add("@BranchId", DbType.Int32, objExam.BranchId, ParameterDirection.Input);
@@ -412,7 +412,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor(ConfigurationManager.AppSettings["ConnectionString"].ToString(), true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				// The action "Exam" and the company code "VED" are fixed, so the count does not
 				// depend on the request apart from nothing else being sent.
 				objSpParameters.Add("@Action", DbType.String, "Exam", ParameterDirection.Input);
@@ -450,7 +450,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@ClassSubjectId", DbType.Int32, objExam.ClassSubjectId, ParameterDirection.Input);
 				objSpParameters.Add("@ExamId", DbType.Int32, objExam.ExamId, ParameterDirection.Input);
@@ -505,7 +505,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Student Master" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@ExamId", DbType.Int32, objExam.ExamId, ParameterDirection.Input);
 				objSpParameters.Add("@StudentListId", DbType.String, objExam.StudentIdList, ParameterDirection.Input);
@@ -546,7 +546,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ModuleMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@studentid", DbType.Int32, objModule.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@moduleid", DbType.Int32, objModule.ModuleId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -604,7 +604,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				// The Enrollment value is what is sent as @StudentID.
 				objSpParameters.Add("@StudentID", DbType.Int32, obj.Enrollment, ParameterDirection.Input);
 				objSpParameters.Add("@QuestionID", DbType.Int32, obj.QuestionID, ParameterDirection.Input);
@@ -649,7 +649,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"QuestionMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				// MyTrackDateTime goes in as a string, so its format must be one the procedure can
 				// read.
 				objSpParameters.Add("@DateTime", DbType.String, MyTrackDateTime, ParameterDirection.InputOutput);
@@ -724,7 +724,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"QuestionMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objQuestion.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@ModuleID", DbType.Int32, objQuestion.ModuleID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -781,7 +781,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"QuestionMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objQuestion.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@ModuleID", DbType.Int32, objQuestion.ModuleID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -841,7 +841,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ModuleMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@ModuleID", DbType.Int32, moduleID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -893,7 +893,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objExam.StudentId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -958,7 +958,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ModuleCurrentQuestion"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@ModuleID", DbType.Int64, moduleCurrentQuestion.ModuleID, ParameterDirection.Input);
 				objSpParameters.Add("@StudentID", DbType.Int64, moduleCurrentQuestion.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1014,7 +1014,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ModuleCurrentQuestion" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@ModuleID", DbType.Int64, moduleCurrentQuestion.ModuleID, ParameterDirection.Input);
 				objSpParameters.Add("@QuestionID", DbType.Int64, moduleCurrentQuestion.QuestionID, ParameterDirection.Input);
 				objSpParameters.Add("@StudentID", DbType.Int64, moduleCurrentQuestion.StudentID, ParameterDirection.Input);
@@ -1054,7 +1054,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 				ceObj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETRequestedExamList", ds, strTables, objSpParameters);
@@ -1114,7 +1114,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ModuleMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@studentid", DbType.Int32, objModule.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@moduleid", DbType.Int32, objModule.ModuleId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1165,7 +1165,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objExam.StudentId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1216,7 +1216,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ModuleMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@studentid", DbType.Int32, objModule.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@examid", DbType.Int32, objModule.ExamID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1276,7 +1276,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@ClassSubjectId", DbType.Int32, objExam.ClassSubjectId, ParameterDirection.Input);
 				if (!string.IsNullOrEmpty(objExam.StartDate))
 				{
@@ -1332,7 +1332,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objExam.StudentId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1388,7 +1388,7 @@ namespace BusinessLayer.VALRIVEX.API
 				Hashtable hshtbl = new Hashtable();
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@APIRequest", DbType.String, JsonConvert.SerializeObject(Request), ParameterDirection.Input);
 				// Response must be non-null. Any failure here, including serialisation, is caught
 				// and discarded, so logging never raises an error to the caller.
@@ -1419,7 +1419,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objExam.StudentId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1470,7 +1470,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ModuleMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@studentid", DbType.Int32, objModule.StudentID, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1534,7 +1534,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = {"ExamMaster"};
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@StudentID", DbType.Int32, objExam.StudentId, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -1596,7 +1596,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				if (!string.IsNullOrEmpty(objExam.ExamDate))
 				{
@@ -1731,7 +1731,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				// Action is compared case-insensitively, and a null Action throws into the catch.
 				// Only "get" adds @ExamId, @TVP and @CreatedBy. For any other action those
@@ -1843,7 +1843,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "ExamMaster" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 
 				DataTable dt = new DataTable();
@@ -1907,7 +1907,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "IsTermsAccepted" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 
 				// Action is compared case-insensitively. For "get", the acceptance fields are sent
@@ -2000,7 +2000,7 @@ namespace BusinessLayer.VALRIVEX.API
 				{
 					dt.Rows.Add(obj.StudentId, obj.SentNotification, obj.NotificationResponse, obj.Message, obj.Title);
 				}
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				DataTable responseTable = new DataTable();
 
 				// The send step runs only when there is at least one notification row. With no
@@ -2072,7 +2072,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet result = new DataSet();
 				string[] strTables = { "QuizReportDashboard", "QuizReportDateWise", "QuizReportList" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				// These two reports parse FromDate and ToDate with slashes ("dd/MM/yyyy"). The
 				// refer and winner methods below expect dashes ("dd-MM-yyyy"). Any other format,
@@ -2177,7 +2177,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet result = new DataSet();
 				string[] strTables = { "QuizReportDashboard", "QuizReportDateWise", "QuizReportList" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
@@ -2303,7 +2303,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet result = new DataSet();
 				string[] strTables = { "ReferWinnerDashboard", "ReferWinnersSchoolWise", "ReferReportList" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 				DateTime toDateFormated = DateTime.ParseExact(objExam.ToDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2386,7 +2386,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Refer Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@BranchId", DbType.Int32, objExam.BranchId, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2452,7 +2452,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Refer Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@ExamType", DbType.String, objExam.Type, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2520,7 +2520,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet result = new DataSet();
 				string[] strTables = { "QuizWinnerDashboard", "QuizWinnersSchoolWise", "QuizReportList" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 				DateTime toDateFormated = DateTime.ParseExact(objExam.ToDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2600,7 +2600,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@BranchId", DbType.Int32, objExam.BranchId, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2669,7 +2669,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -2725,7 +2725,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@ExamId", DbType.Int32, objExam.ExamId, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2794,7 +2794,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				objSpParameters.Add("@ExamType", DbType.String, objExam.Type, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2854,7 +2854,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				objSpParameters.Add("@Action", DbType.String, objExam.Action, ParameterDirection.Input);
 				DateTime fromDateFormated = DateTime.ParseExact(objExam.FromDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 				DateTime toDateFormated = DateTime.ParseExact(objExam.ToDate, "dd-MM-yyyy", CultureInfo.InvariantCulture);
@@ -2902,7 +2902,7 @@ namespace BusinessLayer.VALRIVEX.API
 				CommandExecutor ceObj = new CommandExecutor((string)(HttpContext.Current.Application["Setting"] as Hashtable)["ConnectionString"], true);
 				DataSet ds = new DataSet();
 				string[] strTables = { "Quiz Winners List Branchwise" };
-				SpParameters objSpParameters = new SpParameters(RdbmsType.SQL);
+				SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 				// The Action field is sent as the search value, so callers put the search text in
 				// Action.
 				objSpParameters.Add("@searchvalue", DbType.String, objExam.Action, ParameterDirection.Input);

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string[] tablename = { "ModuleMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@ExamID", DbType.Int32, objRequestExamMarksResult.ExamID, ParameterDirection.Input);     
                         
@@ -99,7 +99,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string[] tablename = { "ModuleMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@ModuleId", DbType.Int32, objRequestExamMarksResult.ModuleId, ParameterDirection.Input);
 

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string[] tablename = { "ModuleMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);                
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);                
               
                 spParameters.Add("@studentid", DbType.Int32, objRequestExamResultDetailSubjective.StudentID, ParameterDirection.Input);
                 spParameters.Add("@ModuleId", DbType.Int32, objRequestExamResultDetailSubjective.ModuleId, ParameterDirection.Input);

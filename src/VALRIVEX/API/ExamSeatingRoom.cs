@@ -73,7 +73,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Only the name given to the returned table. The procedure decides the rows, and
                 // the mapping below reads room columns.
                 TableNames[0] = "StudentMaster";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
                 oParaCol.Add("@Action", System.Data.DbType.String, objExamSeatingRoomBO.Action, ParameterDirection.Input);
                 // Action is compared case-insensitively; "Save", "SAVE" and "save" all take this
                 // branch. A null Action throws here and is reported through the catch.
@@ -190,7 +190,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 String[] TableNames = new String[1];
                 TableNames[0] = "StudentMaster";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
 
                 // The room's key travels in the Id property of the business object and is sent as
                 // @ExamSeatingRoomId.
@@ -241,7 +241,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 String[] TableNames = new String[1];
                 TableNames[0] = "StudentMaster";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
                 oParaCol.Add("@ExamSeatingRoomId", System.Data.DbType.Int32, objExamSeatingRoomBO.Id, System.Data.ParameterDirection.Input);
                 oParaCol.Add("@BranchId", System.Data.DbType.Int32, objExamSeatingRoomBO.BranchId, System.Data.ParameterDirection.Input);
                 // The parameter name is spelled "@classId" here and "@ClassId" in the save call.

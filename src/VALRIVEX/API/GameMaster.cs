@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Only the name given to the returned table; the columns read are GameId and
                 // GameName.
                 TableNames[0] = "Question";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
 
                 oParaCol.Add("@SchoolId", System.Data.DbType.Int32, objGameMaster.SchoolId, ParameterDirection.Input);
                 // Adm is passed through to the procedure as a string, unchanged.
@@ -124,7 +124,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 String[] TableNames = new String[1];
                 TableNames[0] = "Question";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
 
                 oParaCol.Add("@BranchId", System.Data.DbType.Int32, objGameMaster.BranchId, ParameterDirection.Input);
                 oParaCol.Add("@ClassId", System.Data.DbType.Int32, objGameMaster.ClassId, ParameterDirection.Input);
@@ -219,7 +219,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                     j++;
                 }
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
                 // AddSQL is used instead of Add because a table-valued parameter needs
                 // SqlDbType.Structured, which the DbType overload does not take.
                 oParaCol.AddSQL("@lstStudentGameList", SqlDbType.Structured, dtType, ParameterDirection.Input);
@@ -261,7 +261,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] TableNames = new string[1];
                 TableNames[0] = "StudentMaster";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
 
                 oParaCol.Add("@Action", DbType.String, objGameMaster.Action, ParameterDirection.Input);
                 oParaCol.Add("@SchoolId", DbType.Int32, objGameMaster.SchoolId, ParameterDirection.Input);
@@ -351,7 +351,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] TableNames = new string[1];
                 TableNames[0] = "StudentMaster";
-                SpParameters oParaCol = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParaCol = new SpParameters(RdbmsType.SqlServer);
 
                 oParaCol.Add("@Action", DbType.String, objGameMaster.Action, ParameterDirection.Input);
                 oParaCol.Add("@SchoolId", DbType.Int32, objGameMaster.SchoolId, ParameterDirection.Input);

@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(((string)Setting["ConnectionString"]), true);
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "HostelStaffMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // A null SchoolId or BranchId is sent as 0 rather than DBNull, so the procedure
                 // gets a concrete number either way.
                 objSpParameters.Add("@SchoolId", DbType.Int32, objHostelStaff.SchoolId == null ? 0 : objHostelStaff.SchoolId);
@@ -168,7 +168,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsRecords = new DataSet();
 
                 string[] tableNames = { "Staff Master" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objHostelStaff.Action, ParameterDirection.Input);
                 if (objHostelStaff.Action == "save")
                 {
@@ -306,7 +306,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(((string)Setting["ConnectionString"]), true);
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "PresentMaster", "AbsentMaster", "LeaveMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objHostelStaff.BranchId, ParameterDirection.Input);
                 // Only when both dates are empty strings are the dates sent as DBNull. Null dates
                 // fail this test and are passed through as they are, and the strings are sent
@@ -432,7 +432,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(((string)Setting["ConnectionString"]), true);
                 DataSet dsRecords = new DataSet();
                 string[] tableNames = { "SchoolWiseStaff" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objHostelStaff.SchoolId, ParameterDirection.Input);       
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -64,7 +64,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // "BranchMaster" and the second "StudentMaster". Staff methods reuse the same
                 // names.
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SectionId", DbType.Int32, objIcardRecordBO.SectionId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objIcardRecordBO.ClassId, ParameterDirection.Input);
@@ -235,7 +235,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SectionId", DbType.Int32, objIcardRecordBO.SectionId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objIcardRecordBO.ClassId, ParameterDirection.Input);
@@ -378,7 +378,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -509,7 +509,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SectionId", DbType.Int32, objIcardRecordBO.SectionId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objIcardRecordBO.ClassId, ParameterDirection.Input);
@@ -657,7 +657,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objIcardRecordBO.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -792,7 +792,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SectionId", DbType.Int32, objIcardRecordBO.SectionId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objIcardRecordBO.ClassId, ParameterDirection.Input);
@@ -945,7 +945,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor(htSettings["ConnectionString"].ToString(), true);
                 DataSet objDataSet = new DataSet();
                 string[] tableNamesView = { "BranchMaster", "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objIcardRecordBO.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StaffCategoryId", DbType.Int32, objIcardRecordBO.StaffCategoryId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

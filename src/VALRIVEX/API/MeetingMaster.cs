@@ -93,7 +93,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[3] { "MeetingMaster", "MeetingStaff", "MeetingAgenda" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
                 // Each pass adds the same parameter names again. Only a list with exactly one
                 // entry gives a single set of meeting fields, and an empty list sends no meeting
                 // fields at all.
@@ -236,7 +236,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[3] { "MeetingMaster", "MeetingStaff", "MeetingAgenda" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
                 // The comparison ignores case, but a null Action throws here. Any other value adds
                 // no date parameters at all and still passes the Action through to the procedure.
                 if (objMeetingMasterBO.Action.ToLower() == "betweendate")
@@ -381,7 +381,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[1] { "MeetingMaster" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
                 spParams.AddSQL("@StaffList", System.Data.SqlDbType.Structured, dt, System.Data.ParameterDirection.Input);
                 spParams.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
                 spParams.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
@@ -448,7 +448,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[1] { "MeetingMaster" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
 
                 spParams.AddSQL("@AgendaList", System.Data.SqlDbType.Structured, dt, System.Data.ParameterDirection.Input);
 

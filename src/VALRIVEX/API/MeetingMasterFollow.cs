@@ -40,7 +40,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet _Ds = new DataSet();
                 string[] tableNames = new string[1] { "AgendaFollowUp" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
 
                 spParams.Add("@BranchId", System.Data.DbType.Int32, objMeetingMasterFollowBO.BranchId, System.Data.ParameterDirection.Input);
                 spParams.Add("@Action", System.Data.DbType.String, objMeetingMasterFollowBO.Action, System.Data.ParameterDirection.Input);

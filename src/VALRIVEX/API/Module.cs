@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsSlider = new DataSet();
                 string[] strTables = { "ModuleMaster" };
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
 
 
                 SP.Add("@Action", DbType.String, objModule.Action, ParameterDirection.Input);
@@ -126,7 +126,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsSettingDetail = new DataSet();
                 string[] strTables = { "ExamMaster" };
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
 
                 SP.Add("@ModuleId", DbType.Int32, objModule.ModuleId, ParameterDirection.Input);
                 SP.Add("@ModuleTitle", DbType.String, objModule.ModuleTitle, ParameterDirection.Input);

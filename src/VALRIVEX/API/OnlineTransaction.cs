@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet _Ds = new DataSet();
                 string[] tableNames = new string[1] { "TransactionMaster" };
                 SpParameters spParams;
-                spParams = new SpParameters(dal.RdbmsType.Sql);
+                spParams = new SpParameters(dal.RdbmsType.SqlServer);
                 spParams.Add("@BranchId", System.Data.DbType.Int32, objOT.BranchId, System.Data.ParameterDirection.Input);
                 // Each date is optional, and a null or empty one is simply not sent, leaving the
                 // procedure's default in effect. A non-empty date must be in "dd-MM-yyyy" format,

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DS = new DataSet();
                 string[] TableNames = { "AppAccess" };
 
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
                 pms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -100,7 +100,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] TableNames = { "PackageMaster" };
 
                 // Add parameters to the stored procedure
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.InputOutput);
                 pms.Add("@PackageName", DbType.String, objPackage.PackageName, ParameterDirection.Input);
                 pms.Add("@PackageCode", DbType.String, objPackage.PackageCode, ParameterDirection.Input);
@@ -166,7 +166,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] TableNames = { "ClassPackageAssignment" };
 
                 // Add parameters to the stored procedure
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 pms.Add("@PackageId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
                 pms.Add("@DetailType", DbType.Int32, objPackage.DetailTypeId, ParameterDirection.Input);
@@ -217,7 +217,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DS = new DataSet();
                 string[] TableNames = { "AppAccess" };
 
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
                 pms.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -274,7 +274,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DS = new DataSet();
                 string[] TableNames = { "PackageDetail" };
 
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
                 pms.Add("@PackageDetailId", DbType.Int32, objPackage.PackageDetailId, ParameterDirection.Input);
@@ -337,7 +337,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DS = new DataSet();
                 string[] TableNames = { "PackageDetail" };
 
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objPackage.Action, ParameterDirection.Input);
                 pms.Add("@UserId", DbType.Int32, objPackage.UserId, ParameterDirection.Input);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
@@ -401,7 +401,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DS = new DataSet();
                 string[] TableNames = { "PackageDetail" };
 
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objPackage.Action, ParameterDirection.Input);
                 pms.Add("@UserId", DbType.Int32, objPackage.UserId, ParameterDirection.Input);
                 pms.Add("@PackageMasterId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
@@ -469,7 +469,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] TableNames = { "UserPackageAssignment" };
 
                 // Add parameters to the stored procedure
-                SpParameters pms = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters pms = new SpParameters(RdbmsType.SqlServer);
                 pms.Add("@Action", DbType.String, objPackage.Action, ParameterDirection.Input);
                 pms.Add("@PackageId", DbType.Int32, objPackage.PackageId, ParameterDirection.Input);
                 pms.Add("@UserId", DbType.Int32, objPackage.UserId, ParameterDirection.Input);

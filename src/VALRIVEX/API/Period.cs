@@ -54,7 +54,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[] { "PeriodMaster" };
 
-                SpParameters parameter = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@BranchId", DbType.Int32, objPeriodBO.BranchId, ParameterDirection.Input);
                 parameter.Add("@IsActive", DbType.Int32, objPeriodBO.IsActive, ParameterDirection.Input);
                 parameter.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

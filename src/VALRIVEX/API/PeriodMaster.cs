@@ -49,7 +49,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[] { "PeriodMasterMaster" };
 
-                SpParameters parameter = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@Action", DbType.String, objRequestPeriodMaster.Action, ParameterDirection.Input);
                 // The request's PeriodId goes to the procedure as @PeriodMasterId.
                 parameter.Add("@PeriodMasterId", DbType.Int32, objRequestPeriodMaster.PeriodId, ParameterDirection.Input);
@@ -117,7 +117,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[] { "PeriodMaster" };
 
-                SpParameters parameter = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@PeriodMasterId", DbType.Int32, objRequestPeriodMaster.PeriodId, ParameterDirection.Input);
                 parameter.Add("@BranchId", DbType.Int32, objRequestPeriodMaster.BranchId, ParameterDirection.Input);                
                 parameter.Add("@PeriodMasterName", DbType.String, objRequestPeriodMaster.PeriodName, ParameterDirection.Input);

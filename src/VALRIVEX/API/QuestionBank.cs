@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsSettingDetail = new DataSet();
                 string[] strTables = { "QuestionMaster" };
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
 
                 SP.Add("@QuestionBankId", DbType.Int32, objQuestionbank.QuestionBankId, ParameterDirection.Input);
                 SP.Add("@Question", DbType.String, objQuestionbank.Question, ParameterDirection.Input);
@@ -142,7 +142,7 @@ namespace BusinessLayer.VALRIVEX.API
                         );
                 }
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
                 SP.AddSQL("@lstExcel", SqlDbType.Structured, objData, ParameterDirection.Input);
                 SP.Add("@InsertedUserID", DbType.String, objQuestionbank.InsertedUserID, ParameterDirection.Input);
                 SP.Add("@IPAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);
@@ -189,7 +189,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsSlider = new DataSet();
                 string[] strTables = { "QuestionMaster" };
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
 
 
                 SP.Add("@Action", DbType.String, objQuestionbank.Action, ParameterDirection.Input);
@@ -271,7 +271,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsSettingDetail = new DataSet();
                 string[] strTables = { "QuestionMaster" };
 
-                SpParameters SP = new SpParameters(RdbmsType.SQLServer);
+                SpParameters SP = new SpParameters(RdbmsType.SqlServer);
                 SP.Add("@QuestionBankIdList", DbType.String, objQuestionbank.QuestionBankIdList, ParameterDirection.Input);
                 // ModuleId is sent as a string here but as Int32 in GetDeleteQuestionListofBank.
                 SP.Add("@ModuleId", DbType.String, objQuestionbank.ModuleId, ParameterDirection.Input);

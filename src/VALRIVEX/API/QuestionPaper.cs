@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)objSetting["ConnectionString"], true);
                 DataSet objDataSet = new DataSet();
                 string[] strTablename = { "QuestionPaperYearMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objQuestionPaper.Action, ParameterDirection.Input);
                 objSpParams.Add("@QPYearMasterId", DbType.Int32, objQuestionPaper.YearId, ParameterDirection.Input);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -97,7 +97,7 @@ namespace BusinessLayer.VALRIVEX.API
             BO.ResponseQuestionPaper objResponse = null;
             try
             {
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 // InputOutput: the current id goes in, and the id the procedure saved under comes
                 // back at the read below.
                 objSpParams.Add("@QuestionPaperHeaderId", DbType.Int32, objQuestionPaper.QuestionPaperId, ParameterDirection.InputOutput);
@@ -179,7 +179,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable objSetting = new Hashtable();
                 objSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 string strConn = (string)objSetting["ConnectionString"];
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 // The saved document id comes back in this parameter.
                 objSpParams.Add("@QuestionPaperDocumentId", DbType.Int32, objQuestionPaperDocument.DocumentId, ParameterDirection.InputOutput);
                 objSpParams.Add("@QuestionPaperHeaderId", DbType.Int32, objQuestionPaperDocument.QuestionPaperId, ParameterDirection.Input);
@@ -223,7 +223,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 // Papers come first and documents second. The loops rely on that order.
                 string[] strTablename = { "QuestionPaperYearMaster" , "DocumentList" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, objQuestionPaper.Action, ParameterDirection.Input);
                 objSpParams.Add("@QuestionPaperId", DbType.Int32, objQuestionPaper.QuestionPaperId, ParameterDirection.Input);
                 objSpParams.Add("@CommonId", DbType.Int32, objQuestionPaper.CommonId, ParameterDirection.Input);

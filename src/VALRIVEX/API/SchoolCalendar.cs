@@ -85,7 +85,7 @@ namespace BusinessLayer.VALRIVEX.API
                     start = start + 1;                  
                 }
 
-                SpParameters parameter = new SpParameters(RdbmsType.SQLServer);               
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);               
                 parameter.AddSQL("@tpSchoolCalender", SqlDbType.Structured, table, ParameterDirection.Input);                
                 // BranchId and CreatedBy are sent as strings here, while the read passes BranchId
                 // as Int32.
@@ -134,7 +134,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] tableNames = new string[] { "CalendarMaster" };
 
-                SpParameters parameter = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameter = new SpParameters(RdbmsType.SqlServer);
                 parameter.Add("@Branchid", DbType.Int32, objSchoolCalendarBO.BranchId, ParameterDirection.Input);
                 parameter.Add("@StaffCategoryId", DbType.Int32, objSchoolCalendarBO.StaffcategoryId, ParameterDirection.Input);
                 // Both dates are sent as NULL if either one is missing, so a range with only one

@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The names map the result sets in order: the first set is read as assigned
                 // sections and the second as unassigned ones.
                 string[] resultname = { "Assign", "Unassign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 // "BOTH" asks the procedure for assigned and unassigned sections in one call. The
                 // other list methods pass the caller's Action instead.
                 sp.Add("@Action", DbType.String, "BOTH", ParameterDirection.Input);
@@ -135,7 +135,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "ClassSectionAssignment" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objSection.Action, ParameterDirection.Input);
                 // The section ids go over as one string. The procedure defines how it is split, so
                 // the format must match what it parses.
@@ -179,7 +179,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "Assign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objSection.Action, ParameterDirection.Input);
                 sp.Add("@StaffId", DbType.Int32, objSection.StaffId, ParameterDirection.Input);
                 sp.Add("@classId", DbType.Int32, objSection.ClassId, ParameterDirection.Input);
@@ -239,7 +239,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "Assign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 // No Rcode or Rmessage parameters exist here, so a successful response leaves
                 // responseCode and responseMessage null.
                 ce.ExecuteDataSet(CommandType.StoredProcedure, "dbo.GetStaffInchargeforAppraisal", ds, resultname, sp);
@@ -279,7 +279,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "Assign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objSection.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -325,7 +325,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "Assign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objSection.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -370,7 +370,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)ht["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] resultname = { "Assign", "Unassign" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objSection.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -27,7 +27,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The single result set is named "PresentMaster" and is read back below as
                 // Tables[0].
                 string[] objTableName = { "PresentMaster" };
-                dal.SpParameters objParams = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters objParams = new SpParameters(RdbmsType.SqlServer);
                 // Every branch below must add the same full set of parameters, with DBNull for the
                 // unused ones, because the procedure takes all of them on every call. An Action
                 // that matches no branch sends only @Action and the output parameters.
@@ -200,7 +200,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // counts). Reordering the result sets in the procedure would swap which list each
                 // one fills.
                 string[] objTableName = { "StaffAttendance", "AttendanceRecord" };
-                dal.SpParameters objParams = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters objParams = new SpParameters(RdbmsType.SqlServer);
 
                 objParams.Add("@BranchId", DbType.String, objStaff.BranchId, ParameterDirection.Input);
                 objParams.Add("@FromDate", DbType.String, objStaff.FromDate, ParameterDirection.Input);

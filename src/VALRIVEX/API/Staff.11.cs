@@ -25,7 +25,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "PresentMaster" };
-                SpParameters spParms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParms = new SpParameters(RdbmsType.SqlServer);
                 spParms.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 // Action is lowered again in every else-if. A null Action throws here and is
                 // reported through the catch block as code "0".
@@ -283,7 +283,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "Staff Master" };
-                SpParameters spParms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParms = new SpParameters(RdbmsType.SqlServer);
                 spParms.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 // The comparison is case-sensitive, unlike the profile method. "Save" would send
                 // only @Action and the output parameters.
@@ -378,7 +378,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StaffMaster" };
-                SpParameters spParms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParms = new SpParameters(RdbmsType.SqlServer);
                 spParms.Add("@MessId", DbType.Int32, objStaff.MessId, ParameterDirection.Input);
                 spParms.Add("@MessSlotId", DbType.Int32, objStaff.MessSlotId, ParameterDirection.Input);
                 spParms.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
@@ -452,7 +452,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StaffMaster" };
-                SpParameters spParms = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParms = new SpParameters(RdbmsType.SqlServer);
                 spParms.Add("@MessId", DbType.Int32, objStaff.MessId, ParameterDirection.Input);
                 spParms.Add("@MessSlotId", DbType.Int32, objStaff.MessSlotId, ParameterDirection.Input);
                 // Only null skips parsing. An empty or badly formed string makes ParseExact throw,

@@ -28,7 +28,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster", "StaffPeriodDayList" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@StaffMasterId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -108,7 +108,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, "CLASS", ParameterDirection.Input);
                 spParam.Add("@CommonId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
@@ -163,7 +163,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, "SECTION", ParameterDirection.Input);
                 spParam.Add("@CommonId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
@@ -218,7 +218,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, "SUBJECT", ParameterDirection.Input);
                 spParam.Add("@CommonId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
@@ -289,7 +289,7 @@ namespace BusinessLayer.VALRIVEX.API
                 }
                 #endregion
 
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@TeacherTimeTableId", DbType.Int32, list.TeacherTimeTableId, ParameterDirection.InputOutput);
                 spParam.AddSQL("@TeacherDayIdList", SqlDbType.Structured, dtDay, ParameterDirection.Input);
                 spParam.Add("@PeriodId", DbType.Int32, list.PeriodId, ParameterDirection.Input);
@@ -356,7 +356,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -415,7 +415,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -477,7 +477,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -537,7 +537,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
 
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 if (objStaff.Action.ToLower() == "delete_account")
                 {
@@ -590,7 +590,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString, true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 spParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
@@ -655,7 +655,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffClassSubjectAssignment" };
 
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 spParam.Add("@ClassId", DbType.Int32, objStaff.ClassId, ParameterDirection.Input);
                 spParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
@@ -707,7 +707,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor(strConnString,true);
                 DataSet ds = new DataSet();
                 string[] strTableName = { "StaffMaster" };
-                SpParameters spParam = new SpParameters(RdbmsType.SQLSERVER);               
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);               
                 spParam.Add("@CategoryId", DbType.Int32, objStaff.StaffCategoryId, ParameterDirection.Input);
                 spParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -37,7 +37,7 @@ namespace BusinessLayer.VALRIVEX.API
                     dt.Rows.Add(objBranchMaster.BranchId);
                 }
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
 
                 // Structured is SQL Server specific, which is why this parameter goes through
                 // AddSQL rather than the generic Add used for the others.
@@ -92,7 +92,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)htDBSetting["ConnectionString"], true);
                 DataSet dsStaffmaster = new DataSet();
                 String[] tables = { "AppAccess" };
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // AppaccessId is input and output: the value read back after the call may differ
                 // from the one sent in, and only the read-back value is returned to the caller.
                 spParams.Add("@AppaccessId", DbType.Int32, objStaff.AppAccessID, ParameterDirection.InputOutput);
@@ -142,7 +142,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tables = { "StaffMaster" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // A null SchoolId or BranchId is passed as DBNull so the procedure receives SQL
                 // NULL; Category is sent as is with no null handling.
                 spParams.Add("@SchoolId", DbType.Int32, objStaff.SchoolId == null ? DBNull.Value : (object)objStaff.SchoolId, ParameterDirection.Input);
@@ -217,7 +217,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tables = { "StaffMaster" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 // A null date range is sent only when both dates are empty; if just one is empty,
                 // both strings go to the procedure unchanged, so the empty one arrives as an empty
@@ -288,7 +288,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tables = { "StaffMaster" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // FromDate is reused as the single attendance date for this status lookup; ToDate
                 // is not sent.
                 spParams.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
@@ -373,7 +373,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tables = { "StaffMaster" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
 
                 // Unlike the total-count report, a null range is sent when either date is empty,
@@ -472,7 +472,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 String[] tables = { "StaffMaster" };
 
-                SpParameters spParams = new SpParameters(RdbmsType.SQL);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
 
                 // Same rule as the attendance sheet: if either date is empty, both are sent as

@@ -25,7 +25,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet MainDataSet = new DataSet();
                 string[] Tables = { "StaffMaster" };
 
-                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlServer);
                
                 spMainParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 if (objStaff.FromDate == "" || objStaff.ToDate == "" )
@@ -104,7 +104,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet MainDataSet = new DataSet();
                 string[] Tables = { "PresentMaster", "AbsentMaster" };
 
-                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlServer);
                 spMainParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
 
                 if (objStaff.FromDate == "" && objStaff.ToDate == "")
@@ -246,7 +246,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet MainDataSet = new DataSet();
                 string[] Tables = { "Staff Master" };
 
-                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlServer);
                 spMainParameters.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
 
                 if (objStaff.Action == "save")
@@ -421,7 +421,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet MainDataSet = new DataSet();
                 string[] Tables = { "Staff Master" };
 
-                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlServer);
                 spMainParameters.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
 
                 if (objStaff.Action == "save")
@@ -526,7 +526,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet MainDataSet = new DataSet();
                 string[] Tables = { "StaffMaster" };
 
-                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spMainParameters = new SpParameters(RdbmsType.SqlServer);
                 spMainParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 if (objStaff.FromDate == "" && objStaff.ToDate == "")
                 {

@@ -25,7 +25,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] Table = { "StaffMaster" };
 
-                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SqlServer);
                 {
                     oSqlParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                     if (objStaff.FromDate == "" && objStaff.ToDate == "")
@@ -104,7 +104,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] Table = { "StaffMaster" };
 
 
-                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SqlServer);
                 {
                     if (objStaff.FromDate == "" && objStaff.ToDate == "")
                     {
@@ -204,7 +204,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] Table = { "studentmaster" };
 
-                dal.SpParameters oSqlParameters=new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters=new SpParameters(RdbmsType.SqlServer);
                 {
                     if (objStaff.FromDate == "" && objStaff.ToDate == "")
                     {
@@ -281,7 +281,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] Table = { "StaffMaster" };
 
-                dal.SpParameters oSqlParameters=new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters=new SpParameters(RdbmsType.SqlServer);
                 {
 
                     DataTable dt = new DataTable();
@@ -437,7 +437,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] Table = { "StaffMaster" };
 
-                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SqlServer);
                 {
                     oSqlParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                     oSqlParameters.Add("@SchoolCode", DbType.String, objStaff.SchoolCode, ParameterDirection.Input);
@@ -495,7 +495,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] Table = { "StaffMaster" };
 
-                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SqlServer);
                 {
                     oSqlParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                     oSqlParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -594,7 +594,7 @@ namespace BusinessLayer.VALRIVEX.API
                     i++;
                 }
 
-                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SQLSERVER);
+                dal.SpParameters oSqlParameters = new SpParameters(RdbmsType.SqlServer);
                 {
 
                     oSqlParameters.Add("@CreatedBy", DbType.Int32, objStaff.CreatedBy, ParameterDirection.Input);

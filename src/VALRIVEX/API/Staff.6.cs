@@ -20,7 +20,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 objSpParam.Add("@Rcode", System.Data.DbType.Int16, Direction: ParameterDirection.Output);
                 objSpParam.Add("@Rmessage", System.Data.DbType.String, string.Empty, ParameterDirection.Output);
@@ -88,7 +88,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 objSpParam.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 objSpParam.Add("@Rcode", System.Data.DbType.Int16, Direction: ParameterDirection.Output);
@@ -138,7 +138,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable ht = new Hashtable();
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] tablename = { "StaffSectionAssignList" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 // The column order StaffId, ClassId, SectionId must match the table type that
                 // @lstStaffSectionList is declared with. Values are added by position, not by
                 // name. A null StaffSectionList throws in the loop, so no call is made and code
@@ -187,7 +187,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster", "Branch", "UserType" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 objSpParam.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 objSpParam.Add("@SchoolId", DbType.Int32, objStaff.SchoolId, ParameterDirection.Input);
@@ -274,7 +274,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster", "Branch", "UserType" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 objSpParam.Add("@StaffName", DbType.String, objStaff.StaffName, ParameterDirection.Input);
                 objSpParam.Add("@SchoolId", DbType.Int32, objStaff.SchoolId, ParameterDirection.Input);
@@ -322,7 +322,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 // Action is compared lower-cased, so "Save", "SAVE" and "save" all take this
                 // branch. A null Action throws here and is reported through the catch as code "0".
@@ -535,7 +535,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor exe = new CommandExecutor(Convert.ToString(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 DataSet ds = new DataSet();
                 string[] tablenames = { "StaffMaster" };
-                SpParameters objSpParam = new SpParameters(RdbmsType.SQL);
+                SpParameters objSpParam = new SpParameters(RdbmsType.SqlServer);
                 objSpParam.Add("@StaffType", DbType.String, objStaff.StaffType, ParameterDirection.Input);
                 objSpParam.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
                 objSpParam.Add("@Rcode", System.Data.DbType.Int16, Direction: ParameterDirection.Output);

@@ -29,7 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] tableNames = new string[1];
                 tableNames[0] = "StaffSectionAssignList";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 DataTable dt = new DataTable();
 
                 objSpParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
@@ -108,7 +108,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] tableNames = new string[1];
                 tableNames[0] = "StaffMaster";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStaff.BranchId, ParameterDirection.Input);
@@ -189,7 +189,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] tableNames = new string[1];
                 tableNames[0] = "StaffMaster";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -254,7 +254,7 @@ namespace BusinessLayer.VALRIVEX.API
                 tableNames[0] = "StaffMaster";
                 tableNames[1] = "Branch";
                 tableNames[2] = "UserType";
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParameters.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 objSpParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
@@ -436,7 +436,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] tableNames = new string[1];
                 tableNames[0] = "StaffMaster";
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // Input Parameters
                 objSpParameters.Add("@StaffType", DbType.String, objStaff.StaffType, ParameterDirection.Input);

@@ -26,7 +26,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // third.
                 string[] TableName = { "StaffMaster", "Branch", "UserType" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@Action", System.Data.DbType.String, objStaff.Action, System.Data.ParameterDirection.Input);
                 parameters.Add("@StaffId", System.Data.DbType.Int32, objStaff.StaffId, System.Data.ParameterDirection.Input);
                 parameters.Add("@IsActive", System.Data.DbType.String, objStaff.IsActive1, System.Data.ParameterDirection.Input);
@@ -203,7 +203,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);
                 parameters.Add("@CategoryId", System.Data.DbType.Int32, objStaff.CategoryId, System.Data.ParameterDirection.Input);
                 parameters.Add("@StaffType", System.Data.DbType.String, objStaff.StaffType, System.Data.ParameterDirection.Input);
@@ -256,7 +256,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@AppAccessId", System.Data.DbType.Int32, objStaff.AppAccessID, System.Data.ParameterDirection.Input);
                 parameters.Add("@StaffId", System.Data.DbType.Int32, objStaff.StaffId, System.Data.ParameterDirection.Input);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);
@@ -315,7 +315,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@AppAccessId", System.Data.DbType.Int32, objStaff.AppAccessID, System.Data.ParameterDirection.Input);
                 parameters.Add("@StaffId", System.Data.DbType.Int32, objStaff.StaffId, System.Data.ParameterDirection.Input);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);
@@ -381,7 +381,7 @@ namespace BusinessLayer.VALRIVEX.API
             {
                 System.Collections.Hashtable Setting = new System.Collections.Hashtable();
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@ImagePath", System.Data.DbType.String, objStaff.ImagePath, System.Data.ParameterDirection.Input);
                 parameters.Add("@StaffId", System.Data.DbType.Int32, objStaff.StaffId, System.Data.ParameterDirection.Input);
                 parameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
@@ -418,7 +418,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);
                 parameters.Add("@ClassId", System.Data.DbType.Int32, objStaff.ClassId, System.Data.ParameterDirection.Input);
                 parameters.Add("@Session", System.Data.DbType.String, objStaff.Session, System.Data.ParameterDirection.Input);
@@ -482,7 +482,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);
                 parameters.Add("@ClassId", System.Data.DbType.Int32, objStaff.ClassId, System.Data.ParameterDirection.Input);
                 parameters.Add("@SectionId", System.Data.DbType.Int32, objStaff.SectionId, System.Data.ParameterDirection.Input);
@@ -535,7 +535,7 @@ namespace BusinessLayer.VALRIVEX.API
             {
                 System.Collections.Hashtable Setting = new System.Collections.Hashtable();
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 // The values are passed as they are. Whether a null field clears or keeps the
                 // stored value is decided by UpdateStaffInfo, not here.
                 parameters.Add("@Address", System.Data.DbType.String, objStaff.Address, System.Data.ParameterDirection.Input);
@@ -578,7 +578,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dal.CommandExecutor ce = new dal.CommandExecutor(Convert.ToString(((System.Collections.Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"]), true);
                 string[] TableName = { "StaffMaster" };
                 System.Data.DataSet dataSet = new System.Data.DataSet();
-                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SQLServer);
+                dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 parameters.Add("@StaffCategoryId", System.Data.DbType.Int32, objStaff.StaffCategoryId, System.Data.ParameterDirection.Input);
                 parameters.Add("@DesignationId", System.Data.DbType.Int32, objStaff.DesignationId, System.Data.ParameterDirection.Input);
                 parameters.Add("@BranchId", System.Data.DbType.Int32, objStaff.BranchId, System.Data.ParameterDirection.Input);

@@ -65,7 +65,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Tables[1] is branch rows and Tables[2] is user type rows. The loops below index
                 // them in that order and expect all three to be returned.
                 string[] tableNames = { "StaffMaster", "Branch", "UserType" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objStaff.Action, ParameterDirection.Input);
                 spParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.Input);
                 spParameters.Add("@IsActive", DbType.String, objStaff.IsActive1, ParameterDirection.Input);
@@ -279,7 +279,7 @@ namespace BusinessLayer.VALRIVEX.API
                     }
                 }
 
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.AddSQL("@BranchList", SqlDbType.Structured, BranchList, ParameterDirection.Input);
                 spParameters.AddSQL("@AppAccessList", SqlDbType.Structured, AppAccessList, ParameterDirection.Input);
                 // InputOutput, so the procedure can write the staff id back. That value is read
@@ -420,7 +420,7 @@ namespace BusinessLayer.VALRIVEX.API
                         AppAccessList.Rows.Add(new object[] { lt.BrId, lt.AppAccessType, lt.StaffCode, lt.SchoolCode });
                     }
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.AddSQL("@BranchList", SqlDbType.Structured, BranchList, ParameterDirection.Input);
                 spParameters.AddSQL("@AppAccessList", SqlDbType.Structured, AppAccessList, ParameterDirection.Input);
                 spParameters.Add("@StaffId", DbType.Int32, objStaff.StaffId, ParameterDirection.InputOutput);

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor dbCommandWrapper = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "Question" };
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.String, objStudent.BranchId, ParameterDirection.Input);
                 dbParameters.Add("@MonthId", DbType.String, objStudent.MonthId, ParameterDirection.Input);
                 dbParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
@@ -160,7 +160,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // StudentId is sent as a string, so the procedure may receive more than one id in
                 // this parameter if it splits them itself. SectionId and BranchId are sent as
@@ -212,7 +212,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // ClassId is sent as a string here but as Int32 in the other reports, so the
                 // procedure has to accept the value in that form.
@@ -276,7 +276,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
 
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
 
@@ -336,7 +336,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);               
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);               
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 dbParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 dbParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -398,7 +398,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 dbParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 dbParameters.Add("@FromAge", DbType.Int32, objStudent.FromAge, ParameterDirection.Input);
@@ -462,7 +462,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 dbParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
 
@@ -522,7 +522,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
 
                 dbParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -587,7 +587,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] DataSetTables = new string[] { "StudentMaster" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                  dbParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                  dbParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -655,7 +655,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // and the indexes used below depend on that order.
                 string[] DataSetTables = new string[] { "StudentMaster", "SubjectList" };
 
-                SpParameters dbParameters = new SpParameters(RdbmsType.Mssql);
+                SpParameters dbParameters = new SpParameters(RdbmsType.SqlServer);
                 dbParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 dbParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 dbParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);

@@ -28,7 +28,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objExecutor = new CommandExecutor(objSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 string[] arrTables = { "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@AdmissionNumber", DbType.String, objStudent.AdmissionNo, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
@@ -120,7 +120,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objExecutor = new CommandExecutor(objSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 string[] arrTables = { "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -198,7 +198,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objExecutor = new CommandExecutor(objSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 string[] arrTables = { "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // Action is compared in lower case, so "Get", "GET" and "get" are treated alike. A
                 // null Action throws here, which the catch reports as code "0".
@@ -327,7 +327,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objExecutor = new CommandExecutor(objSetting["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 string[] arrTables = { "StudentMaster" };
-                SpParameters objSpParameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // Get looks students up by the search text within a branch. Every other field is
                 // sent as null.

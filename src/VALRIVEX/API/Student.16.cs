@@ -38,7 +38,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableNames = { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 sp.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -193,7 +193,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableNames = { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.Int32, objStudent.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -251,7 +251,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableNames = { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -288,7 +288,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 sp.Add("@Admission", DbType.String, objStudent.AdmissionNo, ParameterDirection.Input);
@@ -396,7 +396,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 string[] tableNames = { "StudentMaster", "SubjectList" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 sp.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -514,7 +514,7 @@ namespace BusinessLayer.VALRIVEX.API
                 dtDeactivateStudent.Columns.Add("Request");
 
                 string[] tableNames = { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
 
                 // One row per request item. The Rows.Add values follow the column order above. A
                 // null DeactivateStudent list throws and comes back as code "0". An empty list

@@ -59,7 +59,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // Action is matched case-insensitively against "insert", "get" and "getforstaff".
                 // Any other value adds only @Action and the two output parameters before the call.
@@ -227,7 +227,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // For transport, insert passes RouteId where the meal insert passes feeid. This
                 // procedure has no @feeid parameter.
@@ -357,7 +357,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -494,7 +494,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@MessId", DbType.Int32, objStudent.MessId, ParameterDirection.Input);
                 
@@ -568,7 +568,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentRequestList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
 
 
@@ -653,7 +653,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 string[] strTableArr = { "StudentRequestList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 // Dates arrive as dd-MM-yyyy and are sent as yyyy-MM-dd strings; for example,

@@ -32,7 +32,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentRequest" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
@@ -80,7 +80,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentRequestList" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -151,7 +151,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -236,7 +236,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.AddSQL("@ClassIdList", SqlDbType.Structured, dtclassids, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -297,7 +297,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -364,7 +364,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -522,7 +522,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.AddSQL("@Class_SectionIdList", SqlDbType.Structured, dtclassids, ParameterDirection.Input);
                 objSpParameters.Add("@Active", DbType.Int32, objStudent.IsActive, ParameterDirection.Input);
                 objSpParameters.Add("@AdmStatus", DbType.String, objStudent.AdmissionStatus, ParameterDirection.Input);
@@ -594,7 +594,7 @@ namespace BusinessLayer.VALRIVEX.API
                     dt.Rows.Add(obj.InsertedUserID, obj.StudentId, obj.StudentName, obj.FatherName, obj.SectionId, obj.AdmissionNumber);
                 }
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.AddSQL("@StudentList", SqlDbType.Structured, dt, ParameterDirection.Input);
 
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -644,7 +644,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] TableNames = new string[] { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MSSQL);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
 
                 // Every filter is passed as a string, including the id filters, so their format is
                 // whatever the procedure expects.

@@ -24,7 +24,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TableName = { "StudentMaster" };
 
-                SpParameters oParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParameters = new SpParameters(RdbmsType.SqlServer);
                 oParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 oParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 oParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -143,7 +143,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TableName = { "StudentMaster" };
 
-                SpParameters oParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParameters = new SpParameters(RdbmsType.SqlServer);
                 oParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 oParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 oParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -276,7 +276,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TableName = { "StudentMaster" };
 
-                SpParameters oParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParameters = new SpParameters(RdbmsType.SqlServer);
                 oParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 oParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 oParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
@@ -332,7 +332,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TableName = { "StudentMaster" };
 
-                SpParameters oParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParameters = new SpParameters(RdbmsType.SqlServer);
                 oParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 oParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 oParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
@@ -386,7 +386,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TableName = { "StudentMaster" };
 
-                SpParameters oParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oParameters = new SpParameters(RdbmsType.SqlServer);
                 oParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 oParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 oParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);

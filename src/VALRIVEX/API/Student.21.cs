@@ -21,7 +21,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strConnectionString = (string)ht["ConnectionString"];
                 CommandExecutor objCommandExecuter = new CommandExecutor(strConnectionString, true);
                 DataSet ds = new DataSet();
-                SpParameters prm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 prm.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 prm.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
@@ -193,7 +193,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strConnectionString = (string)ht["ConnectionString"];
                 CommandExecutor objCommandExecuter = new CommandExecutor(strConnectionString, true);
                 DataSet ds = new DataSet();
-                SpParameters prm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 prm.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prm.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -231,7 +231,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strConnectionString = (string)ht["ConnectionString"];
                 CommandExecutor objCommandExecuter = new CommandExecutor(strConnectionString, true);
                 DataSet ds = new DataSet();
-                SpParameters prm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 prm.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 prm.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -285,7 +285,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strConnectionString = (string)ht["ConnectionString"];
                 CommandExecutor objCommandExecuter = new CommandExecutor(strConnectionString, true);
                 DataSet ds = new DataSet();
-                SpParameters prm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 prm.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 prm.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -342,7 +342,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string strConnectionString = (string)ht["ConnectionString"];
                 CommandExecutor objCommandExecuter = new CommandExecutor(strConnectionString, true);
                 DataSet ds = new DataSet();
-                SpParameters prm = new SpParameters(RdbmsType.SQLServer);
+                SpParameters prm = new SpParameters(RdbmsType.SqlServer);
                 prm.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 prm.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 prm.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);

@@ -46,7 +46,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommand = new CommandExecutor(_connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 parameters.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
@@ -235,7 +235,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommand = new CommandExecutor(_connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@ShiftRemarks", DbType.String, objStudent.ShiftRemarks, ParameterDirection.Input);
                 parameters.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.InputOutput);
@@ -416,7 +416,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommand = new CommandExecutor(_connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
 
@@ -474,7 +474,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommand = new CommandExecutor(_connectionString, true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters parameters = new SpParameters(RdbmsType.SQLServer);
+                SpParameters parameters = new SpParameters(RdbmsType.SqlServer);
 
                 parameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 parameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);

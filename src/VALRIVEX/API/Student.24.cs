@@ -44,7 +44,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Only the first result set is used. If the procedure returns none, Tables[0]
                 // throws and the catch answers with code "0".
                 string[] DT_NAME = { "StudentMaster" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // The branch filter is sent as a string. Its format is whatever the procedure
                 // expects.
                 oSpParameters.Add("@BranchIdSelected", System.Data.DbType.String, objStudent.BranchIdSelected, System.Data.ParameterDirection.Input);
@@ -96,7 +96,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The two names bind to the first and second result sets. Both are indexed below,
                 // so the procedure must return at least two sets.
                 string[] DT_NAME = { "CountList", "NotDownloadList" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 oSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
                 oSpParameters.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
@@ -153,7 +153,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DSObj = new DataSet();
                 string[] DT_NAME = { "StudentMaster" };
 
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 // Several student ids travel as one string in MultipleStudentId. Splitting it is
                 // left to the procedure.
@@ -223,7 +223,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DSObj = new DataSet();
                 string[] DT_NAME = { "StudentMaster" };
 
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 // Several ids are passed as one string. Their separator and format are defined by
                 // the procedure.
@@ -298,7 +298,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Tables.Count. If fewer sets come back, the index throws and the catch replies
                 // with code "0".
                 string[] DT_NAME = { "CountList", "ProDownloadStudentList", "NonProDownloadStudentList", "ProNotDownloadStudentList", "NonProNotDownloadStudentList", "NotDownloadAppStudentList", "AllStudentList" };
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 oSpParameters.Add("@Rcode", System.Data.DbType.Int16, 0, System.Data.ParameterDirection.Output);
                 oSpParameters.Add("@Rmessage", System.Data.DbType.String, "", System.Data.ParameterDirection.Output);
@@ -378,7 +378,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet DSObj = new DataSet();
                 string[] DT_NAME = { "StudentMaster" };
 
-                SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@BranchId", System.Data.DbType.Int32, objStudent.BranchId, System.Data.ParameterDirection.Input);
                 oSpParameters.Add("@ClassId", System.Data.DbType.Int32, objStudent.ClassId, System.Data.ParameterDirection.Input);
                 oSpParameters.Add("@SectionId", System.Data.DbType.Int32, objStudent.SectionId, System.Data.ParameterDirection.Input);
@@ -444,7 +444,7 @@ namespace BusinessLayer.VALRIVEX.API
                 HttpContext objHttpContext = HttpContext.Current;
                 CommandExecutor obj_CmntExec = new CommandExecutor((string)((Hashtable)objHttpContext.Application["Setting"])["ConnectionString"], true);
 
-            SpParameters oSpParameters = new SpParameters(RdbmsType.MsSql);
+            SpParameters oSpParameters = new SpParameters(RdbmsType.SqlServer);
                 oSpParameters.Add("@ShiftRemarks", System.Data.DbType.String, objStudent.ShiftRemarks, System.Data.ParameterDirection.Input);
                 // StudentId is both sent and read back. The procedure is expected to write the
                 // resulting id into it, which is picked up after execution.

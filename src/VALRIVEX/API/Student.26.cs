@@ -35,7 +35,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "CountList" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 // Rcode and Rmessage are output parameters filled by the procedure. They are read
@@ -80,7 +80,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "CountList" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 spPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -118,7 +118,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "CountList" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 spPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spPara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -154,7 +154,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "LastEnteredStaffCode" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 spPara.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spPara.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -191,7 +191,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "StudentMaster" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 // The letter number is sent as Int32, so only whole numbers within Int32 range can
                 // be stored.
@@ -296,7 +296,7 @@ namespace BusinessLayer.VALRIVEX.API
                         , item.OverTime
                         );
                 }
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
 
 
                 // The staff rows go to the procedure as one table-valued parameter, so every row
@@ -391,7 +391,7 @@ namespace BusinessLayer.VALRIVEX.API
                         , item.OverTime
                         );
                 }
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 // The same procedure edits or deletes depending on Action, together with the
                 // StaffId and MonthId sent alongside the salary table.
                 spPara.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
@@ -497,7 +497,7 @@ namespace BusinessLayer.VALRIVEX.API
                         , item.txtOtherdeduction2
                         );
                 }
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 spPara.AddSQL("@SalaryDetails", SqlDbType.Structured, Dt, ParameterDirection.Input);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
@@ -625,7 +625,7 @@ namespace BusinessLayer.VALRIVEX.API
                 string[] tables = { "Staff Salary" };
                
 
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 // The StudentID field carries the enquiry master id expected by the procedure.
                 spPara.Add("@StudentEnquiryMasterId", DbType.Int32, objStudent.StudentID,ParameterDirection.Input);
@@ -683,7 +683,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ex = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tables = { "StudentIdList" };
-                SpParameters spPara = new SpParameters(RdbmsType.SQLSERVER);
+                SpParameters spPara = new SpParameters(RdbmsType.SqlServer);
                 spPara.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 spPara.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 spPara.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);

@@ -22,7 +22,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCE = new CommandExecutor(Application["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 var arrTables = new string[] { "StudentMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
                 
                 objSpParams.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
@@ -75,7 +75,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCE = new CommandExecutor(Application["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 var arrTables = new string[] { "StudentMaster" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
 
                 objSpParams.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 objSpParams.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
@@ -225,7 +225,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCE = new CommandExecutor(Application["ConnectionString"].ToString(), true);
                 DataSet ds = new DataSet();
                 var arrTables = new string[] { "StudentMaster", "Subject", "Assigned" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 objSpParams.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objSpParams.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);

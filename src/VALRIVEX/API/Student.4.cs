@@ -31,7 +31,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
                 String[] tableName = new string[] { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentIdList", DbType.String, objStudent.StudentIdList, ParameterDirection.Input);
                 sp.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
                 sp.Add("@InsertedUserID", DbType.Int32, objCommon.InsertedUserID, ParameterDirection.Input);
@@ -82,7 +82,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable objSetting = new Hashtable();
                 objSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor _ceLogin = new CommandExecutor((string)objSetting["ConnectionString"], true);
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 int Id = 0, DocumentTypeId = 0, CreatedBy = 0, AcId = 0;
                 string DocumentPath = "";
 
@@ -205,7 +205,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 String[] tableName = new string[] { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
 
                 sp.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
 
@@ -281,7 +281,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
                 String[] tableName = new string[] { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 // This is a table-valued parameter, so it goes through AddSQL with
                 // SqlDbType.Structured rather than through Add with DbType.
                 sp.AddSQL("@StudentIdList", SqlDbType.Structured, dt, ParameterDirection.Input);
@@ -390,7 +390,7 @@ namespace BusinessLayer.VALRIVEX.API
                         
                     }
                 }
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.AddSQL("@StudentList", SqlDbType.Structured, dt, ParameterDirection.Input);
                 sp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 sp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -436,7 +436,7 @@ namespace BusinessLayer.VALRIVEX.API
                 objSetting = (Hashtable)HttpContext.Current.Application["Setting"];
                 CommandExecutor ce = new CommandExecutor((string)objSetting["ConnectionString"], true);
                 DataSet ds = new DataSet();
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
                 sp.Add("@PartnerId", DbType.Int32, objStudent.PartnerId, ParameterDirection.Input);
                 sp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
@@ -480,7 +480,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 String[] tableName = new string[] { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 sp.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -621,7 +621,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
 
                 String[] tableName = new string[] { "StudentMaster" };
-                SpParameters sp = new SpParameters(RdbmsType.mssql);
+                SpParameters sp = new SpParameters(RdbmsType.SqlServer);
                 sp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 sp.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 sp.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);

@@ -25,7 +25,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Result sets are named by position. The first table the procedure returns becomes
                 // "StudentMaster".
                 string[] tableNames = { "StudentMaster" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 inputParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -89,7 +89,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
 
@@ -145,7 +145,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // list. The procedure must return them in this order, or the columns read below
                 // will not exist.
                 string[] tableNames = { "StudentMaster", "SubjectList" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.Input);
                 inputParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -255,7 +255,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // subjects come from the "Subject" column of the student row, not from a separate
                 // list.
                 string[] tableNames = { "StudentMaster", "SubjectList" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
 
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
@@ -353,7 +353,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The student details must come first and the subject list second, matching the
                 // order in which Tables[0] and Tables[1] are read.
                 string[] tableNames = { "StudentMaster", "SubjectList" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 inputParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -457,7 +457,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 inputParameters.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 inputParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 inputParameters.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -506,7 +506,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor((string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet ds = new DataSet();
                 string[] tableNames = { "StudentMaster" };
-                SpParameters inputParameters = new SpParameters(dal.RdbmsType.Mssql);
+                SpParameters inputParameters = new SpParameters(dal.RdbmsType.SqlServer);
                 // The path is sent as text exactly as the caller gives it. It is not checked or
                 // normalised here.
                 inputParameters.Add("@ImagePath", DbType.String, objStudent.ImagePath, ParameterDirection.Input);

@@ -43,7 +43,7 @@ namespace BusinessLayer.VALRIVEX.API
                     indexno++;
                 }
 
-                SpParameters dstrp = new SpParameters(RdbmsType.SQLServer);
+                SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
                 dstrp.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 dstrp.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 dstrp.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -246,7 +246,7 @@ namespace BusinessLayer.VALRIVEX.API
                     indexno++;
                 }
 
-                SpParameters dstrp = new SpParameters(RdbmsType.SQLServer);
+                SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
                 dstrp.AddSQL("@lstExcel", SqlDbType.Structured, dataTable, ParameterDirection.Input);
                 dstrp.Add("@BranchId", DbType.String, objStudent.BranchId, ParameterDirection.Input);
                 dstrp.Add("@SchoolId", DbType.String, objStudent.SchoolId, ParameterDirection.Input);
@@ -289,7 +289,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dr = new DataSet();
                 string[] tableName = { "StudentMaster" };
 
-                SpParameters dstrp = new SpParameters(RdbmsType.SQLServer);
+                SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
 
                 dstrp.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 dstrp.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
@@ -426,7 +426,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dr = new DataSet();
                 string[] tableName = { "StudentMaster" };
                 
-                SpParameters dstrp = new SpParameters(RdbmsType.SQLServer);
+                SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
 
                 dstrp.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 dstrp.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);

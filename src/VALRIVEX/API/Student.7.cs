@@ -31,7 +31,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] strFlexyTables = { "StudentMaster"
                                           };
-                SpParameters cmdParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters cmdParams = new SpParameters(RdbmsType.SqlServer);
                 cmdParams.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 cmdParams.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 cmdParams.Add("@SectionId", DbType.Int32, objStudent.SectionId, ParameterDirection.Input);
@@ -192,7 +192,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResult = new DataSet();
                 string[] strFlexyTables = { "StudentMaster"
                                           };
-                SpParameters cmdParams = new SpParameters(RdbmsType.SQLServer);
+                SpParameters cmdParams = new SpParameters(RdbmsType.SqlServer);
                 cmdParams.Add("@ShiftRemarks", DbType.String, objStudent.ShiftRemarks, ParameterDirection.Input);
                 // InputOutput because the procedure reports back the id of the student it saved;
                 // the value read after the call is what the caller receives as the new or existing

@@ -26,7 +26,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
-                dal.SpParameters objDBparms = new dal.SpParameters((dal.RdbmsType)RDBMSType);
+                dal.SpParameters objDBparms = new dal.SpParameters(RDBMSType);
 
                     objDBparms.Add("@StudentId", DbType.Int32, objStudent.StudentId, ParameterDirection.InputOutput);
                     objDBparms.Add("@StudentName", DbType.String, objStudent.StudentName, ParameterDirection.Input);
@@ -167,7 +167,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
-                dal.SpParameters objDBparms = new dal.SpParameters((dal.RdbmsType)RDBMSType);
+                dal.SpParameters objDBparms = new dal.SpParameters(RDBMSType);
 
                 objDBparms.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
 
@@ -223,7 +223,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
-                dal.SpParameters objDBparms = new dal.SpParameters((dal.RdbmsType)RDBMSType);
+                dal.SpParameters objDBparms = new dal.SpParameters(RDBMSType);
 
                 
 
@@ -296,7 +296,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
-                dal.SpParameters objDBparms = new dal.SpParameters((dal.RdbmsType)RDBMSType);
+                dal.SpParameters objDBparms = new dal.SpParameters(RDBMSType);
 
                 objDBparms.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 objDBparms.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);

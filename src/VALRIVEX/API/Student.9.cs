@@ -18,7 +18,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsResutl = new DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters spParam = new SpParameters(RdbmsType.MSSQL);
+                SpParameters spParam = new SpParameters(RdbmsType.SqlServer);
                 spParam.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
                 spParam.Add("@BranchId", DbType.Int32, objStudent.BranchId, ParameterDirection.Input);
                 // ✅ Convert FromDate if provided

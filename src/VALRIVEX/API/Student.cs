@@ -60,7 +60,7 @@ namespace BusinessLayer.VALRIVEX.API
                     // returns.
                     string[] TableNames = { "StudentMaster" };
 
-                    SpParameters objSpParameters = new SpParameters(RdbmsType.Sql);
+                    SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                     objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                     objSpParameters.Add("@DeActiveStatus", DbType.String, objStudent.DeActiveStatus, ParameterDirection.Input);
                     objSpParameters.Add("@DeActiveRemarks", DbType.String, objStudent.DeActivateRemarks, ParameterDirection.Input);
@@ -177,7 +177,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudent = new DataSet();
                 string[] TableNames = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // Ids are passed as given, including 0. Whether 0 means "no filter" is decided
                 // inside the procedure.
@@ -337,7 +337,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudent = new DataSet();
                 string[] TableNames = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 objSpParameters.Add("@SchoolId", DbType.Int32, objStudent.SchoolId, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objStudent.ClassId, ParameterDirection.Input);
@@ -493,7 +493,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudent = new DataSet();
                 string[] TableNames = { "StudentMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.Sql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objStudent.Action, ParameterDirection.Input);
                 // Unlike the filter methods, this one sends no StudentId. The parameter order here
                 // has BranchId before ClassId.

@@ -29,7 +29,7 @@ namespace BusinessLayer.VALRIVEX.API
             {
                 Hashtable settings = (Hashtable)HttpContext.Current.Application["Setting"];
                 dal.CommandExecutor cmdExecutor = new dal.CommandExecutor((string)settings["ConnectionString"], true);
-                dal.SpParameters spParameters = new dal.SpParameters(dal.RdbmsType.SqlClient);
+                dal.SpParameters spParameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
                 spParameters.Add("@ToBranchID", DbType.Int32, objStudentBranchShiftBO.ToBranchID, ParameterDirection.Input);
                 spParameters.Add("@StudentID", DbType.Int32, objStudentBranchShiftBO.StudentID, ParameterDirection.Input);
                 spParameters.Add("@ClassID", DbType.Int32, objStudentBranchShiftBO.ClassID, ParameterDirection.Input);

@@ -71,7 +71,7 @@ namespace BusinessLayer.VALRIVEX.API
                 };
 
                 //Parameters of Student Master
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                 // Action is passed through as given, and the procedure decides from it what this
                 // call does. This method only reads back rows and the two output values.
                 sqlParameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
@@ -219,7 +219,7 @@ namespace BusinessLayer.VALRIVEX.API
                     "StudentMaster"
                 };
 
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
 
                 sqlParameters.Add("@BranchId", DbType.Int32, objStudentEnquiry.BranchId, ParameterDirection.Input);
                 sqlParameters.Add("@SchoolId", DbType.Int32, objStudentEnquiry.SchoolId, ParameterDirection.Input);
@@ -321,7 +321,7 @@ namespace BusinessLayer.VALRIVEX.API
                 };
 
                 //Parameters of Student Master
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                 sqlParameters.Add("@BranchId", DbType.Int32, objStudentEnquiry.BranchId, ParameterDirection.Input);
                 sqlParameters.Add("@SchoolId", DbType.Int32, objStudentEnquiry.SchoolId, ParameterDirection.Input);
                 // Same rule as the date range: the input must parse exactly as "dd-MM-yyyy", or
@@ -457,7 +457,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor ce = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
                 //Parameters of Student Master
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                 // InputOutput: the caller's id goes in, and the procedure's value comes back out
                 // and is read after the call finishes.
                 sqlParameters.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentEnquiry.StudentEnquiryMasterId, ParameterDirection.InputOutput);
@@ -609,7 +609,7 @@ namespace BusinessLayer.VALRIVEX.API
             ResponseStudentRegistration objResponse = null;
             try
             {
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                
                 sqlParameters.Add("@TransactionType", DbType.String, objStudentRegistration.TransactionType, ParameterDirection.Input);
                 // Amount is sent as text. The procedure receives exactly the text in
@@ -728,7 +728,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
                 //Parameters of Student Master
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                 // AddSQL with SqlDbType.Structured is how the table goes to the server. The plain
                 // Add overloads take a DbType, which has no table-valued type.
                 sqlParameters.AddSQL("@lstExcel", SqlDbType.Structured, dtExcel, ParameterDirection.Input);
@@ -842,7 +842,7 @@ namespace BusinessLayer.VALRIVEX.API
 
 
                 //Parameters of Student Master
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
                 sqlParameters.AddSQL("@lstExcel", SqlDbType.Structured, dtExcel, ParameterDirection.Input);
                 sqlParameters.Add("@BranchId", DbType.String, objStudent.BranchId, ParameterDirection.Input);
                 sqlParameters.Add("@InsertedUserID", DbType.String, objStudent.InsertedUserID, ParameterDirection.Input);
@@ -893,7 +893,7 @@ namespace BusinessLayer.VALRIVEX.API
             ResponseStudentRegistration objResponse = null;
             try
             {
-                SpParameters sqlParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters sqlParameters = new SpParameters(RdbmsType.SqlServer);
 
                 sqlParameters.Add("@TransactionType", DbType.String, objStudentRegistration.TransactionType, ParameterDirection.Input);
                 sqlParameters.Add("@Amount", DbType.String, objStudentRegistration.Amount, ParameterDirection.Input);

@@ -33,7 +33,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string[] tablename = { "ModuleMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@ModuleId", DbType.Int32, objRequestStudentExamModulewise.ModuleId, ParameterDirection.Input);      
                 
@@ -98,7 +98,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmdExecutor = new CommandExecutor((string)settings["ConnectionString"], true);
                 DataSet dsUser = new DataSet();
                 string[] tablename = { "ModuleCheckingFinalize" };
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@StudentId", DbType.Int32, objRequestStudentExamModulewise.StudentId, ParameterDirection.Input);
                 spParameters.Add("@ModuleId", DbType.String, objRequestStudentExamModulewise.ModuleId, ParameterDirection.Input);               
                 spParameters.Add("@InsertedUserID", DbType.String, objRequestStudentExamModulewise.InsertedUserID, ParameterDirection.Input);
@@ -148,7 +148,7 @@ namespace BusinessLayer.VALRIVEX.API
                 {
                     dtExcelQuestion.Rows.Add(obj.QuestionId, obj.QuestionMark, obj.StudentId, obj.CheckerComment, obj.CheckerAnswer);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.AddSQL("@lstExcel", SqlDbType.Structured, dtExcelQuestion, ParameterDirection.Input);               
                 spParameters.Add("@InsertedUserID", DbType.String, objRequestStudentExamModulewise.InsertedUserID, ParameterDirection.Input);
                 spParameters.Add("@IPAddress", DbType.String, CommonMethods.GetIPAddress(), ParameterDirection.Input);

@@ -53,7 +53,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"] as string, true);
                 DataSet ds = new DataSet();
                 string[] tables = new string[] {"MedicalMaster"};
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 para.Add("@Action", DbType.String, objStudentMedicalDetailsBO.Action, ParameterDirection.Input);
                 // ToLower makes "GET", "Get" and "get" equivalent. Every other Action string,
                 // including save and update, takes the else branch.
@@ -190,7 +190,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"] as string, true);
                 DataSet ds = new DataSet();
                 string[] tables = new string[] { "MedicalMaster" };
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 para.Add("@Action", DbType.String, objStudentMedicalDetailsBO.Action, ParameterDirection.Input);
                 // A fetch sends only @StudentId with a value and passes the rest as DBNull. Any
                 // other Action sends the caller's disease, medicine, branch and creator.
@@ -296,7 +296,7 @@ namespace BusinessLayer.VALRIVEX.API
                 }
                 CommandExecutor cmd = new CommandExecutor(constr, true);
                 string[] tables = new string[] { "MedicalMaster" };                
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 // SqlDbType.Structured marks this as a table-valued parameter, so it goes through
                 // AddSQL rather than the DbType-based Add.
                 para.AddSQL("@StudentMedicalHistoryNew", SqlDbType.Structured, dtstudentMedicalHistoryNew, ParameterDirection.Input);
@@ -387,7 +387,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"] as string, true);
                 DataSet ds = new DataSet();
                 string[] tables = new string[] { "MedicalMaster" };
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 para.Add("@Action", DbType.String, objStudentMedicalDetailsBO.Action, ParameterDirection.Input);
                 para.Add("@Id", DbType.Int32, objStudentMedicalDetailsBO.Id, ParameterDirection.Input);
                 para.Add("@StudentId", DbType.Int32, objStudentMedicalDetailsBO.StudentId, ParameterDirection.Input);
@@ -475,7 +475,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"] as string, true);
                 DataSet ds = new DataSet();
                 string[] tables = new string[] { "MedicalMaster" };
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 para.Add("@Action", DbType.String, objStudentMedicalDetailsBO.Action, ParameterDirection.Input);
                 // A fetch sends only @StaffId with a value and passes the other profile fields as
                 // DBNull. Any other Action sends every field as supplied.
@@ -585,7 +585,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor cmd = new CommandExecutor(((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"] as string, true);
                 DataSet ds = new DataSet();
                 string[] tables = new string[] { "MedicalMaster" };
-                SpParameters para = new SpParameters(dal.RdbmsType.Sql);
+                SpParameters para = new SpParameters(dal.RdbmsType.SqlServer);
                 para.Add("@Action", DbType.String, objStudentMedicalDetailsBO.Action, ParameterDirection.Input);
                 // A fetch passes branch, creator, disease and medicine as DBNull. Any other Action
                 // sends the caller's values.

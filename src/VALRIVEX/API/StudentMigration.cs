@@ -48,7 +48,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // is set. Outside a request the lookup throws, and the catch below turns that into
                 // responseCode "0".
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@FromBranchID", DbType.Int32, objStudentMigrationBO.FromBranchID, ParameterDirection.Input);
                 spParams.Add("@ToBranchID", DbType.Int32, objStudentMigrationBO.ToBranchID, ParameterDirection.Input);
                 spParams.Add("@FromStudentMasterId", DbType.Int32, objStudentMigrationBO.FromStudentMasterId, ParameterDirection.Input);
@@ -116,7 +116,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsTableValues = new DataSet();
                 string[] tableNames = { "StaffList" };
                 CommandExecutor cmdExecutor = new CommandExecutor(ConnectionString, true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // The requested branch is taken from FromBranchID and sent as @BranchId. Callers
                 // must set FromBranchID, not ToBranchID.
                 spParams.Add("@BranchId", DbType.Int32, objStudentMigrationBO.FromBranchID, ParameterDirection.Input);
@@ -196,7 +196,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsTableValues = new DataSet();
                 string[] tableNames = { "StaffList" };
                 CommandExecutor cmdExecutor = new CommandExecutor(ConnectionString, true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // Pending migrations are filtered by the branch in FromBranchID, which is sent as
                 // @BranchId.
                 spParams.Add("@BranchId", DbType.Int32, objStudentMigrationBO.FromBranchID, ParameterDirection.Input);
@@ -293,7 +293,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsTableValues = new DataSet();
                 string[] tableNames = { "StaffList" };
                 CommandExecutor cmdExecutor = new CommandExecutor(ConnectionString, true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@BranchId", DbType.Int32, objStudentMigrationBO.FromBranchID, ParameterDirection.Input);
                 spParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 spParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -364,7 +364,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsTableValues = new DataSet();
                 string[] tableNames = { "StaffList" };
                 CommandExecutor cmdExecutor = new CommandExecutor(ConnectionString, true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // Both the branch (from FromBranchID) and the class text filter the result. An
                 // empty Class is passed through as an empty string to the procedure.
                 spParams.Add("@BranchId", DbType.Int32, objStudentMigrationBO.FromBranchID, ParameterDirection.Input);
@@ -458,7 +458,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsTableValues = new DataSet();
                 string[] tableNames = { "StaffList" };
                 CommandExecutor cmdExecutor = new CommandExecutor(ConnectionString, true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 // Only MigrationID is sent, although the procedure name mentions an admission
                 // number. Callers must set MigrationID for a match.
                 spParams.Add("@MigrationID", DbType.Int32, objStudentMigrationBO.MigrationID, ParameterDirection.Input);
@@ -547,7 +547,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // there is no current HTTP context, this throws and the call reports responseCode
                 // "0" with the exception text.
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@MigrationID", DbType.Int32, objStudentMigrationBO.MigrationID, ParameterDirection.Input);
                 spParams.Add("@FromStudentMasterId", DbType.Int32, objStudentMigrationBO.FromStudentMasterId, ParameterDirection.Input);
                 // The destination and source branch ids both go to the procedure with the
@@ -596,7 +596,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The connection string is read the same way as in the other calls, so this also
                 // needs a live HttpContext.Current.
                 CommandExecutor cmdExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-                SpParameters spParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParams = new SpParameters(RdbmsType.SqlServer);
                 spParams.Add("@MigrationID", DbType.Int32, objStudentMigrationBO.MigrationID, ParameterDirection.Input);
                 // Only the migration id and the new Status are passed. Whatever the cancellation
                 // does to the student record is decided inside CancelMigrationandstudentstatus.

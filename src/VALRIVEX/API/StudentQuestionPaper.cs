@@ -52,7 +52,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // second, documents third. The loops below read the tables by position, so that
                 // order must hold.
                 string[] strTablename = { "ChapterMaster", "QuestionPaperYearMaster", "DocumentList" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, "GETCHAPTERANDDOCUMENTOFSUBECT", ParameterDirection.Input);
                 objSpParams.Add("@StudentId", DbType.Int32, objStudentQuestionPaper.BRID, ParameterDirection.Input);
                 // CommonId carries the class subject id here. The topic method sends a chapter id
@@ -156,7 +156,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet objDataSet = new DataSet();
                 // The table names are reused, but here the first table holds topic rows.
                 string[] strTablename = { "ChapterMaster", "QuestionPaperYearMaster", "DocumentList" };
-                SpParameters objSpParams = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParams = new SpParameters(RdbmsType.SqlServer);
                 objSpParams.Add("@Action", DbType.String, "GETTOPICANDDOCUMENTOFCHAPTER", ParameterDirection.Input);
                 objSpParams.Add("@StudentId", DbType.Int32, objStudentQuestionPaper.BRID, ParameterDirection.Input);
                 // CommonId carries the chapter id in this call.

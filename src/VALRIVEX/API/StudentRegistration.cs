@@ -63,7 +63,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@PageSize", DbType.Int32, objCommon.PageSize, ParameterDirection.Input);
                 param.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.Input);
@@ -223,7 +223,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@BranchId", DbType.Int32, objStudentRegistration.BranchId, ParameterDirection.Input);
                 param.Add("@SchoolId", DbType.Int32, objStudentRegistration.SchoolId, ParameterDirection.Input);
 
@@ -382,7 +382,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 // This is InputOutput: the current id goes in, and whatever the procedure writes
                 // back is read out after the call.
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.InputOutput);
@@ -536,7 +536,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "RegistrationPayment" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.Input);
                 param.Add("@SectionId", DbType.Int32, objStudentRegistration.SectionId, ParameterDirection.Input);
                 param.Add("@StudentAdmissionStatus", DbType.String, objStudentRegistration.StudentAdmissionStatus, ParameterDirection.Input);
@@ -671,7 +671,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 }
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 // Structured marks this as a table-valued parameter, which is why it uses AddSQL
                 // with SqlDbType instead of Add with DbType.
                 param.AddSQL("@lstExcel", SqlDbType.Structured, dt, ParameterDirection.Input);
@@ -784,7 +784,7 @@ namespace BusinessLayer.VALRIVEX.API
                     count = count + 1;
                 }
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.AddSQL("@lstExcel", SqlDbType.Structured, dt, ParameterDirection.Input);
                 param.Add("@BranchId", DbType.String, objStudent.BranchId, ParameterDirection.Input);
                 param.Add("@InsertedUserID", DbType.String, objStudent.InsertedUserID, ParameterDirection.Input);
@@ -835,7 +835,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.Input);
                 param.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 param.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
@@ -909,7 +909,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 // This is InputOutput as in the standard save, and the returned id is read back
                 // after the call.
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.InputOutput);
@@ -1054,7 +1054,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@PageSize", DbType.Int32, objCommon.PageSize, ParameterDirection.Input);
                 param.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.Input);
@@ -1196,7 +1196,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "RegistrationPayment" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@StudentEnquiryMasterId", DbType.Int32, objStudentRegistration.StudentEnquiryMasterId, ParameterDirection.Input);
 
                 param.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
@@ -1242,7 +1242,7 @@ namespace BusinessLayer.VALRIVEX.API
                 System.Data.DataSet ds = new System.Data.DataSet();
                 string[] strTableNames = { "StudentMaster" };
 
-                SpParameters param = new SpParameters(RdbmsType.SQLServer);
+                SpParameters param = new SpParameters(RdbmsType.SqlServer);
                 param.Add("@BranchId", DbType.Int32, objStudentRegistration.BranchId, ParameterDirection.Input);
            
                 param.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

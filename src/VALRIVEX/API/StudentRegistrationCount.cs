@@ -37,7 +37,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dsStudentMaster = new DataSet();
                 string[] tablenames = { "StudentMaster" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.SqlClient);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@BranchId", DbType.Int32, objStudentRegistrationCount.BranchId, ParameterDirection.Input);
                 spParameters.Add("@SchoolId", DbType.Int32, objStudentRegistrationCount.SchoolId, ParameterDirection.Input);
                 

@@ -51,7 +51,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Rows are read by index below, so this name does not change which table is read.
                 string[] TablesArray = { "AppAccess" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSubject.Action, ParameterDirection.Input);
                 objSpParameters.Add("@SubjectId", DbType.Int32, objSubject.SubjectId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objSubject.BranchId, ParameterDirection.Input);
@@ -128,7 +128,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet ds = new DataSet();
                 string[] TablesArray = { "SubjectMaster" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 // InputOutput so the procedure can write the stored subject's id back into this
                 // parameter.
                 objSpParameters.Add("@SubjectMasterId", DbType.Int32, objSubject.SubjectId, ParameterDirection.InputOutput);
@@ -186,7 +186,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TablesArray = { "AppAccess" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSubject.Action, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objSubject.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objSubject.BranchId, ParameterDirection.Input);
@@ -257,7 +257,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TablesArray = { "ClassSubjectAssignment" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSubject.Action, ParameterDirection.Input);
                 // Both subject lists go through as single strings; this layer does not split or
                 // check them.
@@ -310,7 +310,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 string[] TablesArray = { "AppAccess" };
 
-                SpParameters objSpParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objSubject.Action, ParameterDirection.Input);
                 objSpParameters.Add("@ClassId", DbType.Int32, objSubject.ClassId, ParameterDirection.Input);
                 objSpParameters.Add("@BranchId", DbType.Int32, objSubject.BranchId, ParameterDirection.Input);

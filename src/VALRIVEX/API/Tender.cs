@@ -65,7 +65,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // This name only labels the returned DataTable. Rows are read by index, so
                 // renaming it does not affect the mapping below.
                 string[] arrTables = { "StudentMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@Action", DbType.String, objTenderBO.Action, ParameterDirection.Input);
 
@@ -267,7 +267,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // Tables[0] and Tables[1] are read by position below.
                 string[] arrTables = { "TableDetail", "TableDetails2" };
 
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@BranchId", DbType.Int32, objTenderBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@Tender_Id", DbType.Int32, objTenderBO.Tender_Id, ParameterDirection.Input);
@@ -427,7 +427,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dataSetTransaction = new DataSet();
 
                 string[] arrTables = { "tendernews" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@Action", DbType.String, objTenderBO.Action, ParameterDirection.Input);
                 // CategoryCode is sent for every action, including the read branch.

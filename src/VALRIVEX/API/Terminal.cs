@@ -46,7 +46,7 @@ namespace BusinessLayer.VALRIVEX.API
                 DataSet dataSetTransaction = new DataSet();
 
                 string[] arrTables = { "Terminal Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 spParameters.Add("@TransportId", DbType.Int32, objTerminal.TransportId, ParameterDirection.Input);

@@ -45,7 +45,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable ht_Parameter = new Hashtable();
                 CommandExecutor cmdExec = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 string[] tablename = { "TimeTableDayWise" };
-                SpParameters sParam = new SpParameters(RdbmsType.MsSql);
+                SpParameters sParam = new SpParameters(RdbmsType.SqlServer);
                 sParam.Add("@BranchId", DbType.Int32, objTimeTableDayWiseBO.BranchId, ParameterDirection.Input);
                 sParam.Add("@DayCode", DbType.Int32, objTimeTableDayWiseBO.DayCode, ParameterDirection.Input);
 

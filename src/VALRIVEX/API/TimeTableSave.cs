@@ -62,7 +62,7 @@ namespace BusinessLayer.VALRIVEX.API
                 {
                     dt.Rows.Add(objp.StaffId, objp.ClassSectionId, objp.ClassSubjectId, objp.PeriodId,objp.DayCode);
                 }
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                
                 // AddSQL is used because a structured table-valued parameter needs SqlDbType,
                 // which the DbType-based Add does not offer.

@@ -55,7 +55,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] array = new string[] { "StaffMaster" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql, new object[0]);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@BranchId", DbType.Int32, objTimetableBO.BranchId, ParameterDirection.Input);
                 spParameters.Add("@IsActive", DbType.Int32, objTimetableBO.IsActive, ParameterDirection.Input);
@@ -143,7 +143,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] array = new string[] { "TeacherTimeTable" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql, new object[0]);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@StaffId", DbType.Int32, objTimetableBO.StaffId, ParameterDirection.Input);
 

@@ -46,7 +46,7 @@ namespace BusinessLayer.VALRIVEX.API
                 // The result table name contains a space; it only names the table inside the
                 // DataSet.
                 string[] array = new string[] { "Transport Master" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql, new object[0]);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objCommon.Action, ParameterDirection.Input);
                 spParameters.Add("@TransportId", DbType.Int32, objTransport.TransportId, ParameterDirection.Input);
                 spParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);

@@ -49,7 +49,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] array = new string[] { "WhatsappMessage" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql, new object[0]);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
 
                 spParameters.Add("@Action", DbType.String, objWhatsappMessageBO.Action, ParameterDirection.Input);
 
@@ -187,7 +187,7 @@ namespace BusinessLayer.VALRIVEX.API
                 CommandExecutor objCommandExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet dataSet = new DataSet();
                 string[] array = new string[] { "WhatsappMessage" };
-                SpParameters spParameters = new SpParameters(RdbmsType.MsSql, new object[0]);
+                SpParameters spParameters = new SpParameters(RdbmsType.SqlServer);
                 spParameters.Add("@Action", DbType.String, objWhatsappMessageBO.Action, ParameterDirection.Input);
                 // Requires at least one entry in ObjectWhatsappList; an empty or null list ends in
                 // the catch with code "0".
