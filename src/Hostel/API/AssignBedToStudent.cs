@@ -94,7 +94,7 @@ namespace BusinessLayer.Hostel.API
 
                 // Rcode and Rmessage are output parameters read after execution; their initial
                 // values only set the parameter type.
-                parameters.Add("@Rcode", DbType.Int16, (int)0, ParameterDirection.Output);
+                parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
               
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "dbo.SaveUpdateGetAssignBed", ds, tableNames, parameters);

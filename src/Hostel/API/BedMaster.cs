@@ -86,7 +86,7 @@ namespace BusinessLayer.Hostel.API
                    
 
                 }
-                parameters.Add("@Rcode", DbType.Int16, (int)0, ParameterDirection.Output);
+                parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "SaveUpdateGetBedMaster", ds, tableNames, parameters);
@@ -194,7 +194,7 @@ namespace BusinessLayer.Hostel.API
                     parameters.Add("@CreatedBy", DbType.Int32, DBNull.Value, ParameterDirection.Input);
                     parameters.Add("@CreatedOn", DbType.Int32, DBNull.Value, ParameterDirection.Input);
                 }
-                parameters.Add("@Rcode", DbType.Int16, (int)0, ParameterDirection.Output);
+                parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 cmd.ExecuteDataSet(CommandType.StoredProcedure, "[dbo].[CreateNewBedForGalbeliaSchool]", ds, tableNames, parameters);

@@ -36,7 +36,7 @@ namespace BusinessLayer.RALVINEX.API
             try
             {
                 Hashtable parameters = new Hashtable();
-                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)((System.Web.HttpContext.Current.Application) as HttpApplicationState)["Setting"])["ConnectionString"], true);
+                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objResultDataSet = new DataSet();
                 string[] resultingDataTableName = new string[] { "MailBox" };
 
@@ -113,7 +113,7 @@ namespace BusinessLayer.RALVINEX.API
             try
             {
                 Hashtable parameters = new Hashtable();
-                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)((System.Web.HttpContext.Current.Application) as HttpApplicationState)["Setting"])["ConnectionString"], true);
+                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objResultDataSet = new DataSet();
                 string[] resultingDataTableName = new string[] { "SentMail", "InboxMail" };
 
@@ -238,7 +238,7 @@ namespace BusinessLayer.RALVINEX.API
             try
             {
                 Hashtable parameters = new Hashtable();
-                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)((System.Web.HttpContext.Current.Application) as HttpApplicationState)["Setting"])["ConnectionString"], true);
+                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objResultDataSet = new DataSet();
                 string[] resultingDataTableName = new string[] { "TeacherList" };
 
@@ -321,7 +321,7 @@ namespace BusinessLayer.RALVINEX.API
             try
             {
                 Hashtable parameters = new Hashtable();
-                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)((System.Web.HttpContext.Current.Application) as HttpApplicationState)["Setting"])["ConnectionString"], true);
+                CommandExecutor objCmdExecutor = new CommandExecutor((string)((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"], true);
                 DataSet objResultDataSet = new DataSet();
                 string[] resultingDataTableName = new string[] { "TeacherList" };
 

@@ -60,7 +60,7 @@ namespace BusinessLayer.RALVINEX.API
                     int itemno = 1;
                     for (int i = 0; i < arrPathList.Length; i++)
                     {
-                        string url = arrPathList[i] as string;
+                        string url = arrPathList[i];
                         // Only three values are supplied, so they fill itemNo, FilePath and
                         // FileType; FileThumbPath stays null. The same path string goes into both
                         // FilePath and FileType, and itemNo counts from 1 in list order, so
@@ -90,8 +90,8 @@ namespace BusinessLayer.RALVINEX.API
                 objSpParams.Add("@StartTime", DbType.String, objMultiTypeFileBO.StartTime, ParameterDirection.Input);
                 objSpParams.Add("@EndTime", DbType.String, objMultiTypeFileBO.EndTime, ParameterDirection.Input);
                 
-                objSpParams.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
-                objSpParams.Add("@Rmessage", DbType.String, (object)"", ParameterDirection.Output);
+                objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+                objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
                 // The scope word is compared in lowercase, so "All School" and "ALL SCHOOL" both
                 // match. Each branch must add all three of @BranchId, @ClassId and @SectionId,
@@ -250,8 +250,8 @@ namespace BusinessLayer.RALVINEX.API
                         string[] sCacheDependancyTableSecondStep = new string[1] { "Student Master" };
                         SpParameters objSpParamsSecondStep = new SpParameters(RdbmsType.SqlServer);
                         objSpParamsSecondStep.AddSQL("@NotificationSentHistory", SqlDbType.Structured, finalDT, ParameterDirection.Input);
-                        objSpParamsSecondStep.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
-                        objSpParamsSecondStep.Add("@Rmessage", DbType.String, (object)"", ParameterDirection.Output);
+                        objSpParamsSecondStep.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+                        objSpParamsSecondStep.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                         ds = new DataSet();
                         objCmdExeSecondStep.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.UpdateresponseofMultipleFileUpload", ds, sCacheDependancyTableSecondStep, objSpParamsSecondStep);
                         strStatusCode = Convert.ToString(objSpParamsSecondStep.GetOutputParamValue("@Rcode"));
@@ -455,8 +455,8 @@ namespace BusinessLayer.RALVINEX.API
                     objSpParams.Add("@ToDate", DbType.String, DBNull.Value, ParameterDirection.Input);
                 }
 
-                objSpParams.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
-                objSpParams.Add("@Rmessage", DbType.String, (object)"", ParameterDirection.Output);
+                objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
+                objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objCmdExe.ExecuteDataSet(CommandType.StoredProcedure, "PTCSMS.proc_GetUploadedFileDetails", ds, sCacheDependancyTable, objSpParams);
                 string strStatusCode;
                 strStatusCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));

@@ -35,16 +35,16 @@ namespace BusinessLayer.Reportcard.API
                 // a result set shifts every later index.
                 string[] TieTable = new string[] { "SchoolMaster", "ScholasticStudentList", "ScholasticHeader", "CoscholasticStudentList", "DisciplineStudentList", "OtherDetailStudentList", "GradeSubjectStudentList", "Top5", "Last5", "AllStudent", "RemarksList", "ResultList", "AttributeList" };
                 SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
-                objSpParameters.Add("@Action", DbType.String, (object)objscholasticMasterBO.Action, ParameterDirection.Input);
-                objSpParameters.Add("@BranchId", DbType.Int32, (object)objscholasticMasterBO.BranchId, ParameterDirection.Input);
-                objSpParameters.Add("@SchoolId", DbType.Int32, (object)objscholasticMasterBO.SchoolId, ParameterDirection.Input);
-                objSpParameters.Add("@Session", DbType.String, (object)objscholasticMasterBO.Session, ParameterDirection.Input);
-                objSpParameters.Add("@ClassId", DbType.Int32, (object)objscholasticMasterBO.ClassId, ParameterDirection.Input);
-                objSpParameters.Add("@SectionId", DbType.Int32, (object)objscholasticMasterBO.SectionId, ParameterDirection.Input);
-                objSpParameters.Add("@StudentId", DbType.Int32, (object)objscholasticMasterBO.StudentId, ParameterDirection.Input);
+                objSpParameters.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
+                objSpParameters.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
+                objSpParameters.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);
+                objSpParameters.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
+                objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
+                objSpParameters.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
+                objSpParameters.Add("@StudentId", DbType.Int32, objscholasticMasterBO.StudentId, ParameterDirection.Input);
                 // The procedure fills @Rcode and @Rmessage. The starting values only set the
                 // parameter types.
-                objSpParameters.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
+                objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "ReportCard.GetReportCard2024ZENRATIA", dsReport, TieTable, objSpParameters);
                 // Both output values are read here, but in this method the response code and
@@ -452,7 +452,7 @@ namespace BusinessLayer.Reportcard.API
                 // SqlDbType rather than DbType.
                 objSpParameters.AddSQL("@AttributeMarks", SqlDbType.Structured, (object)dt, ParameterDirection.Input);
 
-                objSpParameters.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
+                objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
 
@@ -498,17 +498,17 @@ namespace BusinessLayer.Reportcard.API
                 // returns.
                 string[] TieTable = new string[] { "SchoolMaster", "CompileTool", "CompilesubjectToolcount" };
                 SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
-                objSpParameters.Add("@Action", DbType.String, (object)objscholasticMasterBO.Action, ParameterDirection.Input);
-                objSpParameters.Add("@BranchId", DbType.Int32, (object)objscholasticMasterBO.BranchId, ParameterDirection.Input);
-                objSpParameters.Add("@SchoolId", DbType.Int32, (object)objscholasticMasterBO.SchoolId, ParameterDirection.Input);
-                objSpParameters.Add("@Session", DbType.String, (object)objscholasticMasterBO.Session, ParameterDirection.Input);
-                objSpParameters.Add("@ClassId", DbType.Int32, (object)objscholasticMasterBO.ClassId, ParameterDirection.Input);
-                objSpParameters.Add("@SectionId", DbType.Int32, (object)objscholasticMasterBO.SectionId, ParameterDirection.Input);
-                objSpParameters.Add("@ExamtoolId",System.Data.DbType.Int32, (object)objscholasticMasterBO.ExamToolId, System.Data.ParameterDirection.Input);
+                objSpParameters.Add("@Action", DbType.String, objscholasticMasterBO.Action, ParameterDirection.Input);
+                objSpParameters.Add("@BranchId", DbType.Int32, objscholasticMasterBO.BranchId, ParameterDirection.Input);
+                objSpParameters.Add("@SchoolId", DbType.Int32, objscholasticMasterBO.SchoolId, ParameterDirection.Input);
+                objSpParameters.Add("@Session", DbType.String, objscholasticMasterBO.Session, ParameterDirection.Input);
+                objSpParameters.Add("@ClassId", DbType.Int32, objscholasticMasterBO.ClassId, ParameterDirection.Input);
+                objSpParameters.Add("@SectionId", DbType.Int32, objscholasticMasterBO.SectionId, ParameterDirection.Input);
+                objSpParameters.Add("@ExamtoolId",System.Data.DbType.Int32, objscholasticMasterBO.ExamToolId, System.Data.ParameterDirection.Input);
                 // ExamId is sent as Int64, while the other ids are Int32.
-                objSpParameters.Add("@ExamId", System.Data.DbType.Int64, (object)objscholasticMasterBO.ExamId, System.Data.ParameterDirection.Input);
+                objSpParameters.Add("@ExamId", System.Data.DbType.Int64, objscholasticMasterBO.ExamId, System.Data.ParameterDirection.Input);
              
-                objSpParameters.Add("@Rcode", DbType.Int16, (object)0, ParameterDirection.Output);
+                objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objCommandExecutor.ExecuteDataSet(CommandType.StoredProcedure, "[ReportCard].[CompilelistForReportcardToolWise]", dsReport, TieTable, objSpParameters);
 

@@ -83,7 +83,7 @@ namespace BusinessLayer.SuperAdmin.API
                 objSpParameters.Add("@Action", DbType.String, objAssignThoughtCategoryBO.Action, ParameterDirection.Input);
                 // The structured list is added through AddSQL even though the parameter set is
                 // built for MySQL.
-                objSpParameters.AddSQL("@ThoughtCategoryList", SqlDbType.Structured, (object)dtThoughtCategoryList, ParameterDirection.Input);
+                objSpParameters.AddSQL("@ThoughtCategoryList", SqlDbType.Structured, dtThoughtCategoryList, ParameterDirection.Input);
                 // Action is compared in lower case, so "Save", "SAVE" and "save" all behave alike;
                 // a null Action throws before any database call.
                 if(objAssignThoughtCategoryBO.Action.ToLower() == "save" || objAssignThoughtCategoryBO.Action.ToLower()=="update")
@@ -250,7 +250,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string[] tables = new string[] { "DashBoardTrendingCategory", "FestivalImage" };
                 SpParameters objSpParameters = new SpParameters(RdbmsType.SqlServer);
                 objSpParameters.Add("@Action", DbType.String, objAssignThoughtCategoryBO.Action, ParameterDirection.Input);
-                objSpParameters.AddSQL("@ThoughtCategoryList", SqlDbType.Structured, (object)dtThoughtCategoryList, ParameterDirection.Input);
+                objSpParameters.AddSQL("@ThoughtCategoryList", SqlDbType.Structured, dtThoughtCategoryList, ParameterDirection.Input);
                 if (objAssignThoughtCategoryBO.Action.ToLower() == "save" || objAssignThoughtCategoryBO.Action.ToLower() == "update")
                 {
                     if (objAssignThoughtCategoryBO.Action.ToLower() == "save")

@@ -22,7 +22,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 Hashtable htParms = new Hashtable();
-                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(((HttpContext)System.Web.HttpContext.Current).Application["Setting"]))["ConnectionString"].ToString(), true);
+                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(System.Web.HttpContext.Current.Application["Setting"]))["ConnectionString"].ToString(), true);
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
@@ -163,7 +163,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 Hashtable htParms = new Hashtable();
-                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(((HttpContext)System.Web.HttpContext.Current).Application["Setting"]))["ConnectionString"].ToString(), true);
+                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(System.Web.HttpContext.Current.Application["Setting"]))["ConnectionString"].ToString(), true);
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
@@ -219,7 +219,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 Hashtable htParms = new Hashtable();
-                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(((HttpContext)System.Web.HttpContext.Current).Application["Setting"]))["ConnectionString"].ToString(), true);
+                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(System.Web.HttpContext.Current.Application["Setting"]))["ConnectionString"].ToString(), true);
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
@@ -292,7 +292,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 Hashtable htParms = new Hashtable();
-                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(((HttpContext)System.Web.HttpContext.Current).Application["Setting"]))["ConnectionString"].ToString(), true);
+                dal.CommandExecutor objDBExe = new dal.CommandExecutor(((Hashtable)(System.Web.HttpContext.Current.Application["Setting"]))["ConnectionString"].ToString(), true);
                 DataSet dsStudentDetails = new DataSet();
                 string[] strTableNames = { Tables.StudentMaster };
 
