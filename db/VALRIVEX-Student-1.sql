@@ -1,6 +1,10 @@
 -- VALRIVEX-Student-1: the student row (dbo.StudentMaster, in Common.sql) and the student
--- procedures of Student.cs .. Student.13.cs: lists, saves, imports, documents, siblings,
--- strengths, certificates, online admission forms, medical details, salary sheets.
+-- procedures of Student.cs and of the Student.*.cs pieces FilterLists, SaveImportAndRollNumbers,
+-- DocumentsSiblingsAndBulkEdits, Certificates, MedicalDetailsImportAndLists, ListByTypeAndNewSave,
+-- AppAndWebsiteSaves, AdmissionDetail, AdmissionUpdateSubjectsAndSalary,
+-- SalarySheetAndStrengthReports, AdmissionReportsAndIdentityCard and DatewiseAdmissionLists: lists,
+-- saves, imports, documents, siblings, strengths, certificates, online admission forms, medical
+-- details, salary sheets.
 
 -- What the student lists show of a branch (its address, phone, e-mail, logo, ... are in Common.sql).
 ALTER TABLE dbo.BranchMaster ADD COLUMN IF NOT EXISTS UDISECode VARCHAR(50) NULL;

@@ -1,4 +1,6 @@
--- VALRIVEX-Student-2: the student procedures of Student.14.cs .. Student.20.cs, StudentAdmission,
+-- VALRIVEX-Student-2: the student procedures of the Student.*.cs pieces SaleBillAndAdmissionNoLists,
+-- PhotosAndGuardians, ScholarListAndDeactivation, MessAndTransportRequests,
+-- RequestApprovalAndClassLists, SiblingSaveAndBranchShift, ShiftHousesAndSOLROTIASave; StudentAdmission,
 -- StudentBranchShift, StudentEnquiry, StudentExamModulewise and StudentMedicalDetails. The student
 -- row is dbo.StudentMaster (Common.sql), its list columns the view dbo.StudentDetail
 -- (VALRIVEX-Student-1.sql).
@@ -157,7 +159,7 @@ LEFT JOIN dbo.StateMaster st ON st.StateMasterId = ci.StateMasterId
 LEFT JOIN dbo.CountryMaster co ON co.CountryMasterId = st.CountryMasterId;
 
 DELIMITER //
--- ===================== Student.14 =====================
+-- ===================== Student.SaleBillAndAdmissionNoLists =====================
 -- Action: GET (any value lists). The active students of BranchId / ClassId / SectionId / StudentId
 -- (0 = all), with the transport identity-card fields.
 CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilter4(
@@ -229,7 +231,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.15 =====================
+-- ===================== Student.PhotosAndGuardians =====================
 -- The student of BranchId and ClassId whose admission number is AdmissionNumber, with its website
 -- admission form (OnlineWebId, 0 when none). Rcode 0 when there is none.
 CREATE OR REPLACE PROCEDURE dbo.GetStudentByAdmissionnoandClassid(
@@ -336,7 +338,7 @@ BEGIN
   ORDER BY s.StudentName;
 END //
 
--- ===================== Student.16 =====================
+-- ===================== Student.ScholarListAndDeactivation =====================
 -- Action: GET (any value lists). The students (active or not) of BranchId / ClassId / SectionId /
 -- StudentId (0 = all), admitted between FromDate and ToDate when given.
 CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilter1Scholar(
@@ -436,7 +438,7 @@ BEGIN
   ELSE SET Rcode = 0, Rmessage = 'No student of the branch in the list'; END IF;
 END //
 
--- ===================== Student.17 =====================
+-- ===================== Student.MessAndTransportRequests =====================
 -- Action: INSERT records a meal request (RequestFor = Status) of each student of StudentList for
 -- each month of MonthList (JSON rows StudentId / MonthId) and lists the branch's meal requests;
 -- GET lists them; GETFORSTAFF lists those made by CreatedBy. Rcode 0 when INSERT has no student,
@@ -548,7 +550,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.18 =====================
+-- ===================== Student.RequestApprovalAndClassLists =====================
 -- Sets the status of the pending Request (Meal / Transport) of StudentId for the month MonthValue
 -- (its name as the lists show it, or its number) to Action (e.g. Approved, Rejected). Rcode 0 when
 -- there is no such pending request.
@@ -708,7 +710,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.19 / Student.20 =====================
+-- ===================== Student.SiblingSaveAndBranchShift / Student.ShiftHousesAndSOLROTIASave =====================
 -- Sets, for each row of StudentList (JSON rows StudentId, columnName, columnValue, BranchId,
 -- ClassId, Row), the named column of the student of that branch to columnValue. The columns that can
 -- be set: StudentName, FatherName, MotherName, MobileNo1, MobileNo2, EmailId, AddressLine1,

@@ -1,6 +1,8 @@
--- VALRIVEX-Student-3: the student procedures of Student.21.cs .. Student.27.cs (lists, labels,
+-- VALRIVEX-Student-3: the student procedures of the Student.*.cs pieces SchoolListsAndLabels,
+-- SchoolWideLists, ZENRATIAListAndSave, AppDownloadsLabelsAndWebSave, DatewiseListsAndLetterNumbers,
+-- CommonSalaryAndLastNumbers, CharacterCertificate (lists, labels,
 -- strengths, app downloads, letter numbers, bus numbers, notification templates, staff salary
--- entries), StudentMigration, StudentProfile, StudentQuestionPaper, StudentRegistration and
+-- entries); StudentMigration, StudentProfile, StudentQuestionPaper, StudentRegistration and
 -- StudentRegistrationCount. The student row is dbo.StudentMaster (Common.sql) read through the
 -- dbo.StudentDetail view of VALRIVEX-Student-1.sql.
 -- Houses are dbo.HouseMaster (VALRIVEX-Student-2.sql); the student row holds the house by name.
@@ -90,7 +92,7 @@ LEFT JOIN fee.FeeGroup fg ON fg.FeeGroupId = e.FeeGroupId;
 
 DELIMITER //
 
--- ===================== Student.21.cs =====================
+-- ===================== Student.SchoolListsAndLabels.cs =====================
 
 -- Action: GET (any value lists). Students whose IsActive is StudentStatus, admitted between FromDate and
 -- ToDate when given, with their concession (Cid), house (HouseId) and hostel room (RoomId, RoomNo).
@@ -177,7 +179,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.22.cs =====================
+-- ===================== Student.SchoolWideLists.cs =====================
 
 -- Action: GET (any value lists). Deactivated students of BranchId (0: every branch of SchoolId),
 -- deactivated between FromDate and ToDate when given.
@@ -256,7 +258,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.23.cs =====================
+-- ===================== Student.ZENRATIAListAndSave.cs =====================
 
 -- Action: GET (any value lists). Students whose IsActive is StudentStatus, admitted between FromDate and ToDate when given.
 CREATE OR REPLACE PROCEDURE dbo.SP_GETStudentListWithFilter3DateWiseZENRATIA(
@@ -350,7 +352,7 @@ BEGIN
   END IF;
 END //
 
--- ===================== Student.24.cs =====================
+-- ===================== Student.AppDownloadsLabelsAndWebSave.cs =====================
 
 -- Active students of each branch in BranchIdSelected (comma-separated ids), class by class.
 CREATE OR REPLACE PROCEDURE fee.StudentClassWiseStrength(IN BranchIdSelected VARCHAR(1000), OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -475,7 +477,7 @@ BEGIN
     CheckStudentImage, CheckResult, CheckAadharCard, CheckPENNo, CheckSRNNo, FeeId, Amount, vApaarId, Rcode, Rmessage);
 END //
 
--- ===================== Student.25.cs =====================
+-- ===================== Student.DatewiseListsAndLetterNumbers.cs =====================
 
 -- Action: FEEPAID lists the active students of the class / section (0 = all) who have a fee receipt
 -- dated between FromDate and ToDate (when given), FEENOTPAID those who have none; PaidAmount sums those receipts.
@@ -621,7 +623,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.26.cs =====================
+-- ===================== Student.CommonSalaryAndLastNumbers.cs =====================
 
 -- Each branch of SchoolId (BranchId only when not 0): active students, with app access, downloaded, not downloaded.
 CREATE OR REPLACE PROCEDURE dbo.BranchAppListCount(IN SchoolId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
@@ -819,7 +821,7 @@ BEGIN
   SET Rcode = 1, Rmessage = 'Success';
 END //
 
--- ===================== Student.27.cs =====================
+-- ===================== Student.CharacterCertificate.cs =====================
 
 -- The character-certificate letter number of BranchId: LetterNo > 0 stores it; returns BranchId, LetterNo.
 CREATE OR REPLACE PROCEDURE dbo.GetSaveLetterNo_CharacterCertificateSOLROTIA(IN BranchId INT, IN LetterNo INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))

@@ -97,7 +97,7 @@ namespace BusinessLayer.Tests
             Assert.Empty(StaffApi._getInstance.GetStaffAppAccessType(new StaffBo { StaffId = saved.StaffId }).responseObject);
         }
 
-        // Staff.2.cs
+        // Staff.PeriodAssignment.cs
         [Fact]
         public void AssignedPeriodIsListedForTheStaffAndTheClass()
         {
@@ -139,7 +139,7 @@ namespace BusinessLayer.Tests
             Assert.Empty(StaffApi._getInstance.GetStaffwiseClassSubjectList(new StaffBo { Action = "GET", StaffId = staffId, BranchId = branchId }).responseObject);
         }
 
-        // Staff.3.cs
+        // Staff.AttendanceReports.cs
         [Fact]
         public void AttendanceReportsCountTheMarkedDays()
         {
@@ -171,7 +171,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("0", StaffApi._getInstance.Resetpassword(new StaffBo { AppAccessID = -1, Password = "x" }).responseCode);
         }
 
-        // Staff.4.cs
+        // Staff.AttendanceEntry.cs
         [Fact]
         public void SavedAttendanceIsListedForTodayAndTotalled()
         {
@@ -201,7 +201,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(1, StaffApi._getInstance.SaveUpdateStaffAttendanceByQRCode(bo).responseObject.Single().StaffAttendanceList.Single().Present);
         }
 
-        // Staff.5.cs
+        // Staff.AttendanceCountsImportAndLogins.cs
         [Fact]
         public void ImportedStaffGetLoginsAndLeaveTheWithoutLoginList()
         {
@@ -227,7 +227,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("SCI02", StaffApi._getInstance.GetStaffLoginDetailList(new StaffBo { BranchId = branchId, SchoolCode = "SC" }).responseObject.Single().UserName);
         }
 
-        // Staff.6.cs
+        // Staff.TeacherProfileAndAppointmentLetters.cs
         [Fact]
         public void AssignedSectionAndAppointmentLetterAreListed()
         {
@@ -245,7 +245,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("01-07-2024", letter.DisplayFromDate);
         }
 
-        // Staff.7.cs
+        // Staff.TaxDeductionAndStaffLists.cs
         [Fact]
         public void SavedTdsDeclarationIsReadWithTheBranch()
         {

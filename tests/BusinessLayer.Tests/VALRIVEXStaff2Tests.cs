@@ -147,7 +147,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("Agenda not found", api.AddUpdateGetMeetingMasterFollow(new MeetingMasterFollowBO { BranchId = branchId, Action = "save", AgendaId = 0, StaffId = staffId, FolowUpDate = Today }).responseMessage);
         }
 
-        // Staff.8.cs
+        // Staff.CategoryListsAndClassTeacher.cs
         [Fact]
         public void ClassTeacherAssignedIsViewedAndStaffInfoIsUpdated()
         {
@@ -169,7 +169,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("Teaching", api.GetAllStaffbyBranchidandStaffcategoryId(new StaffBo { BranchId = branchId, StaffCategoryId = categoryId }).responseObject.First().StaffCategory);
         }
 
-        // Staff.9.cs
+        // Staff.StudentAttendanceAndBusComplaints.cs
         [Fact]
         public void BusComplaintIsSavedViewedActionedAndCounted()
         {
@@ -210,7 +210,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("Lata", api.GetStudentAttendanceByAttendanceStatus(new StaffBo { BranchId = branchId, FromDate = Today, Action = "Absent" }).responseObject.Single().StaffAttendanceList.Single().StudentName);
         }
 
-        // Staff.10.cs
+        // Staff.AppProfilesAndAttendanceRecord.cs
         [Fact]
         public void ProfileCardsAreAddedMadeDefaultAndDeactivated()
         {
@@ -238,7 +238,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(2, result.RecordCount);
         }
 
-        // Staff.11.cs
+        // Staff.AppProfilesAndMessAttendance.cs
         [Fact]
         public void MessStaffMealsAreMarkedAndListedByDate()
         {
@@ -256,14 +256,14 @@ namespace BusinessLayer.Tests
             Assert.Equal("Staff record not exist in database", api.SaveUpdateMessStaffAttendance(new StaffBo { Action = "save", BranchId = branchId, MessId = messId, MessSlotId = 0,
                 StaffAttendanceList = new List<StaffAttendanceRecord>() }).responseMessage);
 
-            // Staff.12.cs: the mess report of the day, and the staff not in any mess
+            // Staff.MessReportsAndClassTeacherList.cs: the mess report of the day, and the staff not in any mess
             var report = api.GetStaffAttendanceReportMess(new StaffBo { Action = "getreport", BranchId = branchId, MessId = messId, MessSlotId = slotId, FromDate = Today, ToDate = Today });
             Assert.Equal("Absent", report.responseObject.Single().StaffAttendanceList.Single(r => r.StaffId == otherStaffId).Attendance);
             int free = NewStaff("No Mess");
             Assert.Equal(free, api.GetStaffListForMess(new StaffBo { Action = "GET", BranchId = branchId }).responseObject.Single().StaffId);
         }
 
-        // Staff.12.cs
+        // Staff.MessReportsAndClassTeacherList.cs
         [Fact]
         public void AssignedClassTeachersAreListedAndDeletedAndPastAttendanceIsListed()
         {
@@ -280,7 +280,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(1, day.Single(r => r.StaffId == otherStaffId).Pending);
         }
 
-        // Staff.13.cs
+        // Staff.PastAttendanceAndSubjectAssignment.cs
         [Fact]
         public void PastAttendanceIsSavedAndClassSectionSubjectsAreAssigned()
         {
@@ -316,7 +316,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("31-03-2025", listed.RelieveDate);
         }
 
-        // Staff.14.cs
+        // Staff.BranchAssignment.cs
         [Fact]
         public void StaffBranchesAreAssignedAndListed()
         {

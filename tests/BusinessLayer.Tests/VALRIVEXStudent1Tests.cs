@@ -64,7 +64,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void ListsFilterByAdmissionNumberAndFeePaid()   // Student.2.cs
+        public void ListsFilterByAdmissionNumberAndFeePaid()   // Student.FilterLists.cs
         {
             int paid = Save("Binu", "B1");
             Save("Chitra", "B2");
@@ -86,7 +86,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SavedStudentIsListedUpdatedAndGivenARollNumber()   // Student.3.cs
+        public void SavedStudentIsListedUpdatedAndGivenARollNumber()   // Student.SaveImportAndRollNumbers.cs
         {
             int id = Save("Deepa", "C1");
             var update = NewStudent("Deepa K", "C1");
@@ -135,7 +135,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SectionDocumentsSiblingsBulkUpdateAndDelete()   // Student.4.cs
+        public void SectionDocumentsSiblingsBulkUpdateAndDelete()   // Student.DocumentsSiblingsAndBulkEdits.cs
         {
             int a = Save("Ishan", "F1"), b = Save("Jaya", "F2");
             Insert("UPDATE dbo.StudentMaster SET ACID = 41 WHERE StudentMasterId = @0", a);
@@ -178,7 +178,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void CertificatesCarryTheStudentAndItsSubjects()   // Student.5.cs
+        public void CertificatesCarryTheStudentAndItsSubjects()   // Student.Certificates.cs
         {
             int id = Save("Lata", "H1");
             api.UpdateStudentImage(new StudentBO { StudentId = id, ImagePath = "/img/lata.png" });
@@ -199,7 +199,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void MedicalDetailsAreSavedAndListed()   // Student.6.cs
+        public void MedicalDetailsAreSavedAndListed()   // Student.MedicalDetailsImportAndLists.cs
         {
             int bus = Insert("INSERT INTO transport.TransportMaster (BranchId, TransportName, TransportNo) VALUES (@0, 'Bus Blue', 'HR26 1')", branchId);
             int stop = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName) VALUES (@0, 'Sector 14')", branchId);
@@ -226,7 +226,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void NewFormSavesTheExtraFieldsAndListsByCategory()   // Student.7.cs
+        public void NewFormSavesTheExtraFieldsAndListsByCategory()   // Student.ListByTypeAndNewSave.cs
         {
             int category = Insert("INSERT INTO dbo.CategoryMaster (BranchId, CategoryName) VALUES (@0, 'General')", branchId);
             var student = NewStudent("Nisha", "K1");
@@ -248,7 +248,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void AppSaveAndBasicDetails()   // Student.8.cs
+        public void AppSaveAndBasicDetails()   // Student.AppAndWebsiteSaves.cs
         {
             var saved = api.SaveUpdateStudentNewApp(NewStudent("Om", "L1"));
             int id = saved.responseObject.Single().StudentId;
@@ -259,7 +259,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void WebsiteRegistrationIsListedAndUpdatedByTheOffice()   // Student.8.cs, Student.9.cs, Student.10.cs
+        public void WebsiteRegistrationIsListedAndUpdatedByTheOffice()   // Student.AppAndWebsiteSaves.cs, Student.AdmissionDetail.cs, Student.AdmissionUpdateSubjectsAndSalary.cs
         {
             var registered = api.SaveStudentRegistrationForWebsite(new StudentBO { BranchId = branchId, ClassId = classId, StudentName = "Pia", FatherName = "Raj", DOB = "01-06-2016", MobileNo1 = "999" });
             var q = new StudentBO { BranchId = branchId };
@@ -277,7 +277,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SalarySheetIsStoredAndReadBack()   // Student.10.cs, Student.11.cs, Student.12.cs
+        public void SalarySheetIsStoredAndReadBack()   // Student.AdmissionUpdateSubjectsAndSalary.cs, Student.SalarySheetAndStrengthReports.cs, Student.AdmissionReportsAndIdentityCard.cs
         {
             var sheet = new StudentBO { BranchId = branchId, MonthId = 4, YearId = "2025", Action = "GET",
                 StaffSalaryDetail = new List<StaffSalaryDetails> { new StaffSalaryDetails { SrNo = 1, EmpId = "E7", NameOfEmpDesgination = "Ravi, PGT", BasicConsolePay = 30000, NetSalary = 28000 } } };
@@ -292,7 +292,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void StrengthReportsCountTheActiveStudents()   // Student.11.cs
+        public void StrengthReportsCountTheActiveStudents()   // Student.SalarySheetAndStrengthReports.cs
         {
             int boy = Save("Quasim", "100", 1, "01-01-2014");
             Save("Rani", "101", 2, "01-01-2014");
@@ -318,7 +318,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void DashboardCardAndAdmissionReports()   // Student.12.cs, Student.13.cs
+        public void DashboardCardAndAdmissionReports()   // Student.AdmissionReportsAndIdentityCard.cs, Student.DatewiseAdmissionLists.cs
         {
             int id = Save("Tara", "M1");
             Insert("INSERT INTO dbo.StudentGame (BranchId, StudentId, GameName) VALUES (@0, @1, 'Chess')", branchId, id);

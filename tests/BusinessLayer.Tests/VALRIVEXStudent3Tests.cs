@@ -41,7 +41,7 @@ namespace BusinessLayer.Tests
         // ---------- one test a job ----------
 
         [Fact]
-        public void SolrotiaListShowsTheHostelRoomAndTheHouseOfAStudent()   // Student.21.cs
+        public void SolrotiaListShowsTheHostelRoomAndTheHouseOfAStudent()   // Student.SchoolListsAndLabels.cs
         {
             int id = Student("Ira Sen", "21-1", house: "Red");
             Insert("INSERT INTO dbo.HouseMaster (BranchId, HouseName) VALUES (@0, 'Red')", branchId);
@@ -66,7 +66,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SchoolWideListsTakeEveryBranchOfTheSchoolWhenNoBranchIsGiven()   // Student.22.cs
+        public void SchoolWideListsTakeEveryBranchOfTheSchoolWhenNoBranchIsGiven()   // Student.SchoolWideLists.cs
         {
             int other = Insert("INSERT INTO dbo.BranchMaster (BranchName, SchoolId) VALUES ('Second branch', @0)", schoolId);
             int otherClass = Insert("INSERT INTO dbo.ClassMaster (BranchId, ClassName) VALUES (@0, 'I')", other);
@@ -89,7 +89,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void ZenratiaSaveAddsThenUpdatesAndTheDateListShowsIt()   // Student.23.cs
+        public void ZenratiaSaveAddsThenUpdatesAndTheDateListShowsIt()   // Student.ZENRATIAListAndSave.cs
         {
             var student = new StudentBO
             {
@@ -115,7 +115,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void AppDownloadListsSplitStudentsByAccessAndDownload()   // Student.24.cs
+        public void AppDownloadListsSplitStudentsByAccessAndDownload()   // Student.AppDownloadsLabelsAndWebSave.cs
         {
             int pro = Student("Pro Down", "24-1");
             int proNot = Student("Pro Not", "24-2");
@@ -138,7 +138,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void BusNumberTemplatesAndLetterNumbersAreSavedAndReadBack()   // Student.25.cs
+        public void BusNumberTemplatesAndLetterNumbersAreSavedAndReadBack()   // Student.DatewiseListsAndLetterNumbers.cs
         {
             int a = Student("Bus One", "25-1"), b = Student("Bus Two", "25-2");
             var bus = api.AddUpdateStudentBusNo(new StudentBO { BranchId = branchId, BusNo2 = "HR-55", StudentList = new List<StudentList> { new StudentList { StudentId = a }, new StudentList { StudentId = b } } });
@@ -161,7 +161,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void CommonSalaryIsSavedEditedAndDeletedForTheMonth()   // Student.26.cs
+        public void CommonSalaryIsSavedEditedAndDeletedForTheMonth()   // Student.CommonSalaryAndLastNumbers.cs
         {
             int staff = Insert("INSERT INTO dbo.StaffMaster (BranchId, StaffName, StaffCode) VALUES (@0, 'Kiran Bedi', 'ST-9')", branchId);
             var row = new StaffSalaryDetails { StaffId = staff, Branchid = branchId, MonthId = 4, NetSalary = 30000, LWOP = "0" };
@@ -178,7 +178,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void CharacterCertificateListCarriesTheStudentAndTheLetterNumberIsKeptApart()   // Student.27.cs
+        public void CharacterCertificateListCarriesTheStudentAndTheLetterNumberIsKeptApart()   // Student.CharacterCertificate.cs
         {
             int id = Student("Meghna Jain", "27-1", 2);
             int subject = Insert("INSERT INTO dbo.SubjectMaster (BranchId, SubjectName) VALUES (@0, 'Science')", branchId);
