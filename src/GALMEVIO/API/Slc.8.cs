@@ -1,6 +1,0 @@
-namespace BusinessLayer.GALMEVIO.API
-{
-    public partial class Slc
-    {
-    }
-}
