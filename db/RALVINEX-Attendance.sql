@@ -309,7 +309,7 @@ BEGIN
   END IF;
 END //
 
--- ---------- Class attendance (Attendance.cs, Attendance.2.cs, Attendance.3.cs, Attendance.7.cs) ----------
+-- ---------- Class attendance (Attendance.cs, Attendance.SaveUpdate.cs, Attendance.BusAndNotifications.cs, Attendance.AllPeriods.cs) ----------
 CREATE OR REPLACE PROCEDURE ptcsms.getstudentforAttendance(IN ClassId INT, IN SectionId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Student attendance record';
@@ -459,7 +459,7 @@ BEGIN
   END IF;
 END //
 
--- ---------- Period attendance (Attendance.4.cs, Attendance.5.cs; the hostel and mess pieces call their own names) ----------
+-- ---------- Period attendance (Attendance.SubjectAndPeriod.cs, Attendance.SubjectAndPeriodNew.cs; the hostel and mess pieces call their own names) ----------
 CREATE OR REPLACE PROCEDURE ptcsms.getstudentforAttendanceWithSubjectIdandPeriodId(IN ClassId INT, IN SectionId INT, IN SubjectId INT, IN PeriodId INT, IN BranchId INT, OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
   SET Rcode = 1, Rmessage = 'Student attendance record';
@@ -732,7 +732,7 @@ BEGIN
   END IF;
 END //
 
--- ---------- Fee SMS and notification reports (Attendance.5.cs, Attendance.6.cs) ----------
+-- ---------- Fee SMS and notification reports (Attendance.SubjectAndPeriodNew.cs, Attendance.FeeSmsAndNotificationReports.cs) ----------
 -- Keeps the fee SMS / notifications of tfbsr (JSON rows: BranchId, studentId, Message,
 -- SentMessageTemplate, title, smsResponse, sentSMS, sentNotification, NotificationResponse,
 -- MobileNo / MobileNo1, Amount) under ReportType.

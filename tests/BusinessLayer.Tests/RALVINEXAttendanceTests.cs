@@ -72,7 +72,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(new[] { asha }, pending.Select(s => s.StudentId));
         }
 
-        // Attendance.2.cs
+        // Attendance.SaveUpdate.cs
         [Fact]
         public void SavedClassAttendanceIsListedAndASecondSaveReplacesIt()
         {
@@ -114,7 +114,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", Attendance._getInstance.SaveUpdateAttendanceNew(bo).Result.responseCode);
         }
 
-        // Attendance.3.cs
+        // Attendance.BusAndNotifications.cs
         [Fact]
         public void BusRoundMarksAndNotificationsAreWrittenBack()
         {
@@ -173,7 +173,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(":", sms(ravi));
         }
 
-        // Attendance.4.cs and Attendance.5.cs (period attendance, absence report)
+        // Attendance.SubjectAndPeriod.cs and Attendance.SubjectAndPeriodNew.cs (period attendance, absence report)
         [Fact]
         public void PeriodMarksAreKeptPerPeriodAndAbsencesAreReported()
         {
@@ -197,7 +197,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(ravi.ToString(), absent.Single().StudentId);
         }
 
-        // Attendance.5.cs (fee balance SMS) and Attendance.6.cs
+        // Attendance.SubjectAndPeriodNew.cs (fee balance SMS) and Attendance.FeeSmsAndNotificationReports.cs
         [Fact]
         public void FeeSmsSentAreListedInTheFeeSmsReport()
         {
@@ -237,7 +237,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(":", notified(ravi));
         }
 
-        // Attendance.7.cs
+        // Attendance.AllPeriods.cs
         [Fact]
         public void AllPeriodMarksAndAutomaticAbsence()
         {

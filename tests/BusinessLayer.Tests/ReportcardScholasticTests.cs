@@ -98,7 +98,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void TermReportCardsCarryCoScholasticAndDisciplineGrades()   // scholasticMaster.2.cs
+        public void TermReportCardsCarryCoScholasticAndDisciplineGrades()   // scholasticMaster.DynamicAndPrimaryReportCards.cs
         {
             SaveTermMarks(1, "PT1", (girlId, "15"), (boyId, "12"));
             Insert("INSERT INTO reportcard.CoScholasticStudentMarks (BranchId, StudentId, AreaType, TermName, CommonMasterValueCode, CommonMasterValueName, Marks) VALUES (@0, @1, 'CoScholastic', 'Term1', 5, 'Art', 'A')", branchId, girlId);
@@ -114,7 +114,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void ExamToolMarksSavedAreListedAndLockedExamRefusesThem()   // scholasticMaster.3.cs
+        public void ExamToolMarksSavedAreListedAndLockedExamRefusesThem()   // scholasticMaster.ReportCardXIAndMarksEntry.cs
         {
             Assert.Equal("1", SaveExamMarks((girlId, "40"), (boyId, "35")).responseCode);
             var bo = Query(); bo.SubjectId = mathsId;
@@ -142,7 +142,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", xi.responseCode);
         }
 
-        [Theory]   // scholasticMaster.4.cs and scholasticMaster.5.cs
+        [Theory]   // scholasticMaster.CoScholasticDisciplineAndOther.cs and scholasticMaster.GradeSubjectsAndAwardList.cs
         [InlineData("CoScholastic")]
         [InlineData("Discipline")]
         [InlineData("OtherDetails")]
@@ -165,7 +165,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void AwardListAndDropDownsNameTheExamTools()   // scholasticMaster.4.cs, scholasticMaster.5.cs
+        public void AwardListAndDropDownsNameTheExamTools()   // scholasticMaster.CoScholasticDisciplineAndOther.cs, scholasticMaster.GradeSubjectsAndAwardList.cs
         {
             SaveExamMarks((girlId, "44"));
             var bo = Query(); bo.SubjectId = mathsId;
@@ -176,7 +176,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void ReportCardOfTheSessionRanksAndCountsTheClass()   // scholasticMaster.6.cs
+        public void ReportCardOfTheSessionRanksAndCountsTheClass()   // scholasticMaster.ReportCard2022.cs
         {
             SaveExamMarks((girlId, "40"), (boyId, "45"));
             var bo = Query(); bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("Remarks", girlId, "Keep it up") };
@@ -191,7 +191,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SemiToolMarksAndChosenStudentsReportCard()   // scholasticMaster.7.cs
+        public void SemiToolMarksAndChosenStudentsReportCard()   // scholasticMaster.StudentReportCard2022AndSemiTools.cs
         {
             var bo = Query(); bo.SubjectId = mathsId;
             bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("SemiTool", boyId, "8") };
@@ -207,7 +207,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void SemiToolReportCardsAndCompileList()   // scholasticMaster.8.cs
+        public void SemiToolReportCardsAndCompileList()   // scholasticMaster.SemiToolReportCards.cs
         {
             var bo = Query(); bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("SemiTool", girlId, "7"), Mark("OtherDetails", girlId, "96") };
             api.SaveSemiToolMarksDetails(bo);
@@ -224,7 +224,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void PendingMarksRanksTransferAndStudentDetails()   // scholasticMaster.9.cs
+        public void PendingMarksRanksTransferAndStudentDetails()   // scholasticMaster.PendingMarksAndRanking.cs
         {
             var bo = Query(); bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("Exam", girlId, "20") };
             Assert.Equal("1", api.SaveScholasticMarksDetails2(bo).responseCode);
@@ -253,7 +253,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void RemarksAndResultSavedAreListedAndCompiled()   // scholasticMaster.10.cs
+        public void RemarksAndResultSavedAreListedAndCompiled()   // scholasticMaster.RemarksAndResultMarks.cs
         {
             var bo = Query();
             bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("Result", boyId, "Promoted") };
@@ -274,7 +274,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void DatedTestMarksCompileRecordsAndAttributes()   // scholasticMaster.11.cs and scholasticMaster.12.cs
+        public void DatedTestMarksCompileRecordsAndAttributes()   // scholasticMaster.TestRecordsAndCompile.cs and scholasticMaster.ReportCard2024ZENRATIA.cs
         {
             Insert("INSERT INTO ptcsms.TestMarks (BranchId, StudentId, ClassId, SectionId, TestType, Subject, TestDate, MaxMarks, MarksObtain) VALUES (@0, @1, @2, @3, 'Weekly', 'Maths', '2025-08-04', 10, '9')", branchId, girlId, classId, sectionId);
             var dated = Query(); dated.TestType = "Weekly"; dated.Date = "04-08-2025";
@@ -297,7 +297,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void ToolWiseEntriesListOneToolsMarks()   // scholasticMaster.13.cs and scholasticMaster.14.cs
+        public void ToolWiseEntriesListOneToolsMarks()   // scholasticMaster.ToolWiseMarksEntry.cs and scholasticMaster.OtherToolWiseAndSubjectTotal.cs
         {
             var bo = Query();
             bo.ScholasticMarksList = new List<ScholasticMarksList> { Mark("CoScholastic", girlId, "B"), Mark("Discipline", girlId, "A"), Mark("GradeSubject", girlId, "C"), Mark("OtherDetails", girlId, "12") };
@@ -324,7 +324,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void PivotMarksEvaluationLocksAndSectorReportCard()   // scholasticMaster_20260420173404.cs
+        public void PivotMarksEvaluationLocksAndSectorReportCard()   // scholasticMaster.PivotMarksAndLocking.cs
         {
             SaveTermMarks(1, "PT1", (girlId, "15"));
             SaveTermMarks(2, "PT2", (girlId, "17"));
