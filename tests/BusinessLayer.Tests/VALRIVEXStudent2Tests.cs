@@ -38,7 +38,7 @@ namespace BusinessLayer.Tests
                    "VALUES (@0, @6, @1, @2, @3, @4, @5, 'Mohan', '2014-05-02', '2024-04-01')", branchId, classId, sectionId, name, admissionNo, genderId, schoolId);
 
         [Fact]
-        public void Student14ListsByFilterAndAdmissionNumber()
+        public void StudentListsByFilterAndAdmissionNumber()
         {
             int stop = Insert("INSERT INTO transport.TerminalMaster (BranchId, TerminalName, FeeAmount) VALUES (@0, 'Gate', 300)", branchId);
             Insert("UPDATE dbo.StudentMaster SET TerminalId = @0 WHERE StudentMasterId = @1", stop, studentId);
@@ -54,7 +54,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void Student15UpdatesPhotosAndGuardians()
+        public void StudentPhotosAndGuardiansAreUpdated()
         {
             var updated = api.SaveUpdateStudentNewImage(new StudentBO { Action = "update", BranchId = branchId, StudentId = studentId, ImagePath = "asha.jpg" });
             Assert.Equal("asha.jpg", updated.responseObject.Single().ImagePath);
@@ -67,7 +67,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void Student16DeactivationRequestIsListedThenCarriedOut()
+        public void StudentDeactivationRequestIsListedThenCarriedOut()
         {
             var request = api.DeactiveStudentRequest(new StudentBO { DeactivateStudent = new List<DeactivateStudent>
                 { new DeactivateStudent { StudentId = studentId, BranchId = branchId, Remarks = "Leaving town", PendingStatus = "0", CreatedBy = staffId.ToString() } } });
@@ -82,7 +82,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void Student17And18MealRequestIsListedAndApproved()
+        public void StudentMealRequestIsListedAndApproved()
         {
             var saved = api.AddGetRequestMeal(new StudentBO { Action = "insert", BranchId = branchId, CreatedBy = staffId, Status = "Stop",
                 StudentList = new List<StudentList> { new StudentList { StudentId = studentId } }, MonthList = new List<MonthList> { new MonthList { MonthId = 7 } } });
@@ -99,7 +99,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void Student18ClassListAndBulkUpdate()
+        public void StudentClassListAndBulkUpdate()
         {
             var classes = api.GetClassListSchoolWise3(new StudentBO { SchoolId = schoolId, BranchId = branchId });
             Assert.Equal("VI", classes.responseObject.Single().ClassName);
@@ -112,7 +112,7 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
-        public void Student19And20SaveWithSiblingAndHouse()
+        public void StudentSaveWithSiblingAndHouse()
         {
             int houseId = Insert("INSERT INTO dbo.HouseMaster (BranchId, HouseName) VALUES (@0, 'Ganga')", branchId);
             var saved = api.SaveUpdateStudentNewSOLROTIA(new StudentBO { StudentName = "Ira Verma", BranchId = branchId, ClassId = classId,
