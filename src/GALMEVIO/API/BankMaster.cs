@@ -86,8 +86,8 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     // The list is wrapped in a single BankMasterBO so responseObject always has
                     // exactly one element, even when no banks were returned.
-                    List<BankMasterBO> seatbooking = new List<BankMasterBO>();
-                    seatbooking.Add(new BankMasterBO
+                    List<BankMasterBO> lstBankMaster = new List<BankMasterBO>();
+                    lstBankMaster.Add(new BankMasterBO
                     {
                         BankMasterList = objBankMasterList,
                     });
@@ -95,7 +95,7 @@ namespace BusinessLayer.GALMEVIO.API
                     // RecordCount is the raw row count, so zero rows still produce a response with
                     // the procedure's own code and message.
                     objResponseBankMasterBO.RecordCount = ds.Tables[0].Rows.Count;
-                    objResponseBankMasterBO.responseObject = seatbooking;
+                    objResponseBankMasterBO.responseObject = lstBankMaster;
                     objResponseBankMasterBO.responseMessage = message;
                 }
             }
@@ -173,14 +173,14 @@ namespace BusinessLayer.GALMEVIO.API
                             });
                         }
                     }
-                    List<BankMasterBO> seatbooking = new List<BankMasterBO>();
-                    seatbooking.Add(new BankMasterBO
+                    List<BankMasterBO> lstBankMaster = new List<BankMasterBO>();
+                    lstBankMaster.Add(new BankMasterBO
                     {
                         BankMasterList = objBankMasterList,
                     });
                     objResponseBankMasterBO.responseCode = code;
                     objResponseBankMasterBO.RecordCount =ds.Tables[0].Rows.Count;
-                    objResponseBankMasterBO.responseObject = seatbooking;
+                    objResponseBankMasterBO.responseObject = lstBankMaster;
                     objResponseBankMasterBO.responseMessage = message;
                 }
             }

@@ -198,9 +198,9 @@ namespace BusinessLayer.GALMEVIO.API
                         }
                         // Like the bank listing, results are wrapped in one
                         // CandidateRegistrationBO so responseObject always holds a single element.
-                        List<CandidateRegistrationBO> seatbooking = new List<CandidateRegistrationBO>();
+                        List<CandidateRegistrationBO> lstCandidateRegistration = new List<CandidateRegistrationBO>();
 
-                        seatbooking.Add(new CandidateRegistrationBO
+                        lstCandidateRegistration.Add(new CandidateRegistrationBO
                         {
                             candidateRegistrationList = objCandidateRegistrationList,
                         });
@@ -208,7 +208,7 @@ namespace BusinessLayer.GALMEVIO.API
                         objResponseCandidateRegistration.responseCode = code;
                         objResponseCandidateRegistration.responseMessage = message;
                         objResponseCandidateRegistration.RecordCount = ds.Tables[0].Rows.Count;
-                        objResponseCandidateRegistration.responseObject = seatbooking;
+                        objResponseCandidateRegistration.responseObject = lstCandidateRegistration;
                     }
                     else
                     {

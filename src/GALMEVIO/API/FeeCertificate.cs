@@ -730,14 +730,14 @@ namespace BusinessLayer.GALMEVIO.API
                 // so the column becomes a string column. Its shape has to match the table type
                 // that [examptc].[GameEventsCertificateNew] declares for @Admno, or the call
                 // fails.
-                DataTable dtsdpp1 = new DataTable();
-                dtsdpp1.Columns.Add("Admno");
+                DataTable dtAdmno = new DataTable();
+                dtAdmno.Columns.Add("Admno");
                 // A null admissionNoList throws here, before any database call, and the catch
                 // returns code "0". An empty list sends an empty table, and what comes back for
                 // that is decided by the stored procedure.
                 foreach (AdmissionNoList newOrder in objFeeCertificateBO.admissionNoList)
                 {
-                    dtsdpp1.Rows.Add(new object[] { newOrder.Admno });
+                    dtAdmno.Rows.Add(new object[] { newOrder.Admno });
                 }
 
                 var executor = new CommandExecutor(ConnStr, true);
@@ -747,7 +747,7 @@ namespace BusinessLayer.GALMEVIO.API
                 paras.Add("@BranchId", DbType.Int32, objFeeCertificateBO.BranchId, ParameterDirection.Input);
                 // AddSQL is used instead of Add because a structured parameter needs
                 // SqlDbType.Structured, which has no DbType equivalent.
-                paras.AddSQL("@Admno", System.Data.SqlDbType.Structured, dtsdpp1, ParameterDirection.Input);
+                paras.AddSQL("@Admno", System.Data.SqlDbType.Structured, dtAdmno, ParameterDirection.Input);
 
                 paras.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 paras.Add("@Rcode", DbType.Int32, 0, ParameterDirection.Output);

@@ -14,18 +14,18 @@ namespace BusinessLayer.GALMEVIO.API
     /// </summary>
     public class OnlineTransaction
     {
-        private static OnlineTransaction objAppSetting = null;
+        private static OnlineTransaction objectOnlineTransaction = null;
         public static OnlineTransaction _getInstance
         {
             get
             {
                 // Lazily creates one shared instance with no locking; the class keeps no per-call
                 // state in fields.
-                if (objAppSetting == null)
+                if (objectOnlineTransaction == null)
                 {
-                    objAppSetting = new OnlineTransaction();
+                    objectOnlineTransaction = new OnlineTransaction();
                 }
-                return objAppSetting;
+                return objectOnlineTransaction;
             }
         }
         public ResponseOnlineTransactionBO SaveOnlineTransaction(OnlineTransactionBO objOnlineTransactionBO)

@@ -141,14 +141,14 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     // The wrapper is built even when there are no rows, so a "Record not found"
                     // response still carries an empty StudentRankList.
-                    List<SaveRankBO> objArts = new List<SaveRankBO>();
-                    objArts.Add(new SaveRankBO()
+                    List<SaveRankBO> lstSaveRank = new List<SaveRankBO>();
+                    lstSaveRank.Add(new SaveRankBO()
                     {
                         StudentRankList = rankList
                     });
 
                     objResponseSaveRankBO = new ResponseSaveRankBO();
-                    objResponseSaveRankBO.responseObject = objArts;
+                    objResponseSaveRankBO.responseObject = lstSaveRank;
 
                     // RecordCount reflects only the first result table.
                     if (ds.Tables[0].Rows.Count > 0)
@@ -435,15 +435,15 @@ namespace BusinessLayer.GALMEVIO.API
                             });
                         }
                     }
-                    List<SaveRankBO> objArts = new List<SaveRankBO>();
-                    objArts.Add(new SaveRankBO()
+                    List<SaveRankBO> lstSaveRank = new List<SaveRankBO>();
+                    lstSaveRank.Add(new SaveRankBO()
                     {
                         SchoolMasterList = schoolMasterList,
                         SubjectTotalList = subjectTotalList
                     });
 
                     objResponseSaveRankBO = new ResponseSaveRankBO();
-                    objResponseSaveRankBO.responseObject = objArts;
+                    objResponseSaveRankBO.responseObject = lstSaveRank;
 
                     // Success depends only on branch rows. Subject totals can be present while the
                     // response still says "Record not found" if the SchoolMaster result is empty.

@@ -132,8 +132,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                             // Rows are wrapped in a one-element list of the request type, matching
                             // the responseObject shape the callers expect.
-                            List<SaveGetStaffDetailsBO> objArts = new List<SaveGetStaffDetailsBO>();
-                            objArts.Add(new SaveGetStaffDetailsBO()
+                            List<SaveGetStaffDetailsBO> lstStaffDetails = new List<SaveGetStaffDetailsBO>();
+                            lstStaffDetails.Add(new SaveGetStaffDetailsBO()
                             {
                                 StaffDetailsList = staffDetailsList
                             });
@@ -141,7 +141,7 @@ namespace BusinessLayer.GALMEVIO.API
                             objResponseSaveGetStaffDetailsBO.responseCode = retCode;
                             objResponseSaveGetStaffDetailsBO.responseMessage = retMsg;
                             objResponseSaveGetStaffDetailsBO.RecordCount = ds.Tables[0].Rows.Count;
-                            objResponseSaveGetStaffDetailsBO.responseObject = objArts;
+                            objResponseSaveGetStaffDetailsBO.responseObject = lstStaffDetails;
                         }
                         else
                         {

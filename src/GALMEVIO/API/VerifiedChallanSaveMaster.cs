@@ -12,7 +12,7 @@ namespace BusinessLayer.GALMEVIO.API
         /// <summary>
         /// Property for the singleton object.
         /// </summary>
-        private static VerifiedChallanSaveMaster objectArrearSaveMaster;
+        private static VerifiedChallanSaveMaster objectVerifiedChallanSaveMaster;
 
         /// <summary>
         /// Property that returns the singleton object.
@@ -22,12 +22,12 @@ namespace BusinessLayer.GALMEVIO.API
             get
             {
                 //Check if the singleton object is not created
-                if (objectArrearSaveMaster == null)
+                if (objectVerifiedChallanSaveMaster == null)
                 {
                     // Lazy creation without locking, as in the other singletons.
-                    objectArrearSaveMaster = new VerifiedChallanSaveMaster();
+                    objectVerifiedChallanSaveMaster = new VerifiedChallanSaveMaster();
                 }
-                return objectArrearSaveMaster;
+                return objectVerifiedChallanSaveMaster;
             }
 
         }
