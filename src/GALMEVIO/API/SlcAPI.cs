@@ -573,9 +573,8 @@ namespace BusinessLayer.GALMEVIO.API
             catch (Exception ex)
             {
                 StackTrace stackTrace = new StackTrace();
-                string sExceptionMessage = ex.Message;
                 objResponse.responseCode = "0";
-                objResponse.responseMessage = sExceptionMessage;
+                objResponse.responseMessage = ex.Message;
             }
             return objResponse;
         }
