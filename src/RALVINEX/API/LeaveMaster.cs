@@ -1330,8 +1330,8 @@ namespace BusinessLayer.RALVINEX.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "IsLeaveAlreadyApplyBetweenDate", dsEmployee, StrDescTablename, objSpParameters);
-                String Oppcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
-                String Oppess = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
+                String outputCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
+                String outputMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
@@ -1351,8 +1351,8 @@ namespace BusinessLayer.RALVINEX.API
                     objResponseLeaveMasterBO.responseObject = lst;
                     if (dsEmployee.Tables[0].Rows.Count > 0)
                     {
-                        objResponseLeaveMasterBO.responseCode = Oppcode;
-                        objResponseLeaveMasterBO.responseMessage = Oppess;
+                        objResponseLeaveMasterBO.responseCode = outputCode;
+                        objResponseLeaveMasterBO.responseMessage = outputMessage;
                         objResponseLeaveMasterBO.RecordCount = dsEmployee.Tables[0].Rows.Count;
                     }
                     else
@@ -1398,8 +1398,8 @@ namespace BusinessLayer.RALVINEX.API
                 objSpParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 objSpParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objCmdExecuter.ExecuteDataSet(CommandType.StoredProcedure, "[AppDev].[IsLeaveAlreadyApplyBetweenDateForAll]", dsEmployee, StrDescTablename, objSpParameters);
-                String Oppcode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
-                String Oppess = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
+                String outputCode = Convert.ToString(objSpParameters.GetOutputParamValue("@Rcode"));
+                String outputMessage = Convert.ToString(objSpParameters.GetOutputParamValue("@Rmessage"));
                 List<LeaveDiffrence> objLeaveDiffrence = new List<LeaveDiffrence>();
                 if (dsEmployee != null)
                 {
@@ -1419,8 +1419,8 @@ namespace BusinessLayer.RALVINEX.API
                     objResponseLeaveMasterBO.responseObject = lst;
                     if (dsEmployee.Tables[0].Rows.Count > 0)
                     {
-                        objResponseLeaveMasterBO.responseCode = Oppcode;
-                        objResponseLeaveMasterBO.responseMessage = Oppess;
+                        objResponseLeaveMasterBO.responseCode = outputCode;
+                        objResponseLeaveMasterBO.responseMessage = outputMessage;
                         objResponseLeaveMasterBO.RecordCount = dsEmployee.Tables[0].Rows.Count;
                     }
                     else

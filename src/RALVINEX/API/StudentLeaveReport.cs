@@ -180,10 +180,10 @@ namespace BusinessLayer.RALVINEX.API
                 // This assignment runs after both branches, so it replaces any message set inside
                 // them.
                 response.responseMessage = "Student Leave Report Successfully Fetched";
-                List<StudentLeaveReportBO> objv1 = new List<StudentLeaveReportBO>();
+                List<StudentLeaveReportBO> lstStudentLeaveReport = new List<StudentLeaveReportBO>();
                 // The response always wraps exactly one StudentLeaveReportBO that carries both
                 // lists. The list not built in this call is null.
-                objv1.Add(new StudentLeaveReportBO
+                lstStudentLeaveReport.Add(new StudentLeaveReportBO
                 {
                     stdLeaveReportRecord = objstdLeaveReportRecord,
                     stdLeaveReportRecordStudentWise= objstdLeaveReportRecordStudentWise
@@ -194,7 +194,7 @@ namespace BusinessLayer.RALVINEX.API
                 // RecordCount counts the rows of the first table whatever the Action. It throws if
                 // the procedure returned no table.
                 response.RecordCount = dataSet.Tables[0].Rows.Count;
-                response.responseObject = objv1;
+                response.responseObject = lstStudentLeaveReport;
             }
             catch (Exception ex)
             {
