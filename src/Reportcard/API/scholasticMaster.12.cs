@@ -339,10 +339,10 @@ namespace BusinessLayer.Reportcard.API
                         jsonDatatable = JsonConvert.SerializeObject(dsReport.Tables[12]);
                     }
 
-                    List<scholasticMasterBO> objtest = new List<scholasticMasterBO>();
+                    List<scholasticMasterBO> lstScholasticReport = new List<scholasticMasterBO>();
                     // The whole report travels as a single scholasticMasterBO inside a one-element
                     // list.
-                    objtest.Add(new scholasticMasterBO
+                    lstScholasticReport.Add(new scholasticMasterBO
                     {
                         SchoolMasterList = objSchoolMasterList,
                         ScholasticHeaderList = objScholasticHeaderList,
@@ -360,7 +360,7 @@ namespace BusinessLayer.Reportcard.API
                     });
 
                     ojresponse2 = new ResponsescholasticMasterBO();
-                    ojresponse2.responseObject = objtest;
+                    ojresponse2.responseObject = lstScholasticReport;
                     if (dsReport.Tables.Count > 0)
                     {
                         ojresponse2.responseCode = "1";
@@ -590,8 +590,8 @@ namespace BusinessLayer.Reportcard.API
                     }
 
 
-                    List<scholasticMasterBO> objtest = new List<scholasticMasterBO>();                 
-                    objtest.Add(new scholasticMasterBO
+                    List<scholasticMasterBO> lstScholasticReport = new List<scholasticMasterBO>();                 
+                    lstScholasticReport.Add(new scholasticMasterBO
                     {
                         CompileListMarksList = objCompileListMarksList,
                         CompileToollist = objCompileToollist,
@@ -603,7 +603,7 @@ namespace BusinessLayer.Reportcard.API
 
                         // The code and message come from the procedure, and the record count is
                         // the number of mark rows in table 0 only.
-                        return new ResponseClass<scholasticMasterBO>(outputMessage, isValidSp, dsReport.Tables[0].Rows.Count, objtest);
+                        return new ResponseClass<scholasticMasterBO>(outputMessage, isValidSp, dsReport.Tables[0].Rows.Count, lstScholasticReport);
 
                     }
                     else
