@@ -301,7 +301,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 if (ds != null)
                 {
@@ -316,7 +316,7 @@ namespace BusinessLayer.SuperAdmin.API
                             // mappings are easy to miss: address goes to pickupAddress,
                             // displaybranchname to school, mobileno1 to mobile. prizeTakenTime and
                             // prizeTakenPhoto are not filled by this mapping.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -348,7 +348,7 @@ namespace BusinessLayer.SuperAdmin.API
                         }
                         // The list is assigned only when at least one row came back. On no rows
                         // responseObject is not assigned.
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         // Row count of the first result set, equal to the length of the returned
                         // list.
@@ -407,7 +407,7 @@ namespace BusinessLayer.SuperAdmin.API
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
                 // Collects one mapped entry per returned row, in row order.
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // Guards against a procedure that returns no result set. In that case the output
                 // code and message are still reported, with responseObject null and a zero count.
@@ -420,7 +420,7 @@ namespace BusinessLayer.SuperAdmin.API
                             // prizeOTP is converted without a DBNull check, so a null OTP column
                             // in this result throws and the call returns code "0". prizeTakenPhoto
                             // is not filled by this mapping.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -451,7 +451,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -512,7 +512,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 if (ds.Tables.Count > 0)
                 {
@@ -523,7 +523,7 @@ namespace BusinessLayer.SuperAdmin.API
                             // The OTP column is checked for DBNull and mapped to 0 in that case,
                             // so students whose prize has no code yet still come back. This
                             // mapping also fills prizeTakenPhoto from P_TakenPhoto.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -557,7 +557,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -643,7 +643,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // Same no-result-set guard as the handover status call.
                 if (ds.Tables.Count > 0)
@@ -654,7 +654,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // prizeOTP is converted without a DBNull check here, so a handover row
                             // with a null code fails the call.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -686,7 +686,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -767,7 +767,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 if (ds.Tables.Count > 0)
                 {
@@ -777,7 +777,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // The mapping matches the history call, including the taken photo.
                             // prizeOTP is converted unguarded.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -809,7 +809,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -1322,7 +1322,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // A missing result set still reports the procedure's code and message.
                 if (ds.Tables.Count > 0)
@@ -1333,7 +1333,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // prizeOTP is converted without a DBNull check. The taken photo and
                             // taken time are filled as in the exam list.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -1365,7 +1365,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks=Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -1427,7 +1427,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // A missing result set still reports the procedure's code and message.
                 if (ds.Tables.Count > 0)
@@ -1438,7 +1438,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // Same fields as the exam handover status. prizeTakenPhoto is not
                             // filled, and prizeOTP is converted unguarded.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -1469,7 +1469,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -1550,7 +1550,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // A missing result set still reports the procedure's code and message.
                 if (ds.Tables.Count > 0)
@@ -1561,7 +1561,7 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             // Fills the taken photo and taken time. prizeOTP is converted
                             // unguarded.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -1593,7 +1593,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;
@@ -1650,7 +1650,7 @@ namespace BusinessLayer.SuperAdmin.API
 
                 string Rcode = Convert.ToString(objParam.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objParam.GetOutputParamValue("@Rmessage"));
-                List<OTPVerifyBO> lstBillingCust = new List<OTPVerifyBO>();
+                List<OTPVerifyBO> lstPrizeDistribution = new List<OTPVerifyBO>();
 
                 // A missing result set still reports the procedure's code and message.
                 if (ds.Tables.Count > 0)
@@ -1662,7 +1662,7 @@ namespace BusinessLayer.SuperAdmin.API
                             // The OTP column is checked for DBNull and mapped to 0, so assignments
                             // without a code still return. Everything else maps as in the exam
                             // student call.
-                            lstBillingCust.Add(new OTPVerifyBO()
+                            lstPrizeDistribution.Add(new OTPVerifyBO()
                             {
                                 assignId = Convert.ToInt32(row["AssignId"]),
                                 distributorId = Convert.ToInt32(row["DistributorId"]),
@@ -1696,7 +1696,7 @@ namespace BusinessLayer.SuperAdmin.API
                                 remarks = Convert.ToString(row["Remarks"])
                             });
                         }
-                        objresponse.responseObject = lstBillingCust;
+                        objresponse.responseObject = lstPrizeDistribution;
                         objresponse.responseCode = Rcode;
                         objresponse.recordCount = ds.Tables[0].Rows.Count;
                         objresponse.responseMessage = Rmessage;

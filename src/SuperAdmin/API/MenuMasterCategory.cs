@@ -40,7 +40,7 @@ namespace BusinessLayer.SuperAdmin.API
         /// </summary>
         public ResponseMenuMasterCategoryBO SaveUpdateGetMenuMasterCategory(MenuMasterCategoryBO objMenuMasterCategoryBO)
         {
-            ResponseMenuMasterCategoryBO objResponseMessageBulkApprovalLetterBO = new ResponseMenuMasterCategoryBO();
+            ResponseMenuMasterCategoryBO objResponseMenuMasterCategoryBO = new ResponseMenuMasterCategoryBO();
             try
             {
                 DataSet dsMessage = new DataSet();
@@ -142,33 +142,33 @@ namespace BusinessLayer.SuperAdmin.API
                         {
                             menuMasterCategoryList = objMenuMasterCategoryList
                         });
-                        objResponseMessageBulkApprovalLetterBO.responseCode = Code;
-                        objResponseMessageBulkApprovalLetterBO.responseMessage = Message;
-                        objResponseMessageBulkApprovalLetterBO.RecordCount = ds.Tables[0].Rows.Count;
-                        objResponseMessageBulkApprovalLetterBO.responseObject = lstMenuMasterCategoryBO;
+                        objResponseMenuMasterCategoryBO.responseCode = Code;
+                        objResponseMenuMasterCategoryBO.responseMessage = Message;
+                        objResponseMenuMasterCategoryBO.RecordCount = ds.Tables[0].Rows.Count;
+                        objResponseMenuMasterCategoryBO.responseObject = lstMenuMasterCategoryBO;
                         
                     }
                     else
                     {
-                        objResponseMessageBulkApprovalLetterBO.responseMessage = "Recorc not exist in database";
-                        objResponseMessageBulkApprovalLetterBO.RecordCount = 0;
-                        objResponseMessageBulkApprovalLetterBO.responseCode = "0";
+                        objResponseMenuMasterCategoryBO.responseMessage = "Recorc not exist in database";
+                        objResponseMenuMasterCategoryBO.RecordCount = 0;
+                        objResponseMenuMasterCategoryBO.responseCode = "0";
                     }
                 }
             }
             catch (Exception ex)
             {
                 StackTrace st = new StackTrace();
-                objResponseMessageBulkApprovalLetterBO.responseCode = "0";
-                objResponseMessageBulkApprovalLetterBO.responseMessage = ex.Message;
+                objResponseMenuMasterCategoryBO.responseCode = "0";
+                objResponseMenuMasterCategoryBO.responseMessage = ex.Message;
             }
-            return objResponseMessageBulkApprovalLetterBO;
+            return objResponseMenuMasterCategoryBO;
         }
 
         public List<MenuDescription> objMenuDescription { get; set; }
         public ResponseMenuMasterCategoryBO GetGetMenuDescriptionList(MenuMasterCategoryBO objMenuMasterCategoryBO)
         {
-            ResponseMenuMasterCategoryBO objResponseMessageBulkApprovalLetterBO = null;
+            ResponseMenuMasterCategoryBO objResponseMenuMasterCategoryBO = null;
             try
             {
                 Hashtable htApplicationSetting = (Hashtable)HttpContext.Current.Application["Setting"];
@@ -206,45 +206,45 @@ namespace BusinessLayer.SuperAdmin.API
                     {
                         menuDescription = objMenuDescription
                     });
-                    objResponseMessageBulkApprovalLetterBO = new ResponseMenuMasterCategoryBO();
-                    objResponseMessageBulkApprovalLetterBO.responseObject = lstGetMenuDescriptionList;
+                    objResponseMenuMasterCategoryBO = new ResponseMenuMasterCategoryBO();
+                    objResponseMenuMasterCategoryBO.responseObject = lstGetMenuDescriptionList;
                     // Code "1" with RecordCount equal to the row count. For example, three
                     // descriptions give "1", "Show Record" and 3.
                     if (ds.Tables[0].Rows.Count > 0)
                     {
-                        objResponseMessageBulkApprovalLetterBO.responseCode = "1";
-                        objResponseMessageBulkApprovalLetterBO.responseMessage = "Show Record";
-                        objResponseMessageBulkApprovalLetterBO.RecordCount = ds.Tables[0].Rows.Count;
+                        objResponseMenuMasterCategoryBO.responseCode = "1";
+                        objResponseMenuMasterCategoryBO.responseMessage = "Show Record";
+                        objResponseMenuMasterCategoryBO.RecordCount = ds.Tables[0].Rows.Count;
 
                     }
                     else
                     {
-                        objResponseMessageBulkApprovalLetterBO.responseCode = "0";
-                        objResponseMessageBulkApprovalLetterBO.responseMessage = "Record not found";
-                        objResponseMessageBulkApprovalLetterBO.RecordCount = 0;
+                        objResponseMenuMasterCategoryBO.responseCode = "0";
+                        objResponseMenuMasterCategoryBO.responseMessage = "Record not found";
+                        objResponseMenuMasterCategoryBO.RecordCount = 0;
                     }
                 }
                 else
                 {
                     // A null DataSet gets its own response with code "0" and returns early.
-                    objResponseMessageBulkApprovalLetterBO = new ResponseMenuMasterCategoryBO();
-                    objResponseMessageBulkApprovalLetterBO.responseCode = "0";
-                    objResponseMessageBulkApprovalLetterBO.responseMessage = "Returning value is null";
-                    objResponseMessageBulkApprovalLetterBO.responseObject = null;
-                    return objResponseMessageBulkApprovalLetterBO;
+                    objResponseMenuMasterCategoryBO = new ResponseMenuMasterCategoryBO();
+                    objResponseMenuMasterCategoryBO.responseCode = "0";
+                    objResponseMenuMasterCategoryBO.responseMessage = "Returning value is null";
+                    objResponseMenuMasterCategoryBO.responseObject = null;
+                    return objResponseMenuMasterCategoryBO;
                 }
             }
             catch (Exception ex)
             {
                 // The response starts as null in this method, so the catch has to create one
                 // before it can report the exception.
-                objResponseMessageBulkApprovalLetterBO = new ResponseMenuMasterCategoryBO();
-                objResponseMessageBulkApprovalLetterBO.responseCode = "0";
-                objResponseMessageBulkApprovalLetterBO.responseMessage = ex.Message;
-                objResponseMessageBulkApprovalLetterBO.responseObject = null;
-                return objResponseMessageBulkApprovalLetterBO;
+                objResponseMenuMasterCategoryBO = new ResponseMenuMasterCategoryBO();
+                objResponseMenuMasterCategoryBO.responseCode = "0";
+                objResponseMenuMasterCategoryBO.responseMessage = ex.Message;
+                objResponseMenuMasterCategoryBO.responseObject = null;
+                return objResponseMenuMasterCategoryBO;
             }
-            return objResponseMessageBulkApprovalLetterBO;
+            return objResponseMenuMasterCategoryBO;
         }
     }
 }

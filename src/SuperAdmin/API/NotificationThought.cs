@@ -14,16 +14,16 @@ namespace BusinessLayer.SuperAdmin.API
     /// </summary>
     public class NotificationThought
     {
-        private static NotificationThought thoughtImage = null;
+        private static NotificationThought notificationThought = null;
         public static NotificationThought _getInstance
         {
             get
             {
-                if (thoughtImage == null)
+                if (notificationThought == null)
                 {
-                    thoughtImage = new NotificationThought();
+                    notificationThought = new NotificationThought();
                 }
-                return thoughtImage;
+                return notificationThought;
             }
         }
         /// <summary>

@@ -15,18 +15,18 @@ namespace BusinessLayer.SuperAdmin.API
     public class ParentAppBirthdayNotificationScreen
     {
 
-        static ParentAppBirthdayNotificationScreen parentAppNotificationScreen;
+        static ParentAppBirthdayNotificationScreen parentAppBirthdayNotificationScreen;
         public static ParentAppBirthdayNotificationScreen _getInstance
         {
             get
             {
                 // Lazy singleton with no lock, so two first calls on different threads can each
                 // build an instance; the class keeps no per-call result list as state.
-                if (parentAppNotificationScreen == null)
+                if (parentAppBirthdayNotificationScreen == null)
                 {
-                    parentAppNotificationScreen = new ParentAppBirthdayNotificationScreen();
+                    parentAppBirthdayNotificationScreen = new ParentAppBirthdayNotificationScreen();
                 }
-                return parentAppNotificationScreen;
+                return parentAppBirthdayNotificationScreen;
 
             }
         }
