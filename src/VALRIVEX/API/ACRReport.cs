@@ -24,7 +24,7 @@ namespace BusinessLayer.VALRIVEX.API
         /// builds its lists in locals, so the list properties below are not filled by these
         /// methods.
         /// </summary>
-        private static ACRReport student;
+        private static ACRReport acrReport;
 
         /// <summary>
         /// The instance is created lazily on first access and then reused for the life of the
@@ -34,11 +34,11 @@ namespace BusinessLayer.VALRIVEX.API
         {
             get
             {
-                if (student == null)
+                if (acrReport == null)
                 {
-                    student = new ACRReport();
+                    acrReport = new ACRReport();
                 }
-                return student;
+                return acrReport;
             }
         }
         public List<AnnualConfidentialReport> objAnnualConfidentialReport { get; set; }

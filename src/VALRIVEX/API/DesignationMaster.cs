@@ -16,16 +16,16 @@ namespace BusinessLayer.VALRIVEX.API
     /// </summary>
     public class DesignationMaster
     {
-        private static DesignationMaster commonMaster;
+        private static DesignationMaster designationMaster;
         public static DesignationMaster _getInstance
         {
             get
             {
-                if (commonMaster == null)
+                if (designationMaster == null)
                 {
-                    commonMaster = new DesignationMaster();
+                    designationMaster = new DesignationMaster();
                 }
-                return commonMaster;
+                return designationMaster;
             }
         }
         public List<DesignationMasterList> objDesignationMasterList { get; set; }

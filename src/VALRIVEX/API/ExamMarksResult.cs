@@ -51,7 +51,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                         foreach (DataRow dr in dsUser.Tables[0].Rows)
                         {
-                            BO.ExamMarksResult objclasstype = new BO.ExamMarksResult()
+                            BO.ExamMarksResult objExamMarksResult = new BO.ExamMarksResult()
                             {
                                 TotalMark = Convert.ToInt32(dr["TotalQuestionMarks"]),
                                 ScoreMarks = Convert.ToInt32(dr["Marks"]),
@@ -62,7 +62,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 EnrollmentNo = Convert.ToString(dr["EnrollmentNo"])
                             };
 
-                            objExamMarksResultList.Add(objclasstype);
+                            objExamMarksResultList.Add(objExamMarksResult);
                         }
                     }
 
@@ -117,7 +117,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                         foreach (DataRow dr in dsUser.Tables[0].Rows)
                         {
-                            BO.ExamMarksResult objclasstype = new BO.ExamMarksResult()
+                            BO.ExamMarksResult objExamMarksResult = new BO.ExamMarksResult()
                             {
                                 TotalMark = Convert.ToInt32(dr["TotalQuestionMarks"]),
                                 ScoreMarks = Convert.ToInt32(dr["Marks"]),
@@ -128,7 +128,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 EnrollmentNo = Convert.ToString(dr["EnrollmentNo"])
                             };
 
-                            objExamMarksResultList.Add(objclasstype);
+                            objExamMarksResultList.Add(objExamMarksResult);
                         }
                     }
 

@@ -51,7 +51,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                         foreach (DataRow dr in dsUser.Tables[0].Rows)
                         {
-                            BO.ExamResultDetailSubjective objclasstype = new BO.ExamResultDetailSubjective()
+                            BO.ExamResultDetailSubjective objExamResultDetailSubjective = new BO.ExamResultDetailSubjective()
                             {
                                 Question = Convert.ToString(dr["Question"]),
                                 MySelectedAnswer = Convert.ToString(dr["MySelectedAnswer"]),
@@ -62,7 +62,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 CheckerComment = Convert.ToString(dr["CheckerComment"])
                             };
 
-                            objExamResultDetailSubjectiveList.Add(objclasstype);
+                            objExamResultDetailSubjectiveList.Add(objExamResultDetailSubjective);
                         }
                     }
 

@@ -40,7 +40,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
 
                 CommandExecutor cmdExecutor = new CommandExecutor(Convert.ToString(htSetting["ConnectionString"]), true);
-                DataSet dsSlider = new DataSet();
+                DataSet dsModuleList = new DataSet();
                 string[] strTables = { "ModuleMaster" };
 
                 SpParameters SP = new SpParameters(RdbmsType.SqlServer);
@@ -52,17 +52,17 @@ namespace BusinessLayer.VALRIVEX.API
 
                 SP.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 SP.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelExamwiseModuleListNew", dsSlider, strTables, SP);
+                cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelExamwiseModuleListNew", dsModuleList, strTables, SP);
 
                 string rcode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
                 List<BusinessLayer.VALRIVEX.BO.Module> objModuleList = new List<BusinessLayer.VALRIVEX.BO.Module>();
-                if (dsSlider != null)
+                if (dsModuleList != null)
                 {
-                    if (dsSlider.Tables.Count == 1)
+                    if (dsModuleList.Tables.Count == 1)
                     {
 
-                        foreach (DataRow dr in dsSlider.Tables[0].Rows)
+                        foreach (DataRow dr in dsModuleList.Tables[0].Rows)
                         {
 
                             // A TimeType of 2 is shown as "Question Wise Time" and any other value

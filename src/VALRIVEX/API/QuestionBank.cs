@@ -186,7 +186,7 @@ namespace BusinessLayer.VALRIVEX.API
                 Hashtable htSetting = (Hashtable)HttpContext.Current.Application["Setting"];
 
                 CommandExecutor cmdExecutor = new CommandExecutor(Convert.ToString(htSetting["ConnectionString"]), true);
-                DataSet dsSlider = new DataSet();
+                DataSet dsQuestionList = new DataSet();
                 string[] strTables = { "QuestionMaster" };
 
                 SpParameters SP = new SpParameters(RdbmsType.SqlServer);
@@ -202,20 +202,20 @@ namespace BusinessLayer.VALRIVEX.API
 
                 SP.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 SP.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelQuestionListFromBank", dsSlider, strTables, SP);
+                cmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETDelQuestionListFromBank", dsQuestionList, strTables, SP);
 
                 string rcode = Convert.ToString(SP.GetOutputParamValue("@Rcode"));
                 string rmessage = Convert.ToString(SP.GetOutputParamValue("@Rmessage"));
                 List<BusinessLayer.VALRIVEX.BO.QuestionBank> objQuestionBankList = new List<BusinessLayer.VALRIVEX.BO.QuestionBank>();
-                if (dsSlider != null)
+                if (dsQuestionList != null)
                 {
-                    if (dsSlider.Tables.Count == 1)
+                    if (dsQuestionList.Tables.Count == 1)
                     {
 
                         // Convert.ToInt32 throws on a DBNull in the id, subject, class or branch
                         // columns, which sends the whole call to the catch. String columns turn
                         // DBNull into an empty string.
-                        foreach (DataRow dr in dsSlider.Tables[0].Rows)
+                        foreach (DataRow dr in dsQuestionList.Tables[0].Rows)
                         {
                             objQuestionBankList.Add(new BusinessLayer.VALRIVEX.BO.QuestionBank()
                             {

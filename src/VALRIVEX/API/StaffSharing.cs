@@ -189,17 +189,17 @@ namespace BusinessLayer.VALRIVEX.API
         {
             Hashtable _extendedProp = new Hashtable();
             CommandExecutor objCommExec1 = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-            DataSet studentlist = new DataSet();
+            DataSet dsStaff = new DataSet();
             string[] tableName = new string[]{"Staff Master"};
             SpParameters objparam = new SpParameters(RdbmsType.SqlServer);
             objparam.Add("@Action", DbType.String, action, ParameterDirection.Input);
             objparam.Add("@BranchId", DbType.Int32, branchId, ParameterDirection.Input);
             objparam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
             objparam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-            objCommExec1.ExecuteDataSet(CommandType.StoredProcedure, "GetAllGreetingAppMembers", studentlist, tableName, objparam);
+            objCommExec1.ExecuteDataSet(CommandType.StoredProcedure, "GetAllGreetingAppMembers", dsStaff, tableName, objparam);
             string Srcode = Convert.ToString(objparam.GetOutputParamValue("@Rcode"));
             string Srmessage = Convert.ToString(objparam.GetOutputParamValue("@Rmessage"));
-            return studentlist;
+            return dsStaff;
         }
         public ResponseStaffSharingBO SendAnyNotificationApp(StaffSharingBO objStaffSharingBO)
         {
@@ -207,7 +207,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 DataTable NotificatioSentLogInput = new DataTable();
-                DataSet studentRecord = new DataSet();
+                DataSet staffRecord = new DataSet();
                 NotificatioSentLogInput.Columns.Add("StudentId");
                 NotificatioSentLogInput.Columns.Add("StudentName");
                 NotificatioSentLogInput.Columns.Add("fatherName");
@@ -226,11 +226,11 @@ namespace BusinessLayer.VALRIVEX.API
                 NotificatioSentLogInput.Columns.Add("SentMessageTemplate");
                 NotificatioSentLogInput.Columns.Add("Title");
                     
-                DataSet studentlist = new DataSet();
-                        studentlist = returnStaffRecord(objStaffSharingBO.BranchId, objStaffSharingBO.Action);
+                DataSet dsStaff = new DataSet();
+                        dsStaff = returnStaffRecord(objStaffSharingBO.BranchId, objStaffSharingBO.Action);
                     
                     DataTable dt = new DataTable();
-                    dt = studentlist.Tables[0];
+                    dt = dsStaff.Tables[0];
                     for (int j = 0; j < dt.Rows.Count; j++)
                     {
                         NotificatioSentLogInput.Rows.Add( dt.Rows[j][0], "", "", "", "", "", "", "Y", "N", "N","","", "", "", objStaffSharingBO.FileDescription, objStaffSharingBO.FileDescription,objStaffSharingBO.FileTitle);
@@ -282,16 +282,16 @@ namespace BusinessLayer.VALRIVEX.API
 
             return objResponse;
         }
-        private DataSet sendStaffSMSandNotification(System.Data.DataTable studentRecord, string composeSMSOption, string pageName, string SentType,int BranchId,string pageUrl)
+        private DataSet sendStaffSMSandNotification(System.Data.DataTable staffRecord, string composeSMSOption, string pageName, string SentType,int BranchId,string pageUrl)
         {
             DataSet responseDS = new DataSet();
             DataTable dtn = new DataTable();
 
-            DataTable NotificatioSentLogInput = studentRecord.Clone();
+            DataTable NotificatioSentLogInput = staffRecord.Clone();
             try
             {
                 CommonSMSFunction cm = new CommonSMSFunction();
-                responseDS = cm.SendStaffSMSAndNotification(studentRecord, composeSMSOption, pageName, SentType, BranchId, pageName, pageUrl);
+                responseDS = cm.SendStaffSMSAndNotification(staffRecord, composeSMSOption, pageName, SentType, BranchId, pageName, pageUrl);
 
             }
             catch (Exception)

@@ -72,8 +72,8 @@ namespace BusinessLayer.VALRIVEX.API
                         result = JsonConvert.SerializeObject(ds.Tables[0]);
 
                     }
-                    List<BO.Student> objSchToBranches = new List<BO.Student>();
-                    objSchToBranches.Add(new BO.Student()
+                    List<BO.Student> objStudentResult = new List<BO.Student>();
+                    objStudentResult.Add(new BO.Student()
                     {
                         dtasstring = result == "[]" ? "" : result
 
@@ -81,7 +81,7 @@ namespace BusinessLayer.VALRIVEX.API
                     response = new BO.ResponseStudent();
                     response.responseCode = responseCode;
                     response.RecordCount = ds.Tables[0].Rows.Count;
-                    response.responseObject = objSchToBranches;
+                    response.responseObject = objStudentResult;
                 }
                 return response;
         }
@@ -390,8 +390,8 @@ namespace BusinessLayer.VALRIVEX.API
                     {
                         result = JsonConvert.SerializeObject(ds.Tables[0]);
                     }
-                    List<BO.Student> objSchToBranches = new List<BO.Student>();
-                    objSchToBranches.Add(new BO.Student()
+                    List<BO.Student> objStudentResult = new List<BO.Student>();
+                    objStudentResult.Add(new BO.Student()
                     {
                         dtasstring = result == "[]" ? "" : result
 
@@ -400,7 +400,7 @@ namespace BusinessLayer.VALRIVEX.API
                     response = new BO.ResponseStudent();
                     response.responseCode = responseCode;
                     response.responseMessage = message;
-                    response.responseObject = objSchToBranches;
+                    response.responseObject = objStudentResult;
                 }
                 return response;
             }

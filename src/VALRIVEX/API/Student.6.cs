@@ -26,7 +26,7 @@ namespace BusinessLayer.VALRIVEX.API
             {
                 Hashtable ht = new Hashtable();
                 var _obj = new CommandExecutor(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
-                DataSet dr = new DataSet();
+                DataSet ds = new DataSet();
                 string[] tableName = { "SchoolMaster" };
                 DataTable dataTable = new DataTable();
                 dataTable.Columns.Add("StudentId");
@@ -54,15 +54,15 @@ namespace BusinessLayer.VALRIVEX.API
                 dstrp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 dstrp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
-                _obj.ExecuteDataSet(CommandType.StoredProcedure, "GetSaveStudentMedicalDetails", dr, tableName, dstrp);
+                _obj.ExecuteDataSet(CommandType.StoredProcedure, "GetSaveStudentMedicalDetails", ds, tableName, dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
                 List<BO.StudentMedicalDetails> objStudentMedicalDetails = new List<BO.StudentMedicalDetails>();
-                if (dr != null)
+                if (ds != null)
                 {
-                    if(dr.Tables.Count > 0 && dr.Tables[0].Rows.Count > 0)
+                    if(ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow item in dr.Tables[0].Rows)    
+                        foreach (DataRow item in ds.Tables[0].Rows)    
                         {
                             objStudentMedicalDetails.Add(new BO.StudentMedicalDetails
                             {
@@ -88,7 +88,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                     objresponseStudent = new BO.ResponseStudent();
                     
-                    if (dr.Tables.Count > 0)
+                    if (ds.Tables.Count > 0)
                     {
                         if(objStudent.Action.ToLower()=="save")
                         {
@@ -100,7 +100,7 @@ namespace BusinessLayer.VALRIVEX.API
                             objresponseStudent.responseCode = "1";
                             objresponseStudent.responseMessage = "Show Record";
                         }
-                        objresponseStudent.RecordCount = dr.Tables[0].Rows.Count;
+                        objresponseStudent.RecordCount = ds.Tables[0].Rows.Count;
                         objresponseStudent.responseObject = objStudentMedicalList;
                     }
                     else
@@ -137,7 +137,7 @@ namespace BusinessLayer.VALRIVEX.API
             {
                 Hashtable ht = new Hashtable();
                 var _obj = new CommandExecutor(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
-                DataSet dr = new DataSet();
+                DataSet ds = new DataSet();
                 string[] tableName = { "Question" };
                 DataTable dataTable = new DataTable();
 
@@ -286,7 +286,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 var obj = new CommandExecutor(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
-                DataSet dr = new DataSet();
+                DataSet ds = new DataSet();
                 string[] tableName = { "StudentMaster" };
 
                 SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
@@ -300,14 +300,14 @@ namespace BusinessLayer.VALRIVEX.API
                 dstrp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 dstrp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
-                obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListTransportDetails", dr, tableName, dstrp);
+                obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListTransportDetails", ds, tableName, dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
                 List<BO.Student> objStudentList = new List<BO.Student>();
 
-                if (dr != null && dr.Tables.Count == 1)
+                if (ds != null && ds.Tables.Count == 1)
                 {
-                    foreach (DataRow item in dr.Tables[0].Rows)
+                    foreach (DataRow item in ds.Tables[0].Rows)
                     {
                         objStudentList.Add(new BO.Student
                         {
@@ -396,7 +396,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                 BO.ResponseStudent response = new BO.ResponseStudent
                 {
-                    RecordCount=dr.Tables[0].Rows.Count,
+                    RecordCount=ds.Tables[0].Rows.Count,
                     responseCode = appResult,
                     responseMessage = appmsg,
                     responseObject = objStudentList
@@ -423,7 +423,7 @@ namespace BusinessLayer.VALRIVEX.API
             try
             {
                 var obj = new CommandExecutor(((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"].ToString(), true);
-                DataSet dr = new DataSet();
+                DataSet ds = new DataSet();
                 string[] tableName = { "StudentMaster" };
                 
                 SpParameters dstrp = new SpParameters(RdbmsType.SqlServer);
@@ -437,14 +437,14 @@ namespace BusinessLayer.VALRIVEX.API
                 dstrp.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 dstrp.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
-                obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter3_15June2024", dr, tableName,dstrp);
+                obj.ExecuteDataSet(CommandType.StoredProcedure, "SP_GETStudentListWithFilter3_15June2024", ds, tableName,dstrp);
                 string appResult = Convert.ToString(dstrp.GetOutputParamValue("@Rcode"));
                 string appmsg = Convert.ToString(dstrp.GetOutputParamValue("@Rmessage"));
                    List<BO.Student> objStudentList = new List<BO.Student>();
-                if (dr != null && dr.Tables.Count == 1)
+                if (ds != null && ds.Tables.Count == 1)
                 {
                    
-                    foreach (DataRow item in dr.Tables[0].Rows)
+                    foreach (DataRow item in ds.Tables[0].Rows)
                     {
                         objStudentList.Add(new BO.Student
                         {

@@ -51,7 +51,7 @@ namespace BusinessLayer.VALRIVEX.API
 
                         foreach (DataRow dr in dsUser.Tables[0].Rows)
                         {
-                            BO.StudentExamModulewise objclasstype = new BO.StudentExamModulewise()
+                            BO.StudentExamModulewise objStudentExamModulewise = new BO.StudentExamModulewise()
                             {
                                 StudentId = Convert.ToInt32(dr["StudentMasterId"]),
                                 StudentName = Convert.ToString(dr["StudentName"]),
@@ -61,7 +61,7 @@ namespace BusinessLayer.VALRIVEX.API
                                 RollNo = Convert.ToString(dr["RollNo"])
                             };
 
-                            objStudentExamModulewiseDetailList.Add(objclasstype);
+                            objStudentExamModulewiseDetailList.Add(objStudentExamModulewise);
                         }
                     }
 
