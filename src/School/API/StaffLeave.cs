@@ -31,7 +31,7 @@ namespace BusinessLayer.School.API
         public ResponseStaffLeaveBO SaveStaffLeave(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -72,27 +72,27 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objResponseRouteBO.responseCode = Rcode;
-                objResponseRouteBO.responseMessage = Rmessage;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = Rcode;
+                objResponseStaffLeaveBO.responseMessage = Rmessage;
+                objResponseStaffLeaveBO.RecordCount = 1;
 
             }
 
             catch (Exception ex)
             {
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.RecordCount = 0;
-                objResponseRouteBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.RecordCount = 0;
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region getStaffLeaveByStaffId
         public ResponseStaffLeaveBO getStaffLeaveByStaffId(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -155,17 +155,17 @@ namespace BusinessLayer.School.API
                         List<StaffLeaveBO> lstStaffLeaveBO = new List<StaffLeaveBO>();
                         lstStaffLeaveBO.Add(new StaffLeaveBO()
                         { StaffLeaveList = objStaffLeaveList });
-                        objResponseRouteBO.responseCode = Rcode;
-                        objResponseRouteBO.responseMessage = Rmessage;
-                        objResponseRouteBO.RecordCount = dsOutput.Tables[0].Rows.Count;
-                        objResponseRouteBO.responseObject = lstStaffLeaveBO;
+                        objResponseStaffLeaveBO.responseCode = Rcode;
+                        objResponseStaffLeaveBO.responseMessage = Rmessage;
+                        objResponseStaffLeaveBO.RecordCount = dsOutput.Tables[0].Rows.Count;
+                        objResponseStaffLeaveBO.responseObject = lstStaffLeaveBO;
                     }
                     else
                     {
-                        objResponseRouteBO.responseCode = "0";
-                        objResponseRouteBO.responseMessage = "record not exist in database";
-                        objResponseRouteBO.RecordCount = 0;
-                        objResponseRouteBO.responseObject = null;
+                        objResponseStaffLeaveBO.responseCode = "0";
+                        objResponseStaffLeaveBO.responseMessage = "record not exist in database";
+                        objResponseStaffLeaveBO.RecordCount = 0;
+                        objResponseStaffLeaveBO.responseObject = null;
                     }
 
                 }
@@ -176,19 +176,19 @@ namespace BusinessLayer.School.API
             {
                 var st = new StackTrace(ex, true);
 
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.RecordCount = 0;
-                objResponseRouteBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.RecordCount = 0;
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region CancelStaffLeaveByStaff
         public ResponseStaffLeaveBO CancelStaffLeaveByStaff(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -222,28 +222,28 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objResponseRouteBO.responseCode = Rcode;
-                objResponseRouteBO.responseMessage = Rmessage;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = Rcode;
+                objResponseStaffLeaveBO.responseMessage = Rmessage;
+                objResponseStaffLeaveBO.RecordCount = 1;
 
 
             }
 
             catch (Exception ex)
             {
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.RecordCount = 0;
-                objResponseRouteBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.RecordCount = 0;
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region GetStaffLeaveListForSchoolAdmin
         public ResponseStaffLeaveBO GetStaffLeaveListForSchoolAdmin(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -323,20 +323,20 @@ namespace BusinessLayer.School.API
                         List<StaffLeaveBO> lstStaffLeaveBO = new List<StaffLeaveBO>();
                         lstStaffLeaveBO.Add(new StaffLeaveBO()
                         { StaffLeaveList = objStaffLeaveList });
-                        objResponseRouteBO.responseCode = Rcode;
-                        objResponseRouteBO.responseMessage = Rmessage;
-                        objResponseRouteBO.RecordCount = dsOutput.Tables[0].Rows.Count;
-                        objResponseRouteBO.responseObject = lstStaffLeaveBO;
+                        objResponseStaffLeaveBO.responseCode = Rcode;
+                        objResponseStaffLeaveBO.responseMessage = Rmessage;
+                        objResponseStaffLeaveBO.RecordCount = dsOutput.Tables[0].Rows.Count;
+                        objResponseStaffLeaveBO.responseObject = lstStaffLeaveBO;
                     }
                     else
                     {
                         List<StaffLeaveBO> lstStaffLeaveBO = new List<StaffLeaveBO>();
                         lstStaffLeaveBO.Add(new StaffLeaveBO()
                         { StaffLeaveList = objStaffLeaveList });
-                        objResponseRouteBO.responseCode = Rcode;
-                        objResponseRouteBO.responseMessage = Rmessage;
-                        objResponseRouteBO.RecordCount = 0;
-                        objResponseRouteBO.responseObject = null;
+                        objResponseStaffLeaveBO.responseCode = Rcode;
+                        objResponseStaffLeaveBO.responseMessage = Rmessage;
+                        objResponseStaffLeaveBO.RecordCount = 0;
+                        objResponseStaffLeaveBO.responseObject = null;
                     }
 
                 }
@@ -347,19 +347,19 @@ namespace BusinessLayer.School.API
             {
                 var st = new StackTrace(ex, true);
 
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.RecordCount = 0;
-                objResponseRouteBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.RecordCount = 0;
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region ApproveStaffLeaveByLeaveAdmin
         public ResponseStaffLeaveBO ApproveStaffLeaveByLeaveAdmin(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -385,28 +385,28 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objResponseRouteBO.responseCode = Rcode;
-                objResponseRouteBO.responseMessage = Rmessage;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = Rcode;
+                objResponseStaffLeaveBO.responseMessage = Rmessage;
+                objResponseStaffLeaveBO.RecordCount = 1;
 
 
             }
 
             catch (Exception ex)
             {
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.responseMessage = ex.Message;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.RecordCount = 1;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region GetStaffLeaveListForSchoolAdminForWeb
         public ResponseStaffLeaveBO GetStaffLeaveListForSchoolAdminForWeb(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -484,20 +484,20 @@ namespace BusinessLayer.School.API
                         List<StaffLeaveBO> lstStaffLeaveBO = new List<StaffLeaveBO>();
                         lstStaffLeaveBO.Add(new StaffLeaveBO()
                         { StaffLeaveList = objStaffLeaveList });
-                        objResponseRouteBO.responseCode = Rcode;
-                        objResponseRouteBO.responseMessage = Rmessage;
-                        objResponseRouteBO.RecordCount = dsOutput.Tables[0].Rows.Count;
-                        objResponseRouteBO.responseObject = lstStaffLeaveBO;
+                        objResponseStaffLeaveBO.responseCode = Rcode;
+                        objResponseStaffLeaveBO.responseMessage = Rmessage;
+                        objResponseStaffLeaveBO.RecordCount = dsOutput.Tables[0].Rows.Count;
+                        objResponseStaffLeaveBO.responseObject = lstStaffLeaveBO;
                     }
                     else
                     {
                         List<StaffLeaveBO> lstStaffLeaveBO = new List<StaffLeaveBO>();
                         lstStaffLeaveBO.Add(new StaffLeaveBO()
                         { StaffLeaveList = objStaffLeaveList });
-                        objResponseRouteBO.responseCode = Rcode;
-                        objResponseRouteBO.responseMessage = Rmessage;
-                        objResponseRouteBO.RecordCount = 0;
-                        objResponseRouteBO.responseObject = null;
+                        objResponseStaffLeaveBO.responseCode = Rcode;
+                        objResponseStaffLeaveBO.responseMessage = Rmessage;
+                        objResponseStaffLeaveBO.RecordCount = 0;
+                        objResponseStaffLeaveBO.responseObject = null;
                     }
 
                 }
@@ -508,19 +508,19 @@ namespace BusinessLayer.School.API
             {
                 var st = new StackTrace(ex, true);
 
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.RecordCount = 0;
-                objResponseRouteBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.RecordCount = 0;
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region ApproveOrCancelLeaveOfStaff
         public ResponseStaffLeaveBO ApproveOrCancelLeaveOfStaff(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -554,28 +554,28 @@ namespace BusinessLayer.School.API
                 comExec.ExecuteDBQuery(CommandType.StoredProcedure, "[SchoolApp].[ApproveOrCancelLeaveOfStaff]", objSparametrs);
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objResponseRouteBO.responseCode = Rcode;
-                objResponseRouteBO.responseMessage = Rmessage;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = Rcode;
+                objResponseStaffLeaveBO.responseMessage = Rmessage;
+                objResponseStaffLeaveBO.RecordCount = 1;
 
 
             }
 
             catch (Exception ex)
             {
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.responseMessage = ex.Message;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.RecordCount = 1;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
         #region ApproveOrCancelLeaveOfStaffByAdmin
         public ResponseStaffLeaveBO ApproveOrCancelLeaveOfStaffByAdmin(StaffLeaveBO objStaffLeaveBO)
         {
 
-            ResponseStaffLeaveBO objResponseRouteBO = new ResponseStaffLeaveBO();
+            ResponseStaffLeaveBO objResponseStaffLeaveBO = new ResponseStaffLeaveBO();
 
 
             try
@@ -609,21 +609,21 @@ namespace BusinessLayer.School.API
 
                 string Rcode = Convert.ToString(objSparametrs.GetOutputParamValue("@Rcode"));
                 string Rmessage = Convert.ToString(objSparametrs.GetOutputParamValue("@Rmessage"));
-                objResponseRouteBO.responseCode = Rcode;
-                objResponseRouteBO.responseMessage = Rmessage;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = Rcode;
+                objResponseStaffLeaveBO.responseMessage = Rmessage;
+                objResponseStaffLeaveBO.RecordCount = 1;
 
 
             }
 
             catch (Exception ex)
             {
-                objResponseRouteBO.responseCode = "0";
-                objResponseRouteBO.responseMessage = ex.Message;
-                objResponseRouteBO.RecordCount = 1;
+                objResponseStaffLeaveBO.responseCode = "0";
+                objResponseStaffLeaveBO.responseMessage = ex.Message;
+                objResponseStaffLeaveBO.RecordCount = 1;
             }
 
-            return objResponseRouteBO;
+            return objResponseStaffLeaveBO;
         }
         #endregion
     }
