@@ -16,18 +16,18 @@ namespace BusinessLayer.LMSAPP.API
     {
         
 
-        private static FineTypeStore rackstore;
+        private static FineTypeStore fineTypeStore;
         public static FineTypeStore _getInstance
         {
             get
             {
                 // Lazy creation with no lock, so two first requests at once can each build an
                 // instance; one simply replaces the other.
-                if (rackstore == null)
+                if (fineTypeStore == null)
                 {
-                    rackstore = new FineTypeStore();
+                    fineTypeStore = new FineTypeStore();
                 }
-                return rackstore;
+                return fineTypeStore;
             }
         }
 

@@ -37,7 +37,7 @@ namespace BusinessLayer.LMSAPP.API
 			{
 				Hashtable htConnection = new Hashtable();
 				CommandExecutor objExecuter = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
-				DataSet dsemployee = new DataSet();
+				DataSet dsFloor = new DataSet();
 				string[] arrTableNames = new string[] { "FloorMaster" };
 				SpParameters objParameters = new SpParameters(RdbmsType.SqlServer);
 				// The floor id goes to the procedure as a string even though FloorID is read back
@@ -45,15 +45,15 @@ namespace BusinessLayer.LMSAPP.API
 				objParameters.Add("@floorId", DbType.String, objFloorMaster.FloorID, ParameterDirection.Input);               
 				objParameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
 				objParameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-				objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindFloor", dsemployee, arrTableNames, objParameters);
+				objExecuter.ExecuteDataSet(CommandType.StoredProcedure, "usp_BindFloor", dsFloor, arrTableNames, objParameters);
 				string responseCode = Convert.ToString(objParameters.GetOutputParamValue("@Rcode"));
 				string responseMessage = Convert.ToString(objParameters.GetOutputParamValue("@Rmessage"));
 				List<BusinessLayer.LMSAPP.BO.FloorMaster> objfloorList = new List<BusinessLayer.LMSAPP.BO.FloorMaster>();
 				// Only a single returned table is mapped; otherwise the result codes come back
 				// with an empty list.
-				if (dsemployee != null && dsemployee.Tables.Count == 1)
+				if (dsFloor != null && dsFloor.Tables.Count == 1)
 				{
-					foreach (DataRow dr in dsemployee.Tables[0].Rows)
+					foreach (DataRow dr in dsFloor.Tables[0].Rows)
 					{
 						objfloorList.Add(new BusinessLayer.LMSAPP.BO.FloorMaster
 						{							
