@@ -15,7 +15,7 @@ namespace BusinessLayer.Mess.API
     /// </summary>
     public class DocumentMaster
     {
-        private static DocumentMaster roleMaster;
+        private static DocumentMaster documentMaster;
         public List<BO.DocumentMasterBO> objDocumentMasterBOList { get; set; }
         /// <summary>
         /// Lazy creation has no lock, so two first requests arriving together can each build an
@@ -25,11 +25,11 @@ namespace BusinessLayer.Mess.API
         {
             get
             {
-                if (roleMaster == null)
+                if (documentMaster == null)
                 {
-                    roleMaster = new DocumentMaster();
+                    documentMaster = new DocumentMaster();
                 }
-                return roleMaster;
+                return documentMaster;
             }
         }
         

@@ -214,9 +214,9 @@ namespace BusinessLayer.Mess.API
                             }
                         }                        
                     }
-                    List<MenuMasterBO> listUserMaster = new List<MenuMasterBO>();
-                    listUserMaster.Add(new MenuMasterBO() { MenuItemLists = objMenuItemLists, MenuHeadList = objMenuHeadList });
-                    responseMenuMasterBO.responseObject = listUserMaster;
+                    List<MenuMasterBO> listMenuMaster = new List<MenuMasterBO>();
+                    listMenuMaster.Add(new MenuMasterBO() { MenuItemLists = objMenuItemLists, MenuHeadList = objMenuHeadList });
+                    responseMenuMasterBO.responseObject = listMenuMaster;
                     responseMenuMasterBO.responseCode = responsecode;
                     // The count adds both tables, for example 2 menus and 14 recipe rows give 16;
                     // this assumes the procedure always returns a second table.

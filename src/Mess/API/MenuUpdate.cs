@@ -116,9 +116,9 @@ namespace BusinessLayer.Mess.API
                         }
                         
                     }
-                    List<MenuUpdateBO> listUserMaster = new List<MenuUpdateBO>();
-                    listUserMaster.Add(new MenuUpdateBO() { MenuLists = objMenuLists, RecipeList = objRecipeList });
-                    responseMenuUpdateBO.responseObject = listUserMaster;
+                    List<MenuUpdateBO> listMenuUpdate = new List<MenuUpdateBO>();
+                    listMenuUpdate.Add(new MenuUpdateBO() { MenuLists = objMenuLists, RecipeList = objRecipeList });
+                    responseMenuUpdateBO.responseObject = listMenuUpdate;
                     responseMenuUpdateBO.responseCode = responsecode;
                     // The count adds recipe rows and menu rows, for example 10 recipes and 7 menu
                     // rows give 17.

@@ -16,7 +16,7 @@ namespace BusinessLayer.Mess.API
     public class MessSlotMaster
     {
         #region "Propery of MessMaster"
-        private static MessSlotMaster messMaster;
+        private static MessSlotMaster messSlotMaster;
         /// <summary>
         /// Same unlocked lazy singleton pattern as the other Mess API classes.
         /// </summary>
@@ -24,11 +24,11 @@ namespace BusinessLayer.Mess.API
         {
             get
             {
-                if (messMaster == null)
+                if (messSlotMaster == null)
                 {
-                    messMaster = new MessSlotMaster();
+                    messSlotMaster = new MessSlotMaster();
                 }
-                return messMaster;
+                return messSlotMaster;
             }
         }
 
