@@ -27,7 +27,7 @@ namespace BusinessLayer.StockInventory.API
         public List<FirmList> objFirmList { get; set; }
         public ResponseFirmMasterBO AddSaveGetFirmMaster(FirmMasterBO objFirmMasterBO)
         {
-            DataSet dsMenu_Items = new DataSet();
+            DataSet dsFirmMaster = new DataSet();
             string sReturnCode = "";
             string sReturnMessage = "";
             ResponseFirmMasterBO objResponse = new ResponseFirmMasterBO();
@@ -133,7 +133,7 @@ namespace BusinessLayer.StockInventory.API
 
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetFirmMaster", dsMenu_Items, sDependtables, objSpParams);
+                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetFirmMaster", dsFirmMaster, sDependtables, objSpParams);
 
                 List<FirmList> objFirmList = new List<FirmList>();
 
@@ -141,11 +141,11 @@ namespace BusinessLayer.StockInventory.API
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
 
                 sReturnMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                if (dsMenu_Items != null)
+                if (dsFirmMaster != null)
                 {
-                    if (dsMenu_Items.Tables[0].Rows.Count > 0)
+                    if (dsFirmMaster.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in dsMenu_Items.Tables[0].Rows)
+                        foreach (DataRow dr in dsFirmMaster.Tables[0].Rows)
                         {
                             objFirmList.Add(new FirmList
                             {
@@ -177,7 +177,7 @@ namespace BusinessLayer.StockInventory.API
                     });
 
                     objResponse.responseCode = sReturnCode;
-                    objResponse.RecordCount = dsMenu_Items.Tables[0].Rows.Count;
+                    objResponse.RecordCount = dsFirmMaster.Tables[0].Rows.Count;
                     objResponse.responseObject = lstFirmMasterBO;
                     objResponse.responseMessage = sReturnMessage;
                 }

@@ -31,7 +31,7 @@ namespace BusinessLayer.StockInventory.API
             {
                 string sReturnMessage = "";
                 string sReturnCode = "";
-                DataSet dsMenu_Items = new DataSet();
+                DataSet dsStudentBalance = new DataSet();
                 Hashtable hashTable1 = new Hashtable();
                 string connectionString = (string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"];
                 CommandExecutor cmd = new CommandExecutor(connectionString, true);
@@ -44,16 +44,16 @@ namespace BusinessLayer.StockInventory.API
                 objSpParams.Add("@SecId", DbType.Int32, objInventoryStudentBalanceBO.SectionId, ParameterDirection.Input);
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                cmd.ExecuteDataSet(CommandType.StoredProcedure, "dbo.InventoryStudentBalance", dsMenu_Items, sDependtables, objSpParams);
+                cmd.ExecuteDataSet(CommandType.StoredProcedure, "dbo.InventoryStudentBalance", dsStudentBalance, sDependtables, objSpParams);
 
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
                 sReturnMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                if (dsMenu_Items != null)
+                if (dsStudentBalance != null)
                 {
-                    if (dsMenu_Items.Tables[0].Rows.Count > 0)
+                    if (dsStudentBalance.Tables[0].Rows.Count > 0)
                     {
 
-                       result = JsonConvert.SerializeObject(dsMenu_Items.Tables[0]);
+                       result = JsonConvert.SerializeObject(dsStudentBalance.Tables[0]);
 
                     }
                     List<InventoryStudentBalanceBO> ostudentmarks = new List<InventoryStudentBalanceBO>();
@@ -63,7 +63,7 @@ namespace BusinessLayer.StockInventory.API
                         dtasstring = result
                     });
                     objResponse.responseCode = sReturnCode;
-                    objResponse.RecordCount = (dsMenu_Items.Tables[0].Rows.Count);
+                    objResponse.RecordCount = (dsStudentBalance.Tables[0].Rows.Count);
                     objResponse.responseObject = ostudentmarks;
                     objResponse.responseMessage = sReturnMessage;
                 }

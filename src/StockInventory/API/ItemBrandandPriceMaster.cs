@@ -27,7 +27,7 @@ namespace BusinessLayer.StockInventory.API
         public List<ItemBrandandPriceMasterList> objItemBrandandPriceMasterList { get; set; }
         public ResponseItemBrandandPriceMasterBO AddSaveGetItemBrandPriceMaster(ItemBrandandPriceMasterBO objItemBrandandPriceMasterBO)
         {
-            DataSet dsMenu_Items = new DataSet();
+            DataSet dsItemBrandPrice = new DataSet();
             string sReturnCode = "";
             string sReturnMessage = "";
             ResponseItemBrandandPriceMasterBO objResponse = new ResponseItemBrandandPriceMasterBO();
@@ -122,7 +122,7 @@ namespace BusinessLayer.StockInventory.API
 
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetItemBrandandPriceMaster", dsMenu_Items, sDependtables, objSpParams);
+                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.AddUpdateGetItemBrandandPriceMaster", dsItemBrandPrice, sDependtables, objSpParams);
 
                 List<ItemBrandandPriceMasterList> objItemBrandandPriceMasterList = new List<ItemBrandandPriceMasterList>();
 
@@ -130,11 +130,11 @@ namespace BusinessLayer.StockInventory.API
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
 
                 sReturnMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                if (dsMenu_Items != null)
+                if (dsItemBrandPrice != null)
                 {
-                    if (dsMenu_Items.Tables[0].Rows.Count > 0)
+                    if (dsItemBrandPrice.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in dsMenu_Items.Tables[0].Rows)
+                        foreach (DataRow dr in dsItemBrandPrice.Tables[0].Rows)
                         {
 
                             objItemBrandandPriceMasterList.Add(new ItemBrandandPriceMasterList
@@ -167,7 +167,7 @@ namespace BusinessLayer.StockInventory.API
                     });
 
                     objResponse.responseCode = sReturnCode;
-                    objResponse.RecordCount = dsMenu_Items.Tables[0].Rows.Count;
+                    objResponse.RecordCount = dsItemBrandPrice.Tables[0].Rows.Count;
                     objResponse.responseObject = lstitemsmasterBO;
                     objResponse.responseMessage = sReturnMessage;
                 }

@@ -35,7 +35,7 @@ namespace BusinessLayer.StockInventory.API
 
         public ResponseItemGroupMasterBO SaveGetUpdateItemGroupMaster(ItemGroupMasterBO objItemGroupMasterBO)
         {
-            DataSet dsMenu_Items = new DataSet();
+            DataSet dsItemGroup = new DataSet();
             string sReturnCode = "";
             string sReturnMessage = "";
 
@@ -106,7 +106,7 @@ namespace BusinessLayer.StockInventory.API
 
                 objSpParams.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 objSpParams.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetUpdateItemGroupMaster", dsMenu_Items, sDependtables, objSpParams);
+                cmd.ExecuteDataSet(CommandType.StoredProcedure, "StockInventory.SaveGetUpdateItemGroupMaster", dsItemGroup, sDependtables, objSpParams);
 
                 List<GroupMasterList> objGroupMasterList = new List<GroupMasterList>();
                 List<GroupItemList> objGroupItemList = new List<GroupItemList>();
@@ -115,11 +115,11 @@ namespace BusinessLayer.StockInventory.API
                 sReturnCode = Convert.ToString(objSpParams.GetOutputParamValue("@Rcode"));
 
                 sReturnMessage = Convert.ToString(objSpParams.GetOutputParamValue("@Rmessage"));
-                if (dsMenu_Items != null)
+                if (dsItemGroup != null)
                 {
-                    if (dsMenu_Items.Tables[0].Rows.Count > 0)
+                    if (dsItemGroup.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in dsMenu_Items.Tables[0].Rows)
+                        foreach (DataRow dr in dsItemGroup.Tables[0].Rows)
                         {
 
                             objGroupMasterList.Add(new GroupMasterList
@@ -134,9 +134,9 @@ namespace BusinessLayer.StockInventory.API
 
                             });
                         }
-                        if (dsMenu_Items.Tables[1] != null)
+                        if (dsItemGroup.Tables[1] != null)
                         {
-                            foreach (DataRow dr in dsMenu_Items.Tables[1].Rows)
+                            foreach (DataRow dr in dsItemGroup.Tables[1].Rows)
                             {
                                 objGroupItemList.Add(new GroupItemList
                                 {
@@ -165,7 +165,7 @@ namespace BusinessLayer.StockInventory.API
                     });
 
                     objResponse.responseCode = sReturnCode;
-                    objResponse.RecordCount = dsMenu_Items.Tables[0].Rows.Count;
+                    objResponse.RecordCount = dsItemGroup.Tables[0].Rows.Count;
                     objResponse.responseObject = lstitemgroupmasterBO;
                     objResponse.responseMessage = sReturnMessage;
                 }

@@ -397,16 +397,16 @@ namespace BusinessLayer.StockInventory.API
                         }
                     }
                 }
-                List<PurchaseOrderBO> objItemMasterBOs = new List<PurchaseOrderBO>();
+                List<PurchaseOrderBO> objPurchaseOrderBOs = new List<PurchaseOrderBO>();
 
-                objItemMasterBOs.Add(new PurchaseOrderBO()
+                objPurchaseOrderBOs.Add(new PurchaseOrderBO()
                 {
                     PurchageOrderHisory = objPurchageOrderHisory,
                 });
 
                 response.responseCode = responseCode;
                 response.RecordCount = output.Tables[0].Rows.Count;
-                response.responseObject = objItemMasterBOs;
+                response.responseObject = objPurchaseOrderBOs;
                 response.responseMessage = responseMessage;
 
             }
