@@ -51,7 +51,7 @@ namespace BusinessLayer.Transport.API
                 Hashtable htEval = new Hashtable();
                 var dbConnectionStrings = (string)((Hashtable)System.Web.HttpContext.Current.Application["Setting"])["ConnectionString"];
                 CommandExecutor dbCmdExecutor = new CommandExecutor(dbConnectionStrings, true);
-                DataSet dsHrmsDataset = new DataSet();
+                DataSet dsApplyTransport = new DataSet();
                 string[] TableName = new string[1];
                 TableName[0] = "ApplyTransport";
                 SpParameters oParam = new SpParameters(RdbmsType.SqlServer);
@@ -165,20 +165,20 @@ namespace BusinessLayer.Transport.API
                 // every parameter list.
                 oParam.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 oParam.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
-                dbCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddGetApplyTransport", dsHrmsDataset, TableName, oParam);
+                dbCmdExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Fee.AddGetApplyTransport", dsApplyTransport, TableName, oParam);
                 string strResponseCode = Convert.ToString(oParam.GetOutputParamValue("@Rcode"));
                 string strResponseMessage = Convert.ToString(oParam.GetOutputParamValue("@Rmessage"));
                 // The list is created even when the procedure returns no rows.
                 List<ApplyTransportList> objApplyTransportList = new List<ApplyTransportList>();
 
-                if (dsHrmsDataset != null)
+                if (dsApplyTransport != null)
                 {
                     // The procedure's code and message reach the caller only when it returns rows.
                     // With no rows the response is code "0" and "Record not exist in database",
                     // whatever the procedure reported.
-                    if (dsHrmsDataset.Tables[0].Rows.Count > 0)
+                    if (dsApplyTransport.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in dsHrmsDataset.Tables[0].Rows)
+                        foreach (DataRow dr in dsApplyTransport.Tables[0].Rows)
                         {
                             // Each row must have all eleven columns. A DBNull in any id column
                             // makes Convert.ToInt32 throw, and the catch turns that into code "0".
@@ -206,7 +206,7 @@ namespace BusinessLayer.Transport.API
                         objResponse.responseMessage = strResponseMessage;
                         // RecordCount is the number of rows in the first result set, e.g. 12
                         // applications give 12.
-                        objResponse.RecordCount = dsHrmsDataset.Tables[0].Rows.Count;
+                        objResponse.RecordCount = dsApplyTransport.Tables[0].Rows.Count;
                         objResponse.responseObject = objResponseApplyTransportList;
                     }
                     else

@@ -39,7 +39,7 @@ namespace BusinessLayer.Transport.API
             ResponseComplaintBoxBO responseHttp = new ResponseComplaintBoxBO();
             try
             {
-                DataSet dsFaqs = new DataSet();
+                DataSet dsComplaintBox = new DataSet();
                 string responseCode = string.Empty;
                 string responseMessage = string.Empty;
                 // Reads the connection string from the "Setting" hashtable in application state.
@@ -286,19 +286,19 @@ namespace BusinessLayer.Transport.API
                 // Output parameters. Their values can only be read after ExecuteDataSet returns.
                 paramsRoute.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 paramsRoute.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveUpdateGetDeleteComplaintBox", dsFaqs, tableNames, paramsRoute);
+                objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.SaveUpdateGetDeleteComplaintBox", dsComplaintBox, tableNames, paramsRoute);
                 List<ComplaintBoxList> objComplaintBoxList = new List<ComplaintBoxList>();
                 // @Rcode is read as text and passed to the caller without being checked, so
                 // callers decide what success means.
                 responseCode = Convert.ToString(paramsRoute.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(paramsRoute.GetOutputParamValue("@Rmessage"));
-                if (dsFaqs != null)
+                if (dsComplaintBox != null)
                 {
                     // If the procedure returns no result set, Tables[0] throws, and the catch
                     // reports the exception message with code "0".
-                    if (dsFaqs.Tables[0].Rows.Count > 0)
+                    if (dsComplaintBox.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow row in dsFaqs.Tables[0].Rows)
+                        foreach (DataRow row in dsComplaintBox.Tables[0].Rows)
                         {
                             // Column names must match the procedure's result set exactly. A null
                             // id column makes Convert.ToInt32 return 0, while a missing column
@@ -331,7 +331,7 @@ namespace BusinessLayer.Transport.API
                         complaintBoxList = objComplaintBoxList
                     });
                     responseHttp.responseCode = responseCode;
-                    responseHttp.RecordCount = dsFaqs.Tables[0].Rows.Count;
+                    responseHttp.RecordCount = dsComplaintBox.Tables[0].Rows.Count;
                     responseHttp.responseObject = objComplaintBoxresponse;
                     responseHttp.responseMessage = responseMessage;
                 }

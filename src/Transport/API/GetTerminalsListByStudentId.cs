@@ -37,7 +37,7 @@ namespace BusinessLayer.Transport.API
             ResponseGetTerminalListBO responseHttp = new ResponseGetTerminalListBO();
             try
             {
-                DataSet dsFaqs = new DataSet();
+                DataSet dsTerminalList = new DataSet();
                 string responseCode = string.Empty;
                 string responseMessage = string.Empty;
                 CommandExecutor objRouteExecutor = new CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
@@ -48,18 +48,18 @@ namespace BusinessLayer.Transport.API
                 paramsRoute.Add("@ShiftName", DbType.String, objTerminalListBO.ShiftName, ParameterDirection.Input);
                 paramsRoute.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
                 paramsRoute.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
-                objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.sp_GetTerminalListByStudentId", dsFaqs, tableNames, paramsRoute);
+                objRouteExecutor.ExecuteDataSet(CommandType.StoredProcedure, "Transport.sp_GetTerminalListByStudentId", dsTerminalList, tableNames, paramsRoute);
                 List<ResponseGetTerminalListByStudentId> objGetTerminalList = new List<ResponseGetTerminalListByStudentId>();
                 responseCode = Convert.ToString(paramsRoute.GetOutputParamValue("@Rcode"));
                 responseMessage = Convert.ToString(paramsRoute.GetOutputParamValue("@Rmessage"));
-                if (dsFaqs != null)
+                if (dsTerminalList != null)
                 {
                     // An empty result is reported as code "0" with the text "No Record exist",
                     // which is the same code used for an exception, and responseObject is left
                     // unset. Only a non-empty result passes @Rcode through.
-                    if (dsFaqs.Tables[0].Rows.Count > 0)
+                    if (dsTerminalList.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow row in dsFaqs.Tables[0].Rows)
+                        foreach (DataRow row in dsTerminalList.Tables[0].Rows)
                         {
                             // The DriverId and id columns must not be missing; a missing column
                             // throws and ends up in the catch below. Times and distance are kept
@@ -89,7 +89,7 @@ namespace BusinessLayer.Transport.API
                             });
                         }
                         responseHttp.responseCode = responseCode;
-                        responseHttp.RecordCount = dsFaqs.Tables[0].Rows.Count;
+                        responseHttp.RecordCount = dsTerminalList.Tables[0].Rows.Count;
                         responseHttp.responseObject = objGetTerminalList;
                         responseHttp.responseMessage = responseMessage;
                     }
