@@ -44,7 +44,7 @@ namespace BusinessLayer.Hostel.API
                 // outside a web request.
                 dal.CommandExecutor dbCmdExec = new dal.CommandExecutor((string)((Hashtable)HttpContext.Current.Application["Setting"])["ConnectionString"], true);
 
-                DataSet SubjectSheetList = new DataSet();
+                DataSet dsHostelDashboard = new DataSet();
                 string[] TablesName = { "GetHostelDashboardAttendance" };
                 dal.SpParameters parameters = new dal.SpParameters(dal.RdbmsType.SqlServer);
 
@@ -53,18 +53,18 @@ namespace BusinessLayer.Hostel.API
                 parameters.Add("@Rcode", DbType.Int16, 0, ParameterDirection.Output);
                 parameters.Add("@Rmessage", DbType.String, "", ParameterDirection.Output);
 
-                dbCmdExec.ExecuteDataSet(CommandType.StoredProcedure, "dbo.HostelDashboard", SubjectSheetList, TablesName, parameters);
+                dbCmdExec.ExecuteDataSet(CommandType.StoredProcedure, "dbo.HostelDashboard", dsHostelDashboard, TablesName, parameters);
                 string strResCode = Convert.ToString(parameters.GetOutputParamValue("@Rcode"));
                 string strResMessage = Convert.ToString(parameters.GetOutputParamValue("@Rmessage"));
 
                 List<BusinessLayer.Hostel.BO.HostelDashboardAttendanceBO> objHostelDashboardAttendanceBOList = new List<BusinessLayer.Hostel.BO.HostelDashboardAttendanceBO>();
-                if (SubjectSheetList != null)
+                if (dsHostelDashboard != null)
                 {
                     // Tables[0] must exist; a procedure that returns no result set throws here and
                     // is reported through the catch.
-                    if (SubjectSheetList.Tables[0].Rows.Count > 0)
+                    if (dsHostelDashboard.Tables[0].Rows.Count > 0)
                     {
-                        foreach (DataRow dr in SubjectSheetList.Tables[0].Rows)
+                        foreach (DataRow dr in dsHostelDashboard.Tables[0].Rows)
                         {
                             // Every count becomes 0 when its column is a database null, so a
                             // missing figure looks the same as a real zero. Non-null values go
@@ -95,7 +95,7 @@ namespace BusinessLayer.Hostel.API
                         objResponseHostelDashboardAttendanceBO.responseCode = strResCode;
                         // RecordCount is the number of rows returned, not a total of attendance;
                         // normally one summary row.
-                        objResponseHostelDashboardAttendanceBO.RecordCount = SubjectSheetList.Tables[0].Rows.Count;
+                        objResponseHostelDashboardAttendanceBO.RecordCount = dsHostelDashboard.Tables[0].Rows.Count;
                         objResponseHostelDashboardAttendanceBO.responseMessage = strResMessage;
                     }
                     else
