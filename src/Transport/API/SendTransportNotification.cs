@@ -140,11 +140,10 @@ namespace BusinessLayer.Transport.API
                     {
                         // In this path the caller's Message is the text sent to every parent.
                         // TerminalTime, ArrivalTime and ChildRouteId are read but not used.
-                        string TerminalName = objSendNotificationBO.Message;
                         string TerminalTime = Convert.ToString(RecordTable.Rows[j][3]);
                         string ArrivalTime = Convert.ToString(RecordTable.Rows[j][4]);
                         string ChildRouteId = Convert.ToString(RecordTable.Rows[j][6]);
-                        string message = TerminalName;
+                        string message = objSendNotificationBO.Message;
                         // Each row starts as SentNotification 0 and "Not Sent". Column 2 of the
                         // record is stored as ParentId.
                         responseList.Rows.Add(RecordTable.Rows[j][0], RecordTable.Rows[j][1], objSendNotificationBO.PageUrl, 0, "Not Sent", message, objSendNotificationBO.Title, RecordTable.Rows[j][2]);
