@@ -987,11 +987,10 @@ namespace BusinessLayer.Parent.API
                 // in the third set add 18, while attendancelist holds 3 entries.
                 var recordCount = ds.Tables[0].Rows.Count + ds.Tables[1].Rows.Count + ds.Tables[2].Rows.Count;
                 objResponseAttendanceBO.RecordCount = recordCount;
-                var responseObject = attendanceList;
 
                 // Message comes first, then code, count and object, so keep this order when
                 // building a ResponseClass.
-                return new ResponseClass<AttendanceBO>(Rmessage, Rcode, recordCount, responseObject);
+                return new ResponseClass<AttendanceBO>(Rmessage, Rcode, recordCount, attendanceList);
 
 
 
