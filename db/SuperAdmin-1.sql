@@ -1291,7 +1291,8 @@ BEGIN
 END //
 
 -- Action: SAVE adds a school (dbo.SchoolMaster) with its details and admin login, UPDATE changes
--- CompanyMasterId, CHANGESTATUS sets its IsActive, GETBYSCHOOLID gives one, GET lists all,
+-- CompanyMasterId (keeping its password when none is sent), CHANGESTATUS sets its IsActive,
+-- GETBYSCHOOLID gives one, GET lists all,
 -- GETASSIGNED lists them with IsAssigned 1 where advertisement AdvId is shown (AdvertisementAssign).
 -- A school code is used once. (SuperAdmin-1 and SuperAdmin-2 both call it.)
 CREATE OR REPLACE PROCEDURE superadmin.AddUpdateGetCompanyMaster_TestingPurpose(
@@ -1321,7 +1322,7 @@ BEGIN
       UPDATE dbo.SchoolMaster s SET s.SchoolName = CompanyName, s.SchoolCode = CompanyCode, s.MobileNo = MobileNo,
         s.AdminImage = AdminImage, s.CompanyLogo = CompanyLogo, s.SchoolImg = SchoolImg, s.Description = Description,
         s.Location = Location, s.PermanentAddress = PermanentAddress, s.IsActive = IFNULL(IsActive, 1), s.UserName = UserName,
-        s.Password = Password, s.LoginStatus = IFNULL(loginStatus, 1), s.AppAccessDisplayName = AppAccessDisplayName,
+        s.Password = IFNULL(NULLIF(Password, ''), s.Password), s.LoginStatus = IFNULL(loginStatus, 1), s.AppAccessDisplayName = AppAccessDisplayName,
         s.IpAddress = ipAddress
        WHERE s.SchoolId = vId;
     END IF;

@@ -348,7 +348,6 @@ namespace BusinessLayer.SuperAdmin.API
                                 AppAccessDisplayName = Convert.ToString(objDataRow["AppAccessDisplayName"]),
                                 LoginStatus = Convert.ToString(objDataRow["LoginStatus"]),
                                 UserName = Convert.ToString(objDataRow["UserName"]),
-                                Password = Convert.ToString(objDataRow["Password"]),
                                 SchoolImg = Convert.ToString(objDataRow["SchoolImg"]),
                                 Description = Convert.ToString(objDataRow["Description"])
 
