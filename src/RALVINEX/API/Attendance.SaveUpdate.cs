@@ -289,8 +289,8 @@ namespace BusinessLayer.RALVINEX.API
                                 {
                                     var content = new StringContent(JsonConvert.SerializeObject(new
                                     {
-                                        clientid = "YOUR_CLIENT_ID",
-                                        clientpassword = "YOUR_CLIENT_PASSWORD",
+                                        clientid = ((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppClientId"] as string,
+                                        clientpassword = ((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppClientPassword"] as string,
                                         clientinstancenumber = "910000000000",
                                         responseFormat = "json",
                                         to = "91" + item.MobileNo1,
@@ -614,8 +614,8 @@ namespace BusinessLayer.RALVINEX.API
                             {
                                 var content = new StringContent(JsonConvert.SerializeObject(new
                                 {
-                                    clientid = "YOUR_CLIENT_ID",
-                                    clientpassword = "YOUR_CLIENT_PASSWORD",
+                                    clientid = ((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppClientId"] as string,
+                                    clientpassword = ((Hashtable)HttpContext.Current.Application["Setting"])["WhatsAppClientPassword"] as string,
                                     clientinstancenumber = "910000000000",
                                     responseFormat = "json",
                                     to = "91" + item.MobileNo1,
