@@ -92,7 +92,6 @@ namespace BusinessLayer.VALRIVEX.API
                                 OtherAchievements = Convert.ToString(dr["OtherAchievements"]),
                                 ProfileImage = Convert.ToString(dr["ProfileImage"]),
                                 Username = Convert.ToString(dr["Username"]),
-                                Password = Convert.ToString(dr["Password"]),
                                 Status = Convert.ToString(dr["Status"]),
 
                             });
