@@ -36,8 +36,7 @@ namespace BusinessLayer.EnquiryBot.API
         }
 
         /// <summary>
-        /// Never filled in this class, so responseObject is whatever a caller last put here, or
-        /// null.
+        /// Never filled in this class; each response carries the rows of its own call.
         /// </summary>
         public List<StudentAdmissionFormBO> objStudentAdmissionFormBOList { get; set; }
 
@@ -53,8 +52,7 @@ namespace BusinessLayer.EnquiryBot.API
                 // into code "0".
                 CommandExecutor ce = new CommandExecutor((string)(((((Hashtable)HttpContext.Current.Application["Setting"])))["ConnectionString"]), true);
                 DataSet ds = new DataSet();
-                // Names the table the procedure's result set is loaded into; the returned rows are
-                // never read in this method.
+                // Names the table the procedure's result set is loaded into.
                 string[] TableNames = new string[]
                 {
                  "Admission from ",
@@ -95,7 +93,18 @@ namespace BusinessLayer.EnquiryBot.API
 
                 string rCode = Convert.ToString(param.GetOutputParamValue("@Rcode"));
                 string rMessage = Convert.ToString(param.GetOutputParamValue("@Rmessage"));
-
+                List<StudentAdmissionFormBO> objStudentAdmissionFormBOList = new List<StudentAdmissionFormBO>();
+                foreach (DataRow dr in ds.Tables[0].Rows)
+                {
+                    objStudentAdmissionFormBOList.Add(new StudentAdmissionFormBO
+                    {
+                        StudentId = Convert.ToInt32(dr["StudentId"]),
+                        BranchId = Convert.ToInt32(dr["BranchId"]),
+                        StudentName = Convert.ToString(dr["StudentName"]),
+                        MobileNo1 = Convert.ToString(dr["MobileNo1"]),
+                        BatchTimingIds = Convert.ToString(dr["BatchTimingIds"])
+                    });
+                }
 
 
                 objResponseStudentAdmissionFormBO = new ResponseStudentAdmissionFormBO();
