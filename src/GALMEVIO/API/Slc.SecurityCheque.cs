@@ -41,8 +41,8 @@ namespace BusinessLayer.GALMEVIO.API
 
                 SpParameters spmt = new SpParameters(RdbmsType.SqlServer);
                 spmt.Add("@Action", DbType.String, objSlcBO.Action, ParameterDirection.Input);
-                var SecurityChequeIssueDate = "";
-                var SecurityChequeReceiveDate = "";
+                var SecurityChequeIssueDate = objSlcBO.SecurityChequeIssueDate;
+                var SecurityChequeReceiveDate = objSlcBO.SecurityChequeReceiveDate;
                 // Any action other than "save", compared case-insensitively, takes the else
                 // branch, which sends the student id with every cheque field set to DBNull so the
                 // procedure can clear the stored details.

@@ -15,6 +15,8 @@ namespace BusinessLayer.GALMEVIO.BO
         public string SecurityChequeIssuedTo { get; set; }
         public string SecurityChequeAmount { get; set; }
         public string SecurityChequeReceiverName { get; set; }
+        public string SecurityChequeIssueDate { get; set; }
+        public string SecurityChequeReceiveDate { get; set; }
         public string dtasstring { get; set; }
     }
 
