@@ -88,13 +88,16 @@ namespace BusinessLayer.GALMEVIO.API
                     cmd.ExecuteDBQuery(System.Data.CommandType.StoredProcedure, "UploadBankFeeExcel", parameters);
                     string rCode = Convert.ToString(parameters.GetOutputParamValue("@rcode"));
                     string rMessage = Convert.ToString(parameters.GetOutputParamValue("@rmessage"));
-                    // A new response is built for each row, so the caller sees only the last row's
-                    // code and message.
-                    objResponse = new ResponseUploadFeeBankExcelBO();
-                    objResponse.responseCode = rCode;
-                    objResponse.responseMessage = rMessage;
-                    // objstudentFeeList is never filled here, so responseObject stays null.
-                    objResponse.responseObject = objstudentFeeList;
+                    // A new response is built for each row until a row fails, so the caller sees
+                    // the first failed row's code and message, else the last row's.
+                    if (objResponse == null || objResponse.responseCode != "0")
+                    {
+                        objResponse = new ResponseUploadFeeBankExcelBO();
+                        objResponse.responseCode = rCode;
+                        objResponse.responseMessage = rMessage;
+                        // objstudentFeeList is never filled here, so responseObject stays null.
+                        objResponse.responseObject = objstudentFeeList;
+                    }
                     index = index + 1;
                 }              
             }
