@@ -92,7 +92,7 @@ namespace BusinessLayer.RALVINEX.API
                 {
                     // PTCSMS is always "y" for rows built here. The values are placed by position
                     // into the columns declared above, so their order must match that list.
-                    studentRecord.Rows.Add(row.BranchId, row.StudentId, row.MobileNo1, row.Message, row.SentMessageTemplate, row.Title, row.SentSMS, row.SMSResponse, row.NotificationResponse, "y", row.Amount, row.SentNotification);
+                    studentRecord.Rows.Add(row.BranchId, row.StudentId, row.MobileNo1, row.Message, row.SentMessageTemplate, row.Title, row.SMSResponse, row.SentSMS, row.NotificationResponse, "y", row.Amount, row.SentNotification);
                 }
 
                 DataSet ds = new DataSet();
