@@ -574,7 +574,7 @@ namespace BusinessLayer.RALVINEX.API
                     // PTCSMS is always set to "y" for every recipient. Amount comes from each
                     // record, and an empty StudentAttendanceList sends an empty table.
                     dtSMSResponseMessage.Rows.Add(row.StudentId, row.MobileNo1, row.Message, row.SentMessageTemplate, row.Title,
-                        row.SentSMS, row.SMSResponse, row.NotificationResponse,"y",row.Amount);
+                        row.SMSResponse, row.SentSMS, row.NotificationResponse,"y",row.Amount);
                 }
 
                 DataSet ds = new DataSet();

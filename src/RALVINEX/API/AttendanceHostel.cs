@@ -1818,7 +1818,7 @@ namespace BusinessLayer.RALVINEX.API
 
                 foreach (StudentAttendanceHostelRecord dr in objAttendanceHostelBo.StudentAttendanceHostelList)
                 {
-                    dtAttendanceRecord.Rows.Add(dr.StudentId, dr.MobileNo1, dr.Message, dr.SentMessageTemplate, dr.Title, dr.SentSMS, dr.SMSResponse, dr.NotificationResponse, "y", dr.Amount);
+                    dtAttendanceRecord.Rows.Add(dr.StudentId, dr.MobileNo1, dr.Message, dr.SentMessageTemplate, dr.Title, dr.SMSResponse, dr.SentSMS, dr.NotificationResponse, "y", dr.Amount);
                 }
 
                 DataSet dsRecord = new DataSet();
