@@ -988,7 +988,7 @@ END //
 -- Action: inboxteacher (to staff MailTo from students), inboxstudent (to student MailTo from staff),
 -- sentboxteacher (from staff MailFrom), sentboxstudent (from student MailFrom),
 -- getmaildeatilbybranchid (the mails of BranchId, from MailFrom / to MailTo when not 0). Then the
--- files of the listed mails.
+-- files of the listed mails, each with its MailId.
 CREATE OR REPLACE PROCEDURE dbo.GetMailMaster(IN Action VARCHAR(50), IN BranchId INT, IN MailTo INT, IN MailFrom INT,
   OUT Rcode INT, OUT Rmessage VARCHAR(500))
 BEGIN
@@ -1013,7 +1013,7 @@ BEGIN
            WHEN 'getmaildeatilbybranchid' THEN (IFNULL(MailTo, 0) = 0 OR ms.MailTo = MailTo) AND (IFNULL(MailFrom, 0) = 0 OR ms.MailFrom = MailFrom)
            ELSE FALSE END;
   SELECT * FROM tMail ORDER BY MailId DESC, SenderId;
-  SELECT a.FileId, a.FilePath, a.FileType FROM dbo.MailAttachment a WHERE a.MailId IN (SELECT t.MailId FROM tMail t) ORDER BY a.FileId;
+  SELECT a.MailId, a.FileId, a.FilePath, a.FileType FROM dbo.MailAttachment a WHERE a.MailId IN (SELECT t.MailId FROM tMail t) ORDER BY a.FileId;
   DROP TEMPORARY TABLE tMail;
 END //
 

@@ -138,7 +138,7 @@ namespace BusinessLayer.RALVINEX.API
                             objAttachMentFileBoList = new List<AttachMentFile>();
                             if (ds.Tables[1].Rows.Count > 0)
                             {
-                                foreach (DataRow dr1 in ds.Tables[1].Rows)
+                                foreach (DataRow dr1 in ds.Tables[1].Select("MailId = " + Convert.ToInt32(dr["MailId"])))
                                 {
                                     objAttachMentFileBoList.Add(new AttachMentFile()
                                     {
