@@ -532,14 +532,14 @@ CREATE OR REPLACE PROCEDURE bizz.GetAdvertisementsClickCountReport(
 BEGIN
   SET Rcode = 1, Rmessage = 'Success';
   IF Action = 'ADV_WISE' THEN
-    SELECT aa.BranchId, COUNT(*) AS ClickCount, a.AdvId, a.ImagePath AS AdvImage, a.Link, a.ShopId, s.Address,
+    SELECT aa.BranchId, COUNT(*) AS ClickCount, a.AdvId, a.ImagePath AS AdvImage, a.Link, a.ShopId, s.ShopName,
            s.MobileNo1, s.MobileNo2, s.Email, s.Website
       FROM bizz.AdvertiseClick k
       JOIN bizz.AssignedAdvertisement aa ON aa.AssignId = k.AssignAdvId
       JOIN bizz.Advertisement a ON a.AdvId = aa.AdvId JOIN bizz.Shop s ON s.ShopId = a.ShopId
      WHERE (IFNULL(ShopId, 0) = 0 OR a.ShopId = ShopId)
        AND (FromDate IS NULL OR DATE(k.ClickOn) >= FromDate) AND (ToDate IS NULL OR DATE(k.ClickOn) <= ToDate)
-     GROUP BY aa.BranchId, a.AdvId, a.ImagePath, a.Link, a.ShopId, s.Address, s.MobileNo1, s.MobileNo2, s.Email, s.Website
+     GROUP BY aa.BranchId, a.AdvId, a.ImagePath, a.Link, a.ShopId, s.ShopName, s.MobileNo1, s.MobileNo2, s.Email, s.Website
      ORDER BY a.AdvId, aa.BranchId;
   ELSEIF Action = 'APPACCESSID_WISE' THEN
     SELECT a.ShopId, a.AdvId, k.AppAccessId AS AppaccessId, IFNULL(ap.ParentId, 0) AS ParentId, COUNT(*) AS ClickCount,
