@@ -155,12 +155,11 @@ namespace BusinessLayer.GALMEVIO.API
                     }
                     else
                     {
-                        // A successful save or delete that returns no rows is still reported as
-                        // code "0" "Record not exist in database". This overrides the procedure's
-                        // own code and message.
-                        objResSaveGetAssignAgendaDetailsBO.responseMessage = "Record not exist in database";
+                        // With no rows the procedure's own code and message are kept, so a save or
+                        // delete that leaves no rows still answers as the procedure did.
+                        objResSaveGetAssignAgendaDetailsBO.responseMessage = ResponseMessage;
                         objResSaveGetAssignAgendaDetailsBO.RecordCount = 0;
-                        objResSaveGetAssignAgendaDetailsBO.responseCode = "0";
+                        objResSaveGetAssignAgendaDetailsBO.responseCode = ResponseCode;
                     }
                 }
             }
