@@ -2213,8 +2213,8 @@ namespace BusinessLayer.RALVINEX.API
                                                 item.Message,
                                                 item.SentMessageTemplate,
                                                 item.Title,
-                                                item.SentSMS,
                                                 item.SMSResponse,
+                                                item.SentSMS,
                                                 item.NotificationResponse,
                                                 "y",
                                                 item.Amount
