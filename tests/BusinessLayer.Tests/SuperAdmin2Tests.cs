@@ -37,6 +37,21 @@ namespace BusinessLayer.Tests
         }
 
         [Fact]
+        public void SchoolIsShownWithoutItsPasswordWhichAnUpdateWithoutOneKeeps()
+        {
+            string code = "SA2" + branchId;
+            Func<string, SchoolMasterList, ResponseSchoolMasterBO> call = (action, school) =>
+                SchoolMaster._getInstance.SaveUpdateGetSchool(new SchoolMasterBO { Action = action, schoolMasterList = new List<SchoolMasterList> { school } });
+            call("save", new SchoolMasterList { CompanyCode = code, CompanyName = "Lake Trust", UserName = "lake", Password = "secret", IsActive = "Active", LoginStatus = "Active" });
+            int id = Convert.ToInt32(Scalar("SELECT SchoolId FROM dbo.SchoolMaster WHERE SchoolCode = @0", code));
+            call("update", new SchoolMasterList { CompanyMasterId = id, CompanyCode = code, CompanyName = "Lake School", UserName = "lake", IsActive = "Active", LoginStatus = "Active" });
+
+            SchoolMasterList shown = call("getbyschoolid", new SchoolMasterList { CompanyMasterId = id }).responseObject[0].schoolMasterList.Single();
+            Assert.Equal(("Lake School", "lake", null), (shown.CompanyName, shown.UserName, shown.Password));
+            Assert.Equal("secret", Scalar("SELECT Password FROM dbo.SchoolMaster WHERE SchoolId = @0", id));
+        }
+
+        [Fact]
         public void SectionNameIsUsedOnceABranch()
         {
             var s = SectionMaster._getInstance;
