@@ -27,6 +27,7 @@ namespace BusinessLayer.Tests
         public void AbsentStudentOfTheDemoSchoolGetsAWhatsAppPostNamingTheStudent()
         {
             string today = DateTime.Today.ToString("dd-MM-yyyy");
+            ((System.Collections.Hashtable)System.Web.HttpContext.Current.Application["Setting"])["WhatsAppClientId"] = "client" + branchId;
             var saved = Attendance._getInstance.SaveUpdateAttendance(new AttendanceBo
             {
                 Action = "save", BranchId = branchId, ClassId = classId, SectionId = sectionId, sectionId = sectionId, SchoolCode = "demo",
@@ -39,6 +40,7 @@ namespace BusinessLayer.Tests
             var post = Services.Requests.Single(r => r.Value.Contains("Tara Absent" + branchId));
             Assert.Equal("/WAApi/send", post.Key);
             Assert.Contains("919000000007", post.Value);
+            Assert.Contains("\"clientid\":\"client" + branchId + "\"", post.Value);
         }
 
         [Fact]
