@@ -30,12 +30,12 @@ namespace BusinessLayer.Tests
         [Fact]
         public void AlumniRegistrationsAreListedByStatusAndEventsSavedUpdatedAndListed()
         {
-            int regId = Insert("INSERT INTO dbo.Alumni_Registration (BranchID, Name, GenderID, Status) VALUES (@0, 'Old Boy', 1, 'Pending')", branchId);
+            int regId = Insert("INSERT INTO dbo.Alumni_Registration (BranchID, Name, GenderID, Status, Username, Password) VALUES (@0, 'Old Boy', 1, 'Pending', 'oldboy', 'secret')", branchId);
             var alumni = Api.AlumniRegistration._getInstance;
 
             Assert.Equal("1", alumni.UpdateAlumniRegistrationStatus(new Bo.AlumniRegistrationBO { Alumni_Reg_ID = regId.ToString(), Status = "Approved" }).responseCode);
             var approved = alumni.GetAlumniRegistration(new Bo.AlumniRegistrationBO { BranchId = branchId, Status = "Approved" });
-            Assert.Equal("Male", approved.responseObject.Single().GenderName);
+            Assert.Equal(("Male", "oldboy", null), (approved.responseObject.Single().GenderName, approved.responseObject[0].Username, approved.responseObject[0].Password));
             Assert.Empty(alumni.GetAlumniRegistration(new Bo.AlumniRegistrationBO { BranchId = branchId, Status = "Pending" }).responseObject);
 
             var saved = alumni.GetSaveUpdateAlumniEvent(new Bo.AlumniRegistrationBO { Action = "save", BranchId = branchId, EventName = "Reunion", Date = "05-03-2024" });
