@@ -175,6 +175,7 @@ namespace BusinessLayer.Tests
             var batches = BatchTiming._getInstance.GetBatchTiming(new BatchTimingBO { Action = "GET", BranchId = branchId, StudentId = FormId("Kiran").ToString() });
 
             Assert.Equal("1", saved.responseCode);
+            Assert.Equal(("Kiran", morning.ToString()), (saved.responseObject.Single().StudentName, saved.responseObject[0].BatchTimingIds));
             Assert.Equal(new[] { 1, 0 }, batches.responseObject.Select(b => b.isSelected));
         }
 
