@@ -247,8 +247,10 @@ namespace BusinessLayer.Tests
             Assert.Equal("Shifted", Do("update", slcId, "Shifted").responseObject[0].slcList.Single().Reason);
             var report = api.GetSlcReport(new SlcBO { BranchId = branchId, ClassId = classId.ToString(), FromDate = Today, ToDate = Today });
             Assert.Equal(slcId, report.responseObject[0].slcList.Single().SlcId);
-            api.SaveUpdateSecurityCheckDetails(new SlcBO { Action = "save", StudentId = studentId, SecurityChequeNo = "CHQ1", SecurityChequeAmount = "2000" });
-            Assert.Contains("CHQ1", api.GetSecuritySlcReportModel(new SlcBO { BranchId = branchId, ClassId = classId.ToString(), FromDate = Today, ToDate = Today }).responseObject[0].dtasstring);
+            api.SaveUpdateSecurityCheckDetails(new SlcBO { Action = "save", StudentId = studentId, SecurityChequeNo = "CHQ1", SecurityChequeAmount = "2000", SecurityChequeIssueDate = "01-04-2026", SecurityChequeReceiveDate = "05-04-2026" });
+            string cheques = api.GetSecuritySlcReportModel(new SlcBO { BranchId = branchId, ClassId = classId.ToString(), FromDate = Today, ToDate = Today }).responseObject[0].dtasstring;
+            Assert.Contains("CHQ1", cheques);
+            Assert.Contains("\"SecurityChequeIssueDate\":\"01-04-2026\",\"SecurityChequeReceiveDate\":\"05-04-2026\"", cheques);
             Do("block", slcId);
             Assert.Equal("0", Do("get").responseCode);
         }
