@@ -312,6 +312,11 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", uploaded.responseCode);
             ParticularStudentLedgerList ledger = Record(dev).particularStudentLedgerList.Single();
             Assert.Equal((2500, "03-06-2026"), (ledger.Paid, ledger.PaidDate));
+            var unknownFirst = UploadFeeBankExcel._getInstance.ImportFeeByExcel(new UploadFeeBankExcelBO
+            {
+                FeeBankExcel = new List<ExcelFeeDetailsImport> { new ExcelFeeDetailsImport { StudentID = -1, TotalAmount = 100 }, new ExcelFeeDetailsImport { StudentID = dev, PaymentDate = "04-06-2026", TotalAmount = 100 } }
+            });
+            Assert.Equal(("0", "Student not found"), (unknownFirst.responseCode, unknownFirst.responseMessage));
         }
 
         [Fact]
