@@ -194,14 +194,19 @@ namespace BusinessLayer.Tests
                 BranchId = branchId, Title = "Homework", Description = "Finish chapter 2", MailFrom = staffId, MailToIds = studentId.ToString(),
                 SendBy = "Teacher", IsActive = 1, FilePaths = "files/ch2.pdf", FileType = "pdf"
             });
+            BusinessLayer.RALVINEX.API.MailMaster._getInstance.SaveMailMaster(new BusinessLayer.RALVINEX.BO.MailMaster
+            {
+                BranchId = branchId, Title = "Test", Description = "Revise", MailFrom = staffId, MailToIds = studentId.ToString(), SendBy = "Teacher", IsActive = 1, FilePaths = "files/test.pdf", FileType = "pdf"
+            });
             var inbox = BusinessLayer.RALVINEX.API.MailMaster._getInstance.GetMailList(new BusinessLayer.RALVINEX.BO.MailMaster { Action = "inboxstudent", BranchId = branchId, MailTo = studentId });
             var teacherInbox = BusinessLayer.RALVINEX.API.MailMaster._getInstance.GetMailList(new BusinessLayer.RALVINEX.BO.MailMaster { Action = "inboxteacher", BranchId = branchId, MailTo = staffId });
             var noRecipient = BusinessLayer.RALVINEX.API.MailMaster._getInstance.SaveMailMaster(new BusinessLayer.RALVINEX.BO.MailMaster { BranchId = branchId, Title = "x", MailFrom = staffId, SendBy = "Teacher" });
 
             Assert.Equal("1", sent.responseCode);
-            var mail = inbox.responseObject.Single();
+            var mail = inbox.responseObject.Single(m => m.Title == "Homework");
             Assert.Equal("Asha Rao", mail.StaffName);
             Assert.Equal("files/ch2.pdf", mail.AttachMentFileList.Single().FilePath);
+            Assert.Equal("files/test.pdf", inbox.responseObject.Single(m => m.Title == "Test").AttachMentFileList.Single().FilePath);
             Assert.Equal("0", teacherInbox.responseCode);
             Assert.Equal("0", noRecipient.responseCode);
         }
