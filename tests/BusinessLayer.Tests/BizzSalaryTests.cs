@@ -134,7 +134,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(2, Bizz.GetAdvertisementClickCount(new BizzMasterBO { ShopId = shopId }).responseObject.Single().ClickCount);
             var byBranch = Bizz.GetAdvertisementClickCountReport(new BizzMasterBO { Action = "adv_wise", ShopId = shopId });
             var byDay = Bizz.GetAdvertisementClickCountReport(new BizzMasterBO { Action = "datewise", AdvId = advId, AppAccessId = appAccessId });
-            Assert.Equal(2, byBranch.responseObject[0].AdvWiseList.Single().ClickCount);
+            Assert.Equal((2, "Shop " + tag), (byBranch.responseObject[0].AdvWiseList.Single().ClickCount, byBranch.responseObject[0].AdvWiseList[0].ShopName));
             Assert.Equal(2, byDay.responseObject[0].DateWiseAdvList.Single().ClickCount);
 
             Bizz.AddGetUpdateAssignedAdvertisement(new BizzMasterBO { Action = "deactivate", AssignId = ad.AssignId, BranchId = branchId, AdvAssignList = new List<AdvAssignList>() });
