@@ -392,7 +392,7 @@ namespace BusinessLayer.Tests
             Assert.Equal(1, (int)report.Single()["TotalAgenda"]);
             Assert.Equal("1", InchargeWiseReport._getInstance.AssignStaffToStaffIncharge(new InchargeWiseReportBO { BranchId = branchId, StaffInchargeId = staffId, StaffId = other + "," + staffId }).responseCode);
             Assert.Equal("0", InchargeWiseReport._getInstance.AssignStaffToStaffIncharge(new InchargeWiseReportBO { BranchId = branchId, StaffInchargeId = -1, StaffId = "1" }).responseCode);
-            AssignAgenda._getInstance.SaveGetAssignAgendaMOM(new SaveGetAssignAgendaDetailsBO { Action = "delete", BranchId = branchId, AgendaId = 9, Id = point.Id });
+            Assert.Equal("1", AssignAgenda._getInstance.SaveGetAssignAgendaMOM(new SaveGetAssignAgendaDetailsBO { Action = "delete", BranchId = branchId, AgendaId = 9, Id = point.Id }).responseCode);
             Assert.Null(AssignAgenda._getInstance.SaveGetAssignAgendaMOM(new SaveGetAssignAgendaDetailsBO { Action = "get", BranchId = branchId, AgendaId = 9 }).responseObject);
         }
 
