@@ -206,11 +206,13 @@ namespace BusinessLayer.Tests
                 BranchId = branchId, SentType = "SMS",
                 StudentAttendanceList = new List<StudentAttendanceRecord> { new StudentAttendanceRecord { StudentId = asha, BranchId = branchId, Message = "Fee due 500", MobileNo1 = "9000000000", Amount = 500 } }
             });
-            Attendance._getInstance.SendFeePaidSms(new AttendanceBo
+            Func<AttendanceBo> appOnly = () => new AttendanceBo
             {
                 BranchId = branchId, SentType = "App", ComposeSMSOption = "Primary", PageName = "Fee",
-                StudentAttendanceList = new List<StudentAttendanceRecord> { new StudentAttendanceRecord { StudentId = ravi, BranchId = branchId, Message = "Fee paid", SentSMS = "0", SMSResponse = "not sent", Amount = 500 } }
-            });
+                StudentAttendanceList = new List<StudentAttendanceRecord> { new StudentAttendanceRecord { StudentId = ravi, BranchId = branchId, Message = "Fee", SentSMS = "0", SMSResponse = "not sent", Amount = 500 } }
+            };
+            Attendance._getInstance.SendFeePaidSms(appOnly());
+            Attendance._getInstance.SendFeeBalanceSms(appOnly());
             Insert("INSERT INTO dbo.StaffNotification (BranchId, StaffId, AppName, Title, Message, CreateDate) VALUES (@0, @1, 'GreetingApp', 'Hi', 'Happy Diwali', NOW())", branchId, staffId);
 
             var fees = Attendance._getInstance.GetFeeSmsReport(new AttendanceBo { Action = "GET", BranchId = branchId, StudentId = asha });
@@ -222,7 +224,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("9000000000", fees.responseObject[0].StudentAttendanceList.Single().MobileNo1);
             Assert.Equal("Happy Diwali", staff.responseObject[0].StaffNotificationRecord.Single().Message);
             Assert.Single(ofStaff.responseObject[0].StaffNotificationRecord);
-            Assert.Equal("0 / not sent", Scalar("SELECT CONCAT(SentSMS, ' / ', SMSResponse) FROM examptc.FeeSMSReport WHERE StudentId = @0 AND ReportType = 'Paid'", ravi));
+            Assert.Equal("0 / not sent:Balance,0 / not sent:Paid", Scalar("SELECT GROUP_CONCAT(CONCAT(SentSMS, ' / ', SMSResponse, ':', ReportType) ORDER BY ReportType) FROM examptc.FeeSMSReport WHERE StudentId = @0", ravi));
         }
 
         [Fact]
