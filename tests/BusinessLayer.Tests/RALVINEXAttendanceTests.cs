@@ -213,6 +213,10 @@ namespace BusinessLayer.Tests
             };
             Attendance._getInstance.SendFeePaidSms(appOnly());
             Attendance._getInstance.SendFeeBalanceSms(appOnly());
+            AttendanceHostel._getInstance.SendFeeBalanceSms(new AttendanceHostelBo { BranchId = branchId, SentType = "App", ComposeSMSOption = "Primary", PageName = "Fee",
+                StudentAttendanceHostelList = new List<StudentAttendanceHostelRecord> { new StudentAttendanceHostelRecord { StudentId = ravi, Message = "Fee", SentSMS = "0", SMSResponse = "not sent", Amount = 500 } } });
+            AttendanceMess._getInstance.SendFeeBalanceSms(new AttendanceMessBo { BranchId = branchId, SentType = "App", ComposeSMSOption = "Primary", PageName = "Fee",
+                StudentAttendanceMessList = new List<StudentAttendanceMessRecord> { new StudentAttendanceMessRecord { StudentId = ravi, Message = "Fee", SentSMS = "0", SMSResponse = "not sent", Amount = 500 } } });
             Insert("INSERT INTO dbo.StaffNotification (BranchId, StaffId, AppName, Title, Message, CreateDate) VALUES (@0, @1, 'GreetingApp', 'Hi', 'Happy Diwali', NOW())", branchId, staffId);
 
             var fees = Attendance._getInstance.GetFeeSmsReport(new AttendanceBo { Action = "GET", BranchId = branchId, StudentId = asha });
@@ -224,7 +228,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("9000000000", fees.responseObject[0].StudentAttendanceList.Single().MobileNo1);
             Assert.Equal("Happy Diwali", staff.responseObject[0].StaffNotificationRecord.Single().Message);
             Assert.Single(ofStaff.responseObject[0].StaffNotificationRecord);
-            Assert.Equal("0 / not sent:Balance,0 / not sent:Paid", Scalar("SELECT GROUP_CONCAT(CONCAT(SentSMS, ' / ', SMSResponse, ':', ReportType) ORDER BY ReportType) FROM examptc.FeeSMSReport WHERE StudentId = @0", ravi));
+            Assert.Equal("0 / not sent:Balance,0 / not sent:Balance,0 / not sent:Balance,0 / not sent:Paid", Scalar("SELECT GROUP_CONCAT(CONCAT(SentSMS, ' / ', SMSResponse, ':', ReportType) ORDER BY ReportType) FROM examptc.FeeSMSReport WHERE StudentId = @0", ravi));
         }
 
         [Fact]
