@@ -188,7 +188,7 @@ namespace BusinessLayer.VALRIVEX.API
                 spParameters.Add("@CurrentSchoolName", System.Data.DbType.String, objStudentAdmission.CurrentSchoolName, System.Data.ParameterDirection.Input);
                 spParameters.Add("@CurrentClassPercentage", System.Data.DbType.String, objStudentAdmission.CurrentClassPercentage, System.Data.ParameterDirection.Input);
                 spParameters.Add("@ClassIdEnquiryFor", System.Data.DbType.Int32, objStudentAdmission.ClassIdEnquiryFor, System.Data.ParameterDirection.Input);
-                spParameters.Add("@ShiftPreference", System.Data.DbType.Int32, objStudentAdmission.ShiftPreference, System.Data.ParameterDirection.Input);
+                spParameters.Add("@ShiftPreference", System.Data.DbType.Int32, objStudentAdmission.ShiftPreferenceId, System.Data.ParameterDirection.Input);
                 spParameters.Add("@Session", System.Data.DbType.String, objStudentAdmission.Session, System.Data.ParameterDirection.Input);
                 spParameters.Add("@SpecialTalentId", System.Data.DbType.Int32, objStudentAdmission.SpecialTalentId, System.Data.ParameterDirection.Input);
                 spParameters.Add("@SpecialProblemId", System.Data.DbType.Int32, objStudentAdmission.SpecialProblemId, System.Data.ParameterDirection.Input);
