@@ -133,10 +133,8 @@ namespace BusinessLayer.VALRIVEX.API
                 SP.Add("@ExamID", DbType.Int32, objModule.ExamID, ParameterDirection.Input);
                 SP.Add("@NoOfQuestion", DbType.Int32, objModule.NoOfQuestion, ParameterDirection.Input);
                 SP.Add("@QuestionMark", DbType.Int32, objModule.QuestionMark, ParameterDirection.Input);
-                // TimeType is bound as Int32, so the value set on the object must convert to an
-                // integer. A display name such as "Module Wise Time" from the list call would fail
-                // the conversion and return code "0".
-                SP.Add("@TimeType", DbType.Int32, objModule.TimeType, ParameterDirection.Input);
+                // TimeType holds the display name in the list, so the number goes from TimeTypeId.
+                SP.Add("@TimeType", DbType.Int32, objModule.TimeTypeId, ParameterDirection.Input);
                 SP.Add("@QuestionWiseTime", DbType.Int32, objModule.QuestionWiseTime, ParameterDirection.Input);
                 SP.Add("@ModuleWiseTime", DbType.Int32, objModule.ModuleWiseTime, ParameterDirection.Input);
                 SP.Add("@IsNegativeMarking", DbType.Int32, objModule.IsNegativeMarking, ParameterDirection.Input);
