@@ -121,8 +121,8 @@ namespace BusinessLayer.RALVINEX.API
                         dt.Rows.Add(item.StudentId, item.MobileNo1, objG.Message, objG.Title, item.UsedApp, item.UsedSMS, item.RALVINEX, "", "", "", "");
                     }
                 }
-                // The send step returns null when it throws. In that case nothing is saved, and
-                // the response keeps its initial values rather than the failure code.
+                // If the send step throws, the exception reaches the catch block below, so nothing
+                // is saved and the response carries code "0" with the exception text.
                 studentRecord = sendSMSandNotification(dt, objG.composeSMSOption, objG.pageName, objG.SentType, objG.BranchId, "Image Gallery", "Image_Gallery");
                 DataTable dtCopy = new DataTable();
                 if (studentRecord != null)
@@ -399,9 +399,7 @@ namespace BusinessLayer.RALVINEX.API
             return dtResult;
         }
         /// <summary>
-        /// Wraps the shared send routine and turns any exception into a null result. Callers treat
-        /// null as "nothing sent" and skip the database save, so a send failure never reaches the
-        /// outer catch.
+        /// Wraps the shared send routine. Any exception is passed on to the caller.
         /// </summary>
         DataSet sendSMSandNotification(DataTable studentRecord, string composeSMSOption, string pageName, string SentType, int BranchId, string PageName, string PageURL)
         {
@@ -414,6 +412,7 @@ namespace BusinessLayer.RALVINEX.API
             catch (Exception)
             {
                 studentRecord1 = null;
+                throw;
             }
             return studentRecord1;
         }
