@@ -113,10 +113,9 @@ namespace BusinessLayer.School.API
             }
             catch (Exception ex)
             {
-                // The exception is discarded; callers cannot tell a database error from no data.
                 StackTrace st = new StackTrace();
                 objResponseNotificationSettingBO.RecordCount = 0;
-                objResponseNotificationSettingBO.responseMessage = "Record not exists";
+                objResponseNotificationSettingBO.responseMessage = ex.Message;
                 objResponseNotificationSettingBO.responseCode = "0";
                 objResponseNotificationSettingBO.responseObject = null;
                 return objResponseNotificationSettingBO;
