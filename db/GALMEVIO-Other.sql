@@ -783,7 +783,7 @@ BEGIN
          TIMESTAMPDIFF(YEAR, s.DOB, CURDATE()) AS `Year`, MOD(TIMESTAMPDIFF(MONTH, s.DOB, CURDATE()), 12) AS `Month`,
          DATEDIFF(CURDATE(), DATE_ADD(s.DOB, INTERVAL TIMESTAMPDIFF(MONTH, s.DOB, CURDATE()) MONTH)) AS Days,
          DATE_FORMAT(s.DOB, '%d-%m-%Y') AS DOB, s.AadharNumber, s.SRNNo, s.ClassId AS CurrentClassId, s.AdmissionNumber, s.MobileNo1,
-         b.BranchId, b.BranchName, b.MobileNo1 AS BranchMobile, IFNULL(b.DisplayBranchName, b.BranchName) AS DisplayBranchName, c.ClassName,
+         b.BranchId, b.BranchName, b.AddressLine1 AS BranchAddress, b.MobileNo1 AS BranchMobile, IFNULL(b.DisplayBranchName, b.BranchName) AS DisplayBranchName, c.ClassName,
          se.SectionName, b.MobileNo2 AS BranchPhoneNo, DATE_FORMAT(CURDATE(), '%d-%m-%Y') AS `date`, s.ImagePath AS StudentImage, b.BranchLogo,
          s.FatherJobName AS FatherJob, s.FatherMaxQualificationName AS FatherMaxQualification, s.MotherJobName AS MotherJob,
          s.MotherMaxQualificationName AS MotherMaxQualification, CASE s.GenderId WHEN 1 THEN 'Male' WHEN 2 THEN 'Female' END AS Gender,

@@ -514,10 +514,8 @@ namespace BusinessLayer.GALMEVIO.API
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
-                            // BranchAddress is filled from the same AddressLine1 column as the
-                            // student's AddressLine1, so both properties always carry the same
-                            // value. LetterNo and FeeGroupId use Convert.ToInt32 and fail the call
-                            // on a NULL.
+                            // LetterNo and FeeGroupId use Convert.ToInt32 and fail the call on a
+                            // NULL.
                             objGameEventList.Add(
                                 new GameEventList()
                                 {
@@ -537,7 +535,7 @@ namespace BusinessLayer.GALMEVIO.API
                                     MobileNo1 = Convert.ToString(dr["MobileNo1"]),
                                     BranchId = Convert.ToInt32(dr["BranchId"]),
                                     BranchName = Convert.ToString(dr["BranchName"]),
-                                    BranchAddress =Convert.ToString(dr["AddressLine1"]),
+                                    BranchAddress =Convert.ToString(dr["BranchAddress"]),
                                     BranchMobile = Convert.ToString(dr["BranchMobile"]),
                                     DisplayBranchName = Convert.ToString(dr["DisplayBranchName"]),
                                     ClassName = Convert.ToString(dr["ClassName"]),
