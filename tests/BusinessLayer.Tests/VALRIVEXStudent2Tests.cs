@@ -172,11 +172,13 @@ namespace BusinessLayer.Tests
                 BranchTo = branchId, ClassTo = nextClass, StudentIdList = new List<StudentList> { new StudentList { StudentId = studentId } } }, new Common());
             Assert.Equal("1", promoted.responseCode);
             Assert.Empty(admissions.getStudentSessionPromote(new BusinessLayer.VALRIVEX.BO.StudentAdmission { Action = "GET", BranchId = branchId, CurrentClassId = classId }, new Common()).responseObject.Single().StudentDetailPromoteList);
-            var saved = admissions.SaveUpdateStudentAdmission(new BusinessLayer.VALRIVEX.BO.StudentAdmission { BranchId = branchId, StudentName = "Tara", AdmissionDate = "01-04-2025", ClassIdEnquiryFor = classId, FatherJobId = 2, MotherJobId = 5 }, new Common());
+            var saved = admissions.SaveUpdateStudentAdmission(new BusinessLayer.VALRIVEX.BO.StudentAdmission { BranchId = branchId, StudentName = "Tara", AdmissionDate = "01-04-2025", ClassIdEnquiryFor = classId, FatherJobId = 2, MotherJobId = 5,
+                ShiftPreferenceId = 2, ShiftPreference = "Evening" }, new Common());
             Assert.Equal("1", saved.responseCode);
             var list = admissions.GetDeleteStudentAdmissionList(new BusinessLayer.VALRIVEX.BO.StudentAdmission { BranchId = branchId }, new Common { Action = "GET" });
             Assert.Equal("Tara", list.responseObject.Single().StudentName);
             Assert.Equal(2, list.responseObject.Single().FatherJobId);
+            Assert.Equal(2, list.responseObject.Single().ShiftPreferenceId);
         }
 
         [Fact]
