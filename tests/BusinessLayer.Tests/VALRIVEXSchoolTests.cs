@@ -206,7 +206,7 @@ namespace BusinessLayer.Tests
         public void ModulesOfAnExamAreSavedListedAndDeleted()
         {
             int examId = Exam("Unit test 1");
-            Api.Module._getInstance.SaveUpdateModule(new Bo.Module { ExamID = examId, ModuleTitle = "Part A", NoOfQuestion = 10, QuestionMark = 2, TimeType = "2", QuestionWiseTime = 30 });
+            Api.Module._getInstance.SaveUpdateModule(new Bo.Module { ExamID = examId, ModuleTitle = "Part A", NoOfQuestion = 10, QuestionMark = 2, TimeTypeId = 2, QuestionWiseTime = 30 });
             var listed = Api.Module._getInstance.GetDelModuleList(new Bo.Module { Action = "GET", ExamID = examId });
             Bo.Module module = listed.responseObject.Single();
             Api.Module._getInstance.GetDelModuleList(new Bo.Module { Action = "DELETE", ModuleId = module.ModuleId });
