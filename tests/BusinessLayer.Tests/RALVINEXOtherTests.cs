@@ -233,6 +233,7 @@ namespace BusinessLayer.Tests
             Assert.Equal("1", image.responseCode);
             Assert.Equal(new[] { "Asha Rao", "Bala Nair", "Chitra Das" }, image.responseObject[0].galleryStudentList.Select(g => g.StudentName));
             Assert.All(image.responseObject[0].galleryStudentList, g => Assert.Equal("a.jpg", g.GalleryImagePath));
+            Assert.Equal("0", Gallery._getInstance.SaveGetGalleryImage(new GalleryBO { ActionResult = "branch", BranchId = branchId, Title = "Sports day", ImagePath = "b.jpg", CreatedBy = staffId }).responseCode);
 
             var video = Gallery._getInstance.SaveGetGalleryVideo(new GalleryBO
             {
