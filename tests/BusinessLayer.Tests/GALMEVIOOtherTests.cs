@@ -166,6 +166,9 @@ namespace BusinessLayer.Tests
             var south = FeeCertificateSouth._getInstance.GetFeeCertificateLandeTia(new FeeCertificateSouthBO { Action = "GET", BranchId = branchId, StudentId = studentId, FromMonthValue = 5, ToMonthValue = 5 });
             Assert.Equal("One Thousand", south.responseObject[0].feeDetailsSouthList.Single().PaidInWords.Trim());
             Assert.Equal("0", FeeCertificate._getInstance.GetFeeCertificate(new FeeCertificateBO { BranchId = branchId, StudentId = -1 }).responseCode);
+            Scalar("UPDATE dbo.BranchMaster SET AddressLine1 = 'Main Road 1' WHERE BranchId = @0", branchId);
+            var eventCert = FeeCertificate._getInstance.GetGameEventCertificate(new FeeCertificateBO { BranchId = branchId, Admno = "ADM" + branchId });
+            Assert.Equal("Main Road 1", eventCert.responseObject[0].GameEventList.Single().BranchAddress);
         }
 
         [Fact]
