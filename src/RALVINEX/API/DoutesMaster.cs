@@ -1121,7 +1121,8 @@ namespace BusinessLayer.RALVINEX.API
                     studentRecord.Rows.Add(item.StudentId, "0", item.SentMessageTemplate, item.Title, "Y", "N", "N", "", "", "", "");
                 }
 
-                sendSMSandNotification(studentRecord, objDoutesMasterBO.ComposeSMSOption, objDoutesMasterBO.PageName, objDoutesMasterBO.SentType, objDoutesMasterBO.BranchId);
+                if (sendSMSandNotification(studentRecord, objDoutesMasterBO.ComposeSMSOption, objDoutesMasterBO.PageName, objDoutesMasterBO.SentType, objDoutesMasterBO.BranchId) == null)
+                    throw new Exception("Notification sending failed");
 
                 objResponse.responseCode = "1";
                 objResponse.RecordCount = 0;
