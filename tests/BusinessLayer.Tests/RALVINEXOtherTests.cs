@@ -66,6 +66,10 @@ namespace BusinessLayer.Tests
                 StudentTeacherIdList = new List<StudentTeacherIdList> { new StudentTeacherIdList { StudentId = secondStudentId } }
             });
             Assert.Equal(new[] { "Bala Nair" }, shared.responseObject[0].DouteShareList.Select(s => s.SharedPersonName));
+            Assert.Equal("0", DoutesMaster._getInstance.SendDoutesNotificationToStudent(new DoutesMasterBO
+            {
+                BranchId = branchId, studentNotificationList1 = new List<StudentNotificationList> { new StudentNotificationList { StudentId = studentId, Title = "Fractions" } }
+            }).responseCode);
         }
 
         [Fact]
