@@ -178,7 +178,7 @@ namespace BusinessLayer.Tests
             var list = admissions.GetDeleteStudentAdmissionList(new BusinessLayer.VALRIVEX.BO.StudentAdmission { BranchId = branchId }, new Common { Action = "GET" });
             Assert.Equal("Tara", list.responseObject.Single().StudentName);
             Assert.Equal(2, list.responseObject.Single().FatherJobId);
-            Assert.Equal(2, list.responseObject.Single().ShiftPreferenceId);
+            Assert.Equal((2, "Evening"), (list.responseObject.Single().ShiftPreferenceId, list.responseObject.Single().ShiftPreference));
         }
 
         [Fact]
